@@ -1,0 +1,20 @@
+using Microsoft.AspNetCore.Components;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace mibetix.EmailTemplatesMethods
+{
+    /// <summary>
+    /// Extends the three subcontractor outcomes with reopened and client-side results. Its first
+    /// three values match EmailerTypesSubSub numerically.
+    /// </summary>
+    public enum EmailerTypes
+    {
+        AcceptedSub,
+        DeclinedSub,
+        SubmittedSub,
+        ReopenedSub,
+        AcceptedClientSub,
+        DeclinedClientSub
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace mibetix.shared.ModelsCore
+{
+    /// <summary>
+    /// Lookup row for an activity status, referenced by activities and company hierarchy entries.
+    /// </summary>
+    public class Activities_Status
+    {
+        public int ActivityStatusID { get; set; }
+        public string Name { get; set; }
+
+        public virtual ICollection<Activities> Activities { get; set; } = new List<Activities>();
+        public virtual ICollection<HierarchyCompanyLookup> HierarchyCompanyLookup { get; set; } = new List<HierarchyCompanyLookup>();
+    }
+}

@@ -1,0 +1,12 @@
+using System.Linq;
+
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class MiniProject
+    {
+        public int ProjectID { get; set; }
+        public string ProjectName { get; set; }
+
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using Microsoft.AspNetCore.Http;
+using FluentValidation;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsExtended;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using mibetix.shared.Helpers;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
+{
+    /// <summary>
+    /// Validates Activities_Items with maximum-length rules fetched from the server plus a required
+    /// job reference.
+    /// </summary>
+    public class ActivitiesItemsModelValidator : AbstractValidator<Activities_Items>, IAsyncDisposable, IDisposable
+	{
+	private readonly HttpService httpService;
+	private readonly HttpClient _httpClient;
+	 
+	 public async ValueTask DisposeAsync()
+	 {	 }
+	 
+	 public async void Dispose()
+	 {	 }
+
+        public ActivitiesItemsModelValidator(IServiceProvider SP, HttpService _httpService, HttpClient httpClient)
+		
+		{        
+		_httpClient = httpClient;
+        httpService = _httpService;
+		// The static flag lets only the first instance in the process fetch and add rules; later
+		// instances get no rules at all.
+		if(!AppContext3.loadedPropsActivities_Items)
+		{
+		// The flag is set before the fetch, so a failed fetch is never retried.
+		AppContext3.loadedPropsActivities_Items = true;
+		
+		
+		try{
+		// setRules is async void, so the constructor returns before any rule exists and this catch
+		// only sees synchronous failures.
+		setRules();
+		} catch { }
+		}
+        }
+
+		
+		public async void setRules()
+		{
+
+		
+
+validationEntsData entDT = new validationEntsData()
+{
+	typess = "mibetix.shared.ModelsCore.Activities_Items",
+	spare = ""
+};
+
+try{
+
+	var cancellationToken = default(CancellationToken);
+					JsonSerializerOptions option = new JsonSerializerOptions
+                    {
+                        PropertyNameCaseInsensitive = false,
+                        ReferenceHandler = ReferenceHandler.Preserve,
+                        MaxDepth = 128
+                        
+                    };
+					
+			 AppContext3.allPropertiesActivities_Items = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsActivitiesItems", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
+// A property that does not exist or is not a string throws while the lambda is built, and that
+// entry is skipped.
+foreach(var prop in AppContext3.allPropertiesActivities_Items.ToList()){
+				try{
+				var name = prop.name;
+				var expressionString = "x => x." + name;
+var parameter = Expression.Parameter(typeof(Activities_Items), "x");
+var propertyAccess = Expression.Property(parameter, name);
+var constant = Expression.Constant("test");
+	   var expression = Expression.Lambda<Func<Activities_Items, string>>(propertyAccess, parameter);
+	   // A null maxLength adds no rule for that field.
+	   if(prop.maxLength !=  null){   
+     RuleFor(expression).MaximumLength((int)prop.maxLength).WithMessage("Max length is " + prop.maxLength);
+	   }     
+		}catch(Exception ex)
+		{}			
+   
+}	
+
+
+        // This rule is only added after the fetch succeeds; if the request or parsing fails, it is
+        // skipped too.
+        RuleFor(x => x.UserDefinedReference).NotEmpty().WithMessage("Job must have a valid reference");
+
+}catch(Exception ex)
+{ }
+		}
+    }
+}

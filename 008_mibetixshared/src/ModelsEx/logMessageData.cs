@@ -1,0 +1,14 @@
+using mibetix.shared.ModelsStatic;
+
+namespace mibetix.shared.ModelsEx
+{
+    /// <summary>
+    /// Client error details sent for logging.
+    /// </summary>
+    public class logMessageData
+    {
+        public string errorMessage { get; set; }
+        public string stack { get; set; }
+        public string companyIDStr { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class pageImageScale
+    {
+        public long docID { get; set; }
+
+        public int pageN { get; set; }
+        public float scale { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class planObjectsData
+    {
+        public int PageN { get; set; }
+
+        public long docID { get; set; }
+        public long? orderItemID { get; set; }
+
+        public bool? isChange { get; set; }
+    }
+}

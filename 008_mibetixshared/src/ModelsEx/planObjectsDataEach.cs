@@ -1,0 +1,16 @@
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class planObjectsDataEach
+    {
+        public string PageN { get; set; }
+
+        public long docID { get; set; }
+
+        public long? orderItemID { get; set; }
+
+        public bool? isChange { get; set; }
+
+        public float? totalCount { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class saveInvoicePlanObjects
+    {
+        public string data { get; set; }
+
+        public long docID { get; set; }
+
+        public int PageN { get; set; }
+
+        public float quan { get; set; }
+        public long? invoiceItemID { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class saveOrderPlanMeasurementsData
+    {
+        public string data { get; set; }
+
+        public string name { get; set; }
+
+        public long docID { get; set; }
+
+        public int PageN { get; set; }
+
+        public int? UOM { get; set; }
+
+        public float quan { get; set; }
+        public long? orderID { get; set; }
+        public string? gud { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Linq;
+
+namespace mibetix.shared.ModelsEx
+{
+    //This is required so that we can be more selective when returing data from the server to front end.
+    public class templateImageData
+    {
+        public long templateID { get; set; }
+        public string name { get; set; }
+    }
+}

@@ -1,0 +1,265 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
+using Syncfusion.Blazor.Buttons;
+using Syncfusion.Blazor.Grids;
+using Syncfusion.Blazor.Popups;
+using System.Collections.ObjectModel;
+using mibetix.shared.ModelsCore;
+
+namespace mibetix.UIComponents.Components.GenericControls.Dialogs
+{
+
+    /// <summary>
+    /// Invoice counterpart of ConfirmCatDialog: the same prompt, with the category typed as
+    /// Invoices_Items_Cats instead of Orders_Items_Cats.
+    /// </summary>
+    [Route("/GenericDialogs/ConfirmCatInvoiceDialog")]
+    public class ConfirmCatInvoiceDialog : ComponentBase, IDisposable, IAsyncDisposable
+    {
+        DotNetObjectReference<ConfirmCatInvoiceDialog>? ObjectReference { get; set; }
+
+        SfDialog? DialogObjLoad = default!;
+        SfGrid<SpareDropdownValues> spareDataGrid = default!;
+        [Microsoft.AspNetCore.Components.Parameter]
+        public Action<bool, ObservableCollection<QuickEstimateItemSelection>, Invoices_Items_Cats>? dialogClosed { get; set; }
+
+        public List<SpareDropdownValues> entityData { get; set; } = default!;
+        public List<string> toolBarForSpare = new List<string>() { };
+        public ObservableCollection<SpareDropdownValues>? GridData { get; set; }        
+        public SfButton OkBtn = new SfButton
+        {
+            Content = "Save",
+            IsPrimary = true,
+        };
+
+        public SfButton CancelBtn = new SfButton
+        {
+            Content = "Cancel",
+        };
+
+        public bool CanRender { get; set; } = false;
+
+        public bool Checked { get; set; } = true;
+
+
+        public string Xvalue = "center";
+        public string Yvalue = "center";
+
+
+        private int ddParentID { get; set; }
+        public string titleHeader = "Alert";
+        public string contentText = "";
+        private ObservableCollection<QuickEstimateItemSelection> QuoteItemsGridData { get; set; }
+
+        private Invoices_Items_Cats ordercats { get; set; }
+        /// <summary>
+        /// Keeps the items and category for the Ok handler, then shows the dialog. An empty title
+        /// becomes "Alert". This needs the first render done, since DialogObjLoad comes from the
+        /// reference capture.
+        /// </summary>
+        public async void openDialog(string _titleHeader, string _contentText, ObservableCollection<QuickEstimateItemSelection> _QuoteItemsGridData, Invoices_Items_Cats _ordercats)
+        {
+            QuoteItemsGridData = _QuoteItemsGridData;
+            ordercats = _ordercats;
+            // Only the empty string triggers the fallback; a null title is kept and renders a
+            // blank header.
+            if (_titleHeader != "")
+            {
+                titleHeader = _titleHeader;
+            }
+            else
+            {
+                titleHeader = "Alert";
+            }
+
+            if (_contentText != "")
+            {
+                contentText = _contentText;
+            }
+            else
+            {
+                contentText = "";
+            }
+            await DialogObjLoad.ShowAsync();
+        }
+
+        public async void closeDialog()
+        {
+            await DialogObjLoad.HideAsync();
+        }
+
+        /// <summary>
+        /// Splits the value text on a space and reads two parts; with only one part the second
+        /// index throws.
+        /// </summary>
+        private void OnChangeHandler(ChangeArgs<bool> arg)
+        {
+            Xvalue = arg.Value.ToString().Split(' ')[0];
+            Yvalue = arg.Value.ToString().Split(' ')[1];
+            StateHasChanged();
+        }
+
+        /// <summary>
+        /// The callback fires before HideAsync, so work done in the handler happens while the
+        /// dialog is still shown. dialogClosed must be set or this throws.
+        /// </summary>
+        public async void CloseAlert(MouseEventArgs args)
+        {
+            dialogClosed.Invoke(true, QuoteItemsGridData, ordercats);            
+            await DialogObjLoad.HideAsync();
+        }
+
+
+        public async void CloseCancelAlert(MouseEventArgs args)
+        {
+            // Cancel sends nulls for the list and category despite their non-nullable types.
+            dialogClosed.Invoke(false, null, null);            
+            await DialogObjLoad.HideAsync();
+        }
+
+        protected async override Task OnInitializedAsync()
+        {
+        }
+
+        /// <summary>
+        /// The object reference is created once, on the first render only.
+        /// </summary>
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender == true)
+            {
+                ObjectReference = DotNetObjectReference.Create(this);
+                CanRender = true;
+            }
+        }
+
+
+
+
+        public async void DisposeOld()
+        {
+
+            if (ObjectReference != null)
+            {
+                ObjectReference?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Keep these sequence numbers as literal constants per call site; the renderer matches
+        /// frames by them across renders.
+        /// </summary>
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenElement(0, "div");
+            // This id differs from the order dialog's id, so both dialogs can be on one page
+            // without clashing.
+            builder.AddAttribute(1, "id", "targetConfirmIDia");
+            builder.OpenComponent<SfDialog>(2);
+            builder.AddAttribute(3, "ZIndex", (object)1200d);
+            builder.AddAttribute(4, "Visible", (object)false);
+            builder.AddAttribute(5, "Width", (object)"410px");
+            builder.AddAttribute(6, "IsModal", (object)true);
+            builder.AddAttribute(7, "ChildContent", (RenderFragment)BuildDialogContent);
+            // The only assignment of DialogObjLoad; openDialog and the close handlers depend on
+            // it.
+            builder.AddComponentReferenceCapture(8, value => DialogObjLoad = (SfDialog)value);
+            builder.CloseComponent();
+            builder.CloseElement();
+            builder.AddMarkupContent(9, DialogStyle);
+        }
+
+        private void BuildDialogContent(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<DialogTemplates>(10);
+            builder.AddAttribute(11, "Header", (RenderFragment)(header =>
+            {
+                header.OpenElement(12, "div");
+                header.AddAttribute(13, "style", "text-align: left;font-weight:350;");
+                header.AddContent(14, titleHeader);
+                header.CloseElement();
+            }));
+            builder.AddAttribute(15, "Content", (RenderFragment)(content =>
+            {
+                content.OpenElement(16, "div");
+                content.OpenElement(17, "div");
+                content.AddAttribute(18, "class", "mb-4 ml-3");
+                content.AddContent(19, contentText);
+                content.CloseElement();
+                content.OpenElement(20, "div");
+                content.AddAttribute(21, "class", "ml-2 mt-2");
+                content.OpenComponent<SfButton>(22);
+                content.AddAttribute(23, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CloseAlert));
+                content.AddAttribute(24, "CssClass", (object)"e-success");
+                content.AddAttribute(25, "ChildContent", (RenderFragment)(button => button.AddContent(26, "Ok")));
+                content.CloseComponent();
+                content.OpenComponent<SfButton>(27);
+                content.AddAttribute(28, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CloseCancelAlert));
+                content.AddAttribute(29, "CssClass", (object)"e-danger e-outline");
+                content.AddAttribute(30, "ChildContent", (RenderFragment)(button => button.AddContent(31, "Cancel")));
+                content.CloseComponent();
+                content.CloseElement();
+                content.CloseElement();
+            }));
+            builder.CloseComponent();
+
+            builder.OpenComponent<DialogPositionData>(32);
+            builder.AddAttribute(33, "X", (object)"center");
+            // Mobile platforms centre vertically and others use top; each branch has its own
+            // sequence number because they emit different frames.
+            if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS())
+            {
+                builder.AddAttribute(34, "Y", (object)"center");
+            }
+            else
+            {
+                builder.AddAttribute(35, "Y", (object)"top");
+            }
+            builder.CloseComponent();
+        }
+
+        private const string DialogStyle = "<style>\n    html,\n    body,\n    #container {\n        height: 100%;\n        overflow: hidden;\n        width: 100%;\n    }\n\n\n    tempInvis {\n        visibility: hidden;\n    }\n\n    .DialogClass {\n        max-width: 450px;\n    }\n\n    #defaultDialog table,\n    #defaultDialog th,\n    #defaultDialog td {\n        border: 1px solid #D8D8D8;\n        border-collapse: collapse;\n    }\n\n    #container {\n        height: 365px;\n    }\n\n    #defaultDialog .e-dialog .e-footer-content {\n        padding: 0px 10px 10px;\n    }\n\n    #target {\n        min-height: 450px;\n        height: 100%;\n    }\n\n    .e-dialog .e-dlgcontent {\n        padding: 10px 16px 10px;\n    }\n\n    .e-radio + label .e-label {\n        line-height: 18px;\n    }\n\n    td {\n        padding: 4px;\n    }\n</style>";
+
+        /// <summary>
+        /// Empties the lists and disposes the object reference; Dispose runs the same steps, so
+        /// whichever the framework calls gives the same result.
+        /// </summary>
+        public async ValueTask DisposeAsync()
+        {
+            if (GridData != null)
+            {
+                GridData.Clear();
+            }
+            if (entityData != null)
+            {
+                entityData.Clear();
+            }
+            toolBarForSpare.Clear();
+            if (ObjectReference != null)
+            {
+                ObjectReference?.Dispose();
+            }
+        }
+
+
+
+        public async void Dispose()
+        {
+            if (GridData != null)
+            {
+                GridData.Clear();
+            }
+            if (entityData != null)
+            {
+                entityData.Clear();
+            }
+            toolBarForSpare.Clear();
+            if (ObjectReference != null)
+            {
+                ObjectReference?.Dispose();
+            }
+        }
+    }
+}

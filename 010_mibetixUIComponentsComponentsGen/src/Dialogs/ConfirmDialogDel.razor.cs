@@ -1,0 +1,171 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
+using Syncfusion.Blazor.Buttons;
+using Syncfusion.Blazor.Calendars;
+using Syncfusion.Blazor.DropDowns;
+using Syncfusion.Blazor.Grids;
+using Syncfusion.Blazor.Inputs;
+using Syncfusion.Blazor.Lists;
+using Syncfusion.Blazor.Navigations;
+using Syncfusion.Blazor.Popups;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using mibetix.shared.ModelsCore;
+
+using mibetix.Data;
+
+namespace mibetix.UIComponents.Components.GenericControls.Dialogs
+{
+    [Route("/GenericDialogs/ConfirmDialogDel")]
+    public partial class ConfirmDialogDel : ComponentBase, IDisposable, IAsyncDisposable
+    {
+        private DotNetObjectReference<ConfirmDialogDel> ObjectReference;
+        SfDialog DialogObjLoad;
+        public List<string> toolBarForSpare = new List<string>();
+        SfGrid<SpareDropdownValues> spareDataGrid;
+        [Parameter]
+        public Action<bool> dialogClosed { get; set; }
+
+
+        /// <summary>
+        /// Bound to the text box. The proceed button only appears on desktop when this equals
+        /// "confirm" exactly, case included.
+        /// </summary>
+        public string confirmText { get; set; }
+        public List<SpareDropdownValues> entityData { get; set; }
+
+        public ObservableCollection<SpareDropdownValues> GridData { get; set; }
+        public bool CanRender { get; set; }
+        public SfButton OkBtn = new SfButton { Content = "Save", IsPrimary = true };
+        public SfButton CancelBtn = new SfButton { Content = "Cancel" };
+        public string Xvalue = "center";
+        public string Yvalue = "center";
+        public bool Checked { get; set; } = true;
+        public string titleHeader = "Alert";
+        public string contentText = "";
+
+
+
+        private int ddParentID { get; set; }
+
+
+
+
+        public async void openDialog(string _titleHeader, string _contentText)
+        {
+            // An empty title falls back to "Alert". A null title is not empty, so it passes
+            // through as null.
+            if (_titleHeader != "")
+            {
+                titleHeader = _titleHeader;
+            }
+            else
+            {
+                titleHeader = "Alert";
+            }
+            if (_contentText != "")
+            {
+                contentText = _contentText;
+            }
+            else
+            {
+                contentText = "";
+            }
+            // confirmText is not reset here, so a word typed in an earlier opening still shows the
+            // proceed button on reopen.
+            await DialogObjLoad.ShowAsync();
+
+        }
+
+        /// <summary>
+        /// Wired to the text box change event to force a re-render, so the proceed button can
+        /// appear or disappear after the bound text updates.
+        /// </summary>
+        public async Task<bool> setChange()
+        {
+
+            this.StateHasChanged();
+            return true;
+        }
+        public async void closeDialog()
+        {
+            await DialogObjLoad.HideAsync();
+        }
+
+        #region Events and Methods
+
+        //position change
+
+        private void OnChangeHandler(ChangeArgs<bool> arg)
+        {
+            // Expects a value whose text holds two space-separated parts. A text with no space
+            // makes the [1] index throw.
+            Xvalue = arg.Value.ToString().Split(' ')[0];
+            Yvalue = arg.Value.ToString().Split(' ')[1];
+            this.StateHasChanged();
+        }
+
+        public async void CloseAlert(MouseEventArgs args)
+        {
+            // On Android and iOS the proceed button is always rendered, so this can fire without
+            // the word being typed.
+            dialogClosed(true);
+            await DialogObjLoad.HideAsync();
+        }
+        public async void CloseCancelAlert(MouseEventArgs args)
+        {
+            // This path is wired to no button in this markup. The close icon hides the dialog
+            // without invoking the callback.
+            dialogClosed(false);
+            await DialogObjLoad.HideAsync();
+        }
+
+
+        #endregion
+        protected override Task OnInitializedAsync()
+        {
+            return base.OnInitializedAsync();
+        }
+
+        protected async override Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender)
+            {
+                ObjectReference = DotNetObjectReference.Create(this);
+                CanRender = true;
+            }
+        }
+
+        public async void DisposeOld()
+        {
+            if (this.ObjectReference != null) { ObjectReference?.Dispose(); }
+        }
+        public async ValueTask DisposeAsync()
+        {
+            // Both dispose paths run the same clearing, and each guard makes a second run
+            // harmless.
+            if (GridData != null) { GridData.Clear(); }
+
+            if (entityData != null) { entityData.Clear(); }
+            toolBarForSpare.Clear();
+            if (this.ObjectReference != null) { ObjectReference?.Dispose(); }
+
+        }
+        public async void Dispose()
+        {
+
+
+            if (GridData != null) { GridData.Clear(); }
+
+            if (entityData != null) { entityData.Clear(); }
+            toolBarForSpare.Clear();
+            if (this.ObjectReference != null) { ObjectReference?.Dispose(); }
+        }
+
+
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Net.Http.Headers;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Configuration;
+using System.Net.Http.Json;
+using mibetix.Administration;
+using mibetix.Global;
+using Syncfusion.Blazor.Data;
+using Syncfusion.Blazor.Grids;
+using mibetix.shared.ModelsEx;
+using mibetix.UIComponents.Extra.ReadOnlys;
+using MatBlazor;
+using mibetix.UIComponents.Dialogs;
+using Syncfusion.Blazor.Navigations;
+using static mibetix.UIComponents.Work.WorkTimeSheetGrid;
+using Syncfusion.Blazor.DropDowns;
+using Syncfusion.Blazor.Calendars;
+using mibetix.shared.ModelsAdmin;
+using mibetix.UIComponents.Work;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsBase;
+using Syncfusion.Blazor.Kanban;
+using Microsoft.AspNetCore.Components.Forms;
+namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
+{
+    /// <summary>
+    /// Plain settable holder with no validation, so nothing keeps GapStartTime before GapEndTime or
+    /// currentVal non-null; code filling or reading it must check those itself.
+    /// </summary>
+    public class gapp
+    {
+        public Day curVisibleDay { get; set; }
+        /// <summary>
+        /// TimeSpan here is a time of day relative to curVisibleDay, not a duration.
+        /// </summary>
+        public TimeSpan GapStartTime { get; set; }
+        public TimeSpan GapEndTime { get; set; }
+        public CalendarUser availableUser { get; set; }
+        public int type { get; set; }
+        public int[] currentVal { get; set; }
+        public int coun { get; set; }
+
+        
+    }
+}
