@@ -136,5 +136,10 @@ namespace mibetix.Global
         public string SubscriptionID = "YOUR_SUBSCRIPTION_ID";
         public string ResourceGroupName = "USServers";
         public string serverName = "dbserver-us";
+
+        /// <summary>
+        /// True when the API is reached over https, read from the ApiDomain address.
+        /// </summary>
+        public static bool IsUsingHttpsProtocol => new GlobalVariable().ApiDomain.StartsWith("https://", StringComparison.OrdinalIgnoreCase);
     }
 }

@@ -1,6 +1,5 @@
 using Blazored.LocalStorage;
 using mibetix.Global;
-using mibetix.Helpers;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
 using System.Net.Http;

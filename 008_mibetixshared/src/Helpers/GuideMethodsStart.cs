@@ -7,12 +7,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
-using mibetix.Services;
 using mibetix.Global;
 using Newtonsoft.Json;
 using System.Net.Http.Json;
-using mibetix.shared.pages;
-using mibetix.shared.layouts;
 using mibetix.shared.ModelsEx;
 using System.Text.Json;
 

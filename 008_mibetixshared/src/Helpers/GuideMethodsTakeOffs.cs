@@ -10,8 +10,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using mibetix.Global;
 using System.Net.Http.Json;
-using mibetix.shared.AIResponses;
-using mibetix.shared.AIRequests;
 using mibetix.shared.ModelsEx;
 namespace mibetix.shared.Helpers
 {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using Aes = System.Security.Cryptography.Aes;
 using System.Text;
 
 namespace mibetix.shared.Helpers

@@ -7,8 +7,6 @@ using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using mibetix.Global;
-using mibetix.shared.Components.Feeds;
-using mibetix.shared.Components.Modals;
 using mibetix.shared.ModelsEx;
 using Microsoft.JSInterop;
 using Blazored.LocalStorage;

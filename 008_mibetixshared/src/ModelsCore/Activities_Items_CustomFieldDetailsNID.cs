@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.CustomFieldTypes;
+using static mibetix.shared.ModelsEx.CustomFieldTypes;
 
 namespace mibetix.shared.ModelsCore;
 
@@ -64,8 +64,8 @@ public class Activities_Items_CustomFieldDetailsNID : INotifyPropertyChanged
         {
             Content = value;
             if (IsLinkable == true)
-                foreach (Activities_Items_CustomFieldDetailsNID field in InverseLinker)
-                    field.FieldContent = value;
+                foreach (Activities_Items_CustomFieldDetailsNID @field in InverseLinker)
+                    @field.FieldContent = value;
             OnPropertyChanged(nameof(FieldContent));
         }
     }
@@ -75,8 +75,8 @@ public class Activities_Items_CustomFieldDetailsNID : INotifyPropertyChanged
         {
             IsChecked = value;
             if (IsLinkable == true)
-                foreach (Activities_Items_CustomFieldDetailsNID field in InverseLinker)
-                    field.FieldIsChecked = value;
+                foreach (Activities_Items_CustomFieldDetailsNID @field in InverseLinker)
+                    @field.FieldIsChecked = value;
             OnPropertyChanged(nameof(FieldIsChecked));
         }
     }
@@ -86,8 +86,8 @@ public class Activities_Items_CustomFieldDetailsNID : INotifyPropertyChanged
         {
             Data = value;
             if (IsLinkable == true)
-                foreach (Activities_Items_CustomFieldDetailsNID field in InverseLinker)
-                    field.Data = value;
+                foreach (Activities_Items_CustomFieldDetailsNID @field in InverseLinker)
+                    @field.Data = value;
             OnPropertyChanged(nameof(FieldData));
         }
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.CustomFieldTypes;
+using static mibetix.shared.ModelsEx.CustomFieldTypes;
 
 namespace mibetix.shared.ModelsCore;
 

@@ -1,5 +1,5 @@
 using System;
-using mibetix.shared.ModelsEx.CustomFieldTypes;
+using static mibetix.shared.ModelsEx.CustomFieldTypes;
 
 namespace mibetix.shared.ModelsCore
 {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Http;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using System.Text.Json;

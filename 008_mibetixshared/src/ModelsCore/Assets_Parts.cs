@@ -173,7 +173,7 @@ namespace mibetix.shared.ModelsCore
 
             // The current time comes from the shared DateTimeProvider, so the result moves as time
             // passes without any field changing.
-            var dateAsset = mibetix.shared.DateTimeProvider.Now;
+            var dateAsset = mibetix.shared.ModelsCore.DateTimeProvider.Now;
             if(PurchaseDate.Value > dateAsset) { return null; }
                 // The number of periods is rounded to the nearest whole number with Math.Round's
                 // default to-even rounding, so 2.5 periods counts as 2. Example: 95 days with a

@@ -1,4 +1,4 @@
-using mibetix.shared.ModelsEx.CustomFieldTypes;
+using static mibetix.shared.ModelsEx.CustomFieldTypes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,14 +1,13 @@
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.Enums;
 using mibetix.shared.Helpers;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
-using mibetix.shared.Services.ModelsYield.Users;
 using mibetix.Tools;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using Color = System.Drawing.Color;
+using Point = System.Drawing.Point;
 using System.Runtime.CompilerServices;
 using System.Text;
 

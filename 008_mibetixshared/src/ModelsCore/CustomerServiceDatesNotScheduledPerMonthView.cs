@@ -1,4 +1,3 @@
-using mibetix.Global.ListingModels;
 
 namespace mibetix.shared.ModelsCore
 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.Misc;
-using mibetix.shared.ModelsCustom;
 using FluentValidation;
 using Newtonsoft.Json;
 

@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.Misc;
-using mibetix.shared.ModelsCustom;
 using FluentValidation;
 using Newtonsoft.Json;
 

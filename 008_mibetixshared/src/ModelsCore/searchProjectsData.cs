@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using System.ComponentModel.DataAnnotations;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.Misc;
-using mibetix.shared.ModelsCustom;
 using FluentValidation;
 
 namespace mibetix.shared.ModelsCore

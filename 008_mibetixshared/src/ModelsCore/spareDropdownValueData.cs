@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using System.ComponentModel.DataAnnotations;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.Misc;
-using mibetix.shared.ModelsCustom;
 using FluentValidation;
 using Newtonsoft.Json;
 

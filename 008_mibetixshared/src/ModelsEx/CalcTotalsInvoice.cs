@@ -4,7 +4,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
 using System.Xml.Serialization;
 using System.Text;
-using mibetix.shared.ModelCoreJoin;
 using System.Text.Json;
 using mibetix.shared.Helpers;
 using System.Net.Http.Json;

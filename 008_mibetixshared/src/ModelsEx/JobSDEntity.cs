@@ -2,6 +2,7 @@ using System.ComponentModel;
 using mibetix.shared.ModelsCore;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using JsonConstructor = Newtonsoft.Json.JsonConstructorAttribute;
 
 namespace mibetix.shared.ModelsEx
 {

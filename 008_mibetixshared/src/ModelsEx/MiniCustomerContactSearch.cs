@@ -1,4 +1,4 @@
-using mibetix.shared.ModelsCore.Customers;
+using static mibetix.shared.ModelsCore.Customers;
 
 namespace mibetix.shared.ModelsEx
 {

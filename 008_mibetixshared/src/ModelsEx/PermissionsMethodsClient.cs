@@ -5,11 +5,9 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
-using mibetix.shared.Dtos;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.Words;
 using mibetix.shared.Extensions;
 
 namespace mibetix.shared.ModelsEx

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using mibetix.shared.ModelsStatic;
 
 namespace mibetix.shared.ModelsEx
 {

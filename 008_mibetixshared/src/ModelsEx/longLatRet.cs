@@ -1,4 +1,3 @@
-using mibetix.shared.ModelsStatic;
 
 namespace mibetix.shared.ModelsEx
 {

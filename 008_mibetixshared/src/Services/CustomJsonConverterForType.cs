@@ -7,7 +7,7 @@ namespace mibetix.shared.Services
     /// <summary>
     /// Writes a Type as its assembly-qualified name and resolves it back by that name.
     /// </summary>
-    public class CustomJsonConverterForType : JsonConverter<Type>
+    public class CustomJsonConverterForType : System.Text.Json.Serialization.JsonConverter<Type>
     {
    
         public override Type Read(ref Utf8JsonReader reader,

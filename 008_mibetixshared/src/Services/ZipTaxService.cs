@@ -1,6 +1,7 @@
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 using mibetix.Global;
 using mibetix.shared.ModelsEx.Tax;
 using System.Net.Http.Headers;

@@ -4,7 +4,7 @@ namespace mibetix.shared.ModelsEx.BingGeocode;
 /// <summary>
 /// Map pin. Null coordinates mean no position is set.
 /// </summary>
-[UseNotifyPropertyChangedForAllMembers]
+[AddINotifyPropertyChangedInterface]
 public class PinLocation
 {
     public double? Latitude { get; set; }

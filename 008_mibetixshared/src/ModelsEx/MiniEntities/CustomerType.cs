@@ -5,7 +5,7 @@ namespace mibetix.shared.ModelsEx.MiniEntities;
 /// <summary>
 /// The Fody attribute adds change notification to every property.
 /// </summary>
-[UseNotifyPropertyChangedForAllMembers]
+[AddINotifyPropertyChangedInterface]
 public class CustomerTypeL
 {
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 
 namespace mibetix.shared.ModelsEx.MiniEntities;
 
-[UseNotifyPropertyChangedForAllMembers]
+[AddINotifyPropertyChangedInterface]
 public class StockTypeL
 {
     public int? ID { get; set; }

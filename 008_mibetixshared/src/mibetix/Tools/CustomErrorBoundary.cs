@@ -91,7 +91,7 @@ namespace mibetix.Tools
         private async Task<bool> SendErrorEmail(string username, string password, EmailDetails emailObject, string? replyTo = null, string? fromEmail = null, string? toEmail = null)
         {
 
-            await Helpers.EmailerService.SendAsync(fromEmail,
+            await EmailerService.SendAsync(fromEmail,
                                 emailObject.Subject,
                                 toEmail,
                                 emailObject.Body, "Error Reporting");

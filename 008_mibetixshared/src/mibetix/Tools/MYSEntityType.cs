@@ -1,7 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.Misc;
-using mibetix.shared.ModelsCustom;
 using FluentValidation;
 using Newtonsoft.Json;
 

@@ -3,7 +3,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using FluentValidation;
-using mibetix.shared.Data.Data;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 

@@ -30,7 +30,7 @@ namespace mibetix.shared.ModelsEx.ModelsParAuth.CompanyNotification.Validators
 	/// </summary>
 	public class CompanyNotificationModelValidator : AbstractValidator<mibetix.shared.ModelsAuthCore.Companies_Notifications>, IDisposable, IAsyncDisposable
 	{
-		private readonly mibetix.shared.HttpService httpService;
+		private readonly mibetix.shared.ModelsEx.HttpService httpService;
 		private readonly System.Net.Http.HttpClient _httpClient;
 
 
@@ -44,7 +44,7 @@ namespace mibetix.shared.ModelsEx.ModelsParAuth.CompanyNotification.Validators
 		/// Unlike the other validators, this one takes no IServiceProvider. The flag still means
 		/// only the first instance runs setRules.
 		/// </summary>
-		public CompanyNotificationModelValidator(mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+		public CompanyNotificationModelValidator(mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;

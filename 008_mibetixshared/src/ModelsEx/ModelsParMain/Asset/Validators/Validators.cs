@@ -28,7 +28,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 	/// </summary>
 	public class AssetsLocationModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Assets_LocationHistory>, IDisposable, IAsyncDisposable
 	{
-		private readonly mibetix.shared.HttpService httpService;
+		private readonly mibetix.shared.ModelsEx.HttpService httpService;
 		private readonly System.Net.Http.HttpClient _httpClient;
 
 
@@ -42,7 +42,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		/// The static flag is set before fetching, so only the first instance in the process
 		/// registers rules.
 		/// </summary>
-		public AssetsLocationModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+		public AssetsLocationModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
@@ -108,7 +108,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 	/// </summary>
 	public class AssetsModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Assets>, IDisposable, IAsyncDisposable
 	{
-		private readonly mibetix.shared.HttpService httpService;
+		private readonly mibetix.shared.ModelsEx.HttpService httpService;
 		private readonly System.Net.Http.HttpClient _httpClient;
 
 
@@ -122,7 +122,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		/// Only the first instance per process runs setRules, because the flag is set before the
 		/// fetch.
 		/// </summary>
-		public AssetsModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+		public AssetsModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
@@ -183,7 +183,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 	/// </summary>
 	public class AssetsSubTypesModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Assets_SubTypes>, IDisposable, IAsyncDisposable
 	{
-		private readonly mibetix.shared.HttpService httpService;
+		private readonly mibetix.shared.ModelsEx.HttpService httpService;
 		private readonly System.Net.Http.HttpClient _httpClient;
 
 
@@ -197,7 +197,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		/// Only the first instance per process runs setRules, because the flag is set before the
 		/// fetch.
 		/// </summary>
-		public AssetsSubTypesModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+		public AssetsSubTypesModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
@@ -256,7 +256,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 	/// </summary>
 	public class AssetsTypesModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Assets_Types>, IDisposable, IAsyncDisposable
 	{
-		private readonly mibetix.shared.HttpService httpService;
+		private readonly mibetix.shared.ModelsEx.HttpService httpService;
 		private readonly System.Net.Http.HttpClient _httpClient;
 
 
@@ -270,7 +270,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		/// Only the first instance per process runs setRules, because the flag is set before the
 		/// fetch.
 		/// </summary>
-		public AssetsTypesModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+		public AssetsTypesModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;

@@ -29,7 +29,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 	/// </summary>
 	public class ContactsModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Customers_Contacts>, IDisposable, IAsyncDisposable
 	{
-		private readonly mibetix.shared.HttpService httpService;
+		private readonly mibetix.shared.ModelsEx.HttpService httpService;
 		private readonly System.Net.Http.HttpClient _httpClient;
 
 
@@ -43,7 +43,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 		/// The static flag is set before the rules are fetched, so only the first validator built
 		/// in the process runs setRules; later instances skip it.
 		/// </summary>
-		public ContactsModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+		public ContactsModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;

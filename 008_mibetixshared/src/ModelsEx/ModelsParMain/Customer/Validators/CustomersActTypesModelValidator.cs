@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using Microsoft.AspNetCore.Http;
 using FluentValidation;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsExtended;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;

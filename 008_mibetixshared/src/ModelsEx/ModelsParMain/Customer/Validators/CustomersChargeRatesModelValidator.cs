@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using FluentValidation;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsExtended;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;

@@ -28,7 +28,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
     /// </summary>
     public class ChangeOrdersModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Change_Orders>, IDisposable, IAsyncDisposable
     {
-        private readonly mibetix.shared.HttpService httpService;
+        private readonly mibetix.shared.ModelsEx.HttpService httpService;
         private readonly System.Net.Http.HttpClient _httpClient;
         private readonly IHttpContextAccessor _httpContextAccessor;
 
@@ -43,7 +43,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
         /// Only the first construction sets loadedPropsOrders and starts setRules; later instances
         /// add no rules.
         /// </summary>
-        public ChangeOrdersModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+        public ChangeOrdersModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
         {
             this._httpClient = httpClient;
             this.httpService = _httpService;
@@ -111,7 +111,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
     /// </summary>
     public class InvoicesModelValidator : AbstractValidator<mibetix.shared.ModelsCore.Sales_Invoices>, IDisposable, IAsyncDisposable
     {
-        private readonly mibetix.shared.HttpService httpService;
+        private readonly mibetix.shared.ModelsEx.HttpService httpService;
         private readonly System.Net.Http.HttpClient _httpClient;
         private readonly IHttpContextAccessor _httpContextAccessor;
 
@@ -122,7 +122,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
         public async void Dispose()
         {
         }
-        public InvoicesModelValidator(IServiceProvider SP, mibetix.shared.HttpService _httpService, System.Net.Http.HttpClient httpClient)
+        public InvoicesModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
         {
             this._httpClient = httpClient;
             this.httpService = _httpService;

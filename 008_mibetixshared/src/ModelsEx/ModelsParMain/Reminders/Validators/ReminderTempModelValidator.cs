@@ -2,7 +2,6 @@ using FluentValidation;
 using Microsoft.AspNetCore.Http;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsEx.ModelsParMain.PreventiveMaintenance;
 
 namespace mibetix.shared.ModelsEx.ModelsParMain.Reminders.Validators
 {

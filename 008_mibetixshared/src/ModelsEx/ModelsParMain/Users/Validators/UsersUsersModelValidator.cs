@@ -13,7 +13,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.Words;
 using mibetix.shared.ModelsEx.ModelsParMain.Users;
 
 namespace mibetix.shared.ModelsEx.ModelsParMain.Users.Validators

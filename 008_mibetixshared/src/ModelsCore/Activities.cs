@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+
+namespace mibetix.shared.ModelsCore
+{
+    /// <summary>
+    /// A job: the customer and site it is for, its own address and contact when ManualAddress is
+    /// set, and the project it belongs to. Its visits are Activities_Items.
+    /// </summary>
+    public partial class Activities
+    {
+        public Nullable<int> ProjectID { get; set; }
+        public Nullable<bool> ManualAddress { get; set; }
+        public string ActivityPostalName { get; set; }
+        public string ActivityAddress1 { get; set; }
+        public string ActivityAddress2 { get; set; }
+        public string ActivityAddress3 { get; set; }
+        public string ActivityAddress4 { get; set; }
+        public string ActivityCity { get; set; }
+        public string ActivityState { get; set; }
+        public string ActivityPostcode { get; set; }
+        public string ActivityCountry { get; set; }
+        public string ActivityContact { get; set; }
+        public string ActivityContactTel { get; set; }
+        public string ActivityContactEmail { get; set; }
+        public string CustomerContactTel { get; set; }
+        public string CustomerContactEmail { get; set; }
+
+        /// <summary>
+        /// The customer the job is for, as chosen on the job (set apart from the navigations).
+        /// </summary>
+        public Customers JobCustomer { get; set; }
+
+        /// <summary>
+        /// Where the job is done: the site, or the customer itself when the job has no site.
+        /// </summary>
+        public Customers JobSite { get; set; }
+
+        public virtual Customers CustomerCrefNavigation { get; set; }
+        public virtual Customers ClientCrefNavigation { get; set; }
+        public virtual Customers_Contacts CustomerContact { get; set; }
+        public virtual Projects Project { get; set; }
+    }
+}

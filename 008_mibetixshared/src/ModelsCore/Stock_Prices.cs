@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+
+namespace mibetix.shared.ModelsCore
+{
+    /// <summary>
+    /// A selling price of a stock item on one price band: either a fixed Price or, with UseMarkup,
+    /// a JobMarkup percent on the item's cost.
+    /// </summary>
+    public partial class Stock_Prices
+    {
+        public Int64 StockPriceID { get; set; }
+        public decimal Price { get; set; }
+        public Nullable<bool> UseMarkup { get; set; }
+        public Nullable<decimal> JobMarkup { get; set; }
+
+        /// <summary>
+        /// The selling price for the given stock item. A markup on the price band comes first, then
+        /// a markup on this price, each as cost plus that percent of cost (cost 50 at 20 gives 60);
+        /// otherwise the fixed Price.
+        /// </summary>
+        public Nullable<decimal> GetSellingPrice(Stock stock)
+        {
+            if (this.PriceBandIDRefNavigation != null && this.PriceBandIDRefNavigation.UseMarkup == true && this.PriceBandIDRefNavigation.JobMarkup != null)
+            {
+                return stock.Cost2 + stock.Cost2 * this.PriceBandIDRefNavigation.JobMarkup / 100;
+            }
+            if (this.UseMarkup == true && this.JobMarkup != null)
+            {
+                return stock.Cost2 + stock.Cost2 * this.JobMarkup / 100;
+            }
+            return this.Price;
+        }
+
+        public virtual PriceBands PriceBandIDRefNavigation { get; set; }
+    }
+}
