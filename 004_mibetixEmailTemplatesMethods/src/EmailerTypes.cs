@@ -15,6 +15,10 @@ namespace mibetix.EmailTemplatesMethods
         SubmittedSub,
         ReopenedSub,
         AcceptedClientSub,
-        DeclinedClientSub
+        DeclinedClientSub,
+        // The quote document itself: MasterBasic's default emailType.
+        Quote,
+        // AcceptSubs' name for AcceptedSub: "has accepted your quote request" (AcceptSubsForSub shows AcceptedSub so).
+        NewSubSubmit = AcceptedSub
     }
 }

@@ -16,7 +16,6 @@ namespace mibetix.PDFQuoteTemplates
 
     using mibetix.PDFQuoteTemplates.Basic;
     using mibetix.PDFQuoteTemplates.Basic.ItemsTable;
-    using mibetix.PDFQuoteTemplates.Invoice;
     using mibetix.shared.ModelsAuthCore;
     using mibetix.shared.ModelsCore;
     using mibetix.shared.ModelsEx;

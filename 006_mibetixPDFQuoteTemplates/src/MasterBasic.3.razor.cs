@@ -10,14 +10,10 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
-using mibetix.BlazorPDF;
-using mibetix.rendarix.PDFDocument;
-using mibetix.globalservice;
 using mibetix.PDFQuoteTemplates.Basic;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.utils;
 
 namespace mibetix.PDFQuoteTemplates;
 

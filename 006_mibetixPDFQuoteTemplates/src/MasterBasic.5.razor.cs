@@ -4,8 +4,6 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Collections.ObjectModel;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsComposite;
-using mibetix.Global.Components;
 using mibetix.shared;
 using mibetix.shared.Services;
 

@@ -10,12 +10,9 @@ using System.Web;
 
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsDTO;
 using System.Collections.ObjectModel;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using mibetix.BaseComponents;
-using mibetix.Global.Configuration;
 
 
 namespace mibetix.PDFQuoteTemplates;

@@ -12,7 +12,8 @@ using Microsoft.AspNetCore.Components;
 using mibetix.shared.ModelsEx;
 using mibetix.PDFQuoteTemplates.Basic;
 using mibetix.PDFQuoteTemplates.Basic.ItemsTable;
-using mibetix.ExportTemplate;
+using DescriptionPage = mibetix.PDFTemplates.Basic.DescriptionPage;
+using DescriptionFooterPage = mibetix.PDFTemplates.Basic.DescriptionFooterPage;
 
 namespace mibetix.PDFQuoteTemplates
 {

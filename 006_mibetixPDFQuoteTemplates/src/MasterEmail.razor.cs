@@ -18,6 +18,7 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsAuthCore;
+using EmailLogoPrisaTo = mibetix.PDFQuoteTemplates.Basic.LogoPrisaTo;
 
 namespace mibetix.PDFQuoteTemplates
 {

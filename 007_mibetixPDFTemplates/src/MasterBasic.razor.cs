@@ -12,9 +12,7 @@ using mibetix.PDFTemplates.Basic.ItemsTable;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Responses;
-using mibetix.shared.Responses.NavigationTabs;
-using mibetix.shared.Responses.TabActivities;
+using CoverPage = mibetix.PDFQuoteTemplates.Basic.CoverPage;
 
 namespace mibetix.PDFTemplates
 {

@@ -10,6 +10,9 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx;
 using mibetix.PDFTemplates.Email;
 using mibetix.PDFTemplates.Email.ItemsTable;
+using EmailLetterPage = mibetix.PDFQuoteTemplates.Email.EmailLetterPage;
+using EmailPageBreakPage = mibetix.PDFQuoteTemplates.Email.EmailPageBreakPage;
+using EmailLogoPrisaTo = mibetix.PDFQuoteTemplates.Basic.LogoPrisaTo;
 namespace mibetix.PDFTemplates
 {
     [Route("/PDFTemplates/MasterEmail")]

@@ -6,7 +6,7 @@ namespace mibetix.PDFTemplates
     /// <summary>
     /// _Imports represents the shared imports component.
     /// </summary>
-    public partial class _Imports : ComponentBase
+    public partial class _Imports
     {
     }
 }

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using mibetix.PDFQuoteTemplates.Data;
 using mibetix.shared;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;

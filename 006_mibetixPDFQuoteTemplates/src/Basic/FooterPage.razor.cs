@@ -1,18 +1,14 @@
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCoreNet8_0;
 using mibetix.shared.ModelsEx;
-using mibetix.SOO;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using static System.Net.Mime.MediaTypeNames;
-using static mibetix.SOO.Models.LoggerInterfaceHub;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System;
 using System.Net.Http.Json;
-using mibetix.shared.Repositories;
 
 namespace mibetix.PDFQuoteTemplates.Basic
 {

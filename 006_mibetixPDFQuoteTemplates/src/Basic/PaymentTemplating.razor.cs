@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using QuoteandTemplates;
 using mibetix.shared.ModelsEx;
 
 namespace mibetix.PDFQuoteTemplates.Basic

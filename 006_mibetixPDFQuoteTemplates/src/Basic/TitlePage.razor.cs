@@ -1,7 +1,5 @@
-using mibetix.shared.DTOEx;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ViewModels;
 using mibetix.shared.Helpers;
 using Microsoft.AspNetCore.Components;
 using System.Drawing;

@@ -1,7 +1,5 @@
-using mibetix.shared.DTOEx;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ViewModels;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;

@@ -5,15 +5,12 @@ using Microsoft.JSInterop;
 using System.Net.Http;
 using System;
 using mibetix;
-using mibetix.Data;
 using mibetix.shared;
 using mibetix.shared.ModelsEx;
 using System.Threading.Tasks;
-using mibetix.Helpers;
 using System.IO;
 using System.Drawing;
 using mibetix.shared.Helpers;
-using static mibetix.Global.js;
 
 namespace mibetix.PDFTemplates.Basic
 {

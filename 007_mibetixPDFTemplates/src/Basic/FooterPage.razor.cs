@@ -9,12 +9,9 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 using Microsoft.JSInterop;
 
-using mibetix.shared.Global;
 using mibetix.shared.Helpers;
-using mibetix.shared.Interfaces.Services;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Pdf;
 
 
 

@@ -2,14 +2,8 @@ using Microsoft.JSInterop;
 using mibetix.PDFTemplates.Basic;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using static mibetix.shared.DataObject.DataObjectConstants;
-using mibetix.shared.DataObject;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Timecard.Helpers;
-using static mibetix.Global.Global;
-using static mibetix.Global.ApplicationManager.ApplicationManagerConstants;
-using mibetix.Global.Telerik;
 
 namespace mibetix.PDFTemplates.Basic
 {

@@ -2,9 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using System.Text.Json;
-using mibetix.shared.Enums;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.Base;
 using mibetix.shared.ModelsEx;
 
 namespace mibetix.PDFTemplates.Email

@@ -3,11 +3,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using System.Drawing;
 using System.Text.Json;
-using mibetix.shared.Enums;
-using mibetix.PDFTemplates.shared.Body;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.Base;
 using mibetix.shared.ModelsEx;
 
 namespace mibetix.PDFTemplates.Email

@@ -1,11 +1,9 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using System.Threading.Tasks;
-using static mibetix.PDFQuoteTemplates.Basic.ItemsTable.EstimateItems;
 using Microsoft.JSInterop;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using static mibetix.PDFQuoteTemplates.Basic.Miscellaneous.Header;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -1,5 +1,3 @@
-using Features.Shared;
-using Global;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
@@ -7,7 +5,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.BusinessLayer;
 
 
 namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable

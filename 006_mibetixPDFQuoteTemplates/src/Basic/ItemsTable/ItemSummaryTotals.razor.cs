@@ -3,10 +3,8 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.JSInterop;
 using System.Dynamic;
 using System.Text.Json;
-using mibetix.shared.ModelsAccounting;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Utils;
 using Activities_Items = mibetix.shared.ModelsCore.Activities_Items;
 
 namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable;

@@ -6,12 +6,8 @@ using System.Drawing;
 using System.Text.Json;
 using System.Threading.Tasks;
 using mibetix.shared;
-using mibetix.shared.Default;
 using mibetix.shared.Helpers;
-using mibetix.shared.Helpers.JobHandling;
-using mibetix.shared.Helpers.Xero;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsDefault;
 using mibetix.shared.ModelsEx;
 using Size = System.Drawing.Size;
 

@@ -6,14 +6,9 @@ using System.Text.Json.Nodes;
 using System.Text.Json;
 using System.Threading.Tasks;
 using mibetix.shared;
-using mibetix.shared.Default;
 using mibetix.shared.Helpers;
-using mibetix.shared.Helpers.JobHandling;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsDefault;
-using mibetix.shared.Helpers.Db;
-using mibetix.shared.Helpers.Xero;
 
 namespace mibetix.PDFQuoteTemplates.Email.ItemsTable
 {

@@ -6,6 +6,7 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using mibetix.Global;
 using mibetix.shared.ModelsCore;
+using ItemEstimateItem = mibetix.PDFQuoteTemplates.Basic.ItemsTable.ItemEstimateItem;
 
 namespace mibetix.PDFTemplates.Basic.ItemsTable
 {

@@ -2,6 +2,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
+using ItemEstimateItem = mibetix.PDFQuoteTemplates.Basic.ItemsTable.ItemEstimateItem;
+using ItemHeader = mibetix.PDFQuoteTemplates.Basic.ItemsTable.ItemHeader;
 
 namespace mibetix.PDFTemplates.Basic.ItemsTable;
 

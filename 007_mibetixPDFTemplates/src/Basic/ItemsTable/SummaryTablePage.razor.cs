@@ -7,6 +7,7 @@ using mibetix.Global;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
+using ItemEstimateSummaryItem = mibetix.PDFQuoteTemplates.Basic.ItemsTable.ItemEstimateSummaryItem;
 
 namespace mibetix.PDFTemplates.Basic.ItemsTable
 {
