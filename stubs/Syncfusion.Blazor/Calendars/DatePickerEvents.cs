@@ -1,0 +1,6 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+
+namespace Syncfusion.Blazor.Calendars
+{
+    public class DatePickerEvents<TValue> : PickerEvents<TValue> { }
+}

@@ -1,0 +1,218 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Syncfusion.Blazor.Data;
+using Syncfusion.Blazor.Inputs;
+using Syncfusion.Blazor.Internal;
+
+namespace Syncfusion.Blazor.DropDowns
+{
+    /// <summary>
+    /// What the drop-downs share: a DataSource shown through the Fields mapping (Text/Value), a bound Value, a pop-up
+    /// list that can be filtered (by typing, or by a Filtering handler through FilterAsync), item/header/empty templates.
+    /// </summary>
+    public abstract class DropDownBase<TValue, TItem> : SfBaseComponent, IDropDownHost
+    {
+        protected ElementReference InputElement;
+        protected bool PopupOpen;
+        protected bool Spinning;
+        protected string FilterText;
+        private IEnumerable<TItem> filtered;
+
+        [Parameter] public IEnumerable<TItem> DataSource { get; set; }
+        [Parameter] public TValue Value { get; set; }
+        [Parameter] public EventCallback<TValue> ValueChanged { get; set; }
+        [Parameter] public Expression<Func<TValue>> ValueExpression { get; set; }
+        [Parameter] public string ID { get; set; }
+        [Parameter] public string Placeholder { get; set; }
+        [Parameter] public FloatLabelType FloatLabelType { get; set; } = FloatLabelType.Never;
+        [Parameter] public string CssClass { get; set; }
+        [Parameter] public bool Enabled { get; set; } = true;
+        [Parameter] public bool Readonly { get; set; }
+        [Parameter] public bool ShowClearButton { get; set; }
+        [Parameter] public string Width { get; set; } = "100%";
+        [Parameter] public string PopupHeight { get; set; } = "300px";
+        [Parameter] public bool AllowFiltering { get; set; }
+        [Parameter] public string FilterBarPlaceholder { get; set; }
+        [Parameter] public FilterType FilterType { get; set; } = FilterType.StartsWith;
+        [Parameter] public bool EnableVirtualization { get; set; }
+        [Parameter] public RenderFragment ChildContent { get; set; }
+
+        protected FieldSettingsBase Fields { get; private set; }
+        protected TemplatesBase<TItem> Templates { get; private set; }
+        protected object Events { get; private set; }
+
+        public void Attach(object part)
+        {
+            bool first = false;
+            switch (part)
+            {
+                case FieldSettingsBase f: first = Fields == null; Fields = f; break;
+                case TemplatesBase<TItem> t: first = Templates == null; Templates = t; break;
+                default: first = Events == null; Events = part; break;
+            }
+            if (first) _ = RefreshAsync();
+        }
+
+        /// <summary>The text an item shows: its Fields.Text property, or the item itself for plain values.</summary>
+        protected string TextOf(TItem item) => SfHelpers.Text(SfHelpers.Read(item, Fields?.Text ?? Fields?.Value));
+
+        /// <summary>The value an item gives: its Fields.Value property, or the item itself for plain values.</summary>
+        protected object ValueOf(TItem item) => SfHelpers.Read(item, Fields?.Value ?? Fields?.Text);
+
+        protected bool Matches(TItem item, string text)
+        {
+            if (string.IsNullOrEmpty(text)) return true;
+            var t = TextOf(item);
+            return FilterType == FilterType.Contains
+                ? t.Contains(text, StringComparison.OrdinalIgnoreCase)
+                : t.StartsWith(text, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The items the list shows: the data from FilterAsync, else the DataSource through the typed filter.</summary>
+        protected IEnumerable<TItem> Items()
+        {
+            if (filtered != null) return filtered;
+            return (DataSource ?? Enumerable.Empty<TItem>()).Where(i => Matches(i, FilterText));
+        }
+
+        protected TItem ItemOf(object value) => (DataSource ?? Enumerable.Empty<TItem>()).FirstOrDefault(i => SfHelpers.Same(ValueOf(i), value));
+
+        /// <summary>Shows the given items (through the query, if any) in place of the DataSource until the filter text changes or the data is refreshed.</summary>
+        public Task FilterAsync(IEnumerable<TItem> dataSource, Query query = null, FieldSettingsBase fields = null)
+        {
+            if (fields != null) Fields = fields;
+            var data = dataSource ?? Enumerable.Empty<TItem>();
+            filtered = (query != null ? query.Execute(data) : data).ToList();
+            return RefreshAsync();
+        }
+
+        /// <summary>Drops any FilterAsync list and filter text and shows the DataSource again.</summary>
+        public Task RefreshDataAsync()
+        {
+            filtered = null;
+            FilterText = null;
+            return RefreshAsync();
+        }
+
+        public Task ShowPopup() => OpenPopup();
+        public Task ShowPopupAsync() => OpenPopup();
+        public Task HidePopup() => ClosePopup();
+        public Task HidePopupAsync() => ClosePopup();
+
+        public Task ShowSpinner() { Spinning = true; return RefreshAsync(); }
+        public Task HideSpinner() { Spinning = false; return RefreshAsync(); }
+        public Task ShowSpinnerAsync() => ShowSpinner();
+        public Task HideSpinnerAsync() => HideSpinner();
+
+        public ValueTask FocusAsync() => InputElement.FocusAsync();
+
+        protected virtual async Task OpenPopup()
+        {
+            if (PopupOpen || !Enabled || Readonly) return;
+            PopupOpen = true;
+            await RefreshAsync();
+        }
+
+        protected virtual async Task ClosePopup()
+        {
+            if (!PopupOpen) return;
+            PopupOpen = false;
+            FilterText = null;
+            filtered = null;
+            await RefreshAsync();
+        }
+
+        /// <summary>New filter text: a Filtering handler may take over (PreventDefaultAction + FilterAsync), else the list filters itself.</summary>
+        protected async Task Filter(string text, EventCallback<FilteringEventArgs> filtering)
+        {
+            FilterText = text;
+            filtered = null;
+            var args = new FilteringEventArgs { Text = text };
+            await filtering.InvokeAsync(args);
+            if (args.Cancel) FilterText = null;
+        }
+
+        protected async Task SetValue(TValue value)
+        {
+            Value = value;
+            await ValueChanged.InvokeAsync(value);
+        }
+
+        protected void OpenWrapper(RenderTreeBuilder b, string css)
+        {
+            b.OpenElement(0, "div");
+            b.AddMultipleAttributes(1, SfHelpers.Splat(UnmatchedAttributes, "onclick"));
+            b.AddAttribute(2, "class", SfHelpers.Css("e-ddl e-input-group", css, Enabled ? null : "e-disabled", PopupOpen ? "e-popup-expand" : null, CssClass));
+            b.AddAttribute(3, "style", $"position:relative;display:inline-block;width:{Width};");
+            if (FloatLabelType != FloatLabelType.Never && !string.IsNullOrEmpty(Placeholder))
+            {
+                b.OpenElement(4, "label");
+                b.AddAttribute(5, "class", "e-float-text");
+                b.AddContent(6, Placeholder);
+                b.CloseElement();
+            }
+            b.OpenComponent<CascadingValue<IDropDownHost>>(7);
+            b.AddAttribute(8, "Value", this);
+            b.AddAttribute(9, "IsFixed", true);
+            b.AddAttribute(10, "ChildContent", ChildContent);
+            b.CloseComponent();
+        }
+
+        /// <summary>The pop-up: header, filter box (when asked), the items (or the empty template) drawn by drawItem.</summary>
+        protected void Popup(RenderTreeBuilder b, int seq, bool filterBox, EventCallback<FilteringEventArgs> filtering, Action<RenderTreeBuilder, TItem> drawItem)
+        {
+            if (!PopupOpen) return;
+            b.OpenRegion(seq);
+            b.OpenElement(0, "div");
+            b.AddAttribute(1, "class", "e-popup e-ddl e-popup-open");
+            b.AddAttribute(2, "style", $"position:absolute;left:0;right:0;z-index:1000;background:#fff;max-height:{PopupHeight};overflow:auto;");
+            if (Templates?.HeaderTemplate != null) b.AddContent(3, Templates.HeaderTemplate);
+            if (filterBox)
+            {
+                b.OpenElement(4, "input");
+                b.AddAttribute(5, "class", "e-input-filter");
+                b.AddAttribute(6, "placeholder", FilterBarPlaceholder);
+                b.AddAttribute(7, "value", FilterText);
+                b.AddAttribute(8, "oninput", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => Filter(e.Value?.ToString(), filtering)));
+                b.CloseElement();
+            }
+            if (Spinning)
+            {
+                b.OpenElement(9, "div");
+                b.AddAttribute(10, "class", "e-spinner-pane e-spin-show");
+                b.CloseElement();
+            }
+            var items = Items().ToList();
+            if (items.Count == 0)
+            {
+                b.OpenElement(11, "div");
+                b.AddAttribute(12, "class", "e-list-nodata");
+                if (Templates?.NoRecordsTemplate != null) b.AddContent(13, Templates.NoRecordsTemplate);
+                else b.AddContent(14, "No records found");
+                b.CloseElement();
+            }
+            else
+            {
+                b.OpenElement(15, "ul");
+                b.AddAttribute(16, "class", "e-list-parent e-ul");
+                foreach (var item in items) drawItem(b, item);
+                b.CloseElement();
+            }
+            b.CloseElement();
+            b.CloseRegion();
+        }
+
+        /// <summary>An item's content: its template, or its text.</summary>
+        protected void ItemContent(RenderTreeBuilder b, int seq, TItem item)
+        {
+            if (Templates?.ItemTemplate != null) b.AddContent(seq, Templates.ItemTemplate, item);
+            else b.AddContent(seq + 1, TextOf(item));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+namespace Syncfusion.Blazor.Navigations
+{
+    /// <summary>The sidebar opened.</summary>
+    public class EventArgs
+    {
+    }
+}

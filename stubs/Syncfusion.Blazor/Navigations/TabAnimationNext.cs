@@ -1,0 +1,11 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using Microsoft.AspNetCore.Components;
+
+namespace Syncfusion.Blazor.Navigations
+{
+    /// <summary>The effect a tab's content enters with when a later tab is selected. Drawn as plain HTML, the content simply shows (the page's settings are kept).</summary>
+    public class TabAnimationNext : ComponentBase
+    {
+        [Parameter] public AnimationEffect Effect { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Syncfusion.Blazor.Navigations
+{
+    /// <summary>Holds a toolbar's items.</summary>
+    public class ToolbarItems : ComponentBase
+    {
+        [Parameter] public RenderFragment ChildContent { get; set; }
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent);
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Syncfusion.Blazor.Popups
+{
+    /// <summary>The header, content and footer of a dialog, rendered in that order inside it.</summary>
+    public class DialogTemplates : ComponentBase
+    {
+        [Parameter] public RenderFragment Header { get; set; }
+        [Parameter] public RenderFragment Content { get; set; }
+        [Parameter] public RenderFragment FooterTemplate { get; set; }
+
+        protected override void BuildRenderTree(RenderTreeBuilder b)
+        {
+            Part(b, 0, "e-dlg-header-content", "order:0;", Header);
+            Part(b, 1, "e-dlg-content", "order:1;overflow:auto;flex:1;", Content);
+            Part(b, 2, "e-footer-content", "order:2;", FooterTemplate);
+        }
+
+        internal static void Part(RenderTreeBuilder b, int seq, string css, string style, RenderFragment fragment)
+        {
+            if (fragment == null) return;
+            b.OpenRegion(seq);
+            b.OpenElement(0, "div");
+            b.AddAttribute(1, "class", css);
+            b.AddAttribute(2, "style", style);
+            b.AddContent(3, fragment);
+            b.CloseElement();
+            b.CloseRegion();
+        }
+    }
+}

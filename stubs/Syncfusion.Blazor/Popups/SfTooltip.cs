@@ -1,0 +1,142 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Syncfusion.Blazor.Internal;
+
+namespace Syncfusion.Blazor.Popups
+{
+    /// <summary>
+    /// Wraps its child content and shows Content (or TooltipTemplates.Content) in a pop-up when the content is
+    /// hovered, clicked or focused (OpensOn), or when OpenAsync is called; it closes on leaving (after CloseDelay)
+    /// unless IsSticky, or on CloseAsync. OnOpen can cancel the opening.
+    /// </summary>
+    public class SfTooltip : SfBaseComponent
+    {
+        private bool open;
+        private CancellationTokenSource closing;
+
+        [Parameter] public string ID { get; set; }
+        [Parameter] public string Target { get; set; }
+        [Parameter] public string Content { get; set; }
+        [Parameter] public RenderFragment ChildContent { get; set; }
+        [Parameter] public string CssClass { get; set; }
+        [Parameter] public string Width { get; set; } = "auto";
+        [Parameter] public string Height { get; set; } = "auto";
+        [Parameter] public bool IsSticky { get; set; }
+        [Parameter] public bool MouseTrail { get; set; }
+        [Parameter] public double OffsetY { get; set; }
+        [Parameter] public string OpensOn { get; set; } = "Auto";
+        [Parameter] public Position Position { get; set; } = Position.TopCenter;
+        [Parameter] public bool WindowCollision { get; set; }
+        [Parameter] public double CloseDelay { get; set; }
+        [Parameter] public string Container { get; set; }
+        [Parameter] public AnimationModel Animation { get; set; }
+        [Parameter] public EventCallback<TooltipEventArgs> OnOpen { get; set; }
+        [Parameter] public EventCallback<TooltipEventArgs> Opened { get; set; }
+        [Parameter] public EventCallback<TooltipEventArgs> OnRender { get; set; }
+        [Parameter] public EventCallback<TooltipEventArgs> OnCollision { get; set; }
+
+        internal TooltipTemplates Templates { get; set; }
+        internal void Changed() => _ = RefreshAsync();
+
+        private bool Opens(string how) => OpensOn == null || OpensOn == "Auto" ? how is "Hover" or "Focus" : OpensOn.Contains(how);
+
+        /// <summary>Opens the tooltip (the element argument is the content it wraps).</summary>
+        public async Task OpenAsync(ElementReference? element = null, TooltipAnimationSettings animation = null)
+        {
+            closing?.Cancel();
+            if (open) return;
+            var args = new TooltipEventArgs { Type = "open" };
+            await OnRender.InvokeAsync(args);
+            await OnOpen.InvokeAsync(args);
+            if (args.Cancel) return;
+            open = true;
+            await RefreshAsync();
+            await Opened.InvokeAsync(new TooltipEventArgs { Type = "opened" });
+        }
+
+        /// <summary>Closes the tooltip.</summary>
+        public async Task CloseAsync(TooltipAnimationSettings animation = null)
+        {
+            closing?.Cancel();
+            if (!open) return;
+            open = false;
+            await RefreshAsync();
+        }
+
+        /// <summary>Re-renders the tooltip with its current content.</summary>
+        public Task RefreshAsync() => base.RefreshAsync();
+
+        /// <summary>The tooltip stands by its content through CSS, so placing it again is a re-render.</summary>
+        public Task RefreshPositionAsync() => base.RefreshAsync();
+
+        private async Task Leave()
+        {
+            if (IsSticky || !open) return;
+            closing?.Cancel();
+            closing = new CancellationTokenSource();
+            var token = closing.Token;
+            try { if (CloseDelay > 0) await Task.Delay((int)CloseDelay, token); } catch (TaskCanceledException) { return; }
+            if (!token.IsCancellationRequested) await CloseAsync();
+        }
+
+        public override void Dispose()
+        {
+            closing?.Cancel();
+            base.Dispose();
+        }
+
+        protected override void BuildRenderTree(RenderTreeBuilder b)
+        {
+            b.OpenElement(0, "div");
+            b.AddMultipleAttributes(1, UnmatchedAttributes);
+            if (ID != null) b.AddAttribute(2, "id", ID);
+            b.AddAttribute(3, "class", "e-tooltip");
+            b.AddAttribute(4, "style", "position:relative;display:inline-block;width:100%;");
+            if (Opens("Hover"))
+            {
+                b.AddAttribute(5, "onmouseenter", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenAsync()));
+                b.AddAttribute(6, "onmouseleave", EventCallback.Factory.Create<MouseEventArgs>(this, Leave));
+            }
+            if (Opens("Click")) b.AddAttribute(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => open ? CloseAsync() : OpenAsync()));
+            if (Opens("Focus"))
+            {
+                b.AddAttribute(8, "onfocusin", EventCallback.Factory.Create<FocusEventArgs>(this, () => OpenAsync()));
+                b.AddAttribute(9, "onfocusout", EventCallback.Factory.Create<FocusEventArgs>(this, Leave));
+            }
+            b.OpenComponent<CascadingValue<SfTooltip>>(10);
+            b.AddAttribute(11, "Value", this);
+            b.AddAttribute(12, "IsFixed", true);
+            b.AddAttribute(13, "ChildContent", ChildContent);
+            b.CloseComponent();
+            if (open)
+            {
+                bool below = Position == Position.BottomCenter;
+                b.OpenElement(14, "div");
+                b.AddAttribute(15, "role", "tooltip");
+                b.AddAttribute(16, "class", SfHelpers.Css("e-tooltip-wrap e-popup-open", CssClass));
+                b.AddAttribute(17, "style", $"position:absolute;z-index:1000;width:{Width};height:{Height};"
+                    + (Position == Position.TopLeft ? "left:0;" : "left:50%;transform:translateX(-50%);")
+                    + (below ? $"top:calc(100% + {OffsetY}px);" : $"bottom:calc(100% - {OffsetY}px);"));
+                if (IsSticky)
+                {
+                    b.OpenElement(18, "span");
+                    b.AddAttribute(19, "class", "e-tooltip-close");
+                    b.AddAttribute(20, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => CloseAsync()));
+                    b.AddContent(21, "×");
+                    b.CloseElement();
+                }
+                b.OpenElement(22, "div");
+                b.AddAttribute(23, "class", "e-tip-content");
+                if (Templates?.Content != null) b.AddContent(24, Templates.Content);
+                else b.AddContent(25, Content);
+                b.CloseElement();
+                b.CloseElement();
+            }
+            b.CloseElement();
+        }
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Syncfusion.Blazor.Internal;
+
+namespace Syncfusion.Blazor.SplitButtons
+{
+    /// <summary>
+    /// A button that opens a pop-up with its Items (picking one fires ItemSelected) or its PopupContent. Clicking the
+    /// button or Toggle() opens and closes it; OnOpen/OnClose may cancel.
+    /// </summary>
+    public class SfDropDownButton : SfBaseComponent
+    {
+        private bool open;
+        private bool created;
+
+        [Parameter] public string Content { get; set; }
+        [Parameter] public string CssClass { get; set; }
+        [Parameter] public bool Disabled { get; set; }
+        [Parameter] public bool EnableRtl { get; set; }
+        [Parameter] public string ID { get; set; }
+        [Parameter] public string IconCss { get; set; }
+        [Parameter] public SplitButtonIconPosition IconPosition { get; set; } = SplitButtonIconPosition.Left;
+        [Parameter] public List<DropDownMenuItem> Items { get; set; }
+        [Parameter] public RenderFragment PopupContent { get; set; }
+        [Parameter] public string Target { get; set; }
+        [Parameter] public string TooltipText { get; set; }
+        [Parameter] public RenderFragment ChildContent { get; set; }
+
+        internal DropDownButtonEvents Events { get; set; }
+
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (!firstRender || created) return;
+            created = true;
+            if (Events != null) await Events.Created.InvokeAsync(null);
+        }
+
+        /// <summary>Opens the pop-up if shut, shuts it if open.</summary>
+        public async Task Toggle()
+        {
+            var args = new BeforeOpenCloseMenuEventArgs();
+            if (Events != null) await (open ? Events.OnClose : Events.OnOpen).InvokeAsync(args);
+            if (args.Cancel) return;
+            open = !open;
+            await RefreshAsync();
+        }
+
+        private async Task Select(DropDownMenuItem item)
+        {
+            if (Events != null) await Events.ItemSelected.InvokeAsync(new MenuEventArgs { Item = item });
+            if (open) await Toggle();
+        }
+
+        protected override void BuildRenderTree(RenderTreeBuilder b)
+        {
+            b.OpenComponent<CascadingValue<SfDropDownButton>>(0);
+            b.AddAttribute(1, "Value", this);
+            b.AddAttribute(2, "IsFixed", true);
+            b.AddAttribute(3, "ChildContent", ChildContent);
+            b.CloseComponent();
+            b.OpenElement(4, "span");
+            b.AddAttribute(5, "class", "e-dropdown-btn-wrapper");
+            b.AddAttribute(6, "style", "position:relative;display:inline-block;");
+            b.OpenElement(7, "button");
+            b.AddAttribute(8, "type", "button");
+            b.AddMultipleAttributes(9, UnmatchedAttributes);
+            if (ID != null) b.AddAttribute(10, "id", ID);
+            b.AddAttribute(11, "class", SfHelpers.Css("e-btn e-dropdown-btn", open ? "e-active" : null, CssClass));
+            if (TooltipText != null) b.AddAttribute(12, "title", TooltipText);
+            if (EnableRtl) b.AddAttribute(13, "dir", "rtl");
+            b.AddAttribute(14, "disabled", Disabled);
+            b.AddAttribute(15, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Toggle));
+            if (IconCss != null)
+            {
+                b.OpenElement(16, "span");
+                b.AddAttribute(17, "class", SfHelpers.Css("e-btn-icon", IconCss, "e-icon-" + IconPosition.ToString().ToLowerInvariant()));
+                b.CloseElement();
+            }
+            b.AddContent(18, Content);
+            b.OpenElement(19, "span");
+            b.AddAttribute(20, "class", "e-caret");
+            b.CloseElement();
+            b.CloseElement();
+            if (open)
+            {
+                b.OpenElement(21, "div");
+                b.AddAttribute(22, "class", "e-dropdown-popup e-popup-open");
+                b.AddAttribute(23, "style", "position:absolute;z-index:1000;background:#fff;");
+                if (PopupContent != null) b.AddContent(24, PopupContent);
+                else if (Items != null)
+                {
+                    b.OpenElement(25, "ul");
+                    foreach (var item in Items)
+                    {
+                        b.OpenElement(26, "li");
+                        b.AddAttribute(27, "class", "e-item");
+                        if (item.Id != null) b.AddAttribute(28, "id", item.Id);
+                        b.AddAttribute(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Select(item)));
+                        if (item.IconCss != null)
+                        {
+                            b.OpenElement(30, "span");
+                            b.AddAttribute(31, "class", SfHelpers.Css("e-menu-icon", item.IconCss));
+                            b.CloseElement();
+                        }
+                        b.AddContent(32, item.Text);
+                        b.CloseElement();
+                    }
+                    b.CloseElement();
+                }
+                b.CloseElement();
+            }
+            b.CloseElement();
+        }
+    }
+}
