@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace mibetix.shared.Helpers
 {
-    public class detectImageType
+    public static class detectImageType
     {
         public enum ImageFormat
         {
@@ -43,7 +43,7 @@ namespace mibetix.shared.Helpers
         /// Matches the leading bytes against known signatures, checked in the order below. The
         /// first match wins.
         /// </summary>
-        public static ImageFormat GetImageFormat(byte[] byteArray)
+        public static ImageFormat GetImageFormat(this byte[] byteArray)
         {
             var bmp = System.Text.Encoding.ASCII.GetBytes("BM");     // BMP
             var gif = System.Text.Encoding.ASCII.GetBytes("GIF");    // GIF

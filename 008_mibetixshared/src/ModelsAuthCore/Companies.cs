@@ -22,5 +22,10 @@ namespace mibetix.shared.ModelsAuthCore
         public Nullable<bool> EnableTexasTax { get; set; }
         public int SubscriptionStatus { get; set; }
         public DateTime TrialEndDate { get; set; }
+        public string Industry { get; set; }
+        public string CompanyCatalog { get; set; }
+        public Nullable<double> Latitude { get; set; }
+        public Nullable<double> Longitude { get; set; }
+        public virtual Countries CompanyCountry { get; set; }
     }
 }

@@ -40,5 +40,7 @@ namespace mibetix.shared.ModelsCore
         public virtual Customers ClientCrefNavigation { get; set; }
         public virtual Customers_Contacts CustomerContact { get; set; }
         public virtual Projects Project { get; set; }
+        public virtual Customers OEMCrefNavigation { get; set; }
+        public long ActivityID { get; set; }
     }
 }

@@ -68,5 +68,13 @@ namespace mibetix.shared.ModelsCore
         public virtual Regions Region { get; set; }
         public virtual TaxCodes TaxCode { get; set; }
         public virtual ICollection<Customers_Activities_Items_Types_Mapping> Customers_Activities_Items_Types_Mapping { get; set; } = new List<Customers_Activities_Items_Types_Mapping>();
+        public Nullable<long> DefaultContractId { get; set; }
+        public virtual Customers ParentSite { get; set; }
+        public virtual ICollection<Assets> AssetsBelongsToCrefNavigation { get; set; } = new List<Assets>();
+        public string CustomerRef { get; set; }
+        public Nullable<bool> Active { get; set; }
+        public Nullable<DateTime> LastUpdated { get; set; }
+        public string ParentSiteYourID { get; set; }
+        public Nullable<int> ParentSiteID { get; set; }
     }
 }

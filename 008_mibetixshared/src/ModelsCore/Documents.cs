@@ -8,5 +8,10 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Documents
     {
+        public Int64 DocumentID { get; set; }
+        public string Name { get; set; }
+        public string FileType { get; set; }
+        public DateTime DateAdded { get; set; }
+        public string AddedBy { get; set; }
     }
 }

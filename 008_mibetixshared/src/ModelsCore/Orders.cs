@@ -14,5 +14,19 @@ namespace mibetix.shared.ModelsCore
         public string State { get; set; }
 
         public virtual ICollection<Sales_Invoices> Sales_InvoiceNavigation { get; set; } = new List<Sales_Invoices>();
+        public string UserDefinedID { get; set; }
+        public string UserDefinedReference { get; set; }
+        public DateTime OrderDate { get; set; }
+        public Nullable<DateTime> InvoiceDate { get; set; }
+        public Nullable<int> ProjectID { get; set; }
+        public string FullBillingAddress { get; set; }
+        public string FullDeliveryAddress { get; set; }
+        public string Spare1 { get; set; }
+        public decimal VAT2 { get; set; }
+        public decimal GROSS2 { get; set; }
+        public Nullable<bool> PostedToERP { get; set; }
+        public Nullable<Guid> ERPRef { get; set; }
+        public virtual Customers Customer { get; set; }
+        public virtual ICollection<Orders_Items> Orders_Items { get; set; } = new List<Orders_Items>();
     }
 }

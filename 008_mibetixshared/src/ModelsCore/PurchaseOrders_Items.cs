@@ -11,5 +11,8 @@ namespace mibetix.shared.ModelsCore
         public decimal ItemPrice { get; set; }
 
         public virtual Stock Stock { get; set; }
+        public Nullable<long> StockID { get; set; }
+        public string Description { get; set; }
+        public decimal Quantity { get; set; }
     }
 }

@@ -35,5 +35,6 @@ namespace mibetix.shared.ModelsCore
         }
 
         public virtual ICollection<Purchase_Invoice_Items> Purchase_Invoice_Items { get; set; } = new List<Purchase_Invoice_Items>();
+        public long InvoiceID { get; set; }
     }
 }

@@ -40,5 +40,14 @@ namespace mibetix.shared.ModelsCore
         }
 
         public virtual ICollection<Invoice_Items> Invoice_Items { get; set; } = new List<Invoice_Items>();
+        public string UserDefinedID { get; set; }
+        public string UserDefinedReference { get; set; }
+        public Nullable<DateTime> InvoiceDate { get; set; }
+        public string FullBillingAddress { get; set; }
+        public string FullDeliveryAddress { get; set; }
+        public string Spare1 { get; set; }
+        public Nullable<bool> PostedToERP { get; set; }
+        public Nullable<Guid> ERPRef { get; set; }
+        public virtual Customers Customer { get; set; }
     }
 }

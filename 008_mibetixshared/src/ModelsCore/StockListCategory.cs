@@ -8,5 +8,8 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class StockListCategory
     {
+        public int StockCategoryID { get; set; }
+        public string Name { get; set; }
+        public virtual ICollection<StockListSubCategory> StockListSubCategory { get; set; } = new List<StockListSubCategory>();
     }
 }

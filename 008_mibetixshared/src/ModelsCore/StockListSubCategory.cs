@@ -8,5 +8,7 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class StockListSubCategory
     {
+        public int StockCategoryID { get; set; }
+        public string Name { get; set; }
     }
 }

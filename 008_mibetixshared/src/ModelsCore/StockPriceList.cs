@@ -8,5 +8,8 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class StockPriceList
     {
+        public int StockPriceListID { get; set; }
+        public string PriceListName { get; set; }
+        public string FileName { get; set; }
     }
 }

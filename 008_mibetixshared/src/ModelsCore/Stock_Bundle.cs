@@ -8,5 +8,17 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Stock_Bundle
     {
+        public Int64 TBundleEditId { get; set; }
+        public Nullable<long> StockID { get; set; }
+        public string Description { get; set; }
+        public Nullable<int> UnitOfMeasureID { get; set; }
+        public Nullable<decimal> Quantity { get; set; }
+        public Nullable<decimal> Price { get; set; }
+        public Nullable<decimal> Cost { get; set; }
+        public Nullable<decimal> Discount { get; set; }
+        public Nullable<decimal> totalPrice { get; set; }
+        public Nullable<decimal> totalCost { get; set; }
+        public bool isEven { get; set; }
+        public Nullable<bool> overrideRender { get; set; }
     }
 }

@@ -33,5 +33,9 @@ namespace mibetix.shared.ModelsCore
         }
 
         public virtual PriceBands PriceBandIDRefNavigation { get; set; }
+        public Nullable<long> PriceBandIDRef { get; set; }
+        public Nullable<DateTime> LastUpdated { get; set; }
+        public Nullable<bool> IncludesTax { get; set; }
+        public Nullable<bool> isDefaultStockPrice { get; set; }
     }
 }

@@ -9,7 +9,6 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Buttons;
 using Microsoft.JSInterop;
 using System.Net.Http;
-using mibetix.shared.ModelsEx.CostCreate.Api;
 using mibetix.shared.ModelsAuthCore;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs

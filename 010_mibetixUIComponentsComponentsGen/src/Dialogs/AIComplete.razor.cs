@@ -10,7 +10,6 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Buttons;
 using System;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsCore;
 using System.Timers;
 using Syncfusion.Blazor.Popups;

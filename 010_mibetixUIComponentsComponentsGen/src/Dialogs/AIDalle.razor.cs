@@ -14,14 +14,11 @@ using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
 using System.Text.Json.Serialization;
-using mibetix.shared.ViewModelsCore;
 using System.Net.Http.Json;
 using Microsoft.AspNetCore.Components.Web;
-using Syncfusion.XlsIO.Implementation.XmlSerialization.TolsAttributes;
 using System.Text.Json;
 using Syncfusion.Blazor.RichTextEditor;
-using mibetix.shared.Badges;
-using mibetix.shared.ModelsCore.AIDataObjectsDali;
+using static mibetix.shared.ModelsCore.AIDataObjectsDali;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Notifications;
@@ -49,7 +46,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         SfSpinner? SpinnerObj;
 
         [Parameter] public Action<byte[], string, string> dialogClosed { get; set; }
-        private AlertDialogDali alertDialogs;
+        private AlertDialog alertDialogs;
 
         // Dialog Header Name
         public string titleHeader = "Alert";

@@ -8,7 +8,6 @@ using Syncfusion.Blazor.Spinner;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
-using static mibetix.Global.APICall.Rest.DataBlocks;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs

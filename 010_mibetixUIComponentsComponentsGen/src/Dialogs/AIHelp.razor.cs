@@ -15,8 +15,6 @@ using Syncfusion.Blazor.Popups;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.DataAnnotations;
-using mibetix.UIComponents.Components.ComponentView;
-using mibetix.UIComponents.Components.GenericControls.Components;
 using mibetix.shared.ModelsCore;
 using mibetix.Global;
 

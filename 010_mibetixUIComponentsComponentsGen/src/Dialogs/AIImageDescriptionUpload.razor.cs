@@ -19,7 +19,7 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using mibetix.shared;
 using mibetix.shared.Helpers;
-using mibetix.shared.ModelsCore.AIDataObjects;
+using static mibetix.shared.ModelsCore.AIDataObjects;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Image = SixLabors.ImageSharp.Image;
@@ -112,7 +112,7 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
         StateHasChanged();
     }
 
-    private void ProgressingHandler(ProgressEventArgs args)
+    private void ProgressingHandler(Microsoft.AspNetCore.Components.Web.ProgressEventArgs args)
     {
     }
     

@@ -22,7 +22,6 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Shared.Helpers;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {

@@ -27,8 +27,8 @@ using mibetix.UIComponents.Components.GenericControls;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using RenderTree = Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsCore.AIDataObjects;
 
+using static mibetix.shared.ModelsCore.AIDataObjects;
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {
 

@@ -24,7 +24,6 @@ using System.Runtime.ConstrainedExecution;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using mibetix.shared.Helpers;
-using mibetix.shared.ModelsAuth;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;

@@ -15,7 +15,7 @@ using System.Net.Http.Json;
 using mibetix.shared.ModelsAuthCore;
 using System.Text.Json;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.AIDataObjects;
+using static mibetix.shared.ModelsCore.AIDataObjects;
 using System.Text.Json.Serialization;
 using Microsoft.Extensions.DependencyInjection;
 

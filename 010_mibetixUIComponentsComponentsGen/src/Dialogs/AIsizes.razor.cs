@@ -24,7 +24,7 @@ using System.Net.Http.Json;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Threading.Tasks;
-using mibetix.shared.ModelsCore.AIDataObjects;
+using static mibetix.shared.ModelsCore.AIDataObjects;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;

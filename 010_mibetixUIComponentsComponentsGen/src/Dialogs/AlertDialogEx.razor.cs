@@ -19,7 +19,6 @@ using System.Threading.Tasks;
 using Syncfusion.Blazor.DropDowns;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Utils;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Web;
 using System;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Calendars;
-using mibetix.UIComponents.Components.ComponentLibrary;
 using Accelist.FluentValidation.Blazor;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Navigations;

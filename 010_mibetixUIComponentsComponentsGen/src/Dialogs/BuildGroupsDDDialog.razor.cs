@@ -8,8 +8,6 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
     using System.Text.Json;
     using System.Text.Json.Serialization;
     using System.Threading.Tasks;
-    using Blazor.Canvas;
-    using Blazor.Canvas.Models;
     using MatBlazor;
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.Components.Rendering;
@@ -22,7 +20,6 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
     using Syncfusion.Blazor.Grids;
     using Syncfusion.Blazor.Inputs;
     using Tewr.Blazor.FileReader;
-    using mibetix.shared.location;
     using mibetix.shared.ModelsCore;
     using mibetix.shared.ModelsEx;
     using mibetix.UIComponents.Components.GenericControls.TextBox;
@@ -308,7 +305,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     footerBuilder.OpenComponent<SfButton>(153);
                     footerBuilder.AddAttribute(154, "CssClass", "e-flat");
-                    footerBuilder.AddAttribute(155, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (Action)OnBtnClicked));
+                    footerBuilder.AddAttribute(155, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (System.Action)OnBtnClicked));
                     footerBuilder.AddAttribute(156, "ChildContent", (RenderFragment)(buttonBuilder =>
                     {
                         buttonBuilder.AddMarkupContent(157, "<span class='e-btn-icon e-icons e-close-icon e-icon-left'></span>Close");
@@ -362,7 +359,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.OpenElement(50, "div");
             builder.AddAttribute(51, "style", "margin-bottom:10px");
             builder.OpenComponent<SfButton>(53);
-            builder.AddAttribute(54, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (Action)newEntity));
+            builder.AddAttribute(54, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (System.Action)newEntity));
             builder.AddAttribute(55, "Content", "New");
             builder.AddAttribute(56, "CssClass", "e-success e-flat");
             builder.AddAttribute(57, "IsPrimary", true);

@@ -16,7 +16,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsCore;
 
-using mibetix.Data;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {

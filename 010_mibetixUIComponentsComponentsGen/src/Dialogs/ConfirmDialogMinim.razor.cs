@@ -15,9 +15,7 @@ using System.Net.Http.Json;
 using System.Runtime.Intrinsics.X86;
 using System.Text.Json;
 using System.Threading.Tasks;
-using mibetix.Global.Services;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.Util;
 using GridAction = Syncfusion.Blazor.Grids.Action;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs

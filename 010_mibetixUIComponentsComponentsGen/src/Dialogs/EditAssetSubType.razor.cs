@@ -23,7 +23,6 @@ using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsEx.Dynamics;
 using SixLabors.ImageSharp.Memory;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs

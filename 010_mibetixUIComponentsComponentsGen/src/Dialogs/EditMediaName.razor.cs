@@ -26,14 +26,11 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
     using Tewr.Blazor.FileReader;
 
-    using Global;
 
     using UnitsNet;
 
     using mibetix.shared;
-    using mibetix.shared.ModelsAuth;
     using mibetix.shared.ModelsCore;
-    using mibetix.shared.ModelsExData;
 
     public partial class EditMediaName : ComponentBase
     {

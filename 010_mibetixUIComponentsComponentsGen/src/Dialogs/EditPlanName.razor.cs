@@ -8,7 +8,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 
 using Syncfusion.Blazor.Lists;
-using Blazor.Canvas;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Inputs;

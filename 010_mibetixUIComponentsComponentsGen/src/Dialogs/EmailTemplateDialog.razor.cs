@@ -486,12 +486,12 @@ public class EmailTemplateDialog : ComponentBase, IAsyncDisposable, IDisposable
     public async Task<string> getRegionalRename(string value)
     {
         await httpService.setToken();
-        var regionalVocab = await (await _httpClient.PostAsJsonAsync("/GetRegionalVocabs", companyCountry, new()
+        var regionalVocab = await (await _httpClient.PostAsJsonAsync("/GetRegionalVocabs", companyCountry, new System.Text.Json.JsonSerializerOptions()
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
             MaxDepth = 128
-        })).Content.ReadFromJsonAsync<List<RegionalVocab>>(new()
+        })).Content.ReadFromJsonAsync<List<RegionalVocab>>(new System.Text.Json.JsonSerializerOptions()
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -501,12 +501,12 @@ public class EmailTemplateDialog : ComponentBase, IAsyncDisposable, IDisposable
         // The label is sent together with the full vocabulary list, so resolving it needs no state
         // held elsewhere.
         regionalVocabData q = new regionalVocabData { value = value, regionalV = regionalVocab };
-        return (await (await _httpClient.PostAsJsonAsync("/GetRegionalVocab", q, new()
+        return (await (await _httpClient.PostAsJsonAsync("/GetRegionalVocab", q, new System.Text.Json.JsonSerializerOptions()
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
             MaxDepth = 128
-        })).Content.ReadFromJsonAsync<regionalVocabRetData>(new()
+        })).Content.ReadFromJsonAsync<regionalVocabRetData>(new System.Text.Json.JsonSerializerOptions()
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,

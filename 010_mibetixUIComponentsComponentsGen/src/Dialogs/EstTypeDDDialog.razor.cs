@@ -8,8 +8,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Navigations;
 using mibetix.shared.ModelsCore;
-using mibetix.UIComponents.Components.GenericControls.Charts;
-using mibetix.UIComponents.Components.GenericControls.Financials.ChargeRates;
 using Button = Syncfusion.Blazor.Buttons.SfButton;
 using CornerType = Syncfusion.Blazor.Buttons.CornerType;
 using System.Collections.ObjectModel;
@@ -22,17 +20,13 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.RichTextEditor.Internal;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ETransfer;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.InPlaceEditor;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
-using Syncfusion.Blazor.Popups.Internal;
-using Syncfusion.Blazor.Filters;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {
@@ -187,7 +181,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             estSettingsEdit.openDialog(actt);
             await spareDataGrid.HideSpinnerAsync();
         }
-        private void ddSelected(EventArgs arg)
+        private void ddSelected(System.EventArgs arg)
         {
             StateHasChanged();
         }

@@ -16,6 +16,7 @@ using System.Collections.ObjectModel;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Route("/GenericDialogs/TakeoffUnitMissing")]
     public partial class TakeoffUnitMissing : ComponentBase, IDisposable, IAsyncDisposable
     {

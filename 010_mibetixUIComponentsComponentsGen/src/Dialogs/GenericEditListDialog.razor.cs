@@ -7,7 +7,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using System.Linq.Expressions;
 using System.Text.Json;
-using static mibetix.UIComponents.Components.GenericControls.Dialogs.YesNoDialog;
 using mibetix.Global;
 using System.Collections.ObjectModel;
 using Syncfusion.Blazor.Buttons;

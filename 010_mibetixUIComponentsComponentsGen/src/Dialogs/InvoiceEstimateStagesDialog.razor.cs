@@ -18,7 +18,6 @@ using Syncfusion.Blazor.ProgressBar;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.XlsIO;
-using mibetix.shared.Billpaymatching;
 using System.IO.Compression;
 using Microsoft.AspNetCore.Components.Rendering;
 using Syncfusion.Blazor;
@@ -314,7 +313,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
 
 
 
-     void ddSelected(EventArgs arg)
+     void ddSelected(System.EventArgs arg)
     {
         StateHasChanged();
     }

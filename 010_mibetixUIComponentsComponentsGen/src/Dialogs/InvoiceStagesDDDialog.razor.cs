@@ -21,7 +21,6 @@ using mibetix.Global;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Services;
 using System.ComponentModel.DataAnnotations;
 using mibetix.shared.ModelsEx;
 using System.Net.Http.Json;

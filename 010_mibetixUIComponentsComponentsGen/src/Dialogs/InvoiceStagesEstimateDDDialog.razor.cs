@@ -17,15 +17,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsGlobal;
 using mibetix.UIComponents.Components.GenericControls;
 using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.Navigations;
-using Action = mibetix.shared.ModelsGlobal.Action;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Microsoft.AspNetCore.Components;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsAuthIntermediate;
 using Syncfusion.Blazor.Spinner;
 using System.Net.Http;
 
@@ -330,7 +327,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         }
 
-        private void ddSelected(EventArgs arg)
+        private void ddSelected(System.EventArgs arg)
         {
 
             StateHasChanged();

@@ -22,7 +22,6 @@ using mibetix.shared.Helpers;
 using mibetix.shared.Services;
 using Syncfusion.Blazor.Data;
 using mibetix.shared.ModelsEx.Bing;
-using mibetix.UIComponents.Components.GenericControls.TextBox.CSS_Templates;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs;
 

@@ -1,12 +1,10 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Popups;
-using static mibetix.Global.Global.Common;
 using Syncfusion.Blazor.Grids;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Syncfusion.XlsIO.Implementation;
 using mibetix.shared.ModelsCore;
 using Microsoft.AspNetCore.Components.Web;
 using System.ComponentModel.DataAnnotations;

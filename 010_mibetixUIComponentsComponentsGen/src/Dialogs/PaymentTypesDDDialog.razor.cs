@@ -6,7 +6,6 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.SplitButtons;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http.Json;
@@ -16,13 +15,10 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Inputs;
-using mibetix.Global.HttpServices;
-using mibetix.shared.Global;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using static System.Net.Mime.MediaTypeNames;
 using MatBlazor;
 using Microsoft.AspNetCore.Http;
-using static Global;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {

@@ -13,7 +13,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using mibetix.Global.Pages;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;

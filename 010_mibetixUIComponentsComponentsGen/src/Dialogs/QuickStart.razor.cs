@@ -17,14 +17,11 @@ using Syncfusion.Blazor.InPlaceEditor;
 using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 using Syncfusion.Blazor.Buttons;
-using Syncfusion.Blazor.Core;
 using Syncfusion.Blazor;
 using MatBlazor;
 using Microsoft.JSInterop;
 using mibetix.shared.ModelsCore;
-using mibetix.Global.LogSpace;
 using mibetix.shared;
-using mibetix.UIComponents.Utility;
 
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {

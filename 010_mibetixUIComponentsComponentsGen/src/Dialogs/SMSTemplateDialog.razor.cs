@@ -14,7 +14,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Data;
-using mibetix.shared.ModelsScheduler;
 using Syncfusion.Blazor.Buttons;
 using System.Collections;
 using System.Linq.Expressions;

@@ -17,7 +17,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
-using mibetix.shared.Global;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 

@@ -1,4 +1,3 @@
-using Blazor.Canvas;
 using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -13,7 +12,6 @@ using System.Collections.ObjectModel;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using mibetix.Global.CoreClasses;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 
@@ -212,7 +210,7 @@ public partial class UnitsDDDialog<TItem> : ComponentBase, IDisposable, IAsyncDi
     }
 
 
-    private void ddSelected(EventArgs arg)
+    private void ddSelected(System.EventArgs arg)
     {
 
         StateHasChanged();

@@ -7,7 +7,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Popups;
 using System.Collections.ObjectModel;
 using System.Net.Http.Json;
-using mibetix.shared.Enums;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 

@@ -40,13 +40,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
     using RestSharp;
     using Syncfusion.Blazor.Notifications;
     using Syncfusion.Blazor.SplitButtons;
-    using FileInfo = Tewr.Blazor.FileReader.FileInfo;
     using Syncfusion.Blazor.Calendars;
-    using static MatBlazor.MatDialogService;
     using static System.Net.WebRequestMethods;
     using System.IO;
     using Syncfusion.Blazor.Buttons;
-    using mibetix.shared.ModelsEx.UserManagement;
     using mibetix.shared;
     using mibetix.UIComponents.Components;
     using System.Net;
@@ -54,11 +51,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
     using System.Net.Mail;
     using Syncfusion.Blazor.Lists;
     using Syncfusion.Blazor.RichTextEditor;
-    using mibetix.shared.ModelsCore.Users;
-    using mibetix.shared.ModelsCore.Billing;
     using Syncfusion.XlsIO;
-    using Blazor.Canvas;
-    using Blazor.Canvas.Interfaces;
     using Syncfusion.Blazor.ProgressBar;
     using Syncfusion.Blazor.Spinner;
 

@@ -36,18 +36,17 @@ using Syncfusion.XlsIO;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.UIComponents.Components.GenericControls.Layouts;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using System.Security.Policy;
 using Microsoft.Extensions.Configuration;
 using Syncfusion.Blazor.Lists;
-using mibetix.shared.ModelsOrder;
 using System.Net.Mail;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.Screens
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Route("/CRM/Contacts/GenericCallsPage")]
 
     public partial class GenericCallsPage<TItem> : ComponentBase, IDisposable, IAsyncDisposable
@@ -540,7 +539,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
         {
         }
         private string searchText = "";
-        private void searchChanged(ChangedEventArgs args)
+        private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
         {
             searchText = args.Value;
 

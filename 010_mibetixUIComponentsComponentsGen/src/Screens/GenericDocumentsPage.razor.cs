@@ -8,7 +8,6 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
-using Syncfusion.XlsIO.Formatting;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -19,7 +18,6 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using Syncfusion.XlsIO.Implementation.InlineClasses;
 using Tewr.Blazor.FileReader;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Inputs;
@@ -38,15 +36,12 @@ using mibetix.shared.ModelsEx;
 using System.Timers;
 using mibetix.shared;
 using System.Diagnostics.Metrics;
-using Syncfusion.Blazor.Inputs.Internal;
 using OperatingSystem = System.OperatingSystem;
-using Syncfusion.Blazor.RichTextEditor.Internal;
-using mibetix.UIComponents.Components.GenericControls.Forms.Setup;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.Models;
 using Syncfusion.Blazor.InPlaceEditor;
 
 namespace mibetix.UIComponents.Components.GenericControls.Screens;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 
 [Route("/CRM/Contacts/GenericDocumentsPage")]
@@ -1733,7 +1728,7 @@ public partial class GenericDocumentsPage<TItem> : ComponentBase, IDisposable, I
 
 
 
-    private void searchChanged(ChangedEventArgs args)
+    private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
     {
         string Value = args.Value;
         searchText = Value;

@@ -14,35 +14,25 @@ using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Models;
-using mibetix.UIComponents.Services;
 
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
-using WorkForce.Core.Common.Services;
 using Syncfusion.Blazor.Data;
 
 
-using mibetix.shared.DTOsEx;
 using Microsoft.JSInterop;
 using System.Data;
 using System.Net.Mail;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Module.JSInterop;
-using mibetix.UIComponents.Components.Datatype;
 using Syncfusion.Blazor.Calendars;
-using WorkForce.Core.Common.Utils;
 using Microsoft.AspNetCore.Components.Forms;
 using Blazored.LocalStorage;
 using Syncfusion.Blazor.SplitButtons;
-using static Syncfusion.Blazor.Grids.EditSettings;
 using System.Drawing;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.DropDowns;
-using mibetix.shared.ModelsEx.Interfaces;
-using mibetix.UIComponents.Components.GenericControls.VisualElements;
 using static System.Net.WebRequestMethods;
 using System.Net.Http.Json;
 using System.Net;
@@ -51,6 +41,7 @@ using System.Text.Json;
 using Newtonsoft.Json;
 namespace mibetix.UIComponents.Components.GenericControls.Screens
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// Routable page. It can also be hosted as a child component, which supplies the parameters and
     /// cascading values.
@@ -328,7 +319,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
             string val = args.Value;
         }
 
-        private void searchChanged(ChangedEventArgs args)
+        private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
         {
             string val = args.Value;
             searchText = args.Value;

@@ -1,6 +1,5 @@
 using Blazored.LocalStorage;
 
-using JNogueira.Blazor.Cropper.Blob;
 
 using MatBlazor;
 
@@ -40,12 +39,9 @@ using Tewr.Blazor.FileReader;
 using mibetix.shared;
 using mibetix.shared.Extensions;
 using mibetix.shared.Helpers;
-using mibetix.shared.interfaces;
-using mibetix.shared.ModelsAuth;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsExData;
 using Syncfusion.Blazor.Data;
 
 using Syncfusion.XlsIO;
@@ -57,6 +53,7 @@ using Recurly.Resources;
 
 namespace mibetix.UIComponents.Components.GenericControls.Screens
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Route("/CRM/Contacts/GenericImagesPage")]
     public partial class GenericImagesPage<TItem> : ComponentBase, IDisposable, IAsyncDisposable {
         /// <summary>
@@ -455,7 +452,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
             var isValid = args.Value;
         }
 
-        private async void searchChanged(ChangedEventArgs args)
+        private async void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
         {
             var isValid = args.Value;
             this.searchText = args.Value;
@@ -731,7 +728,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
 
                 getProfileDataDocumentsModel args = new getProfileDataDocumentsModel
                 {
-                    ParentID = (int)res.Profile.UserID.Value,
+                    ParentID = res.Profile.UserID.Value,
                     fromDate = StartValue,
                     toDate = EndValue,
                     MaxResults = 1000,
@@ -972,7 +969,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
         [Parameter]
         public Action<bool> fieldUpdatedCasc { get; set; }
 
-        public async void exvisCheckChanged(ChangeEventArgs<bool?> args)
+        public async void exvisCheckChanged(Syncfusion.Blazor.Buttons.ChangeEventArgs<bool?> args)
         {
             isVisEx = !isVisEx;
 

@@ -19,7 +19,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using mibetix.Global;
-using mibetix.Global.Model;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
@@ -29,25 +28,21 @@ using System.Reflection.PortableExecutable;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Blazor.Canvas;
 using System.Net.Http;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.shared.ModelsCore.Base;
 using Microsoft.AspNetCore.Components.Forms;
 using System.ComponentModel.Design;
 using System.Runtime.CompilerServices;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using System.Net.NetworkInformation;
-using static mibetix.Global.Configuration.ConfigurationClass;
-using mibetix.UIComponents.Components.GenericControls.DropDowns;
 using System.ComponentModel.DataAnnotations;
 using System.Text.RegularExpressions;
-using mibetix.shared.ModelsOVM;
 using Microsoft.AspNetCore.Http;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.Screens
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// Generic Notes Panel Page
     /// </summary>
@@ -792,7 +787,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
         /// Search Changed
         /// </summary>
         /// <param name="args"></param>
-        private void searchChanged(ChangedEventArgs args)
+        private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
         {
             var word = args.Value;
 
@@ -1134,7 +1129,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
         /// exvis change checked
         /// </summary>
         /// <param name="args"></param>
-        public async void exvisCheckChanged(ChangeEventArgs<bool?> args)
+        public async void exvisCheckChanged(Syncfusion.Blazor.Buttons.ChangeEventArgs<bool?> args)
         {
             // The visibility flag is toggled on every change. The parent is told the new state
             // only when Checked has a value.
@@ -1322,7 +1317,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                 builder.AddAttribute(22, "Label", "Tab Visibility");
                 builder.AddAttribute(23, "LabelPosition", Syncfusion.Blazor.Buttons.LabelPosition.After);
                 builder.AddAttribute(24, "Checked", (bool?)isVisEx);
-                builder.AddAttribute(25, "ValueChange", EventCallback.Factory.Create<ChangeEventArgs<bool?>>(this, exvisCheckChanged));
+                builder.AddAttribute(25, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<bool?>>(this, exvisCheckChanged));
                 builder.AddComponentReferenceCapture(26, value => expanderCheckbox = (SfCheckBox<bool?>)value);
                 builder.CloseComponent();
                 builder.CloseElement();
@@ -1441,7 +1436,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
 
                                     search.OpenComponent<SfTextBox>(88);
                                     search.AddAttribute(89, "Placeholder", "Search");
-                                    search.AddAttribute(90, "ValueChange", EventCallback.Factory.Create<ChangedEventArgs>(this, searchChanged));
+                                    search.AddAttribute(90, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
                                     search.AddAttribute(91, "CssClass", "SearchOperationsDDDC");
                                     search.AddAttribute(92, "ShowClearButton", true);
                                     search.AddAttribute(93, "Input", EventCallback.Factory.Create<InputEventArgs>(this, Input));

@@ -29,7 +29,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     using RestSharp;
     using System.Text.Json;
     using System.Threading;
-    using global::mibetix.shared.Views;
     using global::mibetix.shared.Helpers;
     using System.ComponentModel.DataAnnotations.Schema;
     using System.ComponentModel.DataAnnotations;
@@ -38,7 +37,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     using global::mibetix.shared.ModelsEx;
     using Newtonsoft.Json;
     using System.Text.Json.Serialization;
-    using global::mibetix.UIComponents.Components.GenericControls.Buttons;
 
     public class AssetDropDownListField : ComponentBase, IDisposable, IAsyncDisposable
     {

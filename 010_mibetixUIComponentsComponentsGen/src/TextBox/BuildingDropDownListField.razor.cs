@@ -23,6 +23,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 /// <summary>
 /// Drop-down field for picking a building address, with a hover tooltip for the chosen building and

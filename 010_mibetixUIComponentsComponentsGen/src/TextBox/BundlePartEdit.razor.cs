@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsCore;
 
 using Syncfusion.Blazor.Inputs;
@@ -21,16 +20,15 @@ using Syncfusion.Blazor;
 
 using Microsoft.AspNetCore.Components.Routing;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.UIComponents.Components.SendEmailViewer;
 using Syncfusion.Blazor.RichTextEditor;
 using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.Notifications;
 using mibetix.shared;
-using static mibetix.shared.RestCalls;
 using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Route("/GenericControls/BundlePartEdit")]
     public class BundlePartEdit : ComponentBase, IDisposable, IAsyncDisposable
     {

@@ -16,6 +16,7 @@ using static System.Net.WebRequestMethods;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Microsoft.AspNetCore.Components.Route("/GenericControls/BundlePartInvEdit")]
     public partial class BundlePartInvEdit : ComponentBase, IDisposable, IAsyncDisposable
     {

@@ -11,14 +11,13 @@ using System.Net.Http.Json;
 using System.Text;
 using mibetix.shared;
 using mibetix.shared.Helpers;
-using mibetix.shared.ModelsAuth;
-using mibetix.shared.ModelsAuth.ExtendedModels;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class CheckBoxField
     {
         DotNetObjectReference<CheckBoxField> ObjectReference;

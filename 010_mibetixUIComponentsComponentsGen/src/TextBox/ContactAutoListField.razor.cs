@@ -22,12 +22,11 @@ using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.gModels;
-using mibetix.UIComponents.Components.GenericControls.Grid;
-using mibetix.UIComponents.Data;
+using MiniEntities = mibetix.shared.ModelsEx.MiniEntities;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class ContactAutoListField : ComponentBase, IDisposable, IAsyncDisposable
     {
         DotNetObjectReference<ContactAutoListField> ObjectReference;

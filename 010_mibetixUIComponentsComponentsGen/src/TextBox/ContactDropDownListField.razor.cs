@@ -21,14 +21,10 @@ using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.XlsIO;
 using Tewr.Blazor.FileReader;
-using mibetix.shared.AuthModels;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.Library;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.NGEN;
-using mibetix.UIComponents.Components.Shared.Authentication;
 using PreserveSigAttribute = System.Runtime.InteropServices.PreserveSigAttribute;
 using Microsoft.JSInterop;
 using static System.Collections.Specialized.BitVector32;
@@ -43,6 +39,7 @@ using Newtonsoft.Json;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class ContactDropDownListField:ComponentBase, IDisposable, IAsyncDisposable
     {
         [Inject]

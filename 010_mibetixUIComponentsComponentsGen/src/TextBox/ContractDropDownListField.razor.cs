@@ -27,6 +27,7 @@ using mibetix.shared.ModelsEx;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 /// <summary>
 /// Contract picker field that wraps a Syncfusion dropdown inside a hover tooltip. The chosen
 /// contract id is written back to pageData when pageData is a Customers or Activities_Items object,

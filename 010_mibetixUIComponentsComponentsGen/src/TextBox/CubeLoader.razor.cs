@@ -6,7 +6,6 @@ using Microsoft.JSInterop;
 using System;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
-using mibetix.shared.Models;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Calendars;

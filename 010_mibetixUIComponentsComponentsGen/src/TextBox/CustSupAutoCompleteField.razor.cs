@@ -23,10 +23,10 @@ using System.Data;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using Syncfusion.Blazor.Core;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// This is a search-as-you-type customer, supplier or site picker. It queries the server on
     /// each filter, fills or clears the linked record on pageData, and applies tenant field renames

@@ -16,6 +16,10 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.shared;
 using mibetix.shared.ModelsEx;
+using ModelsCore = mibetix.shared.ModelsCore;
+using ModelsAuthCore = mibetix.shared.ModelsAuthCore;
+using ModelsEx = mibetix.shared.ModelsEx;
+using MiniEntities = mibetix.shared.ModelsEx.MiniEntities;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;

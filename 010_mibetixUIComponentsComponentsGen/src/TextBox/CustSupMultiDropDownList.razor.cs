@@ -24,6 +24,7 @@ using mibetix.shared.ModelsEx.MiniEntities;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// Blazor component built by hand in BuildRenderTree. It shows a client-name text box and, only
     /// when the server reports at least one client, a Browse button that opens a

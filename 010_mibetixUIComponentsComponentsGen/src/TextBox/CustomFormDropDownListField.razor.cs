@@ -27,6 +27,7 @@ using Syncfusion.Blazor.Data;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class CustomFormDropDownListField : ComponentBase, IDisposable, IAsyncDisposable
     {
 

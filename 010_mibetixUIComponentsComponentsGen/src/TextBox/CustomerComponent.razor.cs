@@ -4,8 +4,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using mibetix.Global;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Models;
-using mibetix.UIComponents.Helpers;
 using System.Net.Http;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox

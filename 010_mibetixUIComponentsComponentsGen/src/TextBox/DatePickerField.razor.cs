@@ -18,6 +18,7 @@ using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// Date field whose placeholder label comes from per-client field renames and regional wording,
     /// and which hides itself through a CSS display value when a rename entry marks the field

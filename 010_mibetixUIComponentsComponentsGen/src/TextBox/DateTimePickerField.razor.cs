@@ -23,6 +23,7 @@ using System.Threading.Tasks;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// DateTime Component Widget.
     /// </summary>

@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Components;
-using Recurly.Models;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +22,7 @@ using Syncfusion.Blazor.Buttons;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class DateTimePickerFieldNN : ComponentBase, IDisposable, IAsyncDisposable
     {
         DotNetObjectReference<DateTimePickerFieldNN> ObjectReference;

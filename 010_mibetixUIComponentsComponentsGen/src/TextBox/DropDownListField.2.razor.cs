@@ -19,7 +19,6 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
-using mibetix.UIComponents.Services;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.Data;
 using System.Net.NetworkInformation;
@@ -31,6 +30,7 @@ using mibetix.shared.ModelsAuthCore;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class StockDropDownListField : ComponentBase, IDisposable, IAsyncDisposable
     {
         [Inject] private HttpService httpService { get; set; }
@@ -55,8 +55,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         [Parameter] public long? parentStockID { get; set; }
         [Parameter] public int? parentType { get; set; }
         [Parameter] public Action<long?, MiniBrowseStock> CValueChanged { get; set; }
-        [Parameter] public Action closeBrowses { get; set; }
-        [Parameter] public Action openBrowses { get; set; }
+        [Parameter] public System.Action closeBrowses { get; set; }
+        [Parameter] public System.Action openBrowses { get; set; }
         /// <summary>
         /// The getter makes a fresh list copy of DataSourceObs on each read. The setter assigns
         /// nothing, so values passed in are ignored.

@@ -25,6 +25,7 @@ using Syncfusion.Blazor.Inputs;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class DropDownListField<TItem> : ComponentBase, IAsyncDisposable, IDisposable
     {
         DotNetObjectReference<DropDownListField<TItem>> ObjectReference;

@@ -1,5 +1,4 @@
 using Blazored.LocalStorage;
-using Blazor.Canvas;
 
 using Microsoft.JSInterop;
 
@@ -48,10 +47,10 @@ using mibetix.shared.Helpers;
 using System.Collections;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsAuth;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class DropDownListFieldLong<TItem> : ComponentBase, IDisposable, IAsyncDisposable
     {
 
@@ -557,8 +556,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // Blur and focus events are forwarded to this component's handlers. Focus reaches the
             // parent through focussedPassMS.
             builder.OpenComponent<DropDownListEvents<long?, TItem>>(0);
-            builder.AddAttribute(1, "Blur", EventCallback.Factory.Create<object>(this, new Action(vBluredd)));
-            builder.AddAttribute(2, "Focus", EventCallback.Factory.Create<object>(this, new Action(vFocused)));
+            builder.AddAttribute(1, "Blur", EventCallback.Factory.Create<object>(this, new System.Action(vBluredd)));
+            builder.AddAttribute(2, "Focus", EventCallback.Factory.Create<object>(this, new System.Action(vFocused)));
             builder.CloseComponent();
 
             // itemValue and itemText name the TItem properties used for the id and for the

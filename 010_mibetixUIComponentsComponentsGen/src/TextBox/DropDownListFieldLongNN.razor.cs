@@ -19,13 +19,13 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using mibetix.shared.Helpers;
-using mibetix.shared.Interfaces;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class DropDownListFieldLongNN<TItem> : ComponentBase, IDisposable, IAsyncDisposable
     {
 

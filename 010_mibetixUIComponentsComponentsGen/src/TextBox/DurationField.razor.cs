@@ -18,11 +18,11 @@ using System.Linq;
 using static Microsoft.AspNetCore.Components.Web.RenderMode;
 using Microsoft.Extensions.Configuration;
 using System;
-using static Syncfusion.Blazor.Spinner.SpinnerType;
 using System.Linq.Expressions;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 
 public partial class DurationField : ComponentBase, IDisposable, IAsyncDisposable
@@ -242,7 +242,7 @@ public partial class DurationField : ComponentBase, IDisposable, IAsyncDisposabl
 
     #region Value Changed Methods
 
-    private async void vValChanged(Syncfusion.Blazor.Inputs.ChangeEventArgs<int?> args){
+    private async void vValChanged(Syncfusion.Blazor.Inputs.NumericChangeEventArgs<int?> args){
         // The TimeSpan constructor carries overflow between units, so entering 30 hours with 0
         // days gives 1.06:00:00. Assigning it to CustomTimeValue then splits it back into days 1
         // and hours 6, and the boxes show the normalised parts. A null box counts as 0.
@@ -558,7 +558,7 @@ public partial class DurationField : ComponentBase, IDisposable, IAsyncDisposabl
             __builder2.AddMarkupContent(0, isMobile ? "\n                    " : "\n                        ");
             __builder2.OpenComponent<NumericTextBoxEvents<int?>>(1);
             __builder2.AddAttribute(2, "Blur", EventCallback.Factory.Create<NumericBlurEventArgs<int?>>(this, vBluredd));
-            __builder2.AddAttribute(3, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangeEventArgs<int?>>(this, vValChanged));
+            __builder2.AddAttribute(3, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.NumericChangeEventArgs<int?>>(this, vValChanged));
             __builder2.CloseComponent();
             __builder2.AddMarkupContent(4, "\n                    ");
         };

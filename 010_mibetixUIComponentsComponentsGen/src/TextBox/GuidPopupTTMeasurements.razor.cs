@@ -10,8 +10,6 @@ using System.Text.Json;
 using System.Timers;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Services;
-using mibetix.UIComponents.Services.Interface;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

@@ -313,7 +313,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     // The wait flag is sent as "0" before the tooltip is closed, so a failed call
                     // leaves the tooltip open and isOpen unchanged.
-                    await gm.waitflagGuidePopups(id: id, waitflag: "0", companyId: companyID.ToString());
+                    await gm.waitflagGuidePopups(null, id, "0", companyID.ToString());
 
                     if (toolTipG != null)
                     {
@@ -347,7 +347,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         // inner catch skips the update. The hint is still hidden below.
                         gm.guidesLocal.FirstOrDefault(x => x.id == id).hasCompleted = "1";
 
-                        await gm.updateGuidePopups(id: id, showFlag: "1", companyId: companyID, tablename: gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName);
+                        await gm.updateGuidePopups(null, id, "1", null, companyID, gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName);
 
 
 
@@ -384,7 +384,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         }
                         gm.guidesLocal.FirstOrDefault(x => x.id == id).hasCompleted = "1";
 
-                        await gm.updateGuidePopups(id: id, showFlag: "1", companyId: companyID, tablename: gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName);
+                        await gm.updateGuidePopups(null, id, "1", null, companyID, gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName);
 
 
 

@@ -17,7 +17,6 @@ using Syncfusion.XlsIO;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Notifications;
-using mibetix.UIComponents.Components.GenericControls.ToastMan;
 using Blazored.LocalStorage;
 using Syncfusion.Blazor.Calendars;
 using Newtonsoft.Json.Linq;
@@ -29,10 +28,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using mibetix.shared.GlobalData;
 using System.Linq;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.ToastComp;
 using System.Net.Http;
 using System.Net.Http.Json;
 
@@ -382,7 +379,7 @@ public class GuideNotificationProductCosting : ComponentBase, IDisposable, IAsyn
 
                     // Flag "1" marks the guide done, using the tableName stored on the same local
                     // entry.
-                    await gm.updateGuidePopups(null, this.id, flag: "1", tableName: gm.guidesLocal.FirstOrDefault(x => x.id == this.id).tableName, companyID: companyID);
+                    await gm.updateGuidePopups(null, this.id, "1", null, companyID, gm.guidesLocal.FirstOrDefault(x => x.id == this.id).tableName);
                 }
                 catch (Exception ex)
                 {
@@ -420,7 +417,7 @@ public class GuideNotificationProductCosting : ComponentBase, IDisposable, IAsyn
 
                     gm.guidesLocal.FirstOrDefault(x => x.id == this.id).hasCompleted = "1";
 
-                    await gm.updateGuidePopups(null, this.id, flag: "1", tableName: gm.guidesLocal.FirstOrDefault(x => x.id == this.id).tableName, companyID: companyID);
+                    await gm.updateGuidePopups(null, this.id, "1", null, companyID, gm.guidesLocal.FirstOrDefault(x => x.id == this.id).tableName);
                 }
                 catch (Exception ex)
                 {

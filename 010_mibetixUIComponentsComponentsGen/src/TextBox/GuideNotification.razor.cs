@@ -8,7 +8,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using System.Net.Http;
 using Syncfusion.Blazor.Notifications;
 using Microsoft.JSInterop;
-using mibetix.shared.Models.classes;
 using System.Threading;
 using System.Text.Json;
 using System.Text.Json.Serialization;

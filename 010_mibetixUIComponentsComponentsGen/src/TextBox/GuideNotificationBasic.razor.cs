@@ -12,7 +12,6 @@ using Microsoft.JSInterop;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Notifications;
-using mibetix.shared.Models;
 using Syncfusion.Blazor.Buttons;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
@@ -366,7 +365,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         // gm.guidesLocal is a different list from gm.guides. The entry for this id
                         // must exist there, or this throws into the catch.
                         gm.guidesLocal.FirstOrDefault(x => x.id == id).hasCompleted = "1";
-                        await gm.updateGuidePopups(null, id, "1", tableName: gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName,companyIDx: companyID);
+                        await gm.updateGuidePopups(null, id, "1", null, companyID, gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName);
                     }
                     catch (Exception)
                     {
@@ -400,7 +399,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             await Task.Delay(delay.Value);
                         }
                         gm.guidesLocal.FirstOrDefault(x => x.id == id).hasCompleted = "1";
-                        await gm.updateGuidePopups(null, id, "1", tableName: gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName, companyIDx: companyID);
+                        await gm.updateGuidePopups(null, id, "1", null, companyID, gm.guidesLocal.FirstOrDefault(x => x.id == id).tableName);
                     }
                     catch (Exception)
                     {

@@ -31,16 +31,11 @@ using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Lists;
 using System.Runtime.ConstrainedExecution;
-using mibetix.UIComponents.Services;
-using mibetix.UIComponents.Models;
-using mibetix.UIComponents.Components.Admin;
-using mibetix.UIComponents.Pages.pMain;
 using System.Linq.Expressions;
 using Microsoft.AspNetCore.Components.Sections;
 using Microsoft.AspNetCore.Components.Web;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared.Helpers;
-using mibetix.shared.ModelsEx.LIVE;
 using System.ComponentModel;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;

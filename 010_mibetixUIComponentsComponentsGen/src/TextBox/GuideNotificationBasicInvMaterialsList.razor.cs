@@ -4,7 +4,6 @@ using Syncfusion.Blazor.Notifications;
 
 using mibetix.Global;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Shared;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Rendering;
 using Syncfusion.Blazor.Popups;
@@ -14,17 +13,12 @@ using Microsoft.JSInterop;
 
 using static System.Net.WebRequestMethods;
 using System.ComponentModel;
-using mibetix.Global.WFFuncs;
 
 using System.Net;
 
 using Blazored.LocalStorage;
-using mibetix.Global.Responses.MibeTix;
 using System.Threading.Tasks;
-using mibetix.Global.Responses.Startup;
 using Syncfusion.Blazor.Navigations;
-using mibetix.Global.Responses;
-using mibetix.Global.Global;
 using Accelist.FluentValidation.Blazor;
 using FluentValidation;
 using System.Net.Http.Json;
@@ -35,7 +29,6 @@ using System.Text.Json;
 using Syncfusion.Blazor.Data;
 using Microsoft.AspNetCore.Http.Features;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.UpdateModelsEx;
 using mibetix.shared.Helpers;
 using Syncfusion.Blazor.RichTextEditor;
 

@@ -11,9 +11,7 @@ using Syncfusion.Blazor.Notifications;
 
 using System.ComponentModel;
 using mibetix.shared.Helpers;
-using mibetix.shared.Methods;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.Tools;
 using Microsoft.AspNetCore.Http;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -22,7 +20,6 @@ using Syncfusion.Blazor.DropDowns;
 
 using MatBlazor;
 using Syncfusion.Blazor.Data;
-using Syncfusion.Drawing;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

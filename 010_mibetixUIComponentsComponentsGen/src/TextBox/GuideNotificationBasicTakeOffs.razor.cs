@@ -15,12 +15,7 @@ using System.Threading;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
 using mibetix.shared;
-using mibetix.UIComponents.Util;
-using mibetix.shared.Models;
-using mibetix.UIComponents.Util.State;
-using mibetix.UIComponents.Util.Coms;
 using Microsoft.JSInterop;
-using mibetix.shared.Utilities;
 using Syncfusion.Blazor.Popups;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox

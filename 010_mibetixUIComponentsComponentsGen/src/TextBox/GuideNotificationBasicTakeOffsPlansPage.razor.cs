@@ -15,7 +15,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     using Microsoft.AspNetCore.Components.Routing;
     using Microsoft.AspNetCore.Components.Web;
     using Microsoft.AspNetCore.Components.Web.Virtualization;
-    using Microsoft.AspNetCore.Components.WebAssembly.Http;
     using Microsoft.JSInterop;
     using mibetix.UIComponents;
     using mibetix.UIComponents.Components;
@@ -34,8 +33,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     using Syncfusion.Blazor.Calendars;
     using Syncfusion.Blazor.DropDowns;
     using Syncfusion.Blazor.SplitButtons;
-    using static mibetix.UIComponents.Components.GenericControls.TextBox.TextBoxCommentsNotesHE;
-    using static mibetix.UIComponents.Components.Calendar.CalendarCompanyCentricNotesHE;
 
     [Route("/GenericControls/TextBox")]
     public class GuideNotificationBasicTakeOffsPlansPage : Microsoft.AspNetCore.Components.ComponentBase, IAsyncDisposable, IDisposable

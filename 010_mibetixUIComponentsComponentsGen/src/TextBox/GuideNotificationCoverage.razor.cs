@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using globv = mibetix.Global.Global_Enums;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Grids;
@@ -22,8 +21,6 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Buttons;
 using mibetix.shared.Helpers;
-using static mibetix.shared.Enums.Enums;
-using mibetix.shared.Enums;
 using System.ComponentModel;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox

@@ -16,13 +16,9 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
-using mibetix.Base.Helpers;
-using mibetix.shared.AttributeHelpers.SQLFilterAttribute;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Utilities;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using static mibetix.UIComponents.Utilities.Globals;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

@@ -24,7 +24,6 @@ using Syncfusion.Blazor;
 using System.Threading; 
 using RestSharp;
 using RestSharp.Authenticators;
-using mibetix.UIComponents.Components.Services;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using Syncfusion.Blazor.Buttons;

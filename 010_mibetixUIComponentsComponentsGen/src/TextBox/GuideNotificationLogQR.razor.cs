@@ -7,7 +7,6 @@ using mibetix.shared.ModelsEx;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Calendars;
 using mibetix.shared;
-using mibetix.shared.Models;
 using System.Security.Claims;
 using Syncfusion.Blazor.DropDowns;
 using System;
@@ -24,8 +23,6 @@ using System.Text.Json.Serialization;
 using Syncfusion.Blazor.Notifications;
 using System.Net.Http.Json;
 using System.Web;
-using mibetix.shared.Helpers.Global;
-using mibetix.shared.Lib;
 using Syncfusion.Blazor.Navigations;
 using Microsoft.AspNetCore.Http;
 

@@ -13,10 +13,8 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
-using mibetix.shared.APIResults;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.PaginationSorting;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox

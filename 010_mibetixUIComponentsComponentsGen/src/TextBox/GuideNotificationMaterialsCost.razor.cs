@@ -15,7 +15,6 @@ using System.Threading;
 using mibetix.shared.Helpers;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Popups;
-using mibetix.shared.FunctionEx;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Notifications;
 

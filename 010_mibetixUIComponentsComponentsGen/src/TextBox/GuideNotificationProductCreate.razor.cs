@@ -18,11 +18,8 @@ using Syncfusion.Blazor.SplitButtons;
 using System.ComponentModel;
 using System.Net.Http.Json;
 using System.Text.Json;
-using mibetix.shared.Appearance.Interfaces;
 using mibetix.shared.Helpers;
-using mibetix.UIComponents.Components.Index;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.TenantData;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;
 

@@ -1,11 +1,9 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using Recurly.Client;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Notifications;
-using mibetix.UIComponents.Components.GenericControls.PopUpMessage;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using System.ComponentModel;
@@ -16,7 +14,6 @@ using System.Net.Http.Json;
 using System.Text.Json.Serialization;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.Helpers;
-using static mibetix.UIComponents.Services.MarketPlaceCatalogueService;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

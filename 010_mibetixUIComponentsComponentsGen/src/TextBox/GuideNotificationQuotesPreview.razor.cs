@@ -9,18 +9,13 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using mibetix.shared.Helpers;
-using mibetix.shared.Models.Objects;
-using mibetix.UIComponents.Components.CompanyInfo;
-using mibetix.UIComponents.Components.GenericControls.DropDown;
 using System.ComponentModel;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.CheckBox;
 using Microsoft.AspNetCore.Components.Web;
 using System.Net.Http;
 using System.Threading;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using mibetix.shared.Secret;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

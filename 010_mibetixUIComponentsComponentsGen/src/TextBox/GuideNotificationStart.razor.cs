@@ -9,7 +9,6 @@ using System.Text.Json.Serialization;
 using System.Text.Json;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Notifications;
-using mibetix.shared.BaseModels;
 using mibetix.shared;
 using mibetix.shared.ModelsEx;
 using System.Linq;

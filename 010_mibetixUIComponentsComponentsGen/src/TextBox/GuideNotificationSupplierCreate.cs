@@ -24,7 +24,6 @@ using Microsoft.Extensions.Configuration;
 using System.Net.Http.Json;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.Helpers;
-using mibetix.UIComponents.Helpers;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 

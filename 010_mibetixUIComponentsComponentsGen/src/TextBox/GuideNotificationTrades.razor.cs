@@ -5,16 +5,12 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Buttons;
 using System.ComponentModel;
-using mibetix.shared.Global;
-using mibetix.shared.RDBModels;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.Helpers;
 using Newtonsoft.Json;
-using mibetix.UIComponents.Components.RDBComponents;
 using System.Net.Http.Json;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Lists;
-using mibetix.shared.UsersComebackModel;
 using Syncfusion.Blazor.RichTextEditor;
 using Microsoft.JSInterop;
 

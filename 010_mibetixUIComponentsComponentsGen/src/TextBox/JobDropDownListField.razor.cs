@@ -21,6 +21,7 @@ using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class JobDropDownListField : ComponentBase, IDisposable, IAsyncDisposable
     {
         private DotNetObjectReference<JobDropDownListField> ObjectReference;

@@ -8,7 +8,6 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
-using mibetix.Global.Pages;
 using System.Net.Http;
 using System.Text.Json;
 using mibetix.shared.ModelsAuthCore;
@@ -20,11 +19,9 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Inputs;
-using Blazor.FileReader;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor;
-using mibetix.shared.ModelsMaster;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

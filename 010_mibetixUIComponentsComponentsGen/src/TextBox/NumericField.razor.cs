@@ -26,6 +26,7 @@ using Microsoft.JSInterop;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// Numeric input whose label comes from regional vocabulary and per-customer renames, and whose
     /// visibility comes from the rename settings. Value changes are passed to the parent through

@@ -23,6 +23,7 @@ using mibetix.shared.ModelsAuthCore;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class NumericFieldCurrencyLong
     {
 

@@ -18,6 +18,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class NumericFieldDecimal : ComponentBase, IDisposable, IAsyncDisposable
     {
 

@@ -10,12 +10,10 @@ using mibetix.shared.ModelsEx;
 using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.InPlaceEditor;
-using mibetix.shared.Helpers.Screens;
 using Microsoft.AspNetCore.Components.Rendering;
 using mibetix.shared.ModelsAuthCore;
 using Syncfusion.Blazor.DropDowns;
 using System.ComponentModel.DataAnnotations;
-using mibetix.shared.ModelsConPlan;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
 using System.Data;
@@ -25,6 +23,7 @@ using System.Text;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class NumericFieldDecimalNN : ComponentBase, IDisposable, IAsyncDisposable
     {
         #region Parameters

@@ -12,15 +12,13 @@ using Syncfusion.Blazor.Calendars;
 
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.Models;
-using mibetix.shared.ModelsPeopleCore;
-using mibetix.shared.ModelsPeople;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
 using System.Text.Json;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class NumericFieldDouble : ComponentBase, IDisposable, IAsyncDisposable
     {
        

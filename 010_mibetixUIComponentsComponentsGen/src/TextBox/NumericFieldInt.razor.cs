@@ -22,6 +22,7 @@ using Syncfusion.Blazor.Inputs;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
 #pragma warning disable CS1591, CS1573, CS0419, CS0168, CS0649, CS0169, CA1416, CA1416, BL0005
     public partial class NumericFieldInt : IDisposable, IAsyncDisposable
     {

@@ -1,7 +1,3 @@
-using Blazor.Canvas.Interop;
-using Blazor.Canvas;
-using mibetix.UIComponents.Components.GenericControls.Blazor_Canvas;
-using mibetix.UIComponents.Components.GenericControls.Forms;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
@@ -39,6 +35,7 @@ using ComponentChangeEventArgs = Microsoft.AspNetCore.Components.ChangeEventArgs
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Route("/GenericControls/PartEdit")]
     public partial class PartEdit : ComponentBase, IAsyncDisposable, IDisposable
     {

@@ -6,13 +6,10 @@ using Syncfusion.Blazor.Buttons;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Spinner;
 using Microsoft.AspNetCore.Components.Web;
-using mibetix.shared.Models;
 using mibetix.shared;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.JsonValidation;
 using mibetix.shared.ModelsCore;
-using mibetix.UIComponents.Components.Accordion;
 using mibetix.shared.ModelsAuthCore;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.WebUtilities;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {

@@ -1,16 +1,4 @@
-using mibetix.UIComponents.Components.GenericControls.AddressControls;
-using mibetix.UIComponents.Components.GenericControls.DropDowns;
-using mibetix.UIComponents.Components.GenericControls.Grids;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Calculators;
-using mibetix.UIComponents.Components.GenericControls.Misc;
-using mibetix.UIComponents.Components.GenericControls.Modal;
-using mibetix.UIComponents.Components.GenericControls.Notification;
-using mibetix.UIComponents.Components.GenericControls.Pickers;
-using mibetix.UIComponents.Components.GenericControls.Emailer;
-using mibetix.UIComponents.Components.GenericControls.Summernote;
-using mibetix.UIComponents.Components.GenericControls.Progress;
-using mibetix.UIComponents.Components.GenericControls.Utility;
 using Blazored.LocalStorage;
 using MatBlazor;
 using Microsoft.AspNetCore.Components;
@@ -27,10 +15,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.Global.Services.Globals;
-using mibetix.Global.Services.Relationships;
-using mibetix.Global.Services.Core;
-using mibetix.Global.Services.Utils;
 using Microsoft.AspNetCore.Builder;
 using System;
 

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Text.Json;
 using MatBlazor;
-using Blazor.FileReader;
 using mibetix.UIComponents;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -18,14 +17,10 @@ using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsRes;
-using mibetix.shared.ModelsOut;
-using mibetix.shared.ModelsManpowerSupplier;
 using mibetix.shared.ModelsCore;
 using RestSharp;
 using Newtonsoft.Json;
 using Blazored.LocalStorage;
-using mibetix.shared.ModelsACTC;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
 using mibetix.Global;
 using Syncfusion.Blazor.RichTextEditor;
@@ -34,44 +29,9 @@ using Syncfusion.Blazor.Data;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
-  [Route("/GenericControls/PartEdit")]
   public partial class PartEdit :ComponentBase, IDisposable, IAsyncDisposable {
-    GuideNotificationBasicMaterialsEdit guideNot9;
-    public MatTheme theme;
-    public MatTheme theme2;
-
-    /// <summary>
-    /// Every render method dereferences quoteitemdataValue, ordercat and permMethods.Permission, so
-    /// all three must be set before the component renders.
-    /// </summary>
-    public QuickEstimateItemSelection quoteitemdataValue { get; set; }
-    public Orders_Items_Cats ordercat { get; set; }
-    public bool isEditingItem { get; set; }
-    public PermissionsMethodsClient permMethods {get;set;}
-
-    public  bool tkoflash {get;set;}
-
-    private void RenderMeasureButton(RenderTreeBuilder builder) {
-      builder.AddMarkupContent(2357, "\r\n                                                        ");
-      builder.OpenComponent<MatButton>(2358);
-      // tkoflash adds the highlightT class to draw attention to the Measure button. Otherwise only
-      // the spacing class is applied.
-      builder.AddAttribute(2359, "Class", tkoflash ? "highlightT mr-2" : "mr-2");
-      builder.AddAttribute(2360, "Style", "margin-top:3px;");
-      builder.AddAttribute(2361, "Raised", true);
-      // The action runs on mouseup. Stopping click propagation keeps an enclosing element's click
-      // handler from also firing for the same press.
-      builder.AddEventStopPropagationAttribute(2362, "onclick", true);
-      builder.AddAttribute(2363, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this, args => listViewTakeOffClicked(args, quoteitemdataValue, ordercat)));
-      // Suppresses the default keypress action on the button.
-      builder.AddEventPreventDefaultAttribute(2364, "onkeypress", true);
-      builder.AddAttribute(2365, "type", "button");
-      builder.AddAttribute(2366, "title", "Open the take off and start measuring");
-      builder.AddAttribute(2367, "ChildContent", (RenderFragment)(content => content.AddContent(2368, "Measure")));
-      builder.CloseComponent();
-      builder.AddMarkupContent(2369, "\r\n                                                    ");
-    }
-
+    // guideNot9, theme, theme2, quoteitemdataValue, ordercat, isEditingItem, permMethods, tkoflash and
+    // RenderMeasureButton are declared in PartEdit.razor.cs, PartEdit.4 and PartEdit.7; built once there.
     private void RenderItemDetailsButton(RenderTreeBuilder builder) {
       builder.AddMarkupContent(2376, "\r\n                                                ");
       builder.OpenComponent<MatButton>(2377);

@@ -8,17 +8,9 @@ using Syncfusion.Blazor.Inputs;
 using System.Net.Mail;
 using System.Net.WebSockets;
 using mibetix.Global;
-using mibetix.Shared.Schema.Entries;
-using mibetix.Shared.Schema.M_DataAccess;
-using mibetix.Shared.Schema.M_DataAccess.Get;
-using mibetix.Shared.Schema.Use_Case.Files.CsvImport;
-using mibetix.Shared.Schema.Use_Case.User_Preferences;
-using mibetix.UIComponents.Components.Data;
-using mibetix.UIComponents.Shared;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
-    [Route("/GenericControls/PartEdit")]
     public partial class PartEdit : ComponentBase, IDisposable, IAsyncDisposable
     {
     }

@@ -11,7 +11,6 @@ using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.Blazor.SplitButtons;
-using Syncfusion.Blazor.Lists.Internal;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.InPlaceEditor;
 using Syncfusion.Blazor.ProgressBar;
@@ -31,7 +30,6 @@ using System.Reflection;
 
 using System.Collections.ObjectModel;
 using Microsoft.JSInterop;
-using mibetix.shared.Interfaces;
 using mibetix.shared.Services;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
@@ -42,6 +40,7 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
 	[Route("/GenericControls/PartEdit")]
     public partial class PartEdit : ComponentBase, IDisposable, IAsyncDisposable
     {
@@ -109,7 +108,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         [Parameter]
         public Action<bool> SetEditingLBI { get; set; }
         [Parameter]
-        public Action closeBrowsesd { get; set; }
+        public System.Action closeBrowsesd { get; set; }
         [Parameter]
         public Action<bool> openBroweses { get; set; }
         [Inject] public IJSRuntime JsRuntime { get; set; }

@@ -7,12 +7,9 @@ using MatBlazor;
 using System.Collections.ObjectModel;
 using Syncfusion.Blazor.Calendars;
 using mibetix.shared.ModelsCore;
-using mibetix.UIComponents.Helpers;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.AppSettings;
 using Accelist.FluentValidation.Blazor;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.Dialogs.GridHelpers.JobMultiDialogHelpers;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Spinner;
 

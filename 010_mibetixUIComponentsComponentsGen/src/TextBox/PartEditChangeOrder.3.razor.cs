@@ -1,4 +1,3 @@
-using Blazor.Canvas.Contracts;
 using Blazored.LocalStorage;
 using FluentValidation;
 using Microsoft.AspNetCore.Components;
@@ -6,9 +5,7 @@ using Microsoft.JSInterop;
 using Newtonsoft.Json;
 using RestSharp;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsDTO;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Validation;
 using mibetix.UIComponents;
 using Microsoft.VisualBasic;
 using Syncfusion.Blazor.Inputs;

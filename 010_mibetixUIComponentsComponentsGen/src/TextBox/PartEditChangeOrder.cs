@@ -1,11 +1,8 @@
-using mibetix.Global.Js;
-using mibetix.Global.Models;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Lists;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.CatalogData;
 using mibetix.shared.ModelsEx;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -30,6 +27,7 @@ using System.Net.Mail;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     [Route("/GenericControls/PartEditChangeOrder")]
     public partial class PartEditChangeOrder : ComponentBase, IDisposable, IAsyncDisposable
     {

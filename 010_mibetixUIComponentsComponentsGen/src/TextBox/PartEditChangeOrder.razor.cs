@@ -1,5 +1,6 @@
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     using global::mibetix.shared.ModelsAuthCore;
     using global::mibetix.shared.ModelsCore;
     using Microsoft.AspNetCore.Components;

@@ -6,18 +6,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     using Microsoft.AspNetCore.Components.Web;
     using mibetix.shared.ModelsCore;
     using mibetix.shared.ModelsEx;
-    using mibetix.UIComponents.Components.GenericControls.ByteArrayPhoto;
-    using mibetix.UIComponents.Components.GenericControls.FileUploadControl;
-    using mibetix.UIComponents.Components.GenericControls.AppGrid;
-    using mibetix.UIComponents.Components.GenericControls.List;
-    using mibetix.UIComponents.Components.GenericControls.DatePicker;
-    using mibetix.UIComponents.Components.GenericControls.DateTimePicker;
-    using mibetix.UIComponents.Components.GenericControls.NumericTextBox;
-    using mibetix.UIComponents.Components.GenericControls.CustomLayouts;
-    using mibetix.UIComponents.Components.GenericControls.Card;
-    using mibetix.UIComponents.Components.GenericControls.ViewCell;
-    using mibetix.UIComponents.Components.GenericControls.ItemTemplate;
-    using mibetix.UIComponents.Components.GenericControls.DropDowns;
 
     public partial class PartEditChangeOrder : global::Microsoft.AspNetCore.Components.ComponentBase, IDisposable, IAsyncDisposable
     {

@@ -17,6 +17,7 @@ using mibetix.shared.ModelsAuthCore;
 using Microsoft.AspNetCore.Components.Forms;
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     
     public partial class RichTextboxInventoryField : ComponentBase, IDisposable, IAsyncDisposable
     {

@@ -11,9 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using static mibetix.Shared.Enums;
-using mibetix.UIComponents.Shared;
-using static mibetix.Shared.ModuleLibrary;
 using Microsoft.AspNetCore.Components.Routing;
 
 

@@ -26,6 +26,7 @@ using Syncfusion.Blazor.Buttons;
 using Microsoft.AspNetCore.Http.Features;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 /// <summary>
 ///     StockAssetTraceDropDownListField is the traceability select drop-down list for forms

@@ -3,8 +3,6 @@ using Microsoft.AspNetCore.Components.Web;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Blazor.FileReader;
-using mibetix.UIComponents.Components.Global.EditModels;
 using Syncfusion.Blazor.Navigations;
 using Microsoft.JSInterop;
 using System.Net.Http.Json;
@@ -12,7 +10,6 @@ using Blazored.LocalStorage;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.Global.Models;
 using Accelist.FluentValidation.Blazor;
 using Syncfusion.Blazor.RichTextEditor;
 using mibetix.shared.ModelsCore;
@@ -20,7 +17,6 @@ using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Grids;
-using ContentAlignment = Syncfusion.Blazor.RichTextEditor.ContentAlignment;
 using FileInfo = Syncfusion.Blazor.Inputs.FileInfo;
 using System.Collections.ObjectModel;
 using System.Text.Encodings.Web;
@@ -29,13 +25,11 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Data;
 using Action = System.Action;
 using Microsoft.AspNetCore.Http.Metadata;
-using mibetix.UIComponents.Services;
-using static mibetix.UIComponents.Components.GenericControls.RazorGUI.Constants.Constants;
-using mibetix.UIComponents.Components.GenericControls.RazorGUI.Models;
 
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class StockDropDownListField : ComponentBase, IDisposable, IAsyncDisposable
     {
         /// <summary>

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Net;
 using mibetix.Global;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.shared.Models;
 using System.Text.Json;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;

@@ -14,6 +14,7 @@ using Syncfusion.Blazor.Popups;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class TaskDropDownListField : ComponentBase, IDisposable, IAsyncDisposable    
     {
         [Parameter]

@@ -20,6 +20,7 @@ using Syncfusion.Blazor.Buttons;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class TextboxField : ComponentBase, IDisposable, IAsyncDisposable
     {
         private DotNetObjectReference<TextboxField> ObjectReference;

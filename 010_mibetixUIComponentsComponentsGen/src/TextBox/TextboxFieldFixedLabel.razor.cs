@@ -22,6 +22,7 @@ using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// A text box with a separate fixed label whose text and visibility come from rename entries
     /// and regional vocabulary. The value is two-way bound through CustomTextValue and

@@ -18,6 +18,7 @@ using Syncfusion.Blazor.Calendars;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public partial class TimePickerField: ComponentBase, IAsyncDisposable, IDisposable
     {
         [Inject]

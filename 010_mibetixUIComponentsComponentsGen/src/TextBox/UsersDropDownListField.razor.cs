@@ -26,6 +26,7 @@ using System.Text;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     public class UsersDropDownListField : ComponentBase, IDisposable, IAsyncDisposable
     {
 

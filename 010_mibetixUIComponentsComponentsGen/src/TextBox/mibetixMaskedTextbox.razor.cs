@@ -13,6 +13,7 @@ using mibetix.shared.ModelsEx;
 
 namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     /// <summary>
     /// Masked text box with a floating label whose text and visibility come from rename settings
     /// and regional wording. It offers two-way binding of CustomTextValue and an optional focus

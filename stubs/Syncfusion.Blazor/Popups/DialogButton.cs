@@ -15,9 +15,15 @@ namespace Syncfusion.Blazor.Popups
         [Parameter] public bool IsFlat { get; set; }
         [Parameter] public bool IsPrimary { get; set; }
         [Parameter] public EventCallback<MouseEventArgs> OnClick { get; set; }
+        [Parameter] public RenderFragment ButtonTemplate { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
+            if (ButtonTemplate != null)
+            {
+                b.AddContent(7, ButtonTemplate);
+                return;
+            }
             b.OpenElement(0, "button");
             b.AddAttribute(1, "type", "button");
             b.AddMultipleAttributes(2, UnmatchedAttributes);

@@ -46,7 +46,7 @@ namespace Syncfusion.Blazor.Spinner
             b.AddMultipleAttributes(5, UnmatchedAttributes);
             b.AddAttribute(6, "class", SfHelpers.Css("e-spinner-pane e-spin-show", CssClass));
             b.AddAttribute(7, "style", "display:flex;flex-direction:column;align-items:center;justify-content:center;" + (ZIndex != null ? $"z-index:{ZIndex};" : ""));
-            if (Templates?.Template != null) b.AddContent(8, Templates.Template);
+            if ((Templates?.Template ?? Templates?.ChildContent) != null) b.AddContent(8, Templates.Template ?? Templates.ChildContent);
             else
             {
                 b.OpenElement(9, "div");

@@ -8,6 +8,7 @@ namespace Syncfusion.Blazor.Spinner
     {
         [CascadingParameter] private SfSpinner Spinner { get; set; }
         [Parameter] public RenderFragment Template { get; set; }
+        [Parameter] public RenderFragment ChildContent { get; set; }
 
         protected override void OnParametersSet()
         {

@@ -10,6 +10,19 @@ namespace mibetix.shared.ModelsEx.MiniEntities
         SimpleCustomerSearchMini,
         SimpleSiteSearchMini,
         SimpleSiteForCustomerSearchMini,
-        SimpleCustomersForSiteSearchMini
+        SimpleCustomersForSiteSearchMini,
+        // The names the search fields of part 010 use for the same six searches.
+        All = SimpleSiteCustomerSuppliersSearchMini,
+        cust = SimpleSiteCustomerSuppliersSearchMini,
+        Supplier = SimpleSupplierSearchMini,
+        supp = SimpleSupplierSearchMini,
+        ALLSUPP = SimpleSupplierSearchMini,
+        Customer = SimpleCustomerSearchMini,
+        customer = SimpleCustomerSearchMini,
+        Site = SimpleSiteSearchMini,
+        site = SimpleSiteSearchMini,
+        SiteWCust = SimpleSiteForCustomerSearchMini,
+        sitesForCust = SimpleSiteForCustomerSearchMini,
+        CustomersForSite = SimpleCustomersForSiteSearchMini
     }
 }

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Blazored.LocalStorage;
+using Bunit;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.UIComponents.Components.GenericControls.Dialogs;
+using Xunit;
+
+namespace mibetix.Tests.UIComponents
+{
+    /// <summary>
+    /// The generic dialogs of part 010: alert, confirm, tax code and invoice stage edits, PDF view.
+    /// </summary>
+    public class DialogTests : BunitContext
+    {
+        /// <summary>Answers the token check and records each POST or PUT with its path and body.</summary>
+        class RecordingApi : HttpMessageHandler
+        {
+            public readonly List<(string Path, string Body)> Sent = new();
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                if (request.Content != null)
+                    Sent.Add((request.RequestUri.AbsolutePath, await request.Content.ReadAsStringAsync(cancellationToken)));
+                string reply = request.RequestUri.AbsolutePath == "/testToken" ? "1" : "true";
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") };
+            }
+        }
+
+        public DialogTests()
+        {
+            JSInterop.Mode = JSRuntimeMode.Loose;
+        }
+
+        [Fact]
+        public void AlertDialog_shows_the_message_and_reports_Ok()
+        {
+            bool? closed = null;
+            var cut = Render<AlertDialog>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog("No Permission", "You may not edit this."));
+            cut.WaitForAssertion(() => Assert.Contains("You may not edit this.", cut.Markup));
+            Assert.Contains("No Permission", cut.Markup);
+            cut.Find("button").Click();
+            Assert.True(closed);
+        }
+
+        [Fact]
+        public void ConfirmDialog_reports_Cancel_as_false()
+        {
+            bool? closed = null;
+            var cut = Render<ConfirmDialog>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog("Delete", "Delete this line?"));
+            cut.WaitForAssertion(() => Assert.Contains("Delete this line?", cut.Markup));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Cancel").Click();
+            Assert.False(closed);
+        }
+
+        [Fact]
+        public void EditTaxCode_hands_back_a_copy_of_the_code()
+        {
+            TaxCodes returned = null;
+            var code = new TaxCodes { TaxCodeID = 7, reference = "T1", valueText = "Standard", value = 20m };
+            var cut = Render<EditTaxCode>(p => p.Add(c => c.dialogClosed, (Action<string, TaxCodes>)((s, t) => returned = t)));
+            cut.InvokeAsync(() => cut.Instance.openDialog("", code));
+            cut.WaitForAssertion(() => Assert.Contains("Edit Tax Code", cut.Markup));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").Click();
+            cut.WaitForAssertion(() => Assert.NotNull(returned));
+            Assert.NotSame(code, returned);
+            Assert.Equal((7, "T1", "Standard", 20m), (returned.TaxCodeID, returned.reference, returned.valueText, returned.value.Value));
+        }
+
+        [Fact]
+        public void EditInvoiceStage_keeps_a_type_within_100_percent_and_saves_new_stages()
+        {
+            var api = new RecordingApi();
+            var client = new HttpClient(api) { BaseAddress = new Uri("http://127.0.0.1/") };
+            Services.AddSingleton(client);
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+            bool closed = false;
+            var cut = Render<EditInvoiceStage>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            var others = new List<InvoiceStages> { new InvoiceStages { StageID = 1, Name = "Deposit", Percentage = 30 } };
+
+            cut.InvokeAsync(() => cut.Instance.openDialog(new InvoiceStages { Name = "Final", Percentage = 80 }, others, 4, true));
+            cut.WaitForAssertion(() => Assert.Contains("New Invoice Stage", cut.Markup));
+            // A fresh stage is made for the type, so the given one's 80% is not carried over.
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").Click();
+            cut.WaitForAssertion(() => Assert.True(closed));
+            var saved = api.Sent.Single(s => s.Path == "/AddInvoiceStageToGCM");
+            Assert.Contains("\"ActivityTypeID\":4", saved.Body);
+
+            closed = false;
+            var existing = new InvoiceStages { StageID = 2, Name = "Final", Percentage = 80, ActivityTypeID = 4 };
+            cut.InvokeAsync(() => cut.Instance.openDialog(existing, others, null, false));
+            cut.WaitForAssertion(() => Assert.Contains("Edit Invoice Stage", cut.Markup));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").Click();
+            cut.WaitForAssertion(() => Assert.Contains("more than 100%", cut.Markup));
+            Assert.False(closed);
+            Assert.DoesNotContain(api.Sent, s => s.Path == "/UpdateInvoiceStageToGCM");
+        }
+
+        [Fact]
+        public void PDFComponent_shows_the_document_it_is_given()
+        {
+            var cut = Render<PDFComponent>();
+            cut.InvokeAsync(() => cut.Instance.loadData("JVBERi0="));
+            cut.WaitForAssertion(() => Assert.Equal("data:application/pdf;base64,JVBERi0=", cut.Find("embed").GetAttribute("src")));
+        }
+    }
+}

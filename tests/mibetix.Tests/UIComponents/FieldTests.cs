@@ -1,0 +1,128 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Blazored.LocalStorage;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using System.Threading.Tasks;
+using Bunit;
+using mibetix.Global;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.UIComponents.Components.GenericControls.DataAdapter;
+using mibetix.UIComponents.Components.GenericControls.TextBox;
+using Syncfusion.Blazor;
+using Syncfusion.Blazor.Data;
+using Xunit;
+
+namespace mibetix.Tests.UIComponents
+{
+    /// <summary>
+    /// The generic fields, pickers and helpers of part 010.
+    /// </summary>
+    public class FieldTests : BunitContext
+    {
+        public FieldTests()
+        {
+            JSInterop.Mode = JSRuntimeMode.Loose;
+        }
+
+        [Fact]
+        public void CubeLoader_covers_the_page_with_the_folding_cube()
+        {
+            var cut = Render<CubeLoader>();
+            Assert.Equal(4, cut.FindAll(".sk-folding-cube .sk-cube").Count);
+        }
+
+        [Fact]
+        public void NumericFieldDecimal_shows_its_value_and_reports_a_typed_one()
+        {
+            var client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1/") };
+            Services.AddSingleton(client);
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+            decimal? reported = null;
+            var cut = Render<NumericFieldDecimal>(p => p
+                .Add(c => c.CustomNumericValue, 12.5m)
+                .Add(c => c.CustomNumericValueChanged, v => reported = v));
+            var input = cut.Find("input");
+            Assert.Equal(12.5m, decimal.Parse(input.GetAttribute("value"), System.Globalization.CultureInfo.CurrentCulture));
+            input.Change("7");
+            Assert.Equal(7m, reported);
+        }
+
+        [Fact]
+        public void FormsMultiSelectField_reports_the_ticked_forms()
+        {
+            var first = Guid.NewGuid();
+            var second = Guid.NewGuid();
+            Guid?[] bound = null, set = null;
+            var cut = Render<FormsMultiSelectField<Guid?[]>>(p => p
+                .Add(c => c.DataSource, new List<MiniForm> { new MiniForm { FormID = first, FormName = "Safety" }, new MiniForm { FormID = second, FormName = "Handover" } })
+                .Add(c => c.SyncValue, new Guid?[] { first })
+                .Add(c => c.SyncValueChanged, v => bound = v)
+                .Add(c => c.formsSet, (Action<Guid?[]>)(v => set = v)));
+            Assert.True(cut.FindAll("input")[0].HasAttribute("checked"));
+            cut.FindAll("input")[1].Change(true);
+            Assert.Equal(new Guid?[] { first, second }, bound);
+            Assert.Equal(bound, set);
+        }
+
+        [Fact]
+        public void CategoryMultiSelectField_reports_untick_and_asks_for_the_edit()
+        {
+            int?[] set = null;
+            string edit = null;
+            var cut = Render<CategoryMultiSelectField<int?[]>>(p => p
+                .Add(c => c.DataSource, new List<StockCategory> { new StockCategory { StockCategoryID = 3, Name = "Timber" } })
+                .Add(c => c.SyncValue, new int?[] { 3 })
+                .Add(c => c.nameOfString, "StockCategoryID")
+                .Add(c => c.categoriesSet, (Action<int?[]>)(v => set = v))
+                .Add(c => c.editCalleding, (Action<string>)(s => edit = s)));
+            cut.Find("input").Change(false);
+            Assert.Empty(set);
+            cut.Find("button").Click();
+            Assert.Equal("StockCategoryID", edit);
+        }
+
+        [Fact]
+        public void ProductComponent_hands_back_the_picked_item()
+        {
+            MiniBrowseStock picked = null;
+            var item = new MiniBrowseStock { StockID = 12, Name = "Copper pipe", SellingPrice = "4.50" };
+            var cut = Render<ProductComponent>(p => p.Add(c => c.dataPass, item).Add(c => c.pickItemRet, (Action<MiniBrowseStock>)(s => picked = s)));
+            Assert.Contains("Copper pipe", cut.Markup);
+            cut.Find("button").Click();
+            Assert.Same(item, picked);
+        }
+
+        [Fact]
+        public void CustomAdaptorComponent_counts_all_matches_and_returns_one_page()
+        {
+            CustomAdaptorComponent.GridData = Enumerable.Range(1, 5)
+                .Select(i => new EstimateSimplified { UserDefinedID = "E" + i, CustomerName = i % 2 == 0 ? "Smith" : "Jones" }).ToList();
+            var request = new DataManagerRequest
+            {
+                Search = new List<SearchFilter> { new SearchFilter { Fields = new List<string> { "CustomerName" }, Key = "jones" } },
+                Sorted = new List<Sort> { new Sort { Name = "UserDefinedID", Direction = "descending" } },
+                Skip = 1, Take = 1, RequiresCounts = true
+            };
+            var result = (DataResult)new CustomAdaptorComponent().Read(request);
+            Assert.Equal(3, result.Count);
+            Assert.Equal("E3", result.Result.Cast<EstimateSimplified>().Single().UserDefinedID);
+        }
+
+        [Fact]
+        public async Task GoogleMapImage_returns_the_scale_of_the_started_map()
+        {
+            var module = JSInterop.SetupModule("./_content/mibetix.UIComponents/GoogleMapImage.min.js");
+            module.Setup<double>("startMap", 51.5, -0.12).SetResult(2.5);
+            var map = new GoogleMapImage(JSInterop.JSRuntime);
+            Assert.Equal(2.5, await map.startMap(51.5, -0.12));
+        }
+    }
+}
