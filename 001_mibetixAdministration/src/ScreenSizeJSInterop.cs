@@ -60,6 +60,25 @@ namespace mibetix.Administration
             return true;
         }
 
+        /// <summary>
+        /// Sizes the grid's column chooser dialog (elementID) for colCount columns.
+        /// </summary>
+        public async ValueTask<bool> Columnchooser(int colCount, string elementID)
+        {
+            var module = await moduleTask.Value;
+            await module.InvokeVoidAsync("Columnchooser", colCount, elementID);
+            return true;
+        }
+
+        /// <summary>
+        /// Scrolls the element with the given id back to its top.
+        /// </summary>
+        public async ValueTask scrollTop(string name)
+        {
+            var module = await moduleTask.Value;
+            await module.InvokeVoidAsync("scrollTop", name);
+        }
+
         public async ValueTask<bool> openLink(string link, string target)
         {
             var module = await moduleTask.Value;

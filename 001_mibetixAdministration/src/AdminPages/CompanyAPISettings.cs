@@ -26,6 +26,7 @@ using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages
 {

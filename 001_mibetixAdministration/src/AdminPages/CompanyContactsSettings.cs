@@ -25,16 +25,10 @@ using Blazored.LocalStorage;
 
 using AccelistBlazorValidation = Accelist.FluentValidation.Blazor;
 
-using mibetix.UIComponents.LocalHandlers;
-using mibetix.UIComponents.Providers;
-using mibetix.UIComponents.Services;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.TabClass;
 
 using mibetix.Global;
-using ManageUsers.Pages;
 using System.Net.Http.Json;
 using SixLabors.ImageSharp;
 using Image = SixLabors.ImageSharp.Image;
@@ -44,11 +38,10 @@ using mibetix.shared.ModelsAuthCore;
 using System.ComponentModel.DataAnnotations;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
-using TenantConfig.Pages;
 
 using Microsoft.JSInterop;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
-using mibetix.shared.ModelsAuthCore.supportingListClasses;
 
 namespace mibetix.Administration.AdminPages
 {

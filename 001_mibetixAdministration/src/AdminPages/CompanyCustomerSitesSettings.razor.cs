@@ -21,6 +21,7 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages
 {

@@ -1309,8 +1309,8 @@ namespace mibetix.Administration.AdminPages
             builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(59);
             builder.AddAttribute(60, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(61, "Placeholder", "Work Phone");
-            builder.AddAttribute(62, "Checked", PageData.WorkPhone);
-            builder.AddAttribute(63, "CheckedChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => PageData.WorkPhone = value)));
+            builder.AddAttribute(62, "Value", PageData.WorkPhone);
+            builder.AddAttribute(63, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => PageData.WorkPhone = value)));
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();

@@ -22,6 +22,7 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 
 

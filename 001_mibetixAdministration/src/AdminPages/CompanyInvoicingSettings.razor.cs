@@ -20,10 +20,8 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using mibetix.shared.ModelsAdjustment;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsCollated;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using System.Collections.ObjectModel;
@@ -39,6 +37,7 @@ using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Microsoft.Extensions.Configuration;
 using Accelist.FluentValidation.Blazor;
 using mibetix.Global;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages
 {

@@ -32,6 +32,7 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 namespace mibetix.Administration.AdminPages
 {
 

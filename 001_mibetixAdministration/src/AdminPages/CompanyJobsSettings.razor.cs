@@ -27,6 +27,7 @@ using Blazored.LocalStorage;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using Syncfusion.Blazor.Lists;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages
 {

@@ -22,6 +22,7 @@ using Syncfusion.Blazor.SplitButtons;
 using System.Threading;
 using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Components.Rendering;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages;
 

@@ -23,6 +23,7 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Inputs;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages;
 

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsEx;
 using Blazored.LocalStorage;
 using System.Net.Http;
@@ -11,7 +10,6 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Microsoft.AspNetCore.Components.Forms;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Syncfusion.Blazor.Buttons;
-using static mibetix.shared.Core.StaticValues;
 using Syncfusion.Blazor.Notifications;
 using Microsoft.JSInterop;
 using System.Text.Json.Serialization;
@@ -23,20 +21,14 @@ using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Navigations;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
 using Syncfusion.Blazor.Lists;
-using Syncfusion.Blazor.DropDowns.Internal;
 using Microsoft.Extensions.Configuration;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Spinner;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsAuth;
 using System.Linq.Expressions;
-using mibetix.UIComponents.Components.MasterPages;
-using static mibetix.UIComponents.EnumsGlobal;
-using mibetix.shared.Core;
 using Syncfusion.Blazor.Data;
-using mibetix.shared.ModelsParAuth.ComplexTypes;
-using mibetix.shared.ModelsAuthCore.ComplexTypes;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages
 {

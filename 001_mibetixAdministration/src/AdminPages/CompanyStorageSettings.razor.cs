@@ -26,12 +26,12 @@ using Recurly;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
+using Action = System.Action;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.Administration.Settings_Pages;
 using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
@@ -42,6 +42,7 @@ using mibetix.UIComponents.Components.GenericControls.TextBox;
 using static Microsoft.AspNetCore.Components.Web.RenderMode;
 using static Syncfusion.Blazor.Inputs.FloatLabelType;
 using static System.Net.Mime.MediaTypeNames;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AdminPages
 {

@@ -23,7 +23,6 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.Administration.Settings_Pages;
 using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;

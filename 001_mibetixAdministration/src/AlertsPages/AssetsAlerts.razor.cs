@@ -28,6 +28,7 @@ using FieldIdentifier = Microsoft.AspNetCore.Components.Forms.FieldIdentifier;
 
 using System.Net.Http;
 using Blazored.LocalStorage;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AlertsPages
 {

@@ -25,6 +25,7 @@ using Microsoft.JSInterop;
 using Syncfusion.Blazor.Spinner;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AlertsPages
 {

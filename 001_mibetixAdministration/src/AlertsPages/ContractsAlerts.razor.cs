@@ -20,16 +20,15 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
-using mibetix.UIComponents.Components.GenericControls.Pickers;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.Data;
 using System.Collections.ObjectModel;
 using System.Text.Json;
-using mibetix.shared.ModelsEx.DataAdaptor;
 using System.Linq.Expressions;
 using Syncfusion.Blazor.Inputs;
 using Microsoft.AspNetCore.Components.Rendering;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 
 

@@ -19,34 +19,26 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using mibetix.shared.MethodService.MethodManagers;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Lists;
 using System.Text.Json;
-using mibetix.shared.ModelsEx.Payments;
 using mibetix.shared.ModelsEx;
 using System.Net.Mail;
 using MatBlazor;
-using mibetix.UIComponents.Enums;
-using mibetix.shared.ModelsEx.Invoice;
 using mibetix.shared.ModelsCore;
 using System.Text.Json.Serialization;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
-using mibetix.UIComponents.DataStructures;
 using Microsoft.JSInterop.Infrastructure;
 using Blazored.LocalStorage;
-using mibetix.Administration.ExternPages;
 using mibetix.Global;
-using mibetix.UIComponents.Components.GenericControls.Tables;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Accelist.FluentValidation.Blazor;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Charts;
-using mibetix.UIComponents.Components.CommercialComponents.Row1;
 using System.IO;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AlertsPages
 {

@@ -39,6 +39,7 @@ using Syncfusion.Blazor.Lists;
 
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Components.Web;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AlertsPages
 {

@@ -16,8 +16,6 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.Administration.Components;
-using mibetix.Global.Components;
 using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
@@ -25,6 +23,7 @@ using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AlertsPages;
 

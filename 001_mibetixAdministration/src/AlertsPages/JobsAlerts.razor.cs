@@ -25,6 +25,7 @@ using Microsoft.AspNetCore.Components.Web;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Lists;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Administration.AlertsPages;
 

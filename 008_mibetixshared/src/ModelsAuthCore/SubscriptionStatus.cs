@@ -8,6 +8,11 @@ namespace mibetix.shared.ModelsAuthCore
     public static class SubscriptionStatus
     {
         public const int Trialling = 0;
+        /// <summary>
+        /// The status under which the list pages ask for a subscription before the column chooser opens (the
+        /// supplier and purchase order lists test SubscriptionStatus 0 for the same message).
+        /// </summary>
+        public const int S_Sub_Required = 0;
         public const int Forever = 2;
     }
 }

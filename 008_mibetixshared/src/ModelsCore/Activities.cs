@@ -9,6 +9,25 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Activities
     {
+        // The job pages (022) link a job's customer, site, OEM and contacts by these ids and navigations, and copy the
+        // customer's billing address onto the job.
+        public Nullable<int> CustomerCref { get; set; }
+        public Nullable<int> ClientCref { get; set; }
+        public Nullable<int> OEMCref { get; set; }
+        public Nullable<int> ContactCref { get; set; }
+        public Nullable<int> SiteContactCref { get; set; }
+        public virtual Customers_Contacts ContactCrefNavigation { get; set; }
+        public virtual Customers_Contacts SiteContactCrefNavigation { get; set; }
+        public Nullable<bool> ChargeCustomer { get; set; }
+        public string BillingPostalName { get; set; }
+        public string BillingAddress1 { get; set; }
+        public string BillingAddress2 { get; set; }
+        public string BillingAddress3 { get; set; }
+        public string BillingAddress4 { get; set; }
+        public string BillingCity { get; set; }
+        public string BillingState { get; set; }
+        public string BillingPostcode { get; set; }
+        public string BillingCountry { get; set; }
         public Nullable<int> ProjectID { get; set; }
         public Nullable<bool> ManualAddress { get; set; }
         public string ActivityPostalName { get; set; }
@@ -38,7 +57,7 @@ namespace mibetix.shared.ModelsCore
 
         public virtual Customers CustomerCrefNavigation { get; set; }
         public virtual Customers ClientCrefNavigation { get; set; }
-        public virtual Customers_Contacts CustomerContact { get; set; }
+        public string CustomerContact { get; set; }
         public virtual Projects Project { get; set; }
         public virtual Customers OEMCrefNavigation { get; set; }
         public long ActivityID { get; set; }

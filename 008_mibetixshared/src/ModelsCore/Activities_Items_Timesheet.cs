@@ -113,6 +113,17 @@ namespace mibetix.shared.ModelsCore
         public long? BreakChargeStockID { get; set; }
         public Guid? AssetID { get; set; }
         public int? ToDoListItemId { get; set; }
+        // The approval workflow of a row in the timesheets list (021): who processed it, its submit and approval states,
+        // the date its duration was entered, when it was created, and its comment/exception/rejected/follow-up flags.
+        public Guid? ProcessedByWCUser { get; set; }
+        public string Status { get; set; }
+        public string ApprovalStatus { get; set; }
+        public DateOnly? TSTempTimeItemDate { get; set; }
+        public DateTime? CreatedDate { get; set; }
+        public bool? hasComment { get; set; }
+        public bool? hasException { get; set; }
+        public bool? hasRejected { get; set; }
+        public bool? hasFollowUp { get; set; }
 
         public virtual Activities_Items ActivityItem { get; set; }
         public virtual Customers Customer { get; set; }

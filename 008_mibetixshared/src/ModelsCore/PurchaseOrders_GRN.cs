@@ -8,5 +8,7 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class PurchaseOrders_GRN
     {
+        // A return note sends goods back, so its lines count against what was received.
+        public Nullable<bool> IsReturnNote { get; set; }
     }
 }

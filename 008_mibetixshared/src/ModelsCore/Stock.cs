@@ -8,6 +8,63 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Stock
     {
+        // Used by the job parts pages (022): the bundle, tax code, documents and the stock type's name.
+        public Nullable<Guid> BundleID { get; set; }
+        public Nullable<int> TaxCodesID { get; set; }
+        public virtual TaxCodes TaxCodes { get; set; }
+        public virtual ICollection<Documents> Documents { get; set; } = new List<Documents>();
+        public string StockTypeT => new mibetix.shared.ModelsEx.MiniEntities.StockType().StockTypeItemsAI.FirstOrDefault(x => x.ID == StockType)?.Text;
+        // Used by the inventory pages (016): codes, costs, suppliers, prices, the item's alternates, suppliers and
+        // quote lines, the stock types it offers, its hierarchy links, the purchase tax code and the spare fields.
+        public string StockCode { get; set; }
+        public string FormatID { get; set; }
+        public Nullable<Guid> ERPRef { get; set; }
+        public string ERPStockNumber { get; set; }
+        public Nullable<decimal> Cost { get; set; }
+        public Nullable<decimal> Cost2Average { get; set; }
+        public decimal CountAllocatedStockOnJobs { get; set; }
+        public virtual Stock_Prices DefaultStockPrice { get; set; }
+        public decimal readonlyStockPrice { get; set; }
+        public Nullable<decimal> newStockPrice { get; set; }
+        public Nullable<decimal> newstandardMarginPrice { get; set; }
+        public virtual Customers DefaultSupplier { get; set; }
+        public Nullable<int> ManufacturerSup { get; set; }
+        public virtual Customers ManufacturerSupNavigation { get; set; }
+        public Nullable<int> PurchaseTaxCodeID { get; set; }
+        public Nullable<bool> IsCustomerOnly { get; set; }
+        public string brand { get; set; }
+        public string colour { get; set; }
+        public string material { get; set; }
+        public virtual ICollection<HierarchyCompanyLookup> HierarchyCompanyLookup { get; set; } = new List<HierarchyCompanyLookup>();
+        public virtual ICollection<Quotes_Items> Quotes_Items { get; set; } = new List<Quotes_Items>();
+        public virtual ICollection<Stock_Alternates> Stock_AlternatesParentStock { get; set; } = new List<Stock_Alternates>();
+        public virtual ICollection<Stock_Supplier> Stock_Supplier { get; set; } = new List<Stock_Supplier>();
+        /// <summary>The stock types an item can take (a new list on each read), Traceable included.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<mibetix.shared.ModelsEx.MiniEntities.StockTypeL> StockTypesCollection => new mibetix.shared.ModelsEx.MiniEntities.StockType().StockTypeItemsAI;
+        public string SpareText1 { get; set; }
+        public string SpareText2 { get; set; }
+        public string SpareText3 { get; set; }
+        public string SpareText4 { get; set; }
+        public string SpareText5 { get; set; }
+        public string SpareText6 { get; set; }
+        public Nullable<bool> SpareBool1 { get; set; }
+        public Nullable<bool> SpareBool2 { get; set; }
+        public Nullable<bool> SpareBool3 { get; set; }
+        public Nullable<bool> SpareBool4 { get; set; }
+        public Nullable<DateTime> SpareDate1 { get; set; }
+        public Nullable<DateTime> SpareDate2 { get; set; }
+        public Nullable<DateTime> SpareDatetime1 { get; set; }
+        public Nullable<DateTime> SpareDatetime2 { get; set; }
+        public Nullable<DateTime> SpareTime1 { get; set; }
+        public Nullable<DateTime> SpareTime2 { get; set; }
+        public Nullable<int> SpareDropDown1 { get; set; }
+        public Nullable<int> SpareDropDown2 { get; set; }
+        public Nullable<int> SpareDropDown3 { get; set; }
+        public Nullable<int> SpareDropDown4 { get; set; }
+        public Nullable<long> SpareNum1 { get; set; }
+        public Nullable<long> SpareNum2 { get; set; }
+        public Nullable<long> SpareNum3 { get; set; }
+        public Nullable<long> SpareNum4 { get; set; }
         public string StockName { get; set; }
         public string Barcode { get; set; }
         public int StockType { get; set; }

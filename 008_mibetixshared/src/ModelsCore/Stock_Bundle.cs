@@ -8,6 +8,19 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Stock_Bundle
     {
+        // Used by the inventory bundle page (016): the row's id, the bundle it belongs to, its place in the list,
+        // the price before an override, the image shown, and change notice for the list.
+        public Int64 StockBundleID { get; set; }
+        public Nullable<Guid> BundleID { get; set; }
+        public int itemIndex { get; set; }
+        public Nullable<decimal> OriginalPrice { get; set; }
+        public Nullable<bool> OverriddenPrice { get; set; }
+        public string tempImage { get; set; }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public void UpdateProp(string propName)
+        {
+            PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propName));
+        }
         public Int64 TBundleEditId { get; set; }
         public Nullable<long> StockID { get; set; }
         public string Description { get; set; }

@@ -9,6 +9,8 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Stock_Prices
     {
+        /// <summary>True when this is the given stock's default price: marked so, or named by the stock's DefaultStockPriceID.</summary>
+        public bool GetIsDefaultStockPrice(Stock stock) => isDefaultStockPrice == true || (stock != null && stock.DefaultStockPriceID == StockPriceID);
         public Int64 StockPriceID { get; set; }
         public decimal Price { get; set; }
         public Nullable<bool> UseMarkup { get; set; }
@@ -37,5 +39,13 @@ namespace mibetix.shared.ModelsCore
         public Nullable<DateTime> LastUpdated { get; set; }
         public Nullable<bool> IncludesTax { get; set; }
         public Nullable<bool> isDefaultStockPrice { get; set; }
+
+        // Used by the inventory pages (016): the item the price belongs to, the default flag under the name the
+        // selling-price dialog binds, and the selling price that dialog edits.
+        public Nullable<long> StockID { get; set; }
+        public virtual Stock Stock { get; set; }
+        [System.Text.Json.Serialization.JsonIgnore]
+        public Nullable<bool> IsDefaultStockPrice { get => isDefaultStockPrice; set => isDefaultStockPrice = value; }
+        public Nullable<decimal> SellingPrice { get; set; }
     }
 }

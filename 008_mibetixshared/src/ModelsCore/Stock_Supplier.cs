@@ -8,5 +8,11 @@ namespace mibetix.shared.ModelsCore
     /// </summary>
     public partial class Stock_Supplier
     {
+        // Used by the inventory alternate-suppliers pages (016): the row's id, the item and the supplier.
+        public Nullable<long> AlternateSupplierID { get; set; }
+        public Nullable<long> StockID { get; set; }
+        public virtual Stock Stock { get; set; }
+        public Nullable<int> SupplierID { get; set; }
+        public virtual Customers Supplier { get; set; }
     }
 }

@@ -21,8 +21,24 @@ namespace mibetix.shared.ModelsEx.MiniEntities
         customer = SimpleCustomerSearchMini,
         Site = SimpleSiteSearchMini,
         site = SimpleSiteSearchMini,
+        // The name part 013's SitesSelectParent uses.
+        Sites = SimpleSiteSearchMini,
         SiteWCust = SimpleSiteForCustomerSearchMini,
         sitesForCust = SimpleSiteForCustomerSearchMini,
-        CustomersForSite = SimpleCustomersForSiteSearchMini
+        CustomersForSite = SimpleCustomersForSiteSearchMini,
+        // No search chosen yet (the job pages' OEM and customer fields start so).
+        none,
+        // The names the job pages of part 022 use for the same searches.
+        None = none,
+        all = SimpleSiteCustomerSuppliersSearchMini,
+        Suppliers = SimpleSupplierSearchMini,
+        AllSites = SimpleSiteSearchMini,
+        customersites = SimpleSiteForCustomerSearchMini,
+        CUSTOMERSITE = SimpleSiteForCustomerSearchMini,
+        SitesForCustomer = SimpleSiteForCustomerSearchMini,
+        BySupplierSites = SimpleSiteForCustomerSearchMini,
+        sitescustomers = SimpleCustomersForSiteSearchMini,
+        // The name part 017's asset details use for the customer search.
+        Customers = SimpleCustomerSearchMini
     }
 }

@@ -1,0 +1,65 @@
+// The script module that ScreenSizeJSInterop (src/ScreenSizeJSInterop.cs) imports: one function for each call it makes.
+
+export function getWindowSize() {
+    return { width: window.innerWidth, height: window.innerHeight };
+}
+
+export function iOS() {
+    return /iPad|iPhone|iPod/.test(navigator.userAgent)
+        || (navigator.platform === 'MacIntel' && navigator.maxTouchPoints > 1);
+}
+
+export function iDroid() {
+    return /Android/i.test(navigator.userAgent);
+}
+
+export async function copyToClipboard(text) {
+    await navigator.clipboard.writeText(text);
+}
+
+export function openLink(link, target) {
+    window.open(link, target);
+}
+
+export function saveAsFile(filename, bytesBase64) {
+    const link = document.createElement('a');
+    link.download = filename;
+    link.href = 'data:application/octet-stream;base64,' + bytesBase64;
+    document.body.appendChild(link);
+    link.click();
+    document.body.removeChild(link);
+}
+
+// Lets the grid's column chooser (elementID) show colCount rows before it scrolls.
+export function Columnchooser(colCount, elementID) {
+    const el = document.getElementById(elementID);
+    if (!el) return;
+    el.style.maxHeight = (colCount * 2.5) + 'em';
+    el.style.overflowY = 'auto';
+}
+
+export function scrollTop(name) {
+    const el = document.getElementById(name);
+    if (el) el.scrollTop = 0;
+}
+
+// No payment service is reachable from here: card tokens, 3-D Secure and Google Pay are refused, so no purchase goes through.
+export function getToken(publicKey) {
+    return Promise.reject(new Error('No payment service is available.'));
+}
+
+export function run3DSecure(publicKey, tokenId, accountCode, actionTokenId, objRef) {
+    return Promise.reject(new Error('No payment service is available.'));
+}
+
+export function googlePayComponent() {
+    return false;
+}
+
+export function addGooglePayButton(countryCode, currencyCode, totalPriceStatus, totalPrice, objRef) {
+    return false;
+}
+
+export function onGooglePaymentButtonClickedBL() {
+    return Promise.reject(new Error('No payment service is available.'));
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Linq;
+using System.Text.Json;
+using Bunit;
+using mibetix.Administration.AdminPages;
+using mibetix.Administration.AlertsPages;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsEx;
+using Xunit;
+
+namespace mibetix.Tests.Administration
+{
+    /// <summary>
+    /// The company settings and alerts pages of part 001: each loads the company's record from the back end, and Save
+    /// sends it back with the switch the user turned on (a page with no switch sends it back as loaded).
+    /// </summary>
+    public class AdminPagesTests : BunitContext
+    {
+        readonly FakeAdminApi api = new();
+        static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
+
+        public AdminPagesTests()
+        {
+            api.AddTo(this);
+        }
+
+        /// <summary>A record with every yes/no setting off, so the one the test turns on stands out.</summary>
+        static T AllOff<T>() where T : new()
+        {
+            var record = new T();
+            foreach (var p in typeof(T).GetProperties().Where(p => p.CanWrite && (p.PropertyType == typeof(bool) || p.PropertyType == typeof(bool?))))
+                p.SetValue(record, false);
+            return record;
+        }
+
+        void SavesWithSwitchOn(Type page, string saveRoute, string turnedOn)
+        {
+            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+            cut.WaitForElement("form", Wait);
+            if (turnedOn != null)
+                cut.WaitForElement("form input[type=checkbox]", Wait).Change(true);
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains(api.Sent, s => s.Path == saveRoute), Wait);
+            var saved = JsonDocument.Parse(api.Sent.Last(s => s.Path == saveRoute).Body).RootElement;
+            if (turnedOn != null)
+                Assert.True(saved.GetProperty(turnedOn).GetBoolean());
+        }
+
+        [Fact]
+        public void DetailsPage_saves_the_typed_work_phone_with_the_geocoded_position()
+        {
+            api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme", Address1 = "1 High St", City = "London" });
+            api.Reply("/RefreshCompanyGeocode", new longLatRet { longitude = -0.12, latitude = 51.5 });
+            var cut = Render<CompanyDetailsPage>();
+            cut.WaitForElement("form input[placeholder='Work Phone']", Wait).Change("020 7946 0000");
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains(api.Sent, s => s.Path == "/SaveCompany"), Wait);
+            Assert.Contains("\"query\"", api.Sent.Find(s => s.Path == "/RefreshCompanyGeocode").Body);
+            var saved = JsonDocument.Parse(api.Sent.Last(s => s.Path == "/SaveCompany").Body).RootElement;
+            Assert.Equal("020 7946 0000", saved.GetProperty("WorkPhone").GetString());
+            Assert.Equal(51.5, saved.GetProperty("Latitude").GetDouble());
+        }
+
+        [Theory]
+        [InlineData(typeof(CompanyAPISettings), "APIEnabled")]
+        [InlineData(typeof(CompanyContactsSettings), null)]
+        [InlineData(typeof(CompanyCustomerSitesSettings), null)]
+        [InlineData(typeof(CompanyEstimateSettings), "UseStagedInvoice")]
+        [InlineData(typeof(CompanyInventorySettings), null)]
+        [InlineData(typeof(CompanyInvoicingSettings), "Order_IncJobDate")]
+        [InlineData(typeof(CompanyJobsSettings), "AutoInvoice")]
+        [InlineData(typeof(CompanyJobsCostingSettings), null)]
+        [InlineData(typeof(CompanyMobileSettings), "AllowZeroStockOnDevice")]
+        [InlineData(typeof(CompanyPortalSettings), "CustomerPortalEnabled")]
+        [InlineData(typeof(CompanyProjectSettings), "MergeProjOnCompletion")]
+        [InlineData(typeof(CompanySchedulingSettings), "Cal_ShowWH")]
+        [InlineData(typeof(CompanyStorageSettings), null)]
+        [InlineData(typeof(CompanyContractsSettings), null)]
+        public void Settings_page_saves_the_company(Type page, string turnedOn)
+        {
+            var company = AllOff<Companies>();
+            company.CompanyName = "Acme";
+            api.Reply("/GetAllCompany", company);
+            SavesWithSwitchOn(page, "/SaveCompany", turnedOn);
+            Assert.Equal("Acme", JsonDocument.Parse(api.Sent.Last(s => s.Path == "/SaveCompany").Body).RootElement.GetProperty("CompanyName").GetString());
+        }
+
+        [Theory]
+        [InlineData(typeof(AssetsAlerts), "IncludeCompleteProjectPDF")]
+        [InlineData(typeof(CommunicationAlerts), "InformCustomer")]
+        [InlineData(typeof(ProjectAlerts), "IncludeCompleteProjectPDF")]
+        [InlineData(typeof(ContractsAlerts), "InformOfficeServiceContractExpire")]
+        [InlineData(typeof(EstimatesAlerts), "InformOfficeOfNewQuote")]
+        [InlineData(typeof(InventoryAlerts), "LowStockMinimumAlert")]
+        [InlineData(typeof(InvoiceAlerts), "InformUserAutoInvoiceGenerated")]
+        [InlineData(typeof(JobsAlerts), "IncludeCompleteJobPDF")]
+        public void Alerts_page_saves_the_notifications(Type page, string turnedOn)
+        {
+            api.Reply("/GetAllCompanyNotifications", AllOff<Companies_Notifications>());
+            SavesWithSwitchOn(page, "/SaveCompanyNotifications", turnedOn);
+        }
+    }
+}
