@@ -1,0 +1,51 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using mibetix.shared.ModelsCore;
+
+namespace mibetix.UIComponents.Components.GenericControls.TextBox
+{
+    /// <summary>
+    /// Picks several fault codes from DataSource by their FaultCodeID. The chosen IDs are the value
+    /// (an int?[]); each change is passed back through SyncValueChanged and faultsSet, and reported
+    /// for validation of nameOfString on pageData through blurredPassMS. Disabled locks the choices.
+    /// </summary>
+    public partial class FaultCodesMultiSelectField<TValue> : ComponentBase
+    {
+        [Parameter] public Type entityType { get; set; }
+        [Parameter] public bool Disabled { get; set; }
+        [Parameter] public string nameOfString { get; set; }
+        [Parameter] public string defaultNameOfString { get; set; }
+        [Parameter] public object pageData { get; set; }
+        [Parameter] public List<FaultCodes> DataSource { get; set; }
+        [Parameter] public TValue SyncValue { get; set; }
+        [Parameter] public EventCallback<TValue> SyncValueChanged { get; set; }
+        [Parameter] public Action<TValue> faultsSet { get; set; }
+        [Parameter] public Action<EditContext, string> blurredPassMS { get; set; }
+
+        private List<int?> Selected()
+        {
+            return (SyncValue as int?[])?.ToList() ?? new List<int?>();
+        }
+
+        private bool IsSelected(int faultCodeID)
+        {
+            return Selected().Contains(faultCodeID);
+        }
+
+        private async void OnToggle(int faultCodeID, bool isChecked)
+        {
+            var selected = Selected();
+            selected.Remove(faultCodeID);
+            if (isChecked)
+                selected.Add(faultCodeID);
+            SyncValue = (TValue)(object)selected.ToArray();
+            await SyncValueChanged.InvokeAsync(SyncValue);
+            faultsSet?.Invoke(SyncValue);
+            if (pageData != null)
+                blurredPassMS?.Invoke(new EditContext(pageData), nameOfString);
+        }
+    }
+}
