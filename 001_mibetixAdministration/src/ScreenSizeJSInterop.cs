@@ -114,6 +114,50 @@ namespace mibetix.Administration
         }
 
 
+        /// <summary>
+        /// Starts or stops speech dictation for the field id; the script reports back through
+        /// objRef's JSInvokable methods (StartRecording, getResultFromSpeech, FinishRecording...).
+        /// </summary>
+        public async ValueTask<string> toggleDictation<T>(string id, DotNetObjectReference<T> objRef, string language, bool isMobile = false) where T : class
+        {
+            var module = await moduleTask.Value;
+            return await module.InvokeAsync<string>("toggleDictation", id, objRef, language, isMobile);
+        }
+
+        /// <summary>
+        /// Lets the page (or the element with the given id) scroll again.
+        /// </summary>
+        public async ValueTask enableScroll(string name)
+        {
+            var module = await moduleTask.Value;
+            await module.InvokeAsync<string>("enableScroll", name);
+        }
+
+        /// <summary>
+        /// Darkens the page around the element with the given id; blackToElementOff lifts it.
+        /// </summary>
+        public async ValueTask<string> blackToElement(string name)
+        {
+            var module = await moduleTask.Value;
+            return await module.InvokeAsync<string>("blackToElement", name);
+        }
+
+        public async ValueTask<string> blackToElementOff(string name)
+        {
+            var module = await moduleTask.Value;
+            return await module.InvokeAsync<string>("blackToElementOff", name);
+        }
+
+        /// <summary>
+        /// Opens the parts feedback form for the user.
+        /// </summary>
+        public async ValueTask<bool> openRefinerParts(string username)
+        {
+            var module = await moduleTask.Value;
+            await module.InvokeVoidAsync("openRefinerParts", username);
+            return true;
+        }
+
         public async ValueTask DisposeAsync()
         {
             // Skips the import when it never happened, so disposing does not load the module just

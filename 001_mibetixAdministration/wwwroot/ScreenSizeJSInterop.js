@@ -63,3 +63,57 @@ export function addGooglePayButton(countryCode, currencyCode, totalPriceStatus, 
 export function onGooglePaymentButtonClickedBL() {
     return Promise.reject(new Error('No payment service is available.'));
 }
+
+// Speech dictation for field id: each start/stop toggles one recognition session; results and state go back to objRef.
+let dictation = null;
+export function toggleDictation(id, objRef, language, isMobile) {
+    const Recognition = window.SpeechRecognition || window.webkitSpeechRecognition;
+    if (!Recognition) throw new Error('Speech recognition is not supported.');
+    if (dictation) { dictation.stop(); return 'stopped'; }
+    const rec = new Recognition();
+    rec.lang = language;
+    rec.interimResults = false;
+    rec.continuous = !isMobile;
+    let heard = false;
+    rec.onstart = () => objRef.invokeMethodAsync('StartRecording');
+    rec.onresult = e => {
+        const text = Array.from(e.results).map(r => r[0].transcript).join(' ');
+        if (text) { heard = true; objRef.invokeMethodAsync('getResultFromSpeech', text); }
+    };
+    rec.onerror = () => objRef.invokeMethodAsync('FailedRecording');
+    rec.onend = () => {
+        dictation = null;
+        objRef.invokeMethodAsync(heard ? 'FinishRecording' : 'NothingRecording');
+    };
+    dictation = rec;
+    rec.start();
+    return 'started';
+}
+
+export function enableScroll(name) {
+    const el = name ? document.getElementById(name) : null;
+    (el || document.body).style.overflow = '';
+    return 'ok';
+}
+
+export function blackToElement(name) {
+    const el = document.getElementById(name);
+    if (!el) return '';
+    el.style.position = el.style.position || 'relative';
+    el.style.zIndex = '1000';
+    el.style.boxShadow = '0 0 0 100vmax rgba(0,0,0,0.6)';
+    return name;
+}
+
+export function blackToElementOff(name) {
+    const el = document.getElementById(name);
+    if (!el) return '';
+    el.style.zIndex = '';
+    el.style.boxShadow = '';
+    return name;
+}
+
+// The parts feedback form: tells the page's feedback widget (if one listens) which user asked for it.
+export function openRefinerParts(username) {
+    window.dispatchEvent(new CustomEvent('refiner:openParts', { detail: { username } }));
+}

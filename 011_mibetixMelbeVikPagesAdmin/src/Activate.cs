@@ -24,14 +24,10 @@ namespace mibetix.MelbeVik.Pages.Admin
     using global::Syncfusion.Blazor;
     using global::Syncfusion.Blazor.Buttons;
     using global::Syncfusion.Blazor.Charts;
-    using global::Syncfusion.Blazor.Diagram;
     using global::Syncfusion.Blazor.DropDowns;
-    using global::Syncfusion.Blazor.Gantt;
     using global::Syncfusion.Blazor.Grids;
-    using global::Syncfusion.Blazor.HeatMap;
     using global::Syncfusion.Blazor.Inputs;
     using global::Syncfusion.Blazor.Kanban;
-    using global::Syncfusion.Blazor.Layouts;
     using global::Syncfusion.Blazor.Navigations;
     using global::Syncfusion.Blazor.Notifications;
     using global::Syncfusion.Blazor.Popups;

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Spinner;
-using AdminCall = mibetix.Administration.AdminCall;
 using Syncfusion.Blazor.Navigations;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
@@ -93,6 +92,23 @@ namespace mibetix.MelbeVik.Pages.Admin
         SfSpinner setupSpinner { get; set; }
 
         SfDialog DialogObjLoad { get; set; }
+
+        /// <summary>
+        /// Gives the account the records a new login starts from: the "DefaultItems" price list, a
+        /// standard price band, a thirty-day payment term and a zero tax code. The spinner dialog
+        /// stays up while they are made; then the app opens at its home page.
+        /// </summary>
+        private async Task generateLoginData()
+        {
+            await setupSpinner.ShowAsync();
+            await CreateDefaultStockPriceList();
+            await CreatePriceBands("Standard", true, false, false, 0);
+            await CreatePaymentTerm("30 Days", 30);
+            await CreateTaxCode();
+            await setupSpinner.HideAsync();
+            await DialogObjLoad.HideAsync();
+            uriHelper.NavigateTo("/");
+        }
 
         /// <summary>
         /// Posts one region name and returns the backend's bool result. Nothing here checks for an

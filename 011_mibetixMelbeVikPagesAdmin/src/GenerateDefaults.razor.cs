@@ -11,9 +11,6 @@ using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Configuration;
 
 
-using Global;
-using static Global.SecScreensModel;
-using UIComponents.Pages._Setup;
 using Syncfusion.Blazor.Grids;
 
 
@@ -22,8 +19,6 @@ using Microsoft.JSInterop;
 using Newtonsoft.Json;
 using PhoneNumbers;
 using System.Text.Json;
-using mibetix.shared.BaseModels;
-using mibetix.shared.QueryBuilder;
 using mibetix.shared;
 using System.Net.Http.Headers;
 

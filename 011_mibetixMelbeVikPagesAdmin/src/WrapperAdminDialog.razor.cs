@@ -8,20 +8,13 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Buttons;
 using Microsoft.AspNetCore.Components.Routing;
 using mibetix.shared.ModelsCore;
-using mibetix.MelbeVik.ViewModels;
-using mibetix.MelbeVik.Pages.ThreeDModels;
 using mibetix.MelbeVik.Pages.Importer;
 using mibetix.shared.Helpers;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Inputs;
-using mibetix.MelbeVik.Shared;
 using Syncfusion.Blazor.Navigations;
 using Newtonsoft.Json;
 using Syncfusion.Blazor.Spinner;
-using mibetix.MelbeVik.Client.Pages.Syncfusion;
-using mibetix.MelbeVik.Pages.MapPages;
-using QueryBuilderService;
-using mibetix.shared.ModelsSync;
 
 namespace mibetix.MelbeVik.Pages.Admin
 {

@@ -15,7 +15,6 @@ using Microsoft.AspNetCore.Authorization;
 using MatBlazor;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Syncfusion.Blazor.Popups.Internal;
 using Syncfusion.Blazor.Data;
 using System.Collections.ObjectModel;
 using Microsoft.AspNetCore.Http;
@@ -23,12 +22,9 @@ using System.Net.Http.Json;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Notifications;
-using Azure.Core;
 using Newtonsoft.Json;
-using Syncfusion.Blazor.Grids.Internal;
 using Microsoft.AspNetCore.Components.Forms;
 using PhoneNumbers;
-using Syncfusion.Pdf.Graphics;
 using mibetix.MelbeVik.Pages.Importer;
 
 namespace mibetix.MelbeVik.Pages.Admin
@@ -191,7 +187,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             builder.AddAttribute(11, "ChildContent", (RenderFragment)(dialogBuilder =>
             {
                 dialogBuilder.OpenComponent<DialogEvents>(12);
-                dialogBuilder.AddAttribute(13, "Closed", EventCallback.Factory.Create<Syncfusion.Blazor.Popups.CloseEventArgs>(this, (Action)closeDialog));
+                dialogBuilder.AddAttribute(13, "Closed", EventCallback.Factory.Create<Syncfusion.Blazor.Popups.CloseEventArgs>(this, (System.Action)closeDialog));
                 dialogBuilder.CloseComponent();
 
                 dialogBuilder.OpenComponent<DialogTemplates>(14);

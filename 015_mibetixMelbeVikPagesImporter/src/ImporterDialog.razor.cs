@@ -143,7 +143,7 @@ namespace mibetix.MelbeVik.Pages.Importer
             // exactly 2. An empty list gives 0 pages, so the pager markup (noPages > 1) stays
             // hidden.
             decimal division = (decimal)count / maxResults;
-            noPages = decimal.Round(division, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = decimal.Round(division, 0, System.MidpointRounding.ToPositiveInfinity);
             for (int i = 1; i <= noPages; i++)
             {
                 pages.Add(i);
@@ -176,7 +176,7 @@ namespace mibetix.MelbeVik.Pages.Importer
             var count = list.Count();
             var results = list.Skip(maxResults * (currentPage - 1)).Take(maxResults);
             decimal division = (decimal)count / maxResults;
-            noPages = decimal.Round(division, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = decimal.Round(division, 0, System.MidpointRounding.ToPositiveInfinity);
             for (int i = 1; i <= noPages; i++)
             {
                 pages.Add(i);
@@ -204,7 +204,7 @@ namespace mibetix.MelbeVik.Pages.Importer
             var count = list.Count();
             var results = list.Skip(maxResults * (currentPage - 1)).Take(maxResults);
             decimal division = (decimal)count / maxResults;
-            noPages = decimal.Round(division, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = decimal.Round(division, 0, System.MidpointRounding.ToPositiveInfinity);
             for (int i = 1; i <= noPages; i++)
             {
                 pages.Add(i);
@@ -234,7 +234,7 @@ namespace mibetix.MelbeVik.Pages.Importer
             var count = list.Count();
             var results = list.Skip(maxResults * (currentPage - 1)).Take(maxResults);
             decimal division = (decimal)count / maxResults;
-            noPages = decimal.Round(division, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = decimal.Round(division, 0, System.MidpointRounding.ToPositiveInfinity);
             for (int i = 1; i <= noPages; i++)
             {
                 pages.Add(i);

@@ -16,7 +16,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Toolbars;
 using Blazored.LocalStorage;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Popups;

@@ -235,6 +235,87 @@ public partial class ProjectsList : ComponentBase, IDisposable, IAsyncDisposable
         await quickViewUpdateAsync(Convert.ToInt32(args.Value));
     }
 
+    /// <summary>
+    /// Fills the quick view drop-down with each view and its project count. The IDs are the modes
+    /// quickViewUpdateAsync takes (0 active, 1 archive, 2 all, 100 deleted); the deleted view is
+    /// offered only to admins, as UnDelete is. CCg keeps the count of all projects.
+    /// </summary>
+    private async Task loadQuickItemList()
+    {
+        quickViewData.Clear();
+        List<Filter> data = new List<Filter>();
+        await httpService.setToken();
+        JsonSerializerOptions options = new() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
+        int active = await _httpClient.GetFromJsonAsync<int>("/GetProjectsCount?searchMode=0", options);
+        int archived = await _httpClient.GetFromJsonAsync<int>("/GetProjectsCount?searchMode=1", options);
+        int all = await _httpClient.GetFromJsonAsync<int>("/GetProjectsCount?searchMode=2", options);
+        CCg = all;
+        data.Add(new Filter() { ID = "0", Text = "Active Projects - " + active });
+        data.Add(new Filter() { ID = "1", Text = "Archived Projects - " + archived });
+        data.Add(new Filter() { ID = "2", Text = "All Projects - " + all });
+        if (permissionsMethods.isAdmin())
+        {
+            int deleted = await _httpClient.GetFromJsonAsync<int>("/GetProjectsCount?searchMode=100", options);
+            data.Add(new Filter() { ID = "100", Text = "Deleted Projects - " + deleted });
+        }
+        quickViewData = data;
+        StateHasChanged();
+    }
+
+    /// <summary>
+    /// Page size change: the size is stored and the current view is searched again from page 1.
+    /// </summary>
+    private async void onRowFilterChange(Syncfusion.Blazor.DropDowns.ChangeEventArgs<string, Filter> args)
+    {
+        maxResults = Convert.ToInt32(args.Value);
+        await localStorage.SetItemAsync<string>("rowFilterProject", args.Value);
+        currentPage = 1;
+        string? QuickView = await localStorage.GetItemAsync<string>("QuickViewProject");
+        await quickViewUpdateAsync(Convert.ToInt32(QuickView));
+        StateHasChanged();
+    }
+
+    private async void onRowFilterHierarchyChange(Syncfusion.Blazor.DropDowns.ChangeEventArgs<int?, HierarchyDefinitions> args)
+    {
+        await localStorage.SetItemAsync<int?>("rowUserHierarchyFiltersProject", args.Value);
+    }
+
+    /// <summary>
+    /// Runs when the grid loads: reads the user's saved column settings and shows or hides each
+    /// column whose Uid has a saved value.
+    /// </summary>
+    private async Task<bool> setColumnOrder()
+    {
+        await httpService.setToken();
+        JsonSerializerOptions options = new() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
+        columnsVisSettings = await _httpClient.GetFromJsonAsync<ColumnsVisibility_ProjectsList>("/GetProfileColumnsVisibilityProject", options);
+        if (columnsVisSettings != null && mainDataGrid != null)
+        {
+            foreach (GridColumn column in await mainDataGrid.GetColumnsAsync())
+            {
+                bool? visible = (bool?)typeof(ColumnsVisibility_ProjectsList).GetProperty(column.Uid ?? "")?.GetValue(columnsVisSettings);
+                if (visible != null)
+                {
+                    column.Visible = visible.Value;
+                }
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// After the grid has taken new rows, its columns are fitted to their content.
+    /// </summary>
+    public async void onComplete(ActionEventArgs<Projects> Args)
+    {
+        if (Args.RequestType == Syncfusion.Blazor.Grids.Action.RefreshDataSource && mainDataGrid != null)
+        {
+            await Task.Delay(200);
+            await mainDataGrid.AutoFitColumnsAsync();
+            StateHasChanged();
+        }
+    }
+
     public void OnDropDownButtonClose(BeforeOpenCloseMenuEventArgs args)
     {
 
@@ -465,7 +546,7 @@ public partial class ProjectsList : ComponentBase, IDisposable, IAsyncDisposable
         decimal d = totalCount / maxResults;
         // Dividing by the page size and rounding toward positive infinity counts a partial last
         // page as a whole page, e.g. 23 results at 10 per page gives 2.3, which becomes 3 pages.
-        noPages = Math.Round(d, 0, MidpointRounding.ToPositiveInfinity);
+        noPages = Math.Round(d, 0, System.MidpointRounding.ToPositiveInfinity);
         // The page numbers run from 1 to noPages inclusive, so the list is empty when there are no
         // results.
         for (int i = 1; i <= noPages; i++)

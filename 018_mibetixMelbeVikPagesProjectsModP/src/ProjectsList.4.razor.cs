@@ -10,15 +10,12 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using mibetix.Administration.Admins;
 using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents;
-using mibetix.MelbeVik.Pages.ProjectsMod.ProjectModals;
 using static System.Net.WebRequestMethods;
-using static mibetix.UIComponents.UIComponent;
 
 namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
 {
@@ -178,6 +175,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
     }
 
 
+#if false // ScreenSizeJSInterop is built once, in 001 (mibetix.Administration.ScreenSizeJSInterop); this copy stays out of the build.
     /// <summary>
     /// Wraps a browser script module that reads the window size and sets up the column chooser for
     /// an element.
@@ -235,4 +233,5 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                 }
             }
 
+#endif
 }

@@ -136,5 +136,6 @@ namespace mibetix.shared.ModelsAuthCore
         public List<mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes.ReduceInvMethods> ReduceType { get; set; }
         public List<mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes.AssignSalesMethods> SalesFrom { get; set; }
         public List<mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes.DefaultContractsForMethods> DefaultContractsFor { get; set; }
+        public long ProfileCompanyID { get; set; }
     }
 }

@@ -465,6 +465,9 @@ namespace mibetix.shared.ModelsAuthCore
         /// Wrapper over Firstname that also notifies Fullname, because Fullname is derived from it.
         /// Binding to Firstname directly would skip both notifications.
         /// </summary>
+        // Not written to JSON: it only wraps Firstname, and with camel-case names (the web defaults the pages read
+        // with) both would be the same property and the profile could not be read at all.
+        [System.Text.Json.Serialization.JsonIgnore]
         public string FirstName
         {
             get
@@ -483,6 +486,9 @@ namespace mibetix.shared.ModelsAuthCore
         /// Wrapper over Surname that also notifies Fullname. Binding to Surname directly would skip
         /// both notifications.
         /// </summary>
+        // Not written to JSON: it only wraps Surname, and with camel-case names (the web defaults the pages read
+        // with) both would be the same property and the profile could not be read at all.
+        [System.Text.Json.Serialization.JsonIgnore]
         public string SurName
         {
             get

@@ -14,5 +14,7 @@ namespace mibetix.shared.ModelsAuthCore
         /// </summary>
         public const int S_Sub_Required = 0;
         public const int Forever = 2;
+        /// <summary>A company whose payments have been stopped; the quote request page then offers no saved contractors.</summary>
+        public const int Disabled_Payments = 3;
     }
 }

@@ -150,7 +150,18 @@ namespace mibetix.shared.ModelsCore
                 else
                     return CustomerName;
             }
+            // A new company customer is named through it (a person's name is set by its own parts).
+            set
+            {
+                CustomerName = value;
+            }
         }
+
+        public virtual ICollection<Customers_Groups> Customers_Groups { get; set; } = new List<Customers_Groups>();
+        public Nullable<Guid> QRIdentifier { get; set; }
+        public string CreatedBy { get; set; }
+        // The catalog (company guid) of the company a network customer stands for.
+        public string CallingCatalog { get; set; }
 
         public virtual Regions Region { get; set; }
         public virtual TaxCodes TaxCode { get; set; }

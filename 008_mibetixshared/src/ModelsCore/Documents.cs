@@ -17,5 +17,6 @@ namespace mibetix.shared.ModelsCore
         public string AddedBy { get; set; }
         // Set when the document is a picture (the asset parts list shows the first one as the part's image).
         public bool? IsImage { get; set; }
+        public long FileSize { get; set; }
     }
 }

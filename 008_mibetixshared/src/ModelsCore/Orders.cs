@@ -28,5 +28,9 @@ namespace mibetix.shared.ModelsCore
         public Nullable<Guid> ERPRef { get; set; }
         public virtual Customers Customer { get; set; }
         public virtual ICollection<Orders_Items> Orders_Items { get; set; } = new List<Orders_Items>();
+        public string OrderName { get; set; }
+        public string Address1 { get; set; }
+        public Nullable<double> Latitude { get; set; }
+        public Nullable<double> Longitude { get; set; }
     }
 }

@@ -7,6 +7,8 @@ namespace Syncfusion.Blazor.Grids
     public class GridTemplates : GridChild
     {
         [Parameter] public RenderFragment<EmptyRecordTemplateContext> EmptyRecordTemplate { get; set; }
+        /// <summary>Other attributes the markup gives (callers name the row type here as TValue="…"); not rendered.</summary>
+        [Parameter(CaptureUnmatchedValues = true)] public System.Collections.Generic.Dictionary<string, object> AdditionalAttributes { get; set; }
 
         protected override void OnParametersSet()
         {

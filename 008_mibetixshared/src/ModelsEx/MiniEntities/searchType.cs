@@ -39,6 +39,10 @@ namespace mibetix.shared.ModelsEx.MiniEntities
         BySupplierSites = SimpleSiteForCustomerSearchMini,
         sitescustomers = SimpleCustomersForSiteSearchMini,
         // The name part 017's asset details use for the customer search.
-        Customers = SimpleCustomerSearchMini
+        Customers = SimpleCustomerSearchMini,
+        // The names part 020's quote requests use: sites of the chosen customer, and the OEM and contractor (supplier) fields.
+        byParentId = SimpleSiteForCustomerSearchMini,
+        orderable = SimpleSupplierSearchMini,
+        useOrderable = SimpleSupplierSearchMini
     }
 }
