@@ -6,11 +6,9 @@ using System.Collections.ObjectModel;
 using System.Net.Http.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json;
-using mibetix.shared.Models;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Inputs;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericMobile.GenericPopups;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.Popups;
@@ -21,7 +19,6 @@ using System;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Buttons;
 using System.Text.RegularExpressions;
-using JSC = mibetix.Global.JSClasses;
 using File = System.IO.File;
 
 

@@ -5,12 +5,11 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
+using ChangeEventArgs = Microsoft.AspNetCore.Components.ChangeEventArgs;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Forms;
 
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.shared.Routing;
-using mibetix.shared.Models;
 using Syncfusion.Blazor;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.JSInterop;
@@ -20,7 +19,6 @@ using System.Text.Json.Serialization;
 using SixLabors.ImageSharp;
 
 
-using mibetix.shared.ModelsToClient;
 using Syncfusion.Blazor.DropDowns;
 
 using Syncfusion.Blazor.Inputs;
@@ -32,10 +30,8 @@ using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
-using mibetix.shared.Shared;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Spinner;
-using mibetix.shared.ModelsExtended;
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 {
@@ -43,7 +39,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
     public partial class EstimatesContentCover : ComponentBase, IDisposable, IAsyncDisposable
     {
         [CascadingParameter(Name = "renameFields")]
-        private List<RenameField> renameFields { get; set; }
+        private List<mibetix.shared.ModelsCore.RenameField> renameFields { get; set; }
 
         [CascadingParameter(Name = "regionalVocab")]
         private List<RegionalVocab> regionalVocab { get; set; }

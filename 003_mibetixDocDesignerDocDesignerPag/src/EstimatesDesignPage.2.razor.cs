@@ -14,9 +14,7 @@ using mibetix.PDFQuoteTemplates;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsUx;
 using mibetix.UIComponents;
-using DialogPosition = Syncfusion.Blazor.Popups.DialogPosition;
 using Task = System.Threading.Tasks.Task;
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages;

@@ -10,10 +10,8 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
-using Syncfusion.Blazor.Popups.Internal;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
-using mibetix.shared.MenuHelpers;
 using mibetix.PDFTemplates;
 using mibetix.shared.Helpers;
 using System.Linq.Expressions;
@@ -31,10 +29,8 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.Global;
 using Syncfusion.Blazor.RichTextEditor;
-using static DesignPage;
 using System.Net.Http.Json;
 using mibetix.Administration.AdminPages;
-using mibetix.shared.WebButtonHelpers;
 using mibetix.PDFQuoteTemplates;
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages

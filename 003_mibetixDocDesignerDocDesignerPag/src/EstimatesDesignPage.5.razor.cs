@@ -20,8 +20,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.MiniEntities;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Forms.GeneralInfoTemplate;
-using mibetix.UIComponents.Forms.Quotes.New;
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 {

@@ -23,7 +23,6 @@ using mibetix.PDFQuoteTemplates;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsPayroll;
 using mibetix.UIComponents;
 using static System.Net.Mime.MediaTypeNames;
 

@@ -10,7 +10,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Buttons;
-using mibetix.UIComponents.Components.SideBars;
 using mibetix.shared.ModelsAuthCore;
 using Syncfusion.Blazor.Spinner;
 using mibetix.PDFTemplates;
@@ -35,7 +34,6 @@ using System.Security.Cryptography;
 using System.Text.Json.Serialization;
 using System.Web;
 using mibetix.Administration.AdminPages;
-using mibetix.shared.ModelsAuth;
 using mibetix.Global;
 using mibetix.PDFQuoteTemplates;
 
@@ -63,7 +61,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         /// no ancestor provides it.
         /// </summary>
         [CascadingParameter(Name = "renameFields")]
-        List<RenameField> renameFields { get; set; }
+        List<mibetix.shared.ModelsCore.RenameField> renameFields { get; set; }
 
         [CascadingParameter(Name = "regionalVocab")]
         List<RegionalVocab> regionalVocab { get; set; }

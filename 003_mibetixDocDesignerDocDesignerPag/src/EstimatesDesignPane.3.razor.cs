@@ -24,13 +24,11 @@ using mibetix.Global;
 using mibetix.PDFQuoteTemplates;
 using mibetix.PDFTemplates;
 using mibetix.shared.Helpers;
+using Helpers = mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents;
 using mibetix.UIComponents.Components;
-using mibetix.UIComponents.Controls;
-using mibetix.UIComponents.Common;
-using Direction = mibetix.Global.Direction;
 
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages

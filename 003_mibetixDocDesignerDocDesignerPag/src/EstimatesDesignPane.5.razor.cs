@@ -20,7 +20,6 @@ using System.Net.Http.Headers;
 using SixLabors.ImageSharp.Formats;
 using System.Security.Cryptography;
 using System.IO;
-using mibetix.PDFTemplates.Data.Templates;
 using System.Linq;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;

@@ -11,16 +11,11 @@ using Syncfusion.Blazor.SplitButtons;
 using System.Collections.ObjectModel;
 using System.Net.Http.Json;
 using System.Text.Json;
-using mibetix.DocDesigner.JSInterop;
-using mibetix.DocDesigner.PDFTemplates;
 using mibetix.Global;
 using mibetix.shared;
-using mibetix.shared.FilterModels;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCustom;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.MiniEntities;
-using mibetix.shared.ModelsReports;
 using mibetix.UIComponents.Components;
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages

@@ -23,10 +23,8 @@ using System.Text.Json;
 using mibetix.shared.ModelsEx.MiniEntities;
 using Syncfusion.Blazor.Spinner;
 using Blazored.LocalStorage;
-using Syncfusion.Blazor.DropDowns.Internal;
 using Syncfusion.Blazor.RichTextEditor;
 using System.Collections.ObjectModel;
-using Microsoft.AspNetCore.Components.Lifetime;
 
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 {
@@ -847,7 +845,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         int?[] selectVals;
         int?[] selectFCVals;
         [CascadingParameter(Name = "renameFields")]
-        List<RenameField> renameFields { get; set; } = new List<RenameField>();
+        List<mibetix.shared.ModelsCore.RenameField> renameFields { get; set; } = new List<mibetix.shared.ModelsCore.RenameField>();
         [CascadingParameter(Name = "regionalVocab")]
         List<RegionalVocab> regionalVocab { get; set; } = new List<RegionalVocab>();
     }

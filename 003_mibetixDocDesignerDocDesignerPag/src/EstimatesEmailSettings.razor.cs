@@ -8,6 +8,8 @@ using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
+using ChangeEventArgs = Microsoft.AspNetCore.Components.ChangeEventArgs;
+using MiniEntities = mibetix.shared.ModelsEx.MiniEntities;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
@@ -21,7 +23,6 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Popups;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Classes;
 using mibetix.UIComponents;
 using mibetix.UIComponents.Components.GenericControls;
 using mibetix.Global;
@@ -246,7 +247,7 @@ public partial class EstimatesEmailSettings : ComponentBase, IAsyncDisposable,ID
 
 
     [CascadingParameter(Name = "renameFields")]
-    private List<RenameField> renameFields { get; set; } = default!;
+    private List<mibetix.shared.ModelsCore.RenameField> renameFields { get; set; } = default!;
     [CascadingParameter(Name = "regionalVocab")]
     private List<RegionalVocab> regionalVocab { get; set; } = default!;
 

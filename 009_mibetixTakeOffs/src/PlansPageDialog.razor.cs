@@ -16,8 +16,6 @@ using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsLayoutCore;
-using mibetix.shared.ModelsUserCore;
 using Syncfusion.Blazor.Spinner;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -28,7 +26,7 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Lists;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.TakeOff;
+using mibetix.UIComponents;
 using Microsoft.Extensions.DependencyInjection;
 using System.Linq.Expressions;
 

@@ -20,7 +20,6 @@ using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Buttons;
 using System.Linq.Expressions;
 using mibetix.shared.ModelsCore;
-using Route = Microsoft.AspNetCore.Components.RouteAttribute;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Syncfusion.Blazor.Lists;
 

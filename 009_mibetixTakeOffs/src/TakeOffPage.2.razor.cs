@@ -9,7 +9,7 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using ChangeEventArgs = Syncfusion.Blazor.DropDowns.ChangeEventArgs<int?, mibetix.TakeOffs.TakeOffPage.MeasureUnit>;
 using ChangeEventArgsMeasureT = Syncfusion.Blazor.DropDowns.ChangeEventArgs<int?, mibetix.TakeOffs.TakeOffPage.MeasureTypes>;
-using ChangeEventArgsnitOfMes = Syncfusion.Blazor.DropDowns.ChangeEventArgs<int?, MiniUOM>;
+using ChangeEventArgsnitOfMes = Syncfusion.Blazor.DropDowns.ChangeEventArgs<int?, mibetix.shared.ModelsEx.MiniUOM>;
 using Task = System.Threading.Tasks.Task;
 using mibetix.TakeOffs;
 using Microsoft.JSInterop;

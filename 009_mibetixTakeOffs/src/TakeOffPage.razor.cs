@@ -4,7 +4,6 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.Inputs;
 using Blazored.LocalStorage;
 using Syncfusion.Blazor.Navigations;
-using mibetix.UIComponents.Components.GenericControls.ImageData;
 using mibetix.shared.ModelsCore;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Microsoft.JSInterop;
@@ -15,7 +14,6 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
 using MatBlazor;
 using Excubo.Blazor.Canvas;
-using mibetix.UIComponents.Services;
 
 namespace mibetix.TakeOffs
 {
