@@ -112,12 +112,13 @@ namespace mibetix.Global
     public class GlobalVariable
     {
         /// <summary>
-        /// These defaults stay in effect unless a caller or binder sets the property.
+        /// These defaults stay in effect unless a caller or binder sets the property; ApiDomain is read from the
+        /// MIBETIX_API_DOMAIN environment variable when it is set.
         /// </summary>
         public string Domain { get; set; } = "app.example";
         public string MainLocalHostDomain { get; set; } = "localhost:5001";
         public string Name { get; set; } = "ObnoRa";
-        public string ApiDomain { get; set; } = "https://api.app.example/";        
+        public string ApiDomain { get; set; } = Environment.GetEnvironmentVariable("MIBETIX_API_DOMAIN") ?? "https://api.app.example/";        
         public string Servername { get; set; } = "dbserver-us.example";
         public string AuthServername { get; set; } = "authserver-us.example";
         public string StorageName { get; set; } = "docsstorageus";
