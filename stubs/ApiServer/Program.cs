@@ -1,0 +1,88 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// The back end that GlobalVariable.ApiDomain points at. Settings (environment or
+    /// command line): --urls (default http://127.0.0.1:5090), APISERVER_DATA (a JSON file under
+    /// the working directory that keeps the store between runs; none = memory only),
+    /// APISERVER_JWT_KEY (token signing key; none = a new random key each start).
+    /// </summary>
+    public static class Program
+    {
+        private static Store store;
+        private static Tokens tokens;
+        private static string filesRoot;
+
+        public static void Main(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            if (string.IsNullOrEmpty(builder.Configuration["urls"]) && string.IsNullOrEmpty(Environment.GetEnvironmentVariable("ASPNETCORE_URLS")))
+            {
+                builder.WebHost.UseUrls("http://127.0.0.1:5090");
+            }
+            // Property names go out as the models spell them: most callers read case-sensitively.
+            builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
+            var app = builder.Build();
+
+            string dataFile = builder.Configuration["APISERVER_DATA"];
+            store = new Store(string.IsNullOrEmpty(dataFile) ? null : Path.GetFullPath(dataFile));
+            tokens = new Tokens(builder.Configuration["APISERVER_JWT_KEY"], TimeSpan.FromHours(12));
+            filesRoot = Path.GetFullPath(Path.Combine(string.IsNullOrEmpty(dataFile) ? Path.GetTempPath() : Path.GetDirectoryName(Path.GetFullPath(dataFile)), "apiserver-files"));
+
+            app.Map("/{**route}", (Func<HttpContext, string, Task<IResult>>)Dispatch);
+            app.Run();
+        }
+
+        private static async Task<IResult> Dispatch(HttpContext ctx, string route)
+        {
+            route = (route ?? "").Trim('/');
+            var q = ctx.Request.Query;
+            JsonNode body = null;
+            if (ctx.Request.ContentLength > 0 || ctx.Request.Headers.TransferEncoding.Count > 0)
+            {
+                try { body = Store.Plain(await JsonNode.ParseAsync(ctx.Request.Body)); }
+                catch (JsonException) { return Results.BadRequest(); }
+            }
+
+            switch (route.ToLowerInvariant())
+            {
+                case "accounts/registration": return Accounts.Register(store, body);
+                case "tokencontroller": return Accounts.Login(store, tokens, q["userName"], q["password"]);
+                case "checkuserexistscontroller": return Results.Json(Accounts.Find(store, q["userName"]) != null);
+                case "checkifgooglecontroller": return Results.Json(Accounts.Find(store, q["userName"])?["Google"]?.GetValue<bool>() == true);
+                case "forgot-password": return Accounts.Forgot(store, q["Email"]);
+                case "resettokenval": return Results.Json(Accounts.ResetTokenMatches(store, q["email"], q["token"]));
+                case "changepassword": return Accounts.ChangePassword(store, q["email"], q["token"], q["password"]);
+            }
+
+            // Every other route is the signed-in user's: a valid bearer token is required.
+            string auth = ctx.Request.Headers.Authorization.ToString();
+            var payload = tokens.Validate(auth.StartsWith("bearer ", StringComparison.OrdinalIgnoreCase) ? auth.Substring(7).Trim() : null);
+            JsonObject user = null;
+            if (payload != null)
+            {
+                lock (store.Gate) { user = Accounts.Find(store, Tokens.Claim(payload, "Email")); }
+            }
+            if (user == null) { return Results.Unauthorized(); }
+            long companyId = user["CompanyID"].GetValue<long>();
+
+            var answer = Start.Handle(store, filesRoot, user, companyId, route, q, body);
+            if (answer != null) { return answer; }
+            if (Entities.TryParse(route, out var verb, out var entity, out bool count))
+            {
+                return Entities.Handle(store, companyId, verb, entity, count, q, body);
+            }
+            return Results.NotFound();
+        }
+    }
+}
