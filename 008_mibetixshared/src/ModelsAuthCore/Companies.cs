@@ -50,6 +50,7 @@ namespace mibetix.shared.ModelsAuthCore
 
         // The company's settings that the admin settings pages (001) show and save.
         public string ContactFirstname { get; set; }
+        public string ContactSurname { get; set; }
         public string WorkPhone { get; set; }
         public string Fax { get; set; }
         public string VATNo { get; set; }

@@ -16,5 +16,7 @@ namespace mibetix.shared.ModelsAuthCore
         public const int Forever = 2;
         /// <summary>A company whose payments have been stopped; the quote request page then offers no saved contractors.</summary>
         public const int Disabled_Payments = 3;
+        /// <summary>A company whose trial has ended without a subscription; the estimate pages then send no quotes.</summary>
+        public const int TrialExpired = 4;
     }
 }

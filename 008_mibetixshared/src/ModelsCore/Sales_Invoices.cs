@@ -12,6 +12,7 @@ namespace mibetix.shared.ModelsCore
     public partial class Sales_Invoices : INotifyPropertyChanged
     {
         public Int64 InvoiceID { get; set; }
+        public string InvoiceNo { get; set; }
         public Nullable<long> Discount { get; set; }
         public string CarriageConsignmentNumber { get; set; }
         public string State { get; set; }

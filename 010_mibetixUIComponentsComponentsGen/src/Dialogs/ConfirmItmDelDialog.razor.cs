@@ -123,6 +123,16 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             await DialogObjLoad.ShowAsync();
         }
         /// <summary>
+        /// Opens the dialog with a title and message only; the item context of an earlier call stays as it
+        /// was. An empty title falls back to "Alert".
+        /// </summary>
+        public async void openDialog(string _titleHeader, string _contentText)
+        {
+            titleHeader = _titleHeader != "" ? _titleHeader : "Alert";
+            contentText = _contentText ?? "";
+            await DialogObjLoad.ShowAsync();
+        }
+        /// <summary>
         /// Overload for a stock item. It sets neither isMulti nor the quote fields, so values left
         /// from an earlier quote call stay in place and still decide which callback Ok invokes.
         /// </summary>

@@ -18,8 +18,6 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
 using mibetix.Global;
-using mibetix.Global.Models;
-using mibetix.Global.Permissions;
 using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
@@ -341,7 +339,7 @@ public async void onComplete(ActionEventArgs<MiniCustomerContactSearch> Args)
         var value = args.Value;
     }
 
-    private void searchChanged(ChangedEventArgs args)
+    private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
     {
         var value = args.Value;
         searchText = args.Value;
@@ -620,7 +618,7 @@ public async void onComplete(ActionEventArgs<MiniCustomerContactSearch> Args)
         // totalCount and maxResults set the page count; maxResults is also the page size sent to
         // the server, so it must not be zero here.
         decimal totalPages = totalCount / maxResults;
-        noPages = Math.Round(totalPages, 0, MidpointRounding.ToPositiveInfinity);
+        noPages = Math.Round(totalPages, 0, System.MidpointRounding.ToPositiveInfinity);
         // The pager list is rebuilt from 1 to noPages on every search, so it is empty when the
         // total count is zero.
         for (int i = 1; i <= noPages; i++)

@@ -5,17 +5,12 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.Administration.Services;
 using mibetix.shared;
 
-using mibetix.shared.ModelsAdmin;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.Response;
 using mibetix.shared.ModelsEx;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
-using mibetix.MelbeVik.Services;
-using mibetix.MelbeVik.Shared.Messages;
 
 namespace mibetix.MelbeVik.Pages.CRM.Contacts
 {

@@ -16,20 +16,15 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http.Json;
 using WFA = mibetix.Administration;
-using mibetix.Administration.AdminComponents;
 using mibetix.Administration.AdminPages;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using static mibetix.shared.ModelsEx.ModelsEx;
-using static mibetix.MelbeVik.Pages.CRM.CommonFunctions;
 using mibetix.MelbeVik;
-using static mibetix.shared.ModelsEx.TokenProvider;
 using Microsoft.AspNetCore.Http.Features;
 using System.Drawing;
 using System.Data.SqlTypes;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
-using mibetix.MelbeVik.Pages.CRM.Orders;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using HttpService = mibetix.shared.ModelsEx.HttpService;
 
@@ -44,7 +39,7 @@ public partial class ContactsList : IDisposable, IAsyncDisposable
     [Inject] private HttpClient _httpClient { get; set; }
     [Inject] public PermissionsMethodsClient permissionsMethods { get; set; }
     [Inject] private mibetix.shared.ModelsCore.TokenProvider TokenPro { get; set; }
-    private mibetix.MelbeVik.Pages.CRM.CustomerPages.ScreenSizeJSInterop JSscreen { get; set; } = null;
+    private ScreenSizeJSInterop JSscreen { get; set; } = null;
     [Inject] private IJSRuntime JsRuntime { get; set; }
     [Inject] public NavigationManager uriHelper { get; set; }
     [Inject] public ILocalStorageService localStorage { get; set; }
@@ -348,7 +343,7 @@ public partial class ContactsList : IDisposable, IAsyncDisposable
     {
         if (firstRender)
         {
-            JSscreen = new CustomerPages.ScreenSizeJSInterop(JsRuntime);
+            JSscreen = new ScreenSizeJSInterop(JsRuntime);
 
             var screenResolution = await JSscreen.getWindowSize();
             windowHeight = screenResolution.Height;

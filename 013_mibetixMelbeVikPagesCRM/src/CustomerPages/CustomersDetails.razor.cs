@@ -31,20 +31,13 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 
-using mibetix.shared.CountryModels;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.Grid;
 using mibetix.UIComponents.Components.GenericControls.Screens;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Pages.Administration.LeaveRequestPages;
-using mibetix.MelbeVik.Pages.Administration.LeventPages;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages;
-using mibetix.MelbeVik.Pages.CRM.DocumentsPages;
-using mibetix.MelbeVik.Pages.Global.ElementsPages;
-using mibetix.MelbeVik.Pages.SystemAdministration.PermissionsPages;
 
 namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
 {

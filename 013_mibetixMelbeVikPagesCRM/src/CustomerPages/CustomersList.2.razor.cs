@@ -18,46 +18,17 @@ using Syncfusion.Blazor.SplitButtons;
 using System.Collections.ObjectModel;
 using System.Net.Http.Json;
 using System.Text.Json;
-using mibetix.Administration.Pages.Administration.SettingsPages;
-using mibetix.Admnistration.ModelsCore;
-using mibetix.shared.Models;
-using mibetix.shared.ModelsAuth;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.CommonComponents.AlertDialog;
-using mibetix.UIComponents.CRM.CustomerComponents;
-using mibetix.UIComponents.CRM.ReportComponents.EmailTemplatesComponents;
-using mibetix.UIComponents.MainComponents.MainPageComponents.SubComponents.DialogComponents;
-using mibetix.MelbeVik.Services.auth;
 using static Microsoft.AspNetCore.Components.Web.RenderMode;
-using ObjDropItem = mibetix.shared.ModelsAuthCore.Companies_User;
 using QuickItem = mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersList.Filter;
-using FilterDropItem = mibetix.shared.ModelsAuthCore.Companies_User;
-using mibetix.UIComponents.CommonComponents.MyListGrid;
 using System.Reflection;
 using System.ComponentModel.DataAnnotations;
-using mibetix.shared.ModelsEx.MyList;
-using mibetix.UIComponents.CommonComponents.Tabling.ReportingTableComponent;
 using Microsoft.AspNetCore.Http.HttpResults;
-using mibetix.UIComponents.CommonComponents.Tabling.ReportingTableComponent.InfoTable_Scripts;
-using mibetix.shared.ModelsEx.ReportingEx;
 using Syncfusion.Blazor.Navigations;
-using mibetix.Admnistration.ModelsEx;
 using System.Linq;
-using mibetix.UIComponents.CRM.CustomerComponents.CustomerTagGroups;
-using Syncfusion.Blazor.Layouts;
-using mibetix.UIComponents.CRM.CustomerComponents.CustomerTagGroups.CustomerTagGroupManager;
-using mibetix.shared.Models.TeleMarketing;
-using mibetix.UIComponents.CRM.CustomerComponents.TagGroupManager;
-using Quill;
 using mibetix;
-using mibetix.UIComponents.CommonComponents.myButtonSubComponents;
-using mibetix.shared.ModelsCore.MarketingModels;
-using mibetix.UIComponents.CRM.CustomerComponents.CustomerTagGroups.CustomerTagGroupTypeProvider.AddContactViaTagGroupComponent;
-using Microsoft.Graph;
-using mibetix.UIComponents.CRM.CustomerComponents.CustomerTagGroups.CustomerTagGroupTypeProvider;
-using mibetix.UIComponents.CommonComponents;
 
 #endregion
 
@@ -66,6 +37,9 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
 {
     public partial class CustomersList : ComponentBase, IDisposable, IAsyncDisposable
     {
+        // The serializer settings of the page's own requests: the back end writes and reads $id/$ref references.
+        private readonly JsonSerializerOptions options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
+
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
             if (firstRender)

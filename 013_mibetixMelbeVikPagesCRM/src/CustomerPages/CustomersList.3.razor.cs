@@ -21,10 +21,8 @@ using Syncfusion.Blazor.Spinner;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using Customers = mibetix.MelbeVik.Pages.CRM.CustomerPages.Customers;
 using CustomerUI = mibetix.shared.ModelsCore.Customers;
 using CustomersDelete = mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersDelete;
 using CustomersClone = mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersClone;
@@ -285,7 +283,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
     {
       var value = args.Value;
     }
-    private void searchChanged(ChangedEventArgs args)
+    private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
     {
       var value = args.Value;
       searchText = args.Value;

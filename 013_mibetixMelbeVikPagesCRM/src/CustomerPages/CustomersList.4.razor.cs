@@ -14,7 +14,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.Popups;
 using mibetix.Global;
 
-using userdatum = mibetix.shared.ModelsAuthCore.UserdataReturn;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
 
@@ -242,6 +241,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
         }
     }
 
+#if false // ScreenSizeJSInterop is built once, in 001 (mibetix.Administration.ScreenSizeJSInterop); this copy stays out of the build.
     public class ScreenSizeJSInterop : IAsyncDisposable
     {
         /// <summary>
@@ -306,4 +306,5 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
 
         }
     }
+#endif
 }

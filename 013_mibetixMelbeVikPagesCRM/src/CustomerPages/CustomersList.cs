@@ -11,14 +11,10 @@ using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.MelbeVik.Shared.Dialogs;
-using mibetix.MelbeVik.Shared.Dialogs.CRM.CustomerDialogs;
-using ItemModel = Syncfusion.Blazor.Navigations.ItemModel;
 using System.Net.Http.Json;
 using System.Collections.ObjectModel;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Syncfusion.Blazor.Grids.Internal;
 using Syncfusion.Blazor.Spinner;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
@@ -187,7 +183,7 @@ public partial class CustomersList
         // Math.Round with ToPositiveInfinity lifts any fractional part to the next whole number,
         // so a quotient of 2.1 gives 3 pages and 2.0 stays 2.
         decimal totalPages = totalCount / maxResults;
-        noPages = Math.Round(totalPages, 0, MidpointRounding.ToPositiveInfinity);
+        noPages = Math.Round(totalPages, 0, System.MidpointRounding.ToPositiveInfinity);
         // Page numbers run from 1 to noPages; a total of zero leaves the list empty.
         for (int mi = 1; mi <= noPages; mi++)
         {
@@ -314,7 +310,7 @@ public partial class CustomersList
         entityData = retData.customers;
         totalCount = retData.pagen;
         decimal totalPages = totalCount / maxResults;
-        noPages = Math.Round(totalPages, 0, MidpointRounding.ToPositiveInfinity);
+        noPages = Math.Round(totalPages, 0, System.MidpointRounding.ToPositiveInfinity);
         for (int mi = 1; mi <= noPages; mi++)
         {
             pages.Add(mi);

@@ -10,7 +10,6 @@ using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Navigations;
 using System.Collections.ObjectModel;
-using System.Linq.Parallel;
 using System.Timers;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.SplitButtons;
@@ -31,7 +30,7 @@ using Syncfusion.Blazor.Spinner;
 
 namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
 {
-    [Route("/CRM/CustomerPages/CustomersList")]
+    // The route is given once, by the markup (CustomersList.razor's @attribute [Route]).
     public partial class CustomersList : ComponentBase, IDisposable , IAsyncDisposable
     {
         DotNetObjectReference<CustomersList> ObjectReference;

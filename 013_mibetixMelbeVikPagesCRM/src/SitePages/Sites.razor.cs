@@ -1,7 +1,5 @@
-using ClosedXML.Excel;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Routing;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.VisualBasic;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Data;
@@ -18,21 +16,15 @@ using System.Text.Json.Serialization;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
 using System.Security.Policy;
-using Syncfusion.Blazor.FileManager.Base;
 using mibetix.shared.ModelsEx;
 using System.Security.Claims;
 using Syncfusion.Blazor.Navigations;
-using mibetix.shared.ModelsMobile;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.Inputs;
 using System.Data;
-using ClosedXML.Excel.CalcEngine;
 using System.Windows;
-using mibetix.Administration.Pages.Authority;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
 using System.Threading;
-using mibetix.shared.ModelsSite;
-using mibetix.MelbeVik.Areas.SiteComponents;
 using System.Reflection;
 using System.Collections.ObjectModel;
 
@@ -45,6 +37,9 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
     {
 
         #region loads_initializers
+
+        // The serializer settings of the page's own requests: the back end writes and reads $id/$ref references.
+        private readonly JsonSerializerOptions options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {

@@ -20,7 +20,6 @@ using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.DropDowns;
 using System.Collections.ObjectModel;
 using FluentValidation;
-using mibetix.UIComponents.GenericComponentManager;
 using Syncfusion.Blazor.Spinner;
 using static System
 .Net.WebRequestMethods;

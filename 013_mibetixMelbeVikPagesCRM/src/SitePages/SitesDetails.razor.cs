@@ -12,7 +12,6 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
     using System.Text;
     using System.Threading.Tasks;
     using System.IO;
-    using System.Linq.Dynamic.Core;
     using Microsoft.AspNetCore.Components.Authorization;
     using Syncfusion.Blazor;
     using Syncfusion.Blazor.Charts;
@@ -24,18 +23,12 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
     using System.Net.Http.Json;
     using mibetix.shared.ModelsEx;
     using mibetix.shared.ModelsCore;
-    using mibetix.UIComponents.Interfaces;
-    using mibetix.UIComponents.Services;
     using mibetix.shared.Helpers;
     using mibetix.shared.ModelsAuthCore;
     using Syncfusion.Blazor.Calendars;
     using static System.Net.Mime.MediaTypeNames;
-    using mibetix.shared.ModelsIntegration;
     using mibetix.UIComponents.Components.GenericControls.Screens;
-    using mibetix.shared.ModelsAeM;
     using mibetix.UIComponents.Components.GenericControls.TextBox;
-    using mibetix.shared.ModelsTr;
-    using BlazorComponent;
     using Syncfusion.Blazor.SplitButtons;
     using Syncfusion.Blazor.Popups;
     using mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages;
@@ -47,7 +40,6 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
     using Microsoft.AspNetCore.Components.Forms;
     using Syncfusion.Blazor.Spinner;
     using System.Net.Http;
-    using mibetix.shared.ModelsDev;
 
     /// <summary>
     /// The sites details class.

@@ -5,12 +5,9 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Popups;
 
 using Syncfusion.Blazor.Grids;
-using mibetix.shared.Enumerations;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Validation;
 using Accelist.FluentValidation.Blazor;
-using mibetix.shared.Enumerations.Entenums;
 
 
 using System.Collections.ObjectModel;

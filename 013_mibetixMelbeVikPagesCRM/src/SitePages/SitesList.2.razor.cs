@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using mibetix.shared.ModelsCore;
 using System.Text.Json;
 using mibetix.shared.ModelsEx;
-using mibetix.Administration.Authentications;
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -17,7 +16,7 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared;
-using mibetix.shared.ModelsCore.Customers;
+using static mibetix.shared.ModelsCore.Customers;
 
 namespace mibetix.MelbeVik.Pages.CRM.SitePages
 {
@@ -173,7 +172,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             var value = args.Value;
         }
 
-        private void searchChanged(ChangedEventArgs args)
+        private void searchChanged(Syncfusion.Blazor.Inputs.ChangedEventArgs args)
         {
             var value = args.Value;
             searchText = args.Value;

@@ -4,8 +4,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using System.Collections.ObjectModel;
 using System.Drawing;
-using static mibetix.Global.GridRes;
-using static mibetix.Global.Models;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Inputs;
@@ -18,13 +16,11 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Spinner;
 using Accelist.FluentValidation.Blazor;
 using System.Net.Http.Json;
-using mibetix.MibeTix;
 using mibetix.shared.ModelsCore;
 using System.Text.Json;
 using mibetix.shared.ModelsEx;
 using IGrid = Syncfusion.Blazor.Grids.IGrid;
 using Syncfusion.Blazor.Data;
-using Key = Syncfusion.Blazor.Grids.Key;
 using System.Text.Json.Serialization;
 using Blazored.LocalStorage;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
@@ -261,9 +257,9 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             // and stays 2. A total of 0 leaves pages empty. maxResults must not be 0, or the
             // decimal division throws.
             var pagenew = (((decimal)totalCount) / ((decimal)maxResults));
-            // MidpointRounding.ToPositiveInfinity with zero decimals rounds any fractional part
+            // System.MidpointRounding.ToPositiveInfinity with zero decimals rounds any fractional part
             // upward, so a partly filled last page still gets its own page number.
-            noPages = Math.Round(pagenew, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(pagenew, 0, System.MidpointRounding.ToPositiveInfinity);
             for (var ii = 1; ii <= noPages; ii++)
             {
                 pages.Add(ii);
@@ -439,7 +435,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
 
             // Same page arithmetic as SearchCurrent: ceiling of totalCount / maxResults.
             var pagenew = (((decimal)totalCount) / ((decimal)maxResults));
-            noPages = Math.Round(pagenew, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(pagenew, 0, System.MidpointRounding.ToPositiveInfinity);
             for (var ii = 1; ii <= noPages; ii++)
             {
                 pages.Add(ii);

@@ -512,7 +512,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         /// <summary>
         /// A pager button; without a click handler it is shown as inactive
         /// </summary>
-        private void AddPagerButton(RenderTreeBuilder builder, int sequence, string cssClass, string iconCss, Action onClick)
+        private void AddPagerButton(RenderTreeBuilder builder, int sequence, string cssClass, string iconCss, System.Action onClick)
         {
             // The Disabled flag comes from butdis and applies to every pager button, active or
             // not. This lets all paging be blocked at once, for example while a page is loading.

@@ -22,8 +22,6 @@ using ChangeArgs = Syncfusion.Blazor.Buttons.ChangeArgs<bool>;
 using Syncfusion.Blazor.Calendars;
 using System.Text.Json;
 using Syncfusion.Blazor.SplitButtons;
-using Syncfusion.Blazor.DropDowns.Internal;
-using EvoPdf.Pdf;
 using System.Collections.ObjectModel;
 using Microsoft.JSInterop;
 using MatBlazor;

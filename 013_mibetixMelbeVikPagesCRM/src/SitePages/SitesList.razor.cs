@@ -10,9 +10,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
     using System.Text.Json;
     using System.Text.Json.Serialization;
     using mibetix.shared.ModelsCore;
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     using Syncfusion.Blazor.Notifications;
     using Syncfusion.Blazor.DropDowns;
-    using static mibetix.MelbeVik.Pages.CRM.CustomerPages.ScreenSizeJSInterop;
+    using static mibetix.Administration.ScreenSizeJSInterop;
     using Syncfusion.Blazor.Navigations;
     using mibetix.UIComponents.Components.GenericControls.Dialogs;
     using Accelist.FluentValidation.Blazor;
@@ -31,7 +32,6 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
     using mibetix.Administration.AdminPages;
     using Syncfusion.Blazor.Inputs;
     using System.Reflection.Emit;
-    using static MatBlazor.MatDataTable;
     using Microsoft.AspNetCore.Components.RenderTree;
     using Microsoft.AspNetCore.Components.Forms;
     using Syncfusion.Blazor.Data;
@@ -54,7 +54,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         private HttpService httpService { get; set; }
         [Inject]
         private HttpClient _httpClient { get; set; }
-        private CustomerPages.ScreenSizeJSInterop JSscreen { get; set; }
+        private ScreenSizeJSInterop JSscreen { get; set; }
         [CascadingParameter(Name = "MenuState")]
         protected bool menuState { get; set; }
         private bool _isEnterprise { get; set; }

@@ -387,24 +387,24 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts.DetailsPages
 
             if (_spareDropDownValues != null)
             {
-                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)SpareDropdownList.Spare1).ToList());
+                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare1).ToList());
                 foreach (var item in SpareDropdownListItems1)
                 {
                     // The ID is converted to int because the dropdown's bound value is int?. A
                     // value outside int range throws OverflowException.
                     TSpareDropdownListItems1.Add(new SpareDropdownValuesT() { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
                 }
-                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)SpareDropdownList.Spare2).ToList());
+                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare2).ToList());
                 foreach (var item in SpareDropdownListItems2)
                 {
                     TSpareDropdownListItems2.Add(new SpareDropdownValuesT() { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
                 }
-                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)SpareDropdownList.Spare3).ToList());
+                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare3).ToList());
                 foreach (var item in SpareDropdownListItems3)
                 {
                     TSpareDropdownListItems3.Add(new SpareDropdownValuesT() { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
                 }
-                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)SpareDropdownList.Spare4).ToList());
+                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare4).ToList());
                 foreach (var item in SpareDropdownListItems4)
                 {
                     TSpareDropdownListItems4.Add(new SpareDropdownValuesT() { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
@@ -424,22 +424,22 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts.DetailsPages
         /// </summary>
         public void editSpare1Item(string args)
         {
-            SpareDDDialogs.openDialog((int)SpareDropdownList.Spare1, SpareDropdownListItems1);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare1, SpareDropdownListItems1);
         }
 
         public void editSpare2Item(string args)
         {
-            SpareDDDialogs.openDialog((int)SpareDropdownList.Spare2, SpareDropdownListItems2);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare2, SpareDropdownListItems2);
         }
 
         public void editSpare3Item(string args)
         {
-            SpareDDDialogs.openDialog((int)SpareDropdownList.Spare3, SpareDropdownListItems3);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare3, SpareDropdownListItems3);
         }
 
         public void editSpare4Item(string args)
         {
-            SpareDDDialogs.openDialog((int)SpareDropdownList.Spare4, SpareDropdownListItems4);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare4, SpareDropdownListItems4);
         }
 
         DropDownListField<SpareDropdownValuesT> spareDD1, spareDD2, spareDD3, spareDD4;

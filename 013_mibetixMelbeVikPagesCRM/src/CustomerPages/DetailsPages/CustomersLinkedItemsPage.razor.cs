@@ -18,7 +18,6 @@ using System.Collections.ObjectModel;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Threading;
-using mibetix.Administration.Pages.Notes;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
@@ -26,7 +25,6 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using mibetix.MelbeVik.Pages.CRM.SitePages;
-using mibetix.MelbeVik.Pages.Sales.Contracts;
 
 namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
 {

@@ -23,7 +23,6 @@ using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using System.Linq;
-using static mibetix.shared.ModelsCore.Companies;
 using MatBlazor;
 using System.Threading.Tasks;
 

@@ -19,16 +19,13 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Syncfusion.Blazor.Data;
-using mibetix.Administration.Models;
 using mibetix.Administration.Pages;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.ObjectsOnly;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.RenameField;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using static mibetix.Global.MasterSearch.GlobalSearchPage;
 
 namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
 {

@@ -16,15 +16,11 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using mibetix.shared;
-using mibetix.shared.Classes;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsUtil;
-using mibetix.UIComponents.Components.CardControls;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.ComponentUnits.Component;
 
 namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 {

@@ -23,12 +23,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 	using UIComponents.Components.GenericControls.Dialogs;
 	using UIComponents.Components.GenericControls.RenameField;
 	using UIComponents.Components.GenericControls.TextBox;
-	using UIComponents.Components.GenericControls.TextBoxes;
-	using UIComponents.Shared.Components.DDLMultiSelect;
 	using mibetix.shared.ModelsCore;
 	using mibetix.shared.ModelsEx;
+	using ModelsCore = mibetix.shared.ModelsCore;
 	using static System.Net.Mime.MediaTypeNames;
-	using static mibetix.shared.Resources.AREAS;
 
 	/// <summary>
 	/// Modal editor for one customer's fixed price per job type. The parent calls openDialog with
@@ -614,8 +612,8 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 					// context and work from PageData.
 					contentBuilder.OpenComponent<EditForm>(51);
 					contentBuilder.AddAttribute(52, "Model", PageData);
-					contentBuilder.AddAttribute(53, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));
-					contentBuilder.AddAttribute(54, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleInValidSubmit)));
+					contentBuilder.AddAttribute(53, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new System.Action(HandleValidSubmit)));
+					contentBuilder.AddAttribute(54, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new System.Action(HandleInValidSubmit)));
 					contentBuilder.AddAttribute(55, "onkeypress", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action<KeyboardEventArgs>(keypressH)));
 					contentBuilder.AddAttribute(56, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
 					{

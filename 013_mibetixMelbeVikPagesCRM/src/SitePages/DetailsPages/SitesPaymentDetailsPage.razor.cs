@@ -27,7 +27,6 @@ using Syncfusion.Blazor.Buttons;
 using System.Security.Principal;
 using mibetix.shared.ModelsAuthCore;
 using Syncfusion.Blazor.Spinner;
-using mibetix.shared.ModelsNonEntity;
 using System.Collections;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Authorization;

@@ -24,10 +24,6 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Grids;
-using mibetix.Administration.External;
-using mibetix.shared.ModelsWarehouses;
-using mibetix.shared.ModelsSystem;
-using mibetix.UIComponents.Helpers;
 
 namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 {

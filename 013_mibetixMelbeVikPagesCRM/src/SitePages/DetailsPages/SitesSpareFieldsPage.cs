@@ -5,10 +5,9 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
     using Accelist.FluentValidation.Blazor;
     using mibetix.shared.ModelsAuthCore;
     using mibetix.shared.ModelsCore;
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     using mibetix.shared.ModelsEx;
-    using mibetix.MelbeVik.Pages.CRM.ContactsPages.DataGrids;
     using mibetix.Global;
-    using mibetix.shared.Auth;
     using Microsoft.AspNetCore.Authorization;
     using Microsoft.AspNetCore.Components.Authorization;
     using Microsoft.AspNetCore.Components.Forms;
@@ -42,7 +41,6 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
     using MatBlazor;
     using System.Linq;
     using System.Collections;
-    using mibetix.MelbeVik.Pages.CRM.SitePages.MainPages;
 
     /// <summary>
     /// This tab shows and saves a site's spare fields. In layout mode it offers rename editors and

@@ -8,7 +8,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using mibetix.shared.Helpers;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 

@@ -9,8 +9,8 @@ using System.Linq.Expressions;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.DropDowns;
-using mibetix.shared.ModelsCore.Interfaces;
 using mibetix.shared.ModelsAuthCore;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Microsoft.AspNetCore.Components.Forms;
@@ -25,7 +25,6 @@ using Syncfusion.Blazor.Buttons;
 
 using System.Net.Http;
 using System.Net.Http.Json;
-using mibetix.shared.ModelsAuth;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.shared.ModelsEx.Bing;
@@ -301,8 +300,8 @@ namespace mibetix.MelbeVik.Pages.AdminForms.FormsDetailsPages
                     contentBuilder.AddComponentParameter(19, "Model", PageData);
                     // Both submit callbacks ignore the EditContext. They are wrapped from
                     // parameterless actions.
-                    contentBuilder.AddComponentParameter(20, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));
-                    contentBuilder.AddComponentParameter(21, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleInValidSubmit)));
+                    contentBuilder.AddComponentParameter(20, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new System.Action(HandleValidSubmit)));
+                    contentBuilder.AddComponentParameter(21, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new System.Action(HandleInValidSubmit)));
                     contentBuilder.AddAttribute(22, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
                     {
                         // FluentValidator checks the model bound to the EditForm, so PageData's

@@ -1,0 +1,70 @@
+using System.Net.Http.Json;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Microsoft.AspNetCore.Components;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+
+namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages;
+
+/// <summary>
+/// The Location tab of a customer: loads the customer selContact names through /GetAllCustomerData,
+/// shows its billing address and saves it through /UpdateCustomer.
+/// </summary>
+public partial class CustomersAddressPage : ComponentBase
+{
+    public Customers PageData { get; set; } = new Customers();
+    private bool notloaded = true;
+    private bool saveFailed;
+    public bool isVisEx { get; set; }
+
+    [Inject] private HttpService httpService { get; set; } = null!;
+    [Inject] private HttpClient _httpClient { get; set; } = null!;
+
+    [CascadingParameter(Name = "_isEditing")] private bool _isEditing { get; set; }
+
+    [Parameter] public int selContact { get; set; }
+    [Parameter] public string PanelGUID { get; set; }
+    [Parameter] public bool isVisExp { get; set; }
+    [Parameter] public bool ExpanderChangedd { get; set; }
+    [Parameter] public Action<bool> fieldUpdatedCasc { get; set; }
+    [Parameter] public Action<bool, string> expanderChanged { get; set; }
+    [Parameter] public Action<bool> tabRefresh { get; set; }
+
+    private readonly JsonSerializerOptions options = new JsonSerializerOptions()
+    {
+        PropertyNameCaseInsensitive = false,
+        ReferenceHandler = ReferenceHandler.Preserve,
+        MaxDepth = 128,
+    };
+
+    protected override async Task OnAfterRenderAsync(bool firstRender)
+    {
+        if (firstRender)
+        {
+            isVisEx = isVisExp;
+            await httpService.setToken();
+            PageData = await _httpClient.GetFromJsonAsync<Customers>("/GetAllCustomerData?c=" + selContact.ToString(), options) ?? new Customers();
+            notloaded = false;
+            StateHasChanged();
+        }
+    }
+
+    private async Task saveSubmit()
+    {
+        await httpService.setToken();
+        var response = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, options);
+        saveFailed = !await response.Content.ReadFromJsonAsync<bool>(options);
+        if (!saveFailed)
+        {
+            fieldUpdatedCasc?.Invoke(true);
+        }
+    }
+
+    private void exvisCheckChanged(ChangeEventArgs args)
+    {
+        isVisEx = (bool)args.Value;
+        expanderChanged?.Invoke(isVisEx, PanelGUID);
+        fieldUpdatedCasc?.Invoke(true);
+    }
+}

@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.Linq;
+using Bunit;
+using mibetix.MelbeVik.Pages.CRM.Contacts;
+using mibetix.MelbeVik.Pages.CRM.CustomerPages;
+using mibetix.MelbeVik.Pages.CRM.SitePages;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using Microsoft.AspNetCore.Components;
+using Xunit;
+
+namespace mibetix.Tests.CRM
+{
+    /// <summary>The clone dialogs, each cloning the rows selected in its list (cascaded as "selectedConts").</summary>
+    public class CloneTests
+    {
+        private static IRenderedComponent<CascadingValue<List<TRow>>> RenderWithSelection<TDialog, TRow>(CrmTestContext ctx, List<TRow> rows, System.Action<bool> closed)
+            where TDialog : IComponent =>
+            ctx.Render<CascadingValue<List<TRow>>>((ComponentParameterCollectionBuilder<CascadingValue<List<TRow>>> p) => p
+                .Add(x => x.Name, "selectedConts").Add(x => x.Value, rows)
+                .AddChildContent(b =>
+                {
+                    b.OpenComponent<TDialog>(0);
+                    b.AddAttribute(1, "dialogClosed", closed);
+                    b.CloseComponent();
+                }));
+
+        [Fact]
+        public void SitesCloneSendsEachSelectedSite()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/CloneCustSuppSite", new Customers { CustomerID = 30 });
+            bool closed = false;
+            var cut = RenderWithSelection<SitesClone, MiniCustomerSearch>(ctx,
+                new List<MiniCustomerSearch> { new() { CustomerID = 21, CustomerName = "Quay Street Unit 4" }, new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
+            var dialog = cut.FindComponent<SitesClone>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog());
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.True(closed), CrmTestContext.Wait);
+            var sent = ctx.Api.Calls("/CloneCustSuppSite").Select(c => c.Body).ToList();
+            Assert.Equal(2, sent.Count);
+            Assert.Contains(sent, b => b.Contains("Pier Kiosk"));
+        }
+
+        [Fact]
+        public void ContactsCloneSendsEachSelectedContact()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/CloneContact", new Customers_Contacts { ContactID = 40 });
+            bool closed = false;
+            var cut = RenderWithSelection<ContactsClone, MiniCustomerContactSearch>(ctx,
+                new List<MiniCustomerContactSearch> { new() { ContactID = 11, Firstname = "Mary", Surname = "Dunmore" } }, r => closed = r);
+            var dialog = cut.FindComponent<ContactsClone>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog());
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.True(closed), CrmTestContext.Wait);
+            Assert.Contains("Dunmore", ctx.Api.Calls("/CloneContact").Single().Body);
+        }
+
+        [Fact]
+        public void CustomersCloneLoadsAndSendsTheOneCustomerAsked()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetCustomerById", new Customers { CustomerID = 7, CustomerName = "Harbour Cafe" })
+                   .On("/CloneCustSuppSite", new Customers { CustomerID = 31 });
+            bool closed = false;
+            var cut = RenderWithSelection<CustomersClone, MiniCustomerSearch>(ctx, new List<MiniCustomerSearch>(), r => closed = r);
+            var dialog = cut.FindComponent<CustomersClone>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog(7));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.True(closed), CrmTestContext.Wait);
+            Assert.Contains("/GetCustomerById?id=7", ctx.Api.Requests.Select(r => r.PathAndQuery));
+            Assert.Contains("Harbour Cafe", ctx.Api.Calls("/CloneCustSuppSite").Single().Body);
+        }
+    }
+}

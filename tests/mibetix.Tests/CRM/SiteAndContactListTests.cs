@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Bunit;
+using mibetix.MelbeVik.Pages.CRM.Contacts;
+using mibetix.MelbeVik.Pages.CRM.SitePages;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using Xunit;
+
+namespace mibetix.Tests.CRM
+{
+    public class SiteAndContactListTests
+    {
+        [Fact]
+        public void SitesListShowsTheSitesTheBackEndFinds()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetProfileColumnsVisibilitySite", new ColumnsVisibility_SiteList { NameColumn = true })
+                   .On("/GetSitesCount", 1).On("/GetInactiveSitesCount", 0)
+                   .On("/GetCustSiteSuppSimpleModelsMini", new setCustomerMiniSearchDataRet
+                   {
+                       pagen = 1,
+                       customers = new List<MiniCustomerSearch> { new MiniCustomerSearch { CustomerID = 21, CustomerName = "Quay Street Unit 4" } },
+                   });
+            var cut = ctx.Render<SitesList>();
+            ctx.WaitForText(cut, "Quay Street Unit 4");
+        }
+
+        [Fact]
+        public void ContactsListShowsTheContactsTheBackEndFinds()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetProfileColumnsVisibilityContact", new ColumnsVisibility_ContactList { NameColumn = true })
+                   .On("/GetAllCompany", new Companies { SubscriptionStatus = 1 })
+                   .On("/GetContactsCount", 1).On("/GetInactiveContactsCount", 0)
+                   .On("/GetContactsAPIMini", new getContactsMiniModelRet
+                   {
+                       totalCount = 1,
+                       contacts = new List<MiniCustomerContactSearch> { new MiniCustomerContactSearch { ContactID = 11, CustomerID = 7, Firstname = "Mary", Surname = "Dunmore" } },
+                   });
+            var cut = ctx.Render<ContactsList>();
+            ctx.WaitForText(cut, "Dunmore");
+        }
+    }
+}
