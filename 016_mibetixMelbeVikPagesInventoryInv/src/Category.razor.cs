@@ -1,4 +1,3 @@
-using mibetix.shared.ViewModels;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
@@ -7,15 +6,11 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
 using System;
 using mibetix.shared;
-using mibetix.shared.Constants;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Data;
-using Syncfusion.Blazor.BarcodeGenerator;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
 using Accelist.FluentValidation.Blazor;
-using Syncfusion.Blazor.DropDowns.Internal;
-using mibetix.shared.UIModels;
 using System.Text.Json;
 using System.Net.Http.Json;
 

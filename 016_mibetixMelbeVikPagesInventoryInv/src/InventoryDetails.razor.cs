@@ -31,24 +31,11 @@ using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsWF;
-using mibetix.shared.ViewModelsWF;
 using mibetix.UIComponents;
-using mibetix.UIComponents.Classes;
-using mibetix.UIComponents.Components.CRM;
-using mibetix.UIComponents.Components.Field;
 using mibetix.UIComponents.Components.GenericControls.Screens;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.Inventory;
-using mibetix.UIComponents.Components.Modals;
-using mibetix.UIComponents.Components.Purchasing;
-using mibetix.UIComponents.Pages.SchedulePages;
-using mibetix.UIComponents.Services;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.MelbeVik.Pages.CRM.CompanyPages.DetailsPages;
-using mibetix.MelbeVik.Pages.CRM.ContactsPages.DetailsPages;
-using mibetix.UIComponents.Components.GenericControls.Basic;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 {

@@ -17,21 +17,13 @@ using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using mibetix.Administration;
-using mibetix.Administration.Components.Dialogs;
-using mibetix.Common;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.MiniEntities;
-using mibetix.shared.ModelsForRightsCore;
-using mibetix.UIComponents.Objects.GeneralCompo.Components.Dialogs;
-using mibetix.UIComponents.Objects.RetailIndustryCompo.Components.Dialogs;
-using mibetix.UIComponents.Objects.RetailIndustryCompo.Components.Sections;
-using mibetix.UIComponents.Objects.StockCompo.Components.Dialogs;
-using mibetix.UIComponents.Objects.StockCompo.Components.Sections;
-using mibetix.UIComponents.Sections.GeneralCompo.Components.Dialogs;
 
 using InputEventArgs = Syncfusion.Blazor.Inputs.InputEventArgs;
+using System.Net.Http.Json;
 
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages;

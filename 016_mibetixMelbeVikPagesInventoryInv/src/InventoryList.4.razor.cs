@@ -8,7 +8,6 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
 using mibetix.shared.ModelsEx.MiniEntities;
 using System.ComponentModel;
-using mibetix.shared.ModelsCore.Categories;
 using Tewr.Blazor.FileReader;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Buttons;
@@ -19,18 +18,25 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using System.Text.Json.Serialization;
 using System.Collections.ObjectModel;
-using mibetix.shared.ModelsCore.Enums;
-using mibetix.shared.ModelsCore.Customers;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsCore.Authorize;
-using mibetix.shared.Permissions;
-using mibetix.MelbeVikUI.Pages.Purchasing.Pages.SupplyPages;
+using Syncfusion.Blazor.SplitButtons;
+using static mibetix.shared.ModelsCore.Customers;
+using StockType = mibetix.shared.ModelsEx.MiniEntities.StockType;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 {
+#if false // built once: InventoryList.razor.cs gives the route
     [Route("/Objects/InventoryPages/InventoryList")]
+#endif
     public partial class InventoryList : ComponentBase, IDisposable, IAsyncDisposable
     {
+        // The serializer settings the batch and export requests of this page use: exact names, $id/$ref metadata.
+        private readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            PropertyNameCaseInsensitive = false,
+            ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+            MaxDepth = 128
+        };
         #region FunctionOnClicks
 
         /// <summary>

@@ -16,7 +16,6 @@ using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.MiniEntities;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.MelbeVik.Pages.CRM.CRMPages;
 using System.Net.Http.Json;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
@@ -189,7 +188,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             totalCount = Convert.ToDecimal(retDa.pageN);
             var rawVal = (totalCount / Convert.ToDecimal(maxResults));
             //pages
-            noPages = Math.Round(rawVal, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(rawVal, 0, System.MidpointRounding.ToPositiveInfinity);
             // The loop bound compares an int against the decimal noPages; each added value is an
             // int because the pager control binds to ints.
             for (int i = 1; i <= noPages; i++) //Must be an Int for the control

@@ -17,20 +17,15 @@ using Syncfusion.Blazor.SplitButtons;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.Extensions;
-using Syncfusion.Blazor.DropDowns.Internal;
 using mibetix.shared.ModelsEx.MiniEntities;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Navigations;
-using mibetix.MelbeVik.Pages.GenericControls;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.shared.ModelsEx.SearchEntities;
-using mibetix.UIComponents.Components.GenericControls.AppDataGrid;
 using static System.Net.Mime.MediaTypeNames;
 using System.Runtime.ConstrainedExecution;
 
-using Microsoft.Azure.KeyVault.WebKey;
 using Microsoft.Extensions.Options;
 using mibetix.Administration.AdminPages;
 using Newtonsoft.Json;
@@ -39,6 +34,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System.Linq.Expressions;
 using Syncfusion.Blazor.Popups;
+using Action = System.Action;
 
 
 

@@ -29,17 +29,9 @@ using Tewr.Blazor.FileReader;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.FileTransaction;
-using mibetix.shared.DataTransferObjects;
-using mibetix.UIComponents.Components.GenericControls.Grid;
-using Syncfusion.Blazor.BarcodeGenerator;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using Syncfusion.Blazor.Cards;
-using Syncfusion.Blazor.Inputs.Native;
 using Syncfusion.Blazor.Buttons;
-using Syncfusion.Blazor.Navigations.Internal;
 using mibetix.UIComponents.Components.GenericControls;
-using Syncfusion.Blazor.Popups.Internal;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 {

@@ -2,22 +2,15 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.BarcodeGenerator;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using mibetix.Administration.AdminPages;
-using mibetix.shared.DataService;
-using mibetix.shared.DWXHelpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.MiniEntities;
-using mibetix.UIComponents.Components.GenericControls.Grid;
-using mibetix.MelbeVik.Pages.CRM.CRMPages;
-using mibetix.MelbeVik.Pages.Inventory.InventoryPages.Modals;
-using mibetix.MelbeVik.Pages.Inventory.InventoryPages.Modals.StockDetails;
 using Syncfusion;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.Grids;
@@ -27,7 +20,6 @@ using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Buttons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using static Syncfusion.Blazor.Grids.GridResizeMode;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Notifications;
 using Microsoft.AspNetCore.Authorization;
@@ -209,25 +201,25 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         /// Page-size choices; Id and Text are the same string, so the selected Id can be used
         /// directly as the row count, e.g. "75" gives 75 rows.
         /// </summary>
-        private List<Filter> rowFilterData = new List<Filter> { new Filter { Id = "10", Text = "10" }, new Filter { Id = "20", Text = "20" }, new Filter { Id = "30", Text = "30" }, new Filter { Id = "40", Text = "40" }, new Filter { Id = "50", Text = "50" }, new Filter { Id = "75", Text = "75" }, new Filter { Id = "100", Text = "100" }, new Filter { Id = "150", Text = "150" }, new Filter { Id = "200", Text = "200" }, new Filter { Id = "300", Text = "300" } };
+        private List<Filter> rowFilterData = new List<Filter> { new Filter { ID = "10", Text = "10" }, new Filter { ID = "20", Text = "20" }, new Filter { ID = "30", Text = "30" }, new Filter { ID = "40", Text = "40" }, new Filter { ID = "50", Text = "50" }, new Filter { ID = "75", Text = "75" }, new Filter { ID = "100", Text = "100" }, new Filter { ID = "150", Text = "150" }, new Filter { ID = "200", Text = "200" }, new Filter { ID = "300", Text = "300" } };
         /// <summary>
         /// Options for the status flag filters. The bound values are bool? and start as null, so
         /// leaving a flag unselected means "no filter" rather than "No".
         /// </summary>
-        private List<BoolFilter> rowBoolFilterData = new List<BoolFilter> { new BoolFilter { Id = true, Text = "Yes" }, new BoolFilter { Id = false, Text = "No" } };
+        private List<BoolFilter> rowBoolFilterData = new List<BoolFilter> { new BoolFilter { BVal = true, Text = "Yes" }, new BoolFilter { BVal = false, Text = "No" } };
         /// <summary>
         /// Id "7" is absent, so the Ids are not contiguous. Code that turns QuickViewVal into a
         /// number must not treat them as list positions.
         /// </summary>
         public List<Filter> quickViewData = new List<Filter>
         {
-           new Filter { Id = "1", Text = "View: All" },
-           new Filter { Id = "2", Text = "View: Equipment" },
-            new Filter { Id = "3", Text = "View: Vehicles" },
-             new Filter { Id = "4", Text = "View: Consumables" },
-             new Filter { Id = "5", Text = "View: Expenses" },
-           new Filter { Id = "6", Text = "View: Services" },
-           new Filter { Id = "8", Text = "View: Custom" },
+           new Filter { ID = "1", Text = "View: All" },
+           new Filter { ID = "2", Text = "View: Equipment" },
+            new Filter { ID = "3", Text = "View: Vehicles" },
+             new Filter { ID = "4", Text = "View: Consumables" },
+             new Filter { ID = "5", Text = "View: Expenses" },
+           new Filter { ID = "6", Text = "View: Services" },
+           new Filter { ID = "8", Text = "View: Custom" },
         };
 
         public List<ListData> Data = new List<ListData>();
@@ -282,7 +274,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         
         [Inject]
         private HttpClient _httpClient { get; set; }
-        private ScreenSizeJSInterop? JSscreen { get; set; } = new ScreenSizeJSInterop();
+        private ScreenSizeJSInterop? JSscreen { get; set; }
         public bool canshowSub = false;
         #endregion
 

@@ -23,8 +23,6 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Tewr.Blazor.FileReader;
 using mibetix.shared;
-using mibetix.shared.DataTransferObjects;
-using mibetix.shared.FileTransaction;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;

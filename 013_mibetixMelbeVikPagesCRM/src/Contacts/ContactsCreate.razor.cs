@@ -36,10 +36,16 @@ public partial class ContactsCreate : ComponentBase, IDisposable
         MaxDepth = 128,
     };
 
-    public async void openDialog()
+    public void openDialog() => openDialog(null);
+
+    /// <summary>
+    /// A new contact of the given customer or site (022's job pages pass the job's customer or site); null gives one
+    /// of no customer.
+    /// </summary>
+    public async void openDialog(int? customerID)
     {
         nameMissing = false;
-        PageData = new Customers_Contacts() { Active = true };
+        PageData = new Customers_Contacts() { Active = true, CustomerID = customerID };
         await InvokeAsync(StateHasChanged);
         await DialogObj.ShowAsync();
     }

@@ -46,7 +46,7 @@ public partial class CustomersCreate : ComponentBase, IDisposable
     /// A customer for a contact: it starts with the contact's full name. The caller links the contact to
     /// the customer it gets back through contactCreated.
     /// </summary>
-    public async void openDialog(int contactID, string fullname)
+    public async void openDialog(int? contactID, string fullname = null)
     {
         await open(fullname);
     }

@@ -39,14 +39,22 @@ public partial class SitesCreate : ComponentBase, IDisposable
 
     public async void openDialog()
     {
-        await open();
+        await open(null);
     }
 
-    private async Task open()
+    /// <summary>
+    /// A new site under the given customer (022's job pages pass the job's customer).
+    /// </summary>
+    public async void openDialog(int? customerID)
+    {
+        await open(customerID);
+    }
+
+    private async Task open(int? parentID)
     {
         nameMissing = false;
         await httpService.setToken();
-        quickCustomerData args = new quickCustomerData() { parentID = null, profileData = profileData };
+        quickCustomerData args = new quickCustomerData() { parentID = parentID, profileData = profileData };
         PageData = await (await _httpClient.PostAsJsonAsync("/CreateCustomerQuick", args, options)).Content.ReadFromJsonAsync<Customers>(options);
         PageData.IsCustomer = false;
         PageData.IsSite = true;

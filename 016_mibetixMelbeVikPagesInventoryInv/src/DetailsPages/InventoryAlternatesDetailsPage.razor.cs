@@ -11,29 +11,21 @@ using Microsoft.AspNetCore.Components.Forms;
 using FileInfo = Syncfusion.Blazor.Inputs.FileInfo;
 using Syncfusion.Blazor.Grids;
 using Blazored.LocalStorage;
-using mibetix.Administration.Administration;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Microsoft.AspNetCore.Components.Authorization;
-using windows = mibetix.shared.ModelsCore.Region;
-using contacts = mibetix.shared.ModelsCore.Contact;
 using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Components.Rendering;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Microsoft.AspNetCore.Components;
-using mibetix.UIComponents.Components.EmbeddedSignature;
 using System.Text.Json.Serialization;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.DropDowns;
 using System.Threading;
 using System.IO.Compression;
 using Syncfusion.Blazor;
-using mibetix.MelbeVik.Pages.CRM.CustomerPages.CreatePages;
 using Microsoft.AspNetCore.Components.Web;
-using BarcodeType = Syncfusion.Blazor.BarcodeGenerator.BarcodeType;
-using CurrencyCode = Syncfusion.Blazor.BarcodeGenerator.CurrencyCode;
-using ViewPlateTypes = mibetix.shared.ModelsCore.ViewPlateTypes;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 {

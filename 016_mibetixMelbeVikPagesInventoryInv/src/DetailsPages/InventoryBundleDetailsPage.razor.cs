@@ -24,7 +24,6 @@ using Syncfusion.Blazor.Spinner;
 using Blazored.LocalStorage;
 using System.Net;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.UIComponents.Components.GenericControls.TextBox.Icons;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 {
@@ -920,7 +919,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             var CompanyDefaultsOpt = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options);
             if (stocki != null)
             {
-                s.UnitOfMeasureID = stocki.DimensionMeasure;
+                s.UnitOfMeasureID = (int?)stocki.DimensionMeasure;
                 s.StockID = stocki.StockID;
                 // The company setting decides whether the row cost comes from Cost2Average or
                 // Cost2. Company settings are fetched again on every part change.

@@ -16,7 +16,6 @@ using System.Text.Json.Serialization;
 using Syncfusion.Blazor.Spinner;
 using System.Net.Http.Json;
 using Syncfusion.Blazor.DropDowns;
-using static mibetix.shared.ModelsEx.CommonMethods;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
@@ -25,7 +24,7 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared;
 using mibetix.MelbeVik.Pages.Purchasing.SupplierPages;
-using static mibetix.shared.ModelsEx.MiniEntities;
+using mibetix.shared.ModelsEx.MiniEntities;
 using Task = System.Threading.Tasks.Task;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages

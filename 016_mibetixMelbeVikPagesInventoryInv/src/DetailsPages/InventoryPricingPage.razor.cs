@@ -15,13 +15,10 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
-using mibetix.shared.HelperModelsJSON;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsFull;
-using mibetix.ViewModels;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 

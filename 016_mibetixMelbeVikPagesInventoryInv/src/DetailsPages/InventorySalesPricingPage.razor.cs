@@ -28,6 +28,7 @@ using System.Linq.Expressions;
 using mibetix.UIComponents;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages

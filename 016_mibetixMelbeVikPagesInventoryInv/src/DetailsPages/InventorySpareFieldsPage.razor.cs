@@ -14,7 +14,6 @@ using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using Blazored.LocalStorage;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsEx.APInternalModels;
 using Syncfusion.Blazor.SplitButtons;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Popups;

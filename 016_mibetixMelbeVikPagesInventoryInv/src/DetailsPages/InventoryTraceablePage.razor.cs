@@ -20,9 +20,9 @@ using Syncfusion.Blazor.Grids;
 using mibetix.shared.ModelsAuthCore;
 using System.Net;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using Syncfusion.Blazor.Grids.Internal;
 using Syncfusion.Blazor.DropDowns;
 using Blazored.LocalStorage;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 {

@@ -5,7 +5,6 @@ using Syncfusion.Blazor.Popups;
 using System.Linq.Expressions;
 using System.Net.Http.Json;
 using mibetix.shared.ModelsCore;
-using mibetix.MelbeVik.Pages.Shared;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
@@ -13,8 +12,6 @@ using Syncfusion.Blazor.Buttons;
 using System.Collections.ObjectModel;
 using Tewr.Blazor.FileReader;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.itemTabsAndConditions;
-using mibetix.UIComponents.Components.MibeTixFunctionality.CustomFields;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
@@ -25,9 +22,8 @@ using Syncfusion.Blazor.Navigations;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Blazored.LocalStorage;
-using mibetix.UIComponents.Components.MibeTixFunctionality.ErpTransactions;
-using mibetix.UIComponents.Components.MibeTixFunctionality.Status;
 using Microsoft.AspNetCore.Components.Rendering;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages;
 

@@ -28,24 +28,17 @@ using System.Threading;
 using System.Threading.Tasks;
 using Syncfusion.Blazor.Spinner;
 using Tewr.Blazor.FileReader;
-using mibetix.Administration.Pages;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using System.Linq.Expressions;
-using Syncfusion.XlsIO.Implementation;
 using static System.Net.WebRequestMethods;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Pages.CRM.CommunicatePages;
-using Syncfusion.Blazor.BarcodeGenerator;
-using BarcodeEventArgs = Syncfusion.Blazor.BarcodeGenerator.BarcodeEventArgs;
 using Syncfusion.Blazor.Inputs;
-using mibetix.MelbeVik.Pages.Purchasing.PurchasePages.PurchasingPDFViewer;
 using System.ComponentModel.DataAnnotations;
 using System.Net;
-using mibetix.shared.Constants;
 
 namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages;
 

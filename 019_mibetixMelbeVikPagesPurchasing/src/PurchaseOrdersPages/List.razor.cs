@@ -12,7 +12,6 @@ using System.Dynamic;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsAuth;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents;
 using Blazored.LocalStorage;
@@ -28,7 +27,6 @@ using Syncfusion.Blazor.SplitButtons;
 using mibetix.MelbeVik.Pages.Purchasing.SupplierPages;
 using mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages;
 using mibetix.Global;
-using mibetix.UIComponents.Modals;
 
 using MatBlazor;
 using Syncfusion.Blazor.Grids;
@@ -39,10 +37,11 @@ using Syncfusion.Blazor.DropDowns;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Net.Sockets;
 using Microsoft.VisualBasic;
-using mibetix.shared.ModelsEx.Purchasing;
 namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 {
+#if false // built once: PurchaseOrdersList.razor.cs gives the route
     [Route("/Purchasing/PurchaseOrdersPages/PurchaseOrdersList")]
+#endif
     public partial class PurchaseOrdersList : ComponentBase, IAsyncDisposable, IDisposable
     {
         /// <summary>
@@ -50,7 +49,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         /// </summary>
         private DotNetObjectReference<PurchaseOrdersList>? ObjectReference = default;
 
-        private MelbeVik.Pages.Purchasing.SupplierPages.ScreenSizeJSInterop JSscreen { get; set; }
+        private ScreenSizeJSInterop JSscreen { get; set; }
 
         public List<mibetix.shared.ModelsAuthCore.RegionalVocab> regionalVocab { get; set; } = new List<RegionalVocab>() { };
         public List<mibetix.shared.ModelsCore.RenameField> renameFields { get; set; } = new List<RenameField>() { };

@@ -27,6 +27,7 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using System.Linq.Expressions;
 using System.Reflection;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 {

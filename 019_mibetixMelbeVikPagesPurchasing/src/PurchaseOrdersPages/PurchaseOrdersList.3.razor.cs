@@ -219,7 +219,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
             // derived from it and maxResults.
             totalCount = suppData.pageN;
             decimal temp = totalCount / maxResults;
-            noPages = Math.Round(temp, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(temp, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // The pages list is rebuilt from 1 to noPages on every search, since it was reset at
             // the top of the method.

@@ -27,6 +27,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using ColumnType = Syncfusion.Blazor.Grids.ColumnType;
+// The grid's column names come from the export shape of a purchase order, the fields of PurchaseOrdersSimplified (the grid's rows).
+using PurchaseOrdersExport = mibetix.shared.ModelsEx.PurchaseOrdersSimplified;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 {

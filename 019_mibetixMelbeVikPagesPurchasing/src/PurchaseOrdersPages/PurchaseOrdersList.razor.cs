@@ -7,7 +7,6 @@ using System.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Syncfusion.Blazor.Data;
-using System.Linq.Parallel;
 using System.Collections.ObjectModel;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Popups;
@@ -23,15 +22,12 @@ using Syncfusion.Blazor.Inputs;
 using static System.Net.WebRequestMethods;
 using System.Net.Http.Headers;
 using Microsoft.AspNetCore.Http.Features;
-using mibetix.shared.Enums;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.MelbeVik.Pages.Purchasing.SupplierPages;
 using mibetix.Administration.AdminPages;
-using mibetix.shared.Accelist.Common;
-using mibetix.Global.EventArgs;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
@@ -40,7 +36,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
     public partial class PurchaseOrdersList :ComponentBase, IDisposable, IAsyncDisposable
     {
         [Inject]
-        private HttpService httpService { get; set; } = new HttpService();
+        private HttpService httpService { get; set; }
 
         [Inject]
         private HttpClient _httpClient { get; set; }
@@ -50,7 +46,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         [CascadingParameter(Name = "MenuState")]
         protected bool menuState { get; set; }
 
+#if false // built once: List.razor.cs declares JSscreen (the interop has no parameterless constructor)
         private ScreenSizeJSInterop JSscreen { get; set; } = new ScreenSizeJSInterop();
+#endif
 
         private bool _isEnterprise { get; set; }
 
@@ -67,15 +65,23 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 
         public Countries companyCountry { get; set; }
 
+#if false // built once: List.razor.cs declares these, with initial values
         public List<RegionalVocab> regionalVocab { get; set; } = new List<RegionalVocab>();
+#endif
 
+#if false // built once: List.razor.cs declares these, with initial values
         public List<RenameField> renameFields { get; set; } = new List<RenameField>();
+#endif
 
+#if false // built once: List.razor.cs declares these, with initial values
         public List<PurchaseOrdersSimplified> selectedConts { get; set; } = new List<PurchaseOrdersSimplified>() { };
+#endif
 
         public long selectedCont { get; set; } = 0;        
 
+#if false // built once: List.razor.cs declares these, with initial values
         private DotNetObjectReference<PurchaseOrdersList> ObjectReference;
+#endif
         private SfListBox<string[], PurchaseOrdersSimplified> gridList;
         private SfGrid<PurchaseOrdersSimplified> mainDataGrid;
         ToolbarItem ExcelExport = new ToolbarItem() { PrefixIcon = "fas fa-file-excel", Id = "ExcelExport", Text = "Export to Excel", TooltipText = "Export to Excel" };
@@ -108,9 +114,13 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         [Inject]
         public ILocalStorageService localStorage { get; set; }
 
+#if false // built once: List.razor.cs declares these, with initial values
         public List<PurchaseOrdersSimplified> entityData { get; set; }
+#endif
 
+#if false // built once: List.razor.cs declares these, with initial values
         public ObservableCollection<PurchaseOrdersSimplified> GridData { get; set; }
+#endif
         SfDropDownButton ExportOperationsDDInv;
         SfDropDownButton BatchOperationsDD;
         SfDropDownButton DDfilter;
@@ -221,7 +231,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         int countRecentsuppliers = 0;
 
         public bool canRenderDropdowns;
+#if false // built once: List.razor.cs declares these, with initial values
         public List<Companies_LayoutInfo> currentCompanyLayoutInfo { get; set; }
+#endif
 
         bool isPressing;
         public bool Closed = true;

@@ -10,8 +10,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using mibetix.shared;
-using mibetix.shared.Validators;
-using mibetix.Global.Services;
 using mibetix.Global;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Spinner;
@@ -21,7 +19,6 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.DropDowns;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCom;
 using mibetix.shared.ModelsAuthCore;
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 {

@@ -15,7 +15,6 @@ using mibetix.shared.ModelsCore;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.ComponentExtensions;
 
 using Microsoft.AspNetCore.Http;
 using System.Net;
@@ -28,6 +27,7 @@ using static System.Net.WebRequestMethods;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 {
+#if false // ScreenSizeJSInterop is built once, in 001 (mibetix.Administration.ScreenSizeJSInterop); this copy stays out of the build.
     /// <summary>
     /// Wraps one JavaScript module. Every method awaits the same import task, so each instance
     /// imports the module at most once.
@@ -111,6 +111,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             }
         }
     }
+#endif
 
     /// <summary>
     /// Confirmation dialog that clones either the supplier fetched by CustomerID or, when

@@ -29,10 +29,10 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         private SfDialog DialogObj;
 
         private Syncfusion.Blazor.Buttons.SfSwitch<bool> isEditingSw;
-        private mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages.SuppliersDetailsPage suppliersDetailsPage;
+        private mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages.CustomersDetailsPage suppliersDetailsPage;
         private UIComponents.Components.GenericControls.Screens.GenericHierarchyPage<mibetix.shared.ModelsCore.GenericPass> hierarchyDetailsPage;
 
-        private mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages.SuppliersAddressPage suppliersAddressPage;
+        private mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages.CustomersAddressPage suppliersAddressPage;
         private mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages.SuppliersPropertiesDetailsPage suppliersPropertiesDetailsPage;
         private mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages.SuppliersLinkedItemsPage suppliersLinkedItemsPage;
         private mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages.SuppliersSpareFieldsPage suppliersSpareFieldsPage;

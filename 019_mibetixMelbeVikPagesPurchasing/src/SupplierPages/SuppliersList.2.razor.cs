@@ -9,7 +9,6 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
     using Microsoft.JSInterop;
     using Blazored.LocalStorage;
     using MatBlazor;
-    using Modals = Components.Modals;
     using Syncfusion.Blazor.DropDowns;
     using Syncfusion.Blazor.Inputs;
     using global::System.Collections.Generic;
@@ -21,7 +20,6 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
     using System.Reflection;
     using Syncfusion.Blazor.Notifications;
     using mibetix.Global;
-    using Syncfusion.Blazor.Inputs.Internal;
     using System.Net.Http.Json;
     using System.Collections.ObjectModel;
     using Syncfusion.Blazor.Calendars;
@@ -29,31 +27,23 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
     using mibetix.shared.ModelsCore;
     using mibetix.shared.ModelsEx;
     using Syncfusion.Blazor.Spinner;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniUsers;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniRegions;
-    using mibetix.MelbeVik.Pages.CRM.Components.SearchLayouts;
     using Syncfusion.Blazor.Popups;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniStageStatuses;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniLeadSources;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniLeadStatuses;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniPotentialStatuses;
-    using mibetix.MelbeVik.Pages.Purchasing.Components.MiniSupplierTypes;
     using Syncfusion.Blazor.SplitButtons;
-    using mibetix.MelbeVik.Pages.Portals.Components.Supplier;
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
     using Microsoft.Extensions.Configuration;
-    using mibetix.MelbeVik.Pages.Purchasing.Components.MiniCustomerTypes;
     using System.Security.Claims;
-    using Syncfusion.Blazor.Inputs.Base.Internal;
-    using Syncfusion.Blazor.Popups.Internal;
-    using mibetix.MelbeVik.Pages.CRM.Components.MiniCompanies;
-    using mibetix.MelbeVik.Pages.CRM.Pages.Customers.CustomerPages;
-    using mibetix.MelbeVik.Pages.CRM.Pages.Suppliers.SupplierPages;
-    using mibetix.MelbeVik.Pages.Purchasing.Pages.Suppliers.SupplierPages.Components.SupplierEditingDetails;
     using System.Reflection.Metadata;
     using Microsoft.JSInterop.Implementation;
 
     public partial class SuppliersList
     {
+        // The serializer settings every request of this page uses: exact names, $id/$ref metadata.
+        private readonly System.Text.Json.JsonSerializerOptions _options = new System.Text.Json.JsonSerializerOptions
+        {
+            PropertyNameCaseInsensitive = false,
+            ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+            MaxDepth = 128
+        };
         /// <summary>
         /// Runs its setup only on the first render, because reading the window size needs JS
         /// interop, which is not available before the component has rendered once.
@@ -535,7 +525,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             // The count comes back as an int, and the cast is needed to print it in the label. The
             // ID "0" is the all-suppliers view key.
             int? allc = await _httpClient.GetFromJsonAsync<int>($"/GetSuppliersCount", _options);
-            CCg = allc;
+            CCg = (int)allc;
             localStagesList.Add(new Filter { ID = "0", Text = "All Suppliers - " + (int)allc });
 
             if (permissionsMethods.isAdmin() == true)

@@ -15,7 +15,6 @@ using Microsoft.AspNetCore.Components;
 using mibetix.Administration;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Pages.Administration;
 using mibetix.Global;
 
 using Microsoft.AspNetCore.Http.Features;
@@ -212,7 +211,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             decimal pages2 = totalCount / maxResults;
             // Rounding with ToPositiveInfinity only affects values with a fractional part, so on
             // the integer quotient from the previous line it leaves the value unchanged.
-            noPages = Math.Round(pages2, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(pages2, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // Pages are appended to the existing pages collection, so the page list only matches
             // this search if the caller has emptied it first.
@@ -392,7 +391,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             // totalCount / maxResults is evaluated in integer arithmetic before the decimal
             // conversion, so 45 results at 20 per page gives 2 pages.
             decimal pages2 = totalCount / maxResults;
-            noPages = Math.Round(pages2, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(pages2, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // Appends to pages without clearing it first, as SearchCurrent does.
             for (int i = 1; i <= noPages; i++)

@@ -7,8 +7,6 @@ using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Spinner;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.shared.ModelsEx;
-using mibetix.MelbeVik.Pages.Purchasing.SupplierPages.PaymentDetails;
-using mibetix.shared.Models;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 {

@@ -14,24 +14,21 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
 using System.Linq.Expressions;
+using Action = System.Action;
 using mibetix.Administration.AdminPages;
-using mibetix.Global.MibeTixState;
-using mibetix.Global.MibeTixUI;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Auxillary.Auxillary;
-using mibetix.MelbeVik.Services.DataServices.Country;
-using mibetix.MelbeVik.Services.DataServices.Profile;
-using mibetix.MelbeVik.MibeTixService.Auth.Services;
 using mibetix.shared.ModelsEx;
-using static mibetix.MelbeVik.Shared.MibeTixNavManager;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 {
+#if false // built once: SuppliersList.razor.cs gives the route
     [Route("/Purchasing/SupplierPages/SuppliersList")]
+#endif
     public partial class SuppliersList : ComponentBase, IDisposable, IAsyncDisposable
     {
 
+#if false // built once: Suppliers.razor.cs has the fuller DisposeAsync and Filter
         /// <summary>
         /// Nothing is awaited or released here. The page implements both IDisposable and
         /// IAsyncDisposable, so any cleanup added later needs to go in both paths or be shared
@@ -40,6 +37,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         public async ValueTask DisposeAsync()
         {
         }
+#endif
         [Inject] IJSRuntime JS { get; set; } = default!;
 
         public bool visibility = false;
@@ -68,11 +66,13 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             public string Text { get; set; }
         }
 
+#if false // built once: Suppliers.razor.cs has the same Filter
         public class Filter
         {
             public string ID { get; set; }
             public string Text { get; set; }
         }
+#endif
 
         public class IKeyValue
         {
@@ -84,6 +84,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             public int? UserID { get; set; }
         }
 
+#if false // built once: SuppliersList.5 (RowSel, RowDeSel) and .4 (DataBoundHandler) have the fuller handlers
         /// <summary>
         /// The selection state is read back from the grid only after _actionCompleted is set, so
         /// selection events raised while the grid is still loading or refreshing do not touch the
@@ -115,6 +116,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         {
             await ManageToolbarItems(0);
         }
+#endif
         /// <summary>
         /// The export and print buttons are re-enabled only when tbarItem is 0, which is the
         /// DataBound path. Selection events pass 1, so they fetch the count but leave the buttons
@@ -210,6 +212,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
 
 
+#if false // left out: no caller; written against a service layer (TypesDataService, LookupDataService, PermissionCheckService, LocalStorage, ConstantString, the filter*Suppliers settings) that no part has
         /// <summary>
         /// Export works by switching the quick view to "3" and showing the spinner. If there is no
         /// grid data, nothing changes and no spinner appears.
@@ -233,6 +236,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             await SpinnerObj.ShowAsync();
 
         }
+#endif
 
         bool isFooter = false;
         bool isOhdisabled = false;
@@ -240,15 +244,21 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         bool isCrdisabled = false;
 
         // Settings
+#if false // built once: SuppliersList.razor.cs declares these (and the fuller onChange)
         public bool arefiltersOn = false;
+#endif
         public bool filtersOn = false;
+#if false // built once: SuppliersList.razor.cs declares these (and the fuller onChange)
         public SfSwitch<bool> hasContract;
         public bool hasContractBool;
+#endif
         public Filter rOParams { get; set; } = new Filter();
         public Filter rowFParams { get; set; } = new Filter();
 
         bool entitiesLoaded2 = false;
+#if false // built once: SuppliersList.razor.cs declares these (and the fuller onChange)
         bool enableHasContract = false;
+#endif
         int AddColumns2 = 0;
         public List<ExtCustomerStatus> colCA = new List<ExtCustomerStatus>();
         public List<ExtReferenceType> colRef = new List<ExtReferenceType>();
@@ -262,6 +272,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         public ExtCustomerStatus? selectedStatus;
         public IKeyValue? selectedCRef;
         public ExtUsers? selectedUser;
+#if false // built once: SuppliersList.razor.cs declares these (and the fuller onChange)
         public void onChange(RangePickerEventArgs<DateTime?> args)
         {
 
@@ -269,6 +280,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             EndValue = args.EndDate;
 
         }
+#endif
         public class OD
         {
             public string Text { get; set; }
@@ -292,6 +304,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         {
 
         }
+#if false // left out: no caller; written against a service layer (TypesDataService, LookupDataService, PermissionCheckService, LocalStorage, ConstantString, the filter*Suppliers settings) that no part has
         /// <summary>
         /// This resets every persisted list setting to its default and then reloads the data. Each
         /// key removed here must match the key used when the setting was saved, or the old value
@@ -619,7 +632,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
 
         }
+#endif
 
+#if false // built once: SuppliersList.2.razor.cs has the fuller onComplete
         /// <summary>
         /// After every grid action completes, the selection state is read again and passed to the
         /// toolbar, without the _actionCompleted gate that the row events use.
@@ -633,8 +648,10 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
 
         }
+#endif
 
 
+#if false // left out: no caller; written against a service layer (TypesDataService, LookupDataService, PermissionCheckService, LocalStorage, ConstantString, the filter*Suppliers settings) that no part has
         /// <summary>
         /// The date options are appended to colCSDV, not rebuilt from scratch, so each call adds
         /// another full set to whatever the list already holds.
@@ -699,6 +716,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
 
         }
+#endif
         /// <summary>
         /// ID 100 is the "clear" choice for the cost filter. rOParams is set to that choice here,
         /// which keeps it in step with ddlReset.
@@ -723,6 +741,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         }
 
 
+#if false // left out: no caller; written against a service layer (TypesDataService, LookupDataService, PermissionCheckService, LocalStorage, ConstantString, the filter*Suppliers settings) that no part has
         /// <summary>
         /// Print works the same way as export, but uses quick view "4". PrintTriggered is set
         /// before the data check, so it stays true even when there is no data and the method
@@ -744,6 +763,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             await SpinnerObj.ShowAsync();
 
         }
+#endif
 
         /// <summary>
         /// Every Open, Add and Close call uses a fixed sequence number that must stay the same from

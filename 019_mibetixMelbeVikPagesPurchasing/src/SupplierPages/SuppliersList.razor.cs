@@ -30,7 +30,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
 using Syncfusion.Blazor.SplitButtons;
 using System.Collections;
-using mibetix.MelbeVik.Pages.CRM.LeadPages;
 using Microsoft.AspNetCore.Components.Forms;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages

@@ -35,12 +35,8 @@ using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.RenameField;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Pages.Administration.CompanyAdmin;
-using mibetix.MelbeVik.Pages.Administration.SupplierAdmin;
-using mibetix.MelbeVik.Pages.Administration.Users;
-using mibetix.MelbeVik.Pages.Administration.Users.Core;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages;
-using mibetix.MelbeVik.SharedServices;
+using Action = System.Action;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
 {

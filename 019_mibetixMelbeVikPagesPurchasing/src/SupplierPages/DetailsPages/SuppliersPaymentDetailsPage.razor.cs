@@ -18,13 +18,9 @@ using System.Text.Json;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.Grids;
-using mibetix.UIComponents.Components.GenericControls.GridTemplates;
 using mibetix.UIComponents.Components.GenericControls.RenameField;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Pages.CRM.ContactPages.DetailsPages.OppPagesPopup;
 using System.Text.Json.Serialization;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages

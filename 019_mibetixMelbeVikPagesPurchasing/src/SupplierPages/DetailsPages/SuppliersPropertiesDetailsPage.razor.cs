@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using mibetix.Administration;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.UIComponents.Components.GenericControls.Calendars;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Syncfusion.Blazor;
@@ -29,6 +28,8 @@ using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Spinner;
 using System.Text.Json.Serialization;
 using System.ComponentModel.DataAnnotations;
+// The properties edit dialog is CRM's: a supplier is a Customers record, edited through the same endpoints.
+using SuppliersPropertiesDetailsEditPage = mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages.CustomersPropertiesDetailsEditPage;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
 {

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.WebUtilities;
-using MudBlazor;
 using Newtonsoft.Json;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.DropDowns;
@@ -13,10 +12,7 @@ using System.Web;
 
 
 using Microsoft.JSInterop;
-using MibeTix.Shared.ViewModel;
 using mibetix.UIComponents;
-using MibeTix.Shared.Interface;
-using mibetix.MelbeVik.Pages.Purchasing.PurchaseOrderPages.AddEditPurchaseOrder;
 
 namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
 {

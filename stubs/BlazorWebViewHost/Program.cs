@@ -1,0 +1,26 @@
+// Stand-in for the MAUI host (MainPage's BlazorWebView on a device): serves the app's Routes to a browser over Blazor Server.
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Components.Server;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.DependencyInjection;
+using mibetix.NorsaVan;
+
+var builder = WebApplication.CreateBuilder(args);
+// The app's own registrations (MauiProgram's list); the web host keeps its own hosting, logging and configuration.
+var hostTypes = new HashSet<System.Type>(builder.Services.Select(d => d.ServiceType));
+foreach (var service in MauiProgram.CreateMauiAppBuilder().Services.Where(d => !hostTypes.Contains(d.ServiceType)))
+{
+    builder.Services.Add(service);
+}
+// MainPage's BlazorWebView renders Routes into #app of wwwroot/index.html; here index.html adds it by this name.
+builder.Services.Configure<CircuitOptions>(options => options.RootComponents.RegisterForJavaScript<Routes>("routes"));
+builder.WebHost.UseStaticWebAssets();
+
+var app = builder.Build();
+app.UseStaticFiles();
+app.MapBlazorHub();
+app.MapFallbackToFile("index.html");
+app.Run();

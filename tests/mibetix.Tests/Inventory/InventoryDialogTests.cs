@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Bunit;
+using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
+using mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.Tests.Purchasing;
+using Xunit;
+
+namespace mibetix.Tests.Inventory
+{
+    /// <summary>The inventory list's delete and clone dialogs and the details page's tax and barcode dialogs (part 016).</summary>
+    public class InventoryDialogTests : PurchasingTestContext
+    {
+        [Fact]
+        public void InventoryDelete_deletes_the_item_it_was_opened_for()
+        {
+            Api.On("/DeleteStockbyID", (_, body) => new Stock { StockID = long.Parse(body), StockName = "Cable" });
+            List<Stock> closed = null;
+            var cut = Render<InventoryDelete>(p => p.Add(c => c.dialogClosed, (Action<List<Stock>>)(l => closed = l)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(5));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.NotNull(closed));
+            Assert.Equal(5, closed.Single().StockID);
+            Assert.Equal("5", Api.Calls("/DeleteStockbyID").Single().Body);
+        }
+
+        [Fact]
+        public void InventoryClone_clones_the_item_it_was_opened_for()
+        {
+            Api.On("/GetStockByIDAsync", new Stock { StockID = 8, StockName = "Valve" });
+            Api.On("/CloneStock", (_, body) => new Stock { StockID = 9, StockName = "Valve" });
+            var cut = Render<InventoryClone>();
+            cut.InvokeAsync(() => cut.Instance.openDialog(8));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/CloneStock")));
+            Assert.Equal("/GetStockByIDAsync?stockID=8", Api.Calls("/GetStockByIDAsync").Single().PathAndQuery);
+            Assert.Contains("\"StockName\":\"Valve\"", Api.Calls("/CloneStock").Single().Body);
+        }
+
+        [Fact]
+        public void InventoryTaxDetailsPage_saves_the_chosen_tax_codes()
+        {
+            Api.On("/GetTaxCodesSales", new List<MiniTaxCodes> { new MiniTaxCodes { TaxCodeID = 2, FormatTaxCodeValueOneLine = "VAT 20%" } });
+            Api.On("/GetTaxCodesPurchase", new List<MiniTaxCodes> { new MiniTaxCodes { TaxCodeID = 5, FormatTaxCodeValueOneLine = "VAT 5%" } });
+            Api.On("/UpdateStock", true);
+            bool saved = false;
+            var cut = Render<InventoryTaxDetailsPage>(p => p.Add(c => c.additionalDetailsCreated, (Action<bool>)(b => saved = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Stock { StockID = 3 }));
+            cut.WaitForAssertion(() => Assert.Contains("VAT 20%", cut.Markup));
+            cut.FindAll("select")[0].Change("2");
+            cut.FindAll("select")[1].Change("5");
+            ClickButton(cut, "Save");
+            cut.WaitForAssertion(() => Assert.True(saved));
+            var body = Api.Calls("/UpdateStock").Single().Body;
+            Assert.Contains("\"TaxCodesID\":2", body);
+            Assert.Contains("\"PurchaseTaxCodeID\":5", body);
+        }
+
+        [Fact]
+        public void InventoryBarCodeDetailsPage_saves_the_barcode_and_sku()
+        {
+            Api.On("/UpdateStock", true);
+            bool saved = false;
+            var cut = Render<InventoryBarCodeDetailsPage>(p => p.Add(c => c.additionalDetailsCreated, (Action<bool>)(b => saved = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Stock { StockID = 3 }));
+            cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("input").Count));
+            cut.FindAll("input")[0].Change("5012345678900");
+            cut.FindAll("input")[1].Change("SKU-77");
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.True(saved));
+            var body = Api.Calls("/UpdateStock").Single().Body;
+            Assert.Contains("\"Barcode\":\"5012345678900\"", body);
+            Assert.Contains("\"catalogueNumber\":\"SKU-77\"", body);
+        }
+
+        [Fact]
+        public void Inventory_spare_lists_keep_their_own_parent_ids()
+        {
+            var ids = Enum.GetValues<ItemTypeHolder>().Select(x => (int)x).ToList();
+            Assert.Equal(4, ids.Distinct().Count());
+            // The blocks of the other records (jobs 1-4, customers 9-12, sites 13-16, suppliers 17-20, contacts 21-24, assets 29-32).
+            Assert.DoesNotContain(ids, i => i <= 24 || (i >= 29 && i <= 32));
+        }
+
+        [Fact]
+        public void InventoryMovementReport_asks_the_back_end_for_the_movements_of_all_items_in_the_range()
+        {
+            Api.On("/GetStocksForMovementAsync", new List<Stock> { new Stock { StockID = 1, StockName = "Cable" } });
+            Api.On("/GenerateStockMovements", (_, body) => new List<StockMovement> { new StockMovement { StockId = 1, Name = "Cable", MovementQuantity = 4 } });
+            var cut = Render<InventoryMovementReport>();
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GenerateStockMovements")));
+            var body = Api.Calls("/GenerateStockMovements").Single().Body;
+            Assert.Contains("\"StockName\":\"Cable\"", body);
+            Assert.Contains("\"startDate\"", body);
+        }
+    }
+}
