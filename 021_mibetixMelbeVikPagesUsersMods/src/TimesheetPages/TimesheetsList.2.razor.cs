@@ -11,7 +11,6 @@ using Blazored.LocalStorage;
 using System.Text.Json.Nodes;
 using System.Security.Claims;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.MelbeVik.TimeSheetCard.TimesheetPages;
 using Microsoft.Extensions.Primitives;
 using System.Net.Http;
 using Accelist.FluentValidation.Blazor;
@@ -22,7 +21,6 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Buttons;
 using static mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.TimesheetsList;
-using mibetix.Administration.Pages.HierarchyDefinitionsPages;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Data;
 using Microsoft.AspNetCore.Components.Routing;
@@ -597,11 +595,11 @@ public partial class TimesheetsList
                 var end = new TimeSpan(17, 0, 0);
 
                 //Check if value exists
-                if (Args.Data.ItemStartTime is not null && Args.Data.ItemEndTime is not null)
+                if (Args.Data.StartTime is not null && Args.Data.EndTime is not null)
                 {
                     //Set start and end time from args
-                    start = Args.Data.ItemStartTime.Value.ToTimeSpan();
-                    end = Args.Data.ItemEndTime.Value.ToTimeSpan();
+                    start = Args.Data.StartTime.Value.ToTimeSpan();
+                    end = Args.Data.EndTime.Value.ToTimeSpan();
                 }
 
                 //Check if time is ahead of 00:00
@@ -621,8 +619,8 @@ public partial class TimesheetsList
                 }
                     //Set to UTC.
                     Args.Data.TimesheetItemDate = DateOnly.FromDateTime(valDate);
-                    Args.Data.ItemStartTime = TimeOnly.FromTimeSpan(valDate.TimeOfDay);
-                    Args.Data.ItemEndTime = TimeOnly.FromTimeSpan(valDate.AddHours(end.Hours).AddMinutes(end.Minutes).TimeOfDay);
+                    Args.Data.StartTime = TimeOnly.FromTimeSpan(valDate.TimeOfDay);
+                    Args.Data.EndTime = TimeOnly.FromTimeSpan(valDate.AddHours(end.Hours).AddMinutes(end.Minutes).TimeOfDay);
 
 
                     // New rows start with an empty processor id, not submitted and unapproved, and

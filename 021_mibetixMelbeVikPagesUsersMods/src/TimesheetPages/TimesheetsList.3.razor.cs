@@ -11,7 +11,6 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.Button;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Microsoft.JSInterop;
@@ -26,6 +25,7 @@ using System.Net.Http.Json;
 using System.Collections.ObjectModel;
 using mibetix.Administration.AdminPages;
 using System.Net.Http;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
 {
@@ -381,7 +381,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
             // the pager covers every page of the result.
             totalCount = myjson.countP;
             decimal calc = totalCount / maxResults;
-            noPages = Math.Round(calc, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(calc, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // Builds the page numbers 1..noPages for the pager. A zero total gives no page
             // buttons.

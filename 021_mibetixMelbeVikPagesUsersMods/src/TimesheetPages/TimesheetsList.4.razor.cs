@@ -4,24 +4,16 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Navigations;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Calendars;
-using GridPopupShowEventArgs = Syncfusion.Blazor.Grids.GridPopupShowEventArgs;
 using Query = Syncfusion.Blazor.Data.Query;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Buttons;
-using Predicate = Syncfusion.Blazor.Data.Predicate;
-using Aggregate = Syncfusion.Blazor.Data.Aggregate;
-using Browser = Syncfusion.Blazor.Buttons.Browser;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Responses.Core;
 using mibetix.Administration.AdminPages;
 using Syncfusion.Blazor.Inputs;
-using mibetix.shared.UIModels;
-using WriteMode = mibetix.MelbeVik.Pages.UsersMods.TimeSheet.WriteMode;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Routing;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
 {

@@ -32,19 +32,12 @@ using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
 using Tewr.Blazor.FileReader;
 using mibetix.Administration.AdminPages;
-using mibetix.Global.Global;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.GenericControls.Charts;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.Grid;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Wrappers;
-using mibetix.UIComponents.Custom.INVCustom;
-using mibetix.MelbeVik.CRM.CRMPages.CustomersPages;
 using mibetix.MelbeVik.TimeSheetCard;
-using ContentAlignment = Syncfusion.Blazor.Navigations.ContentAlignment;
 using Timer = System.Timers.Timer;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
@@ -182,13 +175,14 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
 		[Inject]
 		public shared.ModelsEx.PermissionsMethodsClient permissionsMethods { get; set; }
 
-		public List<DropDownMenuItem> ActionItems;
+		public List<DropDownMenuItem> ActionItems = new();
 
-		public List<DropDownMenuItem> batchItems;
+		public List<DropDownMenuItem> batchItems = new();
 
-		private List<Filter> rowFilterData;
+		// The page-size choices, as on the users list.
+		private List<Filter> rowFilterData = new() { new Filter() { ID = "10", Text = "10" }, new Filter() { ID = "15", Text = "15" }, new Filter() { ID = "20", Text = "20" }, new Filter() { ID = "30", Text = "30" }, new Filter() { ID = "40", Text = "40" } };
 
-		public List<Filter> quickViewData;
+		public List<Filter> quickViewData = new();
 
 		public List<Companies_LayoutInfo> currentCompanyLayoutInfo { get; set; }
 
@@ -213,8 +207,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
 
 		public int windowWidth;
 
-		public List<renameFieldsDatasRet> allRenameFields;
-		public List<renameFieldsDataRet> allRenameFieldsVis;
+		public List<renameFieldsDatasRet> allRenameFields = new();
+		public List<renameFieldsDataRet> allRenameFieldsVis = new();
 		public bool canRenderDropdowns = false;
 		public bool CanRenderCreate { get; set; } = false;
 		public bool CanRenderDelete { get; set; } = false;

@@ -10,18 +10,14 @@ using mibetix.shared.ModelsCore;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http;
-using mibetix.shared.Utils.MyLogging;
 using mibetix.shared.ModelsAuthCore;
 using Microsoft.AspNetCore.Components.Authorization;
 using Syncfusion.Blazor.Data;
-using Microsoft.AspNetCore.Components.WebAssembly.Http;
 using Microsoft.AspNetCore.Components.Forms;
 using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Http;
 using System.Net.Http.Json;
 using Microsoft.Extensions.Configuration;
-using mibetix.shared.Models;
-using mibetix.shared.ModelsJobs;
 using mibetix.shared;
 using Microsoft.Extensions.FileProviders;
 using System.Net.Mail;
@@ -32,17 +28,11 @@ using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.RenderTree;
 using Syncfusion.Blazor.Buttons;
-using LoadOptions = Syncfusion.Blazor.Data.LoadOptions;
-using Area = Syncfusion.Blazor.Charts.Area;
 using SortDirection = Syncfusion.Blazor.Grids.SortDirection;
 using System.Text.Json.Serialization;
 using mibetix.Administration;
-using mibetix.shared.ModelsUsers;
 using mibetix.Global;
-using mibetix.shared.Models.Common;
 using FluentValidation.Results;
-using mibetix.shared.Models.Users;
-using mibetix.ValidationRules;
 using Microsoft.AspNetCore.Identity;
 
 
@@ -50,7 +40,6 @@ using Microsoft.AspNetCore.Identity;
 #nullable enable
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages
 {
-    [Route("/Work/UserPages/UsersCreate")]
     public partial class UsersCreate : ComponentBase,IDisposable,IAsyncDisposable
     {
         #region diag closed

@@ -7,7 +7,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Navigations;
 using Blazored.LocalStorage;
-using mibetix.shared.ModelsAdmin;
 using Syncfusion.Blazor.Grids;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -17,7 +16,6 @@ using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Buttons;
 using System.Data.SqlTypes;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.MelbeVik.Pages.HelperServices;
 using Recurly;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages

@@ -36,7 +36,6 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages
         public long? OrderID;
         public int? UserID;
 
-        public string? Xvalue, Yvalue;
         public CompanyUserData customer { get; set; }
 
         [Parameter] public Action<List<CompanyUserData>> dialogClosed { get; set; }

@@ -12,7 +12,6 @@ using Syncfusion.Blazor.DropDowns;
 using System.Text.Json;
 using System.Net.Http.Json;
 using mibetix.shared.ModelsCore;
-using ChangeEventArgs = Syncfusion.Blazor.DropDowns.ChangeEventArgs<string, mibetix.MelbeVik.Pages.Purchasing.Filter>;
 using Syncfusion.Blazor.Popups;
 using mibetix.shared.ModelsEx;
 using System.Reflection;

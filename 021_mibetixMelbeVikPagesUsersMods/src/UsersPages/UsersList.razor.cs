@@ -36,7 +36,6 @@ using Syncfusion.Blazor.Maps;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages
 {
-    [Route("/Work/UsersPages/UsersList")]
     public partial class UsersList : IDisposable, IAsyncDisposable
     {
         [Inject]

@@ -11,17 +11,13 @@ using mibetix.shared.ModelsCore;
 
 using System.Collections.ObjectModel;
 using mibetix.shared.ModelsAuthCore;
-using static mibetix.shared.ModelsAuthCore.ProcessUserData;
 using mibetix.shared.ModelsEx;
 
 
 
 
 using mibetix.Administration.AdminPages;
-using mibetix.shared.Enums;
 
-using mibetix.shared.ModelsUI;
-using mibetix.shared.ModelsRecurly;
 
 using Blazored.LocalStorage;
 
@@ -513,7 +509,7 @@ using Syncfusion.Blazor.Inputs;
         // Both operands are integral, so the division truncates before the decimal conversion and
         // the rounding below never rounds up: 25 users with 10 per page gives 2 pages, not 3.
         decimal PageD = totalCount / maxResults;
-        noPages = Math.Round(PageD, 0, MidpointRounding.ToPositiveInfinity);
+        noPages = Math.Round(PageD, 0, System.MidpointRounding.ToPositiveInfinity);
 
         // Page numbers are 1-based; with no results the list stays empty.
         for (int i = 1; i <= noPages; i++)

@@ -19,7 +19,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.SplitButtons;
 
 using Syncfusion.Blazor.Spinner;
-using SelectEventArgs = Syncfusion.Blazor.Inputs.SelectEventArgs;
 using Microsoft.AspNetCore.Components.Authorization;
 using Tewr.Blazor.FileReader;
 using Microsoft.Extensions.Configuration;

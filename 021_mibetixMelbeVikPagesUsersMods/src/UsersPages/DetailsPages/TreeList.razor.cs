@@ -1,6 +1,5 @@
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Calendars;
-using static mibetix.Administration.Data.DataTables;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Grids;
 

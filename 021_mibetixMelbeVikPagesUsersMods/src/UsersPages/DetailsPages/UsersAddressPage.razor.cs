@@ -33,6 +33,10 @@ using mibetix.UIComponents.Components.GenericControls.RenameField;
 using mibetix.shared.ModelsEx.BingGeocode;
 using Microsoft.Extensions.Configuration;
 using mibetix.MelbeVik.Pages.CRM;
+using Action = System.Action;
+using Resourceset = mibetix.shared.ModelsEx.Bing.Resourceset;
+using Resource = mibetix.shared.ModelsEx.Bing.Resource;
+using Value = mibetix.shared.ModelsEx.Bing.Value;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 {

@@ -7,7 +7,6 @@ using System.Net.Http.Json;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using Microsoft.AspNetCore.Components.Lifetime;
 using Microsoft.JSInterop;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsAuthCore;
@@ -30,7 +29,6 @@ using Syncfusion.Blazor.Navigations;
 using System.Text.Json;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.MelbeVik.TimesheetCardMods;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared.Extensions;
 

@@ -29,6 +29,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Syncfusion.Blazor.Calendars;
 using Tewr.Blazor.FileReader;
 using mibetix.MelbeVik.TimeSheetCard;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
 {

@@ -494,7 +494,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
       await Task.Delay(1000);
     }
 
-    custCreateDialog.openDialog(null, null);
+    custCreateDialog.openDialog();
     StateHasChanged();
   }
 

@@ -28,6 +28,7 @@ using System.Text.Json.Serialization;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.Notifications;
+using Action = System.Action;
 
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages

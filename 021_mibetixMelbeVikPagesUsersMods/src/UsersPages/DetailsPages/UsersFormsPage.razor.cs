@@ -20,10 +20,10 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Grids;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsAuth;
 using Tewr.Blazor.FileReader;
 using Syncfusion.Blazor;
 using mibetix.shared.ModelsAuthCore;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 {
@@ -309,7 +309,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         /// </summary>
         public async void ClockClicked(ToDoListItems asset)
         {
-            tpop._timesheetsCard.openDialog(ToDoItem: asset.ToDoListItemId);
+            tpop._timesheetsCard.openDialog(_selTask: asset.ToDoListItemId);
         }
 
         private async void editTask(CustomFormUserAssociation args)

@@ -21,11 +21,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.BingGeocode;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GridFramework;
-using mibetix.UIComponents.FinAndBuild.Stocks;
-using mibetix.MelbeVik.CRM.CrmForms;
-using mibetix.MelbeVik.Purchasing.PriceBook;
-using Request = Recurly.Request;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages;
 

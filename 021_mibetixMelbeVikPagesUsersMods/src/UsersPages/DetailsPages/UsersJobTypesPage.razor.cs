@@ -1,4 +1,3 @@
-using mibetix.UIComponents.Components.GenericControls.GridPageFormatter;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 
 using Microsoft.AspNetCore.Components;
@@ -33,6 +32,7 @@ using System.Text.Json.Serialization;
 using System.Text.Json;
 using System.Net.Http.Json;
 using mibetix.shared.ModelsAuthCore;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 {

@@ -16,20 +16,11 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.SplitButtons;
 
-using mibetix.Administration.CustomerSuppliers;
-using mibetix.CRM.Leads;
-using mibetix.Personnel;
-using mibetix.shared.Localizer;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParMain.ComplexTypes;
-using mibetix.shared.ModelsParCore.ModelsAuthorization;
-using mibetix.UIComponents.Widgets;
 using mibetix.MelbeVik.TimeSheetCard;
-using mibetix.MelbeVik.TimeSheetCard.TimeSheetEventCard;
-using mibetix.MelbeVik.TimeSheetCard.TimeSheetShiftCard;
 
 namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 {

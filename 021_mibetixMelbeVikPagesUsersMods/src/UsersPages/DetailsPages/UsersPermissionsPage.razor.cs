@@ -19,7 +19,6 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using mibetix.shared;
-using mibetix.shared.Data;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using System.Collections.ObjectModel;

@@ -37,6 +37,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
     using mibetix.UIComponents.Components.GenericControls.Dialogs;
     using mibetix.UIComponents.Components.GenericControls.TextBox;
     using mibetix.MelbeVik;
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
 
     [Microsoft.AspNetCore.Components.RouteAttribute("/Work/UsersPages/UsersWHPage")]
     public class UsersWHPage : ComponentBase, IDisposable, IAsyncDisposable

@@ -2,6 +2,8 @@ using System;
 using System.Net.Http.Json;
 using System.Text.Json;
 
+// GroupAttribute stands in several parts and is built once, in 001 (same members); this repeat stays out of the build.
+#if false
 namespace Excubo.Generators.Grouping
 {
     /// <summary>
@@ -23,6 +25,7 @@ namespace Excubo.Generators.Grouping
         public string MethodName { get; set; }
     }
 }
+#endif
 
 namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
 {

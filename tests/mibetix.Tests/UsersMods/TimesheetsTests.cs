@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Bunit;
+using mibetix.MelbeVik.Pages.UsersMods.TimesheetPages;
+using mibetix.shared.ModelsCore;
+using Xunit;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
+
+namespace mibetix.Tests.UsersMods
+{
+    public class TimesheetsTests : UsersModsContext
+    {
+        [Fact]
+        public void TimesheetsDelete_posts_the_selected_timesheets()
+        {
+            Api.On("/DeleteTimesheets", true);
+            bool? closed = null;
+            var selected = new List<Activities_Items_Timesheet> { new Activities_Items_Timesheet { TimesheetItemId = 41 }, new Activities_Items_Timesheet { TimesheetItemId = 42 } };
+            var cut = Render<TimesheetsDelete>(p => p
+                .AddCascadingValue("selectedConts", selected)
+                .Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.Contains("Are you sure you want to delete the selected Timesheets?", cut.Markup));
+
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.True(closed));
+            var body = Api.Calls("/DeleteTimesheets").Single().Body;
+            Assert.Contains("\"TimesheetItemId\":41", body);
+            Assert.Contains("\"TimesheetItemId\":42", body);
+        }
+
+        [Fact]
+        public void TimesheetsList_lists_the_timesheet_lines_found()
+        {
+            JSInterop.Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
+            var vis = new mibetix.shared.ModelsAuthCore.Companies_TimeChargeVis();
+            foreach (var flag in vis.GetType().GetProperties().Where(f => f.PropertyType == typeof(bool?)))
+                flag.SetValue(vis, true);
+            Api.On("/GetTimeChargeVis", vis).On("/GetIsEnterprise", false)
+               .On("/GetAllCompanyDetails", new mibetix.shared.ModelsAuthCore.compDetailsData { SubscriptionStatus = 1, countryID = 4 })
+               .On("/GetLastUpdate", (object)null).On("/getInitialPermissions", new mibetix.shared.ModelsAuthCore.PermissionsMini())
+               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>())
+               .On("/GetRenameFieldsForModule", new List<RenameField>()).On("/GetRenamedFieldsVisAPINA", new List<mibetix.shared.ModelsEx.renameFieldsDataRet>())
+               .On("/GetRenamedFieldsNA", new List<mibetix.shared.ModelsEx.renameFieldsDatasRet>())
+               .On("/getProfileData", new mibetix.shared.ModelsAuthCore.ProfileData { ProfileDataID = 1 })
+               .On("/GetRegionalVocabsByID", new List<mibetix.shared.ModelsAuthCore.RegionalVocab>())
+               .On("/GetAllCompanyUsersMiniSimpleTask", new List<mibetix.shared.ModelsEx.MiniUser>())
+               .On("/SearchSuppliers", new List<Customers>()).On("/SearchCustomers", new List<Customers>()).On("/SearchAssets", new List<Assets>())
+               .On("/GetTimesheetCount", 1).On("/GetRecentTimesheetCount", 1)
+               .On("/SearchAllTimesheetItems", new searchTimesheetsDataRet
+               {
+                   countP = 1,
+                   ts = new List<Activities_Items_Timesheet> { new Activities_Items_Timesheet { TimesheetItemId = 7301, Miles = 37, ActualDuration = new TimeOnly(2, 30), NormalLabourCharge = 40m } },
+               });
+            var cut = Render<TimesheetsList>();
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("tbody td"), td => td.TextContent.Trim() == "37"), TimeSpan.FromSeconds(5));
+            Assert.Single(cut.FindAll("tbody tr"));
+            Assert.Single(Api.Calls("/SearchAllTimesheetItems"));
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Bunit;
+using mibetix.MelbeVik.Pages.UsersMods.UsersPages;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using Xunit;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
+
+namespace mibetix.Tests.UsersMods
+{
+    public class UsersListTests : UsersModsContext
+    {
+        [Fact]
+        public void UsersList_lists_the_companys_users()
+        {
+            JSInterop.Setup<WindowDimensions>("getWindowSize").SetResult(new WindowDimensions { Width = 1400, Height = 900 });
+            Api.On("/GetIsEnterprise", false).On("/GetAllCompanyDetails", new compDetailsData { SubscriptionStatus = 1, countryID = 4 })
+               .On("/GetRegionalVocabsByID", new List<RegionalVocab>())
+               .On("/GetLastUpdate", (DateTime?)null).On("/getInitialPermissions", new PermissionsMini())
+               .On("/GetLayouts", new List<Companies_LayoutInfo>()).On("/GetProfileColumnsVisibilityUser", new ColumnsVisibility_UsersList { UserNameColumn = true, FullNameColumn = true })
+               .On("/GetRenameFieldsForModule", new List<RenameField>()).On("/GetRenamedFieldsVisAPINA", new List<renameFieldsDataRet>())
+               .On("/GetRenamedFieldsNA", new List<renameFieldsDatasRet>()).On("/getProfileData", new ProfileData { ProfileDataID = 1 })
+               .On("/GetUSerTeamsList", new List<Users_Teams>()).On("/GetHierarchyDefs", new List<HierarchyDefinitions>())
+               .On("/GetUsersCount", 2).On("/GetIsLockedOutUsersCount", 0).On("/GetSubUsersCount", 0).On("/GetAdminUsersCount", 1)
+               .On("/GetAllCompanyUsersData", new getAllUsersRet
+               {
+                   pageN = 2,
+                   compUserData = new List<CompanyUserData>
+                   {
+                       new CompanyUserData { ProfileDataID = 1, UserName = "ada@harbour.com", Firstname = "Ada", Surname = "Okafor" },
+                       new CompanyUserData { ProfileDataID = 2, UserName = "tom@harbour.com", Firstname = "Tom", Surname = "Reyes" },
+                   },
+               });
+            var cut = Render<UsersList>();
+            cut.WaitForAssertion(() => Assert.Contains("tom@harbour.com", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.Contains("ada@harbour.com", cut.Markup);
+        }
+    }
+}
