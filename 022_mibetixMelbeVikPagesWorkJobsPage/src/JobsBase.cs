@@ -12,21 +12,18 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
-using mibetix.shared.Enumerables;
 
 using mibetix.shared.ModelsCore;
 
 using mibetix.shared.ModelsEx;
-using mibetix.shared.JSModels;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Pages.CRM.Customers;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Grids;
 
-using static mibetix.shared.ModelsEx.MiniEntities;
+using MiniEntities = mibetix.shared.ModelsEx.MiniEntities;
 using MatBlazor;
 using System.Text.Json;
 using System.Text.Json.Serialization;

@@ -8,52 +8,27 @@ using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using mibetix.shared;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.shared.ModelsEx.Bing;
-using mibetix.MelbeVik.Pages.Global;
 using mibetix.UIComponents.Components.GenericControls;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.Enums;
 using System.Threading;
 using Microsoft.Extensions.Localization;
-using mibetix.shared.Helper;
 using Syncfusion.Blazor.Grids;
+using Action = System.Action;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
 using mibetix.MelbeVik.Pages.CRM.SitePages;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsAdmin;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.DropDowns;
-using mibetix.shared.ModelsCore.DTOs;
-using mibetix.MelbeVik.Pages.CRM.FaultsPages;
 using mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages
 {
-    [Route("/Work/JobsPages/JobsCreate")]
     public partial class JobsCreate : JobsBase, IDisposable, IAsyncDisposable
     {
-        private SitesDetails SitesDetailsDialog;
-        private CustomersDetails CustomersDetailsDialog;
-        private ContactsDetails ContactsDetailsDialog;
-
-        private ContactsCreate sitecontCreateDialog;
-        private ContactsCreate contCreateDialog;
-        private CustomersCreate custCreateDialog;
-        private CustomersCreate oemCreateDialog;
-        private SitesCreate siteCreateDialog;
-        private AlertDialog AlertDialogs;
-        private List<RegionalVocab> regionalVocab { get; set; }
-
-        public Action<bool, Activities_Items> contactCreated { get; set; }
-        public ProfileData profileData { get; set; }
-        public List<Companies_LayoutInfo> currentSiteCompanyLayoutInfo { get; set; }
-        public List<Companies_LayoutInfo> currentCustomerCompanyLayoutInfo { get; set; }
-        public List<Companies_LayoutInfo> currentContactCompanyLayoutInfo { get; set; }
-        private SitesPropertiesDetailsEditPage SitesPropertiesDetailsEditPageDialog { get; set; }
 
         /// <summary>
         /// This is the stacking order for the dialog. It defaults to 998 when the parent does not
@@ -61,8 +36,6 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         /// </summary>
         [Parameter]
         public double zindex { get; set; } = 998;
-
-        public Action<long?> dialogClosed { get; set; }
 
         /// <summary>
         /// autocomplete="new-password" stops browsers from autofilling these text boxes, and
@@ -78,7 +51,6 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         private string ToastContentEA { get; set; } = "Error Saving";
         private string ToastContent { get; set; } = "Succesfully Saved";
         public List<FaultCodes> FaultsDefs { get; set; } = new List<FaultCodes>();
-        public string catTypeName = "";
         public Customers selectedCont { get; set; } = new Customers();
         public bool notloaded { get; set; } = true;
 

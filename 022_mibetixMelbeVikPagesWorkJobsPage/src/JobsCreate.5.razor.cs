@@ -13,36 +13,29 @@ using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Data;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.DropDowns.Internal;
 using Syncfusion.Blazor.Navigations;
 
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsEx.CoreEx;
 using mibetix.shared.ModelsEx.MiniEntities;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsAccounting;
 
 
 using Blazored.LocalStorage;
-using mibetix.shared.ModelsEx.GlobTools;
 using mibetix.MelbeVik.TimeSheetCard;
-using mibetix.MelbeVik.Pages.CRM.ActivitiesPages;
 
-using Label = Syncfusion.Blazor.Kanban.Label;
 using Microsoft.AspNetCore.Http;
 using System.Net.Http;
-using mibetix.MelbeVik.Pages.Global;
-using mibetix.UIComponents.Dialogs;
 
-using mibetix.shared.ModelsActivities;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.shared.ModelsInventory;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages
 {
     public partial class JobsCreate : JobsBase, IDisposable, IAsyncDisposable
     {
 
+        // Kept out: nothing calls it, and it was written for another version of the job model (a single fault-code row,
+        // siteName) and a PDialog that exists nowhere.
+#if false
         void HaveObjectsOfNewActivityForJobCreate()
         {
             // The dialog is given the same PageData instance, so edits made there show up in this
@@ -62,6 +55,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             PageData.ConsolidationRequired = false;
 
         }
+#endif
         private void userDefRefChanged(string value)
         {
             PageData.UserDefinedReference = value;

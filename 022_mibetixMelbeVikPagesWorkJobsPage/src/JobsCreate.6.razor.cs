@@ -28,17 +28,13 @@ using System.Net.Http.Json;
 
 using Blazored.LocalStorage;
 
-using mibetix.shared.LibModels;
 using mibetix.Global;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using IElement = Microsoft.JSInterop.IJSObjectReference;
 using Syncfusion.Blazor.Kanban;
-using mibetix.shared.LibModels.AuthClientModels;
 using mibetix.shared.ModelsCore;
-using mibetix.Global.CoreTableManagers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx;
-using static mibetix.MelbeVik.Pages.Administration.AddressBookPages.AddressBook2;
 using MatBlazor;
 using Syncfusion.XlsIO;
 using Tewr.Blazor.FileReader;

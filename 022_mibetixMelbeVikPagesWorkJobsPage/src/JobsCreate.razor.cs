@@ -4,7 +4,7 @@ using mibetix.shared.ModelsCore;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
 using mibetix.MelbeVik.Pages.CRM.SitePages;
-using static mibetix.shared.ModelsEx.MiniEntities;
+using mibetix.shared.ModelsEx.MiniEntities;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
@@ -21,7 +21,6 @@ using Microsoft.Extensions.Configuration;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages
 {
-    [Route("/Work/JobsPages/JobsCreate")]
     public partial class JobsCreate : JobsBase, IDisposable, IAsyncDisposable
     {
         private DotNetObjectReference<JobsCreate>? ObjectReference;
@@ -32,7 +31,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         [Inject]
         HttpClient _httpClient { get; set; } = new()!;
         [Inject]
-        HttpService httpService { get; set; } = new();
+        HttpService httpService { get; set; }
         public bool canRenderDetails = false;
         private DropDownListField<Activities_Items_Types> assTypeDD = new();
         [CascadingParameter(Name = "renameFields")]
@@ -76,7 +75,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         private AlertDialog AlertDialogs;
 
         [Inject]
-        public PermissionsMethodsClient permMethods { get; set; } = new();
+        public PermissionsMethodsClient permMethods { get; set; }
 
         public List<QuickEstimateItemSelection>? orderItems = [];
         public long? orderID = null;
@@ -648,6 +647,23 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 }
                 isOpening = false;
             }
+        }
+
+        /// <summary>
+        /// Cancels the page's pending lookups and frees the .NET reference handed to scripts, the same
+        /// cleanup whichever of Dispose and DisposeAsync runs.
+        /// </summary>
+        public void Dispose()
+        {
+            cancellationTokenSource.Cancel();
+            prevcancellationTokenSource?.Cancel();
+            ObjectReference?.Dispose();
+        }
+
+        public ValueTask DisposeAsync()
+        {
+            Dispose();
+            return ValueTask.CompletedTask;
         }
     }
 }

@@ -27,16 +27,13 @@ using System.Net.Http.Json;
 
 using Blazored.LocalStorage;
 
-using mibetix.shared.LibModels;
 using mibetix.Global;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.shared.ModelsCore;
-using mibetix.Global.CoreTableManagers;
 using mibetix.shared.ModelsEx;
 using static mibetix.MelbeVik.Pages.Work.JobsPages.JobsBase;
 using System.Text.Json;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using static mibetix.MelbeVik.Pages.Inventory.DetailsPages.PartsEdit;
 using Microsoft.AspNetCore.Components.Authorization;
 using System.Threading;
 using System.Security.Principal;

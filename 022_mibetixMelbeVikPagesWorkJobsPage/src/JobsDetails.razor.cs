@@ -421,16 +421,16 @@ public class JobsDetails : ComponentBase, IAsyncDisposable, IDisposable
 	{
 		//NEW FOR MIXED
 		byte[] resultM = new byte[500];
-		if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue<byte[]>("IsMixedTypeOfSubscriptionPreferred", out resultM); } else { AppContext2.Current.Session.TryGetValue("IsMixedTypeOfSubscriptionPreferred", out resultM); };
+		if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue("IsMixedTypeOfSubscriptionPreferred", out resultM); } else { AppContext2.Current.Session.TryGetValue("IsMixedTypeOfSubscriptionPreferred", out resultM); };
 
 		bool IsMixedTypeOfSubscriptionPreferred = Convert.ToBoolean(Encoding.UTF8.GetString(resultM));
 		byte[] resultF = new byte[500];
-		if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue<byte[]>("IsFreemium", out resultF); } else { AppContext2.Current.Session.TryGetValue("IsFreemium", out resultF); };
+		if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue("IsFreemium", out resultF); } else { AppContext2.Current.Session.TryGetValue("IsFreemium", out resultF); };
 
 		bool IsFreemium = Convert.ToBoolean(Encoding.UTF8.GetString(resultF));
 
 		byte[] resultRT = new byte[500];
-		if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue<byte[]>("TypeOfRates", out resultRT); } else { AppContext2.Current.Session.TryGetValue("TypeOfRates", out resultRT); };
+		if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue("TypeOfRates", out resultRT); } else { AppContext2.Current.Session.TryGetValue("TypeOfRates", out resultRT); };
 		int typeOFRates = Convert.ToInt32(Encoding.UTF8.GetString(resultRT));
 		var ccT = new ModelsEx.controlsConfigTemp();
 

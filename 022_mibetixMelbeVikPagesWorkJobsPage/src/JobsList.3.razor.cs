@@ -29,11 +29,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages;
 
 public partial class JobsList : ComponentBase, IDisposable, IAsyncDisposable
 {
+    // A repeat of JobsList.Filter, built from JobsList.7.razor.cs.
+#if false
     public class Filter
     {
         public string? ID { get; set; }
         public string? Text { get; set; }
     };
+#endif
 
     private async Task loadQuickItemList()
     {

@@ -497,7 +497,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             decimal division = totalCount / maxResults;
             // Rounding toward positive infinity is a ceiling on a whole-number page count. For
             // example, 2.25 becomes 3 pages, and an exact 2 stays 2.
-            noPages = decimal.Round(division, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = decimal.Round(division, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // The page-number list is rebuilt from 1 to noPages on every search. When noPages is 0
             // the list stays empty, because pages was replaced with a fresh list at the start of

@@ -17,7 +17,6 @@ using System.Security.Claims;
 using Microsoft.AspNetCore.Components.Authorization;
 using Syncfusion.Blazor.DropDowns;
 using Microsoft.AspNetCore.Components.Forms;
-using mibetix.shared.Models;
 using Blazored.LocalStorage;
 using System;
 using System.Linq;
@@ -615,7 +614,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         {
             // Without a subscription status, the column chooser is replaced by a subscription
             // prompt.
-            if (company.SubscriptionStatus == default(SubscriptionStatusTypeEnum))
+            if (company.SubscriptionStatus == mibetix.shared.ModelsAuthCore.StripePaymentStatus.Inactive)
             {
                 canshowSub = true;
                 await InvokeAsync(() => StateHasChanged());

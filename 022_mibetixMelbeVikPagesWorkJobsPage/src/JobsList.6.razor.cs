@@ -10,7 +10,6 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.MelbeVik.Pages.Work.JobsPages;
 using mibetix.shared.ModelsEx;
 using Microsoft.Extensions.Configuration;
-using mibetix.UIComponents.Services.User;
 using Syncfusion.Blazor.Notifications;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages

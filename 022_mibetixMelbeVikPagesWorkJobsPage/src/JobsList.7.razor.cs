@@ -26,20 +26,15 @@ using System.Web;
 using System.Collections.ObjectModel;
 using Syncfusion.Blazor.Spinner;
 using MatBlazor;
-using mibetix.Administration.AuthenticationExtensions;
 
-using mibetix.UIComponents.Components.Shared.SendEmails;
 
 using Syncfusion.Blazor.Inputs;
-using Mibetix.Services;
 using mibetix.MelbeVik.TimeSheetCard;
 using mibetix.shared.ModelsAuthCore;
 using Syncfusion.Blazor.Calendars;
 using mibetix.Global;
-using mibetix.Global.Utilities;
 using System.Security.Cryptography;
 using Syncfusion.Blazor.Navigations;
-using mibetix.UIComponents.Components.FormData;
 using mibetix.MelbeVik.Pages.CRM;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages
@@ -269,6 +264,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
     }
 
 
+    // A repeat: ScreenSizeJSInterop is built once, in 001 (mibetix.Administration.ScreenSizeJSInterop, which has
+    // getWindowSize, saveAsFile and Columnchooser too); callers here use that one.
+#if false
     /// <summary>
     /// Wraps one browser module that is imported on first use and shared by every later call.
     /// </summary>
@@ -336,4 +334,5 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             }
         }
     }
+#endif
 }

@@ -18,7 +18,6 @@ using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsCore;
 using System.Linq;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.DropDown;
 using Microsoft.JSInterop;
 using mibetix.MelbeVik;
 using mibetix.shared.ModelsAuthCore;

@@ -35,15 +35,11 @@ using MatBlazor;
 using Syncfusion.Blazor.Popups;
 using System.IO;
 using System.ComponentModel.DataAnnotations;
-using mibetix.UIComponents.Components.Shared.SendEmails;
-using Mibetix.Services;
 using mibetix.MelbeVik.TimeSheetCard;
 using static mibetix.MelbeVik.Pages.Work.JobsPages.JobsList;
 using mibetix.Global;
-using mibetix.Global.Utilities;
 using System.Security.Cryptography;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.FormData;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages
 

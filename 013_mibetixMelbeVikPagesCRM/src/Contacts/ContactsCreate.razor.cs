@@ -40,9 +40,9 @@ public partial class ContactsCreate : ComponentBase, IDisposable
 
     /// <summary>
     /// A new contact of the given customer or site (022's job pages pass the job's customer or site); null gives one
-    /// of no customer.
+    /// of no customer. 020's quote requests start it without waiting for it (they discard the task).
     /// </summary>
-    public async void openDialog(int? customerID)
+    public async Task openDialog(int? customerID)
     {
         nameMissing = false;
         PageData = new Customers_Contacts() { Active = true, CustomerID = customerID };

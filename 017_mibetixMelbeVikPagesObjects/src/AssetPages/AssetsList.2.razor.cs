@@ -21,18 +21,13 @@ using Microsoft.AspNetCore.Components.Authorization;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Calendars;
-using Syncfusion.Blazor.BarcodeGenerator;
-using Events = Syncfusion.Blazor.Grids.Events;
 using mibetix.shared.ModelsEx;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.DropDowns;
-using mibetix.UIComponents.Syncfusion.ModalDialog;
-using mibetix.UIComponents.Syncfusion.BatchActionsDialog;
 using Syncfusion.Blazor.Navigations;
 using Asset = mibetix.shared.ModelsCore.Assets;
 using Syncfusion;
 using Projects = mibetix.shared.ModelsCore.Projects;
-using AssetTypes = mibetix.shared.ModelsAuthCore.AssetTypes;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages
 {

@@ -676,7 +676,7 @@ public partial class AssetsList : global::Microsoft.AspNetCore.Components.Compon
         decimal mod = totalCount / (decimal)this.maxResults;
         // Rounding toward positive infinity means a partial last page still counts as a page. A
         // totalCount of zero gives zero pages, and then the pages list stays empty.
-        this.noPages = Math.Round(mod, 0, MidpointRounding.ToPositiveInfinity);
+        this.noPages = Math.Round(mod, 0, System.MidpointRounding.ToPositiveInfinity);
 
         // Pages are numbered from 1 to match currentPage, which every reset sets to 1. The list is
         // rebuilt from scratch at the start of each search, so entries never pile up across calls.

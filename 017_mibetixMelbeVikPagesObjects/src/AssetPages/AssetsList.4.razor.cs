@@ -19,23 +19,21 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
     using System.Net.Http;
     using System.Net.Http.Json;
     using mibetix.shared.ModelsCore;
-    using System.Linq.Dynamic.Core;
     using System.Linq.Expressions;
     using Blazored.LocalStorage;
-    using mibetix.Services;
-    using LazyCache;
     using mibetix.Administration.AdminPages;
     using mibetix.shared.ModelsAuthCore;
-    using mibetix.Administration.Security;
     using Syncfusion.Blazor.Notifications;
     using mibetix.UIComponents.Components.GenericControls.Dialogs;
     using mibetix.UIComponents.Components.GenericControls.TextBox;
     using Syncfusion.Blazor.Spinner;
     using mibetix.MelbeVik.TimeSheetCard;
-    using mibetix.shared.Workforce;
     using ColumnType = Syncfusion.Blazor.Grids.ColumnType;
     using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
     using ClickEventArgs = Syncfusion.Blazor.Navigations.ClickEventArgs;
+    using Action = System.Action;
+    using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
 
     public partial class AssetsList : ComponentBase, IDisposable, IAsyncDisposable
     {
@@ -1079,6 +1077,8 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
             builder.CloseRegion();
         }
 
+#if false // Repeats: these handlers and rename helpers stand in AssetsList.2/.3 (the filter handlers there keep the
+          // choices in local storage, which AssetsList.cs clears and AssetsList.2 reloads); they are built once, there.
         void onRowFilterAssetTypesChange(ChangeEventArgs<string, mibetix.shared.ModelsCore.Assets_Types> args)
         {
 
@@ -1493,6 +1493,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
 
         }
 
+#endif
     }
 }
 #pragma warning restore 1591

@@ -12,12 +12,10 @@ using System.ComponentModel.DataAnnotations;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.DropDowns;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.SharedMethods;
 using mibetix.shared.ModelsAuthCore;
 using IJSRuntime = Microsoft.JSInterop.IJSRuntime;
 using mibetix.shared.ModelsEx;
 using System.Net.Http.Json;
-using static Syncfusion.Blazor.Data.ConventionMethods;
 using Syncfusion.Blazor.Navigations;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages
@@ -217,6 +215,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         }
     }
 
+#if false // ScreenSizeJSInterop is built once, in 001 (mibetix.Administration.ScreenSizeJSInterop); this copy stays out of the build.
     /// <summary>
     /// Wraps the browser script that reports the window size and sets up the column chooser.
     /// </summary>
@@ -272,4 +271,5 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
             }
         }
     }
+#endif
 }

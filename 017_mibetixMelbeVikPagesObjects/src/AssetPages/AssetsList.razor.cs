@@ -16,7 +16,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Collections.ObjectModel;
 using Syncfusion.Blazor.Calendars;
-using static mibetix.MelbeVik.Pages.Objects.AssetPages.AssetsConstants;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.Data;
 using mibetix.MelbeVik.TimeSheetCard;

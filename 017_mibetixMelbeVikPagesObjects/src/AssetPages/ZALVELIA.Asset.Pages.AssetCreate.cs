@@ -10,10 +10,8 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
-using mibetix.UIComponents.Components.GenericControls.GridFns;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx.MiniEntities;
@@ -22,12 +20,12 @@ using Microsoft.AspNetCore.Components.Forms;
 using System.Collections.ObjectModel;
 using Microsoft.AspNetCore.Components.Authorization;
 using System.Text.Json;
-using Syncfusion.Blazor.BarcodeGenerator;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.DropDowns;
 using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Http;
+using Action = System.Action;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages
 {

@@ -1,13 +1,13 @@
 using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.BarcodeGenerator;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
 using System.Collections.ObjectModel;
+using System.Net.Http.Json;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -15,14 +15,9 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Navigations;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsData;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.Services;
-using mibetix.shared.Utils;
 using mibetix.MelbeVik.Pages.Objects.AssetPages;
-using mibetix.MelbeVik.Pages.Objects.CustomersPages;
-using mibetix.MelbeVik.Pages.SystemsAdmin.ToDoPages;
-using Queries = mibetix.shared.ModelsData.Queries;
 
 namespace mibetix.MelbeVik.Pages.Objects.ContractPages;
 

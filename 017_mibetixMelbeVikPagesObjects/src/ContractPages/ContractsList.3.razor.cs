@@ -189,7 +189,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                     __builder.AddComponentParameter(74, "Placeholder", "Quick View");
                     __builder.AddComponentParameter(75, "DataSource", (object)(quickViewData));
                     __builder.AddComponentParameter(76, "Value", (object)(QuickViewVal));
-                    __builder.AddComponentParameter(77, "ValueChanged", (object)(EventCallback.Factory.Create<System.String>(this, __value => QuickViewVal = __value, QuickViewVal)));
+                    __builder.AddComponentParameter(77, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => QuickViewVal = __value, QuickViewVal)));
                     __builder.AddComponentParameter(78, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => QuickViewVal)));
                     __builder.AddAttribute(79, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, ContractsList.Filter>>(80);
@@ -330,7 +330,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         __builder.AddComponentParameter(156, "ShowClearButton", (object)(true));
                         __builder.AddComponentParameter(157, "Input", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
                         __builder.AddComponentParameter(158, "Value", (object)(searchName));
-                        __builder.AddComponentParameter(159, "ValueChanged", (object)(EventCallback.Factory.Create<System.String>(this, __value => searchName = __value, searchName)));
+                        __builder.AddComponentParameter(159, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => searchName = __value, searchName)));
                         __builder.AddComponentParameter(160, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => searchName)));
                         __builder.AddComponentReferenceCapture(161, (__value) => {
                             searchBox = (Syncfusion.Blazor.Inputs.SfTextBox)__value;
@@ -513,7 +513,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 // Text field.
                                                 __builder6.AddComponentParameter(267, "DataSource", (object)(rowFilterData));
                                                 __builder6.AddComponentParameter(268, "Value", (object)(rowVal));
-                                                __builder6.AddComponentParameter(269, "ValueChanged", (object)(EventCallback.Factory.Create<System.String>(this, __value => rowVal = __value, rowVal)));
+                                                __builder6.AddComponentParameter(269, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => rowVal = __value, rowVal)));
                                                 __builder6.AddComponentParameter(270, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => rowVal)));
                                                 __builder6.AddAttribute(271, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, ContractsList.Filter>>(272);
@@ -539,7 +539,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.AddComponentParameter(284, "Placeholder", "Contract Types");
                                                 __builder6.AddComponentParameter(285, "DataSource", (object)(_contractsTypes));
                                                 __builder6.AddComponentParameter(286, "Value", (object)(ContractsTypeVal));
-                                                __builder6.AddComponentParameter(287, "ValueChanged", (object)(EventCallback.Factory.Create<System.String>(this, __value => ContractsTypeVal = __value, ContractsTypeVal)));
+                                                __builder6.AddComponentParameter(287, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => ContractsTypeVal = __value, ContractsTypeVal)));
                                                 __builder6.AddComponentParameter(288, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => ContractsTypeVal)));
                                                 __builder6.AddAttribute(289, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, mibetix.shared.ModelsCore.Customers_Contracts_Types>>(290);
@@ -569,7 +569,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.AddComponentParameter(303, "Placeholder", "Customer");
                                                 __builder6.AddComponentParameter(304, "DataSource", (object)(_contractCustomerTypes));
                                                 __builder6.AddComponentParameter(305, "Value", (object)(ContractCustomerTypeVal));
-                                                __builder6.AddComponentParameter(306, "ValueChanged", (object)(EventCallback.Factory.Create<System.Nullable<System.Int32>>(this, __value => ContractCustomerTypeVal = __value, ContractCustomerTypeVal)));
+                                                __builder6.AddComponentParameter(306, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Int32>>(this, __value => ContractCustomerTypeVal = __value, ContractCustomerTypeVal)));
                                                 __builder6.AddComponentParameter(307, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Int32>>>)(() => ContractCustomerTypeVal)));
                                                 __builder6.AddAttribute(308, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Int32>, mibetix.shared.ModelsEx.MiniCustomer>>(309);
@@ -595,7 +595,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.AddComponentParameter(321, "Placeholder", "Job Types");
                                                 __builder6.AddComponentParameter(322, "DataSource", (object)(_contractCustomerJobTypes));
                                                 __builder6.AddComponentParameter(323, "Value", (object)(ContractJobTypeVal));
-                                                __builder6.AddComponentParameter(324, "ValueChanged", (object)(EventCallback.Factory.Create<System.String>(this, __value => ContractJobTypeVal = __value, ContractJobTypeVal)));
+                                                __builder6.AddComponentParameter(324, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => ContractJobTypeVal = __value, ContractJobTypeVal)));
                                                 __builder6.AddComponentParameter(325, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => ContractJobTypeVal)));
                                                 __builder6.AddAttribute(326, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, mibetix.shared.ModelsCore.Activities_Items_Types>>(327);
@@ -626,7 +626,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 // states in all.
                                                 __builder6.AddComponentParameter(340, "DataSource", (object)(rowBoolFilterData));
                                                 __builder6.AddComponentParameter(341, "Value", (object)(ExpiringVal));
-                                                __builder6.AddComponentParameter(342, "ValueChanged", (object)(EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, __value => ExpiringVal = __value, ExpiringVal)));
+                                                __builder6.AddComponentParameter(342, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Boolean>>(this, __value => ExpiringVal = __value, ExpiringVal)));
                                                 __builder6.AddComponentParameter(343, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Boolean>>>)(() => ExpiringVal)));
                                                 __builder6.AddAttribute(344, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(345);
@@ -652,7 +652,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.AddComponentParameter(357, "Placeholder", "Not Started");
                                                 __builder6.AddComponentParameter(358, "DataSource", (object)(rowBoolFilterData));
                                                 __builder6.AddComponentParameter(359, "Value", (object)(NotStartedVal));
-                                                __builder6.AddComponentParameter(360, "ValueChanged", (object)(EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, __value => NotStartedVal = __value, NotStartedVal)));
+                                                __builder6.AddComponentParameter(360, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Boolean>>(this, __value => NotStartedVal = __value, NotStartedVal)));
                                                 __builder6.AddComponentParameter(361, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Boolean>>>)(() => NotStartedVal)));
                                                 __builder6.AddAttribute(362, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(363);
@@ -683,7 +683,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                     __builder6.AddComponentParameter(374, "Placeholder", "Hierarchy");
                                                     __builder6.AddComponentParameter(375, "DataSource", (object)(_hierarchyDefs));
                                                     __builder6.AddComponentParameter(376, "Value", (object)(HierarchyVal));
-                                                    __builder6.AddComponentParameter(377, "ValueChanged", (object)(EventCallback.Factory.Create<System.Nullable<System.Int32>>(this, __value => HierarchyVal = __value, HierarchyVal)));
+                                                    __builder6.AddComponentParameter(377, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Int32>>(this, __value => HierarchyVal = __value, HierarchyVal)));
                                                     __builder6.AddComponentParameter(378, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Int32>>>)(() => HierarchyVal)));
                                                     __builder6.AddAttribute(379, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                         __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListTemplates<mibetix.shared.ModelsCore.HierarchyDefinitions>>(380);
@@ -719,10 +719,10 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.AddComponentParameter(395, "ShowClearButton", (object)(true));
                                                 __builder6.AddComponentParameter(396, "StrictMode", (object)(true));
                                                 __builder6.AddComponentParameter(397, "StartDate", (object)(StartValue));
-                                                __builder6.AddComponentParameter(398, "StartDateChanged", (object)(EventCallback.Factory.Create<System.Nullable<System.DateTime>>(this, __value => StartValue = __value, StartValue)));
+                                                __builder6.AddComponentParameter(398, "StartDateChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.DateTime>>(this, __value => StartValue = __value, StartValue)));
                                                 __builder6.AddComponentParameter(399, "StartDateExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.DateTime>>>)(() => StartValue)));
                                                 __builder6.AddComponentParameter(400, "EndDate", (object)(EndValue));
-                                                __builder6.AddComponentParameter(401, "EndDateChanged", (object)(EventCallback.Factory.Create<System.Nullable<System.DateTime>>(this, __value => EndValue = __value, EndValue)));
+                                                __builder6.AddComponentParameter(401, "EndDateChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.DateTime>>(this, __value => EndValue = __value, EndValue)));
                                                 __builder6.AddComponentParameter(402, "EndDateExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.DateTime>>>)(() => EndValue)));
                                                 __builder6.AddAttribute(403, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.Calendars.DateRangePickerEvents<System.Nullable<System.DateTime>>>(404);
@@ -871,7 +871,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                             __builder5.AddComponentParameter(479, "ShowClearButton", (object)(true));
                                             __builder5.AddComponentParameter(480, "Input", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
                                             __builder5.AddComponentParameter(481, "Value", (object)(searchName));
-                                            __builder5.AddComponentParameter(482, "ValueChanged", (object)(EventCallback.Factory.Create<System.String>(this, __value => searchName = __value, searchName)));
+                                            __builder5.AddComponentParameter(482, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => searchName = __value, searchName)));
                                             __builder5.AddComponentParameter(483, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => searchName)));
                                             __builder5.AddComponentReferenceCapture(484, (__value) => {
                                                 // Same field as the mobile search box. The two
@@ -1596,7 +1596,7 @@ namespace __Blazor.mibetix.MelbeVik.Pages.Objects.ContractPages.ContractsList
         /// Arguments bind purely by position: __seqN pairs with __argN. Inserting or reordering one
         /// argument shifts every grid setting after it onto the wrong attribute.
         /// </summary>
-        public static void CreateSfGrid_2<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::System.Boolean __arg1, int __seq2, global::System.Boolean __arg2, int __seq3, global::Syncfusion.Blazor.Grids.PrintMode __arg3, int __seq4, global::Syncfusion.Blazor.Grids.GridLine __arg4, int __seq5, global::System.Boolean __arg5, int __seq6, global::System.Boolean __arg6, int __seq7, global::System.Collections.Generic.IEnumerable<T0> __arg7, int __seq8, global::System.String __arg8, int __seq9, global::System.Boolean __arg9, int __seq10, global::System.Boolean __arg10, int __seq11, global::System.Boolean __arg11, int __seq12, global::System.Boolean __arg12, int __seq13, global::System.Boolean __arg13, int __seq14, global::System.Boolean __arg14, int __seq15, global::Microsoft.AspNetCore.Components.RenderFragment __arg15, int __seq16, global::System.Action<global::Syncfusion.Blazor.Grids.SfGrid<T0>> __arg16)
+        public static void CreateSfGrid_2<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::System.Boolean __arg1, int __seq2, global::System.Boolean __arg2, int __seq3, global::Syncfusion.Blazor.Grids.PrintMode __arg3, int __seq4, global::Syncfusion.Blazor.Grids.GridLine __arg4, int __seq5, global::System.Boolean __arg5, int __seq6, global::System.Boolean __arg6, int __seq7, global::System.Collections.Generic.IEnumerable<T0> __arg7, int __seq8, global::System.String __arg8, int __seq9, global::System.Boolean __arg9, int __seq10, global::System.Boolean __arg10, int __seq10b, global::System.Boolean __arg10b, int __seq11, global::System.Boolean __arg11, int __seq12, global::System.Boolean __arg12, int __seq13, global::System.Boolean __arg13, int __seq14, global::System.Boolean __arg14, int __seq15, global::Microsoft.AspNetCore.Components.RenderFragment __arg15, int __seq16, global::System.Action<global::Syncfusion.Blazor.Grids.SfGrid<T0>> __arg16)
         {
             builder.OpenComponent<global::Syncfusion.Blazor.Grids.SfGrid<T0>>(seq);
             builder.AddAttribute(__seq0, "ID", __arg0);
@@ -1609,7 +1609,10 @@ namespace __Blazor.mibetix.MelbeVik.Pages.Objects.ContractPages.ContractsList
             builder.AddAttribute(__seq7, "DataSource", __arg7);
             builder.AddAttribute(__seq8, "Height", __arg8);
             builder.AddAttribute(__seq9, "ShowColumnChooser", __arg9);
-            builder.AddAttribute(__seq10, "Selection", __arg10);
+            // The call passes one more value than this helper took, and SfGrid has no "Selection"; the two false values after
+            // ShowColumnChooser are taken as AllowGrouping and EnableHover, as on the part's other list grids.
+            builder.AddAttribute(__seq10, "AllowGrouping", __arg10);
+            builder.AddAttribute(__seq10b, "EnableHover", __arg10b);
             builder.AddAttribute(__seq11, "AllowPaging", __arg11);
             builder.AddAttribute(__seq12, "EnableInfiniteScrolling", __arg12);
             builder.AddAttribute(__seq13, "AllowExcelExport", __arg13);

@@ -14,7 +14,6 @@ using Syncfusion.Blazor.SplitButtons;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using System.Text.Json;
-using mibetix.shared.ModelsResourcing;
 using Microsoft.AspNetCore.Components.Forms;
 using mibetix.shared.ModelsCore;
 using Syncfusion.Blazor.DropDowns;
@@ -32,7 +31,6 @@ using FluentValidation.Results;
 using System.Net.Http;
 using Accelist.FluentValidation.Blazor;
 using Syncfusion.Blazor.Calendars;
-using mibetix.shared.ModelsEx.Assets;
 using mibetix.MelbeVik.Pages.Objects.AssetPages;
 
 namespace mibetix.MelbeVik.Pages.Objects.ContractPages
@@ -473,7 +471,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
             decimal tpage = totalCount / maxResults;
             // Rounding toward positive infinity only has an effect when tpage has a fractional
             // part, and the integer division above never gives it one.
-            noPages = Math.Round(tpage, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(tpage, 0, System.MidpointRounding.ToPositiveInfinity);
             // The page list is rebuilt on every search, so it always runs from 1 to noPages. When
             // noPages is zero, for example when totalCount is below maxResults, the list stays
             // empty.

@@ -21,7 +21,6 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsClient;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;

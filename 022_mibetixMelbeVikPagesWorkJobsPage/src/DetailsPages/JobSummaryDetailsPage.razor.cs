@@ -1230,7 +1230,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 			formBuilder.AddAttribute(126, "class", "row mt-3");
 			if (!_isEditing)
 			{
-				formBuilder.OpenComponent<RichTextboxField>(127);
+				formBuilder.OpenComponent<RichTextboxInventoryField>(127);
 				formBuilder.AddAttribute(128, "entityType", PageData.GetType());
 				formBuilder.AddAttribute(129, "Disabled", permMethods.Permission.EditJobs);
 				formBuilder.AddAttribute(130, "isReadOnly", false);
@@ -1251,7 +1251,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 			}
 			if (!_isEditing)
 			{
-				formBuilder.OpenComponent<RichTextboxField>(147);
+				formBuilder.OpenComponent<RichTextboxInventoryField>(147);
 				formBuilder.AddAttribute(148, "entityType", PageData.GetType());
 				formBuilder.AddAttribute(149, "Disabled", permMethods.Permission.EditJobs);
 				formBuilder.AddAttribute(150, "isReadOnly", false);

@@ -552,7 +552,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 if (sel.Activity.ContactCref != null)
                 {
                     MiniContact d = new MiniContact();
-                    d.CustomerContactID = (long)sel.Activity.ContactCref;
+                    d.CustomerContactID = (int)sel.Activity.ContactCref;
                     d.FullName = sel.Activity.ContactCrefNavigation.Fullname;
                     d.Email = sel.Activity.ContactCrefNavigation.WorkEmail;
                     d.Phone = sel.Activity.ContactCrefNavigation.WorkPhone;
@@ -564,7 +564,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 if (sel.Activity.SiteContactCref != null)
                 {
                     MiniContact d = new MiniContact();
-                    d.CustomerContactID = (long)sel.Activity.SiteContactCref;
+                    d.CustomerContactID = (int)sel.Activity.SiteContactCref;
                     d.FullName = sel.Activity.SiteContactCrefNavigation.Fullname;
                     d.Email = sel.Activity.SiteContactCrefNavigation.WorkEmail;
                     d.Phone = sel.Activity.SiteContactCrefNavigation.WorkPhone;

@@ -18,18 +18,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.UIComponents.Components.GenericControls.GeneralSearch;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.Notifications;
 using mibetix.shared.ModelsEx;
-using mibetix.Global.GlobalFunctions;
-using mibetix.UIComponents.Components.GenericControls.Layout;
-using mibetix.UIComponents.Components.GenericControls.Grid;
-using mibetix.shared.ModelsAuthEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
-using mibetix.shared.ModelsAdmin;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 

@@ -17,18 +17,11 @@ using System.ComponentModel.DataAnnotations;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
-using mibetix.UIComponents.Components.GenericControlDialogs.Dialogs.GenericDialogs;
-using mibetix.UIComponents.Components.GenericControlDialogs.General;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericBasesUI;
-using mibetix.shared.ModelsAdditional.Activities;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx.MiniEntities;
-using mibetix.shared.ModelsExtended;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
-using mibetix.shared.enums;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
 using mibetix.MelbeVik.Pages.CRM.SitePages;
@@ -43,6 +36,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
         //Sites Properties Dialog Start
 
+        // A repeat: sitepropdetailsvisible is declared in JobsDetailsPage.razor.cs, and the expander handlers are built from
+        // JobsDetailsPage.2.razor.cs (this older pair calls a FinancialsDetails that exists nowhere).
+#if false
         bool sitepropdetailsvisible { get; set; } = false;
       
 
@@ -71,6 +67,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
         }
         #endregion
+#endif
 
     }
 }

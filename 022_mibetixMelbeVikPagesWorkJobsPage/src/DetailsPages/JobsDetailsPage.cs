@@ -7,18 +7,13 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
-using DocMigration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 
 using Syncfusion.Blazor.SplitButtons;
 
 using Tewr.Blazor.FileReader;
-using mibetix.Administration.FormBuilder;
-using mibetix.Administration.FormBuilder.Templates;
 
-using mibetix.web.shared.MigratedController.Kinetic.Work.jobs;
-using mibetix.web.shared.MigratedController.WFXEntities.Administration;
 
     public partial class JobsDetailsPage : JobsBase, IDisposable, IAsyncDisposable
     {

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.Grids.Internal;
 using Syncfusion.Blazor.Popups;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
@@ -14,13 +13,10 @@ using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Paging;
 using mibetix.MelbeVik.Pages.Objects;
-using mibetix.MelbeVik.UIComponents.purchaseOrderMasterComponent;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 {
@@ -45,7 +41,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 }
             }
 
-            s.UnitofMeasureID = tracei.WhBinItem.Stock.DimensionMeasure;
+            s.UnitofMeasureID = (int?)tracei.WhBinItem.Stock.DimensionMeasure;
             s.Cost = tracei.Cost;
             s.TraceBinID = tracei.WhBinItemId;
             // An item with no barcode of its own uses the parent stock's barcode.
@@ -266,7 +262,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 // The company setting picks average cost or the plain cost.
                 if (cpp.UseAvCost == true)
                 {
-                    s.Cost = stocki.Cost2Average;
+                    s.Cost = stocki.AverageCost;
                 }
                 else
                 {
@@ -298,13 +294,13 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 // used, so the price is halved.
                 s.Price = s.Price / ((100 + (s.TaxCodeID == null ? 100 : s.TaxCodeValue == null ? 100 : s.TaxCodeValue.Value)) / (decimal)100);
             }
-            s.UnitofMeasureID = stocki.DimensionMeasure;
+            s.UnitofMeasureID = (int?)stocki.DimensionMeasure;
             // When the stock has any prices, this overwrites the price from above with the default
             // stock price. If no price matches DefaultStockPriceID, the price becomes 0.
             if (stocki.Stock_Prices != null && stocki.Stock_Prices.Any())
             {
                 var defprice = stocki.Stock_Prices.FirstOrDefault(sp => stocki.DefaultStockPriceID.HasValue && sp.StockPriceID == stocki.DefaultStockPriceID.Value);
-                s.Price = defprice == null ? 0m : defprice.SellingPrice;
+                s.Price = defprice == null ? 0m : defprice.Price;
 
             }
 

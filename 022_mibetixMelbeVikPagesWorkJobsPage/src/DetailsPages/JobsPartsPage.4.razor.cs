@@ -24,17 +24,10 @@ using Syncfusion.Blazor.SplitButtons;
 using mibetix.Administration;
 using mibetix.Global;
 using mibetix.shared;
-using mibetix.shared.AssetsHelperModels;
-using mibetix.shared.ModelsAdmin;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsObject;
-using mibetix.shared.ModelsWork;
-using mibetix.shared.Utils;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.Grid;
-using mibetix.MelbeVik.Pages.CRM.ContactCardPages;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
@@ -84,7 +77,7 @@ public partial class JobsPartsPage : ComponentBase, IDisposable, IAsyncDisposabl
             var data = await _httpClient.GetFromJsonAsync<bool>("/GetIsEnterprise",new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
              _isEnterprise = data;
              await httpService.setToken();
-             var data2 = await _httpClient.GetFromJsonAsync<Countries>("/GetCompanyCountry",new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+             var data2 = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.Countries>("/GetCompanyCountry",new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
              // The company country drives country-specific behaviour on the page. A null response
              // would throw here.
              countryID = data2.CountryID;

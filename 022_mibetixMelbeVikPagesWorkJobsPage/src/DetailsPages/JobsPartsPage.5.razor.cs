@@ -36,7 +36,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
-using mibetix.MelbeVik.Pages.Objects.ObjectsPages;
 
 using static System.Net.Mime.MediaTypeNames;
 
@@ -563,7 +562,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         };
 
                         // The job is identified by PageData.ActivityItemID.
-                        var asdata = new getAsssetsForJobData { assID = (long)stocki.OriginatingAssetID, jobID = PageData.ActivityItemID };
+                        var asdata = new getAsssetsForJobData { assID = (Guid)stocki.OriginatingAssetID, jobID = PageData.ActivityItemID };
 
                         var AssetInstallID = await _httpClient.PostAsJsonAsync("/GetAssetsForJobfromAsset", asdata, options2, cancellationToken2);
                         var res = await AssetInstallID.Content.ReadFromJsonAsync<long?>(options2, CancellationToken.None);

@@ -32,7 +32,6 @@ using mibetix.Global;
 using Color = System.Drawing.Color;
 using System.Net.Http.Json;
 using System.Transactions;
-using Syncfusion.Blazor.Schedule.Internal;
 using Syncfusion.Blazor.Calendars;
 using Microsoft.AspNetCore.Http.Extensions;
 

@@ -11,26 +11,21 @@ using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
 using mibetix.Administration;
 using mibetix.shared;
-using mibetix.shared.Enums;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsDto;
-using mibetix.shared.ModelsDto.Pagination;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
-using mibetix.MelbeVik.Pages.CRM.AccountsHierarchyPages;
 
-using mibetix.MelbeVik.TimeSheetCard.Kanban;
 
-using Kernel = mibetix.Global.Kernel;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 
-[Route("/Work/JobsPages/JobsPartsPage")]
 public partial class JobsPartsPage
 {
+    // The fields below repeat the declarations of JobsPartsPage.razor.cs/.3/.4; they are built there, once.
+#if false
     [Parameter] public ProfileData? profileData { get; set; }
 
     [CascadingParameter] private List<RegionalVocab>? regionalVocab { get; set; }
@@ -71,6 +66,7 @@ public partial class JobsPartsPage
 
     [Parameter]
     public Stock? selectedCont { get; set; }
+#endif
 
 
     public class State
@@ -100,6 +96,7 @@ public partial class JobsPartsPage
         public string Name { get; set; } = null!;
     }
 
+#if false
     /// <summary>
     /// This holds QuickStockSelection as both the item type and the value type, so the selected
     /// values are the items themselves.
@@ -116,4 +113,5 @@ public partial class JobsPartsPage
     UnitsDDDialog<UnitOfMeasure> unitsDDDialog = null!;
 
     private SfSpinner SpinnerObj = null!;
+#endif
 }

@@ -10,8 +10,8 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using mibetix.shared.Models;
 using Syncfusion.Blazor.Grids;
+using Action = System.Action;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Notifications;
@@ -23,7 +23,6 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
-using mibetix.Global.Enum;
 using mibetix.Administration;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages

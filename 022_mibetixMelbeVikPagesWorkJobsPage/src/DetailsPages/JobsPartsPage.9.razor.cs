@@ -3,34 +3,19 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Grids;
-using mibetix.Administration.Messages;
 using mibetix.Global;
-using mibetix.Global.Services;
 using mibetix.shared;
-using mibetix.shared.Interface;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsWork;
-using mibetix.UIComponents.Components.Crud;
-using mibetix.MelbeVik.Pages.Work.BulkActionForm;
-using mibetix.MelbeVik.Pages.Work.JobsPages.ModelAdjustment;
-using mibetix.MelbeVik.Pages.Work.JobsPages.QuickPages;
-using mibetix.MelbeVik.Pages.Work.JobsPages.QuotePages.SinglePages;
-using static mibetix.shared.BusinessConstants;
-using static mibetix.shared.ModelsEx.Common;
-using static mibetix.shared.ModelsWork.BulkActions;
 using SfButton = Syncfusion.Blazor.Buttons.SfButton;
-using TabSelectEventArgs = Syncfusion.Blazor.Navigations.TabSelectEventArgs;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.SpecificDialogs;
 using Syncfusion.Blazor.Navigations;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.Logging.Abstractions;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 {
-    [Route("/Work/JobsPages/JobsPartsPage")]
     public partial class JobsPartsPage : ComponentBase, IDisposable, IAsyncDisposable
     {
         [Parameter]
@@ -55,7 +40,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         [Parameter] public EventCallback<object> JobDataChanged { get; set; }
         public async Task NotifyJobDataChanged()
         {
-            await JobDataChanged.InvokeAsync(pageData);
+            await JobDataChanged.InvokeAsync(PageData);
         }
         /// <summary>
         /// Takes no argument; only the parent's handler determines what it does.

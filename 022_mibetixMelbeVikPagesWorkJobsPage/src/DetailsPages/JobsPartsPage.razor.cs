@@ -248,7 +248,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     foreach (var getOrg in quoteitemdelItems)
                     {
                         string orderNo = getOrg.ItemIndex.ToString();
-                        string code = getOrg.Stock == null ? "" : getOrg.Stock.StockCode;
+                        string code = getOrg.Stock == null ? "" : getOrg.Stock.YourID;
                         // A line's own Description takes priority over the stock name; a line with
                         // neither gets an empty cell.
                         string desc = "";

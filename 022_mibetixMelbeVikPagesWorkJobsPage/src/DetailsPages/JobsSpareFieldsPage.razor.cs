@@ -5,7 +5,6 @@ using Syncfusion.Blazor.DropDowns;
 using mibetix.shared;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Popups;
-using mibetix.UIComponents.Components.CalendarControls.Scheduler;
 using Microsoft.AspNetCore.Components.Authorization;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
@@ -24,7 +23,6 @@ using Syncfusion.Blazor.Notifications;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.Win32;
 using MatBlazor;
-using mibetix.MelbeVik.Pages.Work.ActivityPages.ActivityInformationPages;
 using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Net.Http.Json;
@@ -39,14 +37,12 @@ using System.Net.Http.Json;
 using Microsoft.JSInterop;
 using System.ComponentModel.DataAnnotations;
 using Syncfusion.Blazor.Data;
-using static mibetix.shared.Const;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Notifications;
 using Blazored.LocalStorage;
 using mibetix.UIComponents.Components.GenericControls.RenameField;
 using Syncfusion.Blazor.Buttons;
 using mibetix.Global;
-using mibetix.shared.Migrations;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 {

@@ -23,6 +23,13 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParAuth.ComplexTypes;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
+// The job's timesheet tab is the users' timesheet list (021) narrowed to one job: it shares that list's lookup rows and
+// delete dialog.
+using SupplierL = mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.SupplierL;
+using AssetL = mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.AssetL;
+using CustomerL = mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.CustomerL;
+using UserL2 = mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.UserL;
+using JobsTimesheetsDeletePage = mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.TimesheetsDelete;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 
@@ -1533,7 +1540,7 @@ $"/GetAllCompanyDetails", JsonOptions);
                             await _httpClient.PutAsJsonAsync<UpdateTimesheetsandJobData>(
                                 $"/UpdateTimesheetsandJob", args24, JsonOptions);
 
-                            bool p = await postResult.Content.ReadFromJsonAsync<bool>(JsonOptions);
+                            bool saved = await postResult.Content.ReadFromJsonAsync<bool>(JsonOptions);
 
 
 
@@ -1693,7 +1700,7 @@ $"/GetAllCompanyDetails", JsonOptions);
                             await _httpClient.PostAsJsonAsync<UpdateTimesheetsandJobData>(
                                 $"/AddTimesheetsandUpdateJob", args24, JsonOptions);
 
-                            bool p = await postResult.Content.ReadFromJsonAsync<bool>(JsonOptions);
+                            bool saved = await postResult.Content.ReadFromJsonAsync<bool>(JsonOptions);
 
 
 

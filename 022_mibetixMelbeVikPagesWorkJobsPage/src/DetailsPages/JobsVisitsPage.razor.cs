@@ -312,7 +312,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             foreach (mibetix.shared.ModelsEx.MiniUser mu in result)
             {
                 ul = new UserL();
-                ul.ID = mu.UserID;
+                ul.ID = mu.UserID.GetValueOrDefault();
                 ul.Text = mu.Fullname;
                 _users.Add(ul);
             }

@@ -8,17 +8,11 @@ using mibetix.Global;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Grids;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Extra.ReadOnlys;
 using MatBlazor;
-using mibetix.UIComponents.Dialogs;
 using Syncfusion.Blazor.Navigations;
-using static mibetix.UIComponents.Work.WorkTimeSheetGrid;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Calendars;
-using mibetix.shared.ModelsAdmin;
-using mibetix.UIComponents.Work;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsBase;
 using Syncfusion.Blazor.Kanban;
 using Microsoft.AspNetCore.Components.Forms;
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages

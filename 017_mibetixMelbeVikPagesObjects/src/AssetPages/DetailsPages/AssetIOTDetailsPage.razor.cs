@@ -27,7 +27,6 @@ using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
 using System.Runtime;
 using System.Net.Http.Json;
-using mibetix.shared.ModelsAuth;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 {

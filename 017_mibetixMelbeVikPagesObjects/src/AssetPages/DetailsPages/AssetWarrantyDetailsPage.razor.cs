@@ -24,6 +24,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
     using mibetix.shared.ModelsEx;
     using mibetix.UIComponents.Components.GenericControls.Dialogs;
     using mibetix.UIComponents.Components.GenericControls.TextBox;
+    using RenameField = mibetix.shared.ModelsCore.RenameField;
 
     [Route("/Objects/AssetPages/AssetWarrantyDetailsPage")]
     public partial class AssetWarrantyDetailsPage : ComponentBase, IDisposable, IAsyncDisposable

@@ -20,15 +20,14 @@ using mibetix.shared.ModelsEx;
 using System.Net.Http.Json;
 using System.Text.Json;
 using mibetix.MelbeVik.TimeSheetCard;
-using mibetix.shared.ModelsSignalR;
 using Microsoft.AspNetCore.Http;
 using mibetix.shared.ModelsAuthCore;
 using System.Net.Http;
 using Blazored.LocalStorage;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.INavBar;
 using System.Text.Json.Serialization;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 {

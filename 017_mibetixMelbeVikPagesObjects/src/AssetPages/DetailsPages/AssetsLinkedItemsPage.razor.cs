@@ -20,8 +20,8 @@ using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http.Json;
-using mibetix.shared.EnumStore;
 using Microsoft.AspNetCore.Components.Web;
+using FilterType = Syncfusion.Blazor.Grids.FilterType;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 {

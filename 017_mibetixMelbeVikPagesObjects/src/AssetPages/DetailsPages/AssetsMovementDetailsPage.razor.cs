@@ -18,7 +18,6 @@ using mibetix.shared.ModelsEx;
  using Convert = System.Convert;
 using Blazored.LocalStorage;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.UIComponents.Components.Util;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.Spinner;
 using System.Net.Http;

@@ -15,14 +15,11 @@ using System.Collections.ObjectModel;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using mibetix.Administration.Service.ObjectLookup;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Shared;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Pages.CRM.DetailsPages;
 using RenameFieldGen = mibetix.UIComponents.Components.GenericControls.RenameField.RenameFieldGen;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages

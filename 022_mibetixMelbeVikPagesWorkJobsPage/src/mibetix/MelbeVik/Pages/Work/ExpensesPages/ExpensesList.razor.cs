@@ -1251,7 +1251,7 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
 
             // noPages feeds the page list, the "x of y" label and MoveLast, which jumps to this
             // value.
-            noPages = Math.Round(increment, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(increment, 0, System.MidpointRounding.ToPositiveInfinity);
 
             for (int i = 1; i <= noPages; i++)
             {
@@ -1293,7 +1293,7 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
             // becomes 3.
             decimal increment = totalCount / maxResults;
 
-            noPages = Math.Round(increment, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(increment, 0, System.MidpointRounding.ToPositiveInfinity);
 
             for (int i = 1; i <= noPages; i++)
             {

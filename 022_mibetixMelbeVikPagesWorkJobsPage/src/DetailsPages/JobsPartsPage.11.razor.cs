@@ -1,0 +1,69 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsAuthCore;
+
+namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
+
+// The links of the parts list's row template (JobsPartsPage.8): the page and the row it draws, and the row's fragments,
+// which are the page's row buttons (JobsPartsPage.10, whose sequence numbers follow the template's) and its handlers.
+public partial class JobsPartsPage
+{
+    private sealed partial class QuickStockItemTemplate
+    {
+        public JobsPartsPage hja;
+        public QuickStockSelection quoteitemdata;
+
+        /// <summary>A changed markup recomputes the row's price from its original price.</summary>
+        private void OnDiscountChange() => hja.discasmin(quoteitemdata);
+        private void OnMobileDiscountChange() => hja.discasmin(quoteitemdata);
+    }
+
+    private sealed partial class QuickStockItemFragments
+    {
+        /// <summary>
+        /// The row's name and description, under the page's renameFields and regionalVocab cascades.
+        /// </summary>
+        public void EntityFields(RenderTreeBuilder b)
+        {
+            b.OpenComponent<CascadingValue<List<RenameField>>>(211);
+            b.AddComponentParameter(212, "Value", template.hja.renameFields);
+            b.AddComponentParameter(213, "Name", "renameFields");
+            b.AddComponentParameter(214, "ChildContent", (RenderFragment)(r =>
+            {
+                r.OpenComponent<CascadingValue<List<RegionalVocab>>>(215);
+                r.AddComponentParameter(216, "Value", template.hja.regionalVocab);
+                r.AddComponentParameter(217, "Name", "regionalVocab");
+                r.AddComponentParameter(218, "ChildContent", (RenderFragment)(v =>
+                {
+                    v.OpenElement(219, "div");
+                    v.AddAttribute(220, "class", "col");
+                    v.AddContent(221, currentData.StockName);
+                    v.CloseElement();
+                    v.OpenElement(222, "div");
+                    v.AddAttribute(223, "class", "col");
+                    v.AddContent(224, currentData.Description);
+                    v.CloseElement();
+                }));
+                r.CloseComponent();
+            }));
+            b.CloseComponent();
+        }
+
+        public void EditActions(RenderTreeBuilder b) => template.hja.InfoButton(currentData)(b);
+        public void RowActions(RenderTreeBuilder b) => template.hja.EditButton(currentData)(b);
+        public void MoreActions(RenderTreeBuilder b) => template.hja.DeleteButton(currentData)(b);
+        public void BundleActions(RenderTreeBuilder b) => template.hja.GuardedDeleteButton(currentData)(b);
+        public void TraceActions(RenderTreeBuilder b) => template.hja.GuardedDeleteButtonSecondary(currentData)(b);
+
+        /// <summary>Pressing the row's picture shows it larger.</summary>
+        public void OnImageMouseDown() => template.hja.largerImage(currentData);
+
+        /// <summary>A typed price recomputes the row from it.</summary>
+        public void OnPriceChange() => template.hja.onPriceKey(currentData);
+        public void OnMobilePriceChange() => template.hja.onPriceKey(currentData);
+    }
+
+    /// <summary>One row of the parts list, drawn by the row template.</summary>
+    private RenderFragment PartRow(QuickStockSelection row) => new QuickStockItemTemplate { hja = this, quoteitemdata = row }.RenderItem;
+}
