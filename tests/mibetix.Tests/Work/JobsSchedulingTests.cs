@@ -1,0 +1,29 @@
+using System;
+using mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
+using Syncfusion.Blazor.Inputs;
+using Xunit;
+
+namespace mibetix.Tests.Work
+{
+    /// <summary>The visit scheduling pieces: the gaps scheduler's duration slider and the visit editor's gap times.</summary>
+    public class JobsSchedulingTests
+    {
+        [Fact]
+        public void JobsGapsScheduler_takes_the_wanted_duration_in_minutes_from_its_slider()
+        {
+            var page = new JobsGapsScheduler { SliderValues = 90 };
+            page.changeDuration(new SliderChangeEventArgs<int> { Value = 90 });
+            Assert.Equal(TimeSpan.FromMinutes(90), page.SelectedDuration);
+            Assert.Equal((0d, 1440d), (page.MinValue(), page.MaxValue()));
+        }
+
+        [Fact]
+        public void JobsVisitsEditPage_puts_a_gaps_start_one_duration_before_its_end()
+        {
+            var page = new JobsVisitsEditPage { SelectedDurationDisplay = new TimeSpan(1, 30, 0) };
+            var gap = new gapp { GapEndTime = new TimeSpan(12, 0, 0) };
+            page.changeDuration2(gap, new SliderTickRenderedEventArgs());
+            Assert.Equal(new TimeSpan(10, 30, 0), gap.GapStartTime);
+        }
+    }
+}
