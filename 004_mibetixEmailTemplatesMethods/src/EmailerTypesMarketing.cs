@@ -19,10 +19,12 @@ namespace mibetix.EmailTemplatesMethods
     }
 
     /// <summary>
-    /// Holds a single desktop variant; its value is 0.
+    /// The desktop app emails: desktop1 (0) is the full login email; DesktopAppQRSpecific is the short "Try the
+    /// Desktop App" link the estimates list sends, which DesktopApp renders without the greeting and login rows.
     /// </summary>
     public enum DektopTypesMark
     {
-        desktop1
+        desktop1,
+        DesktopAppQRSpecific
     }
 }

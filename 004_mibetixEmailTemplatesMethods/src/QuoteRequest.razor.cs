@@ -301,5 +301,8 @@ public class SignupData
     [Required(ErrorMessage = "Select an option above")]
     public string Industry { get; set; }
     public long? estID { get; set; }
+    // The trade groups and lead flag of a requester invited to sign up (part 020's quote requests).
+    public System.Collections.Generic.List<int> catGroupsID { get; set; }
+    public bool? isLead { get; set; }
 
 }

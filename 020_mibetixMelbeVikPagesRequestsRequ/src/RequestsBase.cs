@@ -1,12 +1,9 @@
-using mibetix.UIComponents.Misc;
 using Microsoft.AspNetCore.Components.Authorization;
 using Syncfusion.Blazor.Notifications;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.Custom;
 using System.ComponentModel.DataAnnotations;
 using Excubo.Generators.Grouping;
 using System.Net.Http.Json;
-using Header_Company_Declaration;
 using static System.Net.WebRequestMethods;
 using Microsoft.AspNetCore.Components;
 using System.Drawing;
@@ -18,10 +15,7 @@ using mibetix.shared.ModelsEx.MiniEntities;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Spinner;
 using mibetix.shared.ModelsAuthCore;
-using ChipInfo;
-using mibetix.shared.ModelsEx.MiniModifiersModel;
 using Microsoft.Extensions.Configuration;
-using mibetix.shared.Entities;
 
 namespace mibetix.MelbeVik.Pages.Requests.RequestsPages
 {

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Popups;
+using Syncfusion.Blazor.Spinner;
 
 namespace mibetix.MelbeVik.Pages.Objects.AssetPages
 {
@@ -12,6 +13,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
     public partial class AssetsDetails : ComponentBase
     {
         private SfDialog DialogObj;
+        private SfSpinner SpinnerObj;
 
         [Parameter] public Action<bool, Guid?> callClones { get; set; }
         [Parameter] public Action<bool, Guid?> callDeletes { get; set; }
@@ -31,6 +33,8 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
             CanRenderDetails = true;
             StateHasChanged();
             await DialogObj.ShowAsync();
+            if (SpinnerObj != null)
+                await SpinnerObj.ShowAsync();
         }
 
         /// <summary>Closes the dialog from the list (after a delete or a clone).</summary>
@@ -55,6 +59,16 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         public void callDelete(bool args, Guid? assetID)
         {
             callDeletes?.Invoke(args, assetID);
+        }
+
+        /// <summary>
+        /// The details tab reports (true) that it has started loading the asset under its own loading view, so the
+        /// spinner shown while the dialog opened is taken down.
+        /// </summary>
+        public async void triggerSpinner(bool args)
+        {
+            if (args && SpinnerObj != null)
+                await SpinnerObj.HideAsync();
         }
 
         public void CascFieldUpdate(bool args)

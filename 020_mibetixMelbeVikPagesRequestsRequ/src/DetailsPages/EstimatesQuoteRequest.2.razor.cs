@@ -4,32 +4,24 @@ using Microsoft.JSInterop;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using Syncfusion.Blazor.RichTextEditor;
-using MibeTix.Shared.Models;
 using mibetix.Global;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.MatBlazor;
-using Light = mibetix.UIComponents.MatBlazor.Light;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.AspNetCore.Components;
 using mibetix.shared.ModelsAuthCore;
-using Message = mibetix.shared.ModelsEx.Message;
 using static mibetix.shared.ModelsEx.HttpService;
 using System.Threading.Tasks;
-using static mibetix.shared.Shared.JSInterops;
-using mibetix.shared.ModelsAuth;
 using mibetix.shared.Helpers;
 using System.Reflection.Metadata.Ecma335;
 using Microsoft.AspNetCore.Components.Web;
 
-using EmailTemplatesMethodsLib;
 using Recurly.Resources;
 using Recurly;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using System.Linq;
-using mibetix.MelbeVik.Pages.Admin.Estimates.Pages;
 using System.Net.Http.Json;
 
 namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages;
@@ -655,5 +647,143 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable
         _ = sitecontCreateDialog.openDialog(null);
 
         StateHasChanged();
+    }
+
+    // The supplier (layout panel 4), contact (5) and site (3) details dialogs this page opens are laid out by
+    // the company's layouts for those panels; the customer search field loads its own options.
+    public async Task setDropDowns(JobRequests d)
+    {
+        var options = new System.Text.Json.JsonSerializerOptions
+        {
+            PropertyNameCaseInsensitive = false,
+            ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+            MaxDepth = 128
+        };
+        await httpService.setToken();
+        currentCustomerCompanyLayoutInfo = await _httpClient.GetFromJsonAsync<List<Companies_LayoutInfo>>("/GetLayouts?panelID=4", options);
+        currentContactCompanyLayoutInfo = await _httpClient.GetFromJsonAsync<List<Companies_LayoutInfo>>("/GetLayouts?panelID=5", options);
+        currentSiteCompanyLayoutInfo = await _httpClient.GetFromJsonAsync<List<Companies_LayoutInfo>>("/GetLayouts?panelID=3", options);
+    }
+
+    /// <summary>
+    /// Looks up the request's address with the geocoder in the company's country (AU, CA, GB, else US); null when
+    /// the lookup fails.
+    /// </summary>
+    protected async Task<Tuple<float?, float?>> GetCustGeocode()
+    {
+        try
+        {
+            if (countryID == 0)
+            {
+                await httpService.setToken();
+                var options = new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
+                var result = await _httpClient.GetFromJsonAsync<Countries>("/GetCompanyCountry", options);
+                countryID = result.CountryID;
+            }
+            var countryToSearch = countryID == 4 ? "GB" : countryID == 1 ? "AU" : countryID == 2 ? "CA" : "US";
+            var gv = new mibetix.Global.GlobalVariable();
+            return await gmm.GetGeocodefromAddress(gv.bingKey, countryToSearch, PageData.Address1, PageData.ZipCode);
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+    }
+
+    // Send Request: the form passed validation, so the request is saved and sent to the invited suppliers.
+    async void HandleValidSubmit()
+    {
+        await saveSubmit();
+    }
+
+    async void HandleInValidSubmit()
+    {
+        await ToastObjE.ShowAsync();
+    }
+
+    /// <summary>
+    /// Tells the form's validation that field fieldN of PageData changed, so its messages are checked again.
+    /// </summary>
+    public void setMessageStore(EditContext args, string fieldN)
+    {
+        if (fieldN != null)
+        {
+            FieldIdentifier Irow = new FieldIdentifier(PageData, fieldN);
+            if (Irow.FieldName != null && Irow.Model != null)
+            {
+                args.NotifyFieldChanged(Irow);
+                args.NotifyValidationStateChanged();
+            }
+        }
+    }
+
+    // The subject box is bound to PageData.Details; each change is kept there.
+    public void UserRefChanged(string args)
+    {
+        PageData.Details = args;
+    }
+
+    public async void diagClosedAlert(bool args)
+    {
+        StateHasChanged();
+    }
+
+    public async void detailsDialogClosed(int refresh, bool b)
+    {
+        canRenderContactsDetails = false;
+        await InvokeAsync(StateHasChanged);
+    }
+
+    public async void detailsDialogClosedcust(int refresh)
+    {
+        canRenderCustomerDetails = false;
+        await InvokeAsync(StateHasChanged);
+    }
+
+    public async void contactClosed(bool args)
+    {
+        canRenderContactsCustCreateDetails = false;
+        await InvokeAsync(StateHasChanged);
+    }
+
+    public async void custClosed(bool args)
+    {
+        canRenderCustCreateDetails = false;
+        await InvokeAsync(StateHasChanged);
+    }
+
+    private async void createCalled(int args)
+    {
+        // As for contacts: only an argument of 0 opens the create dialog.
+        if (args == 0)
+        {
+            openCreateCust();
+        }
+    }
+
+    /// <summary>
+    /// Opens the chosen contractor's details over the request, for users who may edit suppliers.
+    /// </summary>
+    protected async void EditCustomerClicked(int customerID)
+    {
+        if (!isOpening)
+        {
+            isOpening = true;
+            if (permMethods.Permission.EditSuppliers)
+            {
+                canRenderCustomerDetails = true;
+                await InvokeAsync(StateHasChanged);
+                if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
+                {
+                    await Task.Delay(1000);
+                }
+                await CustomersDetailsDialog.openDialog(customerID, PageData.Customer != null ? PageData.Customer.CustomerName : "");
+            }
+            else
+            {
+                AlertDialogs.openDialog("No Permission", "You do not have permission to edit a supplier.");
+            }
+            isOpening = false;
+        }
     }
 }

@@ -13,12 +13,7 @@ using mibetix.shared.ModelsCore;
 using mibetix.MelbeVik.Pages.Purchasing.SupplierPages;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GrdSettingsEx;
-using mibetix.UIComponents.Components.JobRequestCreate;
-using mibetix.UIComponents.Components.JobRequestFinance;
-using mibetix.UIComponents.Shared;
 using mibetix.MelbeVik.Pages.Admin.Emailers;
-using mibetix.MelbeVik.Pages.Admin.EmailTemp;
 #pragma warning disable CS8602 // Dereference of a possibly null reference.
 #pragma warning disable CS8600
 #pragma warning disable CS8604

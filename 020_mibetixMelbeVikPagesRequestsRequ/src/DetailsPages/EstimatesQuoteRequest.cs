@@ -10,12 +10,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Notifications;
@@ -139,7 +137,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable, IAsyncDi
                         .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                         .Set(c => c.domains, glob.Domain)
                         .Set(c => c.isProd, isProd1)
-                        .Set(c => c.emailType, EmailerTypesReg.JoinOurNetwork)
+                        .Set(c => c.emailType, EmailerTypesReg.SubSignup)
                         .Render();
 
 
@@ -190,7 +188,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable, IAsyncDi
                         .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                         .Set(c => c.domains, glob.Domain)
                         .Set(c => c.isProd, isProd1)
-                        .Set(c => c.emailType, EmailerTypesQR.RequestAQuote)
+                        .Set(c => c.emailType, EmailerTypesQR.NewRequest)
                         .Render();
 
 
@@ -245,7 +243,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable, IAsyncDi
                     .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                     .Set(c => c.domains, glob.Domain)
                     .Set(c => c.isProd, isProd1)
-                    .Set(c => c.emailType, EmailerTypesQR.QuoteUpdate)
+                    .Set(c => c.emailType, EmailerTypesQR.UpdateRequest)
                     .Render();
 
 

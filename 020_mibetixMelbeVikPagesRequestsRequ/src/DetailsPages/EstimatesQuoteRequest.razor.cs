@@ -19,8 +19,6 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsEx;
 using mibetix.MelbeVik.Pages.Admin.Emailers;
-using PermissionsRole = mibetix.shared.ModelsCore.PermissionsRole;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
 using mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages;
 using Syncfusion.Blazor;
 using mibetix.Global;
@@ -28,8 +26,6 @@ using mibetix.MelbeVik.Pages.CRM.SitePages;
 using mibetix.MelbeVik.Pages.Purchasing.SupplierPages;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using mibetix.TakeOffs;
-using Syncfusion.Blazor.DropDowns.Internal;
-using static mibetix.MelbeVik.Pages.Admin.Emailers.EmailsData;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.shared.ModelsEx.Bing;
 using Microsoft.JSInterop;
@@ -37,12 +33,9 @@ using System.Threading;
 using Syncfusion.Blazor.Inputs;
 using System.Xml.Linq;
 using Microsoft.Extensions.Primitives;
-using mibetix.MelbeVik.Pages.Requests.Emailers;
-using mibetix.MelbeVik.Pages.Purchasing.PurchasingPages.DetailsPages;
-using mibetix.shared.ModelsAuthCore.dataextend;
-using IDataAccessLayer = mibetix.shared.IDataAccessLayer;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 
+using BingGeocode = mibetix.shared.ModelsEx.BingGeocode;
 namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 {
     [Route("/Requests/RequestsPages/EstimatesQuoteRequest")]
@@ -85,6 +78,8 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
         private int?[] selectFCVals = new int?[2];
         public SfTab QRtab;
         private SfListBox<string[], QuickEstimateItemSelection> EstPartsListbox;
+        // The list of the request's existing order items (those with an OrderItemID), from which deleteItem removes them.
+        private SfListBox<string[], QuickEstimateItemSelection> EstPartsListboxEx;
         private SfListBox<string[], JobRequest_Parts> EstJRPartsListbox;
         private SfDialog DialogObj;
         private EditForm mainForm;

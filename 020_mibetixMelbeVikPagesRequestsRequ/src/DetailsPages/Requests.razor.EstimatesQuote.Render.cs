@@ -1183,7 +1183,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                             __builder7.AddComponentParameter(588, "Content", "Remove");
                                             // Each Remove button captures its own rec and passes
                                             // QRIdentifiter along with the record itself.
-                                            __builder7.AddComponentParameter(589, "OnClick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => removeInvit(rec.QRIdentifiter, rec)));
+                                            __builder7.AddComponentParameter(589, "OnClick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => removeInvit((Guid)rec.QRIdentifiter, rec)));
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(590, " <br>");
                                         }

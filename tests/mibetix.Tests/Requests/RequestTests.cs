@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Blazored.LocalStorage;
+using Bunit;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.Tests.CRM;
+using Xunit;
+
+namespace mibetix.Tests.Requests
+{
+    /// <summary>
+    /// The quote request jobs of part 020, with the back end played by the test's own routes.
+    /// </summary>
+    public class RequestTests : BunitContext
+    {
+        private readonly CrmFakeApi Api = new CrmFakeApi();
+
+        public RequestTests()
+        {
+            JSInterop.Mode = JSRuntimeMode.Loose;
+            Services.AddSingleton(new HttpClient(Api) { BaseAddress = new Uri("http://127.0.0.1/") });
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+            Services.AddScoped<PermissionsMethodsClient>();
+        }
+
+        [Fact]
+        public void EstimatesRequestView_shows_who_sent_the_request()
+        {
+            Api.On("/GetCustomerByIdMini", new MiniCustomer { CustomerID = 9, CustomerName = "Acme Plumbing", CustomerNameFull = "Acme Plumbing", Phone = "0400 111 222" });
+            var cut = Render<EstimatesRequestView>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => { })));
+            var rec = new JobRequests_Rec { CustomerID = 9, EmailTo = "quotes@acme.test" };
+            cut.InvokeAsync(() => cut.Instance.openDialog(rec, new Orders()));
+            cut.WaitForAssertion(() => Assert.Contains("Acme Plumbing", cut.Markup));
+            Assert.Contains("quotes@acme.test", cut.Markup);
+            Assert.Equal("/GetCustomerByIdMini?id=9", Api.Calls("/GetCustomerByIdMini").Single().PathAndQuery);
+        }
+
+        [Fact]
+        public void EstimatesRequestRec_lists_the_invitations_of_the_estimate_items()
+        {
+            var request = new JobRequests { RequestID = 12, Details = "Plumbing Request" };
+            Api.On("/GetJobRequestRecinReq", new List<JobRequests_Rec>
+            {
+                new JobRequests_Rec { RecID = 31, RequestID = 12, Request = request, EmailTo = "quotes@acme.test", FullName = "Acme Plumbing" },
+            });
+            var cut = Render<EstimatesRequestRec>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => { })));
+            var items = new List<QuickEstimateItemSelection> { new QuickEstimateItemSelection { OrderItemID = 5 } };
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Orders(), null, items));
+            cut.WaitForAssertion(() => Assert.Contains("Subject: Plumbing Request", cut.Markup));
+            Assert.Contains("quotes@acme.test", cut.Markup);
+            Assert.Contains("Unopened", cut.Markup);
+            Assert.Contains("\"OrderItemID\":5", Api.Calls("/GetJobRequestRecinReq").Single().Body);
+        }
+    }
+}
