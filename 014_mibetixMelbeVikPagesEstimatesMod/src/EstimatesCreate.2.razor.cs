@@ -9,10 +9,9 @@ using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using mibetix.shared.Helpers;
-using mibetix.shared.Models.CRM;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.AIDataObjects;
+using static mibetix.shared.ModelsCore.AIDataObjects;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.Bing;
 using mibetix.shared.ModelsEx.BingGeocode;
@@ -20,8 +19,6 @@ using mibetix.shared.Services;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.MelbeVik.Pages.Admin;
 using mibetix.MelbeVik.Pages.CRM;
-using mibetix.MelbeVik.Pages.CRM.CRMPages;
-using mibetix.MelbeVik.Services;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 {

@@ -13,30 +13,20 @@ using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Spinner;
 using System.Text.Json;
-using mibetix.Global.CountryCodes;
-using mibetix.Global.SpinnerOverlay;
-using mibetix.shared.EmailTemplates;
 using mibetix.shared.ModelsCore;
-using mibetix.MelbeVik.Pages.CRM.ContactCustomerPages;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.RichTextEditor;
 using System.Threading;
 using Syncfusion.Blazor.Grids;
-using mibetix.MelbeVik.Pages.Work.WorkFlowPages;
-using mibetix.Global.CompanySettings.Models.ConstructionTrades;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.MelbeVik.Pages.Requests;
-using mibetix.MelbeVik.Pages.Purchasing.PurchaseOrderPages;
 using mibetix.shared.Services;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.Bing;
 using mibetix.shared.ModelsEx.BingGeocode;
 using NS = mibetix.shared.ModelsEx;
-using mibetix.ModelsCore;
 using Syncfusion.Blazor.ProgressBar;
 using static System.Net.WebRequestMethods;
-using mibetix.Global.CompanySettings.Models.GeographyEntities;
-using mibetix.MelbeVik.Pages.Work.WorkPages;
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 {
     public partial class EstimatesCreate

@@ -19,23 +19,14 @@ using mibetix.Administration;
 using mibetix.DocDesigner;
 using mibetix.EmailTemplatesMethods;
 using mibetix.Global;
-using mibetix.InventoryEx;
-using mibetix.shared.ModelsAI;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.ModelsCore.AIDataObjects;
+using static mibetix.shared.ModelsCore.AIDataObjects;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.Bing;
-using mibetix.shared.ModelsEx.CatalogComp;
 using mibetix.TakeOffs;
 using mibetix.UIComponents.Components;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.EstimatesModals;
-using mibetix.MelbeVik.Pages.Requests.TimeAndExpenses;
 using mibetix.MelbeVik.Pages.Work;
-using mibetix.Utility;
 using Syncfusion.Blazor.Charts;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.MVCInterfaces;
-using static mibetix.Utility.StaticGlobal;
-using mibetix.Utility.Enums;
 using System.Threading;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages

@@ -5,7 +5,6 @@ using MatBlazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using Microsoft.AspNetCore.Components.WebAssembly.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor;
@@ -19,15 +18,11 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using mibetix.shared;
-using mibetix.shared.Interfaces;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.ModelsIn;
-using mibetix.shared.Services.HttpServices;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using static System.String;
-using static mibetix.shared.ModelsEx.trialDetails;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages;
 

@@ -36,14 +36,10 @@ using System.Web;
 using System.Collections.ObjectModel;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.DataService;
 using mibetix.Global;
-using mibetix.MelbeVik.Pages.Shared.SharedAEs;
 using mibetix.MelbeVik.Pages.CRM;
-using mibetix.MelbeVik.Pages.Work.WorkPages;
-using mibetix.MelbeVik.Pages.EstimatesMods.CommAEs;
-using mibetix.MelbeVik.Pages.EstimatesMods.CommBEs;
 using mibetix.shared.ModelsCore;
+using ChangedEventArgs = Syncfusion.Blazor.Inputs.ChangedEventArgs;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 {

@@ -20,7 +20,6 @@ using System.Linq;
 using System;
 using System.Net.Http.Json;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.MelbeVik.Pages.CRM.LeadsPages;
 
 using MatBlazor;
 using Blazored.LocalStorage;
@@ -347,7 +346,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             decimal totnopages = totalCount / maxResults;
             // The page count is rounded up so a partial last page still gets a page number.
             // Example: 2.25 becomes 3. MoveLast uses this value to jump to the final page.
-            noPages = Math.Round(totnopages, 0, MidpointRounding.ToPositiveInfinity);
+            noPages = Math.Round(totnopages, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // The list of page numbers is rebuilt on every search; pages is reset to an empty list
             // at the top of SearchCurrent. When noPages is 0 the list stays empty.
@@ -382,6 +381,17 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             NavigationManager UriHelper = uriHelper;
 
             UriHelper.NavigateTo(url ?? "", false, false);
+        }
+
+        /// <summary>
+        /// The grid's Created event: the grid shows its spinner until the first data arrives.
+        /// </summary>
+        private async void Created()
+        {
+            if (mainDataGrid != null)
+            {
+                await mainDataGrid.ShowSpinnerAsync();
+            }
         }
 
         /// <summary>

@@ -28,7 +28,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Shared;
 using static mibetix.UIComponents.Components.GenericControls.TextBox.CubeLoader;
 using SfButtons = Syncfusion.Blazor.Buttons;
 using SfCal = Syncfusion.Blazor.Calendars;
@@ -37,6 +36,7 @@ using SfGrids = Syncfusion.Blazor.Grids;
 using SfInputs = Syncfusion.Blazor.Inputs;
 using SfNav = Syncfusion.Blazor.Navigations;
 using SfSplit = Syncfusion.Blazor.SplitButtons;
+using Action = System.Action;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 {

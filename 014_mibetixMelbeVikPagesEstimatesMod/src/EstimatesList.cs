@@ -17,7 +17,6 @@ using Syncfusion.Blazor.Spinner;
 using System.Threading;
 using System.Linq;
 using static System.Net.Mime.MediaTypeNames;
-using mibetix.shared.ModelsAdmin;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 {

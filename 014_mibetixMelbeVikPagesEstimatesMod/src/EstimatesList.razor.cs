@@ -56,7 +56,6 @@ using mibetix.MelbeVik.Pages.CRM.Contacts;
 using Syncfusion.Blazor.Charts;
 using mibetix.shared.Helpers;
 using Recurly;
-using Recurly.JsBindings;
 using MatBlazor;
 using mibetix.DocDesigner.DocDesignerPages.DetailsPages;
 using mibetix.Global;
@@ -83,15 +82,6 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         private SfDropDownList<string, Filter> rowFilterDD;
         private SfMultiSelect<int?[], MiniRegion> rowFilterRegions;
         private SfMultiSelect<int?[], QType> rowFilterTypes;
-        /// <summary>
-        /// Item type bound to the type multi-select, holding a display text and an integer ID.
-        /// </summary>
-        public class QType
-        {
-            public string Type { get; set; }
-            public int ID { get; set; }
-
-        }
         private SfDropDownList<int?, HierarchyDefinitions> hierarchyFilterDD;
         public int? HierarchyVal;
 

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Global;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.JSInterop;
 using mibetix.shared.ModelsCore;
@@ -11,7 +10,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System;
 using Syncfusion.Blazor.Spinner;
-using BlazorElectronClone.Global;
 using static System.Net.WebRequestMethods;
 using System.Collections.Specialized;
 using System.Web;
@@ -24,11 +22,9 @@ using Syncfusion.Blazor.Grids;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using static System.Collections.Specialized.BitVector32;
 using Syncfusion.Blazor.Notifications;
-using mibetix.MelbeVik.Shared;
 using mibetix.shared.ModelsAuthCore;
 using Microsoft.AspNetCore.Components.Rendering;
 using System.Text.Json.Serialization;
-using ModelsEx;
 using Syncfusion.Blazor.SplitButtons;
 
 

@@ -8,11 +8,9 @@ using mibetix.shared;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIComponents.Components.CommonUtils;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.MelbeVik.Pages.Admin.Emailers;
 using mibetix.MelbeVik.Pages.Billing.InvoicesPages;
-using mibetix.MelbeVik.Pages.Work.EstimatesPages.DetailsPages;
 using Microsoft.Extensions.DependencyInjection;
 
 using mibetix.DocDesigner.DocDesignerPages.DetailsPages;
@@ -160,7 +158,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             // Email with signature capture is refused only when the trial has expired. Every other
             // subscription state, including an active trial, goes on to the template checks below.
             Companies allCompany = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", js1);
-            if (allCompany.SubscriptionStatus != SubscriptionType.TrialExpired)
+            if (allCompany.SubscriptionStatus != SubscriptionStatus.TrialExpired)
             {
                 if (PageData.Contact != null)
                 {

@@ -8,13 +8,11 @@ using System.Text.Json.Serialization;
 using System;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsCore;
-using mibetix.shared.Global;
 using Microsoft.JSInterop;
 using mibetix.shared.ModelsAuthCore;
 using Syncfusion.Blazor.Notifications;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Authorization;
-using mibetix.shared.ViewModel;
 using System.Collections.Generic;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Popups;
@@ -22,7 +20,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.shared.ModelsEx;
-using mibetix.shared.Json;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 
 public partial class EstimatesDetailsPage: EstimatesBase

@@ -19,12 +19,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
     using mibetix.UIComponents.Components.GenericControls.TextBox;
     using mibetix.MelbeVik.Pages.Admin;
     using mibetix.MelbeVik.Pages.CRM.SitePages;
-    using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.MainPages;
     using mibetix.MelbeVik.Pages.Purchasing;
     using mibetix.Administration;
-    using mibetix.PermissionsMethods;
     using Syncfusion.Blazor.Notifications;
-    using mibetix.UIComponents.Components.GenericControls.Shared;
 
     public partial class EstimatesDetailsPage : EstimatesBase, IAsyncDisposable, IDisposable
     {

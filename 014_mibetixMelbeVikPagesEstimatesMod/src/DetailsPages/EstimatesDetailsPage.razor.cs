@@ -1,5 +1,4 @@
 using Blazored.LocalStorage;
-using Estimatex.Pages.Estimates.EstimatesPages.DetailsPages;
 using FluentValidation;
 using MatBlazor;
 using Microsoft.AspNetCore.Components;
@@ -18,19 +17,11 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
 using mibetix.DocDesigner.DocDesignerPages.DetailsPages;
-using mibetix.DocDesigner.UIComponents;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsEx;
-using mibetix.TakeOffs.EstimatesPages.AddsModalPages;
 using mibetix.UIComponents;
-using mibetix.MelbeVik.Pages.CRM.CustomerPages.AddsModalPages;
-using mibetix.MelbeVik.Pages.Work_Orders.WorkOrdersPages.AddsModalPages;
-using static mibetix.UIComponents.QLwComboMultiSmall;
 using static System.Runtime.InteropServices.JavaScript.JSType;
-using static Syncfusion.Blazor.DropDowns.Internal.DropDownSelection;
 using System.ComponentModel.DataAnnotations;
 using Syncfusion.Blazor.Lists;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using Syncfusion.Blazor.Calendars;
 using System.Drawing;
 using System.Threading.Tasks;
@@ -42,17 +33,10 @@ using System.Linq;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Primitives;
 using Syncfusion.Blazor.Notifications;
-using MatSelectItem = Syncfusion.Blazor.DropDowns.MatSelectItem;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
-using mibetix.UIComponents.SyncfusionPopups;
-using mibetix.MelbeVik.Pages.Billing.Recurly;
 using Recurly;
 using Microsoft.Extensions.Configuration;
-using Segment.Serialization;
-using mibetix.shared.CommonMethods;
-using mibetix.Interfaces;
-using mibetix.TakeOffs.Pages;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {

@@ -24,7 +24,6 @@ using mibetix.shared.ModelsEx.BingGeocode;
 
 using mibetix.shared.Services;
 
-using mibetix.TakeOffs.EstimatesPages.DetailsPages;
 
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
@@ -52,8 +51,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 
 using System.Threading.Tasks;
-using mibetix.MelbeVik.Pages.Work.EstimatesPages.DetailsPages;
-using static mibetix.UIComponents.Global;
 using mibetix.shared.ModelsAuthCore;
 using Microsoft.JSInterop;
 using Microsoft.Extensions.Configuration;
@@ -61,8 +58,6 @@ using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.Navigations;
 using static Microsoft.AspNetCore.Http.StatusCodes;
 using System.ComponentModel.DataAnnotations;
-using QLData = mibetix.shared.ModelsEx.QLData;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.QLPages;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Data;
@@ -771,9 +766,6 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         public bool popCont = false;
         private EstimatesInvoices estimatesInvoices { get; set; }
-        public List<Companies_LayoutInfo> currentSiteCompanyLayoutInfo { get; set; }
-        public List<Companies_LayoutInfo> currentCustomerCompanyLayoutInfo { get; set; }
-        public List<Companies_LayoutInfo> currentContactCompanyLayoutInfo { get; set; }
         private bool avoidSaveOnEnter = false;
         private bool _isEditing { get; set; } = false;
         public bool isLookingUp { get; set; } = false;

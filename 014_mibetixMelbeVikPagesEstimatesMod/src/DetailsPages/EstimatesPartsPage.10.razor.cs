@@ -17,7 +17,6 @@ using Microsoft.AspNetCore.Components.Web.Virtualization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.JSInterop;
 using Blazored.LocalStorage;
-using mibetix.MelbeVik.Pages.CRM.CustomersPages.Details;
 using mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages;
 using mibetix.MelbeVik.Pages.Work.JobsPages;
 using mibetix.shared.ModelsAuthCore;
@@ -30,22 +29,18 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Net.Http.Json;
 using Syncfusion.Blazor.Buttons;
-using Syncfusion.Blazor.DataVizCommon;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
-using Syncfusion.Blazor.Lists.Internal;
 using Syncfusion.Blazor.Maps;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Navigations;
-using Syncfusion.Blazor.Grids.Export;
 using mibetix.EmailTemplatesMethods;
 using mibetix.TakeOffs;
 using Accelist.FluentValidation.Blazor;
-using Syncfusion.Blazor.ProgressBar.Internal;
 using mibetix.MelbeVik.Pages.EstimatesMods;
 
 public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisposable
@@ -536,7 +531,7 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
                     MaxDepth = 128
                 };
 
-                Countries _iCountries = await _httpClient.GetFromJsonAsync<Countries>("/GetCompanyCountry", options2, cancellationToken: cancellationToken);
+                mibetix.shared.ModelsAuthCore.Countries _iCountries = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.Countries>("/GetCompanyCountry", options2, cancellationToken: cancellationToken);
                 countryID = _iCountries.CountryID;
             }
             if (countryID == 4)

@@ -11,6 +11,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using mibetix.shared;
+using ModelsCore = mibetix.shared.ModelsCore;
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
 public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisposable
 {

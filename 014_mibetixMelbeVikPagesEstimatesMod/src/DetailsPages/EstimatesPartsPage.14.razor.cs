@@ -12,21 +12,11 @@ using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.Blazor.Spinner;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.Global.Common;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.MelbeVik.Code;
-using mibetix.MelbeVik.Pages.CRM.Accounts;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
-using mibetix.MelbeVik.Pages.CRM.Groups.Shared.GenericControls;
-using mibetix.MelbeVik.Pages.EmailTemplatesMethods;
-using mibetix.MelbeVik.Pages.Inventory.StockMovement;
-using mibetix.MelbeVik.Pages.Modals;
-using mibetix.MelbeVik.Pages.Work.MyJobs.JobViews;
-using mibetix.MelbeVik.Pages.Work.MyJobStatusCharges.JobViews;
-using mibetix.MelbeVik.Pages.Work.Requisitions.PickListSection;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {

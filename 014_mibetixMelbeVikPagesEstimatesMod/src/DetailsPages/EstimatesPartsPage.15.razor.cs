@@ -15,15 +15,11 @@ using static System.Runtime.InteropServices.JavaScript.JSType;
 using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Calendars;
-using mibetix.shared.ModelsCore.SPCallModels;
-using mibetix.MelbeVik.Pages.Work.EditPages;
 using Microsoft.JSInterop;
 using System;
 using System.Text.Json;
 using System.Runtime.InteropServices.JavaScript;
-using mibetix.shared.Models.SPs;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.shared.Models;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {

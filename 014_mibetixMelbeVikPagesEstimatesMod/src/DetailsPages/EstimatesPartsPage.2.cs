@@ -21,7 +21,6 @@ using mibetix.shared.ModelsEx;
 using mibetix.TakeOffs;
 using mibetix.UIComponents;
 using mibetix.MelbeVik.Pages.Admin;
-using PageData = mibetix.shared.ModelsEx.PageData;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
 

@@ -33,7 +33,6 @@ using Microsoft.AspNetCore.Http.Features;
 using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.shared.ModelsDashboardCore;
 using System.Security.Claims;
 using mibetix.MelbeVik.Pages.Billing.InvoicesPages;
 using System.Threading;

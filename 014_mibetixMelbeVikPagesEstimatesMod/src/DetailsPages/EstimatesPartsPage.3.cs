@@ -168,7 +168,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             }
             if (tracei.WhBinItem.Stock.DimensionMeasure != null)
             {
-                s.UnitofMeasureID = tracei.WhBinItem.Stock.DimensionMeasure;
+                s.UnitofMeasureID = (int?)tracei.WhBinItem.Stock.DimensionMeasure;
             }
             s.Cost = tracei.Cost;
             s.StockID = tracei.WhBinItem.Stock.StockID;

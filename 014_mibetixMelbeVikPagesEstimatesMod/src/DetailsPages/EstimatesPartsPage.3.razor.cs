@@ -19,7 +19,6 @@ using System.Threading.Tasks;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Notifications;
 using mibetix.shared.ModelsEx;
-using static mibetix.shared.ServicesData.QuickEstimateService;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
 using BlazorTemplater;
 using mibetix.EmailTemplatesMethods;
@@ -31,7 +30,6 @@ using mibetix.shared.ModelsAuthCore;
 using mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Syncfusion.Blazor.SplitButtons;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ExtComponents.FloatingComponents;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {
@@ -244,7 +242,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     .Set(c => c.StorageName, glob.StorageName)
                     .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                     .Set(c => c.domains, glob.Domain)
-                    .Set(c => c.emailType, EmailerTypes.Lost)
+                    .Set(c => c.emailType, EmailerTypes.DeclinedClientSub)
                     .Set(c => c.isProd, isProd)
                     .Render();
 
@@ -410,7 +408,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             }
             if (args.Item.Text == "Export")
             {
-                if(company.SubscriptionStatus != Subscriptions.status.Null)
+                if(company.SubscriptionStatus != SubscriptionStatus.Trialling)
                 {
                     await runExport();
                 }

@@ -14,28 +14,10 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Administration;
-using mibetix.MelbeVik.Pages.Billing;
 using mibetix.DocDesigner;
 using mibetix.TakeOffs;
-using mibetix.Administration.Billing;
-using mibetix.UIComponents.Components.AppSpecificControls.AdminPage;
-using mibetix.UIComponents.Components.AppSpecificControls.BillingPage;
-using mibetix.UIComponents.Components.AppSpecificControls.EditingDialog;
-using mibetix.UIComponents.Components.AppSpecificControls.UsersControl;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
-using mibetix.UIComponents.Components.GenericControls.Checker;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
-using mibetix.UIComponents.Components.GenericControls.ErrorPages;
-using mibetix.UIComponents.Components.GenericControls.Gallery;
-using mibetix.UIComponents.Components.GenericControls.Grids;
-using mibetix.UIComponents.Components.GenericControls.MetroTile;
-using mibetix.UIComponents.Components.GenericControls.NumberBox;
-using mibetix.UIComponents.Components.GenericControls.Picker;
-using mibetix.UIComponents.Components.GenericControls.Search;
-using mibetix.UIComponents.Components.GenericControls.Slider;
-using syncImportDialog = mibetix.UIComponents.Components.AppSpecificControls.SyncfusionExpansionComponents.ImportDataDialog;
 using EmailTemplatesMethods = mibetix.EmailTemplatesMethods;
-using WorkClockPage = mibetix.MelbeVik.Pages.Work.WorkClockPage;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Authorization;
 using System.Linq.Expressions;
@@ -55,7 +37,7 @@ public partial class EstimatesPartsPage : ComponentBase,IDisposable, IAsyncDispo
             s.TaxCodeID = stocki.TaxCodesID;
         }
 
-        s.UnitofMeasureID = stocki.DimensionMeasure;
+        s.UnitofMeasureID = (int?)stocki.DimensionMeasure;
         await httpService.setToken();
         partChangeData pcd = await _httpClient.GetFromJsonAsync<partChangeData>("/GetAllCompanyPart",
             new System.Text.Json.JsonSerializerOptions

@@ -13,7 +13,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using mibetix;
-using mibetix.shared.Models;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
@@ -297,7 +296,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                     // Set after processPartChange, so the part's own dimension measure is what the
                     // line ends up with.
-                    s.UnitofMeasureID = stocki.DimensionMeasure;
+                    s.UnitofMeasureID = (int?)stocki.DimensionMeasure;
 
                     if (stocki.DimensionMeasure != null)
                     {

@@ -18,7 +18,6 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
     using System.Runtime.InteropServices.JavaScript;
     using Syncfusion.Blazor.Grids;
     using mibetix.shared.ModelsCore;
-    using mibetix.MelbeVik.Pages.WorkHelper.Quotes;
 
     [Route("/Work/EstimatesPages/EstimatesPartsPage")]
     public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisposable

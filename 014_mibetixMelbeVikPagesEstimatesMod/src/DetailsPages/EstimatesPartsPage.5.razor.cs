@@ -20,9 +20,7 @@ using Syncfusion.Blazor.Notifications;
 using System.Linq.Expressions;
 using System.Net.Http.Json;
 using mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.XlsIO;
-using mibetix.MelbeVik.Pages.Requests.RequestsPages.MasterPages;
 using mibetix.DocDesigner.DocDesignerPages.DetailsPages;
 using Syncfusion.Blazor.Spinner;
 
@@ -381,7 +379,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.QuoteAccepted)
+                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.AcceptedSub)
                    .Set(c => c.isProd, isProd).Render();
 
                     ProcessAlertEmail(glob.Domain + " Quote Request - Accepted", emailCont, emd.EmailTo);
@@ -396,7 +394,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                        .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypesSubSub.QuoteAccepted)
+                        .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypesSubSub.AcceptedSub)
                       .Set(c => c.isProd, isProd).Render();
 
                     ProcessAlertEmail(glob.Domain + " Quote Request - Accepted", emailContsub, emd.EmailToSub);
@@ -427,7 +425,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.QuoteDeclined)
+                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.DeclinedSub)
                    .Set(c => c.isProd, isProd).Render();
 
                     ProcessAlertEmail(glob.Domain + " Quote Request - Declined", emailCont, emd.EmailTo);
@@ -442,7 +440,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                        .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypesSubSub.QuoteDeclined)
+                        .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypesSubSub.DeclinedSub)
                       .Set(c => c.isProd, isProd).Render();
 
                     ProcessAlertEmail(glob.Domain + " Quote Request - Declined", emailContSub, emd.EmailToSub);
@@ -473,7 +471,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.QuoteReopened)
+                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.ReopenedSub)
                      .Set(c => c.isProd, isProd).Render();
 
                     ProcessAlertEmail(glob.Domain + " Quote Request - Reopened", emailCont, emd.EmailTo);
@@ -510,7 +508,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.QuoteCreated)
+                     .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypes.SubmittedSub)
                     .Set(c => c.isProd, isProd)
                     .Set(x => x.quoteResID, reponseID.ToString())
                     .Set(c => c.Total, quoteTotal).Render();
@@ -527,7 +525,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                      .Set(c => c.StorageName, glob.StorageName)
                      .Set(c => c.MainLocalHostDomain, glob.MainLocalHostDomain)
                      .Set(c => c.domains, glob.Domain)
-                        .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypesSubSub.QuoteCreated)
+                        .Set(c => c.emailType, mibetix.EmailTemplatesMethods.EmailerTypesSubSub.SubmittedSub)
                       .Set(c => c.isProd, isProd)
                       .Set(x => x.quoteResID, reponseID.ToString())
                       .Set(c => c.Total, quoteTotal).Render();

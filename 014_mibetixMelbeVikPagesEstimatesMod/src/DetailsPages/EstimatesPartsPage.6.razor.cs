@@ -1,5 +1,3 @@
-using BlazorInputFile;
-using CurrieTechnologies.Razor.SweetAlert2;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Routing;
@@ -14,7 +12,6 @@ using System.Net.Http.Json;
 using System.Net.Mime;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using mibetix.Global;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
@@ -24,7 +21,6 @@ using mibetix.MelbeVik.Pages.Requests;
 using mibetix.DocDesigner.DocDesignerPages.DetailsPages;
 using mibetix.DocDesigner;
 using mibetix.MelbeVik.Pages.CRM;
-using Syncfusion.Blazor.Carousel;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Popups;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
@@ -33,13 +29,10 @@ using static System.Runtime.InteropServices.JavaScript.JSType;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.SplitButtons;
 using mibetix.MelbeVik.Pages.Work;
-using Syncfusion.Blazor.Cards;
-using Syncfusion.Blazor.Popups.Internal;
 using System.Threading.Tasks;
 using Syncfusion.Blazor.ProgressBar;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Lists;
-using Syncfusion.Blazor.DropDowns.Internal;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.RichTextEditor;
 using DocumentFormat.OpenXml.Wordprocessing;
@@ -246,7 +239,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         public async void saveSend()
         {
             if (PageData.Contact != null)
-                emailToSend = ((Contacts)PageData.Contact).WorkEmail;
+                emailToSend = ((Customers_Contacts)PageData.Contact).WorkEmail;
             else if (PageData.Customer != null)
                 emailToSend = ((Customers)PageData.Customer).BillingEmail;
             await httpService.setToken();
@@ -362,7 +355,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         public async void saveSendQuote()
         {
             if (PageData.Contact != null)
-                emailToSend = ((Contacts)PageData.Contact).WorkEmail;
+                emailToSend = ((Customers_Contacts)PageData.Contact).WorkEmail;
             else if (PageData.Customer != null)
                 emailToSend = ((Customers)PageData.Customer).BillingEmail;
             await httpService.setToken();
@@ -547,7 +540,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // The parts are saved with submit set before anything is sent, so the
                 // cross-database request carries the saved state; this call is awaited, unlike the
                 // later save.
-                await savePartsOrig(false, submit: true);
+                await savePartsOrig(false, showSaveNoti: true);
                 // Only an order with an item that has an OriginatingOrderID came from another
                 // company's request; without one the submit stops after the local save.
                 Orders_Items? orditm = curS.Orders_Items.FirstOrDefault(x => x.OriginatingOrderID != null);

@@ -23,11 +23,8 @@ using Syncfusion.Blazor.Calendars;
 
 using Blazored.LocalStorage; 
 
-using static mibetix.shared.ModelsCore.Enums; 
-using static mibetix.shared.ModelsEx.SharedModels; 
 
 
-using mibetix.shared.ModelsFxBuilder; 
 
 using mibetix.shared.ModelsAuthCore;
 
@@ -43,26 +40,16 @@ using Syncfusion.Blazor.DropDowns;
 
 using Syncfusion.Blazor.Buttons;
 
-using mibetix.MelbeVik.Pages.CRM.CompaniesPages.Popups;
 
-using mibetix.shared.ModelsCore.Popups;
 
-using static mibetix.shared.ModelsCore.FilterOverrideModel;
 
-using mibetix.shared.ModelsEx.Pickers;
 
 
 using Syncfusion.Blazor.Spinner;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using mibetix.UIComponents.shared.ModelsEx.Pickers;
 using Syncfusion.Blazor.Popups;
-using static mibetix.shared.ModelsCore.FilterModel;
-using mibetix.shared.ModelsAuthCore.Popups;
-using mibetix.MelbeVik.Pages.Work.WorkOrdersPages.Popups;
 using Blazored.LocalStorage;
-using mibetix.MelbeVik.Areas.Administration.Pages.AdministrationPages.GlblRescodePages.Popups;
-using mibetix.shared.ModelsCore.Reports.GridViews;
 using mibetix.Global;
 using Syncfusion.Blazor.Calendars;
 

@@ -10,14 +10,9 @@ using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.RichTextEditor;
-using mibetix.Administration.Services;
-using mibetix.Global.Services;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using mibetix.UIModels;
-using mibetix.UIModels.Models;
-using mibetix.MelbeVik.Pages.Work.WorkPartsPageModal;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {

@@ -23,7 +23,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Http;
 using System.Threading.Tasks;
 using mibetix.shared.ModelsAuthCore;
-using mibetix.MelbeVik.Pages.EmailTemplatesMethods;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.WebUtilities;
@@ -690,7 +689,7 @@ public partial class EstimatesPartsPage
             jobstatus = allstatusesautomat.GetJobsStatus;
 
             await httpService.setToken();
-            countryID = (await _httpClient.GetFromJsonAsync<Countries>("/GetCompanyCountry", new System.Text.Json.JsonSerializerOptions
+            countryID = (await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.Countries>("/GetCompanyCountry", new System.Text.Json.JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,

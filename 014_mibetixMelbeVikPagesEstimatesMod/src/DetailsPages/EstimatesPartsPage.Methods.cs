@@ -15,8 +15,6 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.ProgressBar;
 using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
-using k2;
-using k2.Global;
 using System.Net.Http.Json;
 using System.Text.Json;
 using mibetix.shared;
@@ -24,7 +22,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Collections.ObjectModel;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
-using Estimate = mibetix.shared.ModelsCore.Estimate;
 using QuickEstimateItemSelection = mibetix.shared.ModelsCore.QuickEstimateItemSelection;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages

@@ -24,7 +24,6 @@ using Accelist.FluentValidation.Blazor;
 using FluentValidation;
 using System.Reflection.Metadata;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Upload;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
@@ -80,7 +79,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     }
                     // The referral button is shown and the subscribe button is hidden in this
                     // dialog.
-                    wrapSub.openDialog(SubscriptionMessages: "Subscription required for large bids", showReferButton: true, showSubscribeButton: false);
+                    wrapSub.openDialog("Subscription required for large bids", true, false);
                     return true;
                 }
             }
@@ -311,8 +310,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     {
                         // Preview opens the chosen template read-only, shows the cover page, and
                         // fills it with this estimate's data.
-                        estimatesDesignPage.openDialog(PageData.TemplateIDRef, segmentsCollectionEmpty: false, loadjsonlocal: false, isEstimate: false, segmentsCollectionTitle: null,
-                            EstimateID: PageData.OrderID, ispreviewdoc: true, IsTemplateListPage: false, allowControlChange: false, IsCoverPagePreview: true);
+                        estimatesDesignPage.openDialog(PageData.TemplateIDRef, false, false, false, null,
+                            PageData.OrderID, true, false, false, true);
                     }
                     else
                     {
@@ -337,8 +336,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     catch (Exception e) { }
                     if (PageData.TemplateQuoteIDRef != null)
                     {
-                        estimatesDesignPage.openDialog(PageData.TemplateQuoteIDRef, segmentsCollectionEmpty: false, loadjsonlocal: false, isEstimate: false, segmentsCollectionTitle: null,
-                            EstimateID: PageData.OrderID, ispreviewdoc: true, IsTemplateListPage: false, allowControlChange: false, IsCoverPagePreview: true);
+                        estimatesDesignPage.openDialog(PageData.TemplateQuoteIDRef, false, false, false, null,
+                            PageData.OrderID, true, false, false, true);
                     }
                     else
                     {
@@ -397,8 +396,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         // segmentsCollectionEmpty is true here, while preview passes false.
                         // Everything else matches the preview call, apart from ispreviewdoc being
                         // false and the read-only and cover-page options being left out.
-                        estimatesDesignPage.openDialog(PageData.TemplateIDRef, segmentsCollectionEmpty: true, loadjsonlocal: false, isEstimate: false, segmentsCollectionTitle: null,
-                            EstimateID: PageData.OrderID, ispreviewdoc: false);
+                        estimatesDesignPage.openDialog(PageData.TemplateIDRef, true, false, false, null,
+                            PageData.OrderID, false);
                     }
                     else
                     {
@@ -423,8 +422,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     catch (Exception e) { }
                     if (PageData.TemplateQuoteIDRef != null)
                     {
-                        estimatesDesignPage.openDialog(PageData.TemplateQuoteIDRef, segmentsCollectionEmpty: true, loadjsonlocal: false, isEstimate: false, segmentsCollectionTitle: null,
-                            EstimateID: PageData.OrderID, ispreviewdoc: false);
+                        estimatesDesignPage.openDialog(PageData.TemplateQuoteIDRef, true, false, false, null,
+                            PageData.OrderID, false);
                     }
                     else
                     {
@@ -473,8 +472,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 { //system can run delay
                     await Task.Delay(1000);
                 }
-                estimatesDesignPage.openDialog(TemplateId: null, segmentsCollectionEmpty: true, loadjsonlocal: false, isEstimate: false, segmentsCollectionTitle: null,
-                            EstimateID: PageData.OrderID, ispreviewdoc: false);
+                estimatesDesignPage.openDialog(null, true, false, false, null,
+                            PageData.OrderID, false);
                 if (SpinnerObj != null)
                 {
                     await SpinnerObj.HideAsync();
@@ -513,8 +512,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 { //system can run delay
                     await Task.Delay(1000);
                 }
-                estimatesDesignPage.openDialog(TemplateId: null, segmentsCollectionEmpty: true, loadjsonlocal: false, isEstimate: false, segmentsCollectionTitle: null,
-                            EstimateID: PageData.OrderID, ispreviewdoc: false);
+                estimatesDesignPage.openDialog(null, true, false, false, null,
+                            PageData.OrderID, false);
                 if (SpinnerObj != null)
                 {
                     await SpinnerObj.HideAsync();
@@ -720,7 +719,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 { //system can run delay
                     await Task.Delay(1000);
                 }
-                wrapSub.openDialog(SubscriptionMessages: "Subscription Required to Email & Capture Signatures", showReferButton: true, showSubscribeButton: false);
+                wrapSub.openDialog("Subscription Required to Email & Capture Signatures", true, false);
 
             }
         }

@@ -15,8 +15,6 @@ using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using mibetix.MelbeVik.Pages.Admin.Emailers;
-using mibetix.UIComponents.Components.GeneralComp;
-using mibetix.UIComponents.Components.PageComponents;
 using System.Net.Http.Json; 
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages

@@ -19,25 +19,17 @@ using Syncfusion.Blazor.Spinner;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
-using mibetix.UIComponents.Components.GenericControls.Buttons;
-using mibetix.DocDesigner.Components;
 using mibetix.Global;
 using System.Linq;
 using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.Blazor.Buttons;
 using mibetix.MelbeVik.Pages.CRM;
 using System.Net.Mail;
-using mibetix.Administration.Components;
 using MatBlazor;
 using mibetix.shared.ModelsCore;
 using System.Drawing;
 using System.Dynamic;
-using mibetix.MelbeVik.Pages.Work.PagesJobRequest.DetailsSection.InventoryDetails.JobReqPages.InventoryChargesPages;
 using Microsoft.JSInterop;
-using mibetix.MelbeVik.Pages.EstimatesMods.RedUnitTakeOffs;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatePage.DetailsSection.ExpenseDetails.EstimatePages.ExpenseChargesPages;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatePage.DetailsSection.InventoryDetails.EstimatePages.InventoryChargesPages;
-using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.EditPages;
 
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages

@@ -16,9 +16,6 @@ using mibetix.shared;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Global;
-using mibetix.MelbeVik.Configurations;
-using mibetix.MelbeVik.UI;
-using mibetix.MelbeVik.WFCUIComponents;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.Linq;
+using Bunit;
+using mibetix.MelbeVik.Pages.Billing.InvoicesPages;
+using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.Tests.CRM;
+using mibetix.UIComponents.Components.GenericControls.Dialogs;
+using Microsoft.AspNetCore.Components;
+using Xunit;
+
+namespace mibetix.Tests.EstimatesMods
+{
+    /// <summary>The estimate pages' dialogs: cloning estimates, an estimate's invoice, the "each" take-off warning.</summary>
+    public class EstimatesDialogsTests
+    {
+        [Fact]
+        public void EstimatesCloneSendsEachSelectedEstimateWithTheChosenOptions()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/CreateOrderClone", new Orders { OrderID = 90 });
+            bool closed = false;
+            var rows = new List<EstimateSimplified> { new() { OrderID = 41 }, new() { OrderID = 42 } };
+            var cut = ctx.Render<CascadingValue<List<EstimateSimplified>>>((ComponentParameterCollectionBuilder<CascadingValue<List<EstimateSimplified>>> p) => p
+                .Add(x => x.Name, "selectedConts").Add(x => x.Value, rows)
+                .AddChildContent(b =>
+                {
+                    b.OpenComponent<EstimatesClone>(0);
+                    b.AddAttribute(1, "dialogClosed", (System.Action<bool>)(r => closed = r));
+                    b.CloseComponent();
+                }));
+            var dialog = cut.FindComponent<EstimatesClone>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog());
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok").Click();
+
+            cut.WaitForAssertion(() => Assert.True(closed), CrmTestContext.Wait);
+            var sent = ctx.Api.Calls("/CreateOrderClone").Select(c => c.Body).ToList();
+            Assert.Equal(2, sent.Count);
+            Assert.Contains(sent, b => b.Contains("\"orderID\":42"));
+            Assert.All(sent, b => Assert.Contains("\"CloneOrderItems\":true", b));
+        }
+
+        [Fact]
+        public void InvoicesDetailsShowsTheInvoiceItLoads()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetSpecificInvoice", new Sales_Invoices
+            {
+                InvoiceID = 7, UserDefinedReference = "INV-7", Net = 100m, VAT = 20m, Gross = 120m,
+                Invoice_Items = new List<Invoice_Items> { new() { Description = "Decking boards", Quantity = 12, ItemPrice = 8.5m } }
+            });
+            long closedId = 0;
+            var cut = ctx.Render<InvoicesDetails>(p => p.Add(x => x.dialogClosed, (id, edit) => closedId = id));
+            cut.InvokeAsync(() => cut.Instance.openDialog(7, "INV-7", false, 1, false));
+
+            cut.WaitForAssertion(() => Assert.Contains("Decking boards", cut.Markup), CrmTestContext.Wait);
+            Assert.Contains("INV-7", cut.Markup);
+            Assert.Contains("120.00", cut.Markup);
+            Assert.Contains("/GetSpecificInvoice?invoiceID=7", ctx.Api.Requests.Select(r => r.PathAndQuery));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Close").Click();
+            Assert.Equal(7, closedId);
+        }
+
+        [Fact]
+        public void EachWarningRemembersDontShowAgainAndHandsTheLineBack()
+        {
+            using var ctx = new CrmTestContext();
+            QuickEstimateItemSelection handedBack = null;
+            var line = new QuickEstimateItemSelection { Description = "Fence posts" };
+            var cut = ctx.Render<AlertDialogEA>(p => p.Add(x => x.dialogClosed, q => handedBack = q));
+            cut.InvokeAsync(() => cut.Instance.openDialog("Warning", "You have selected (ea - each) as a unit of measure.", line));
+            cut.Find("input[type=checkbox]").Change(true);
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "OK").Click();
+
+            cut.WaitForAssertion(() => Assert.Same(line, handedBack), CrmTestContext.Wait);
+            var saved = ctx.JSInterop.Invocations.Single(i => i.Identifier == "localStorage.setItem");
+            Assert.Equal("showEAWarning", saved.Arguments[0]);
+            Assert.Equal("false", saved.Arguments[1]);
+        }
+
+        [Fact]
+        public void BillingAddressAndSiteTotalsComeFromTheirParts()
+        {
+            var order = new Orders { Address1 = "1 High St", City = "Leeds", ZipCode = "LS1 1AA", Country = "UK" };
+            order.Orders_Items.Add(new Orders_Items { Quantity = 2, ItemPrice = 10m });
+            new EstimatesBase().SetActivityBilling(order, "Harbour Cafe", "Leeds", "", "LS1 1AA", "UK", "1 High St");
+            Assert.Equal(string.Join(System.Environment.NewLine, "Harbour Cafe", "1 High St", "Leeds", "LS1 1AA", "UK"), order.FullBillingAddress);
+            Assert.Equal("1 High St, Leeds, LS1 1AA, UK", order.OrderFormatedSiteAddressGeo);
+            Assert.Equal(order.Orders_Items.Sum(x => x.SellingTotal), order.AllItemsSellingTotal);
+        }
+    }
+}
