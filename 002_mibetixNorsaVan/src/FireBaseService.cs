@@ -1,4 +1,3 @@
-using Android.Gms.Common;
 using Android.OS;
 using Android.Runtime;
 using Firebase;
@@ -7,7 +6,6 @@ using Firebase.Analytics;
 using System;
 using System.Collections.Generic;
 using Microsoft.Maui.ApplicationModel;
-using Android.Util;
 using mibetix.shared;
 
 namespace mibetix.NorsaVan

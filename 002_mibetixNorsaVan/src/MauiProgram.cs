@@ -21,7 +21,7 @@ using mibetix.NorsaVan.Platforms.Android.Services;
 using mibetix.Global;
 using mibetix.shared;
 using mibetix.shared.Helpers;
-using mibetix.shared.Models;
+using Helpers = mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.MelbeVik.Pages.Admin.Emailers;
@@ -49,7 +49,13 @@ namespace mibetix.NorsaVan
 
             return builder;
         }
-        public static MauiApp CreateMauiApp()
+        public static MauiApp CreateMauiApp() => CreateMauiAppBuilder().Build();
+
+        /// <summary>
+        /// The app's builder with every registration made; CreateMauiApp builds it, a host without MAUI
+        /// takes its services.
+        /// </summary>
+        public static MauiAppBuilder CreateMauiAppBuilder()
         {
             // Every registration below must happen before b.Build(), because the service
             // collection is fixed once the app is built.
@@ -240,8 +246,8 @@ namespace mibetix.NorsaVan
             // The license must be registered before any Syncfusion component is rendered.
             SyncfusionLicenseProvider.RegisterLicense("YOUR-SYNCFUSION-LICENSE-KEY");
 
-            // Passes isDevelopment: true to AppContext3.Configure.
-            AppContext3.Configure(isDevelopment: true);
+            // Tells AppContext3 it runs in a Blazor app.
+            AppContext3.Configure(isblazor: true);
 
             // By default, each validator rule stops at its first failure instead of reporting
             // every failed check in the chain.
@@ -250,7 +256,7 @@ namespace mibetix.NorsaVan
             // This adds the Xam.Plugins.Fingerprint to maui framework
             b.Services.AddSingleton<IFingerprint>(CrossFingerprint.Current);
 
-            return b.Build();
+            return b;
 
         }
 

@@ -16,7 +16,7 @@ using mibetix.shared.ModelsEx;
 
 namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 {
-    [Route("/Work/EstimatesPages/EstimatesPartsPage")]
+    // Route built once, in EstimatesPartsPage.razor.cs.
     public partial class EstimatesPartsPage
     {
         public async Task<bool> savePartsOrig(bool? isFromQR = false, Orders_Items_Cats? orderCat = null, bool showSaveNoti = true)

@@ -21,7 +21,7 @@ using mibetix.MelbeVik.Pages.Objects.AssetPages;
 
 namespace mibetix.MelbeVik.Pages.Objects.ContractPages;
 
-[Route("/Objects/ContractPages/ContractsList")]
+// Route built once, in ContractsList.razor.cs.
 public partial class ContractsList :IAsyncDisposable, IDisposable
 {
     
