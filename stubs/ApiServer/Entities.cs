@@ -62,14 +62,14 @@ namespace ApiServer
             return entity.Length > 0;
         }
 
-        public static IResult Handle(Store store, long companyId, string verb, string entity, bool count, IQueryCollection query, JsonNode body)
+        public static IResult Handle(Store store, long companyId, string verb, string entity, bool count, IQueryCollection query, JsonNode body, IEnumerable<string> kept)
         {
             bool read = verb == "Get" || verb == "GetAll" || verb == "Count";
             bool byKey = !read || !count && (body is JsonValue || query.Count == 1);
             string name = byKey && RecordAliases.TryGetValue(entity, out var a) ? a : entity;
             lock (store.Gate)
             {
-                bool known = Families.Contains(name) || store.Has(companyId, name);
+                bool known = Families.Contains(name) || kept.Contains(name) || store.Has(companyId, name);
                 if (read || verb == "Delete")
                 {
                     if (!known) { return Results.NotFound(); }

@@ -1,6 +1,8 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
@@ -22,6 +24,10 @@ namespace ApiServer
         private static Store store;
         private static Tokens tokens;
         private static string filesRoot;
+        /// <summary>The route families (every IRoutes class in this program), asked in turn.</summary>
+        private static readonly List<IRoutes> families = typeof(Program).Assembly.GetTypes()
+            .Where(t => typeof(IRoutes).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract)
+            .OrderBy(t => t.Name).Select(t => (IRoutes)Activator.CreateInstance(t)).ToList();
 
         public static void Main(string[] args)
         {
@@ -48,7 +54,8 @@ namespace ApiServer
             route = (route ?? "").Trim('/');
             var q = ctx.Request.Query;
             JsonNode body = null;
-            if (ctx.Request.ContentLength > 0 || ctx.Request.Headers.TransferEncoding.Count > 0)
+            bool json = ctx.Request.ContentType == null || ctx.Request.ContentType.Contains("json") || ctx.Request.ContentType.StartsWith("text/");
+            if (json && (ctx.Request.ContentLength > 0 || ctx.Request.Headers.TransferEncoding.Count > 0))
             {
                 try { body = Store.Plain(await JsonNode.ParseAsync(ctx.Request.Body)); }
                 catch (JsonException) { return Results.BadRequest(); }
@@ -65,6 +72,13 @@ namespace ApiServer
                 case "changepassword": return Accounts.ChangePassword(store, q["email"], q["token"], q["password"]);
             }
 
+            foreach (var f in families)
+            {
+                IResult anonymous;
+                lock (store.Gate) { anonymous = f.HandleAnonymous(new Request { Store = store, FilesRoot = filesRoot, Http = ctx, Route = route, Query = q, Body = body }); }
+                if (anonymous != null) { return anonymous; }
+            }
+
             // Every other route is the signed-in user's: a valid bearer token is required.
             string auth = ctx.Request.Headers.Authorization.ToString();
             var payload = tokens.Validate(auth.StartsWith("bearer ", StringComparison.OrdinalIgnoreCase) ? auth.Substring(7).Trim() : null);
@@ -78,9 +92,15 @@ namespace ApiServer
 
             var answer = Start.Handle(store, filesRoot, user, companyId, route, q, body);
             if (answer != null) { return answer; }
+            var request = new Request { Store = store, FilesRoot = filesRoot, Http = ctx, User = user, CompanyId = companyId, Route = route, Query = q, Body = body };
+            foreach (var f in families)
+            {
+                lock (store.Gate) { answer = f.Handle(request); }
+                if (answer != null) { return answer; }
+            }
             if (Entities.TryParse(route, out var verb, out var entity, out bool count))
             {
-                return Entities.Handle(store, companyId, verb, entity, count, q, body);
+                return Entities.Handle(store, companyId, verb, entity, count, q, body, families.SelectMany(f => f.Entities));
             }
             return Results.NotFound();
         }
