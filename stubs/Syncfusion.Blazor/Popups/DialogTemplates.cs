@@ -4,17 +4,18 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Syncfusion.Blazor.Popups
 {
-    /// <summary>The header, content and footer of a dialog, rendered in that order inside it.</summary>
+    /// <summary>The header, content and footer of a dialog, rendered in that order inside it; the content only while the dialog is visible.</summary>
     public class DialogTemplates : ComponentBase
     {
         [Parameter] public RenderFragment Header { get; set; }
         [Parameter] public RenderFragment Content { get; set; }
         [Parameter] public RenderFragment FooterTemplate { get; set; }
+        [CascadingParameter] public SfDialog Dialog { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
             Part(b, 0, "e-dlg-header-content", "order:0;", Header);
-            Part(b, 1, "e-dlg-content", "order:1;overflow:auto;flex:1;", Content);
+            Part(b, 1, "e-dlg-content", "order:1;overflow:auto;flex:1;", Dialog == null || Dialog.IsVisible ? Content : null);
             Part(b, 2, "e-footer-content", "order:2;", FooterTemplate);
         }
 

@@ -10,7 +10,7 @@ namespace Syncfusion.Blazor.Popups
     /// <summary>
     /// A dialog box whose header, content and footer come from DialogTemplates / DialogButtons. It shows while Visible
     /// (bound through VisibleChanged) or after ShowAsync, hides after HideAsync or its close icon, and fires DialogEvents.
-    /// Its content stays rendered while hidden so that references inside it exist.
+    /// Its content (DialogTemplates.Content) is rendered only while it is visible, so a hidden dialog's children don't load.
     /// </summary>
     public class SfDialog : SfBaseComponent
     {
@@ -36,6 +36,7 @@ namespace Syncfusion.Blazor.Popups
         internal DialogPositionData PositionData { get; set; }
         internal DialogAnimationSettings Animation { get; set; }
         internal bool FullScreen { get; private set; }
+        internal bool IsVisible => visible;
 
         internal void Changed() => _ = RefreshAsync();
 
