@@ -72,6 +72,14 @@ namespace ApiServer
                     ["CompanyCountry"] = null,
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
+                // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain
+                // types on, idle time and the multiplied rates off until the company turns them on in its settings.
+                store.List(companyId, "timechargevi").Add(new JsonObject
+                {
+                    ["CompanyTimeChargeID"] = companyId, ["ProfileCompanyID"] = companyId,
+                    ["NormalTimeVis"] = true, ["OvertimeVis"] = true, ["DoubleTimeVis"] = true, ["TravelTimeVis"] = true, ["BreakTimeVis"] = true,
+                    ["IdleTimeVis"] = false, ["Time125Vis"] = false, ["Time15Vis"] = false, ["Time2Vis"] = false, ["Time225Vis"] = false, ["time25Vis"] = false,
+                });
                 CreateUser(store, companyId, email, password, new JsonObject { ["Firstname"] = first, ["Surname"] = last }, true);
                 store.Save();
             }

@@ -12,7 +12,8 @@ namespace ApiServer
     /// Save, Set, Update, Delete, Clone, Get, GetAll, Count) and an entity, e.g. /CreateCustomer,
     /// /UpdateCustomer, /DeleteCustomers, /GetCustomerById?id=, /GetAllCustomerData?c=,
     /// /GetCustomersCount. Writes answer true (Save/Set/Update/Delete) or the stored record
-    /// (Create/Add/Clone); reads answer what is stored. Anything else is not found.
+    /// (Create/Add/Clone); reads answer what is stored: a list read of an entity with nothing stored
+    /// answers [] (a count 0), a read by key of a record that is not there answers 404.
     /// </summary>
     public static class Entities
     {
@@ -30,12 +31,6 @@ namespace ApiServer
         private static readonly Dictionary<string, string> RecordAliases = new Dictionary<string, string>
         {
             ["site"] = "customer", ["supplier"] = "customer", ["custsuppsite"] = "customer",
-        };
-
-        /// <summary>Entities whose list is answered (empty) before anything is stored.</summary>
-        private static readonly HashSet<string> Families = new HashSet<string>
-        {
-            "customer", "contact", "stock", "asset", "activityitem", "order", "profiledata", "department", "jobtitle", "region", "disabledmod",
         };
 
         public static bool TryParse(string route, out string verb, out string entity, out bool count)
@@ -62,18 +57,16 @@ namespace ApiServer
             return entity.Length > 0;
         }
 
-        public static IResult Handle(Store store, long companyId, string verb, string entity, bool count, IQueryCollection query, JsonNode body, IEnumerable<string> kept)
+        public static IResult Handle(Store store, long companyId, string verb, string entity, bool count, IQueryCollection query, JsonNode body, bool byId = false)
         {
             bool read = verb == "Get" || verb == "GetAll" || verb == "Count";
             bool byKey = !read || !count && (body is JsonValue || query.Count == 1);
             string name = byKey && RecordAliases.TryGetValue(entity, out var a) ? a : entity;
             lock (store.Gate)
             {
-                bool known = Families.Contains(name) || kept.Contains(name) || store.Has(companyId, name);
                 if (read || verb == "Delete")
                 {
-                    if (!known) { return Results.NotFound(); }
-                    return verb == "Delete" ? Delete(store, companyId, name, query, body) : Read(store, companyId, name, count, query, body);
+                    return verb == "Delete" ? Delete(store, companyId, name, query, body) : Read(store, companyId, name, count, query, body, byId);
                 }
                 return Write(store, companyId, verb, name, body);
             }
@@ -119,7 +112,8 @@ namespace ApiServer
         private static IResult Delete(Store store, long companyId, string name, IQueryCollection query, JsonNode body)
         {
             var list = store.List(companyId, name);
-            string key = store.KeyOf(name, list.FirstOrDefault() as JsonObject ?? (body as JsonArray)?.FirstOrDefault() as JsonObject ?? body as JsonObject);
+            if (list.Count == 0) { return Results.Json(false); }
+            string key = store.KeyOf(name, list.FirstOrDefault() as JsonObject);
             var ids = new List<string>();
             ids.AddRange(query.Select(q => q.Value.ToString()));
             if (body is JsonValue v) { ids.Add(v.ToString()); }
@@ -134,7 +128,7 @@ namespace ApiServer
             return Results.Json(gone.Count > 0);
         }
 
-        private static IResult Read(Store store, long companyId, string name, bool count, IQueryCollection query, JsonNode body)
+        private static IResult Read(Store store, long companyId, string name, bool count, IQueryCollection query, JsonNode body, bool byId)
         {
             var list = store.List(companyId, name).OfType<JsonObject>().ToList();
             string key = store.KeyOf(name, list.FirstOrDefault());
@@ -142,6 +136,8 @@ namespace ApiServer
             if (wanted == null && !count && query.Count == 1)
             {
                 var q = query.First();
+                // Nothing stored yet: a read by key (a ById route, or an id parameter) finds nothing; any other read is an empty list.
+                if (list.Count == 0 && !byId && Store.Norm(q.Key) != "id" && Store.Norm(q.Key) != name + "id") { return Results.Json(new JsonArray()); }
                 bool isProperty = list.Any(x => x.Any(p => Store.Norm(p.Key) == Store.Norm(q.Key)));
                 if (key != null && Store.Norm(q.Key) == Store.Norm(key) || Store.Norm(q.Key) == "id" || !isProperty) { wanted = q.Value.ToString(); }
             }

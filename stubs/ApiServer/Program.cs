@@ -100,7 +100,7 @@ namespace ApiServer
             }
             if (Entities.TryParse(route, out var verb, out var entity, out bool count))
             {
-                return Entities.Handle(store, companyId, verb, entity, count, q, body, families.SelectMany(f => f.Entities));
+                return Entities.Handle(store, companyId, verb, entity, count, q, body, route.Contains("ById", StringComparison.OrdinalIgnoreCase));
             }
             return Results.NotFound();
         }

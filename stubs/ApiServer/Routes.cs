@@ -18,7 +18,7 @@ namespace ApiServer
         /// <summary>Answers a route that its caller sends without a token (r.User is null), or null.</summary>
         IResult HandleAnonymous(Request r) => null;
 
-        /// <summary>Entity names kept as generic records whose lists are answered (empty) before anything is stored.</summary>
+        /// <summary>Entity names this family keeps as generic records. Informational: every entity's list read answers [] (a count 0) before anything is stored.</summary>
         IEnumerable<string> Entities => System.Array.Empty<string>();
     }
 

@@ -37,7 +37,9 @@ namespace ApiServer
                 {
                     case "testToken": return Results.Json(user["ProfileDataID"].GetValue<long>());
                     case "GetUserNameAsync": return Results.Text(user["DisplayName"]?.ToString() ?? "");
-                    case "getProfileData": return Results.Json(profile?.DeepClone());
+                    case "getProfileData":
+                    case "GetUserForIDAsyncU": return Results.Json(profile?.DeepClone());
+                    case "GetUserIDAsync": return Results.Json(Guid.Parse(user["UserID"].ToString()));
                     case "SetupNewUser": return Accounts.SetupNewUser(store, user, companyId, body);
 
                     case "GetAllCompany": return Results.Json(company?.DeepClone());
@@ -68,6 +70,7 @@ namespace ApiServer
                         var all = new JsonObject();
                         foreach (var m in statuses) { all[(m.Key == "Projects" ? "Set" : "Get") + m.Key + "Status"] = m.Value; }
                         return Results.Json(all);
+                    case "GetSubStatus": return Results.Json(int.TryParse(company?["SubscriptionStatus"]?.ToString(), out int sub) ? sub : 0);
                     case "GetSubscriptionStatus":
                         // Billing: no plan is held here, so the company is unpaid unless its own record says otherwise.
                         bool active = statuses.Values.FirstOrDefault();
