@@ -136,8 +136,8 @@ namespace ApiServer
             if (wanted == null && !count && query.Count == 1)
             {
                 var q = query.First();
-                // Nothing stored yet: a read by key (a ById route, or an id parameter) finds nothing; any other read is an empty list.
-                if (list.Count == 0 && !byId && Store.Norm(q.Key) != "id" && Store.Norm(q.Key) != name + "id") { return Results.Json(new JsonArray()); }
+                // Nothing stored yet: a read by key (a ById route, or the entity's key parameter) finds nothing; any other read is an empty list.
+                if (list.Count == 0 && !byId && Store.Norm(q.Key) != name + "id") { return Results.Json(new JsonArray()); }
                 bool isProperty = list.Any(x => x.Any(p => Store.Norm(p.Key) == Store.Norm(q.Key)));
                 if (key != null && Store.Norm(q.Key) == Store.Norm(key) || Store.Norm(q.Key) == "id" || !isProperty) { wanted = q.Value.ToString(); }
             }
