@@ -95,7 +95,9 @@ namespace ApiServer
         {
             var list = r.List("timesheet");
             var row = (JsonObject)posted.DeepClone();
+            // Not kept: the linked records, and the totals the model works out from the row itself.
             foreach (var nav in new[] { "ActivityItem", "Customer", "ItemAssociation", "JobAsset", "Supplier", "ToDoListItem", "RealJob", "HierarchyCompanyLookup" }) { row.Remove(nav); }
+            foreach (var calc in row.Select(p => p.Key).Where(k => k.EndsWith("Calculated") || k.EndsWith("CalculatedCost") || k == "CalculatedTotal").ToList()) { row.Remove(calc); }
             string id = row["TimesheetItemId"]?.ToString();
             var existing = id == null || id == "0" ? null : list.OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["TimesheetItemId"], id));
             row["UpdatedDate"] ??= DateTime.UtcNow;
