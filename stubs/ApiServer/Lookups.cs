@@ -122,7 +122,7 @@ namespace ApiServer
             {
                 string id = r.Body is JsonValue bv ? bv.ToString() : r.Query.FirstOrDefault().Value.ToString();
                 var found = Rows(r, byId.Item1).FirstOrDefault(x => Store.SameKey(x[Keys[byId.Item1]], id));
-                return found == null ? Results.NotFound() : Results.Json(Out(found));
+                return found == null ? Results.Json((object)null) : Results.Json(Out(found));
             }
             if (Writes.TryGetValue(route, out entity))
             {

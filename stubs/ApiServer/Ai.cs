@@ -1,0 +1,26 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// The AI routes. No model is here, so each answers an empty suggestion in the form its caller reads,
+    /// and the caller keeps what the user typed: no work description (desc ""), no cost (cost null), no
+    /// simpler product name (simpleName ""), and speech text handed back as it was sent (nothing refined).
+    /// </summary>
+    public class Ai : IRoutes
+    {
+        public IResult Handle(Request r)
+        {
+            switch (r.Route)
+            {
+                case "GetAISuggestedWorkDescriptionPara": return Results.Json(new JsonObject { ["desc"] = "" });
+                case "GetAISuggestedCostParaMini": return Results.Json(new JsonObject { ["cost"] = null });
+                case "GetSimpleName": return Results.Json(new JsonObject { ["simpleName"] = "" });
+                case "RefineSpeechText": return Results.Json(new JsonObject { ["textret"] = r.Body?["Text"]?.ToString() ?? "" });
+            }
+            return null;
+        }
+    }
+}
