@@ -65,6 +65,24 @@ namespace ApiServer
                     string name = f?["FieldName"]?.ToString();
                     return Results.Json(string.IsNullOrEmpty(name) ? r.Body?["value"]?.ToString() : name);
                 }
+                // The list pages' forms of the same: every field of a type at once.
+                case "GetRenameFieldsForModule": return Results.Json(new JsonArray(Rows(r, "renamefield").Select(f => f.DeepClone()).ToArray()));
+                case "GetRegionalVocabsByID":
+                    return Results.Json(new JsonArray(Rows(r, "regionalvocab").Where(v => Store.SameKey(v["CountryID"], r.Body?.ToString())).Select(v => v.DeepClone()).ToArray()));
+                case "GetRenamedFieldsNA": case "GetRenamedFieldsVisAPINA":
+                {
+                    var names = (r.Body?["fieldName"] as JsonArray)?.Select(n => n?.ToString()) ?? Enumerable.Empty<string>();
+                    string type = string.IsNullOrEmpty(r.Body?["typeOverride"]?.ToString()) ? r.Body?["typeName"]?.ToString() : r.Body["typeOverride"].ToString();
+                    return Results.Json(new JsonArray(names.Select(n =>
+                    {
+                        var f = Rows(r, "renamefield").FirstOrDefault(x => x["ID"]?.ToString() == type + "." + n);
+                        return (JsonNode)(r.Route == "GetRenamedFieldsNA"
+                            ? new JsonObject { ["typeName"] = n, ["value"] = f?["FieldName"]?.DeepClone(), ["newValue"] = f != null }
+                            : new JsonObject { ["typeName"] = n, ["value"] = f?["IsVisible"]?.ToString() != "false", ["isUpdated"] = f != null });
+                    }).ToArray()));
+                }
+                case "GetRenamedFieldVisAPINA":
+                    return Results.Json(Rows(r, "renamefield").FirstOrDefault(x => x["ID"]?.ToString() == FieldId(r.Body, "typeOverride"))?["IsVisible"]?.ToString() != "false");
                 case "GetCatalog": return Results.Text(company?["CompanyCatalog"]?.ToString() ?? "");
                 case "GetAllCompanyDetailsAddress":
                     return Results.Json(new JsonObject

@@ -167,9 +167,15 @@ namespace ApiServer
 
         private static JsonNode User(JsonObject p) => new JsonObject
         {
-            ["ProfileDataID"] = p["ProfileDataID"]?.DeepClone(), ["UserID"] = p["UserID"]?.DeepClone() ?? p["ProfileID"]?.DeepClone(),
-            ["Fullname"] = p["Fullname"]?.DeepClone() ?? $"{p["Firstname"]} {p["Surname"]}".Trim(), ["WorkPhone"] = p["WorkPhone"]?.DeepClone(),
+            ["ProfileDataID"] = p["ProfileDataID"]?.DeepClone(), ["UserID"] = Guid.TryParse(p["UserID"]?.ToString(), out var g) ? g.ToString() : null,
+            ["Fullname"] = FullName(p), ["WorkPhone"] = p["WorkPhone"]?.DeepClone(),
         };
+
+        public static string FullName(JsonObject p)
+        {
+            string name = p["Fullname"]?.ToString() ?? $"{p["Firstname"]} {p["Surname"]}".Trim();
+            return name.Length > 0 ? name : p["UserName"]?.ToString();
+        }
 
         private static JsonNode Traceable(JsonObject t) => new JsonObject
         {
