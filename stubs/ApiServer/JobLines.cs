@@ -1,0 +1,176 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+using static ApiServer.JobData;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// A job's lines: its part and charge lines (Quotes_Items, entity "quoteitem") as the parts page
+    /// adds, lists, updates, deletes and taxes them, and its timesheets as the job's timesheet page
+    /// adds and updates them with the charge rates and costs of the user who did the work.
+    /// </summary>
+    public class JobLines : IRoutes
+    {
+        private static readonly string[] RateFields =
+        {
+            "NormalLabourCharge", "OutOfHoursLabourCharge", "TravelCharge", "CalloutCharge", "MilesCharge", "KmCharge", "BreakCharge",
+            "ChargeRate1_25", "ChargeRate1_5", "ChargeRate1_75", "ChargeRate2_0", "ChargeRate2_25", "ChargeRate2_5",
+        };
+
+        private static readonly string[] CostFields =
+        {
+            "NormalLabourChargeCost", "OutOfHoursLabourChargeCost", "TravelChargeCost", "CalloutChargeCost", "MilesChargeCost", "KmChargeCost", "BreakChargeCost",
+            "ChargeCost1_25", "ChargeCost1_5", "ChargeCost1_75", "ChargeCost2_0", "ChargeCost2_25", "ChargeCost2_5",
+        };
+
+        public IResult Handle(Request r)
+        {
+            switch (r.Route)
+            {
+                case "AddStockItemToEntityPreCalc": return AddPart(r);
+                case "SearchJobQuotePartsAndChargesMini":
+                    long parent = L(r.Body?["ParentID"]);
+                    return Results.Json(new JsonArray(r.List(Part).OfType<JsonObject>().Where(q => L(q["QuoteID"]) == parent && !B(q["IsExpensesItem"]))
+                        .OrderBy(q => L(q["ItemIndex"])).ThenBy(q => L(q["QuoteItemID"])).Select(q => (JsonNode)Selection(r, q)).ToArray()));
+                case "DeleteQuoteItems":
+                    var qi = r.Body?["qi"];
+                    var gone = r.List(Part).OfType<JsonObject>().FirstOrDefault(q => S(q["QuoteItemID"]) == S(qi?["QuoteItemID"]));
+                    if (gone != null) { r.List(Part).Remove(gone); r.Store.Save(); }
+                    return Results.Json(gone != null);
+                case "calculateJustPartsTotalTax":
+                    // The lines sent: quantity × price × their tax code's rate / 100.
+                    decimal tax = (r.Body?["q"] as JsonArray ?? new JsonArray()).OfType<JsonObject>()
+                        .Sum(q => D(q["Quantity"]) * D(q["Price"]) * (q["TaxCodeValue"] != null ? D(q["TaxCodeValue"]) : Rate(r, q["TaxCodeID"])) / 100);
+                    var job = FindJob(r, L(r.Body?["jobid"]));
+                    return Results.Json(new JsonObject { ["fl"] = (float)Math.Round(tax, 2), ["boo"] = job?["JobFixedPrice"] != null, ["it"] = null });
+                case "GetPOItemsForQIAmount":
+                case "GetGRNItemsForQIAmountReceived":
+                    return Results.Json(new JsonArray());
+                case "AddTimesheetsandUpdateJob":
+                case "UpdateTimesheetsandJob":
+                    return SaveTimesheet(r);
+                case "UpdateChargeRatesOfJobByType":
+                case "UpdateChargeCostOfJobByType":
+                    return Rates(r, r.Route == "UpdateChargeCostOfJobByType");
+            }
+            return null;
+        }
+
+        /// <summary>Stores a line from the parts grid (QuickStockSelection) on the job, priced as sent, else at the stock's price.</summary>
+        private static IResult AddPart(Request r)
+        {
+            var qs = r.Body?["qss"] as JsonObject;
+            var act = r.Body?["activities_Items"] as JsonObject;
+            if (qs == null || act == null) { return Results.BadRequest(); }
+            long jobId = L(act["ActivityItemID"]);
+            var stock = r.List("stock").OfType<JsonObject>().FirstOrDefault(s => S(s["StockID"]) == S(qs["StockID"]));
+            var q = new JsonObject
+            {
+                ["QuoteItemID"] = 0, ["ActivitiesItemID"] = jobId, ["QuoteID"] = L(act["QuoteID"]) != 0 ? L(act["QuoteID"]) : jobId,
+                ["StockID"] = qs["StockID"]?.DeepClone(), ["Description"] = qs["Description"]?.DeepClone() ?? stock?["Description"]?.DeepClone(),
+                ["Quantity"] = qs["Quantity"]?.DeepClone() ?? 1,
+                ["ItemPrice"] = qs["Price"]?.DeepClone() ?? stock?["Price"]?.DeepClone() ?? 0,
+                ["OriginalItemPrice"] = qs["OriginalPrice"]?.DeepClone() ?? qs["Price"]?.DeepClone(),
+                ["ItemCost"] = qs["Cost"]?.DeepClone() ?? stock?["Cost"]?.DeepClone(),
+                ["TaxCodesID"] = qs["TaxCodeID"]?.DeepClone(), ["SupplierID"] = qs["SupplierID"]?.DeepClone(),
+                ["BinID"] = qs["BinItemID"]?.DeepClone(), ["UnitOfMeasureID"] = qs["UnitofMeasureID"]?.DeepClone(),
+                ["ItemIndex"] = qs["indexPosition"]?.DeepClone(), ["IsLabourItem"] = qs["IsTask"]?.DeepClone(),
+                ["Barcode"] = qs["Barcode"]?.DeepClone(), ["SerialNumber"] = qs["SerialNumber"]?.DeepClone(),
+                ["AutoConvertToAsset"] = qs["AutoConvertToAsset"]?.DeepClone(), ["BundleGroup"] = qs["BundleGroup"]?.DeepClone(), ["BundleParent"] = qs["BundleParent"]?.DeepClone(),
+                ["UpdatedDate"] = DateTime.Now,
+            };
+            r.Store.AssignKey(r.CompanyId, Part, "QuoteItemID", q);
+            r.List(Part).Add(q);
+            r.Store.Save();
+            return Results.Json(q.DeepClone());
+        }
+
+        /// <summary>A stored line as the parts grid reads it (QuickStockSelection), with its stock's name and its tax rate.</summary>
+        private static JsonObject Selection(Request r, JsonObject q)
+        {
+            var stock = r.List("stock").OfType<JsonObject>().FirstOrDefault(s => S(s["StockID"]) == S(q["StockID"]));
+            decimal qty = D(q["Quantity"]), price = D(q["ItemPrice"]), cost = D(q["ItemCost"]), rate = Rate(r, q["TaxCodesID"]);
+            return new JsonObject
+            {
+                ["QuoteItemID"] = q["QuoteItemID"]?.DeepClone(), ["indexPosition"] = q["ItemIndex"]?.DeepClone(), ["Quantity"] = qty,
+                ["OriginalPrice"] = q["OriginalItemPrice"]?.DeepClone() ?? price, ["Price"] = price, ["Cost"] = q["ItemCost"]?.DeepClone(),
+                ["totalPrice"] = qty * price * (1 + rate / 100), ["totalCost"] = qty * cost,
+                ["StockID"] = q["StockID"]?.DeepClone(), ["StockName"] = stock?["Name"]?.DeepClone(), ["StockDescription"] = stock?["Description"]?.DeepClone(),
+                ["Description"] = q["Description"]?.DeepClone(), ["SupplierID"] = q["SupplierID"]?.DeepClone(), ["UnitofMeasureID"] = q["UnitOfMeasureID"]?.DeepClone(),
+                ["BinItemID"] = q["BinID"]?.DeepClone(), ["TaxCodeID"] = q["TaxCodesID"]?.DeepClone(), ["TaxCodeValue"] = rate,
+                ["IsTask"] = q["IsLabourItem"]?.DeepClone(), ["JobAssetID"] = q["JobAssetID"]?.DeepClone(), ["InvoiceItemID"] = q["InvoiceItemID"]?.DeepClone(),
+                ["Barcode"] = q["Barcode"]?.DeepClone(), ["SerialNumber"] = q["SerialNumber"]?.DeepClone(), ["AutoConvertToAsset"] = q["AutoConvertToAsset"]?.DeepClone(),
+                ["BundleGroup"] = q["BundleGroup"]?.DeepClone(), ["BundleParent"] = q["BundleParent"]?.DeepClone(),
+                ["OnOrder"] = q["OnOrder"]?.DeepClone(), ["GoodsFullyReceived"] = q["GoodsFullyReceived"]?.DeepClone(),
+            };
+        }
+
+        /// <summary>Adds or updates the timesheet sent (ts) on the job sent (act), and keeps the job's own record.</summary>
+        private static IResult SaveTimesheet(Request r)
+        {
+            var ts = r.Body?["ts"] as JsonObject;
+            var act = r.Body?["act"] as JsonObject;
+            if (ts == null) { return Results.Json(false); }
+            var t = (JsonObject)ts.DeepClone();
+            foreach (var nav in new[] { "ActivityItem", "Customer", "ItemAssociation", "JobAsset", "Supplier", "ToDoListItem", "HierarchyCompanyLookup" }) { t.Remove(nav); }
+            long jobId = L(act?["ActivityItemID"]);
+            if (jobId != 0) { t["ActivityItemId"] = jobId; }
+            var list = r.List(Timesheet);
+            var found = list.OfType<JsonObject>().FirstOrDefault(x => L(x["TimesheetItemId"]) != 0 && S(x["TimesheetItemId"]) == S(t["TimesheetItemId"]));
+            if (found != null)
+            {
+                foreach (var p in t.ToList()) { found[p.Key] = p.Value?.DeepClone(); }
+            }
+            else
+            {
+                t["TimesheetItemId"] = 0;
+                r.Store.AssignKey(r.CompanyId, Timesheet, "TimesheetItemId", t);
+                t["CreatedDate"] ??= DateTime.Now;
+                list.Add(t);
+            }
+            var job = FindJob(r, jobId);
+            if (job != null)
+            {
+                foreach (var k in new[] { "TypeOfChargeRates", "TypeOfChargeCost", "IsChargeRatesOverriden", "ChargeRateNotNull", "ChargeCostNotNull" })
+                {
+                    if (act.ContainsKey(k)) { job[k] = act[k]?.DeepClone(); }
+                }
+            }
+            r.Store.Save();
+            return Results.Json(true);
+        }
+
+        /// <summary>
+        /// The charge rates (or costs) of each timesheet sent, or of the job's stored timesheets: those
+        /// of the profile of the user who did the work, where it has them; a timesheet keeps its own otherwise.
+        /// </summary>
+        private static IResult Rates(Request r, bool cost)
+        {
+            var act = r.Body?["act"] as JsonObject;
+            long jobId = L(act?["ActivityItemID"]);
+            var sent = (r.Body?["ts"] as JsonArray)?.OfType<JsonObject>().ToList() ?? Of(r, Timesheet, "ActivityItemId", jobId).ToList();
+            var fields = cost ? CostFields : RateFields;
+            var answer = new JsonArray();
+            bool any = false;
+            foreach (var ts in sent)
+            {
+                var o = (JsonObject)ts.DeepClone();
+                var user = r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => L(u["CompanyID"]) == r.CompanyId && string.Equals(S(u["UserID"]), S(ts["UserID"]), StringComparison.OrdinalIgnoreCase));
+                var pd = user == null ? null : r.List("profiledata").OfType<JsonObject>().FirstOrDefault(p => S(p["ProfileDataID"]) == S(user["ProfileDataID"]));
+                foreach (var f in fields)
+                {
+                    if (pd?[f] != null) { o[f] = pd[f].DeepClone(); }
+                    any |= o[f] != null;
+                }
+                answer.Add(o);
+            }
+            var job = act == null ? new JsonObject() : (JsonObject)act.DeepClone();
+            job[cost ? "ChargeCostNotNull" : "ChargeRateNotNull"] = any;
+            return Results.Json(new JsonObject { ["act"] = job, ["ts"] = answer });
+        }
+    }
+}

@@ -1,0 +1,337 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+using static ApiServer.JobData;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// Jobs (022): the draft, create, clone, list and counts, status, delete, and the job totals,
+    /// each computed from the job's stored part lines, timesheets and expenses (see JobData).
+    /// </summary>
+    public class Jobs : IRoutes
+    {
+        public IEnumerable<string> Entities => new[] { Job, Part, Timesheet, Expense, Visit, "faultcode", "project", "jobcolumnsvisibility" };
+
+        public IResult Handle(Request r)
+        {
+            long jobId = Id(r, "jobid");
+            switch (r.Route)
+            {
+                case "calculateJobPartsPrice": return Num(PartsPrice(r, jobId, false));
+                case "calculateJobPartsCost": return Num(PartsCost(r, jobId, false));
+                case "calculateJobPartsLaborPrice": return Num(PartsPrice(r, jobId, true));
+                case "calculateJobPartsLaborCost": return Num(PartsCost(r, jobId, true));
+                case "calculateJobTimesheetsPrice": return Num(TimesheetsTotal(r, jobId, false));
+                case "calculateJobTimesheetsCost": return Num(TimesheetsTotal(r, jobId, true));
+                case "calculateJobTax": return Num(Tax(r, jobId));
+                case "calculateJobTotalNetPrice": return Num(Net(r, jobId));
+                case "calculateJobTotalGross": return Num(Net(r, jobId) + Tax(r, jobId));
+                case "calculateJobFixedPrice":
+                    var fj = FindJob(r, jobId);
+                    return Results.Json(fj?["JobFixedPrice"] == null ? (float?)null : (float)D(fj["JobFixedPrice"]));
+                case "calcDuration": return Results.Json(Duration(FindJob(r, jobId)));
+                case "GetJobForProfit":
+                    // The caller sends the job's QuoteID: profit is net less the parts, labour, timesheet and expense costs.
+                    var pj = r.List(Job).OfType<JsonObject>().FirstOrDefault(j => L(j["QuoteID"]) == jobId || L(j["ActivityItemID"]) == jobId);
+                    long pid = L(pj?["ActivityItemID"]);
+                    return Num(pj == null ? 0 : Net(r, pid) - PartsCost(r, pid, false) - PartsCost(r, pid, true) - TimesheetsTotal(r, pid, true) - ExpensesCost(r, pid));
+
+                case "CreateNewJobNoSave": return Results.Json(Draft(r));
+                case "CreateJobQuoteCS": return Create(r, r.Body?["act"] as JsonObject, r.Body?["datacq"] as JsonArray);
+                case "CreateJobClone": return Clone(r);
+                case "GetJobsAndSDs": return Search(r);
+                case "GetJobsCount": return Results.Json(Active(r).Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
+                case "GetAllInJobListCount": return Results.Json(Active(r).Count());
+                case "GetRecentAllInJobListCount": return Results.Json(Active(r).Count(Recent));
+                case "JobsListSearchJobRequestsCount": return Results.Json(r.Store.Has(r.CompanyId, "jobrequest") ? r.List("jobrequest").Count : 0);
+                case "GetJob":
+                    var sj = FindJob(r, jobId);
+                    return sj == null ? Results.NotFound() : Results.Json(Simplified(r, sj));
+                case "changeStatus":
+                    foreach (var j in Jobs_(r, r.Body?["si"]))
+                    {
+                        j["IsComplete"] = B(r.Body["iscomplete"]);
+                        j["Reviewed"] = B(r.Body["isreviewed"]);
+                        j["PenciledIn"] = B(r.Body["ispencilled"]);
+                        if (B(r.Body["iscomplete"])) { j["ActivityItemCompletionTime"] ??= DateTime.Now; }
+                    }
+                    return Saved(r, true);
+                case "DeleteJob":
+                case "DeleteJobs":
+                case "UnDeleteJobs":
+                    var hit = Jobs_(r, r.Body).ToList();
+                    foreach (var j in hit) { j["InActive"] = r.Route != "UnDeleteJobs"; }
+                    r.Store.Save();
+                    if (r.Route == "DeleteJob") { return Results.Json(hit.FirstOrDefault()?.DeepClone()); }
+                    return r.Route == "UnDeleteJobs" ? Results.Json(hit.Count > 0) : Results.Json(JobData.Array(hit));
+                case "SetJobCompletion":
+                case "SetJobCancelled":
+                case "SetJobPenciledIn":
+                    return SetFlag(r);
+                case "MarkJobQuotesAsReviewed":
+                    foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
+                    return Saved(r, true);
+                case "GetInvoiceStatusText": return Results.Text("Not invoiced");
+                case "GetProfileColumnsVisibilityJob":
+                    return Results.Json(r.List("jobcolumnsvisibility").OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]))?.DeepClone());
+                case "saveColumnVisibilityJobListAPI":
+                    var cols = r.List("jobcolumnsvisibility");
+                    var mine = cols.OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]));
+                    if (mine != null) { cols.Remove(mine); }
+                    if (r.Body is JsonObject cb) { var c = (JsonObject)cb.DeepClone(); c["UserID"] = S(r.User["UserID"]); cols.Add(c); }
+                    return Saved(r, true);
+                case "GetAllowSearchAllSitesCustomers":
+                case "GetAllowSearchAllCustomerSites":
+                    return Results.Json(B(r.Store.Company(r.CompanyId)?["AllowSearchAllSitesCustomers"]));
+                case "isJobTypeTaxApplied":
+                    string tid = r.Q("id") ?? r.Q("jobtypeid") ?? r.Q("typeid");
+                    return Results.Json(JobTypes(r).FirstOrDefault(t => S(t["ActivityItemTypeID"]) == tid) is JsonObject tt && B(tt["IsTaxApplied"] ?? tt["TaxApplied"]));
+            }
+            if (r.Route.StartsWith("GetActivityItemById"))
+            {
+                var job = FindJob(r, L(JsonValue.Create(r.Q("id") ?? r.Q("jobid") ?? r.Q("ID") ?? S(r.Body))));
+                return job == null ? Results.NotFound() : Results.Json(Full(r, job));
+            }
+            return null;
+        }
+
+        private static IResult Num(decimal d) => Results.Json((float)Math.Round(d, 2));
+
+        private static IResult Saved(Request r, bool answer)
+        {
+            r.Store.Save();
+            return Results.Json(answer);
+        }
+
+        private static IEnumerable<JsonObject> Active(Request r) => r.List(Job).OfType<JsonObject>().Where(j => !B(j["InActive"]));
+
+        private static bool Recent(JsonObject j) => Date(j["DateAdded"]) > DateTime.Now.AddDays(-7);
+
+        /// <summary>The stored jobs a body names: a key, a list of keys, jobs, or list rows ({Job: {ActivityItemID}}).</summary>
+        private static IEnumerable<JsonObject> Jobs_(Request r, JsonNode body)
+        {
+            var ids = new HashSet<long>();
+            foreach (var n in body is JsonArray a ? a.ToList() : new List<JsonNode> { body })
+            {
+                if (n is JsonValue) { ids.Add(L(n)); }
+                else if (n is JsonObject o) { ids.Add(L(o["ActivityItemID"] ?? o["Job"]?["ActivityItemID"] ?? o["ID"])); }
+            }
+            return r.List(Job).OfType<JsonObject>().Where(j => ids.Contains(L(j["ActivityItemID"])));
+        }
+
+        private static JsonObject Draft(Request r) => new JsonObject
+        {
+            ["ActivityItemID"] = 0, ["ActivityID"] = 0, ["QuoteID"] = 0, ["DateAdded"] = DateTime.Now, ["AddedBy"] = S(r.User["Email"]),
+            ["IsComplete"] = false, ["IsCancelled"] = false, ["InActive"] = false, ["IsQuote"] = false, ["IsChargeable"] = true,
+            ["ActivityItemGUID"] = Guid.NewGuid().ToString(),
+            ["Activity"] = new JsonObject { ["ActivityID"] = 0, ["ChargeCustomer"] = true },
+        };
+
+        private static IResult Create(Request r, JsonObject act, JsonArray lines)
+        {
+            if (act == null) { return Results.BadRequest(); }
+            var job = (JsonObject)act.DeepClone();
+            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
+            if (job["Activity"] is JsonObject a)
+            {
+                foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
+                job["CustomerID"] ??= a["ClientCref"]?.DeepClone() ?? a["CustomerCref"]?.DeepClone();
+            }
+            job["ActivityItemID"] = 0;
+            r.Store.AssignKey(r.CompanyId, Job, "ActivityItemID", job);
+            long id = L(job["ActivityItemID"]);
+            job["ActivityID"] = id;
+            job["QuoteID"] = id;
+            if (job["Activity"] is JsonObject a2) { a2["ActivityID"] = id; }
+            job["DateAdded"] ??= DateTime.Now;
+            var company = r.Store.Company(r.CompanyId);
+            if (company != null && long.TryParse(S(company["SuffixJobId"]), out long suffix))
+            {
+                // The next job takes the next number of the company's running reference.
+                company["SuffixJobId"] = (suffix + 1).ToString().PadLeft(S(company["SuffixJobId"]).Length, '0');
+            }
+            r.List(Job).Add(job);
+            foreach (var l in lines?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                var q = new JsonObject
+                {
+                    ["QuoteItemID"] = 0, ["ActivitiesItemID"] = id, ["QuoteID"] = id, ["StockID"] = l["StockID"]?.DeepClone(),
+                    ["Description"] = l["Description"]?.DeepClone(), ["Quantity"] = l["Quantity"]?.DeepClone() ?? 1,
+                    ["ItemPrice"] = l["Price"]?.DeepClone() ?? 0, ["ItemCost"] = l["Cost"]?.DeepClone(), ["TaxCodesID"] = l["TaxCodeID"]?.DeepClone(),
+                    ["IsLabourItem"] = l["IsTask"]?.DeepClone(),
+                };
+                r.Store.AssignKey(r.CompanyId, Part, "QuoteItemID", q);
+                r.List(Part).Add(q);
+            }
+            r.Store.Save();
+            return Results.Json(Full(r, job));
+        }
+
+        private static IResult Clone(Request r)
+        {
+            var b = r.Body as JsonObject;
+            var from = b?["actitem"] as JsonObject;
+            if (from == null) { return Results.BadRequest(); }
+            var set = b["clonejsettings"] as JsonObject ?? new JsonObject();
+            long oldId = L(from["ActivityItemID"]);
+            var src = FindJob(r, oldId) ?? from;
+            var copy = (JsonObject)src.DeepClone();
+            copy["Activity"] = (b["act"] ?? src["Activity"])?.DeepClone();
+            copy["ActivityItemName"] = b["summary"]?.DeepClone() ?? copy["ActivityItemName"]?.DeepClone();
+            copy["ActivityItemDetails"] = B(set["CloneDetails"]) ? b["details"]?.DeepClone() ?? copy["ActivityItemDetails"]?.DeepClone() : null;
+            if (!B(set["CloneJobType"])) { copy["ActivityItemTypeID"] = null; }
+            if (!B(set["CloneUserStatus"])) { copy["AssignedUser"] = null; copy["AssignedUserName"] = null; copy["Status"] = null; }
+            if (!B(set["CloneOrderNumber"])) { copy["CustomerOrderNumber"] = null; }
+            if (!B(set["CloneSkillset"])) { copy["UserSkillSetID"] = null; }
+            if (!B(set["CloneChargeability"])) { copy["IsChargeable"] = true; }
+            if (!B(set["CloneTimeAssignment"])) { copy["ScheduledDate"] = null; copy["ActivityItemEndDateTime"] = null; }
+            copy["IsComplete"] = false;
+            copy["IsCancelled"] = false;
+            copy["InActive"] = false;
+            copy["DateAdded"] = DateTime.Now;
+            copy["ActivityItemGUID"] = Guid.NewGuid().ToString();
+            var made = Create(r, copy, null);
+            var job = r.List(Job).OfType<JsonObject>().Last();
+            long id = L(job["ActivityItemID"]);
+            void CopyLines(string entity, string key, string jobKey, string flag)
+            {
+                if (!B(set[flag])) { return; }
+                foreach (var l in Of(r, entity, jobKey, oldId).ToList())
+                {
+                    var c = (JsonObject)l.DeepClone();
+                    c[key] = 0;
+                    c[jobKey] = id;
+                    if (entity == Part) { c["QuoteID"] = id; }
+                    r.Store.AssignKey(r.CompanyId, entity, key, c);
+                    r.List(entity).Add(c);
+                }
+            }
+            CopyLines(Part, "QuoteItemID", "ActivitiesItemID", "ClonePartsCharges");
+            CopyLines(Timesheet, "TimesheetItemId", "ActivityItemId", "CloneTimesheetItems");
+            CopyLines(Expense, "ExpenseID", "ActivityItemID", "CloneExpenses");
+            r.Store.Save();
+            return Results.Json(Full(r, job));
+        }
+
+        private static IResult SetFlag(Request r)
+        {
+            // The body carries the job (or its key) and the wanted value.
+            var b = r.Body as JsonObject;
+            var job = FindJob(r, L(b?["ActivityItemID"] ?? b?["jobid"] ?? b?["jobID"] ?? b?["act"]?["ActivityItemID"] ?? b?["ai"]?["ActivityItemID"] ?? (r.Body is JsonValue ? r.Body : null)));
+            if (job == null) { return Results.Json(false); }
+            var val = b?.FirstOrDefault(p => p.Value is JsonValue v && (S(v) == "true" || S(v) == "false")).Value;
+            bool on = val == null || B(val);
+            switch (r.Route)
+            {
+                case "SetJobCompletion":
+                    job["IsComplete"] = on;
+                    job["ActivityItemCompletionTime"] = on ? DateTime.Now : null;
+                    break;
+                case "SetJobCancelled": job["IsCancelled"] = on; break;
+                default: job["PenciledIn"] = on; break;
+            }
+            return Saved(r, true);
+        }
+
+        /// <summary>The list's quick views: 0 all, 1 recent, 2 complete, 3 incomplete, 4 cancelled, 5 no user, 6 not reviewed, 8 further work, 9 invoiced, 10 un-invoiced, 100 deleted.</summary>
+        private static bool Mode(Request r, JsonObject j, int mode)
+        {
+            bool deleted = B(j["InActive"]);
+            if (mode == 100) { return deleted; }
+            if (deleted) { return false; }
+            bool invoiced = r.Store.Has(r.CompanyId, "invoice") && r.List("invoice").OfType<JsonObject>().Any(i => L(i["ActivityItemID"]) == L(j["ActivityItemID"]));
+            return mode switch
+            {
+                1 => Recent(j),
+                2 => B(j["IsComplete"]),
+                3 => !B(j["IsComplete"]) && !B(j["IsCancelled"]),
+                4 => B(j["IsCancelled"]),
+                5 => S(j["AssignedUser"]) == null,
+                6 => !B(j["Reviewed"]),
+                8 => !string.IsNullOrEmpty(S(j["FurtherworksDesc"])),
+                9 => invoiced,
+                10 => !invoiced,
+                _ => true,
+            };
+        }
+
+        /// <summary>The counts number their views otherwise: 10 further work, 11 invoiced, 12 un-invoiced.</summary>
+        private static bool CountMode(Request r, JsonObject j, int mode) => Mode(r, j, mode switch { 10 => 8, 11 => 9, 12 => 10, _ => mode });
+
+        private static IResult Search(Request r)
+        {
+            var b = r.Body as JsonObject ?? new JsonObject();
+            int mode = (int)L(b["searchMode"]);
+            string text = S(b["searchText"])?.Trim();
+            var from = Date(b["from"]);
+            var to = Date(b["to"]);
+            var cFrom = Date(b["createdDateFrom"]);
+            var cTo = Date(b["createdDateTo"]);
+            string user = S(b["userID"]);
+            var types = (b["actitemtypes"] as JsonArray)?.Select(t => S(t?["ActivityItemTypeID"])).ToList();
+            var statuses = (b["actitemstatus"] as JsonArray)?.Select(t => S(t?["ActivityItemStatusID"] ?? t?["StatusID"] ?? t?["ID"])).ToList();
+            var rows = r.List(Job).OfType<JsonObject>().Where(j => Mode(r, j, mode) || B(b["isRecents"]) && Recent(j))
+                .Select(j => Simplified(r, j))
+                .Where(s => string.IsNullOrEmpty(text) || new[] { "ActivityItemName", "UserDefinedReference", "ActivityItemDetails", "JobCustomer_CustomerName", "JobSite_CustomerName", "AssignedUserName" }
+                    .Any(k => S(s[k])?.Contains(text, StringComparison.OrdinalIgnoreCase) == true || k == "UserDefinedReference" && S(s["ActivityItemID"]) == text))
+                .Where(s => from == null || Date(s["ScheduledDate"]) >= from)
+                .Where(s => to == null || Date(s["ScheduledDate"]) <= to)
+                .Where(s => cFrom == null || Date(s["DateAdded"]) >= cFrom)
+                .Where(s => cTo == null || Date(s["DateAdded"]) <= cTo)
+                .Where(s => user == null || S(s["AssignedUser"]) == user)
+                .Where(s => types == null || types.Count == 0 || types.Contains(S(s["ActivityItemTypeID"])))
+                .Where(s => statuses == null || statuses.Count == 0 || statuses.Contains(S(s["Status"])))
+                .OrderByDescending(s => L(s["ActivityItemID"])).ToList();
+            int max = (int)L(b["MaxResults"]);
+            int page = Math.Max(1, (int)L(b["pageNumber"]));
+            var shown = max > 0 ? rows.Skip((page - 1) * max).Take(max) : rows;
+            return Results.Json(new JsonObject { ["jobsList"] = JobData.Array(shown), ["pageN"] = rows.Count });
+        }
+
+        private static readonly string[] SimpleFields =
+        {
+            "ActivityItemID", "ActivityItemName", "ScheduledDate", "ProposedDate", "ActivityItemEndDateTime", "DueBy", "ActivityItemDetails", "UserDefinedReference",
+            "IsQuote", "IsComplete", "IsCancelled", "DateAdded", "Paid", "AssignedUser", "AssignedUserName", "AddedBy", "ProposedDuration", "InActive",
+            "EstimatedDuration", "ActivityItemTypeID", "Status", "NeedsNewServiceDate", "ActivityItemCompletionTime", "Reviewed", "SpareDate1", "SpareDate2",
+            "SpareDatetime1", "SpareDatetime2", "SpareTime1", "SpareTime2", "SpareNum1", "SpareNum2", "SpareNum3", "SpareNum4", "SpareBool1", "SpareBool2",
+            "SpareBool3", "SpareBool4", "SpareDropDown1", "SpareDropDown2", "SpareDropDown3", "SpareDropDown4", "NextServiceDateBooked", "FurtherworksDesc",
+            "CustomerOrderNumber", "QuoteID", "PenciledIn",
+        };
+
+        /// <summary>The job as the list reads it (JobSimplified): its own fields, with its customer's and site's names and addresses.</summary>
+        public static JsonObject Simplified(Request r, JsonObject j)
+        {
+            var o = new JsonObject();
+            foreach (var f in SimpleFields) { if (j[f] != null) { o[f] = j[f].DeepClone(); } }
+            var act = j["Activity"] as JsonObject;
+            var cust = Customer(r, act?["ClientCref"] ?? j["CustomerID"]);
+            var site = Customer(r, act?["CustomerCref"]);
+            if (cust != null)
+            {
+                o["JobCustomer_CustomerId"] = cust["CustomerID"]?.DeepClone();
+                o["JobCustomer_CustomerName"] = cust["CustomerName"]?.DeepClone();
+                o["JobCustomer_BillingCity"] = cust["BillingCity"]?.DeepClone();
+                o["JobCustomer_BillingZipCode"] = cust["BillingZipCode"]?.DeepClone();
+                o["JobCustomer_Phone"] = cust["Phone"]?.DeepClone();
+                o["CustomerRef"] = cust["CustomerRef"]?.DeepClone();
+            }
+            if (site != null)
+            {
+                o["JobSite_CustomerId"] = site["CustomerID"]?.DeepClone();
+                o["JobSite_CustomerName"] = site["CustomerName"]?.DeepClone();
+                o["JobSite_BillingCity"] = site["BillingCity"]?.DeepClone();
+                o["JobSite_BillingZipCode"] = site["BillingZipCode"]?.DeepClone();
+                o["JobSite_Phone"] = site["Phone"]?.DeepClone();
+            }
+            foreach (var f in new[] { "ActivityCity", "ActivityState", "ActivityCountry", "ActivityPostcode", "CustomerContact", "CustomerContactTel", "ActivityContact", "ActivityContactTel", "BillingAddress1", "BillingAddress2", "ProjectID" })
+            {
+                if (act?[f] != null) { o[f] = act[f].DeepClone(); }
+            }
+            return o;
+        }
+    }
+}
