@@ -172,7 +172,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         public DateTime? StartValue { get; set; }
         public DateTime? EndValue { get; set; }
         public string searchName { get; set; }
-        public List<DropDownMenuItem> ActionItems;
+        public List<DropDownMenuItem> ActionItems = new List<DropDownMenuItem>();
 
         public bool? OnRepairVal { get; set; } = null;
         public bool? OnSiteVal { get; set; } = null;
@@ -189,8 +189,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         public int? ManufacturerVal = null;
         public int? PriceListVal = null;
         public string WarehouseVal = null;
-        public List<DropDownMenuItem> batchItems;
-        public List<DropDownMenuItem> exportItems;
+        public List<DropDownMenuItem> batchItems = new List<DropDownMenuItem>();
+        public List<DropDownMenuItem> exportItems = new List<DropDownMenuItem>();
 
 
         Dictionary<string, object> HtmlAttribute = new Dictionary<string, object>()
