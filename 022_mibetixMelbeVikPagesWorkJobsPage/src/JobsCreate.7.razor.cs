@@ -115,11 +115,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         }
 
         /// <summary>
-        /// The form's fields are the page's own markup (JobsCreate.razor).
+        /// The form's fields are the page's own markup (JobsCreate.razor's RenderJobFields).
         /// </summary>
         private void RenderJobFormFields(RenderTreeBuilder builder)
         {
-            BuildRenderTree(builder);
+            RenderJobFields(builder);
         }
 
         /// <summary>

@@ -288,6 +288,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 jobTypeChangedCreate(PageData.ActivityItemTypeID);
             }
 
+            notloaded = false;
             StateHasChanged();
         }
 

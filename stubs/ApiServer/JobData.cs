@@ -146,8 +146,14 @@ namespace ApiServer
         }
 
         /// <summary>The job types, under whichever route name the admin pages stored them.</summary>
-        public static IEnumerable<JsonObject> JobTypes(Request r) =>
-            new[] { "actitemtype", "jobtype", "activityitemtype" }.SelectMany(n => r.Store.Has(r.CompanyId, n) ? r.List(n).OfType<JsonObject>() : Enumerable.Empty<JsonObject>());
+        public static IEnumerable<JsonObject> JobTypes(Request r) => Named(r, "activityitemtype", "actitemtype", "jobtype");
+
+        /// <summary>The job statuses, likewise.</summary>
+        public static IEnumerable<JsonObject> JobStatuses(Request r) => Named(r, "activityitemstatus", "actitemstatus", "jobstatus");
+
+        /// <summary>The records stored under any of these entity names.</summary>
+        public static IEnumerable<JsonObject> Named(Request r, params string[] names) =>
+            names.SelectMany(n => r.Store.Has(r.CompanyId, n) ? r.List(n).OfType<JsonObject>() : Enumerable.Empty<JsonObject>());
 
         public static JsonArray Array(IEnumerable<JsonNode> items) => new JsonArray(items.Select(x => x?.DeepClone()).ToArray());
     }

@@ -75,9 +75,26 @@ namespace ApiServer
                 case "MarkJobQuotesAsReviewed":
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
+                case "GetTimeChargeVis":
+                    // The company's time-kind visibility (which the job's timesheets and the start page's card read), as
+                    // /SaveTimeChargeVis stored it; a company that saved none starts with every kind of time shown.
+                    var vis = r.List("timechargevi").OfType<JsonObject>().LastOrDefault();
+                    if (vis == null)
+                    {
+                        vis = new JsonObject { ["CompanyTimeChargeID"] = 1, ["ProfileCompanyID"] = r.CompanyId };
+                        foreach (var k in new[] { "NormalTimeVis", "OvertimeVis", "DoubleTimeVis", "TravelTimeVis", "BreakTimeVis", "IdleTimeVis", "Time125Vis", "Time15Vis", "Time2Vis", "Time225Vis", "time25Vis" }) { vis[k] = true; }
+                        r.List("timechargevi").Add(vis);
+                        r.Store.Save();
+                    }
+                    return Results.Json(vis.DeepClone());
+                case "GetEntityLengthPropsActivitiesItems":
+                    // No column lengths are held here, so the job's validator adds only its own rules.
+                    return Results.Json(new JsonArray());
                 case "GetInvoiceStatusText": return Results.Text("Not invoiced");
                 case "GetProfileColumnsVisibilityJob":
-                    return Results.Json(r.List("jobcolumnsvisibility").OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]))?.DeepClone());
+                    // The user's saved choice, else a record with no column set (the list's own defaults).
+                    return Results.Json(r.List("jobcolumnsvisibility").OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]))?.DeepClone()
+                        ?? new JsonObject { ["ColumnVisibilityId"] = 0, ["ProfileDataId"] = r.User["ProfileDataID"]?.DeepClone() });
                 case "saveColumnVisibilityJobListAPI":
                     var cols = r.List("jobcolumnsvisibility");
                     var mine = cols.OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]));
@@ -139,7 +156,7 @@ namespace ApiServer
             if (job["Activity"] is JsonObject a)
             {
                 foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
-                job["CustomerID"] ??= a["ClientCref"]?.DeepClone() ?? a["CustomerCref"]?.DeepClone();
+                job["CustomerID"] ??= a["CustomerCref"]?.DeepClone();
             }
             job["ActivityItemID"] = 0;
             r.Store.AssignKey(r.CompanyId, Job, "ActivityItemID", job);
@@ -308,8 +325,8 @@ namespace ApiServer
             var o = new JsonObject();
             foreach (var f in SimpleFields) { if (j[f] != null) { o[f] = j[f].DeepClone(); } }
             var act = j["Activity"] as JsonObject;
-            var cust = Customer(r, act?["ClientCref"] ?? j["CustomerID"]);
-            var site = Customer(r, act?["CustomerCref"]);
+            var cust = Customer(r, act?["CustomerCref"] ?? j["CustomerID"]);
+            var site = Customer(r, act?["ClientCref"]);
             if (cust != null)
             {
                 o["JobCustomer_CustomerId"] = cust["CustomerID"]?.DeepClone();
