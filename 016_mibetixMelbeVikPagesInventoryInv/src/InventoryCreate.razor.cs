@@ -67,7 +67,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         List<RenameField> renameFields { get; set; }
         [CascadingParameter(Name = "regionalVocab")]
         private List<RegionalVocab> regionalVocab { get; set; }
-        public ObservableCollection<MiniUOM> _Measures { get; set; }
+        public ObservableCollection<MiniUOM> _Measures { get; set; } = new();
 
         #region Parameters
         [Parameter]
@@ -103,9 +103,6 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 
             isMinis = isMini.Value;
             await DialogObj.ShowAsync();
-            // _Measures and _cats must already exist here; both are first assigned by setUnits and
-            // setCategories, so opening the dialog before they have ever loaded throws on these
-            // Clear calls.
             _Measures.Clear();
 
             _cats.Clear();
@@ -422,7 +419,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         #region Stock Dropdown
 
 
-        public ObservableCollection<StockCategory> _cats { get; set; }
+        public ObservableCollection<StockCategory> _cats { get; set; } = new();
         public ObservableCollection<StockTypeL> _stockTypes { get; set; }
         /// <summary>
         /// The feature switches are static, so they are shared by every instance of this component
@@ -897,7 +894,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                     form.AddComponentParameter(179, "focussedPassMS", new Action<bool>(setFocusedStockType));
                     form.AddComponentParameter(180, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
                     form.AddComponentParameter(181, "defaultNameOfString", "Units");
-                    form.AddComponentParameter(182, "CustomDropDownValue", PageData.DimensionMeasure);
+                    form.AddComponentParameter(182, "CustomDropDownValue", (int?)PageData.DimensionMeasure);
                     form.AddComponentParameter(183, "CustomDropDownValueChanged", EventCallback.Factory.Create<int?>(this, value => PageData.DimensionMeasure = value));
                     form.AddComponentReferenceCapture(184, value => invUnits = (DropDownListField<MiniUOM>)value);
                     form.CloseComponent();
