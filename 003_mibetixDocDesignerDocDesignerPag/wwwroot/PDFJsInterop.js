@@ -14,8 +14,8 @@ function download(dataUri, name) {
 }
 
 // Saves the PDF as a file in the browser.
-export function generatePDF(elementName, marginleft, marginright, paperSize, name) {
-    const uri = pdfDataUri(elementName, marginleft, marginright, paperSize);
+export async function generatePDF(elementName, marginleft, marginright, paperSize, name) {
+    const uri = await pdfDataUri(elementName, marginleft, marginright, paperSize);
     if (uri !== 'fail') {
         download(uri, name);
     }
@@ -23,8 +23,8 @@ export function generatePDF(elementName, marginleft, marginright, paperSize, nam
 }
 
 // Shows the PDF in a new browser tab.
-export function generatePDFWeb(elementName, marginleft, marginright, paperSize, name) {
-    const uri = pdfDataUri(elementName, marginleft, marginright, paperSize);
+export async function generatePDFWeb(elementName, marginleft, marginright, paperSize, name) {
+    const uri = await pdfDataUri(elementName, marginleft, marginright, paperSize);
     if (uri !== 'fail') {
         const tab = window.open('', '_blank');
         if (tab) {

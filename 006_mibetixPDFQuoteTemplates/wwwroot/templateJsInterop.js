@@ -57,78 +57,42 @@ export function loadingDesignerFinish(name) {
     return setStyle(name, 'pointerEvents', '');
 }
 
-// The designer's PDF and e-mail output (PDFJsInteropMaui in part 003 imports this module): the element's
-// text laid out as a plain PDF (Helvetica, wrapped and paged), and the element's markup for e-mail.
-const paperSizes = { a3: [842, 1191], a4: [595, 842], a5: [420, 595], letter: [612, 792], legal: [612, 1008] };
+// The designer's PDF and e-mail output (PDFJsInteropMaui in part 003 imports this module): the element laid out as
+// it shows on the page, made into a PDF by html2pdf.js (npm html2pdf.js 0.14.0, MIT: html2canvas and jsPDF; its
+// bundle ships beside this file), and the element's markup for e-mail.
+let html2pdfLoaded;
 
-function pdfString(text) {
-    return text.replace(/[^\x20-\x7e\xa0-\xff]/g, '?').replace(/([\\()])/g, '\\$1');
-}
-
-function wrapLine(line, maxChars) {
-    const out = [];
-    let current = '';
-    for (const word of line.split(/\s+/).filter(w => w.length > 0)) {
-        let rest = word;
-        while (rest.length > maxChars) {
-            if (current) { out.push(current); current = ''; }
-            out.push(rest.slice(0, maxChars));
-            rest = rest.slice(maxChars);
-        }
-        if (!current) current = rest;
-        else if (current.length + 1 + rest.length <= maxChars) current += ' ' + rest;
-        else { out.push(current); current = rest; }
-    }
-    out.push(current);
-    return out;
-}
-
-// Returns the PDF file as a binary (Latin-1) string.
-export function buildPdf(text, marginleft, marginright, paperSize) {
-    const [width, height] = paperSizes[(paperSize || '').toLowerCase()] || paperSizes.a4;
-    const fontSize = 10, leading = 13, top = 40, bottom = 40;
-    const left = 40 + (marginleft || 0), right = 40 + (marginright || 0);
-    const maxChars = Math.max(10, Math.floor((width - left - right) / (fontSize * 0.5)));
-    const lines = [];
-    (text || '').split(/\r?\n/).forEach(l => wrapLine(l, maxChars).forEach(w => lines.push(w)));
-    const perPage = Math.max(1, Math.floor((height - top - bottom) / leading));
-    const pages = [];
-    for (let i = 0; i < lines.length; i += perPage) pages.push(lines.slice(i, i + perPage));
-    if (pages.length === 0) pages.push([]);
-
-    const objects = [];
-    const pageIds = pages.map((_, i) => 4 + i * 2);
-    objects[1] = '<< /Type /Catalog /Pages 2 0 R >>';
-    objects[2] = '<< /Type /Pages /Kids [' + pageIds.map(id => id + ' 0 R').join(' ') + '] /Count ' + pages.length + ' >>';
-    objects[3] = '<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>';
-    pages.forEach((pageLines, i) => {
-        const stream = 'BT /F1 ' + fontSize + ' Tf ' + leading + ' TL ' + left + ' ' + (height - top) + ' Td\n' +
-            pageLines.map(l => '(' + pdfString(l) + ') Tj T*').join('\n') + '\nET';
-        objects[pageIds[i]] = '<< /Type /Page /Parent 2 0 R /MediaBox [0 0 ' + width + ' ' + height + '] ' +
-            '/Resources << /Font << /F1 3 0 R >> >> /Contents ' + (pageIds[i] + 1) + ' 0 R >>';
-        objects[pageIds[i] + 1] = '<< /Length ' + stream.length + ' >>\nstream\n' + stream + '\nendstream';
+function loadHtml2pdf() {
+    html2pdfLoaded = html2pdfLoaded || new Promise((resolve, reject) => {
+        const script = document.createElement('script');
+        script.src = new URL('./html2pdf.bundle.min.js', import.meta.url).href;
+        script.onload = () => resolve(window.html2pdf);
+        script.onerror = reject;
+        document.head.appendChild(script);
     });
-
-    let pdf = '%PDF-1.4\n';
-    const offsets = [];
-    for (let id = 1; id < objects.length; id++) {
-        offsets[id] = pdf.length;
-        pdf += id + ' 0 obj\n' + objects[id] + '\nendobj\n';
-    }
-    const xref = pdf.length;
-    pdf += 'xref\n0 ' + objects.length + '\n0000000000 65535 f \n';
-    for (let id = 1; id < objects.length; id++) pdf += String(offsets[id]).padStart(10, '0') + ' 00000 n \n';
-    pdf += 'trailer\n<< /Size ' + objects.length + ' /Root 1 0 R >>\nstartxref\n' + xref + '\n%%EOF';
-    return pdf;
+    return html2pdfLoaded;
 }
 
-// "fail" when the element is not on the page, as the callers test for.
-export function pdfDataUri(elementName, marginleft, marginright, paperSize) {
+// "fail" when the element is not on the page, as the callers test for; else the PDF as a data URI.
+export async function pdfDataUri(elementName, marginleft, marginright, paperSize) {
     const el = byId(elementName);
     if (!el) {
         return 'fail';
     }
-    return 'data:application/pdf;filename=generated.pdf;base64,' + btoa(buildPdf(el.innerText, marginleft, marginright, paperSize));
+    const html2pdf = await loadHtml2pdf();
+    const bytes = new Uint8Array(await html2pdf().set({
+        margin: [40, 40 + (marginleft || 0), 40, 40 + (marginright || 0)],
+        filename: 'generated.pdf',
+        image: { type: 'jpeg', quality: 0.95 },
+        html2canvas: { scale: 2, useCORS: true },
+        jsPDF: { unit: 'pt', format: (paperSize || 'a4').toLowerCase(), orientation: 'portrait' },
+        pagebreak: { mode: ['css', 'legacy'] },
+    }).from(el).outputPdf('arraybuffer'));
+    let binary = '';
+    for (let i = 0; i < bytes.length; i += 0x8000) {
+        binary += String.fromCharCode.apply(null, bytes.subarray(i, i + 0x8000));
+    }
+    return 'data:application/pdf;filename=generated.pdf;base64,' + btoa(binary);
 }
 
 export function generateEmailHTML(elementName) {
