@@ -7,8 +7,8 @@ using Microsoft.AspNetCore.Http;
 namespace ApiServer
 {
     /// <summary>
-    /// The shell's own reads (NavMenu: the module switches of the start and lists menus, the catalog, the
-    /// records its reminders point at) and the guide popups, which GuideMethods* send without a token
+    /// The shell's own reads (NavMenu: the module switches of the start and lists menus, the purchase order
+    /// its reminders point at) and the guide popups, which GuideMethods* send without a token
     /// and answer for the company the request names (companyIDStr: its catalog or its number).
     /// </summary>
     public class Shell : IRoutes
@@ -35,40 +35,13 @@ namespace ApiServer
                         list.Add(new JsonObject { ["statusName"] = s.Name, ["active"] = on[s.Module] });
                     }
                     return Results.Json(list);
-                case "GetCatalog": return Results.Text(company?["CompanyCatalog"]?.ToString() ?? "");
-                case "GetSpecificInvoice": return ByKey(r, "invoiceID", "InvoiceID", "salesinvoice", "invoice");
                 case "GetSpecificPOrder": return ByKey(r, "orderID", "PurchaseOrderID", "purchaseorder", "porder");
-                case "GetContractByIDAsync": return ByKey(r, "contractID", "CustomerContractID", "contract", "customercontract");
-            }
-            // A user's column choices of a list (GetProfileColumnsVisibilityEstimate, saveColumnVisibilityOrderListAPI, ...):
-            // one record a profile and list, as last saved; before any save, the profile's record with no choices in it.
-            if (r.Route.StartsWith("GetProfileColumnsVisibility") || r.Route.StartsWith("saveColumnVisibility") && r.Route.EndsWith("ListAPI"))
-            {
-                string list = "columnsvisibility" + Store.Norm(r.Route.StartsWith("Get") ? ListOf(r.Route[27..]) : r.Route[21..^7]);
-                string profile = r.User["ProfileDataID"].ToString();
-                var record = r.List(list).OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["ProfileDataId"], profile));
-                if (r.Route.StartsWith("Get"))
-                {
-                    return Results.Json(record?.DeepClone() ?? new JsonObject { ["ColumnVisibilityId"] = 0, ["ProfileDataId"] = long.Parse(profile) });
-                }
-                if (r.Body is not JsonObject posted) { return Results.Json(false); }
-                if (record == null)
-                {
-                    r.List(list).Add(record = new JsonObject { ["ColumnVisibilityId"] = r.List(list).Count + 1 });
-                }
-                foreach (var p in posted.Where(p => p.Key != "ColumnVisibilityId")) { record[p.Key] = p.Value?.DeepClone(); }
-                record["ProfileDataId"] = long.Parse(profile);
-                r.Store.Save();
-                return Results.Json(true);
             }
             return null;
         }
 
-        /// <summary>The list name a GetProfileColumnsVisibility route's save route uses (Estimate → Order, Job → Job, POList → PO).</summary>
-        private static string ListOf(string name) => name switch { "Estimate" => "Order", "POList" => "PO", _ => name };
-
         /// <summary>A record by its key, looked for in the lists that may hold it; 400 without the key, 404 when it is not there.</summary>
-        public static IResult ByKey(Request r, string param, string key, params string[] lists)
+        private static IResult ByKey(Request r, string param, string key, params string[] lists)
         {
             string id = r.Q(param);
             if (id == null) { return Results.BadRequest(); }

@@ -10,28 +10,12 @@ namespace ApiServer
     /// <summary>
     /// Timesheets (Activities_Items_Timesheet, kept as the "timesheet" records): the time clock card (023),
     /// the timesheets list (021) and a job's timesheets (022). Also the company's time charge visibility
-    /// (made at registration), the card's job and task look-ups, and the rate and cost passes that copy
-    /// the user's stored charge rates and cost rates onto each row's filled time bands.
+    /// (made at registration), and the card's job look-ups.
     /// </summary>
     public class Timesheets : IRoutes
     {
-        /// <summary>The time bands of a row, with the charge-rate and cost-rate fields that price them (row, then ProfileData).</summary>
-        private static readonly (string Band, string Charge, string Cost, string ProfileCharge, string ProfileCost)[] Bands =
-        {
-            ("ActualDuration", "NormalLabourCharge", "NormalLabourChargeCost", "NormalLabourCharge", "NormalLabourChargeCost"),
-            ("Overtime", "OutOfHoursLabourCharge", "OutOfHoursLabourChargeCost", "OutOfHoursLabourCharge", "OutOfHoursLabourChargeCost"),
-            ("DoubleTime", "CalloutCharge", "CalloutChargeCost", "CalloutCharge", "CalloutChargeCost"),
-            ("TravelTime", "TravelCharge", "TravelChargeCost", "TravelCharge", "TravelChargeCost"),
-            ("BreakTime", "BreakCharge", "BreakChargeCost", "BreakChargeRate", "BreakChargeCost"),
-            ("Time1_25", "ChargeRate1_25", "ChargeCost1_25", "ChargeRate1_25", "ChargeCost1_25"),
-            ("Time1_5", "ChargeRate1_5", "ChargeCost1_5", "ChargeRate1_5", "ChargeCost1_5"),
-            ("Time1_75", "ChargeRate1_75", "ChargeCost1_75", "ChargeRate1_75", "ChargeCost1_75"),
-            ("Time2_0", "ChargeRate2_0", "ChargeCost2_0", "ChargeRate2_0", "ChargeCost2_0"),
-            ("Time2_25", "ChargeRate2_25", "ChargeCost2_25", "ChargeRate2_25", "ChargeCost2_25"),
-            ("Time2_5", "ChargeRate2_5", "ChargeCost2_5", "ChargeRate2_5", "ChargeCost2_5"),
-            ("Miles", "MilesCharge", "MilesChargeCost", "MilesCharge", "MilesChargeCost"),
-            ("KM", "KmCharge", "KmChargeCost", "KmCharge", "KmChargeCost"),
-        };
+        /// <summary>A row's time bands.</summary>
+        private static readonly string[] Bands = { "ActualDuration", "Overtime", "DoubleTime", "TravelTime", "BreakTime", "Time1_25", "Time1_5", "Time1_75", "Time2_0", "Time2_25", "Time2_5" };
 
         public IEnumerable<string> Entities => new[] { "timesheet" };
 
@@ -72,9 +56,6 @@ namespace ApiServer
                     var job = Find(r, "id", "ActivityItemID", "activityitem");
                     if (job is not JsonObject j) { return (IResult)job; }
                     return Results.Json(new JsonObject { ["ActivityItemID"] = j["ActivityItemID"]?.DeepClone(), ["ActivityItemName"] = j["ActivityItemName"]?.DeepClone() });
-                case "getSingleTask":
-                    var task = Find(r, "id", "ToDoListItemId", "todoitem", "todolistitem");
-                    return task is JsonObject t2 ? Results.Json(t2.DeepClone()) : (IResult)task;
                 case "GetActivityItemByIdForTSCalc":
                     var item = Find(r, "id", "ActivityItemID", "activityitem");
                     if (item is not JsonObject ai) { return (IResult)item; }
@@ -83,9 +64,6 @@ namespace ApiServer
                         .Where(x => Store.SameKey(x["ActivityItemId"], ai["ActivityItemID"]?.ToString())).Select(x => x.DeepClone()).ToArray());
                     return Results.Json(full);
 
-                case "UpdateChargeRatesOfJobByType":
-                case "UpdateChargeCostOfJobByType":
-                    return Price(r, r.Route == "UpdateChargeRatesOfJobByType");
             }
             return null;
         }
@@ -121,13 +99,13 @@ namespace ApiServer
             return id;
         }
 
-        /// <summary>The time of all the row's time bands (miles and km are distances, not time).</summary>
+        /// <summary>The time of all the row's time bands.</summary>
         public static TimeSpan Duration(JsonObject ts)
         {
             var total = TimeSpan.Zero;
-            foreach (var b in Bands.Take(11))
+            foreach (var b in Bands)
             {
-                if (TimeOnly.TryParse(ts[b.Band]?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var t)) { total += t.ToTimeSpan(); }
+                if (TimeOnly.TryParse(ts[b]?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var t)) { total += t.ToTimeSpan(); }
             }
             return total;
         }
@@ -138,37 +116,6 @@ namespace ApiServer
             string id = r.Q(param);
             if (id == null) { return Results.BadRequest(); }
             return lists.SelectMany(l => r.List(l).OfType<JsonObject>()).FirstOrDefault(x => Store.SameKey(x[key], id)) ?? (object)Results.NotFound();
-        }
-
-        /// <summary>
-        /// UpdateChargeRatesOfJobByType / UpdateChargeCostOfJobByType: the rows sent in ts, or those of the job sent
-        /// in act, each get the charge rates (or cost rates) of their user (otherUserId, else the row's UserID, else
-        /// the caller) on the bands they fill; the others stay empty. Answers {act, ts} with the priced rows.
-        /// </summary>
-        private static IResult Price(Request r, bool charge)
-        {
-            var act = r.Body?["act"] as JsonObject;
-            var rows = (r.Body?["ts"] as JsonArray ?? act?["Activities_Items_Timesheet"] as JsonArray)?.OfType<JsonObject>().ToList() ?? new List<JsonObject>();
-            string other = r.Body?["otherUserId"]?.ToString();
-            var priced = new JsonArray();
-            foreach (var row in rows)
-            {
-                var copy = (JsonObject)row.DeepClone();
-                var profile = Profile(r, other ?? row["UserID"]?.ToString() ?? r.User["UserID"]?.ToString());
-                foreach (var b in Bands)
-                {
-                    bool filled = copy[b.Band] != null;
-                    copy[charge ? b.Charge : b.Cost] = filled ? profile?[charge ? b.ProfileCharge : b.ProfileCost]?.DeepClone() : null;
-                }
-                priced.Add(copy);
-            }
-            return Results.Json(new JsonObject { ["act"] = act?.DeepClone(), ["ts"] = priced });
-        }
-
-        private static JsonObject Profile(Request r, string userId)
-        {
-            var account = r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => Store.SameKey(u["UserID"], userId) && Store.SameKey(u["CompanyID"], r.CompanyId.ToString()));
-            return account == null ? null : r.List("profiledata").OfType<JsonObject>().FirstOrDefault(p => Store.SameKey(p["ProfileDataID"], account["ProfileDataID"]?.ToString()));
         }
     }
 }
