@@ -90,6 +90,8 @@ namespace ApiServer
             if (user == null) { return Results.Unauthorized(); }
             long companyId = user["CompanyID"].GetValue<long>();
 
+            // A read of one record by its key (…ById, …ByID, GetSpecific…) sent without any key is a bad request.
+            if ((route.Contains("ById", StringComparison.OrdinalIgnoreCase) || route.StartsWith("GetSpecific")) && q.Count == 0 && body == null) { return Results.BadRequest(); }
             var answer = Start.Handle(store, filesRoot, user, companyId, route, q, body);
             if (answer != null) { return answer; }
             var request = new Request { Store = store, FilesRoot = filesRoot, Http = ctx, User = user, CompanyId = companyId, Route = route, Query = q, Body = body };

@@ -56,13 +56,6 @@ namespace ApiServer
                     var job = Find(r, "id", "ActivityItemID", "activityitem");
                     if (job is not JsonObject j) { return (IResult)job; }
                     return Results.Json(new JsonObject { ["ActivityItemID"] = j["ActivityItemID"]?.DeepClone(), ["ActivityItemName"] = j["ActivityItemName"]?.DeepClone() });
-                case "GetActivityItemByIdForTSCalc":
-                    var item = Find(r, "id", "ActivityItemID", "activityitem");
-                    if (item is not JsonObject ai) { return (IResult)item; }
-                    var full = (JsonObject)ai.DeepClone();
-                    full["Activities_Items_Timesheet"] = new JsonArray(r.List("timesheet").OfType<JsonObject>()
-                        .Where(x => Store.SameKey(x["ActivityItemId"], ai["ActivityItemID"]?.ToString())).Select(x => x.DeepClone()).ToArray());
-                    return Results.Json(full);
 
             }
             return null;
