@@ -69,7 +69,9 @@ namespace ApiServer
                     ["isSub"] = false,
                     ["TrialEndDate"] = now,
                     ["CompanyCatalog"] = Guid.NewGuid().ToString(),
-                    ["CompanyCountry"] = null,
+                    // The country the app itself falls back on when a company has none (British formats, CountryID 4 with "£"),
+                    // until the company picks its own in its settings (CompanyEstimateSettings).
+                    ["CompanyCountry"] = new JsonObject { ["CountryID"] = 4, ["Name"] = "United Kingdom", ["CountryCurrencyCharacter"] = "£", ["DialingCode"] = "+44", ["CultureInfo"] = "en-GB" },
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
                 // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain

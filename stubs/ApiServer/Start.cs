@@ -50,7 +50,7 @@ namespace ApiServer
                     case "GetisSub": return Results.Json(company?["isSub"]?.ToString() == "true");
                     case "GetAllCompanyDetails":
                         var details = Project(company, "Industry", "SubscriptionStatus", "isSub", "ProfileCompanyID", "TaxCodeId", "itemUnspecified", "State", "TrialEndDate", "CompanyCatalog");
-                        details["countryID"] = (company?["CountryID"] ?? company?["CompanyCountry"]?["CountryID"])?.DeepClone();
+                        details["countryID"] = (company?["CompanyCountry"]?["CountryID"] ?? company?["CountryID"])?.DeepClone();
                         return Results.Json(details);
                     case "GetAllCompanyDetailsNav":
                         return Results.Json(Project(company, "Industry", "SubscriptionStatus", "isSub", "ProfileCompanyID", "TaxCodeId", "itemUnspecified", "State", "CompanyCatalog", "Email", "WorkPhone", "TrialEndDate"));

@@ -1,7 +1,11 @@
+using System;
+using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
 using Bunit;
 using mibetix.MelbeVik.TimeSheetCard;
 using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
 using Xunit;
 
 namespace mibetix.Tests.TimeSheetCard
@@ -34,6 +38,58 @@ namespace mibetix.Tests.TimeSheetCard
             Assert.True(js.Storage.ContainsKey("currentTimeSheetTime"));
             var popup = new TSPopup { _timesheetsCard = cut.Instance };
             Assert.Same(cut.Instance, popup._timesheetsCard);
+        }
+
+        [Fact]
+        public async Task ClockingOutWithoutAJobAddsTheTimeOfTheChosenTypeCostedForTheUser()
+        {
+            using var ctx = new BunitContext();
+            var (api, js) = ctx.AddPageServices();
+            var user = Guid.NewGuid();
+            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
+            {
+                NormalTimeVis = true, OvertimeVis = true, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
+                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
+            };
+            api.Routes["/GetJobsStatus"] = _ => false;
+            // The day's total read again after the clock-out counts the time just added.
+            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.FromMinutes(api.Requests.Any(q => q.Path == "/AddTimesheets") ? 90 : 0);
+            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.FromHours(5);
+            api.Routes["/CreateNewTimesheet"] = _ => new Activities_Items_Timesheet { TimesheetItemId = 7 };
+            api.Routes["/GetUserForIDAsyncU"] = _ => new ProfileData { HoursBillable = true };
+            api.Routes["/GetUserIDAsync"] = _ => user;
+            api.Routes["/UpdateChargeCostOfJobByType"] = _ => new updateChargeCostbyTDataRet
+            {
+                ts = new System.Collections.Generic.List<Activities_Items_Timesheet> { new Activities_Items_Timesheet { TimesheetItemId = 7, NormalLabourChargeCost = 20m } }
+            };
+            api.Routes["/AddTimesheets"] = _ => true;
+
+            var cut = ctx.Render<TimesheetsCard>();
+            cut.WaitForState(() => TimesheetsCard.timeSheetRefs.Count == 2);
+            await cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.Contains("Clock In", cut.Markup));
+            cut.Find("input[placeholder=Type]").Click();
+            cut.FindAll("li").First(li => li.TextContent == "Normal Time").Click();
+            cut.Find("textarea").Input("Boiler service");
+            cut.Find("#clickInButOperationsBBB").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Clock Out", cut.Markup));
+            // The shift began an hour and a half ago.
+            js.Storage["currentTimeSheetTime"] = JsonSerializer.Serialize(DateTime.Now.AddMinutes(-90));
+            cut.Find("#clickInButOperationsBBB").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains(api.Requests, q => q.Path == "/AddTimesheets"));
+            var added = JsonSerializer.Deserialize<Activities_Items_Timesheet>(api.Requests.Last(q => q.Path == "/AddTimesheets").Body,
+                new JsonSerializerOptions { ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve });
+            Assert.Equal(7, added.TimesheetItemId);
+            Assert.Equal(90, (int)Math.Round(added.ActualDuration.Value.ToTimeSpan().TotalMinutes));
+            Assert.Null(added.Overtime);
+            Assert.Equal(20m, added.NormalLabourChargeCost);
+            Assert.Equal(user, added.UserID);
+            Assert.True(added.Billable);
+            Assert.Equal("Boiler service", added.Notes);
+            Assert.Equal(DateOnly.FromDateTime(DateTime.Now), added.TimesheetItemDate);
+            cut.WaitForAssertion(() => Assert.Contains("01:30", cut.Markup));
+            Assert.Equal("null", js.Storage["currentTimeSheetTime"]);
         }
     }
 }
