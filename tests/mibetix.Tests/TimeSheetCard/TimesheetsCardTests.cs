@@ -70,7 +70,7 @@ namespace mibetix.Tests.TimeSheetCard
             cut.WaitForAssertion(() => Assert.Contains("Clock In", cut.Markup));
             cut.Find("input[placeholder=Type]").Click();
             cut.FindAll("li").First(li => li.TextContent == "Normal Time").Click();
-            cut.Find("textarea").Input("Boiler service");
+            cut.Find("textarea").Change("Boiler service");
             cut.Find("#clickInButOperationsBBB").Click();
             cut.WaitForAssertion(() => Assert.Contains("Clock Out", cut.Markup));
             // The shift began an hour and a half ago.
