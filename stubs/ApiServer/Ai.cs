@@ -7,7 +7,7 @@ namespace ApiServer
     /// <summary>
     /// The AI routes. No model is here, so each answers an empty suggestion in the form its caller reads,
     /// and the caller keeps what the user typed: no work description (desc ""), no cost (cost null), no
-    /// simpler product name (simpleName ""), and speech text handed back as it was sent (nothing refined).
+    /// simpler product name (simpleName ""), no trade examples or materials (""), and speech text handed back as it was sent (nothing refined).
     /// </summary>
     public class Ai : IRoutes
     {
@@ -19,6 +19,14 @@ namespace ApiServer
                 case "GetAISuggestedCostParaMini": return Results.Json(new JsonObject { ["cost"] = null });
                 case "GetSimpleName": return Results.Json(new JsonObject { ["simpleName"] = "" });
                 case "RefineSpeechText": return Results.Json(new JsonObject { ["textret"] = r.Body?["Text"]?.ToString() ?? "" });
+                // The estimate's AI start: the trade is kept on the company; no example work or materials are suggested.
+                case "GetWorkingOnTradeAI": case "GetMaterialsTradeAI": return Results.Json("");
+                case "SaveCompanyTrade":
+                    var company = r.Store.Company(r.CompanyId);
+                    if (company == null || r.Body?["tradeName"] == null) { return Results.Json(false); }
+                    company["Trade"] = r.Body["tradeName"].ToString();
+                    r.Store.Save();
+                    return Results.Json(true);
             }
             return null;
         }
