@@ -10,14 +10,14 @@ namespace ApiServer
 {
     /// <summary>
     /// The other routes of 010's controls and 008's helpers: regional vocabulary and renamed fields, the company's
-    /// catalog, address details and logo (a file in the company folder), custom forms and their fields, the form
+    /// catalog, address details and logo (a file in the company folder), custom forms and their fields (the Forms family's records), the form
     /// toolbox, hierarchy lookups, order/invoice addresses and map positions (the stored coordinates; none stored =
     /// no match, nulls), the accounts exports (records dated within from..to), take-off measurements kept per plan
     /// page, profile reads, and the validators' column lengths (none known here: an empty list, so no limit).
     /// </summary>
     public class Controls : IRoutes
     {
-        public IEnumerable<string> Entities => new[] { "regionalvocab", "renamefield", "customform", "customfielddetail", "toolboxitem", "hierarchycompanylookup", "hierarchydefinition", "planmeasurement" };
+        public IEnumerable<string> Entities => new[] { "regionalvocab", "renamefield", "toolboxitem", "hierarchycompanylookup", "hierarchydefinition", "planmeasurement" };
 
         /// <summary>A page type (as GenericHierarchyPage sends it) → its HierarchyCompanyLookup field.</summary>
         private static readonly Dictionary<string, string> HierarchyFields = new()
@@ -109,19 +109,19 @@ namespace ApiServer
                     return Results.Json(SaveLogo(r, ms.ToArray(), string.IsNullOrEmpty(ext) ? ".png" : ext));
                 }
 
-                case "GetCustomForms": return Results.Json(new JsonArray(Rows(r, "customform").Select(f => f.DeepClone()).ToArray()));
+                // Custom forms are the Forms family's "form" records, their fields held in CustomFieldDetails.
+                case "GetCustomForms": return Results.Json(new JsonArray(Rows(r, "form").Select(f => f.DeepClone()).ToArray()));
                 case "GetCustomFormAsync":
                 {
-                    var f = Rows(r, "customform").FirstOrDefault(x => Store.SameKey(x["FormID"], r.Q("formID")));
+                    var f = Rows(r, "form").FirstOrDefault(x => Store.SameKey(x["FormID"], r.Q("formID")));
                     return f == null ? Results.Json((object)null) : Results.Json(f.DeepClone());
                 }
-                case "GetCustomFormsMini":
-                    return Results.Json(new JsonArray(Rows(r, "customform").Select(f => (JsonNode)new JsonObject { ["FormID"] = f["FormID"]?.DeepClone(), ["FormName"] = (f["FormName"] ?? f["TitleText"])?.DeepClone() }).ToArray()));
                 case "GetCustomFormFieldsLeftAsync": case "GetCustomFormFieldsRightAsync":
                 {
                     string column = r.Route.Contains("Left") ? "1" : "2";
-                    var fields = Rows(r, "customfielddetail").Where(x => Store.SameKey(x["FormID"], r.Q("formID")) && (x["ColumnNum"]?.ToString() ?? "1") == column)
-                        .OrderBy(x => x["OrderIndex"]?.GetValue<int>() ?? 0);
+                    var form = Rows(r, "form").FirstOrDefault(x => Store.SameKey(x["FormID"], r.Q("formID")));
+                    var fields = ((form?["CustomFieldDetails"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                        .Where(x => (x["ColumnNum"]?.ToString() ?? "1") == column).OrderBy(x => x["OrderIndex"]?.GetValue<int>() ?? 0);
                     return Results.Json(new JsonArray(fields.Select(x => x.DeepClone()).ToArray()));
                 }
                 case "GetToolboxItems":
