@@ -204,9 +204,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         #region Content Containers
 
-        public List<Orders_Items_Cats> _ordercats { get; set; }
-        public List<QLListData> QLData;
-        public List<QLListData> QLQuoteData;
+        public List<Orders_Items_Cats> _ordercats { get; set; } = new List<Orders_Items_Cats>();
+        public List<QLListData> QLData = new List<QLListData>();
+        public List<QLListData> QLQuoteData = new List<QLListData>();
 
         #endregion
 
