@@ -31,7 +31,6 @@ namespace ApiServer
                 case "GetRecentOrdersDecCount": return Results.Json(Active(r).Count(o => Status(o) == 5));
                 case "GetDeclinedOrdersCount": return Results.Json(Active(r).Count(o => o["DeclinedRequest"]?.ToString() == "true"));
                 case "GetInactiveOrdersCount": return Results.Json(Orders(r).Count(IsDeleted));
-                case "GetSubStatus": return Results.Json(int.TryParse(r.Store.Company(r.CompanyId)?["SubscriptionStatus"]?.ToString(), out int s) ? s : 0);
                 case "GetOrder":
                 case "GetOrderMob":
                     {
@@ -139,6 +138,21 @@ namespace ApiServer
                             ["SellingPrice"] = st["SellingPrice"]?.ToString(), ["StockType"] = st["StockType"]?.ToString(), ["StockTypeT"] = st["StockType"]?.ToString(),
                         });
                     }
+
+                // A stock item picked for a line: the item with its price levels, no customer price unless one is
+                // stored for the customer and item, and the item's warehouse bin rows.
+                case "GetStockByIDAddPartAsync":
+                    {
+                        var st = r.List("stock").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["StockID"], r.Q("stockID")));
+                        return st == null ? Results.NotFound() : Results.Json(Inventory.Full(r, st));
+                    }
+                case "GetItemCostForCustomer":
+                    {
+                        var cp = r.List("customerstockprice").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["CustomerID"], r.Body?["customerID"]?.ToString()) && Store.SameKey(x["StockID"], r.Body?["s"]?.ToString()));
+                        return cp?["Price"] == null ? Results.Content("null", "application/json") : Results.Json(cp["Price"].DeepClone());
+                    }
+                case "GetAllowedWarehousesForStockItem":
+                    return Results.Json(new JsonArray(r.List("warehousebinitem").OfType<JsonObject>().Where(x => Store.SameKey(x["StockID"], r.Q("stockID"))).Select(x => x.DeepClone()).ToArray()));
 
                 // Categories and lines.
                 case "SearchOrderPartsCats":
@@ -251,7 +265,7 @@ namespace ApiServer
                         var o = Order(r, r.Q("orderid"));
                         if (o == null) { return Results.NotFound(); }
                         var f = Fixed(r, o).price;
-                        return Results.Json(f == null ? (float?)null : (float)f.Value);
+                        return f == null ? Results.Content("null", "application/json") : Results.Json((float)f.Value);
                     }
                 case "calculateJustPartsTotalTaxOrder":
                     {

@@ -90,5 +90,45 @@ namespace mibetix.Tests.EstimatesMods
             Assert.Equal("1 High St, Leeds, LS1 1AA, UK", order.OrderFormatedSiteAddressGeo);
             Assert.Equal(order.Orders_Items.Sum(x => x.SellingTotal), order.AllItemsSellingTotal);
         }
+
+        [Fact]
+        public void EstimatesDeleteSendsTheSelectedEstimatesAndReportsThem()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/DeleteOrders", true);
+            List<EstimateSimplified> reported = null;
+            var rows = new List<EstimateSimplified> { new() { OrderID = 41 }, new() { OrderID = 42 } };
+            var cut = ctx.Render<CascadingValue<List<EstimateSimplified>>>((ComponentParameterCollectionBuilder<CascadingValue<List<EstimateSimplified>>> p) => p
+                .Add(x => x.Name, "selectedConts").Add(x => x.Value, rows)
+                .AddChildContent(b =>
+                {
+                    b.OpenComponent<EstimatesDelete>(0);
+                    b.AddAttribute(1, "dialogClosed", (System.Action<List<EstimateSimplified>>)(r => reported = r));
+                    b.CloseComponent();
+                }));
+            var dialog = cut.FindComponent<EstimatesDelete>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog());
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.Same(rows, reported), CrmTestContext.Wait);
+            var sent = ctx.Api.Calls("/DeleteOrders").Single().Body;
+            Assert.Contains("\"OrderID\":41", sent);
+            Assert.Contains("\"OrderID\":42", sent);
+        }
+
+        [Fact]
+        public void InvoicesListShowsTheBackEndsInvoicesAndOpensOne()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetInvoices", new salesInvoiceGetDataRet { invoices = new List<InvoiceSimplified> { new() { InvoiceID = 3, UserDefinedID = "INV-3" } } });
+            ctx.Api.On("/GetSubStatus", 1);
+            ctx.Api.On("/GetSpecificInvoice", new Sales_Invoices { InvoiceID = 3, Net = 36m, VAT = 3.6m, Gross = 39.6m });
+            var cut = ctx.Render<InvoicesList>();
+
+            cut.WaitForAssertion(() => Assert.Contains("INV-3", cut.Markup), CrmTestContext.Wait);
+            cut.FindAll("#invoicesList tbody tr").Single().Click();
+            cut.WaitForAssertion(() => Assert.Contains("39.60", cut.Markup), CrmTestContext.Wait);
+            Assert.Contains("/GetSpecificInvoice?invoiceID=3", ctx.Api.Requests.Select(r => r.PathAndQuery));
+        }
     }
 }
