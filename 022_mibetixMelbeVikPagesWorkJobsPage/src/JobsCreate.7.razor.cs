@@ -135,9 +135,17 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             }
         }
 
+        /// <summary>
+        /// Saves the job; once stored, the dialog closes and the caller is given the new job's id.
+        /// </summary>
         async void HandleValidSubmit()
         {
-            await saveSubmit();
+            var job = await saveSubmit();
+            if (job != null)
+            {
+                await DialogObj.HideAsync();
+                dialogClosed?.Invoke(job.ActivityItemID);
+            }
         }
 
         async void HandleInValidSubmit()
@@ -146,8 +154,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         }
 
         /// <summary>
-        /// Looks up the job's site address with the geocoder in the company's country (AU, CA, GB, else US); null when
-        /// the lookup fails.
+        /// Looks up the job's site address with the geocoder in the company's country (AU, CA, GB, else US); no
+        /// coordinates when the lookup fails.
         /// </summary>
         protected async Task<Tuple<float?, float?>> GetCustGeocode()
         {
@@ -166,7 +174,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             }
             catch (Exception)
             {
-                return null;
+                return new Tuple<float?, float?>(null, null);
             }
         }
     }

@@ -295,10 +295,11 @@ namespace ApiServer
                 .Select(j => Simplified(r, j))
                 .Where(s => string.IsNullOrEmpty(text) || new[] { "ActivityItemName", "UserDefinedReference", "ActivityItemDetails", "JobCustomer_CustomerName", "JobSite_CustomerName", "AssignedUserName" }
                     .Any(k => S(s[k])?.Contains(text, StringComparison.OrdinalIgnoreCase) == true || k == "UserDefinedReference" && S(s["ActivityItemID"]) == text))
-                .Where(s => from == null || Date(s["ScheduledDate"]) >= from)
-                .Where(s => to == null || Date(s["ScheduledDate"]) <= to)
-                .Where(s => cFrom == null || Date(s["DateAdded"]) >= cFrom)
-                .Where(s => cTo == null || Date(s["DateAdded"]) <= cTo)
+                // The date ranges hold back only jobs whose date lies outside them (an unscheduled job stays listed).
+                .Where(s => from == null || !(Date(s["ScheduledDate"]) < from))
+                .Where(s => to == null || !(Date(s["ScheduledDate"]) > to))
+                .Where(s => cFrom == null || !(Date(s["DateAdded"]) < cFrom))
+                .Where(s => cTo == null || !(Date(s["DateAdded"]) > cTo))
                 .Where(s => user == null || S(s["AssignedUser"]) == user)
                 .Where(s => types == null || types.Count == 0 || types.Contains(S(s["ActivityItemTypeID"])))
                 .Where(s => statuses == null || statuses.Count == 0 || statuses.Contains(S(s["Status"])))
