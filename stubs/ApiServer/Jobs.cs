@@ -75,18 +75,6 @@ namespace ApiServer
                 case "MarkJobQuotesAsReviewed":
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
-                case "GetTimeChargeVis":
-                    // The company's time-kind visibility (which the job's timesheets and the start page's card read), as
-                    // /SaveTimeChargeVis stored it; a company that saved none starts with every kind of time shown.
-                    var vis = r.List("timechargevi").OfType<JsonObject>().LastOrDefault();
-                    if (vis == null)
-                    {
-                        vis = new JsonObject { ["CompanyTimeChargeID"] = 1, ["ProfileCompanyID"] = r.CompanyId };
-                        foreach (var k in new[] { "NormalTimeVis", "OvertimeVis", "DoubleTimeVis", "TravelTimeVis", "BreakTimeVis", "IdleTimeVis", "Time125Vis", "Time15Vis", "Time2Vis", "Time225Vis", "time25Vis" }) { vis[k] = true; }
-                        r.List("timechargevi").Add(vis);
-                        r.Store.Save();
-                    }
-                    return Results.Json(vis.DeepClone());
                 case "GetEntityLengthPropsActivitiesItems":
                     // No column lengths are held here, so the job's validator adds only its own rules.
                     return Results.Json(new JsonArray());
