@@ -48,7 +48,7 @@ public partial class ContactsList : IDisposable, IAsyncDisposable
     private DotNetObjectReference<ContactsList>? ObjectReference = null;
 
     public Countries companyCountry { get; set; }
-    public List<RegionalVocab> regionalVocab { get; set; }
+    public List<RegionalVocab> regionalVocab { get; set; } = new();
     public List<RenameField> renameFields { get; set; }
 
     SfListBox<string[], MiniCustomerContactSearch> gridList;

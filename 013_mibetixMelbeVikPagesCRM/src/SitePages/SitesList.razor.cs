@@ -72,7 +72,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
 
         public bool newDisabled = false;
 
-        public List<RegionalVocab> regionalVocab { get; set; }
+        public List<RegionalVocab> regionalVocab { get; set; } = new();
         public List<RenameField> renameFields { get; set; }
 
         #endregion

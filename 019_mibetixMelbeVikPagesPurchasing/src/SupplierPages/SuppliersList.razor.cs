@@ -53,7 +53,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
         public Countries companyCountry { get; set; }
 
-        public List<RegionalVocab> regionalVocab { get; set; }
+        public List<RegionalVocab> regionalVocab { get; set; } = new();
 
         public List<RenameField> renameFields { get; set; }
         private SfListBox<string[], MiniCustomerSearch> gridList;
