@@ -278,17 +278,17 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         public bool canshowSub = false;
         #endregion
 
-        public ObservableCollection<StockTypeL> _stockTypes { get; set; }
-        public ObservableCollection<StockCategory> _stockCategory { get; set; }
+        public ObservableCollection<StockTypeL> _stockTypes { get; set; } = new();
+        public ObservableCollection<StockCategory> _stockCategory { get; set; } = new();
         public ObservableCollection<StockListCategory> _StockListCategory { get; set; }
         public ObservableCollection<StockListSubCategory> _StockListSubCategory { get; set; }
         public ObservableCollection<StockPriceList> _stockPriceLists { get; set; }
-        public ObservableCollection<MiniCustomer> _stockManufacturer { get; set; }
-        public ObservableCollection<MiniCustomer> _stockPriceList { get; set; }
-        public ObservableCollection<Warehouses> _stockWarehouses { get; set; }
-        public ObservableCollection<HierarchyDefinitions> _hierarchyDefs { get; set; }
+        public ObservableCollection<MiniCustomer> _stockManufacturer { get; set; } = new();
+        public ObservableCollection<MiniCustomer> _stockPriceList { get; set; } = new();
+        public ObservableCollection<Warehouses> _stockWarehouses { get; set; } = new();
+        public ObservableCollection<HierarchyDefinitions> _hierarchyDefs { get; set; } = new();
         public ObservableCollection<string> _tags { get; set; }
-        public ObservableCollection<MiniUser> UsersL { get; set; }
+        public ObservableCollection<MiniUser> UsersL { get; set; } = new();
         public Countries companyCountry { get; set; } = new Countries();
         public List<RegionalVocab> regionalVocab { get; set; } = new List<RegionalVocab>();
         public ProfileData? profileData { get; set; } = new ProfileData();
