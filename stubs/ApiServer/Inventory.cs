@@ -97,10 +97,10 @@ namespace ApiServer
                     }).ToArray()));
                 case "GetSellingPrice":
                     var sp = Find(r, "stock", "StockID", r.Body?["stockID"]?.ToString());
-                    return Results.Json(sp == null ? null : SellingPrice(r, sp, r.Body?["sp"] as JsonObject));
+                    return Number(sp == null ? null : SellingPrice(r, sp, r.Body?["sp"] as JsonObject));
                 case "GetstandardMarginPrice":
                     var sm = Find(r, "stock", "StockID", r.Body?["stockID"]?.ToString());
-                    return Results.Json(sm == null ? null : Margin(r, sm));
+                    return Number(sm == null ? null : Margin(r, sm));
                 case "SearchStockPrices":
                     return Results.Json(new JsonArray(Prices(r, r.Body?["ParentID"]?.ToString()).Select(p => (JsonNode)WithBand(r, p)).ToArray()));
                 case "CreateStockPrice2":
@@ -553,6 +553,9 @@ namespace ApiServer
         private static int StockMovementType(int type) => type switch { 1 => 0, 2 => 1, 3 => 2, 4 => 7, 5 => 8, _ => 9 };
 
         // ---- helpers ----
+
+        /// <summary>A nullable number; a missing one is written as JSON null (not an empty body).</summary>
+        private static IResult Number(decimal? v) => v == null ? Results.Text("null", "application/json") : Results.Json(v);
 
         internal static JsonObject Find(Request r, string list, string key, string id) =>
             id == null ? null : r.List(list).OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x[key], id));
