@@ -139,6 +139,7 @@ namespace ApiServer
                     return Results.Json(BinItems(r, r.Body?["stockID"]?.ToString()).Where(b => Same(b["WarehouseID"], r.Body?["ParentID"])).Sum(b => Num(b["Quantity"])));
                 case "GetStockWarehouses":
                 case "GetWarehousesAsync":
+                case "RefreshAssignedWarehouses":
                     return Results.Json(new JsonArray(r.List("warehouse").OfType<JsonObject>().Where(w => !Flag(w, "InActive", false)).Select(w => (JsonNode)WithBins(r, w)).ToArray()));
                 case "GetWarehousesByID":
                     var wh = Find(r, "warehouse", "WarehouseID", r.Q("id") ?? r.Q("warehouseID") ?? r.Query.FirstOrDefault().Value.ToString());

@@ -165,7 +165,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         public ObservableCollection<NominalCodes> _nominalCodes { get; set; }
         public ObservableCollection<Warehouses> _warehouses { get; set; }
         public ObservableCollection<Warehouses> _warehousesToDisplay { get; set; }
-        public ObservableCollection<WarehouseBins> _warehousesBins { get; set; }
+        public ObservableCollection<WarehouseBins> _warehousesBins { get; set; } = new();
         public ObservableCollection<WarehouseBins> _warehousesBinsToDisplay { get; set; }
         #endregion
 

@@ -79,6 +79,8 @@ namespace mibetix.Tests.Importer
             var cut = ctx.Render<ContactsImport>();
             var sheet = Sheet(1, new[] { "Firstname", "Surname" }, new[] { "Ada", "Lovelace" }, new[] { "Alan", "Turing" });
 
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => cut.FindComponent<InputFile>());
             cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(sheet.ToArray(), "contacts.xlsx"));
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Import").Click();
             cut.WaitForAssertion(() => Assert.Contains("Lovelace", cut.Markup));
