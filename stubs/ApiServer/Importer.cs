@@ -34,7 +34,8 @@ namespace ApiServer
                 case "GetContactByIdAsync" when r.Q("yourID") != null:
                 case "GetCustomerFromYourID":
                 case "GetCustFromYourID":
-                    return Results.Json(IdOf(r, "customer", "CustomerID", "YourID", r.Q("yourID")));
+                    // A customer's own reference (the YourID a sheet row names) is its CustomerRef.
+                    return Results.Json(IdOf(r, "customer", "CustomerID", "CustomerRef", r.Q("yourID")));
                 case "GetCustomerByNameS":
                     return Results.Json(IdOf(r, "customer", "CustomerID", "CustomerName", r.Q("name")));
 
