@@ -18,6 +18,9 @@ namespace ApiServer
     {
         private static readonly string[] Navigations = { "AssetType", "AssetSubType", "CustomerAddress", "BelongsToCrefNavigation", "CurrentClientCrefNavigation", "OriginatorCrefNavigation" };
 
+        /// <summary>The columns a profile sees before it has saved its own choice.</summary>
+        private static readonly string[] ListColumns = { "NameColumn", "SerialColumn", "TypeColumn", "SubTypeColumn", "CurrentlyAtColumn", "AddressColumn", "DetailsColumn", "LastUpdatedColumn" };
+
         public IEnumerable<string> Entities => new[] { "assettype", "assetsubtype", "locationhistory", "todolistitem" };
 
         public IResult Handle(Request r)
@@ -25,7 +28,7 @@ namespace ApiServer
             switch (r.Route)
             {
                 case "CreateNewAsset":
-                    return Results.Json(new JsonObject { ["AssetID"] = Guid.Empty.ToString(), ["Active"] = true, ["LastUpdatedDate"] = DateTime.Now });
+                    return Results.Json(new JsonObject { ["AssetID"] = Guid.Empty.ToString(), ["Active"] = true, ["LastUpdatedDate"] = Now() });
                 case "CreateAsset":
                     return r.Body is JsonObject posted ? Results.Json(Store(r, posted, true)) : Results.BadRequest();
                 case "CloneAsset":
@@ -61,8 +64,8 @@ namespace ApiServer
                 case "GetAssetsCount": return Results.Json(All(r).Count(x => Active(x)));
                 case "GetAvailableAssetsCount": return Results.Json(All(r).Count(x => Active(x) && Available(x)));
                 case "GetInactiveAssetsCount": return Results.Json(All(r).Count(x => !Active(x)));
-                case "GetProfileColumnsVisibilityAsset": return ColumnSettings(r, "columnsvisibilityasset", null);
-                case "saveColumnVisibilityAssetListAPI": return ColumnSettings(r, "columnsvisibilityasset", r.Body as JsonObject);
+                case "GetProfileColumnsVisibilityAsset": return ColumnSettings(r, "columnsvisibilityasset", null, ListColumns);
+                case "saveColumnVisibilityAssetListAPI": return ColumnSettings(r, "columnsvisibilityasset", r.Body as JsonObject, ListColumns);
                 case "SearchAssetJobsCount":
                     string id = Key(r);
                     return Results.Json(r.List("activityitem").OfType<JsonObject>().Count(j => Store_SameKey(j["AssetID"], id)
@@ -85,12 +88,17 @@ namespace ApiServer
                     return Results.Json(new JsonArray(r.List("warehousebintraceableitem").OfType<JsonObject>()
                         .Where(t => Store_SameKey(t["AssetID"], forAsset) && Matches(t, text, "SerialNumber", "BatchNumber", "Notes"))
                         .Select(t => t.DeepClone()).ToArray()));
+                case "TraceableStocksSearchMini":
+                    return Results.Json(TraceableStocks(r, r.Q("searchText"), int.TryParse(r.Q("MaxResults"), out int most) ? most : 100));
                 case "UpdateTraceableAssetItem":
                 case "DeleteAssetTraceableItems":
                     return Results.Json(LinkTraceable(r, r.Body?["whitems"] as JsonObject, r.Body?["asset"]?["AssetID"]?.ToString(), r.Route == "UpdateTraceableAssetItem"));
             }
             return null;
         }
+
+        /// <summary>The time now as the JSON text that stored dates are read back from.</summary>
+        internal static JsonNode Now() => JsonValue.Create(DateTime.Now.ToString("o"));
 
         internal static bool Store_SameKey(JsonNode a, string b) => ApiServer.Store.SameKey(a, b);
 
@@ -115,8 +123,8 @@ namespace ApiServer
         {
             var item = (JsonObject)posted.DeepClone();
             foreach (var n in Navigations) { item.Remove(n); }
-            item["LastUpdatedDate"] ??= DateTime.Now;
-            if (!isNew) { item["LastUpdatedDate"] = DateTime.Now; }
+            item["LastUpdatedDate"] ??= Now();
+            if (!isNew) { item["LastUpdatedDate"] = Now(); }
             var list = r.List("asset");
             var existing = isNew ? null : Find(r, item["AssetID"]?.ToString());
             if (existing != null)
@@ -185,7 +193,7 @@ namespace ApiServer
         {
             var ids = posted?.OfType<JsonObject>().Select(x => x["AssetID"]?.ToString()).ToList() ?? new List<string>();
             var hit = All(r).Where(x => ids.Any(id => Store_SameKey(x["AssetID"], id))).ToList();
-            foreach (var a in hit) { a[field] = value; a["LastUpdatedDate"] = DateTime.Now; }
+            foreach (var a in hit) { a[field] = value; a["LastUpdatedDate"] = Now(); }
             r.Store.Save();
             return hit.Count > 0;
         }
@@ -249,13 +257,19 @@ namespace ApiServer
             return Results.Json(new JsonObject { ["asss"] = new JsonArray(shown), ["pagen"] = all.Count });
         }
 
-        /// <summary>The signed-in profile's column switches (stored when the list saves them).</summary>
-        internal static IResult ColumnSettings(Request r, string entity, JsonObject save)
+        /// <summary>The signed-in profile's column switches (stored when the list saves them; the default columns until then).</summary>
+        internal static IResult ColumnSettings(Request r, string entity, JsonObject save, string[] defaults)
         {
             string profile = r.User["ProfileDataID"]?.ToString();
             var list = r.List(entity);
             var mine = list.OfType<JsonObject>().FirstOrDefault(x => Store_SameKey(x["ProfileDataId"], profile));
-            if (save == null) { return Results.Json(mine?.DeepClone() ?? new JsonObject { ["ColumnVisibilityId"] = 0, ["ProfileDataId"] = long.Parse(profile) }); }
+            if (save == null)
+            {
+                if (mine != null) { return Results.Json(mine.DeepClone()); }
+                var fresh = new JsonObject { ["ColumnVisibilityId"] = 0, ["ProfileDataId"] = long.Parse(profile) };
+                foreach (var c in defaults) { fresh[c] = true; }
+                return Results.Json(fresh);
+            }
             if (mine == null)
             {
                 mine = new JsonObject { ["ColumnVisibilityId"] = list.Count + 1 };
@@ -277,7 +291,7 @@ namespace ApiServer
             var list = r.List("locationhistory");
             foreach (var open in list.OfType<JsonObject>().Where(h => Store_SameKey(h["AssetID"], assetId) && h["RemovalDate"] == null))
             {
-                open["RemovalDate"] = entry["InstallationDate"]?.DeepClone() ?? DateTime.Now;
+                open["RemovalDate"] = entry["InstallationDate"]?.DeepClone() ?? Now();
             }
             entry["LocationID"] = 0;
             entry["AddedBy"] ??= r.User["Email"]?.ToString();
@@ -285,7 +299,7 @@ namespace ApiServer
             r.Store.AssignKey(r.CompanyId, "locationhistory", "LocationID", entry);
             list.Add(entry);
             var asset = Find(r, assetId);
-            if (asset != null && entry["RemovalDate"] == null) { asset["OnSite"] = true; asset["LastUpdatedDate"] = DateTime.Now; }
+            if (asset != null && entry["RemovalDate"] == null) { asset["OnSite"] = true; asset["LastUpdatedDate"] = Now(); }
             r.Store.Save();
             return entry;
         }
@@ -297,13 +311,13 @@ namespace ApiServer
             var list = r.List("locationhistory").OfType<JsonObject>().Where(h => Store_SameKey(h["AssetID"], assetId)).ToList();
             var entry = list.FirstOrDefault(h => posted["LocationID"]?.ToString() is string l && l != "0" && Store_SameKey(h["LocationID"], l))
                 ?? list.Where(h => h["RemovalDate"] == null).OrderByDescending(h => h["InstallationDate"]?.ToString()).FirstOrDefault();
-            if (entry != null) { entry["RemovalDate"] = posted["RemovalDate"]?.DeepClone() ?? DateTime.Now; }
+            if (entry != null) { entry["RemovalDate"] = posted["RemovalDate"]?.DeepClone() ?? Now(); }
             var asset = Find(r, assetId);
             if (asset != null)
             {
                 asset["OnSite"] = false;
                 asset["CustomerAddressID"] = null;
-                asset["LastUpdatedDate"] = DateTime.Now;
+                asset["LastUpdatedDate"] = Now();
             }
             r.Store.Save();
             return entry != null || asset != null;
@@ -326,9 +340,30 @@ namespace ApiServer
                 r.Store.AssignKey(r.CompanyId, "todolistitem", "ToDoListItemId", item);
                 list.Add(item);
             }
-            if (item["IsComplete"]?.ToString() == "true") { item["CompletedDate"] ??= DateTime.Now; }
+            if (item["IsComplete"]?.ToString() == "true") { item["CompletedDate"] ??= Now(); }
             r.Store.Save();
             return (JsonObject)item.DeepClone();
+        }
+
+        /// <summary>The traceable stock items not fitted to an asset, with the name of the stock item each is one of.</summary>
+        private static JsonArray TraceableStocks(Request r, string text, int most)
+        {
+            var items = new JsonArray();
+            foreach (var t in r.List("warehousebintraceableitem").OfType<JsonObject>().Where(t => t["AssetID"] == null))
+            {
+                var bin = ByKey(r, "warehousebinitem", "WhBinItemId", t["WhBinItemId"]);
+                var stock = ByKey(r, "stock", "StockID", bin?["StockID"]);
+                var mini = new JsonObject
+                {
+                    ["StockID"] = stock?["StockID"]?.DeepClone() ?? 0, ["WhBinTraceableItemId"] = t["WhBinTraceableItemId"]?.DeepClone(),
+                    ["Name"] = stock?["Name"]?.DeepClone(), ["Description"] = t["Description"]?.DeepClone() ?? stock?["Description"]?.DeepClone(),
+                    ["Barcode"] = t["Barcode"]?.DeepClone(), ["QRCode"] = t["QRCode"]?.DeepClone(), ["DataMatrix"] = t["DataMatrix"]?.DeepClone(),
+                    ["SerialNumber"] = t["SerialNumber"]?.DeepClone(), ["StockType"] = stock?["StockType"]?.DeepClone() ?? 0,
+                    ["IsPicked"] = t["IsPicked"]?.DeepClone(), ["DateReceived"] = t["DateReceived"]?.DeepClone(),
+                };
+                if (Matches(mini, text, "Name", "Description", "SerialNumber", "Barcode") && items.Count < most) { items.Add(mini); }
+            }
+            return items;
         }
 
         /// <summary>A traceable stock item fitted to (or taken off) an asset.</summary>

@@ -15,6 +15,9 @@ namespace ApiServer
     /// </summary>
     public class Contracts : IRoutes
     {
+        /// <summary>The columns a profile sees before it has saved its own choice.</summary>
+        private static readonly string[] ListColumns = { "ReferenceColumn", "SiteCustomerColumn", "DescriptionColumn", "TypeColumn", "StartDateColumn", "EndDateColumn", "NextBillDateColumn", "LastBillDateColumn" };
+
         public IEnumerable<string> Entities => new[] { "customercontract", "customercontracttype", "jobtype", "activityitemtype" };
 
         /// <summary>The fields each clone setting carries over; the rest always go with the copy.</summary>
@@ -50,8 +53,8 @@ namespace ApiServer
                     r.Store.Save();
                     return Results.Json(hit.Count > 0);
                 case "cloneContracts": return Clone(r);
-                case "GetProfileColumnsVisibilityContract": return Assets.ColumnSettings(r, "columnsvisibilitycontract", null);
-                case "saveColumnVisibilityContractListAPI": return Assets.ColumnSettings(r, "columnsvisibilitycontract", r.Body as JsonObject);
+                case "GetProfileColumnsVisibilityContract": return Assets.ColumnSettings(r, "columnsvisibilitycontract", null, ListColumns);
+                case "saveColumnVisibilityContractListAPI": return Assets.ColumnSettings(r, "columnsvisibilitycontract", r.Body as JsonObject, ListColumns);
             }
             return null;
         }
@@ -145,7 +148,7 @@ namespace ApiServer
                     foreach (var f in g.Value) { copy[f] = f.StartsWith("Customers_") ? new JsonArray() : null; }
                 }
                 copy["CustomerContractID"] = 0;
-                copy["DateAdded"] = DateTime.Now;
+                copy["DateAdded"] = Assets.Now();
                 copy["AddedBy"] = r.User["Email"]?.ToString();
                 copy["InActive"] = false;
                 r.Store.AssignKey(r.CompanyId, "customercontract", "CustomerContractID", copy);

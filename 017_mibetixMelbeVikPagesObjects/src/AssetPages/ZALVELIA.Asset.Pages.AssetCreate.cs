@@ -59,7 +59,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         [Parameter] public double zindex { get; set; }
 
         public bool firstNameField { get; set; } = false;
-        public Assets PageData { get; set; }
+        public Assets PageData { get; set; } = new Assets();
 
         public bool Checked { get; set; }
 
