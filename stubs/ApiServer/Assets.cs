@@ -21,7 +21,7 @@ namespace ApiServer
         /// <summary>The columns a profile sees before it has saved its own choice.</summary>
         private static readonly string[] ListColumns = { "NameColumn", "SerialColumn", "TypeColumn", "SubTypeColumn", "CurrentlyAtColumn", "AddressColumn", "DetailsColumn", "LastUpdatedColumn" };
 
-        public IEnumerable<string> Entities => new[] { "assettype", "assetsubtype", "locationhistory", "todolistitem" };
+        public IEnumerable<string> Entities => new[] { "locationhistory", "todolistitem" };
 
         public IResult Handle(Request r)
         {
@@ -88,8 +88,6 @@ namespace ApiServer
                     return Results.Json(new JsonArray(r.List("warehousebintraceableitem").OfType<JsonObject>()
                         .Where(t => Store_SameKey(t["AssetID"], forAsset) && Matches(t, text, "SerialNumber", "BatchNumber", "Notes"))
                         .Select(t => t.DeepClone()).ToArray()));
-                case "TraceableStocksSearchMini":
-                    return Results.Json(TraceableStocks(r, r.Q("searchText"), int.TryParse(r.Q("MaxResults"), out int most) ? most : 100));
                 case "UpdateTraceableAssetItem":
                 case "DeleteAssetTraceableItems":
                     return Results.Json(LinkTraceable(r, r.Body?["whitems"] as JsonObject, r.Body?["asset"]?["AssetID"]?.ToString(), r.Route == "UpdateTraceableAssetItem"));
@@ -343,27 +341,6 @@ namespace ApiServer
             if (item["IsComplete"]?.ToString() == "true") { item["CompletedDate"] ??= Now(); }
             r.Store.Save();
             return (JsonObject)item.DeepClone();
-        }
-
-        /// <summary>The traceable stock items not fitted to an asset, with the name of the stock item each is one of.</summary>
-        private static JsonArray TraceableStocks(Request r, string text, int most)
-        {
-            var items = new JsonArray();
-            foreach (var t in r.List("warehousebintraceableitem").OfType<JsonObject>().Where(t => t["AssetID"] == null))
-            {
-                var bin = ByKey(r, "warehousebinitem", "WhBinItemId", t["WhBinItemId"]);
-                var stock = ByKey(r, "stock", "StockID", bin?["StockID"]);
-                var mini = new JsonObject
-                {
-                    ["StockID"] = stock?["StockID"]?.DeepClone() ?? 0, ["WhBinTraceableItemId"] = t["WhBinTraceableItemId"]?.DeepClone(),
-                    ["Name"] = stock?["Name"]?.DeepClone(), ["Description"] = t["Description"]?.DeepClone() ?? stock?["Description"]?.DeepClone(),
-                    ["Barcode"] = t["Barcode"]?.DeepClone(), ["QRCode"] = t["QRCode"]?.DeepClone(), ["DataMatrix"] = t["DataMatrix"]?.DeepClone(),
-                    ["SerialNumber"] = t["SerialNumber"]?.DeepClone(), ["StockType"] = stock?["StockType"]?.DeepClone() ?? 0,
-                    ["IsPicked"] = t["IsPicked"]?.DeepClone(), ["DateReceived"] = t["DateReceived"]?.DeepClone(),
-                };
-                if (Matches(mini, text, "Name", "Description", "SerialNumber", "Barcode") && items.Count < most) { items.Add(mini); }
-            }
-            return items;
         }
 
         /// <summary>A traceable stock item fitted to (or taken off) an asset.</summary>

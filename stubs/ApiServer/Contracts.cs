@@ -11,14 +11,14 @@ namespace ApiServer
     /// Contracts (part 017): the list with its filters (type, customer, job type, start dates, expiring,
     /// not started, an asset's contracts) and counts, clone by the clone settings, delete (the contract
     /// goes inactive and can be undeleted). Records: "customercontract" (CustomerContractID, as
-    /// /CreateCustomerContract stores them), "customercontracttype", job types.
+    /// /CreateCustomerContract stores them), "customercontracttype".
     /// </summary>
     public class Contracts : IRoutes
     {
         /// <summary>The columns a profile sees before it has saved its own choice.</summary>
         private static readonly string[] ListColumns = { "ReferenceColumn", "SiteCustomerColumn", "DescriptionColumn", "TypeColumn", "StartDateColumn", "EndDateColumn", "NextBillDateColumn", "LastBillDateColumn" };
 
-        public IEnumerable<string> Entities => new[] { "customercontract", "customercontracttype", "jobtype", "activityitemtype" };
+        public IEnumerable<string> Entities => new[] { "customercontract", "customercontracttype" };
 
         /// <summary>The fields each clone setting carries over; the rest always go with the copy.</summary>
         private static readonly Dictionary<string, string[]> CloneGroups = new Dictionary<string, string[]>
@@ -74,7 +74,7 @@ namespace ApiServer
             o["Customer"] = Assets.Customer(r, c["CustomerID"]);
             o["ParentCustomer"] = Assets.Customer(r, c["ParentCustomerId"]);
             o["ContractType"] = Assets.ByKey(r, "customercontracttype", "ContractTypeID", c["ContractTypeID"]);
-            o["ActivityItemType"] = Assets.ByKey(r, "jobtype", "ActivityItemTypeID", c["ActivityItemTypeID"]) ?? Assets.ByKey(r, "activityitemtype", "ActivityItemTypeID", c["ActivityItemTypeID"]);
+            o["ActivityItemType"] = JobData.JobTypes(r).FirstOrDefault(t => Store.SameKey(t["ActivityItemTypeID"], c["ActivityItemTypeID"]?.ToString()))?.DeepClone();
             if (o["Customers_Contracts_Assets"] is JsonArray links)
             {
                 foreach (var l in links.OfType<JsonObject>())

@@ -1,0 +1,220 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// Quote requests (part 020): an estimate's request for quotes ("jobrequest", RequestID) with its
+    /// recipients ("jobrequestrec", RecID) and the estimate lines it covers ("jobrequestpart",
+    /// RequestPartID). Each recipient gets the request as an estimate of its own: made in the company
+    /// whose catalog the sender names (the recipient's own company when it has signed up here, else the
+    /// sender's), with the sender as its customer and the requested lines copied (OriginatingOrderID =
+    /// the sender's line), so it shows in that company's estimates list.
+    /// </summary>
+    public class Requests : IRoutes
+    {
+        public IEnumerable<string> Entities => new[] { "jobrequest", "jobrequestrec", "jobrequestpart", "group" };
+
+        public IResult Handle(Request r)
+        {
+            switch (r.Route)
+            {
+                case "CreateNewQuoteRequest":
+                    return Results.Json(new JsonObject
+                    {
+                        ["RequestID"] = 0, ["DateRequested"] = Assets.Now(), ["IsQuoteRequest"] = true, ["Cancelled"] = false,
+                        ["EmailFrom"] = r.User["Email"]?.ToString(), ["JobRequests_Rec"] = new JsonArray(), ["JobRequest_Parts"] = new JsonArray(),
+                    });
+                case "CreateReqCSNoForms": return Results.Json(Save(r, r.Body?["requests"] as JsonObject, r.Body?["requestRec"] as JsonObject, r.Body?["reqParts"] as JsonArray, r.Body?["isFirst"]?.ToString() == "true"));
+                case "UpdateReqCSNoForms": return Results.Json(Save(r, r.Body?["requests"] as JsonObject, r.Body?["requestRec"] as JsonObject, null, false));
+                case "UpdateRequest":
+                    var upd = Find(r, "jobrequest", "RequestID", r.Body?["RequestID"]?.ToString());
+                    if (upd == null) { return Results.Json(false); }
+                    Merge(upd, r.Body as JsonObject);
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "GetJobRequestByIdMin":
+                    var jr = Find(r, "jobrequest", "RequestID", r.Q("id"));
+                    return jr == null ? Results.NotFound() : Results.Json(Full(r, jr));
+                case "GetJobRequestRecByID":
+                    var rec = Find(r, "jobrequestrec", "RecID", r.Q("id"));
+                    return rec == null ? Results.NotFound() : Results.Json(WithRequest(r, rec));
+                case "GetJobRequestRecinReq":
+                    // The recipients of every request that covers one of the posted estimate lines.
+                    var lines = (r.Body as JsonArray)?.OfType<JsonObject>().Select(q => q["OrderItemID"]?.ToString()).ToList() ?? new List<string>();
+                    var requests = r.List("jobrequestpart").OfType<JsonObject>().Where(p => lines.Any(l => Store.SameKey(p["Order_ItemsID"], l)))
+                        .Select(p => p["RequestID"]?.ToString()).Distinct().ToList();
+                    return Results.Json(new JsonArray(r.List("jobrequestrec").OfType<JsonObject>()
+                        .Where(x => requests.Any(q => Store.SameKey(x["RequestID"], q))).Select(x => (JsonNode)WithRequest(r, x)).ToArray()));
+                case "DeleteReqRecCSNoForms":
+                    var gone = Find(r, "jobrequestrec", "RecID", r.Body?["requestRec"]?["RecID"]?.ToString());
+                    if (gone == null) { return Results.Json(false); }
+                    r.List("jobrequestrec").Remove(gone);
+                    if (r.Body?["lastone"]?.ToString() == "true" && Find(r, "jobrequest", "RequestID", gone["RequestID"]?.ToString()) is JsonObject last) { last["Cancelled"] = true; }
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "CreateOrderCSNoFormsForRequest": return Results.Json(MakeEstimate(r, r.Body as JsonObject));
+                case "UpdateOrderCSNoFormsForRequest":
+                case "SetCancelOrderCSNoFormsForRequest":
+                    var made = Copy(r, r.Body?["foreigncompanyGuid"]?.ToString(), r.Body?["requests"]?["RequestID"]?.ToString() ?? r.Body?["request"]?["RequestID"]?.ToString());
+                    if (made == null) { return Results.Json((object)null); }
+                    if (r.Route == "SetCancelOrderCSNoFormsForRequest") { made["IsCancelled"] = true; }
+                    else
+                    {
+                        made["Note"] = r.Body?["desc"]?.DeepClone();
+                        made["RequestNotes"] = r.Body?["refer"]?.DeepClone();
+                    }
+                    r.Store.Save();
+                    return Results.Json(made.DeepClone());
+                case "SearchJobRequestDocuments":
+                    string reqId = r.Body?["ParentID"]?.ToString();
+                    return Results.Json(new JsonArray(r.List("document").OfType<JsonObject>().Where(d => Store.SameKey(d["RequestID"], reqId)).Select(d => d.DeepClone()).ToArray()));
+                case "GetGroupsMini":
+                    return Results.Json(new JsonArray(r.List("group").Select(g => g?.DeepClone()).ToArray()));
+            }
+            return null;
+        }
+
+        private static JsonObject Find(Request r, string entity, string key, string id) =>
+            id == null ? null : r.List(entity).OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x[key], id));
+
+        private static void Merge(JsonObject into, JsonObject from)
+        {
+            foreach (var p in from?.ToList() ?? new List<KeyValuePair<string, JsonNode>>())
+            {
+                if (p.Value is JsonArray || p.Value is JsonObject) { continue; }
+                into[p.Key] = p.Value?.DeepClone();
+            }
+        }
+
+        private static JsonObject Add(Request r, string entity, string key, JsonObject item)
+        {
+            item[key] = 0;
+            r.Store.AssignKey(r.CompanyId, entity, key, item);
+            r.List(entity).Add(item);
+            return item;
+        }
+
+        /// <summary>Stores the request (new when it has no key), one recipient, and the lines it covers.</summary>
+        private static JsonObject Save(Request r, JsonObject posted, JsonObject recipient, JsonArray parts, bool isFirst)
+        {
+            if (posted == null) { return null; }
+            var request = Find(r, "jobrequest", "RequestID", posted["RequestID"]?.ToString());
+            if (request == null || isFirst && posted["RequestID"]?.ToString() == "0")
+            {
+                request = new JsonObject();
+                Merge(request, posted);
+                request["DateRequested"] ??= Assets.Now();
+                Add(r, "jobrequest", "RequestID", request);
+            }
+            else { Merge(request, posted); }
+            request["LastUpdatedBy"] = r.User["Email"]?.ToString();
+            string id = request["RequestID"].ToString();
+            if (recipient != null)
+            {
+                var rec = Find(r, "jobrequestrec", "RecID", recipient["RecID"]?.ToString());
+                if (rec == null) { rec = new JsonObject(); Merge(rec, recipient); Add(r, "jobrequestrec", "RecID", rec); }
+                else { Merge(rec, recipient); }
+                rec["RequestID"] = long.Parse(id);
+                rec.Remove("Request");
+            }
+            foreach (var p in parts?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                if (r.List("jobrequestpart").OfType<JsonObject>().Any(x => Store.SameKey(x["RequestID"], id) && Store.SameKey(x["Order_ItemsID"], p["Order_ItemsID"]?.ToString()))) { continue; }
+                var part = new JsonObject();
+                Merge(part, p);
+                part["RequestID"] = long.Parse(id);
+                Add(r, "jobrequestpart", "RequestPartID", part);
+            }
+            r.Store.Save();
+            return Full(r, request);
+        }
+
+        private static JsonObject Full(Request r, JsonObject request)
+        {
+            var o = (JsonObject)request.DeepClone();
+            string id = request["RequestID"]?.ToString();
+            o["JobRequests_Rec"] = new JsonArray(r.List("jobrequestrec").OfType<JsonObject>().Where(x => Store.SameKey(x["RequestID"], id)).Select(x => x.DeepClone()).ToArray());
+            o["JobRequest_Parts"] = new JsonArray(r.List("jobrequestpart").OfType<JsonObject>().Where(x => Store.SameKey(x["RequestID"], id)).Select(x => x.DeepClone()).ToArray());
+            return o;
+        }
+
+        private static JsonObject WithRequest(Request r, JsonObject rec)
+        {
+            var o = (JsonObject)rec.DeepClone();
+            var request = Find(r, "jobrequest", "RequestID", rec["RequestID"]?.ToString());
+            if (request != null) { o["Request"] = request.DeepClone(); }
+            return o;
+        }
+
+        /// <summary>The company the request goes to: the one whose catalog the sender named, else the sender's own.</summary>
+        private static long Recipient(Request r, string catalog)
+        {
+            for (long c = 1; catalog != null && r.Store.Has(c, "company"); c++)
+            {
+                if (Store.SameKey(r.Store.Company(c)?["CompanyCatalog"], catalog)) { return c; }
+            }
+            return r.CompanyId;
+        }
+
+        /// <summary>The estimate a request made for a recipient (found by the request it came from).</summary>
+        private static JsonObject Copy(Request r, string catalog, string requestId)
+        {
+            long company = Recipient(r, catalog);
+            return r.Store.List(company, "order").OfType<JsonObject>().LastOrDefault(o => o["isRequest"]?.ToString() == "true"
+                && Store.SameKey(o["RequesterCompanyID"], r.CompanyId.ToString()) && (requestId == null || Store.SameKey(o["RequestID"], requestId) || o["RequestID"] == null));
+        }
+
+        /// <summary>The recipient's estimate: the sender as its customer, the requested lines copied.</summary>
+        private static JsonObject MakeEstimate(Request r, JsonObject args)
+        {
+            if (args?["order"] is not JsonObject sent) { return null; }
+            long company = Recipient(r, args["foreigncompanyGuid"]?.ToString());
+            var store = r.Store;
+            var customers = store.List(company, "customer");
+            var posted = args["cust"] as JsonObject ?? new JsonObject();
+            var cust = customers.OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["CallingCatalog"], posted["CallingCatalog"]?.ToString()) && posted["CallingCatalog"] != null);
+            if (cust == null)
+            {
+                cust = new JsonObject();
+                Merge(cust, posted);
+                cust["CustomerID"] = 0;
+                store.KeyOf("customer", cust);
+                store.AssignKey(company, "customer", "CustomerID", cust);
+                customers.Add(cust);
+            }
+            var order = new JsonObject
+            {
+                ["OrderID"] = 0, ["CustomerID"] = cust["CustomerID"]?.DeepClone(), ["OrderName"] = sent["OrderName"]?.DeepClone(),
+                ["Note"] = args["desc"]?.DeepClone(), ["RequestNotes"] = args["refer"]?.DeepClone(), ["OrderDate"] = Assets.Now(),
+                ["isRequest"] = true, ["RequesterCompanyID"] = r.CompanyId, ["PostalName"] = cust["CustomerName"]?.DeepClone(),
+            };
+            store.KeyOf("order", order);
+            store.AssignKey(company, "order", "OrderID", order);
+            store.List(company, "order").Add(order);
+            var wanted = (args["qeisel"] as JsonArray)?.OfType<JsonObject>().Select(q => q["OrderItemID"]?.ToString()).ToList() ?? new List<string>();
+            var items = new JsonArray();
+            foreach (var line in r.List("orderitem").OfType<JsonObject>().Where(l => wanted.Any(w => Store.SameKey(l["OrderItemID"], w))).ToList())
+            {
+                var copy = new JsonObject();
+                foreach (var p in line.Where(p => p.Value is not JsonObject && p.Value is not JsonArray)) { copy[p.Key] = p.Value?.DeepClone(); }
+                copy["OriginatingOrderID"] = line["OrderItemID"]?.DeepClone();
+                copy["OrderID"] = order["OrderID"].DeepClone();
+                copy["OrderItemID"] = 0;
+                copy.Remove("OrderCatID");
+                store.KeyOf("orderitem", copy);
+                store.AssignKey(company, "orderitem", "OrderItemID", copy);
+                store.List(company, "orderitem").Add(copy);
+                items.Add(copy.DeepClone());
+            }
+            store.Save();
+            var answer = (JsonObject)order.DeepClone();
+            answer["Orders_Items"] = items;
+            return answer;
+        }
+    }
+}
