@@ -49,12 +49,9 @@ namespace ApiServer
                     var found = Profile(r, r.Q("id") ?? body?.ToString());
                     return found == null ? Results.NotFound() : Results.Json(Full(r, found));
                 case "CreateNewTempUser":
-                    // A blank user for the create dialog, not stored: permissions start empty, the
-                    // company is the caller's.
-                    var temp = body as JsonObject ?? new JsonObject();
-                    temp["ProfileCompanyID"] = r.CompanyId;
-                    temp["Permissions"] ??= new JsonObject { ["PermissionsID"] = 0 };
-                    return Results.Json(temp);
+                    // A blank user of the caller's company for the create dialog (the caller posts its own
+                    // profile); not stored, and its permissions start empty.
+                    return Results.Json(new JsonObject { ["ProfileDataID"] = 0, ["ProfileCompanyID"] = r.CompanyId, ["Permissions"] = new JsonObject { ["PermissionsID"] = 0 } });
                 case "GetUserTypes":
                     return Results.Json(new JsonArray(new JsonObject { ["ID"] = 0, ["Text"] = "Office User" }, new JsonObject { ["ID"] = 1, ["Text"] = "Field User" }, new JsonObject { ["ID"] = 2, ["Text"] = "Planner" }));
                 case "testUniqueProfileD": return Results.Json(Accounts.Find(r.Store, r.Q("email")) == null);
