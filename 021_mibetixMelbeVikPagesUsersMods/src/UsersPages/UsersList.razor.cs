@@ -78,11 +78,12 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages
 
         public AlertDialog AlertDialogs;
         /// <summary>
-        /// These start as placeholder instances so the null checks in the close handlers pass
-        /// before any dialog has opened. detailsDialogClosed sets DetailsDialog back to null.
+        /// DeleteDialog starts as a placeholder instance so the null checks in the close handlers
+        /// pass before any dialog has opened. DetailsDialog starts null: EditClicked renders the
+        /// details dialog while it is null, and detailsDialogClosed sets it back to null.
         /// </summary>
         private UsersDelete DeleteDialog = new();
-        private UsersDetails DetailsDialog = new();
+        private UsersDetails DetailsDialog;
 
         public bool newDisabled;
         public string QuickViewVal;
