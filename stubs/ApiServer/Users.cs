@@ -44,6 +44,10 @@ namespace ApiServer
                             ["Fullname"] = $"{p["Firstname"]} {p["Surname"]}",
                             ["WorkPhone"] = p["WorkPhone"]?.DeepClone(),
                         }).ToArray()));
+                case "GetUserForDefaultPosition":
+                    // The signed-in user's own position (its profile's latitude and longitude; null while none is set).
+                    var mine = Profile(r, r.User["ProfileDataID"].ToString());
+                    return Results.Json(new JsonObject { ["longitude"] = mine?["Longitude"]?.DeepClone(), ["latitude"] = mine?["Latitude"]?.DeepClone() });
                 case "GetUserByID":
                 case "GetProfileDataByIdAsync":
                     var found = Profile(r, r.Q("id") ?? body?.ToString());
@@ -127,6 +131,56 @@ namespace ApiServer
                 case "GetUserWarehousesUs": return Results.Json(Mappings(r, "userwarehouse", "UserID", r.Q("profileID"), "WarehouseID", "warehouse", "Warehouse"));
                 case "UpdateAndAddWarehouses": return Results.Json(AddMapping(r, body?["a"], body?["wh"], "userwarehouse", "WarehouseMappingID", "UserID", "WarehouseID", new JsonObject()));
                 case "DeleteWarehouse": return Results.Json(Remove(r, "userwarehouse", "WarehouseMappingID", body?["whmap"]));
+
+                // A user's hierarchy levels ("hierarchyuser"): replaced as a whole on save.
+                case "GetHierarchyUser":
+                    return Results.Json(new JsonArray(r.List("hierarchyuser").Where(h => Store.SameKey(h["UserId"], body?.ToString())).Select(h => h.DeepClone()).ToArray()));
+                case "CreateHierarchyUserDefinition":
+                    string uid = body?["userID"]?.ToString();
+                    if (uid == null) { return Results.Json(false); }
+                    var hu = r.List("hierarchyuser");
+                    foreach (var h in hu.Where(h => Store.SameKey(h["UserId"], uid)).ToList()) { hu.Remove(h); }
+                    foreach (var h in (body["c"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                    {
+                        var item = new JsonObject { ["HierarchyDefinitionsUserAssociationID"] = 0, ["HierarchyDefinitionsID"] = h["HierarchyDefinitionsID"]?.DeepClone(), ["UserId"] = uid, ["UserName"] = h["UserName"]?.DeepClone() };
+                        r.Store.AssignKey(r.CompanyId, "hierarchyuser", "HierarchyDefinitionsUserAssociationID", item);
+                        hu.Add(item);
+                    }
+                    r.Store.Save();
+                    return Results.Json(true);
+
+                // Forms of a user ("userform": FormID and the account's UserID), over the company's forms ("form").
+                case "SearchAllAssociatedUserForms":
+                    return Results.Json(new JsonArray(r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f =>
+                    {
+                        var o = (JsonObject)f.DeepClone();
+                        o["Form"] = Find(r.List("form"), "FormID", f["FormID"]?.ToString())?.DeepClone();
+                        return (JsonNode)o;
+                    }).ToArray()));
+                case "SelectAllAvailableUserFormsToAdd":
+                    var taken = r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f["FormID"]?.ToString()).ToList();
+                    return Results.Json(new JsonArray(r.List("form").OfType<JsonObject>().Where(f => !taken.Any(t => Store.SameKey(f["FormID"], t)))
+                        .Select(f => (JsonNode)new JsonObject { ["FormID"] = f["FormID"]?.DeepClone(), ["FormName"] = f["FormName"]?.DeepClone() }).ToArray()));
+                case "UpdateAndAddUserForm":
+                    string formUser = UserId(r, body?["a"]?["ProfileDataID"]?.ToString());
+                    if (formUser == null || body?["frm"] == null || Find(r.List("form"), "FormID", body["frm"].ToString()) == null) { return Results.Json(false); }
+                    var uf = new JsonObject { ["RelationshipID"] = 0, ["FormID"] = body["frm"].DeepClone(), ["UserID"] = formUser };
+                    r.Store.AssignKey(r.CompanyId, "userform", "RelationshipID", uf);
+                    r.List("userform").Add(uf);
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "DeleteUserAndForms": return Results.Json(Remove(r, "userform", "RelationshipID", body));
+                case "UpdateUserAndFormsToGCM": return Results.Json(UserId(r, body?["user"]?["ProfileDataID"]?.ToString()) != null);
+                case "SearchAllGeneratedUserForms":
+                    return Results.Json(new JsonArray(r.List("generateduserform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f.DeepClone()).ToArray()));
+
+                // A user's tasks ("todolistitem"): start, complete, delete.
+                case "StartTask": return Results.Json(Set(r, "todolistitem", "ToDoListItemId", body, "IsComplete", false));
+                case "CompleteTask":
+                    bool done = Set(r, "todolistitem", "ToDoListItemId", body, "IsComplete", true);
+                    if (done) { Find(r.List("todolistitem"), "ToDoListItemId", body["ToDoListItemId"].ToString())["CompletedDate"] = DateTime.Now; r.Store.Save(); }
+                    return Results.Json(done);
+                case "DeleteTask": return Results.Json(Remove(r, "todolistitem", "ToDoListItemId", body));
 
                 case "GetUsersTeams":
                 case "GetUSerTeamsList":

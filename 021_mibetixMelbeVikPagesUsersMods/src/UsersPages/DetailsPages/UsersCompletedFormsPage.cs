@@ -272,6 +272,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         #region Test Management
         [Parameter] public bool ExpanderChangedd { get; set; }
         [Parameter] public int selContact { get; set; }
+        [Parameter] public Action<bool> fieldUpdatedCasc { get; set; }
         private AlertDialog AlertDialogs;
 
 
