@@ -23,17 +23,6 @@ namespace ApiServer
         {
             switch (r.Route)
             {
-                case "GetTimeChargeVis":
-                    // The company's time-column visibility; a company that has not set it yet shows normal time only.
-                    var vis = r.List("timechargevis");
-                    if (vis.Count == 0)
-                    {
-                        var v = new JsonObject { ["CompanyTimeChargeID"] = 1, ["ProfileCompanyID"] = r.CompanyId, ["NormalTimeVis"] = true };
-                        foreach (var f in new[] { "OvertimeVis", "DoubleTimeVis", "TravelTimeVis", "BreakTimeVis", "IdleTimeVis", "Time125Vis", "Time15Vis", "Time2Vis", "Time225Vis", "time25Vis" }) { v[f] = false; }
-                        vis.Add(v);
-                        r.Store.Save();
-                    }
-                    return Results.Json(vis[0].DeepClone());
                 case "GetTimesheetCount": return Results.Json(All(r).Count);
                 case "GetRecentTimesheetCount": return Results.Json(All(r).Count(Recent));
                 case "SearchAllTimesheetItems": return Results.Json(Search(r, r.Body));

@@ -17,7 +17,7 @@ namespace ApiServer
     /// </summary>
     public class Users : IRoutes
     {
-        public IEnumerable<string> Entities => new[] { "skillset", "jobtype", "team", "warehouse" };
+        public IEnumerable<string> Entities => new[] { "skillset", "warehouse" };
 
         public IResult Handle(Request r)
         {
@@ -30,26 +30,7 @@ namespace ApiServer
                 case "GetIsLockedOutUsersCount": return Results.Json(Profiles(r).Count(p => Account(r, p)?["IsLockedOut"]?.ToString() == "true"));
                 case "GetSubUsersCount": return Results.Json(Profiles(r).Count(p => Flag(p, "IsSubcontractor")));
                 case "GetAdminUsersCount": return Results.Json(Profiles(r).Count(p => Flag(p, "isCompanyAdmin")));
-                case "GetAllCompanyUsersMiniSimpleTask":
-                    // MiniUser of each user, by search text (name) and team.
-                    string sa = body?["searcharg"]?.ToString();
-                    string teamId = body?["teamID"]?.ToString();
-                    return Results.Json(new JsonArray(Profiles(r)
-                        .Where(p => string.IsNullOrEmpty(sa) || $"{p["Firstname"]} {p["Surname"]} {p["UserName"]}".Contains(sa, StringComparison.OrdinalIgnoreCase))
-                        .Where(p => string.IsNullOrEmpty(teamId) || Store.SameKey(p["TeamID"], teamId))
-                        .Select(p => (JsonNode)new JsonObject
-                        {
-                            ["ProfileDataID"] = p["ProfileDataID"]?.DeepClone(),
-                            ["UserID"] = Account(r, p)?["UserID"]?.DeepClone(),
-                            ["Fullname"] = $"{p["Firstname"]} {p["Surname"]}",
-                            ["WorkPhone"] = p["WorkPhone"]?.DeepClone(),
-                        }).ToArray()));
-                case "GetUserForDefaultPosition":
-                    // The signed-in user's own position (its profile's latitude and longitude; null while none is set).
-                    var mine = Profile(r, r.User["ProfileDataID"].ToString());
-                    return Results.Json(new JsonObject { ["longitude"] = mine?["Longitude"]?.DeepClone(), ["latitude"] = mine?["Latitude"]?.DeepClone() });
                 case "GetUserByID":
-                case "GetProfileDataByIdAsync":
                     var found = Profile(r, r.Q("id") ?? body?.ToString());
                     return found == null ? Results.NotFound() : Results.Json(Full(r, found));
                 case "CreateNewTempUser":
@@ -69,17 +50,11 @@ namespace ApiServer
                 case "CopyMobileInterfacePermissions": return Results.Json(CopyPermissions(r, body));
 
                 // Billing: no plan or billing account is held here, so none is found and nothing changes.
-                case "GetSubscriptionForCompany":
                 case "GetSubscriptionForCompanyNoInv":
                     return Results.Json(Subscription(r));
                 case "ChangePlanForCompany": return Results.Json(Subscription(r));
                 case "ChangePlanForCompanyEx": return Results.Json(new JsonObject { ["subs"] = Subscription(r), ["strName"] = "No Account Found" });
                 case "GetGenericAddonsList": return Results.Json(new JsonArray());
-                case "GetLayouts":
-                    // The company's panel layouts (SetLayout keeps them as "layout"), of one panel.
-                    return Results.Json(new JsonArray(r.List("layout").Where(l => Store.SameKey(l["PanelID"], r.Q("panelID"))).Select(l => l.DeepClone()).ToArray()));
-                case "GetSubStatus": return Results.Json(int.TryParse(r.Store.Company(r.CompanyId)?["SubscriptionStatus"]?.ToString(), out int st) ? st : 0);
-
                 case "GetProfileColumnsVisibilityUser":
                 case "saveColumnVisibilityUserListAPI":
                     // The caller's users-list columns; a user who has chosen none yet sees the main ones.
@@ -182,9 +157,6 @@ namespace ApiServer
                     return Results.Json(done);
                 case "DeleteTask": return Results.Json(Remove(r, "todolistitem", "ToDoListItemId", body));
 
-                case "GetUsersTeams":
-                case "GetUSerTeamsList":
-                    return Results.Json(Clone(r.List("team")));
             }
             return null;
         }
@@ -390,7 +362,7 @@ namespace ApiServer
         private static JsonArray Mappings(Request r, string name, string userField, string profileId, string refKey, string refList, string nav)
         {
             string userId = UserId(r, profileId);
-            var refs = r.List(refList);
+            var refs = refList == "jobtype" ? new JsonArray(JobData.JobTypes(r).Select(t => t.DeepClone()).ToArray()) : r.List(refList);
             return new JsonArray(r.List(name).OfType<JsonObject>().Where(m => Store.SameKey(m[userField], userId)).Select(m =>
             {
                 var o = (JsonObject)m.DeepClone();
