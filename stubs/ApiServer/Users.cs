@@ -17,7 +17,7 @@ namespace ApiServer
     /// </summary>
     public class Users : IRoutes
     {
-        public IEnumerable<string> Entities => new[] { "skillset", "jobtype", "team", "warehouse" };
+        public IEnumerable<string> Entities => new[] { "skillset", "warehouse" };
 
         public IResult Handle(Request r)
         {
@@ -30,31 +30,13 @@ namespace ApiServer
                 case "GetIsLockedOutUsersCount": return Results.Json(Profiles(r).Count(p => Account(r, p)?["IsLockedOut"]?.ToString() == "true"));
                 case "GetSubUsersCount": return Results.Json(Profiles(r).Count(p => Flag(p, "IsSubcontractor")));
                 case "GetAdminUsersCount": return Results.Json(Profiles(r).Count(p => Flag(p, "isCompanyAdmin")));
-                case "GetAllCompanyUsersMiniSimpleTask":
-                    // MiniUser of each user, by search text (name) and team.
-                    string sa = body?["searcharg"]?.ToString();
-                    string teamId = body?["teamID"]?.ToString();
-                    return Results.Json(new JsonArray(Profiles(r)
-                        .Where(p => string.IsNullOrEmpty(sa) || $"{p["Firstname"]} {p["Surname"]} {p["UserName"]}".Contains(sa, StringComparison.OrdinalIgnoreCase))
-                        .Where(p => string.IsNullOrEmpty(teamId) || Store.SameKey(p["TeamID"], teamId))
-                        .Select(p => (JsonNode)new JsonObject
-                        {
-                            ["ProfileDataID"] = p["ProfileDataID"]?.DeepClone(),
-                            ["UserID"] = Account(r, p)?["UserID"]?.DeepClone(),
-                            ["Fullname"] = $"{p["Firstname"]} {p["Surname"]}",
-                            ["WorkPhone"] = p["WorkPhone"]?.DeepClone(),
-                        }).ToArray()));
                 case "GetUserByID":
-                case "GetProfileDataByIdAsync":
                     var found = Profile(r, r.Q("id") ?? body?.ToString());
                     return found == null ? Results.NotFound() : Results.Json(Full(r, found));
                 case "CreateNewTempUser":
-                    // A blank user for the create dialog, not stored: permissions start empty, the
-                    // company is the caller's.
-                    var temp = body as JsonObject ?? new JsonObject();
-                    temp["ProfileCompanyID"] = r.CompanyId;
-                    temp["Permissions"] ??= new JsonObject { ["PermissionsID"] = 0 };
-                    return Results.Json(temp);
+                    // A blank user of the caller's company for the create dialog (the caller posts its own
+                    // profile); not stored, and its permissions start empty.
+                    return Results.Json(new JsonObject { ["ProfileDataID"] = 0, ["ProfileCompanyID"] = r.CompanyId, ["Permissions"] = new JsonObject { ["PermissionsID"] = 0 } });
                 case "GetUserTypes":
                     return Results.Json(new JsonArray(new JsonObject { ["ID"] = 0, ["Text"] = "Office User" }, new JsonObject { ["ID"] = 1, ["Text"] = "Field User" }, new JsonObject { ["ID"] = 2, ["Text"] = "Planner" }));
                 case "testUniqueProfileD": return Results.Json(Accounts.Find(r.Store, r.Q("email")) == null);
@@ -68,17 +50,11 @@ namespace ApiServer
                 case "CopyMobileInterfacePermissions": return Results.Json(CopyPermissions(r, body));
 
                 // Billing: no plan or billing account is held here, so none is found and nothing changes.
-                case "GetSubscriptionForCompany":
                 case "GetSubscriptionForCompanyNoInv":
                     return Results.Json(Subscription(r));
                 case "ChangePlanForCompany": return Results.Json(Subscription(r));
                 case "ChangePlanForCompanyEx": return Results.Json(new JsonObject { ["subs"] = Subscription(r), ["strName"] = "No Account Found" });
                 case "GetGenericAddonsList": return Results.Json(new JsonArray());
-                case "GetLayouts":
-                    // The company's panel layouts (SetLayout keeps them as "layout"), of one panel.
-                    return Results.Json(new JsonArray(r.List("layout").Where(l => Store.SameKey(l["PanelID"], r.Q("panelID"))).Select(l => l.DeepClone()).ToArray()));
-                case "GetSubStatus": return Results.Json(int.TryParse(r.Store.Company(r.CompanyId)?["SubscriptionStatus"]?.ToString(), out int st) ? st : 0);
-
                 case "GetProfileColumnsVisibilityUser":
                 case "saveColumnVisibilityUserListAPI":
                     // The caller's users-list columns; a user who has chosen none yet sees the main ones.
@@ -131,9 +107,56 @@ namespace ApiServer
                 case "UpdateAndAddWarehouses": return Results.Json(AddMapping(r, body?["a"], body?["wh"], "userwarehouse", "WarehouseMappingID", "UserID", "WarehouseID", new JsonObject()));
                 case "DeleteWarehouse": return Results.Json(Remove(r, "userwarehouse", "WarehouseMappingID", body?["whmap"]));
 
-                case "GetUsersTeams":
-                case "GetUSerTeamsList":
-                    return Results.Json(Clone(r.List("team")));
+                // A user's hierarchy levels ("hierarchyuser"): replaced as a whole on save.
+                case "GetHierarchyUser":
+                    return Results.Json(new JsonArray(r.List("hierarchyuser").Where(h => Store.SameKey(h["UserId"], body?.ToString())).Select(h => h.DeepClone()).ToArray()));
+                case "CreateHierarchyUserDefinition":
+                    string uid = body?["userID"]?.ToString();
+                    if (uid == null) { return Results.Json(false); }
+                    var hu = r.List("hierarchyuser");
+                    foreach (var h in hu.Where(h => Store.SameKey(h["UserId"], uid)).ToList()) { hu.Remove(h); }
+                    foreach (var h in (body["c"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                    {
+                        var item = new JsonObject { ["HierarchyDefinitionsUserAssociationID"] = 0, ["HierarchyDefinitionsID"] = h["HierarchyDefinitionsID"]?.DeepClone(), ["UserId"] = uid, ["UserName"] = h["UserName"]?.DeepClone() };
+                        r.Store.AssignKey(r.CompanyId, "hierarchyuser", "HierarchyDefinitionsUserAssociationID", item);
+                        hu.Add(item);
+                    }
+                    r.Store.Save();
+                    return Results.Json(true);
+
+                // Forms of a user ("userform": FormID and the account's UserID), over the company's forms ("form").
+                case "SearchAllAssociatedUserForms":
+                    return Results.Json(new JsonArray(r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f =>
+                    {
+                        var o = (JsonObject)f.DeepClone();
+                        o["Form"] = Find(r.List("form"), "FormID", f["FormID"]?.ToString())?.DeepClone();
+                        return (JsonNode)o;
+                    }).ToArray()));
+                case "SelectAllAvailableUserFormsToAdd":
+                    var taken = r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f["FormID"]?.ToString()).ToList();
+                    return Results.Json(new JsonArray(r.List("form").OfType<JsonObject>().Where(f => !taken.Any(t => Store.SameKey(f["FormID"], t)))
+                        .Select(f => (JsonNode)new JsonObject { ["FormID"] = f["FormID"]?.DeepClone(), ["FormName"] = f["FormName"]?.DeepClone() }).ToArray()));
+                case "UpdateAndAddUserForm":
+                    string formUser = UserId(r, body?["a"]?["ProfileDataID"]?.ToString());
+                    if (formUser == null || body?["frm"] == null || Find(r.List("form"), "FormID", body["frm"].ToString()) == null) { return Results.Json(false); }
+                    var uf = new JsonObject { ["RelationshipID"] = 0, ["FormID"] = body["frm"].DeepClone(), ["UserID"] = formUser };
+                    r.Store.AssignKey(r.CompanyId, "userform", "RelationshipID", uf);
+                    r.List("userform").Add(uf);
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "DeleteUserAndForms": return Results.Json(Remove(r, "userform", "RelationshipID", body));
+                case "UpdateUserAndFormsToGCM": return Results.Json(UserId(r, body?["user"]?["ProfileDataID"]?.ToString()) != null);
+                case "SearchAllGeneratedUserForms":
+                    return Results.Json(new JsonArray(r.List("generateduserform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f.DeepClone()).ToArray()));
+
+                // A user's tasks ("todolistitem"): start, complete, delete.
+                case "StartTask": return Results.Json(Set(r, "todolistitem", "ToDoListItemId", body, "IsComplete", false));
+                case "CompleteTask":
+                    bool done = Set(r, "todolistitem", "ToDoListItemId", body, "IsComplete", true);
+                    if (done) { Find(r.List("todolistitem"), "ToDoListItemId", body["ToDoListItemId"].ToString())["CompletedDate"] = DateTime.Now; r.Store.Save(); }
+                    return Results.Json(done);
+                case "DeleteTask": return Results.Json(Remove(r, "todolistitem", "ToDoListItemId", body));
+
             }
             return null;
         }
@@ -339,7 +362,7 @@ namespace ApiServer
         private static JsonArray Mappings(Request r, string name, string userField, string profileId, string refKey, string refList, string nav)
         {
             string userId = UserId(r, profileId);
-            var refs = r.List(refList);
+            var refs = refList == "jobtype" ? new JsonArray(JobData.JobTypes(r).Select(t => t.DeepClone()).ToArray()) : r.List(refList);
             return new JsonArray(r.List(name).OfType<JsonObject>().Where(m => Store.SameKey(m[userField], userId)).Select(m =>
             {
                 var o = (JsonObject)m.DeepClone();
