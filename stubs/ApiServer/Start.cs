@@ -94,7 +94,7 @@ namespace ApiServer
                 }
                 // GetAssetsStatus, GetJobsStatus, ... one module each.
                 if (route.StartsWith("Get") && route.EndsWith("Status") && statuses.TryGetValue(route[3..^6], out bool on)) { return Results.Json(on); }
-                if (route == "SetProjectsStatus" || route == "GetProjectStatus") { return Results.Json(statuses["Projects"]); }
+                if (route == "SetProjectsStatus") { return Results.Json(statuses["Projects"]); }
                 return null;
             }
         }
