@@ -1,0 +1,152 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// Document templates of the designer (entity "template", PageGen, key TemplateID; TemplateType 0 document,
+    /// 1 quote, 2 invoice). createDefault(Quote|Invoice)Template answer an unsaved template (TemplateID 0) filled
+    /// from the company's record; createTemplate stores one and answers its key; updateTemplate(EmailOnly) merge;
+    /// DeleteTemplateByID removes. Template images (logo, cover, descriptionImage, ...) are kept as files in the
+    /// company's folder under templates/ (UploadTemplateImageToStorageAPI, getTemplateImage, DeleteTemplateImages);
+    /// getPrisaToImage answers the company's own logo (SetCompanyLogo) for "logo".
+    /// </summary>
+    public class Templates : IRoutes
+    {
+        public IResult Handle(Request r)
+        {
+            switch (r.Route)
+            {
+                case "createDefaultQuoteTemplate": return Results.Json(Default(r, 1, "Quote"));
+                case "createDefaultInvoiceTemplate": return Results.Json(Default(r, 2, "Invoice"));
+                case "createDefaultTemplate": return Results.Json(Default(r, 0, "Proposal"));
+                case "createTemplate":
+                {
+                    if (r.Body is not JsonObject t) { return Results.Json((object)null); }
+                    t = (JsonObject)t.DeepClone();
+                    t["TemplateID"] = 0;
+                    t["updated"] = DateTime.UtcNow;
+                    t["updatedby"] = r.User["Email"]?.ToString();
+                    r.Store.KeyOf("template", t);
+                    r.Store.AssignKey(r.CompanyId, "template", "TemplateID", t);
+                    r.List("template").Add(t);
+                    r.Store.Save();
+                    return Results.Json(t["TemplateID"].GetValue<long>());
+                }
+                case "updateTemplate": case "updateTemplateEmailOnly":
+                {
+                    var t = Find(r, r.Body?["TemplateID"]?.ToString());
+                    if (t == null || r.Body is not JsonObject b) { return Results.Json(false); }
+                    foreach (var p in b.ToList()) { if (p.Key != "TemplateID") { t[p.Key] = p.Value?.DeepClone(); } }
+                    t["updated"] = DateTime.UtcNow;
+                    t["updatedby"] = r.User["Email"]?.ToString();
+                    r.Store.Save();
+                    return Results.Json(true);
+                }
+                case "DeleteTemplateByID":
+                {
+                    var t = Find(r, r.Body?.ToString());
+                    if (t == null) { return Results.Json(false); }
+                    r.List("template").Remove(t);
+                    string dir = Path.Combine(Documents.Folder(r), "templates");
+                    if (Directory.Exists(dir)) { foreach (var f in Directory.GetFiles(dir, t["TemplateID"] + "-*")) { File.Delete(f); } }
+                    r.Store.Save();
+                    return Results.Json(true);
+                }
+                case "UpdateOrderNoFormsNoCatsTemplate":
+                    return Results.Json(r.List("order").OfType<JsonObject>().Any(o => Store.SameKey(o["OrderID"], r.Body?.ToString())));
+                case "UpdateInvoiceNoFormsNoCatsTemplate":
+                    return Results.Json(r.List("invoice").OfType<JsonObject>().Any(o => Store.SameKey(o["InvoiceID"], r.Body?.ToString())));
+                case "UploadTemplateImageToStorageAPI":
+                {
+                    if (!r.Http.Request.HasFormContentType || r.Http.Request.Form.Files.Count == 0) { return Results.Json(false); }
+                    foreach (var f in r.Http.Request.Form.Files)
+                    {
+                        // The file name is "<TemplateID>~<name>", the form field the image's slot.
+                        string[] parts = (f.FileName ?? "").Split('~', 2);
+                        if (parts.Length < 2 || Find(r, parts[0]) == null) { return Results.Json(false); }
+                        string dir = Path.Combine(Documents.Folder(r), "templates");
+                        Directory.CreateDirectory(dir);
+                        foreach (var old in Directory.GetFiles(dir, $"{parts[0]}-{Path.GetFileName(f.Name)}.*")) { File.Delete(old); }
+                        using var s = File.Create(Path.Combine(dir, $"{parts[0]}-{Path.GetFileName(f.Name)}{Path.GetExtension(parts[1])}"));
+                        f.CopyTo(s);
+                    }
+                    return Results.Json(true);
+                }
+                case "getTemplateImage":
+                {
+                    string path = Image(r, r.Body?["templateID"]?.ToString(), r.Body?["name"]?.ToString());
+                    return Results.Json(path == null ? null : ImageFile(r.Body?["name"]?.ToString(), path, r.Body?["templateID"]));
+                }
+                case "DeleteTemplateImages":
+                {
+                    string path = Image(r, r.Body?["templateID"]?.ToString(), r.Body?["name"]?.ToString());
+                    if (path == null) { return Results.Json(false); }
+                    File.Delete(path);
+                    return Results.Json(true);
+                }
+                case "getPrisaToImage":
+                {
+                    string folder = Documents.Folder(r);
+                    string logo = r.Q("name") == "logo" && Directory.Exists(folder) ? Directory.GetFiles(folder, "logo.*").FirstOrDefault() : null;
+                    return Results.Json(logo == null ? null : ImageFile("logo", logo, 0));
+                }
+            }
+            return null;
+        }
+
+        private static JsonObject Find(Request r, string id) =>
+            id == null ? null : r.List("template").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TemplateID"], id));
+
+        private static string Image(Request r, string templateID, string name)
+        {
+            string dir = Path.Combine(Documents.Folder(r), "templates");
+            if (templateID == null || string.IsNullOrEmpty(name) || !Directory.Exists(dir)) { return null; }
+            return Directory.GetFiles(dir, $"{templateID}-{Path.GetFileName(name)}.*").FirstOrDefault();
+        }
+
+        private static JsonObject ImageFile(string name, string path, JsonNode templateID) => new()
+        {
+            ["id"] = name, ["Name"] = name, ["templateID"] = templateID?.DeepClone(), ["ext"] = Path.GetExtension(path),
+            ["byteData"] = Convert.ToBase64String(File.ReadAllBytes(path)),
+        };
+
+        /// <summary>A new template of the kind asked for, with the company's own name, address and contacts, every block shown.</summary>
+        private static JsonObject Default(Request r, int type, string kind)
+        {
+            var c = r.Store.Company(r.CompanyId) ?? new JsonObject();
+            string S(params string[] names) => names.Select(n => c[n]?.ToString()).FirstOrDefault(v => !string.IsNullOrEmpty(v));
+            var t = new JsonObject
+            {
+                ["TemplateID"] = 0, ["TemplateType"] = type, ["TemplateName"] = $"{S("CompanyName", "Name")} {kind.ToLowerInvariant()}".Trim(),
+                ["TemplateBasicPage"] = type != 0, ["HeaderColorStyle"] = "#1e3a5f", ["FontType"] = 0, ["FontSize"] = 1,
+                ["PrintMarginsTop"] = 10, ["PrintMarginsLeft"] = 10, ["PrintMarginsRight"] = 10, ["PrintMarginsBottom"] = 10,
+                ["AddressText"] = string.Join(", ", new[] { S("Address1", "AddressLine1"), S("Address2", "AddressLine2"), S("City", "Town") }.Where(x => x != null)),
+                ["AddressCityText"] = S("City", "Town"), ["AddressStateText"] = S("State"), ["AddressZipText"] = S("ZipCode", "PostCode", "Zip"),
+                ["TelText"] = S("WorkPhone", "Tel", "Phone"), ["WebsiteText"] = S("Website", "WebSite"), ["EmailText"] = S("Email"),
+                ["ShowCompanyName"] = true, ["ShowAddress"] = true, ["ShowTel"] = true, ["ShowWebsite"] = true, ["showEmail"] = true,
+                ["ShowReference"] = true, ["ShowDescription"] = true, ["ShowExpirationDate"] = type == 1, ["ShowTerms"] = true, ["ShowCreatedBy"] = true,
+                ["ShowItems"] = true, ["IncludebundlleItems"] = true, ["IncludeTaxOnTotals"] = true,
+                ["ShowStockCode"] = false, ["ShowStockCodeText"] = "Code", ["ShowStockCodeIndex"] = 0,
+                ["ShowRef"] = false, ["ShowRefText"] = "Ref", ["ShowRefIndex"] = 1,
+                ["ShowDescriptionLine"] = true, ["ShowDescriptionLineText"] = "Description", ["ShowDescriptionIndex"] = 2,
+                ["ShowQuantities"] = true, ["ShowQuantitiesText"] = "Qty", ["ShowQuantitiesIndex"] = 3,
+                ["ShowUnits"] = false, ["ShowUnitsText"] = "Units", ["ShowUnitsIndex"] = 4,
+                ["ShowRate"] = true, ["ShowRateText"] = "Rate", ["ShowRateIndex"] = 5,
+                ["ShowItemsTotal"] = true, ["ShowItemsTotalText"] = "Total", ["ShowItemsTotalIndex"] = 6,
+                ["ShowDescriptionSummary"] = true, ["ShowDiscountTotal"] = true, ["ShowPaymentTerms"] = type == 2, ["ShowAccountSummary"] = type == 2,
+                ["CoverVisible"] = type == 0, ["LetterVisible"] = type == 0, ["QuoteItemsVisible"] = true, ["SummaryVisible"] = true, ["TermsVisible"] = true, ["FooterVisible"] = true,
+                ["LogoVis"] = true, ["LogoSize"] = 1, ["LogoPlacement"] = 0, ["useDefaultLogo"] = true,
+                ["introdutionTitle"] = "Introduction", ["quoteitemsTitle"] = kind == "Invoice" ? "Invoice items" : "Quote items", ["summaryTitle"] = "Summary", ["termsTitle"] = "Terms",
+                ["CreatedByText"] = "Prepared by", ["ShowReferenceText"] = "Reference", ["ValidText"] = "Valid until", ["ValidTextShow"] = type == 1,
+                ["EmailSubject"] = $"{kind} from {S("CompanyName", "Name")}", ["EmailUseGreeting"] = true, ["AttachPDF"] = true, ["EmailFull"] = false,
+            };
+            return t;
+        }
+    }
+}
