@@ -409,7 +409,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         }
 
         #region Public Methods
-        public async void openDialog(long? _templateID, bool _designMode, bool _contentMode, bool _emailMode, long? _jobID = null, long? _orderID = null, bool _forWeb = false, bool _invisible = false, bool _generateEmail = false, bool _previewOnly = false, string _emailAddress = null, bool _signEmail = false, string _masterHTML = null, string _versionNo = null, bool _isProp = true, bool _isInvoice = true)
+        public async void openDialog(long? _templateID, bool _designMode, bool _contentMode, bool _emailMode, long? _jobID = null, long? _orderID = null, bool _forWeb = false, bool _invisible = false, bool _generateEmail = false, bool _previewOnly = false, string _emailAddress = null, bool _signEmail = false, string _masterHTML = null, string _versionNo = null, bool _isProp = true, bool _isInvoice = false)
         {
             // An email address already set is kept across reopenings. The parameter fills it only
             // when it is still null.

@@ -14,7 +14,7 @@ namespace ApiServer
     /// from the company's record; createTemplate stores one and answers its key; updateTemplate(EmailOnly) merge;
     /// DeleteTemplateByID removes. Template images (logo, cover, descriptionImage, ...) are kept as files in the
     /// company's folder under templates/ (UploadTemplateImageToStorageAPI, getTemplateImage, DeleteTemplateImages);
-    /// getPrisaToImage answers the company's own logo (SetCompanyLogo) for "logo".
+    /// getPrisaToImage answers the company's own logo (SetCompanyLogo) for "logo", else a blank image.
     /// </summary>
     public class Templates : IRoutes
     {
@@ -27,7 +27,7 @@ namespace ApiServer
                 case "createDefaultTemplate": return Results.Json(Default(r, 0, "Proposal"));
                 case "createTemplate":
                 {
-                    if (r.Body is not JsonObject t) { return Results.Json((object)null); }
+                    if (r.Body is not JsonObject t) { return Null; }
                     t = (JsonObject)t.DeepClone();
                     t["TemplateID"] = 0;
                     t["updated"] = DateTime.UtcNow;
@@ -81,7 +81,7 @@ namespace ApiServer
                 case "getTemplateImage":
                 {
                     string path = Image(r, r.Body?["templateID"]?.ToString(), r.Body?["name"]?.ToString());
-                    return Results.Json(path == null ? null : ImageFile(r.Body?["name"]?.ToString(), path, r.Body?["templateID"]));
+                    return path == null ? Null : Results.Json(ImageFile(r.Body?["name"]?.ToString(), path, r.Body?["templateID"]));
                 }
                 case "DeleteTemplateImages":
                 {
@@ -94,11 +94,18 @@ namespace ApiServer
                 {
                     string folder = Documents.Folder(r);
                     string logo = r.Q("name") == "logo" && Directory.Exists(folder) ? Directory.GetFiles(folder, "logo.*").FirstOrDefault() : null;
-                    return Results.Json(logo == null ? null : ImageFile("logo", logo, 0));
+                    if (logo != null) { return Results.Json(ImageFile("logo", logo, 0)); }
+                    // No logo or picture of the company's own: a blank (transparent 1x1) image, so the page shows none.
+                    return Results.Json(new JsonObject { ["id"] = r.Q("name"), ["Name"] = r.Q("name"), ["templateID"] = 0, ["ext"] = ".png", ["byteData"] = Blank });
                 }
             }
             return null;
         }
+
+        /// <summary>A JSON null (Results.Json(null) writes no body, which the callers' readers can't read).</summary>
+        private const string Blank = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=";
+
+        private static IResult Null => Results.Text("null", "application/json");
 
         private static JsonObject Find(Request r, string id) =>
             id == null ? null : r.List("template").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TemplateID"], id));
