@@ -59,6 +59,30 @@ namespace ApiServer
                     r.Store.Save();
                     return Results.Json(true);
                 }
+                case "GetSpecificOrderForTemplateMini":
+                {
+                    // The estimate with its customer's addresses and its totals from the stored lines (Estimates.Net/Tax).
+                    var o = Estimates.Order(r, r.Q("orderID"));
+                    if (o == null) { return Results.NotFound(); }
+                    var c = r.List("customer").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["CustomerID"], o["CustomerID"]?.ToString()));
+                    var m = new JsonObject();
+                    foreach (var k in new[] { "OrderID", "CustomerID", "CustomerDocNo", "InvoiceDate", "InvoiceNo", "Note", "LastUpdatedBy", "CreatedBy", "QuoteNo", "DefaultTaxCodeID",
+                        "OrderTakenBy", "UserDefinedReference", "ProjectID", "OrderTakenByEmail", "ActivitiesItemTypeID", "StatusID", "ContactID", "ContactTel" }) { m[k] = o[k]?.DeepClone(); }
+                    foreach (var k in new[] { "BillingPostalName", "BillingAddress1", "BillingAddress2", "BillingAddress3", "BillingAddress4", "BillingCity", "BillingState", "BillingZipCode", "BillingCountry",
+                        "PostalName", "Address1", "Address2", "Address3", "Address4", "ZipCode", "City", "State", "Country" }) { m[k] = (o[k] ?? c?[k])?.DeepClone(); }
+                    m["BillingPostalName"] ??= c?["CustomerName"]?.DeepClone();
+                    m["UserDefinedReference"] ??= o["UserDefinedID"]?.DeepClone();
+                    m["UseBillingAddress"] = o["UseBillingAddress"]?.ToString() == "true";
+                    m["OrderDate"] = o["OrderDate"]?.DeepClone() ?? DateTime.Now;
+                    m["DeliveryDate"] = (o["DeliveryDate"] ?? m["OrderDate"]).DeepClone();
+                    m["RequestedDate"] = (o["RequestedDate"] ?? m["OrderDate"]).DeepClone();
+                    m["UpdatedDate"] = (o["UpdatedDate"] ?? m["OrderDate"]).DeepClone();
+                    m["Status"] = int.TryParse(o["Status"]?.ToString(), out int st) ? st : 0;
+                    m["PaymentTermDays"] = int.TryParse((o["PaymentTermDays"] ?? c?["PaymentTermDays"])?.ToString(), out int pt) ? pt : 0;
+                    decimal net = Estimates.Net(r, o), vat = Estimates.Tax(r, o);
+                    m["Net"] = net; m["VAT"] = vat; m["Gross"] = net + vat;
+                    return Results.Json(m);
+                }
                 case "UpdateOrderNoFormsNoCatsTemplate":
                     return Results.Json(r.List("order").OfType<JsonObject>().Any(o => Store.SameKey(o["OrderID"], r.Body?.ToString())));
                 case "UpdateInvoiceNoFormsNoCatsTemplate":
