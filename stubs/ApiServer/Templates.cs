@@ -71,6 +71,7 @@ namespace ApiServer
                     foreach (var k in new[] { "BillingPostalName", "BillingAddress1", "BillingAddress2", "BillingAddress3", "BillingAddress4", "BillingCity", "BillingState", "BillingZipCode", "BillingCountry",
                         "PostalName", "Address1", "Address2", "Address3", "Address4", "ZipCode", "City", "State", "Country" }) { m[k] = (o[k] ?? c?[k])?.DeepClone(); }
                     m["BillingPostalName"] ??= c?["CustomerName"]?.DeepClone();
+                    m["CustomerNameFull"] = c?["CustomerName"]?.DeepClone();
                     m["UserDefinedReference"] ??= o["UserDefinedID"]?.DeepClone();
                     m["UseBillingAddress"] = o["UseBillingAddress"]?.ToString() == "true";
                     m["OrderDate"] = o["OrderDate"]?.DeepClone() ?? DateTime.Now;
@@ -175,7 +176,7 @@ namespace ApiServer
                 ["CoverVisible"] = type == 0, ["LetterVisible"] = type == 0, ["QuoteItemsVisible"] = true, ["SummaryVisible"] = true, ["TermsVisible"] = true, ["FooterVisible"] = true,
                 ["LogoVis"] = true, ["LogoSize"] = 1, ["LogoPlacement"] = 0, ["useDefaultLogo"] = true,
                 ["introdutionTitle"] = "Introduction", ["quoteitemsTitle"] = kind == "Invoice" ? "Invoice items" : "Quote items", ["summaryTitle"] = "Summary", ["termsTitle"] = "Terms",
-                ["CreatedByText"] = "Prepared by", ["ShowReferenceText"] = "Reference", ["ValidText"] = "Valid until", ["ValidTextShow"] = type == 1,
+                ["DescriptionLetter"] = "", ["ShowDescriptionLetter"] = type == 0, ["CreatedByText"] = "Prepared by", ["ShowReferenceText"] = "Reference", ["ValidText"] = "Valid until", ["ValidTextShow"] = type == 1,
                 ["EmailSubject"] = $"{kind} from {S("CompanyName", "Name")}", ["EmailUseGreeting"] = true, ["AttachPDF"] = true, ["EmailFull"] = false,
             };
             return t;
