@@ -1,4 +1,5 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+extern alias app;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,7 +93,10 @@ namespace ApiServer
         public static JsonObject CreateUser(Store store, long companyId, string email, string password, JsonObject profile, bool isAdmin)
         {
             var now = DateTime.UtcNow;
-            var perms = new JsonObject { ["PermissionsID"] = 0, ["LastUpdated"] = now };
+            // The company's first admin starts with the app's office rights (every right but exporting).
+            var perms = isAdmin ? (JsonObject)System.Text.Json.JsonSerializer.SerializeToNode(new app::mibetix.shared.PermissionTemplates.OfficeTemplate()) : new JsonObject();
+            perms["PermissionsID"] = 0;
+            perms["LastUpdated"] = now;
             store.AssignKey(companyId, "permission", store.KeyOf("permission", perms), perms);
             store.List(companyId, "permission").Add(perms);
 
