@@ -187,7 +187,9 @@ namespace Syncfusion.Blazor.Grids
             if (needsDataBound && DataSource != null)
             {
                 needsDataBound = false;
-                bool classesChanged = FillCellClasses();
+                // The rows are drawn: as the real grid does, its spinner goes.
+                bool classesChanged = FillCellClasses() | spinner;
+                spinner = false;
                 await events.DataBound.InvokeAsync(null);
                 Action? done = pendingComplete;
                 pendingComplete = null;
