@@ -144,7 +144,10 @@ namespace ApiServer
                 case "GetStockByIDAddPartAsync":
                     {
                         var st = r.List("stock").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["StockID"], r.Q("stockID")));
-                        return st == null ? Results.NotFound() : Results.Json(Inventory.Full(r, st));
+                        if (st == null) { return Results.NotFound(); }
+                        var full = Inventory.Full(r, st);
+                        foreach (var p in (full["Stock_Prices"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>()) { p["SellingPrice"] = Inventory.SellingPrice(r, st, p); }
+                        return Results.Json(full);
                     }
                 case "GetItemCostForCustomer":
                     {
@@ -155,6 +158,18 @@ namespace ApiServer
                     return Results.Json(new JsonArray(r.List("warehousebinitem").OfType<JsonObject>().Where(x => Store.SameKey(x["StockID"], r.Q("stockID"))).Select(x => x.DeepClone()).ToArray()));
 
                 // Categories and lines.
+                case "AddOrderCat":
+                    {
+                        // The category as stored: the page's own flags and grid rows stay on the page.
+                        if (r.Body is not JsonObject posted) { return Results.NotFound(); }
+                        var cat = new JsonObject();
+                        foreach (var k in new[] { "Name", "Notes", "DisplayOrder", "OrderID", "ItemIndex", "Discount" }) { cat[k] = posted[k]?.DeepClone(); }
+                        cat["OrderCatID"] = 0;
+                        r.Store.AssignKey(r.CompanyId, "ordercat", "OrderCatID", cat);
+                        r.List("ordercat").Add(cat);
+                        r.Store.Save();
+                        return Results.Json(cat.DeepClone());
+                    }
                 case "SearchOrderPartsCats":
                     {
                         string id = r.Body?["ParentID"]?.ToString();
@@ -221,7 +236,7 @@ namespace ApiServer
                     {
                         var cat = r.List("ordercat").OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["OrderCatID"], r.Body?["OrderCatID"]?.ToString()));
                         if (cat == null || r.Body is not JsonObject posted) { return Results.NotFound(); }
-                        foreach (var p in posted.ToList()) { cat[p.Key] = p.Value?.DeepClone(); }
+                        foreach (var k in new[] { "Name", "Notes", "DisplayOrder", "ItemIndex", "Discount" }) { cat[k] = posted[k]?.DeepClone(); }
                         r.Store.Save();
                         return Results.Json(cat.DeepClone());
                     }

@@ -474,14 +474,13 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
         preventAccloseName = false;
     }
 
-    public List<Orders_Items_Cats>? _delordercats { get; set; }
+    public List<Orders_Items_Cats>? _delordercats { get; set; } = new List<Orders_Items_Cats>();
 
     public async Task<bool> delcat(ObservableCollection<QuickEstimateItemSelection> QuoteItemsGridData, Orders_Items_Cats ordercats)
     {
         Orders_Items_Cats delordercat = new Orders_Items_Cats();
         delordercat = ordercats;
-        // Throws NullReferenceException when _delordercats has not been set. The object added is
-        // the same category, not a copy.
+        // The object added is the same category, not a copy.
         _delordercats.Add(delordercat);
 
         var cat = _ordercats.FirstOrDefault(x => x.OrderCatID == ordercats.OrderCatID);
