@@ -32,7 +32,7 @@ namespace ApiServer
                 case "calculateJobTotalGross": return Num(Net(r, jobId) + Tax(r, jobId));
                 case "calculateJobFixedPrice":
                     var fj = FindJob(r, jobId);
-                    return Results.Json(fj?["JobFixedPrice"] == null ? (float?)null : (float)D(fj["JobFixedPrice"]));
+                    return fj?["JobFixedPrice"] == null ? Results.Text("null", "application/json") : Num(D(fj["JobFixedPrice"]));
                 case "calcDuration": return Results.Json(Duration(FindJob(r, jobId)));
                 case "GetJobForProfit":
                     // The caller sends the job's QuoteID: profit is net less the parts, labour, timesheet and expense costs.

@@ -318,7 +318,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             // Reloads from the server only when a line is selected; otherwise the existing grid
             // data is used. At most 500 lines are fetched.
-            if (selectedCont != null)
+            if (curS != null)
             {
                 searchJobQuotePartsData args = new searchJobQuotePartsData { ParentID = curS.QuoteID, MaxResults = 500, SearchText = "" };
 
