@@ -47,6 +47,14 @@ namespace ApiServer
                         .Sum(q => D(q["Quantity"]) * D(q["Price"]) * (q["TaxCodeValue"] != null ? D(q["TaxCodeValue"]) : Rate(r, q["TaxCodeID"])) / 100);
                     var job = FindJob(r, L(r.Body?["jobid"]));
                     return Results.Json(new JsonObject { ["fl"] = (float)Math.Round(tax, 2), ["boo"] = job?["JobFixedPrice"] != null, ["it"] = null });
+                case "SearchJobAssetsMini":
+                    // The job's assets (Activities_Items_Assets, "jobasset"), as stored.
+                    long assetsOf = L(r.Body?["ParentID"]);
+                    return Results.Json(JobData.Array(Named(r, "jobasset").Where(a => L(a["ActivityItemID"] ?? a["ActivitiesItemID"]) == assetsOf)));
+                case "SearchJobQuoteCustomForms2":
+                    // The job's forms (Activities_Items_CustomFormDetailsNID, "jobform"), as stored.
+                    long formsOf = L(r.Body?["ParentID"]?["ActivityItemID"]);
+                    return Results.Json(JobData.Array(Named(r, "jobform").Where(f => L(f["ActivityItemID"] ?? f["ActivitiesItemID"]) == formsOf)));
                 case "GetPOItemsForQIAmount":
                 case "GetGRNItemsForQIAmountReceived":
                     return Results.Json(new JsonArray());
