@@ -69,9 +69,19 @@ namespace ApiServer
                     ["isSub"] = false,
                     ["TrialEndDate"] = now,
                     ["CompanyCatalog"] = Guid.NewGuid().ToString(),
-                    ["CompanyCountry"] = null,
+                    // The country the app itself falls back on when a company has none (British formats, CountryID 4 with "£"),
+                    // until the company picks its own in its settings (CompanyEstimateSettings).
+                    ["CompanyCountry"] = new JsonObject { ["CountryID"] = 4, ["Name"] = "United Kingdom", ["CountryCurrencyCharacter"] = "£", ["DialingCode"] = "+44", ["CultureInfo"] = "en-GB" },
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
+                // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain
+                // types on, idle time and the multiplied rates off until the company turns them on in its settings.
+                store.List(companyId, "timechargevi").Add(new JsonObject
+                {
+                    ["CompanyTimeChargeID"] = companyId, ["ProfileCompanyID"] = companyId,
+                    ["NormalTimeVis"] = true, ["OvertimeVis"] = true, ["DoubleTimeVis"] = true, ["TravelTimeVis"] = true, ["BreakTimeVis"] = true,
+                    ["IdleTimeVis"] = false, ["Time125Vis"] = false, ["Time15Vis"] = false, ["Time2Vis"] = false, ["Time225Vis"] = false, ["time25Vis"] = false,
+                });
                 CreateUser(store, companyId, email, password, new JsonObject { ["Firstname"] = first, ["Surname"] = last }, true);
                 store.Save();
             }

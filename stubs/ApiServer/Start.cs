@@ -37,7 +37,9 @@ namespace ApiServer
                 {
                     case "testToken": return Results.Json(user["ProfileDataID"].GetValue<long>());
                     case "GetUserNameAsync": return Results.Text(user["DisplayName"]?.ToString() ?? "");
-                    case "getProfileData": return Results.Json(profile?.DeepClone());
+                    case "getProfileData":
+                    case "GetUserForIDAsyncU": return Results.Json(profile?.DeepClone());
+                    case "GetUserIDAsync": return Results.Json(Guid.Parse(user["UserID"].ToString()));
                     case "SetupNewUser": return Accounts.SetupNewUser(store, user, companyId, body);
 
                     case "GetAllCompany": return Results.Json(company?.DeepClone());
@@ -48,7 +50,7 @@ namespace ApiServer
                     case "GetisSub": return Results.Json(company?["isSub"]?.ToString() == "true");
                     case "GetAllCompanyDetails":
                         var details = Project(company, "Industry", "SubscriptionStatus", "isSub", "ProfileCompanyID", "TaxCodeId", "itemUnspecified", "State", "TrialEndDate", "CompanyCatalog");
-                        details["countryID"] = (company?["CountryID"] ?? company?["CompanyCountry"]?["CountryID"])?.DeepClone();
+                        details["countryID"] = (company?["CompanyCountry"]?["CountryID"] ?? company?["CountryID"])?.DeepClone();
                         return Results.Json(details);
                     case "GetAllCompanyDetailsNav":
                         return Results.Json(Project(company, "Industry", "SubscriptionStatus", "isSub", "ProfileCompanyID", "TaxCodeId", "itemUnspecified", "State", "CompanyCatalog", "Email", "WorkPhone", "TrialEndDate"));
@@ -68,6 +70,7 @@ namespace ApiServer
                         var all = new JsonObject();
                         foreach (var m in statuses) { all[(m.Key == "Projects" ? "Set" : "Get") + m.Key + "Status"] = m.Value; }
                         return Results.Json(all);
+                    case "GetSubStatus": return Results.Json(int.TryParse(company?["SubscriptionStatus"]?.ToString(), out int sub) ? sub : 0);
                     case "GetSubscriptionStatus":
                         // Billing: no plan is held here, so the company is unpaid unless its own record says otherwise.
                         bool active = statuses.Values.FirstOrDefault();
@@ -91,7 +94,7 @@ namespace ApiServer
                 }
                 // GetAssetsStatus, GetJobsStatus, ... one module each.
                 if (route.StartsWith("Get") && route.EndsWith("Status") && statuses.TryGetValue(route[3..^6], out bool on)) { return Results.Json(on); }
-                if (route == "SetProjectsStatus" || route == "GetProjectStatus") { return Results.Json(statuses["Projects"]); }
+                if (route == "SetProjectsStatus") { return Results.Json(statuses["Projects"]); }
                 return null;
             }
         }
