@@ -21,6 +21,9 @@ namespace ApiServer
         /// <summary>The list columns shown before a user chooses (every list's model names them alike).</summary>
         private static readonly string[] DefaultColumns = { "ReferenceColumn", "NameColumn", "AddressColumn", "CityColumn", "PhoneColumn", "EmailColumn", "JobTitleColumn", "SupplierColumn", "OrderDateColumn", "StatusColumn", "OverallTaxColumn" };
 
+        /// <summary>The lists whose column choices this family keeps (customers, sites, contacts, suppliers, purchase orders).</summary>
+        private static readonly string[] Lists = { "Customer", "Site", "Contact", "Supplier", "POList" };
+
         public static JsonArray All(Request r) => r.List("customer");
 
         public static JsonObject Find(Request r, string id) =>
@@ -132,7 +135,7 @@ namespace ApiServer
                 case "GetSuppliersCount": return Count(r, "supplier", true);
                 case "GetInactiveSuppliersCount": return Count(r, "supplier", false);
             }
-            if (route.StartsWith("GetProfileColumnsVisibility"))
+            if (route.StartsWith("GetProfileColumnsVisibility") && Lists.Contains(route["GetProfileColumnsVisibility".Length..]))
             {
                 string list = route["GetProfileColumnsVisibility".Length..];
                 var found = r.List("columnvisibility").OfType<JsonObject>()
@@ -146,10 +149,10 @@ namespace ApiServer
                 answer.Remove("List");
                 return Results.Json(answer);
             }
-            if (route.StartsWith("saveColumnVisibility") && route.EndsWith("ListAPI") && r.Body is JsonObject vis)
+            if (route.StartsWith("saveColumnVisibility") && route.EndsWith("ListAPI") && r.Body is JsonObject vis
+                && Lists.Contains(route["saveColumnVisibility".Length..^"ListAPI".Length].Replace("PO", "POList")))
             {
-                string list = route["saveColumnVisibility".Length..^"ListAPI".Length];
-                list = list == "PO" ? "POList" : list;
+                string list = route["saveColumnVisibility".Length..^"ListAPI".Length].Replace("PO", "POList");
                 var all = r.List("columnvisibility");
                 foreach (var old in all.OfType<JsonObject>().Where(x => Text(x["List"]) == list && Store.SameKey(x["ProfileDataId"], r.User["ProfileDataID"]?.ToString())).ToList()) { all.Remove(old); }
                 var rec = (JsonObject)vis.DeepClone();
