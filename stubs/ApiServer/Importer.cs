@@ -54,10 +54,9 @@ namespace ApiServer
                     return Results.Json(true);
                 case "GetStockPrices":
                 case "GetStockPriceLists":
-                case "GetBothStockPrices":
-                    bool? inventory = r.Route == "GetStockPrices" ? true : r.Route == "GetStockPriceLists" ? false : null;
+                    bool inventory = r.Route == "GetStockPrices";
                     return Results.Json(new JsonArray(r.List("stockpricelist").OfType<JsonObject>()
-                        .Where(l => inventory == null || (l["isInventory"]?.ToString() == "true") == inventory).Select(l => l.DeepClone()).ToArray()));
+                        .Where(l => (l["isInventory"]?.ToString() == "true") == inventory).Select(l => l.DeepClone()).ToArray()));
                 case "GetStockPricesByID":
                     var one = Inventory.Find(r, "stockpricelist", "StockPriceListID", r.Q("id"));
                     return one == null ? Results.NotFound() : Results.Json(one.DeepClone());

@@ -82,19 +82,6 @@ namespace ApiServer
                     var subs = r.List("stocklistsubcategory").OfType<JsonObject>().Where(c => r.Q("catID") == null || Same(c["ParentID"], r.Q("catID")));
                     return Results.Json(new JsonArray(subs.Select(c => c.DeepClone()).ToArray()));
 
-                case "SimpleSupplierSearchMini":
-                case "SimpleSupplierSearchOnlyInvMini":
-                    // Suppliers are the customer records that are neither customers nor sites; "OnlyInv" keeps those that supply a stock item.
-                    string find = r.Body?["searchText"]?.ToString();
-                    var sups = r.List("customer").OfType<JsonObject>().Where(c => !Flag(c, "IsCustomer", false) && !Flag(c, "IsSite", false))
-                        .Where(c => string.IsNullOrEmpty(find) || c["CustomerName"]?.ToString().Contains(find, StringComparison.OrdinalIgnoreCase) == true);
-                    if (r.Route.Contains("OnlyInv")) { sups = sups.Where(c => Active(r).Any(s => Same(s["DefaultSupplierID"], c["CustomerID"]))); }
-                    int maxSup = (int)Num(r.Body?["MaxResults"]);
-                    return Results.Json(new JsonArray(sups.Take(maxSup > 0 ? maxSup : int.MaxValue).Select(c => (JsonNode)new JsonObject
-                    {
-                        ["CustomerID"] = c["CustomerID"]?.DeepClone(), ["CustomerRef"] = c["CustomerRef"]?.DeepClone(), ["CustomerName"] = c["CustomerName"]?.DeepClone(),
-                        ["CustomerNameFull"] = c["CustomerName"]?.DeepClone(), ["BillingAddress1"] = c["BillingAddress1"]?.DeepClone(), ["BillingZipCode"] = c["BillingZipCode"]?.DeepClone(),
-                    }).ToArray()));
                 case "GetSellingPrice":
                     var sp = Find(r, "stock", "StockID", r.Body?["stockID"]?.ToString());
                     return Number(sp == null ? null : SellingPrice(r, sp, r.Body?["sp"] as JsonObject));
@@ -137,23 +124,12 @@ namespace ApiServer
                     return Results.Json(BinItems(r, r.Body?["ParentID"]?.ToString()).Sum(b => Num(b["Quantity"])));
                 case "GetCountStockPerWarehouse":
                     return Results.Json(BinItems(r, r.Body?["stockID"]?.ToString()).Where(b => Same(b["WarehouseID"], r.Body?["ParentID"])).Sum(b => Num(b["Quantity"])));
-                case "GetStockWarehouses":
+                // The transfer pages read each warehouse's bins, and a bin's items (Warehouse_BinItems) with their quantities.
                 case "GetWarehousesAsync":
-                case "RefreshAssignedWarehouses":
                     return Results.Json(new JsonArray(r.List("warehouse").OfType<JsonObject>().Where(w => !Flag(w, "InActive", false)).Select(w => (JsonNode)WithBins(r, w)).ToArray()));
-                case "GetWarehousesByID":
-                    var wh = Find(r, "warehouse", "WarehouseID", r.Q("id") ?? r.Q("warehouseID") ?? r.Query.FirstOrDefault().Value.ToString());
-                    return wh == null ? Results.NotFound() : Results.Json(WithBins(r, wh));
-                case "GetAllBins":
-                    return Results.Json(new JsonArray(r.List("bin").OfType<JsonObject>().Select(b => (JsonNode)BinWithItems(r, b, null)).ToArray()));
                 case "GetBinsByID":
-                case "GetWarehousesBinByID":
                     var bin = Find(r, "bin", "BinID", r.Q("binID") ?? r.Q("id") ?? r.Query.FirstOrDefault().Value.ToString());
                     return bin == null ? Results.NotFound() : Results.Json(BinWithItems(r, bin, null));
-                case "GetBinsForWarehouse":
-                case "GetBinsForWarehouseInactive":
-                    string whId = r.Q("warehouseID") ?? r.Q("id") ?? r.Query.FirstOrDefault().Value.ToString();
-                    return Results.Json(new JsonArray(r.List("bin").OfType<JsonObject>().Where(b => Same(b["WarehouseID"], whId)).Select(b => (JsonNode)BinWithItems(r, b, null)).ToArray()));
                 case "GetBinsForWarehouseWithQuan":
                 case "GetBinsForWarehouseThatAreNotAssigned":
                     string stockId = r.Body?["cur"]?["StockID"]?.ToString();
