@@ -75,18 +75,6 @@ namespace ApiServer
                 case "MarkJobQuotesAsReviewed":
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
-                case "GetTimeChargeVis":
-                    // The company's time-kind visibility (which the job's timesheets and the start page's card read), as
-                    // /SaveTimeChargeVis stored it; a company that saved none starts with every kind of time shown.
-                    var vis = r.List("timechargevi").OfType<JsonObject>().LastOrDefault();
-                    if (vis == null)
-                    {
-                        vis = new JsonObject { ["CompanyTimeChargeID"] = 1, ["ProfileCompanyID"] = r.CompanyId };
-                        foreach (var k in new[] { "NormalTimeVis", "OvertimeVis", "DoubleTimeVis", "TravelTimeVis", "BreakTimeVis", "IdleTimeVis", "Time125Vis", "Time15Vis", "Time2Vis", "Time225Vis", "time25Vis" }) { vis[k] = true; }
-                        r.List("timechargevi").Add(vis);
-                        r.Store.Save();
-                    }
-                    return Results.Json(vis.DeepClone());
                 case "GetEntityLengthPropsActivitiesItems":
                     // No column lengths are held here, so the job's validator adds only its own rules.
                     return Results.Json(new JsonArray());
@@ -295,10 +283,11 @@ namespace ApiServer
                 .Select(j => Simplified(r, j))
                 .Where(s => string.IsNullOrEmpty(text) || new[] { "ActivityItemName", "UserDefinedReference", "ActivityItemDetails", "JobCustomer_CustomerName", "JobSite_CustomerName", "AssignedUserName" }
                     .Any(k => S(s[k])?.Contains(text, StringComparison.OrdinalIgnoreCase) == true || k == "UserDefinedReference" && S(s["ActivityItemID"]) == text))
-                .Where(s => from == null || Date(s["ScheduledDate"]) >= from)
-                .Where(s => to == null || Date(s["ScheduledDate"]) <= to)
-                .Where(s => cFrom == null || Date(s["DateAdded"]) >= cFrom)
-                .Where(s => cTo == null || Date(s["DateAdded"]) <= cTo)
+                // The date ranges hold back only jobs whose date lies outside them (an unscheduled job stays listed).
+                .Where(s => from == null || !(Date(s["ScheduledDate"]) < from))
+                .Where(s => to == null || !(Date(s["ScheduledDate"]) > to))
+                .Where(s => cFrom == null || !(Date(s["DateAdded"]) < cFrom))
+                .Where(s => cTo == null || !(Date(s["DateAdded"]) > cTo))
                 .Where(s => user == null || S(s["AssignedUser"]) == user)
                 .Where(s => types == null || types.Count == 0 || types.Contains(S(s["ActivityItemTypeID"])))
                 .Where(s => statuses == null || statuses.Count == 0 || statuses.Contains(S(s["Status"])))
