@@ -60,5 +60,27 @@ namespace mibetix.Tests.Requests
             Assert.Contains("Unopened", cut.Markup);
             Assert.Contains("\"OrderItemID\":5", Api.Calls("/GetJobRequestRecinReq").Single().Body);
         }
+
+        [Fact]
+        public void EstimatesQuoteRequest_opens_a_new_request_for_the_selected_items()
+        {
+            Services.AddSingleton<mibetix.Global.GlobalVariable>();
+            Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
+            Services.AddScoped<mibetix.shared.Helpers.GuideMethodsLogQR>();
+            Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            Api.On("/CreateNewQuoteRequest", new JobRequests { IsQuoteRequest = true })
+               .On("/GetGroupsMini", new List<miniGroup>())
+               .On("/GetAllCompany", new mibetix.shared.ModelsAuthCore.Companies { CompanyName = "A25 Co" })
+               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>());
+            bool? opened = null;
+            var cut = Render<EstimatesQuoteRequest>(p => p
+                .Add(c => c.dialogFinishedOpen, (Action<bool>)(b => opened = b))
+                .Add(c => c.dialogClosed, (Action<JobRequests, System.Collections.ObjectModel.ObservableCollection<QuickEstimateItemSelection>>)((_, _) => { })));
+            var items = new List<QuickEstimateItemSelection> { new QuickEstimateItemSelection { OrderItemID = 5, isSelected = true, Quantity = 2 } };
+            cut.InvokeAsync(() => cut.Instance.openDialog(items, new Orders { OrderID = 1, OrderName = "Kitchen" }, null, "Plumbing "));
+            cut.WaitForAssertion(() => Assert.True(opened));
+            Assert.Single(Api.Calls("/CreateNewQuoteRequest"));
+            Assert.Equal("Plumbing Request", cut.Instance.PageData.Details);
+        }
     }
 }
