@@ -37,6 +37,11 @@ namespace mibetix.Tests.UsersMods
             var cut = Render<UsersList>();
             cut.WaitForAssertion(() => Assert.Contains("tom@harbour.com", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.Contains("ada@harbour.com", cut.Markup);
+
+            // View opens the user's details dialog (rendered on first use).
+            Api.On("/GetAIStatus", false).On("/GetFormsStatus", false).On("/GetAllSpareDropDownItemsTask", new List<SpareDropdownValues>());
+            cut.FindAll("button").Where(b => b.TextContent.Trim() == "View").ElementAt(1).TriggerEvent("onmouseup", new Microsoft.AspNetCore.Components.Web.MouseEventArgs());
+            cut.WaitForAssertion(() => Assert.Contains("User - Tom Reyes", cut.Markup), TimeSpan.FromSeconds(8));
         }
     }
 }
