@@ -102,7 +102,6 @@ namespace ApiServer
                 case "UpdateUserJobTypeCharge": return Results.Json(Merge(r, "userjobtype", "UsersActivityItemTypeID", body as JsonObject));
 
                 // Warehouses of a user ("userwarehouse").
-                case "GetWarehousess": return Results.Json(Clone(r.List("warehouse")));
                 case "GetUserWarehousesUs": return Results.Json(Mappings(r, "userwarehouse", "UserID", r.Q("profileID"), "WarehouseID", "warehouse", "Warehouse"));
                 case "UpdateAndAddWarehouses": return Results.Json(AddMapping(r, body?["a"], body?["wh"], "userwarehouse", "WarehouseMappingID", "UserID", "WarehouseID", new JsonObject()));
                 case "DeleteWarehouse": return Results.Json(Remove(r, "userwarehouse", "WarehouseMappingID", body?["whmap"]));
