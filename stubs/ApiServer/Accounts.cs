@@ -94,7 +94,9 @@ namespace ApiServer
         {
             var now = DateTime.UtcNow;
             // The company's first admin starts with the app's office rights (every right but exporting).
-            var perms = isAdmin ? (JsonObject)System.Text.Json.JsonSerializer.SerializeToNode(new app::mibetix.shared.PermissionTemplates.OfficeTemplate()) : new JsonObject();
+            // Other users start with the rights their creator chose (the user type's template on the posted profile).
+            var perms = isAdmin ? (JsonObject)System.Text.Json.JsonSerializer.SerializeToNode(new app::mibetix.shared.PermissionTemplates.OfficeTemplate())
+                : profile["Permissions"]?.DeepClone() as JsonObject ?? new JsonObject();
             perms["PermissionsID"] = 0;
             perms["LastUpdated"] = now;
             store.AssignKey(companyId, "permission", store.KeyOf("permission", perms), perms);
