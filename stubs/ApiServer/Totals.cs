@@ -1,0 +1,38 @@
+// Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+
+namespace ApiServer
+{
+    /// <summary>
+    /// 008's CalcTotalsInvoice / CalcTotalsChangeOrder tax routes: the tax of the lines sent (q), each line's
+    /// Quantity × Price × its rate / 100, the rate being the line's TaxCodeValue or else its tax code's stored value
+    /// (fl; bo false: no fixed price here). The tax breakdown (calculategetHowTaxIsCalc*) needs a sales-tax look-up
+    /// service that is not here: area null, so the page says it cannot work the breakdown out.
+    /// </summary>
+    public class Totals : IRoutes
+    {
+        public IResult Handle(Request r)
+        {
+            switch (r.Route)
+            {
+                case "calculateJustPartsTotalTaxInvoice": case "calculateJustPartsChangeTotalTaxChangeOrder":
+                    decimal tax = 0;
+                    foreach (var q in (r.Body?["q"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                    {
+                        decimal rate = q["TaxCodeValue"] != null ? D(q["TaxCodeValue"])
+                            : D(r.List("taxcode").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TaxCodeID"], q["TaxCodeID"]?.ToString()))?["value"]);
+                        tax += D(q["Quantity"]) * D(q["Price"]) * rate / 100;
+                    }
+                    return Results.Json(new JsonObject { ["fl"] = (float)tax, ["bo"] = false, ["intt"] = null });
+                case "calculategetHowTaxIsCalcInvoice": case "calculategetHowTaxIsCalcOrder":
+                    return Results.Json(new JsonObject { ["area"] = null, ["value"] = null });
+            }
+            return null;
+        }
+
+        private static decimal D(JsonNode n) => decimal.TryParse(n?.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;
+    }
+}
