@@ -31,7 +31,6 @@ namespace ApiServer
                 case "GetRecentOrdersDecCount": return Results.Json(Active(r).Count(o => Status(o) == 5));
                 case "GetDeclinedOrdersCount": return Results.Json(Active(r).Count(o => o["DeclinedRequest"]?.ToString() == "true"));
                 case "GetInactiveOrdersCount": return Results.Json(Orders(r).Count(IsDeleted));
-                case "GetSubStatus": return Results.Json(int.TryParse(r.Store.Company(r.CompanyId)?["SubscriptionStatus"]?.ToString(), out int s) ? s : 0);
                 case "GetOrder":
                 case "GetOrderMob":
                     {
@@ -140,7 +139,37 @@ namespace ApiServer
                         });
                     }
 
+                // A stock item picked for a line: the item with its price levels, no customer price unless one is
+                // stored for the customer and item, and the item's warehouse bin rows.
+                case "GetStockByIDAddPartAsync":
+                    {
+                        var st = r.List("stock").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["StockID"], r.Q("stockID")));
+                        if (st == null) { return Results.NotFound(); }
+                        var full = Inventory.Full(r, st);
+                        foreach (var p in (full["Stock_Prices"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>()) { p["SellingPrice"] = Inventory.SellingPrice(r, st, p); }
+                        return Results.Json(full);
+                    }
+                case "GetItemCostForCustomer":
+                    {
+                        var cp = r.List("customerstockprice").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["CustomerID"], r.Body?["customerID"]?.ToString()) && Store.SameKey(x["StockID"], r.Body?["s"]?.ToString()));
+                        return cp?["Price"] == null ? Results.Content("null", "application/json") : Results.Json(cp["Price"].DeepClone());
+                    }
+                case "GetAllowedWarehousesForStockItem":
+                    return Results.Json(new JsonArray(r.List("warehousebinitem").OfType<JsonObject>().Where(x => Store.SameKey(x["StockID"], r.Q("stockID"))).Select(x => x.DeepClone()).ToArray()));
+
                 // Categories and lines.
+                case "AddOrderCat":
+                    {
+                        // The category as stored: the page's own flags and grid rows stay on the page.
+                        if (r.Body is not JsonObject posted) { return Results.NotFound(); }
+                        var cat = new JsonObject();
+                        foreach (var k in new[] { "Name", "Notes", "DisplayOrder", "OrderID", "ItemIndex", "Discount" }) { cat[k] = posted[k]?.DeepClone(); }
+                        cat["OrderCatID"] = 0;
+                        r.Store.AssignKey(r.CompanyId, "ordercat", "OrderCatID", cat);
+                        r.List("ordercat").Add(cat);
+                        r.Store.Save();
+                        return Results.Json(cat.DeepClone());
+                    }
                 case "SearchOrderPartsCats":
                     {
                         string id = r.Body?["ParentID"]?.ToString();
@@ -207,7 +236,7 @@ namespace ApiServer
                     {
                         var cat = r.List("ordercat").OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["OrderCatID"], r.Body?["OrderCatID"]?.ToString()));
                         if (cat == null || r.Body is not JsonObject posted) { return Results.NotFound(); }
-                        foreach (var p in posted.ToList()) { cat[p.Key] = p.Value?.DeepClone(); }
+                        foreach (var k in new[] { "Name", "Notes", "DisplayOrder", "ItemIndex", "Discount" }) { cat[k] = posted[k]?.DeepClone(); }
                         r.Store.Save();
                         return Results.Json(cat.DeepClone());
                     }
@@ -251,7 +280,7 @@ namespace ApiServer
                         var o = Order(r, r.Q("orderid"));
                         if (o == null) { return Results.NotFound(); }
                         var f = Fixed(r, o).price;
-                        return Results.Json(f == null ? (float?)null : (float)f.Value);
+                        return f == null ? Results.Content("null", "application/json") : Results.Json((float)f.Value);
                     }
                 case "calculateJustPartsTotalTaxOrder":
                     {
