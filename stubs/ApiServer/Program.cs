@@ -49,6 +49,14 @@ namespace ApiServer
             app.Run();
         }
 
+        /// <summary>A JSON answer of nothing is written as null (the framework writes no body for it, which callers can't read).</summary>
+        private static IResult NullAsJson(IResult answer)
+        {
+            bool empty = answer is Microsoft.AspNetCore.Http.IValueHttpResult { Value: null } && answer is Microsoft.AspNetCore.Http.IContentTypeHttpResult
+                && (answer as Microsoft.AspNetCore.Http.IStatusCodeHttpResult)?.StatusCode is null or 200;
+            return empty ? Results.Text("null", "application/json") : answer;
+        }
+
         private static async Task<IResult> Dispatch(HttpContext ctx, string route)
         {
             route = (route ?? "").Trim('/');
@@ -76,7 +84,7 @@ namespace ApiServer
             {
                 IResult anonymous;
                 lock (store.Gate) { anonymous = f.HandleAnonymous(new Request { Store = store, FilesRoot = filesRoot, Http = ctx, Route = route, Query = q, Body = body }); }
-                if (anonymous != null) { return anonymous; }
+                if (anonymous != null) { return NullAsJson(anonymous); }
             }
 
             // Every other route is the signed-in user's: a valid bearer token is required.
@@ -93,16 +101,16 @@ namespace ApiServer
             // A read of one record by its key (…ById, …ByID, GetSpecific…) sent without any key is a bad request.
             if ((route.Contains("ById", StringComparison.OrdinalIgnoreCase) || route.StartsWith("GetSpecific")) && q.Count == 0 && body == null) { return Results.BadRequest(); }
             var answer = Start.Handle(store, filesRoot, user, companyId, route, q, body);
-            if (answer != null) { return answer; }
+            if (answer != null) { return NullAsJson(answer); }
             var request = new Request { Store = store, FilesRoot = filesRoot, Http = ctx, User = user, CompanyId = companyId, Route = route, Query = q, Body = body };
             foreach (var f in families)
             {
                 lock (store.Gate) { answer = f.Handle(request); }
-                if (answer != null) { return answer; }
+                if (answer != null) { return NullAsJson(answer); }
             }
             if (Entities.TryParse(route, out var verb, out var entity, out bool count))
             {
-                return Entities.Handle(store, companyId, verb, entity, count, q, body, route.Contains("ById", StringComparison.OrdinalIgnoreCase));
+                return NullAsJson(Entities.Handle(store, companyId, verb, entity, count, q, body, route.Contains("ById", StringComparison.OrdinalIgnoreCase)));
             }
             return Results.NotFound();
         }

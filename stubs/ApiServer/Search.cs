@@ -17,9 +17,10 @@ namespace ApiServer
     {
         public IResult Handle(Request r)
         {
-            string text = r.Body?["searchText"]?.ToString() ?? r.Body?["searcharg"]?.ToString() ?? r.Q("searchText");
-            int max = int.TryParse(r.Body?["MaxResults"]?.ToString() ?? r.Q("MaxResults"), out int m) && m > 0 ? m : int.MaxValue;
-            string id = r.Body?["id"]?.ToString();
+            var body = r.Body as JsonObject;
+            string text = body?["searchText"]?.ToString() ?? body?["searcharg"]?.ToString() ?? r.Q("searchText");
+            int max = int.TryParse(body?["MaxResults"]?.ToString() ?? r.Q("MaxResults"), out int m) && m > 0 ? m : int.MaxValue;
+            string id = body?["id"]?.ToString();
             switch (r.Route)
             {
                 // Customers, sites and suppliers are customer records: a site has IsSite, a supplier IsCustomer false.

@@ -13,7 +13,11 @@ var builder = WebApplication.CreateBuilder(args);
 var hostTypes = new HashSet<System.Type>(builder.Services.Select(d => d.ServiceType));
 foreach (var service in MauiProgram.CreateMauiAppBuilder().Services.Where(d => !hostTypes.Contains(d.ServiceType)))
 {
-    builder.Services.Add(service);
+    // On the device the BlazorWebView has one scope for the app's life; here each browser circuit has its own. The
+    // FluentValidation validators load their rules once a process, so they are kept app-wide, as on the device.
+    bool validator = service.Lifetime == ServiceLifetime.Scoped && service.ImplementationType != null && service.ServiceType.IsGenericType
+        && service.ServiceType.GetGenericTypeDefinition() == typeof(FluentValidation.IValidator<>);
+    builder.Services.Add(validator ? new ServiceDescriptor(service.ServiceType, service.ImplementationType, ServiceLifetime.Singleton) : service);
 }
 // MainPage's BlazorWebView renders Routes into #app of wwwroot/index.html; here index.html adds it by this name.
 builder.Services.Configure<CircuitOptions>(options => options.RootComponents.RegisterForJavaScript<Routes>("routes"));

@@ -31,6 +31,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public PrintMode PrintMode { get; set; }
         [Parameter] public PrintMode GridPrintMode { get => PrintMode; set => PrintMode = value; }
         [Parameter] public bool AllowPaging { get; set; }
+        [Parameter] public bool EnableInfiniteScrolling { get; set; }
         [Parameter] public bool AllowSorting { get; set; }
         [Parameter] public bool AllowMultiSorting { get; set; }
         [Parameter] public bool AllowFiltering { get; set; }
