@@ -12,7 +12,7 @@ namespace ApiServer
     /// IsCustomer / IsSite (a supplier has neither). A delete sets Active false (the lists' "Deleted"
     /// view and the undelete routes read it back); searches answer the list rows (MiniCustomerSearch)
     /// with the parent site's and region's names; the customer's own groups, addresses, fixed prices
-    /// and charge rates are kept on the record.
+    /// and charge rates are kept on the record; the reminders tab lists the reminders whose CustomerID it is.
     /// </summary>
     public class Customers : IRoutes
     {
@@ -128,6 +128,10 @@ namespace ApiServer
                     }
                 case "GetCustSiteSuppSimpleModelsMini":
                     return Search(r);
+                case "SearchCustomerReminders":
+                    // The reminders tab: the company's reminders of this record (ParentID).
+                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
+                        .Where(x => Store.SameKey(x["CustomerID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetCustomersCount": return Count(r, "customer", true);
                 case "GetInactiveCustomersCount": return Count(r, "customer", false);
                 case "GetSitesCount": return Count(r, "site", true);
