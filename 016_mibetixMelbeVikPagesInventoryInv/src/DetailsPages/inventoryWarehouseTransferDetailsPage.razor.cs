@@ -378,6 +378,7 @@ public class InventoryWarehouseTransferDetailsPage : ComponentBase, IDisposable,
     {
         warehouseIDFrom = args;
         await setWarehousesBinsFrom(args);
+        if (warehousesFromDD != null) warehousesFromDD.triggerBinding2(_warehousesBinsToDisplayFrom);
         StateHasChanged();
     }
 
@@ -396,6 +397,7 @@ public class InventoryWarehouseTransferDetailsPage : ComponentBase, IDisposable,
         // stored.
         await Task.Delay(100);
         await setWarehousesBinsTo(args);
+        if (warehousesToDD != null) warehousesToDD.triggerBinding2(_warehousesBinsToDisplayTo);
         StateHasChanged();
     }
 
