@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace Syncfusion.Blazor.Navigations
 {
-    /// <summary>A toolbar entry: a button (Text, PrefixIcon, TooltipText, OnClick) or an input drawn from Template.</summary>
+    /// <summary>A toolbar entry: a button (Text, PrefixIcon, TooltipText, OnClick) or an input drawn from Template; hidden while not Visible.</summary>
     public class ToolbarItem : SfBaseComponent
     {
         [Parameter] public string Id { get; set; }
@@ -31,13 +31,13 @@ namespace Syncfusion.Blazor.Navigations
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
-            if (!Visible) return;
             b.OpenElement(0, "div");
             b.AddAttribute(2, "id", Id);
             b.AddAttribute(3, "class", "e-toolbar-item" + (Disabled ? " e-overlay" : ""));
             b.AddAttribute(4, "title", TooltipText);
             string width = string.IsNullOrEmpty(Width) ? "" : "min-width:" + (char.IsDigit(Width[Width.Length - 1]) ? Width + "px" : Width) + ";";
-            b.AddAttribute(5, "style", width + (Align == ItemAlign.Right ? "margin-left:auto" : ""));
+            // A hidden item stays in the page, hidden, so that what its template holds is made once, as the real toolbar does.
+            b.AddAttribute(5, "style", width + (Align == ItemAlign.Right ? "margin-left:auto;" : "") + (Visible ? "" : "display:none"));
             b.AddMultipleAttributes(1, UnmatchedAttributes);
             if (Template != null && (Type == ItemType.Input || string.IsNullOrEmpty(Text)))
             {
