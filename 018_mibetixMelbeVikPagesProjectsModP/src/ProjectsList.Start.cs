@@ -5,6 +5,7 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
+using Syncfusion.Blazor.SplitButtons;
 using mibetix.Administration.AdminPages;
 
 namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
@@ -13,7 +14,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
     {
         /// <summary>
         /// The page's start, as the other list pages start theirs: the window size, the renamed labels, the
-        /// filter lists (hierarchy only for enterprise companies), then the stored quick view (active when none
+        /// filter lists (hierarchy only for enterprise companies), the batch menu, then the stored quick view (active when none
         /// is stored) is searched, which fills GridData and replaces the loader with the grid.
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
@@ -34,6 +35,12 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
             if (_isEnterprise)
             {
                 await setHierarchy();
+            }
+            // The batch menu offers what batchClick handles: Delete, and UnDelete for admins.
+            batchItems.Add(new DropDownMenuItem() { Text = "Delete" });
+            if (permissionsMethods.isAdmin())
+            {
+                batchItems.Add(new DropDownMenuItem() { Text = "UnDelete" });
             }
             QuickViewVal = await localStorage.GetItemAsync<string>("QuickViewProject") ?? "0";
             rowVal = maxResults.ToString();
