@@ -73,6 +73,8 @@ namespace ApiServer
                     // The country the app itself falls back on when a company has none (British formats, CountryID 4 with "£"),
                     // until the company picks its own in its settings (CompanyEstimateSettings).
                     ["CompanyCountry"] = new JsonObject { ["CountryID"] = 4, ["Name"] = "United Kingdom", ["CountryCurrencyCharacter"] = "£", ["DialingCode"] = "+44", ["CultureInfo"] = "en-GB" },
+                    // The sign-up form asks no industry (the activation link's "i" sets it there); a field-service firm is a trade.
+                    ["Industry"] = Field(body, "Industry") ?? "Trade",
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
                 // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain
