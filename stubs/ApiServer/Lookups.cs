@@ -35,10 +35,10 @@ namespace ApiServer
             ["GetActItemTypes"] = "activityitemtype", ["GetActivityItemTypes"] = "activityitemtype", ["GetJobStatuses"] = "jobstatus",
             ["GetOrderStatus"] = "orderstatus", ["GetOrderStatusMini"] = "orderstatus", ["GetEstItemTypes"] = "estitemtype",
             ["GetAssetTypes"] = "assettype", ["GetAssetSubTypes"] = "assetsubtype", ["GetStockCategory"] = "stockcategory",
-            ["GetStockListCategory"] = "stocklistcategory", ["GetStockListSubCategory"] = "stocklistsubcategory", ["GetStockListSubCategoryS"] = "stocklistsubcategory",
+            ["GetStockListCategory"] = "stocklistcategory",
             ["GetNominalCodes"] = "nominalcode", ["GetInvoiceStagesOrd"] = "invoicestage", ["GetRegions"] = "region", ["GetRegionsMini"] = "region",
             ["GetJobTitles"] = "jobtitle", ["GetDepartments"] = "department", ["GetPriceBands"] = "priceband", ["GetPaymentTerms"] = "paymentterm",
-            ["GetPaymentTypes"] = "paymenttype", ["GetWarehousesAsync"] = "warehouse", ["GetWarehousess"] = "warehouse", ["GetStockWarehouses"] = "warehouse",
+            ["GetPaymentTypes"] = "paymenttype", ["GetWarehousess"] = "warehouse", ["GetStockWarehouses"] = "warehouse",
             ["GetAllBins"] = "bin", ["GetAllSpareDropDownItemsTask"] = "sparedropdownvalue",
         };
 
@@ -47,7 +47,7 @@ namespace ApiServer
         {
             ["GetTaxCodeByID"] = ("taxcode", null), ["GetUnitsofMeasureByID"] = ("unitofmeasure", null), ["GetActivityItemTypeById"] = ("activityitemtype", null),
             ["GetActivityItemTypeByIdOrd"] = ("activityitemtype", null), ["GetCategoriesAsync"] = ("stockcategory", null), ["GetWarehousesByID"] = ("warehouse", null),
-            ["GetBinsByID"] = ("bin", null), ["GetWarehousesBinByID"] = ("bin", null),
+            ["GetWarehousesBinByID"] = ("bin", null),
         };
 
         /// <summary>Add/Update routes of the Edit* dialogs (answer true) → entity.</summary>

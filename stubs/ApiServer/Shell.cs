@@ -7,8 +7,7 @@ using Microsoft.AspNetCore.Http;
 namespace ApiServer
 {
     /// <summary>
-    /// The shell's own reads (NavMenu: the module switches of the start and lists menus, the purchase order
-    /// its reminders point at) and the guide popups, which GuideMethods* send without a token
+    /// The shell's own reads (NavMenu: the module switches of the start and lists menus) and the guide popups, which GuideMethods* send without a token
     /// and answer for the company the request names (companyIDStr: its catalog or its number).
     /// </summary>
     public class Shell : IRoutes
@@ -35,18 +34,8 @@ namespace ApiServer
                         list.Add(new JsonObject { ["statusName"] = s.Name, ["active"] = on[s.Module] });
                     }
                     return Results.Json(list);
-                case "GetSpecificPOrder": return ByKey(r, "orderID", "PurchaseOrderID", "purchaseorder", "porder");
             }
             return null;
-        }
-
-        /// <summary>A record by its key, looked for in the lists that may hold it; 400 without the key, 404 when it is not there.</summary>
-        private static IResult ByKey(Request r, string param, string key, params string[] lists)
-        {
-            string id = r.Q(param);
-            if (id == null) { return Results.BadRequest(); }
-            var found = lists.SelectMany(l => r.List(l).OfType<JsonObject>()).FirstOrDefault(x => Store.SameKey(x[key], id));
-            return found == null ? Results.NotFound() : Results.Json(found.DeepClone());
         }
 
         public IResult HandleAnonymous(Request r)
