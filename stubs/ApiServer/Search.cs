@@ -28,6 +28,14 @@ namespace ApiServer
                 case "SimpleCustomerSearchMini": case "SimpleCustomersForSiteSearchMini": return Customers(r, c => !Flag(c, "IsSite") && c["IsCustomer"]?.ToString() != "false", text, max);
                 case "SimpleSupplierSearchMini": case "SimpleSupplierSearchOnlyInvMini": return Customers(r, c => !Flag(c, "IsSite") && c["IsCustomer"]?.ToString() == "false", text, max);
                 case "SimpleSiteSearchMini": return Customers(r, c => Flag(c, "IsSite"), text, max);
+                // The timesheets list's filter lists: whole records, at most "results", inactive ones only when asked.
+                case "SearchCustomers": case "SearchSuppliers": case "SearchAssets":
+                    bool suppliers = r.Route == "SearchSuppliers", assets = r.Route == "SearchAssets";
+                    int results = int.TryParse(body?["results"]?.ToString(), out int n) && n > 0 ? n : int.MaxValue;
+                    bool inactive = body?["includeInactive"]?.ToString() == "true";
+                    return List(Rows(r, assets ? "asset" : "customer").Where(c => (inactive || c["Active"]?.ToString() != "false")
+                        && (assets ? Has(c, text, "Name", "SerialNumber") : !Flag(c, "IsSite") && (c["IsCustomer"]?.ToString() == "false") == suppliers
+                            && Has(c, text, "CustomerName", "CustomerRef", "FirstName", "SurName"))), results, c => c.DeepClone());
                 case "SimpleSiteForCustomerSearchMini": return Customers(r, c => Flag(c, "IsSite") && (id == null || id == "-1" || Store.SameKey(c["ParentSiteID"], id)), text, max);
                 case "GetCustomerByNameMini": case "GetCustomerByNamesFull": case "GetCustomerForListById":
                 {
