@@ -1,4 +1,5 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+extern alias app;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,6 +73,8 @@ namespace ApiServer
                     // The country the app itself falls back on when a company has none (British formats, CountryID 4 with "£"),
                     // until the company picks its own in its settings (CompanyEstimateSettings).
                     ["CompanyCountry"] = new JsonObject { ["CountryID"] = 4, ["Name"] = "United Kingdom", ["CountryCurrencyCharacter"] = "£", ["DialingCode"] = "+44", ["CultureInfo"] = "en-GB" },
+                    // The sign-up form asks no industry (the activation link's "i" sets it there); a field-service firm is a trade.
+                    ["Industry"] = Field(body, "Industry") ?? "Trade",
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
                 // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain
@@ -92,7 +95,12 @@ namespace ApiServer
         public static JsonObject CreateUser(Store store, long companyId, string email, string password, JsonObject profile, bool isAdmin)
         {
             var now = DateTime.UtcNow;
-            var perms = new JsonObject { ["PermissionsID"] = 0, ["LastUpdated"] = now };
+            // The company's first admin starts with the app's office rights (every right but exporting).
+            // Other users start with the rights their creator chose (the user type's template on the posted profile).
+            var perms = isAdmin ? (JsonObject)System.Text.Json.JsonSerializer.SerializeToNode(new app::mibetix.shared.PermissionTemplates.OfficeTemplate())
+                : profile["Permissions"]?.DeepClone() as JsonObject ?? new JsonObject();
+            perms["PermissionsID"] = 0;
+            perms["LastUpdated"] = now;
             store.AssignKey(companyId, "permission", store.KeyOf("permission", perms), perms);
             store.List(companyId, "permission").Add(perms);
 

@@ -12,7 +12,7 @@ namespace ApiServer
     /// IsCustomer / IsSite (a supplier has neither). A delete sets Active false (the lists' "Deleted"
     /// view and the undelete routes read it back); searches answer the list rows (MiniCustomerSearch)
     /// with the parent site's and region's names; the customer's own groups, addresses, fixed prices
-    /// and charge rates are kept on the record.
+    /// and charge rates are kept on the record; the reminders tab lists the reminders whose CustomerID it is.
     /// </summary>
     public class Customers : IRoutes
     {
@@ -20,6 +20,9 @@ namespace ApiServer
 
         /// <summary>The list columns shown before a user chooses (every list's model names them alike).</summary>
         private static readonly string[] DefaultColumns = { "ReferenceColumn", "NameColumn", "AddressColumn", "CityColumn", "PhoneColumn", "EmailColumn", "JobTitleColumn", "SupplierColumn", "OrderDateColumn", "StatusColumn", "OverallTaxColumn" };
+
+        /// <summary>The lists whose column choices this family keeps (customers, sites, contacts, suppliers, purchase orders).</summary>
+        private static readonly string[] Lists = { "Customer", "Site", "Contact", "Supplier", "POList" };
 
         public static JsonArray All(Request r) => r.List("customer");
 
@@ -125,6 +128,10 @@ namespace ApiServer
                     }
                 case "GetCustSiteSuppSimpleModelsMini":
                     return Search(r);
+                case "SearchCustomerReminders":
+                    // The reminders tab: the company's reminders of this record (ParentID).
+                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
+                        .Where(x => Store.SameKey(x["CustomerID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetCustomersCount": return Count(r, "customer", true);
                 case "GetInactiveCustomersCount": return Count(r, "customer", false);
                 case "GetSitesCount": return Count(r, "site", true);
@@ -132,7 +139,7 @@ namespace ApiServer
                 case "GetSuppliersCount": return Count(r, "supplier", true);
                 case "GetInactiveSuppliersCount": return Count(r, "supplier", false);
             }
-            if (route.StartsWith("GetProfileColumnsVisibility"))
+            if (route.StartsWith("GetProfileColumnsVisibility") && Lists.Contains(route["GetProfileColumnsVisibility".Length..]))
             {
                 string list = route["GetProfileColumnsVisibility".Length..];
                 var found = r.List("columnvisibility").OfType<JsonObject>()
@@ -146,10 +153,10 @@ namespace ApiServer
                 answer.Remove("List");
                 return Results.Json(answer);
             }
-            if (route.StartsWith("saveColumnVisibility") && route.EndsWith("ListAPI") && r.Body is JsonObject vis)
+            if (route.StartsWith("saveColumnVisibility") && route.EndsWith("ListAPI") && r.Body is JsonObject vis
+                && Lists.Contains(route["saveColumnVisibility".Length..^"ListAPI".Length].Replace("PO", "POList")))
             {
-                string list = route["saveColumnVisibility".Length..^"ListAPI".Length];
-                list = list == "PO" ? "POList" : list;
+                string list = route["saveColumnVisibility".Length..^"ListAPI".Length].Replace("PO", "POList");
                 var all = r.List("columnvisibility");
                 foreach (var old in all.OfType<JsonObject>().Where(x => Text(x["List"]) == list && Store.SameKey(x["ProfileDataId"], r.User["ProfileDataID"]?.ToString())).ToList()) { all.Remove(old); }
                 var rec = (JsonObject)vis.DeepClone();
