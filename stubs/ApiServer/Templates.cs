@@ -14,10 +14,9 @@ namespace ApiServer
     /// from the company's record; createTemplate stores one and answers its key; updateTemplate(EmailOnly) merge;
     /// DeleteTemplateByID removes. Template images (logo, cover, descriptionImage, ...) are kept as files in the
     /// company's folder under templates/ (UploadTemplateImageToStorageAPI, getTemplateImage, DeleteTemplateImages);
-    /// (Named to be asked before Search, whose Handle reads every body as an object and throws on a number.)
     /// getPrisaToImage answers the company's own logo (SetCompanyLogo) for "logo", else a blank image.
     /// </summary>
-    public class DesignTemplates : IRoutes
+    public class Templates : IRoutes
     {
         public IResult Handle(Request r)
         {
