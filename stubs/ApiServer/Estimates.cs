@@ -335,7 +335,7 @@ namespace ApiServer
                     {
                         var now = DateTime.Now;
                         var req = Active(r).Where(o => o["isRequest"]?.ToString() == "true" && o["requestExpires"] != null)
-                            .Select(o => DateTime.Parse(o["requestExpires"].ToString(), CultureInfo.InvariantCulture)).ToList();
+                            .Select(o => o["requestExpires"].GetValue<DateTime>()).ToList();
                         return Results.Json(new JsonObject
                         {
                             ["expired"] = req.Count(d => d < now.AddDays(-7)),
@@ -380,8 +380,8 @@ namespace ApiServer
             var args = r.Body as JsonObject;
             int mode = (int)N(args?["searchMode"]);
             string text = args?["searchText"]?.ToString();
-            var from = args?["from"] != null ? DateTime.Parse(args["from"].ToString(), CultureInfo.InvariantCulture) : (DateTime?)null;
-            var to = args?["to"] != null ? DateTime.Parse(args["to"].ToString(), CultureInfo.InvariantCulture) : (DateTime?)null;
+            var from = args?["from"] != null ? args["from"].GetValue<DateTime>() : (DateTime?)null;
+            var to = args?["to"] != null ? args["to"].GetValue<DateTime>() : (DateTime?)null;
             var rows = (mode == 100 ? Orders(r).Where(IsDeleted) : Active(r)).Where(o => mode switch
             {
                 2 => o["DeclinedRequest"]?.ToString() == "true",
@@ -393,8 +393,8 @@ namespace ApiServer
             var list = rows.Select(o => Simplified(r, o)).Where(s =>
                 (string.IsNullOrEmpty(text) || new[] { "UserDefinedID", "CustomerName", "FullBillingAddress", "FullDeliveryAddress", "OrderName" }
                     .Any(k => s[k]?.ToString().Contains(text, StringComparison.OrdinalIgnoreCase) == true))
-                && (from == null || s["OrderDate"] != null && DateTime.Parse(s["OrderDate"].ToString(), CultureInfo.InvariantCulture) >= from)
-                && (to == null || s["OrderDate"] != null && DateTime.Parse(s["OrderDate"].ToString(), CultureInfo.InvariantCulture) <= to))
+                && (from == null || s["OrderDate"] != null && s["OrderDate"].GetValue<DateTime>() >= from)
+                && (to == null || s["OrderDate"] != null && s["OrderDate"].GetValue<DateTime>() <= to))
                 .OrderByDescending(s => N(s["OrderID"])).ToList();
             int max = Math.Max(1, (int)N(args?["MaxResults"]));
             int page = Math.Max(1, (int)N(args?["pageNumber"]));
