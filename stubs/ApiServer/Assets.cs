@@ -86,7 +86,7 @@ namespace ApiServer
                     string forAsset = r.Body?["assetId"]?.ToString();
                     string text = r.Body?["SearchText"]?.ToString();
                     return Results.Json(new JsonArray(r.List("warehousebintraceableitem").OfType<JsonObject>()
-                        .Where(t => Store_SameKey(t["AssetID"], forAsset) && Matches(t, text, "SerialNumber", "BatchNumber", "Notes"))
+                        .Where(t => Store_SameKey(t["AssetID"], forAsset) && Search.Has(t, text, "SerialNumber", "BatchNumber", "Notes"))
                         .Select(t => t.DeepClone()).ToArray()));
                 case "UpdateTraceableAssetItem":
                 case "DeleteAssetTraceableItems":
@@ -196,12 +196,6 @@ namespace ApiServer
             return hit.Count > 0;
         }
 
-        internal static bool Matches(JsonObject x, string text, params string[] fields)
-        {
-            if (string.IsNullOrWhiteSpace(text)) { return true; }
-            return fields.Any(f => x[f]?.ToString()?.Contains(text.Trim(), StringComparison.OrdinalIgnoreCase) == true);
-        }
-
         /// <summary>A "True"/"False" filter (empty = any) against a yes/no field (null = no).</summary>
         private static bool Flag(string filter, JsonNode value)
         {
@@ -224,7 +218,7 @@ namespace ApiServer
             list = mode == 100 ? list.Where(x => !Active(x)) : list.Where(Active);
             if (mode == 2) { list = list.Where(Available); }
             string text = q["searchText"]?.ToString();
-            list = list.Where(x => Matches(x, text, "Name", "SerialNumber", "Details", "BelongsToYourID", "CurrentClientYourID"));
+            list = list.Where(x => Search.Has(x, text, "Name", "SerialNumber", "Details", "BelongsToYourID", "CurrentClientYourID"));
             if (q["asstyp"]?["AssetTypeID"] is JsonNode t) { list = list.Where(x => Store_SameKey(x["AssetTypeID"], t.ToString())); }
             if (q["asssubtyp"]?["AssetSubTypeID"] is JsonNode st) { list = list.Where(x => Store_SameKey(x["AssetSubTypeID"], st.ToString())); }
             string repair = q["onRepairFilter"]?.ToString(), site = q["onSiteFilter"]?.ToString(), vehicle = q["isVehicleFilter"]?.ToString(), equip = q["isEquipmentFilter"]?.ToString();

@@ -99,7 +99,7 @@ namespace ApiServer
             IEnumerable<JsonObject> list = All(r);
             list = mode == 100 ? list.Where(c => !Active(c)) : list.Where(Active);
             string text = q["searchText"]?.ToString();
-            list = list.Where(c => Assets.Matches(c, text, "Decsription", "UserDefinedReference", "CustomerOrderNumber", "SalesPerson"));
+            list = list.Where(c => Search.Has(c, text, "Decsription", "UserDefinedReference", "CustomerOrderNumber", "SalesPerson"));
             if (q["contypes"]?["ContractTypeID"] is JsonNode t) { list = list.Where(c => Store.SameKey(c["ContractTypeID"], t.ToString())); }
             if (q["c"]?["CustomerID"] is JsonNode cu) { list = list.Where(c => Store.SameKey(c["CustomerID"], cu.ToString())); }
             if (q["actty"]?["ActivityItemTypeID"] is JsonNode at) { list = list.Where(c => Store.SameKey(c["ActivityItemTypeID"], at.ToString())); }

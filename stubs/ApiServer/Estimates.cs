@@ -1,7 +1,6 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http;
@@ -174,7 +173,7 @@ namespace ApiServer
                     {
                         string id = r.Body?["ParentID"]?.ToString();
                         var cats = r.List("ordercat").OfType<JsonObject>().Where(c => Store.SameKey(c["OrderID"], id))
-                            .OrderBy(c => N(c["ItemIndex"])).Select(c => c.DeepClone()).ToArray();
+                            .OrderBy(c => Store.Number(c["ItemIndex"])).Select(c => c.DeepClone()).ToArray();
                         return Results.Json(new JsonArray(cats));
                     }
                 case "SearchOrderPartsAndChargesMini":
@@ -185,7 +184,7 @@ namespace ApiServer
                         string group = r.Body?["bundleGroup"]?.ToString();
                         var rows = Lines(r, id).Where(l => (cat == null || cat == "0" || Store.SameKey(l["OrderCatID"], cat))
                             && (r.Route.Contains("Bundle") ? group != null && Store.SameKey(l["BundleGroup"], group) && l["BundleParent"]?.ToString() != "true" : TopLevel(l)))
-                            .OrderBy(l => N(l["ItemIndex"])).Select(l => (JsonNode)Selection(r, l)).ToArray();
+                            .OrderBy(l => Store.Number(l["ItemIndex"])).Select(l => (JsonNode)Selection(r, l)).ToArray();
                         return Results.Json(new JsonArray(rows));
                     }
                 case "AddOrderItemToEntityPreCalc":
@@ -289,8 +288,8 @@ namespace ApiServer
                         decimal tax = 0;
                         foreach (var q in (r.Body?["q"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
                         {
-                            decimal rate = TypeRate(r, o) ?? (q["TaxCodeValue"] != null ? D(q["TaxCodeValue"]) : CodeRate(r, q["TaxCodeID"]?.ToString()));
-                            tax += D(q["Quantity"]) * D(q["Price"]) * rate / 100;
+                            decimal rate = TypeRate(r, o) ?? (q["TaxCodeValue"] != null ? Store.Number(q["TaxCodeValue"]) : CodeRate(r, q["TaxCodeID"]?.ToString()));
+                            tax += Store.Number(q["Quantity"]) * Store.Number(q["Price"]) * rate / 100;
                         }
                         return Results.Json(new JsonObject { ["fl"] = f.price != null ? 0f : (float)tax, ["bo"] = f.price != null, ["intt"] = f.kind });
                     }
@@ -378,7 +377,7 @@ namespace ApiServer
         private static object OrdersList(Request r)
         {
             var args = r.Body as JsonObject;
-            int mode = (int)N(args?["searchMode"]);
+            int mode = (int)Store.Number(args?["searchMode"]);
             string text = args?["searchText"]?.ToString();
             var from = args?["from"] != null ? args["from"].GetValue<DateTime>() : (DateTime?)null;
             var to = args?["to"] != null ? args["to"].GetValue<DateTime>() : (DateTime?)null;
@@ -395,9 +394,9 @@ namespace ApiServer
                     .Any(k => s[k]?.ToString().Contains(text, StringComparison.OrdinalIgnoreCase) == true))
                 && (from == null || s["OrderDate"] != null && s["OrderDate"].GetValue<DateTime>() >= from)
                 && (to == null || s["OrderDate"] != null && s["OrderDate"].GetValue<DateTime>() <= to))
-                .OrderByDescending(s => N(s["OrderID"])).ToList();
-            int max = Math.Max(1, (int)N(args?["MaxResults"]));
-            int page = Math.Max(1, (int)N(args?["pageNumber"]));
+                .OrderByDescending(s => Store.Number(s["OrderID"])).ToList();
+            int max = Math.Max(1, (int)Store.Number(args?["MaxResults"]));
+            int page = Math.Max(1, (int)Store.Number(args?["pageNumber"]));
             return new JsonObject
             {
                 ["fcount"] = list.Count,
@@ -429,7 +428,7 @@ namespace ApiServer
             s["VAT"] = Math.Round(tax, 2);
             s["Gross"] = Math.Round(net + tax, 2);
             s["Profit"] = net - Lines(r, o).Where(TopLevel).Sum(Cost);
-            s["TotalInvoiced"] = r.List("salesinvoice").OfType<JsonObject>().Where(i => Store.SameKey(i["OrderID"], o["OrderID"]?.ToString())).Sum(i => D(i["Gross"]));
+            s["TotalInvoiced"] = r.List("salesinvoice").OfType<JsonObject>().Where(i => Store.SameKey(i["OrderID"], o["OrderID"]?.ToString())).Sum(i => Store.Number(i["Gross"]));
             return s;
         }
 
@@ -542,9 +541,9 @@ namespace ApiServer
 
         private static bool Labour(JsonObject l) => l["IsTask"]?.ToString() == "true";
 
-        internal static decimal Price(JsonObject l) => D(l["Quantity"]) * D(l["ItemPrice"]);
+        internal static decimal Price(JsonObject l) => Store.Number(l["Quantity"]) * Store.Number(l["ItemPrice"]);
 
-        internal static decimal Cost(JsonObject l) => D(l["Quantity"]) * D(l["ItemCost"]);
+        internal static decimal Cost(JsonObject l) => Store.Number(l["Quantity"]) * Store.Number(l["ItemCost"]);
 
         private static IResult Total(Request r, Func<JsonObject, bool> which, Func<JsonObject, decimal> amount)
         {
@@ -569,9 +568,9 @@ namespace ApiServer
             if (type == null) { return (null, null); }
             var mapping = r.List("customersactivityitemstypesmapping").OfType<JsonObject>()
                 .FirstOrDefault(m => Store.SameKey(m["ActivityItemTypeID"], type) && Store.SameKey(m["CustomerID"], o["CustomerID"]?.ToString()) && m["FixedPrice"] != null);
-            if (mapping != null) { return (D(mapping["FixedPrice"]), 0); }
+            if (mapping != null) { return (Store.Number(mapping["FixedPrice"]), 0); }
             var t = r.List("activityitemtype").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["ActivityItemTypeID"], type));
-            return t?["FixedPrice"] != null ? (D(t["FixedPrice"]), 1) : (null, null);
+            return t?["FixedPrice"] != null ? (Store.Number(t["FixedPrice"]), 1) : (null, null);
         }
 
         /// <summary>The tax rate of the estimate's type, when the type carries a tax code.</summary>
@@ -586,16 +585,16 @@ namespace ApiServer
 
         /// <summary>A tax code's rate in percent (TaxCodes.value); 0 for no code.</summary>
         public static decimal CodeRate(Request r, string id) => id == null ? 0
-            : D(r.List("taxcode").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TaxCodeID"], id))?["value"]);
+            : Store.Number(r.List("taxcode").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TaxCodeID"], id))?["value"]);
 
         /// <summary>A stored line (Orders_Items) from a parts-grid row (QuickEstimateItemSelection).</summary>
         private static JsonObject Line(JsonObject q)
         {
             var l = new JsonObject
             {
-                ["OrderItemID"] = q["OrderItemID"]?.DeepClone(), ["StockID"] = q["StockID"]?.DeepClone(), ["ItemPrice"] = D(q["Price"]),
+                ["OrderItemID"] = q["OrderItemID"]?.DeepClone(), ["StockID"] = q["StockID"]?.DeepClone(), ["ItemPrice"] = Store.Number(q["Price"]),
                 ["OriginalItemPrice"] = q["OriginalPrice"]?.DeepClone(), ["PriceOverride"] = q["OverriddenPrice"]?.ToString() == "true",
-                ["Quantity"] = D(q["Quantity"]), ["TaxCodesID"] = q["TaxCodeID"]?.DeepClone(), ["Description"] = q["Description"]?.DeepClone(),
+                ["Quantity"] = Store.Number(q["Quantity"]), ["TaxCodesID"] = q["TaxCodeID"]?.DeepClone(), ["Description"] = q["Description"]?.DeepClone(),
                 ["BinID"] = q["BinItemID"]?.DeepClone(), ["UnitOfMeasureString"] = q["UnitofMeasureString"]?.DeepClone(), ["ItemIndex"] = q["indexPosition"]?.DeepClone(),
                 ["ItemCost"] = q["Cost"]?.DeepClone(), ["TraceableItemId"] = q["WhBinTraceableItemId"]?.DeepClone(), ["SerialNumber"] = q["SerialNumber"]?.DeepClone(),
                 ["Barcode"] = q["Barcode"]?.DeepClone(), ["QuoteItemID"] = q["QuoteItemID"]?.DeepClone(), ["SupplierID"] = q["SupplierID"]?.DeepClone(),
@@ -617,9 +616,9 @@ namespace ApiServer
             {
                 ["OrderItemID"] = l["OrderItemID"]?.DeepClone(), ["StockID"] = l["StockID"]?.DeepClone(), ["Price"] = l["ItemPrice"]?.DeepClone(),
                 ["OriginalPrice"] = l["OriginalItemPrice"]?.DeepClone(), ["OverriddenPrice"] = l["PriceOverride"]?.ToString() == "true",
-                ["Quantity"] = D(l["Quantity"]), ["TaxCodeID"] = l["TaxCodesID"]?.DeepClone(), ["TaxCodeValue"] = CodeRate(r, l["TaxCodesID"]?.ToString()),
+                ["Quantity"] = Store.Number(l["Quantity"]), ["TaxCodeID"] = l["TaxCodesID"]?.DeepClone(), ["TaxCodeValue"] = CodeRate(r, l["TaxCodesID"]?.ToString()),
                 ["Description"] = l["Description"]?.DeepClone(), ["BinItemID"] = l["BinID"]?.DeepClone(), ["UnitofMeasureString"] = l["UnitOfMeasureString"]?.DeepClone(),
-                ["indexPosition"] = l["ItemIndex"]?.DeepClone(), ["Cost"] = l["ItemCost"]?.DeepClone(), ["WhBinTraceableItemId"] = N(l["TraceableItemId"]),
+                ["indexPosition"] = l["ItemIndex"]?.DeepClone(), ["Cost"] = l["ItemCost"]?.DeepClone(), ["WhBinTraceableItemId"] = Store.Number(l["TraceableItemId"]),
                 ["SerialNumber"] = l["SerialNumber"]?.DeepClone(), ["Barcode"] = l["Barcode"]?.DeepClone(), ["QuoteItemID"] = l["QuoteItemID"]?.DeepClone(),
                 ["SupplierID"] = l["SupplierID"]?.DeepClone(), ["UnitofMeasureID"] = l["UnitOfMeasureID"]?.DeepClone(), ["PrimeCost"] = l["PrimeCost"]?.DeepClone(),
                 ["ProvisionalSum"] = l["ProvisionalSum"]?.DeepClone(), ["IsTask"] = l["IsTask"]?.DeepClone(), ["AppearOnForm"] = l["AppearOnForm"]?.DeepClone(),
@@ -633,9 +632,5 @@ namespace ApiServer
             };
             return q;
         }
-
-        public static decimal D(JsonNode n) => n is JsonValue v && decimal.TryParse(v.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;
-
-        private static decimal N(JsonNode n) => D(n);
     }
 }

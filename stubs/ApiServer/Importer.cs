@@ -23,7 +23,7 @@ namespace ApiServer
             switch (r.Route)
             {
                 case "BulkCreateCustomers":
-                    int scs = (int)Inventory.Num(r.Body?["scs"]);
+                    int scs = (int)ApiServer.Store.Number(r.Body?["scs"]);
                     int nc = Store(r, "customer", "CustomerID", r.Body?["cl"]).Count;
                     return Results.Text(nc + " " + (scs == 1 ? "sites" : scs == 2 ? "suppliers" : "customers") + " imported.");
                 case "BulkCreateContacts":
@@ -176,11 +176,11 @@ namespace ApiServer
             {
                 if (w["Quantity"] == null) { continue; }
                 var bin = Inventory.Find(r, "bin", "BinID", w["BinID"]?.ToString()) ?? new JsonObject { ["BinID"] = w["BinID"]?.DeepClone(), ["WarehouseID"] = w["WarehouseID"]?.DeepClone() };
-                decimal now = Inventory.BinItems(r, stock["StockID"].ToString()).Where(b => Inventory.Same(b["BinID"], bin["BinID"])).Sum(b => Inventory.Num(b["Quantity"]));
-                decimal wanted = Inventory.Num(w["Quantity"]);
+                decimal now = Inventory.BinItems(r, stock["StockID"].ToString()).Where(b => Inventory.Same(b["BinID"], bin["BinID"])).Sum(b => ApiServer.Store.Number(b["Quantity"]));
+                decimal wanted = ApiServer.Store.Number(w["Quantity"]);
                 if (wanted != now)
                 {
-                    Inventory.Move(r, stock, wanted < now ? bin : null, wanted > now ? bin : null, Math.Abs(wanted - now), Inventory.Num(stock["Cost2"] ?? stock["Cost"]), wanted > now ? "Inventory In" : "Inventory Out", wanted > now ? 1 : 2);
+                    Inventory.Move(r, stock, wanted < now ? bin : null, wanted > now ? bin : null, Math.Abs(wanted - now), ApiServer.Store.Number(stock["Cost2"] ?? stock["Cost"]), wanted > now ? "Inventory In" : "Inventory Out", wanted > now ? 1 : 2);
                 }
                 var item = Inventory.BinItems(r, stock["StockID"].ToString()).FirstOrDefault(b => Inventory.Same(b["BinID"], bin["BinID"]));
                 if (item != null)

@@ -26,7 +26,7 @@ namespace ApiServer
             switch (r.Route)
             {
                 case "CreateNewStockItem": return Results.Json(NewStock(r));
-                case "CreateStock": return Results.Json(CreateStock(r, r.Body?["c"] as JsonObject, Num(r.Body?["sellingPrice"]), Num(r.Body?["margin"]), Num(r.Body?["quan"])));
+                case "CreateStock": return Results.Json(CreateStock(r, r.Body?["c"] as JsonObject, Store.Number(r.Body?["sellingPrice"]), Store.Number(r.Body?["margin"]), Store.Number(r.Body?["quan"])));
                 // No column lengths are held here, so the stock validator gets no length rules (its required-name rule still applies).
                 case "GetEntityLengthPropsStock": return Results.Json(new JsonArray());
                 case "GetStock": return Results.Json(Search(r, r.Body as JsonObject));
@@ -121,9 +121,9 @@ namespace ApiServer
                 case "DeleteWarehouseBinItem":
                     return Results.Json(Remove(r, "warehousebinitem", "WarehouseBinItemID", Keys(r.Body, "WarehouseBinItemID")) > 0);
                 case "GetCountStockInWarehouses":
-                    return Results.Json(BinItems(r, r.Body?["ParentID"]?.ToString()).Sum(b => Num(b["Quantity"])));
+                    return Results.Json(BinItems(r, r.Body?["ParentID"]?.ToString()).Sum(b => Store.Number(b["Quantity"])));
                 case "GetCountStockPerWarehouse":
-                    return Results.Json(BinItems(r, r.Body?["stockID"]?.ToString()).Where(b => Same(b["WarehouseID"], r.Body?["ParentID"])).Sum(b => Num(b["Quantity"])));
+                    return Results.Json(BinItems(r, r.Body?["stockID"]?.ToString()).Where(b => Same(b["WarehouseID"], r.Body?["ParentID"])).Sum(b => Store.Number(b["Quantity"])));
                 // The transfer pages read each warehouse's bins, and a bin's items (Warehouse_BinItems) with their quantities.
                 case "GetWarehousesAsync":
                     return Results.Json(new JsonArray(r.List("warehouse").OfType<JsonObject>().Where(w => !Flag(w, "InActive", false)).Select(w => (JsonNode)WithBins(r, w)).ToArray()));
@@ -136,7 +136,7 @@ namespace ApiServer
                     var held = BinItems(r, stockId).ToList();
                     var bins = r.List("bin").OfType<JsonObject>().Where(b => Same(b["WarehouseID"], r.Body?["warehouseID"]));
                     bins = r.Route.EndsWith("WithQuan")
-                        ? bins.Where(b => held.Any(h => Same(h["BinID"], b["BinID"]) && Num(h["Quantity"]) > 0))
+                        ? bins.Where(b => held.Any(h => Same(h["BinID"], b["BinID"]) && Store.Number(h["Quantity"]) > 0))
                         : bins.Where(b => !held.Any(h => Same(h["BinID"], b["BinID"])));
                     return Results.Json(new JsonArray(bins.Select(b => (JsonNode)BinWithItems(r, b, stockId)).ToArray()));
                 case "ProcessTransfer":
@@ -202,7 +202,7 @@ namespace ApiServer
             if (quantity != 0)
             {
                 var bin = r.List("bin").OfType<JsonObject>().FirstOrDefault();
-                if (bin != null) { Move(r, s, null, bin, quantity, Num(s["Cost2"] ?? s["Cost"]), "Initial Movement", 5); }
+                if (bin != null) { Move(r, s, null, bin, quantity, Store.Number(s["Cost2"] ?? s["Cost"]), "Initial Movement", 5); }
             }
             r.Store.Save();
             return Full(r, s);
@@ -221,9 +221,9 @@ namespace ApiServer
             s["readonlyStockPrice"] = SellingPrice(r, stock, null) ?? 0;
             var items = BinItems(r, id).ToList();
             s["Warehouse_BinItems"] = new JsonArray(items.Select(b => (JsonNode)WithPlaces(r, b)).ToArray());
-            decimal inStock = items.Sum(b => Num(b["Quantity"]));
+            decimal inStock = items.Sum(b => Store.Number(b["Quantity"]));
             s["CountStockInWarehouses"] = inStock;
-            s["Available"] = inStock - Num(s["CountAllocatedStockOnJobs"]);
+            s["Available"] = inStock - Store.Number(s["CountAllocatedStockOnJobs"]);
             return s;
         }
 
@@ -239,16 +239,16 @@ namespace ApiServer
             // The pricing page sends the margin (newstandardMarginPrice), the details page a fixed price (newStockPrice).
             if (posted["newstandardMarginPrice"] is JsonNode m && m.GetValueKind() != System.Text.Json.JsonValueKind.Null)
             {
-                decimal margin = Num(m);
+                decimal margin = Store.Number(m);
                 s["ItemMargin"] = margin;
                 def ??= AddPrice(r, s, new JsonObject { ["isDefaultStockPrice"] = true, ["Price"] = 0 });
                 def["UseMarkup"] = margin != 0;
                 def["JobMarkup"] = margin;
             }
-            if (posted["newStockPrice"] is JsonNode np && np.GetValueKind() != System.Text.Json.JsonValueKind.Null && !(def?["UseMarkup"]?.GetValue<bool>() == true && Num(def["JobMarkup"]) != 0))
+            if (posted["newStockPrice"] is JsonNode np && np.GetValueKind() != System.Text.Json.JsonValueKind.Null && !(def?["UseMarkup"]?.GetValue<bool>() == true && Store.Number(def["JobMarkup"]) != 0))
             {
                 def ??= AddPrice(r, s, new JsonObject { ["isDefaultStockPrice"] = true });
-                def["Price"] = Num(np);
+                def["Price"] = Store.Number(np);
                 def["UseMarkup"] = false;
             }
             s.Remove("newStockPrice");
@@ -273,7 +273,7 @@ namespace ApiServer
 
         private static IEnumerable<JsonObject> SearchAll(Request r, JsonObject q)
         {
-            int mode = (int)Num(q?["searchMode"]);
+            int mode = (int)Store.Number(q?["searchMode"]);
             var list = mode == 100 ? Stocks(r).Where(s => Flag(s, "InActive", false)) : Active(r);
             if (mode == 1) { list = list.Where(s => Flag(s, "BuyingAllowed", true)); }
             if (mode == 2) { list = list.Where(s => Flag(s, "SellingAllowed", true)); }
@@ -306,8 +306,8 @@ namespace ApiServer
         private static JsonObject Search(Request r, JsonObject q)
         {
             var all = SearchAll(r, q).ToList();
-            int max = (int)Num(q?["MaxResults"]);
-            int page = Math.Max(1, (int)Num(q?["pageNumber"]));
+            int max = (int)Store.Number(q?["MaxResults"]);
+            int page = Math.Max(1, (int)Store.Number(q?["pageNumber"]));
             var shown = max > 0 ? all.Skip((page - 1) * max).Take(max) : all;
             return new JsonObject { ["stocksl"] = new JsonArray(shown.Select(s => (JsonNode)Full(r, s)).ToArray()), ["pageN"] = all.Count };
         }
@@ -364,18 +364,18 @@ namespace ApiServer
         {
             price ??= DefaultPrice(r, stock);
             if (price == null) { return null; }
-            decimal? cost = stock["Cost2"] == null || stock["Cost2"].GetValueKind() == System.Text.Json.JsonValueKind.Null ? null : Num(stock["Cost2"]);
+            decimal? cost = stock["Cost2"] == null || stock["Cost2"].GetValueKind() == System.Text.Json.JsonValueKind.Null ? null : Store.Number(stock["Cost2"]);
             var band = Find(r, "priceband", "PriceBandID", price["PriceBandIDRef"]?.ToString());
-            if (band?["UseMarkup"]?.ToString() == "true" && band["JobMarkup"] != null) { return cost + cost * Num(band["JobMarkup"]) / 100; }
-            if (price["UseMarkup"]?.ToString() == "true" && price["JobMarkup"] != null) { return cost + cost * Num(price["JobMarkup"]) / 100; }
-            return Num(price["Price"]);
+            if (band?["UseMarkup"]?.ToString() == "true" && band["JobMarkup"] != null) { return cost + cost * Store.Number(band["JobMarkup"]) / 100; }
+            if (price["UseMarkup"]?.ToString() == "true" && price["JobMarkup"] != null) { return cost + cost * Store.Number(price["JobMarkup"]) / 100; }
+            return Store.Number(price["Price"]);
         }
 
         private static decimal? Margin(Request r, JsonObject stock)
         {
             var def = DefaultPrice(r, stock);
-            if (def?["UseMarkup"]?.ToString() == "true") { return Num(def["JobMarkup"]); }
-            return stock["ItemMargin"] == null ? null : Num(stock["ItemMargin"]);
+            if (def?["UseMarkup"]?.ToString() == "true") { return Store.Number(def["JobMarkup"]); }
+            return stock["ItemMargin"] == null ? null : Store.Number(stock["ItemMargin"]);
         }
 
         // ---- warehouses, bins, quantities ----
@@ -403,7 +403,7 @@ namespace ApiServer
             var b = (JsonObject)bin.DeepClone();
             var items = r.List("warehousebinitem").OfType<JsonObject>().Where(i => Same(i["BinID"], bin["BinID"]) && (stockId == null || Same(i["StockID"], stockId))).ToList();
             b["Warehouse_BinItems"] = new JsonArray(items.Select(i => i.DeepClone()).ToArray());
-            if (stockId != null) { b["tempQuan"] = items.Sum(i => Num(i["Quantity"])); }
+            if (stockId != null) { b["tempQuan"] = items.Sum(i => Store.Number(i["Quantity"])); }
             b["Warehouse"] = Find(r, "warehouse", "WarehouseID", bin["WarehouseID"]?.ToString())?.DeepClone();
             return b;
         }
@@ -419,7 +419,7 @@ namespace ApiServer
             if (stock == null || whId == null || binId == null) { return false; }
             var item = Find(r, "warehousebinitem", "WarehouseBinItemID", posted?["WarehouseBinItemID"]?.ToString())
                 ?? BinItems(r, stockId).FirstOrDefault(b => Same(b["BinID"], binId));
-            decimal before = Num(item?["Quantity"]);
+            decimal before = Store.Number(item?["Quantity"]);
             if (item == null)
             {
                 item = new JsonObject { ["WarehouseBinItemID"] = 0, ["StockID"] = stock["StockID"].DeepClone(), ["Quantity"] = 0 };
@@ -432,12 +432,12 @@ namespace ApiServer
             if (body["Reorder"] != null) { item["ReorderLevel"] = body["Reorder"].DeepClone(); }
             if (posted?["MaxLevel"] != null) { item["MaxLevel"] = posted["MaxLevel"].DeepClone(); }
             item["LastUpdated"] = DateTime.Now;
-            decimal quantity = body["Quantity"] == null ? before : Num(body["Quantity"]);
+            decimal quantity = body["Quantity"] == null ? before : Store.Number(body["Quantity"]);
             if (quantity != before)
             {
                 item["Quantity"] = before;
                 var bin = Find(r, "bin", "BinID", binId) ?? new JsonObject { ["BinID"] = long.Parse(binId), ["WarehouseID"] = long.Parse(whId) };
-                Move(r, stock, quantity > before ? null : bin, quantity > before ? bin : null, Math.Abs(quantity - before), Num(stock["Cost2"] ?? stock["Cost"]), quantity > before ? "Inventory In" : "Inventory Out", quantity > before ? 1 : 2);
+                Move(r, stock, quantity > before ? null : bin, quantity > before ? bin : null, Math.Abs(quantity - before), Store.Number(stock["Cost2"] ?? stock["Cost"]), quantity > before ? "Inventory In" : "Inventory Out", quantity > before ? 1 : 2);
             }
             r.Store.Save();
             return true;
@@ -449,26 +449,26 @@ namespace ApiServer
             var stock = Find(r, "stock", "StockID", body?["stk"]?["StockID"]?.ToString());
             var to = Find(r, "bin", "BinID", body?["whbinsTo"]?["BinID"]?.ToString());
             var from = Find(r, "bin", "BinID", body?["whbinsFrom"]?["BinID"]?.ToString());
-            decimal q = Num(body?["quantity"]);
-            int mode = (int)Num(body?["transferMode"]);
+            decimal q = Store.Number(body?["quantity"]);
+            int mode = (int)Store.Number(body?["transferMode"]);
             if (stock == null || to == null || q <= 0) { return false; }
             if (mode == 2)
             {
                 if (from == null || Held(r, stock, from) < q) { return false; }
-                Move(r, stock, from, to, q, Num(body["cost"]), "Inventory Movement", 3);
+                Move(r, stock, from, to, q, Store.Number(body["cost"]), "Inventory Movement", 3);
             }
             else if (mode == 1)
             {
                 if (Held(r, stock, to) < q) { return false; }
-                Move(r, stock, to, null, q, Num(body["cost"]), "Inventory Out", 2);
+                Move(r, stock, to, null, q, Store.Number(body["cost"]), "Inventory Out", 2);
             }
-            else { Move(r, stock, null, to, q, Num(body["cost"]), "Inventory In", 1); }
+            else { Move(r, stock, null, to, q, Store.Number(body["cost"]), "Inventory In", 1); }
             r.Store.Save();
             return true;
         }
 
         private static decimal Held(Request r, JsonObject stock, JsonObject bin) =>
-            BinItems(r, stock["StockID"].ToString()).Where(b => Same(b["BinID"], bin["BinID"])).Sum(b => Num(b["Quantity"]));
+            BinItems(r, stock["StockID"].ToString()).Where(b => Same(b["BinID"], bin["BinID"])).Sum(b => Store.Number(b["Quantity"]));
 
         /// <summary>Takes a quantity out of one bin and/or puts it into another, and records the movement (type as ConvertToMovementType numbers it).</summary>
         internal static void Move(Request r, JsonObject stock, JsonObject from, JsonObject to, decimal q, decimal cost, string typeName, int type)
@@ -483,7 +483,7 @@ namespace ApiServer
                     r.Store.AssignKey(r.CompanyId, "warehousebinitem", "WarehouseBinItemID", item);
                     r.List("warehousebinitem").Add(item);
                 }
-                item["Quantity"] = Num(item["Quantity"]) + sign * q;
+                item["Quantity"] = Store.Number(item["Quantity"]) + sign * q;
                 item["LastUpdated"] = DateTime.Now;
             }
             var t = new JsonObject
@@ -520,7 +520,7 @@ namespace ApiServer
                 {
                     ["StockId"] = t["StockID"].DeepClone(), ["Reference"] = s?["StockCode"]?.DeepClone(), ["Name"] = s?["StockName"]?.DeepClone(), ["Description"] = s?["StockDescription"]?.DeepClone(),
                     ["MovementQuantity"] = t["Quantity"].DeepClone(), ["CostPrice"] = t["Cost"]?.DeepClone(), ["SellingPrice"] = s == null ? 0 : SellingPrice(r, s, null) ?? 0,
-                    ["MovementDate"] = when, ["CurrentMovementType"] = (int)StockMovementType((int)Num(t["TransactionType"])),
+                    ["MovementDate"] = when, ["CurrentMovementType"] = (int)StockMovementType((int)Store.Number(t["TransactionType"])),
                 });
             }
             return rows;
@@ -568,12 +568,6 @@ namespace ApiServer
                 o[p.Key] = p.Value?.DeepClone();
             }
             return o;
-        }
-
-        internal static decimal Num(JsonNode n)
-        {
-            if (n == null) { return 0; }
-            return decimal.TryParse(n.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var d) ? d : 0;
         }
 
         internal static bool Same(JsonNode a, JsonNode b) => a != null && b != null && Store.SameKey(a, b.ToString());

@@ -35,7 +35,7 @@ namespace ApiServer
                         var list = All(r).Where(i => customer == null || Store.SameKey(i["CustomerID"], customer)).Select(i => Simplified(r, i))
                             .Where(s => string.IsNullOrEmpty(text) || new[] { "UserDefinedID", "CustomerName", "FullBillingAddress" }
                                 .Any(k => s[k]?.ToString().Contains(text, StringComparison.OrdinalIgnoreCase) == true))
-                            .OrderByDescending(s => Estimates.D(s["InvoiceID"])).ToList();
+                            .OrderByDescending(s => Store.Number(s["InvoiceID"])).ToList();
                         return Results.Json(new JsonObject { ["invoices"] = new JsonArray(list.Select(s => (JsonNode)s).ToArray()), ["pagen"] = list.Count });
                     }
                 case "GetSpecificInvoice":
@@ -81,7 +81,7 @@ namespace ApiServer
             decimal share = 1;
             if (stage != null && gross != 0)
             {
-                share = stage["Amount"] != null ? Estimates.D(stage["Amount"]) / gross : Estimates.D(stage["Percentage"]) / 100;
+                share = stage["Amount"] != null ? Store.Number(stage["Amount"]) / gross : Store.Number(stage["Percentage"]) / 100;
             }
             var lines = Estimates.Lines(r, o).Where(Estimates.TopLevel).ToList();
             var items = new JsonArray();
@@ -134,7 +134,7 @@ namespace ApiServer
             r.List("salesinvoice").Add(inv);
             if (stage != null) { stage["InvoiceID"] = inv["InvoiceID"].DeepClone(); }
             r.Store.Save();
-            return (long)Estimates.D(inv["InvoiceID"]);
+            return (long)Store.Number(inv["InvoiceID"]);
         }
 
         private static JsonObject Simplified(Request r, JsonObject i)

@@ -112,8 +112,7 @@ namespace ApiServer
         /// <summary>The search text (SearchText), when sent, found in one of the fields (any case).</summary>
         public static bool Matches(JsonNode body, JsonObject row, params string[] fields)
         {
-            string text = body?["SearchText"]?.ToString();
-            return string.IsNullOrWhiteSpace(text) || fields.Any(f => row[f]?.ToString().Contains(text.Trim(), StringComparison.OrdinalIgnoreCase) == true);
+            return Search.Has(row, body?["SearchText"]?.ToString(), fields);
         }
     }
 }

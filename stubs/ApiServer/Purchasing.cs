@@ -1,7 +1,6 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http;
@@ -27,8 +26,6 @@ namespace ApiServer
 
         private static bool Active(JsonObject p) => p["Active"]?.ToString() != "false";
 
-        private static decimal Num(JsonNode n) =>
-            decimal.TryParse(n?.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0m;
 
         /// <summary>Works out the order's net, tax and gross from its lines, onto the record.</summary>
         public static void Totals(Request r, JsonObject po)
@@ -39,9 +36,9 @@ namespace ApiServer
             decimal net = 0, tax = 0;
             foreach (var line in (po["PurchaseOrders_Items"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
             {
-                decimal lineNet = Num(line["Quantity"]) * Num(line["ItemPrice"]);
+                decimal lineNet = Store.Number(line["Quantity"]) * Store.Number(line["ItemPrice"]);
                 string code = line["TaxCodeID"]?.ToString() ?? orderCode;
-                decimal rate = Num(codes.FirstOrDefault(c => Store.SameKey(c["TaxCodeID"], code))?["value"]);
+                decimal rate = Store.Number(codes.FirstOrDefault(c => Store.SameKey(c["TaxCodeID"], code))?["value"]);
                 decimal lineTax = Math.Round(lineNet * rate / 100m, 2, MidpointRounding.AwayFromZero);
                 line["Net"] = lineNet;
                 line["Tax"] = lineTax;
@@ -142,7 +139,7 @@ namespace ApiServer
                         }
                         if (q["from"] is JsonValue f && DateTime.TryParse(f.ToString(), out var from)) { rows = rows.Where(p => !DateTime.TryParse(Customers.Text(p["OrderDate"]), out var d) || d >= from.Date); }
                         if (q["to"] is JsonValue t && DateTime.TryParse(t.ToString(), out var to)) { rows = rows.Where(p => !DateTime.TryParse(Customers.Text(p["OrderDate"]), out var d) || d < to.Date.AddDays(1)); }
-                        var list = rows.OrderByDescending(p => Num(p["PurchaseOrderID"])).ToList();
+                        var list = rows.OrderByDescending(p => Store.Number(p["PurchaseOrderID"])).ToList();
                         int max = int.TryParse(q["MaxResults"]?.ToString(), out int m) && m > 0 ? m : Math.Max(list.Count, 1);
                         int page = int.TryParse(q["pageNumber"]?.ToString(), out int pn) && pn > 0 ? pn : 1;
                         return Results.Json(new JsonObject

@@ -107,6 +107,10 @@ namespace ApiServer
             return a != null && b != null && string.Equals(a.ToString(), b, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>A stored or sent number; 0 when there is none or it is not a number.</summary>
+        public static decimal Number(JsonNode n) =>
+            n is JsonValue v && decimal.TryParse(v.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var d) ? d : 0;
+
         public static string Norm(string s)
         {
             return s.Replace("_", "").ToLowerInvariant();

@@ -1,5 +1,4 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http;
@@ -22,9 +21,9 @@ namespace ApiServer
                     decimal tax = 0;
                     foreach (var q in (r.Body?["q"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
                     {
-                        decimal rate = q["TaxCodeValue"] != null ? D(q["TaxCodeValue"])
-                            : D(r.List("taxcode").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TaxCodeID"], q["TaxCodeID"]?.ToString()))?["value"]);
-                        tax += D(q["Quantity"]) * D(q["Price"]) * rate / 100;
+                        decimal rate = q["TaxCodeValue"] != null ? Store.Number(q["TaxCodeValue"])
+                            : Store.Number(r.List("taxcode").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TaxCodeID"], q["TaxCodeID"]?.ToString()))?["value"]);
+                        tax += Store.Number(q["Quantity"]) * Store.Number(q["Price"]) * rate / 100;
                     }
                     return Results.Json(new JsonObject { ["fl"] = (float)tax, ["bo"] = false, ["intt"] = null });
                 case "calculategetHowTaxIsCalcInvoice": case "calculategetHowTaxIsCalcOrder":
@@ -33,6 +32,5 @@ namespace ApiServer
             return null;
         }
 
-        private static decimal D(JsonNode n) => decimal.TryParse(n?.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;
     }
 }
