@@ -39,7 +39,11 @@ namespace mibetix.Tests.UsersMods
             Assert.Contains("ada@harbour.com", cut.Markup);
 
             // View opens the user's details dialog (rendered on first use).
-            Api.On("/GetAIStatus", false).On("/GetFormsStatus", false).On("/GetAllSpareDropDownItemsTask", new List<SpareDropdownValues>());
+            Api.On("/GetAIStatus", false).On("/GetFormsStatus", false).On("/GetOMStatus", false).On("/GetIsHierarchy", false).On("/GetAllSpareDropDownItemsTask", new List<SpareDropdownValues>())
+               .On("/GetUserByID", new ProfileData { ProfileDataID = 2, UserName = "tom@harbour.com", Firstname = "Tom", Surname = "Reyes", Profile = new Profiles { ProfileID = 2 } })
+               .On("/GetUserSkillsets", new List<Users_Skillsets_Mapping>()).On("/GetHierarchyDefinitions", new List<HierarchyDefinitions>())
+               .On("/GetHierarchyUser", new List<HierarchyDefinitions_UserAssociations>())
+               .On("/GetUsersTeams", new List<Users_Teams>()).On("/GetRegions", new List<Regions>()).On("/GetDepartments", new List<Departments>());
             cut.FindAll("button").Where(b => b.TextContent.Trim() == "View").ElementAt(1).TriggerEvent("onmouseup", new Microsoft.AspNetCore.Components.Web.MouseEventArgs());
             cut.WaitForAssertion(() => Assert.Contains("User - Tom Reyes", cut.Markup), TimeSpan.FromSeconds(8));
         }
