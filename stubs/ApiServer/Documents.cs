@@ -144,13 +144,13 @@ namespace ApiServer
             }
             if (r.Route.StartsWith("Search") && r.Route.EndsWith("Documents") && Searches.TryGetValue(r.Route[6..^9], out var types))
             {
-                string parent = r.Body?["ParentID"]?.ToString();
-                bool? image = r.Body?["isImage"] is JsonValue iv ? iv.ToString() == "true" : null;
+                string parent = Prop(r.Body, "ParentID")?.ToString();
+                bool? image = Prop(r.Body, "isImage") is JsonValue iv ? iv.ToString() == "true" : null;
                 var rows = Docs(r).Where(d => types.Contains(d["BaseEntity"]?.ToString()) && Store.SameKey(d["EntityID"], parent)
                         && (image == null || (d["IsImage"]?.ToString() == "true") == image)
                         && Notes.InRange(r.Body, d["DateAdded"]) && Notes.Matches(r.Body, d, "Name", "Description"))
                     .OrderByDescending(d => d["DateAdded"].GetValue<DateTime>());
-                int max = int.TryParse(r.Body?["MaxResults"]?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
+                int max = int.TryParse(Prop(r.Body, "MaxResults")?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
                 return Results.Json(new JsonArray(rows.Take(max).Select(d => (JsonNode)Out(d)).ToArray()));
             }
             return null;
@@ -162,6 +162,10 @@ namespace ApiServer
             string catalog = r.Store.Company(r.CompanyId)?["CompanyCatalog"]?.ToString()?.Replace("-", "") ?? "company" + r.CompanyId;
             return Path.Combine(r.FilesRoot, Path.GetFileName(catalog));
         }
+
+        /// <summary>A field of the body under its name in any case (a search sent with the web defaults spells it camelCase).</summary>
+        private static JsonNode Prop(JsonNode body, string name) =>
+            (body as JsonObject)?.FirstOrDefault(x => string.Equals(x.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
 
         private static IEnumerable<JsonObject> Docs(Request r) => r.List("document").OfType<JsonObject>();
 

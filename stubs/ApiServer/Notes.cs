@@ -112,7 +112,7 @@ namespace ApiServer
         /// <summary>The search text (SearchText), when sent, found in one of the fields (any case).</summary>
         public static bool Matches(JsonNode body, JsonObject row, params string[] fields)
         {
-            return Search.Has(row, body?["SearchText"]?.ToString(), fields);
+            return Search.Has(row, (body?["SearchText"] ?? body?["searchText"])?.ToString(), fields);
         }
     }
 }
