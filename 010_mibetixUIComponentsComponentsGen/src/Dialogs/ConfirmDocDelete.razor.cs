@@ -77,9 +77,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
             if (cancel == false)
             {
-                // The bool passed back is always false; a confirm is signalled by the callback
-                // firing at all, since cancel never calls it.
-                dialogClosed(false, doc);
+                // Called on confirm only (cancel never calls it), with true as the document pages read it.
+                dialogClosed(true, doc);
 
             }
         }
