@@ -129,7 +129,7 @@ namespace ApiServer
                 }
                 case "DeleteDocument":
                 {
-                    var d = Docs(r).FirstOrDefault(x => Store.SameKey(x["DocumentID"], r.Body?["DocumentID"]?.ToString() ?? r.Body?.ToString()));
+                    var d = Docs(r).FirstOrDefault(x => Store.SameKey(x["DocumentID"], Prop(r.Body, "DocumentID")?.ToString() ?? r.Body?.ToString()));
                     if (d == null) { return Results.Json(false); }
                     r.List("document").Remove(d);
                     r.Store.Save();
