@@ -70,6 +70,13 @@ namespace ApiServer
                     string id = Key(r);
                     return Results.Json(r.List("activityitem").OfType<JsonObject>().Count(j => Store_SameKey(j["AssetID"], id)
                         || (j["Activities_Items_Assets"] as JsonArray)?.OfType<JsonObject>().Any(m => Store_SameKey(m["AssetID"], id)) == true));
+                case "SearchAllAssetCustomForms":
+                    // The forms filled in on the jobs that hold the asset (job assets "jobasset", forms "jobform").
+                    string formsFor = r.Body?["ParentEntity"]?.ToString();
+                    var jobs = JobData.Named(r, "jobasset").Where(m => Store_SameKey(m["AssetID"], formsFor)).Select(m => (m["ActivityItemID"] ?? m["ActivitiesItemID"])?.ToString())
+                        .Concat(r.List("activityitem").OfType<JsonObject>().Where(j => Store_SameKey(j["AssetID"], formsFor)).Select(j => j["ActivityItemID"]?.ToString())).ToList();
+                    return Results.Json(new JsonArray(JobData.Named(r, "jobform").Where(f => jobs.Any(j => Store_SameKey(f["ActivityItemID"] ?? f["ActivitiesItemID"], j))
+                        && Search.Has(f, r.Body?["SearchText"]?.ToString(), "TitleText", "FormName")).Select(f => f.DeepClone()).ToArray()));
                 case "SearchAssetLocationHistoryBasic":
                     string aid = Key(r);
                     return Results.Json(new JsonArray(r.List("locationhistory").OfType<JsonObject>()

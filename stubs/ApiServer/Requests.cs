@@ -73,6 +73,23 @@ namespace ApiServer
                 case "SearchJobRequestDocuments":
                     string reqId = r.Body?["ParentID"]?.ToString();
                     return Results.Json(new JsonArray(r.List("document").OfType<JsonObject>().Where(d => Store.SameKey(d["RequestID"], reqId)).Select(d => d.DeepClone()).ToArray()));
+                // The recipient's records as the send reads them: each answers null when there is none (the caller then makes one).
+                case "GetUserByEmail":
+                    var user = Accounts.Find(r.Store, r.Q("Email"));
+                    return Results.Json(user == null ? null : r.Store.List((long)Store.Number(user["CompanyID"]), "profiledata").OfType<JsonObject>()
+                        .FirstOrDefault(p => Store.SameKey(p["ProfileDataID"], user["ProfileDataID"]?.ToString()))?.DeepClone());
+                case "GetCompanyFromProfileDataCompID":
+                    long other = long.TryParse(r.Q("companyID"), out long oc) ? oc : 0;
+                    return Results.Json(other > 0 && r.Store.Has(other, "company") ? r.Store.Company(other)?.DeepClone() : null);
+                case "GetCustomerByEmail":
+                    return Results.Json(Customers.All(r).OfType<JsonObject>().FirstOrDefault(c => string.Equals(c["BillingEmail"]?.ToString(), r.Q("email"), StringComparison.OrdinalIgnoreCase))?.DeepClone());
+                case "GetContactByIdAsync" when r.Q("id") != null && Find(r, "contact", "ContactID", r.Q("id")) == null:
+                    return Results.Json((object)null);
+                case "CreateNewContact":
+                    // A blank contact for the customer named (not stored until CreateContact).
+                    return Results.Json(new JsonObject { ["ContactID"] = 0, ["CustomerID"] = r.Body?["parentID"]?.DeepClone(), ["Active"] = true });
+                case "CreateCustomerPlusGroups":
+                    return r.Body is JsonObject newCust ? Results.Json(Customers.Create(r, (JsonObject)newCust.DeepClone()).DeepClone()) : Results.BadRequest();
                 case "GetGroupsMini":
                     return Results.Json(new JsonArray(r.List("group").Select(g => g?.DeepClone()).ToArray()));
             }
