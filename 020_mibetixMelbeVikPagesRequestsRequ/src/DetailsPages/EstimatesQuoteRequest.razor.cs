@@ -210,6 +210,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
             // "Plumbing Request".
             PageData.Details = this.tradeName.TrimEnd(' ') + " Request";
             hasScope = true;
+            notloaded = false;
             // Throws if the parent has not supplied dialogFinishedOpen.
             dialogFinishedOpen(true); 
             if (SpinnerObj22 != null)

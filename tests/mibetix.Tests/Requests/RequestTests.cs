@@ -81,6 +81,8 @@ namespace mibetix.Tests.Requests
             cut.WaitForAssertion(() => Assert.True(opened));
             Assert.Single(Api.Calls("/CreateNewQuoteRequest"));
             Assert.Equal("Plumbing Request", cut.Instance.PageData.Details);
+            // Once opened, the form (not only its loading skeleton) is shown, with its send button.
+            cut.WaitForAssertion(() => Assert.Contains("id=\"sendqr\"", cut.Markup), TimeSpan.FromSeconds(5));
         }
     }
 }
