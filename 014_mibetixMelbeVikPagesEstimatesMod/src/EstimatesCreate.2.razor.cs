@@ -1,5 +1,7 @@
 using Accelist.FluentValidation.Blazor;
 using Blazored.LocalStorage;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
@@ -47,7 +49,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             PageData.CustomerID = args;
 
             await httpService.setToken();
-            var response = await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args);
+            var response = await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
 
             if (response != null)
             {
@@ -61,7 +63,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 {
                     await httpService.setToken();
 
-                    var response2 = await _httpClient.GetFromJsonAsync<Customers_Contacts>("/GetAllContactData?id=" + response.DefaultCustomerContactsID);
+                    var response2 = await _httpClient.GetFromJsonAsync<Customers_Contacts>("/GetAllContactData?id=" + response.DefaultCustomerContactsID, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
                     Contacts!.Clear();
 
                     if (response2 != null)
@@ -418,7 +420,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                         await httpService.setToken();
                         // Reloads the customer so the AI flow uses current server data, not the
                         // copy loaded at selection time.
-                        var responseC = await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + PageData.CustomerID);
+                        var responseC = await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + PageData.CustomerID, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
                         PageData.Customer = responseC;
                     } 
                     else
