@@ -79,7 +79,11 @@ namespace ApiServer
                 case "GetProfileColumnsVisibilityEstimate":
                     {
                         var v = r.List("columnsvisibilityorderlist").OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["ProfileDataId"], r.User["ProfileDataID"]?.ToString()));
-                        return Results.Json(v?.DeepClone() ?? new JsonObject { ["ColumnVisibilityId"] = 0, ["ProfileDataId"] = r.User["ProfileDataID"]?.DeepClone() });
+                        if (v != null) { return Results.Json(v.DeepClone()); }
+                        // A profile that has chosen no columns yet sees the estimate's main ones.
+                        var d = new JsonObject { ["ColumnVisibilityId"] = 0, ["ProfileDataId"] = r.User["ProfileDataID"]?.DeepClone() };
+                        foreach (var c in new[] { "ReferenceColumn", "DateColumn", "BilledToColumn", "AddressColumn", "StatusColumn", "TypeColumn", "GrossColumn", "ProfitColumn" }) { d[c] = true; }
+                        return Results.Json(d);
                     }
                 case "saveColumnVisibilityOrderListAPI":
                     {
