@@ -78,6 +78,7 @@ namespace ApiServer
                 case "GetEntityLengthPropsActivitiesItems":
                     // No column lengths are held here, so the job's validator adds only its own rules.
                     return Results.Json(new JsonArray());
+                case "ProcessJobsheetEmail": return Email(r, r.Body as JsonObject);
                 case "GetInvoiceStatusText": return Results.Text("Not invoiced");
                 case "GetProfileColumnsVisibilityJob":
                     // The user's saved choice, else a record with no column set (the list's own defaults).
@@ -102,6 +103,29 @@ namespace ApiServer
                 return job == null ? Results.NotFound() : Results.Json(Full(r, job));
             }
             return null;
+        }
+
+        /// <summary>Each job's sheet goes to the outbox (nothing is mailed here), to the recipients ticked that have an address; true when one went.</summary>
+        private static IResult Email(Request r, JsonObject b)
+        {
+            int sent = 0;
+            foreach (var job in Jobs_(r, b?["jobIDs"]).ToList())
+            {
+                var act = job["Activity"] as JsonObject;
+                var user = r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => L(u["CompanyID"]) == r.CompanyId && string.Equals(S(u["UserID"]), S(job["AssignedUser"]), StringComparison.OrdinalIgnoreCase));
+                var to = new List<string>();
+                if (B(b["sendToUser"])) { to.Add(S(job["AssignedUserEmail"]) ?? S(user?["Email"])); }
+                if (B(b["sendToCustomer"])) { to.Add(S(Customer(r, act?["CustomerCref"] ?? job["CustomerID"])?["BillingEmail"])); }
+                if (B(b["sendToSite"])) { to.Add(S(Customer(r, act?["ClientCref"])?["BillingEmail"])); }
+                if (B(b["emailOthers"])) { to.AddRange((S(b["otherEmails"]) ?? "").Split(new[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries)); }
+                to = to.Where(t => !string.IsNullOrWhiteSpace(t)).Distinct().ToList();
+                if (to.Count == 0) { continue; }
+                var s = Simplified(r, job);
+                Messaging.Outbox(r, B(b["sendAsPDF"]) ? "jobsheet-pdf" : "jobsheet", string.Join(", ", to), $"Job {S(s["UserDefinedReference"]) ?? S(s["ActivityItemID"])}: {S(s["ActivityItemName"])}",
+                    $"{S(s["JobCustomer_CustomerName"])}\n{S(s["ActivityItemDetails"])}\nScheduled: {S(s["ScheduledDate"])}\nAssigned: {S(s["AssignedUserName"])}\nTotal: {Net(r, L(job["ActivityItemID"])) + Tax(r, L(job["ActivityItemID"])):0.00}");
+                sent++;
+            }
+            return Results.Json(sent > 0);
         }
 
         private static IResult Num(decimal d) => Results.Json((float)Math.Round(d, 2));

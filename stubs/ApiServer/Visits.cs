@@ -71,10 +71,14 @@ namespace ApiServer
                     return Results.Json(new JsonArray(r.Store.Users.OfType<JsonObject>().Where(u => L(u["CompanyID"]) == r.CompanyId)
                         .Where(u => string.IsNullOrEmpty(text) || S(u["DisplayName"])?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)
                         .Select(u => (JsonNode)Profile(r, u)).ToArray()));
-                case "GetAllUserSkillsets": return Results.Json(Kept(r, "userskillsetsmapping"));
-                case "GetAllUsersJobTypes2": return Results.Json(Kept(r, "usersactivitiesitemstypesmapping"));
+                // The users' skills and job types as the Users family keeps them (UserID / ProfileID = the user's key).
+                case "GetAllUserSkillsets": return Results.Json(Kept(r, "userskillset"));
+                case "GetAllUsersJobTypes2": return Results.Json(Kept(r, "userjobtype"));
                 case "GetAllUsersUnavailability": return Results.Json(Kept(r, "usersunavailable"));
-                case "GetUserForIDCheckForSkillsetsAndTypesAsync": return Results.Json(true);
+                case "GetUserForIDCheckForSkillsetsAndTypesAsync":
+                    // The caller's profile setting; a profile that never set it checks (on).
+                    var mine = r.List("profiledata").OfType<JsonObject>().FirstOrDefault(p => S(p["ProfileDataID"]) == S(r.User["ProfileDataID"]));
+                    return Results.Json(mine?["CheckForSkillsetsAndTypes"] is JsonValue cv ? B(cv) : true);
             }
             return null;
         }

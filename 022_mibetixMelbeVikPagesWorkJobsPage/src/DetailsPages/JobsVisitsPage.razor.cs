@@ -130,7 +130,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             // Only a move into To Do from another column stamps today's UTC date and then opens
             // the gaps scheduler for the job. The trackedStartStatus check keeps a drag within To
             // Do from resetting the date.
-            if (args.Data[0].Status == "Open" && trackedStartStatus != "Open" && typeof(TItem) == typeof(Activities_Items))
+            if (args.Data[0].Status == "Open" && trackedStartStatus != "Open" && PageData != null)
             {
                 args.Data[0].day.OnHold = false;
                 args.Data[0].day.InProgress = false;
@@ -142,7 +142,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 await httpService.setToken();
                 bool data = await (await this._httpClient.PostAsJsonAsync<Activities_Items_Day>("/UpdateVisitItem", args.Data[0].day, new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 })).Content.ReadFromJsonAsync<bool>(new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 });
 
-                dynamic dyn = Convert.ChangeType(PageData, typeof(Activities_Items));
+                dynamic dyn = await job();
                 jobsGapsScheduler.openDialog(dyn);
             }
            
@@ -197,12 +197,23 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             }
         }
 
+        /// <summary>
+        /// The job this tab shows: JobsDetails passes the job's key (TItem long), so the job is read
+        /// by that key for the edit page and the gaps scheduler.
+        /// </summary>
+        private async Task<Activities_Items> job()
+        {
+            if (PageData is Activities_Items a) { return a; }
+            await httpService.setToken();
+            return await _httpClient.GetFromJsonAsync<Activities_Items>("/GetActivityItemById?id=" + Convert.ToInt64(PageData), new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 });
+        }
+
         public async void passedGapSelection(DateTime selDate, int Id, List<TimeSpan?> gapStartTime, List<TimeSpan?> gapEndTime, List<Guid?> userID, TimeSpan? Duration)
         {
-            if (typeof(TItem) == typeof(Activities_Items))
+            if (PageData != null)
             {
 
-                dynamic dyn = Convert.ChangeType(PageData, typeof(Activities_Items));
+                dynamic dyn = await job();
 
                 // canshowedit must be set and rendered before openDialog, because the edit page is
                 // built only while it is true and jobsVisitsEditPage is captured on that render.
@@ -249,10 +260,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         public async void gapsDetailsCreated(Tuple<DateTime, DateTime, Activities_Items_Day> data)
         {
 
-            if (typeof(TItem) == typeof(Activities_Items))
+            if (PageData != null)
             {
 
-                dynamic dyn = Convert.ChangeType(PageData, typeof(Activities_Items));
+                dynamic dyn = await job();
 
                 canshowedit = true;
                 await InvokeAsync(() => StateHasChanged());
@@ -401,8 +412,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             }
         }
 
-        public DateTime? StartValue { get; set; }
-        public DateTime? EndValue { get; set; }
+        public DateTime? StartValue { get; set; } = DateTime.Now.AddYears(-1);
+        public DateTime? EndValue { get; set; } = DateTime.Now.AddDays(1);
 
         public System.Collections.Generic.List<DropDownMenuItem> ActionItems = new System.Collections.Generic.List<DropDownMenuItem>();
 
@@ -423,10 +434,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         {
 
 
-            if (typeof(TItem) == typeof(Activities_Items))
+            if (PageData != null)
             {
 
-                dynamic dyn = Convert.ChangeType(PageData, typeof(Activities_Items));
+                dynamic dyn = await job();
 
                 canshowedit = true;
                 await InvokeAsync(() => StateHasChanged());
@@ -441,10 +452,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         private async void editTask(Activities_Items_Day args)
         {
 
-            if (typeof(TItem) == typeof(Activities_Items))
+            if (PageData != null)
             {
 
-                dynamic dyn = Convert.ChangeType(PageData, typeof(Activities_Items));
+                dynamic dyn = await job();
 
                 canshowedit = true;
                 await InvokeAsync(() => StateHasChanged());
@@ -465,10 +476,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
 
 
-                if (typeof(TItem) == typeof(Activities_Items))
+                if (PageData != null)
                 {
 
-                    dynamic dyn = Convert.ChangeType(PageData, typeof(Activities_Items));
+                    dynamic dyn = await job();
 
                     jobsGapsScheduler.openDialog(dyn);
                 }
