@@ -93,6 +93,7 @@ namespace ApiServer
                         var copy = (JsonObject)stored.DeepClone();
                         copy["CustomerID"] = 0;
                         copy["CustomerName"] = Text(stored["CustomerName"]) + " (copy)";
+                        copy["CustomerRef"] = null;
                         copy["DateAdded"] = null;
                         if (r.Body?["datet"] is JsonValue d && d.ToString() != DateTime.MinValue.ToString("yyyy-MM-ddTHH:mm:ss")) { copy["DateAdded"] = d.DeepClone(); }
                         return Results.Json(Create(r, copy).DeepClone());
@@ -132,6 +133,37 @@ namespace ApiServer
                     // The reminders tab: the company's reminders of this record (ParentID).
                     return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
                         .Where(x => Store.SameKey(x["CustomerID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
+                case "SimpleSearchGroups":
+                    {
+                        // The groups dialog's list: the company's groups matching searchText, at most MaxResults.
+                        var rows = r.List("group").OfType<JsonObject>().Where(g => Text(g["GroupName"]).Contains(Text(r.Body?["searchText"]).Trim(), StringComparison.OrdinalIgnoreCase));
+                        int max = int.TryParse(r.Body?["MaxResults"]?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
+                        return Results.Json(new JsonArray(rows.Take(max).Select(g => g.DeepClone()).ToArray()));
+                    }
+                case "GetGroupsForCustomer":
+                    return Results.Json(Find(r, r.Body?.ToString())?["Customers_Groups"]?.DeepClone() ?? new JsonArray());
+                case "CreateAndAddCustomerGroup":
+                    {
+                        // {custId, g}: the group is made when it is not stored yet, then the customer joins it once.
+                        var c = Find(r, r.Body?["custId"]?.ToString());
+                        if (c == null || r.Body?["g"] is not JsonObject pg) { return Results.NotFound(); }
+                        var g = r.List("group").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["GroupID"], pg["GroupID"]?.ToString()));
+                        if (g == null)
+                        {
+                            g = new JsonObject { ["GroupID"] = 0, ["GroupName"] = pg["GroupName"]?.DeepClone() };
+                            r.Store.AssignKey(r.CompanyId, "group", "GroupID", g);
+                            r.List("group").Add(g);
+                        }
+                        var joined = c["Customers_Groups"] as JsonArray ?? (JsonArray)(c["Customers_Groups"] = new JsonArray());
+                        if (!joined.OfType<JsonObject>().Any(x => Store.SameKey(x["GroupID"], g["GroupID"].ToString())))
+                        {
+                            long next = All(r).OfType<JsonObject>().SelectMany(x => (x["Customers_Groups"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                                .Select(x => (long)Store.Number(x["CustomerGroupdID"])).DefaultIfEmpty(0).Max() + 1;
+                            joined.Add(new JsonObject { ["CustomerGroupdID"] = next, ["CustomerID"] = c["CustomerID"].DeepClone(), ["GroupID"] = g["GroupID"].DeepClone() });
+                        }
+                        r.Store.Save();
+                        return Results.Json(joined.DeepClone());
+                    }
                 case "GetCustomersCount": return Count(r, "customer", true);
                 case "GetInactiveCustomersCount": return Count(r, "customer", false);
                 case "GetSitesCount": return Count(r, "site", true);
@@ -221,6 +253,10 @@ namespace ApiServer
             foreach (var parentKey in new[] { "customerParentID", "siteParentID" })
             {
                 if (q[parentKey] is JsonValue pv) { rows = rows.Where(c => Store.SameKey(c["ParentSiteID"], pv.ToString())); }
+            }
+            if (q["isGroupFilter"]?.ToString() == "true" && q["groups"]?["GroupID"] is JsonValue gv)
+            {
+                rows = rows.Where(c => (c["Customers_Groups"] as JsonArray)?.Any(x => Store.SameKey(x?["GroupID"], gv.ToString())) == true);
             }
             var regions = (q["regions"] as JsonArray)?.Select(x => x?["RegionID"]?.ToString()).ToList();
             if (regions?.Count > 0) { rows = rows.Where(c => regions.Contains(c["RegionID"]?.ToString())); }
