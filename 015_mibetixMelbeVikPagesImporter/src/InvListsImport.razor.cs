@@ -346,6 +346,8 @@ public class InvListsImport : ComponentBase, IDisposable, IAsyncDisposable
     {
         Output += "Dropped a file on the Clickable.";
         _ipdropClasses.Remove(dropTargetDragClass);
+        // The input sits in the dialog's content, which is drawn only while the dialog shows.
+        ipReference = fileReaderService.CreateReference(dropTargetInput);
         // The Import button is enabled only while the input holds at least one file.
         var count = (await ipReference.EnumerateFilesAsync()).Count();
         if (count > 0)

@@ -526,6 +526,8 @@ public class PriceListsImport : ComponentBase, IDisposable, IAsyncDisposable
     {
 	    this.Output += $"Dropped a file on the Clickable.";
         this._ipdropClasses.Remove(dropTargetDragClass);
+	    // The input sits in the dialog's content, which is drawn only while the dialog shows.
+	    this.ipReference = this.fileReaderService.CreateReference(this.dropTargetInput);
 	    // The Import button is enabled only while at least one file is selected, and disabled
 	    // again when the selection is emptied.
 	    if ((await this.ipReference.EnumerateFilesAsync()).Count() > 0)
