@@ -211,6 +211,8 @@ public class InvListsImport : ComponentBase, IDisposable, IAsyncDisposable
             }
 
             ObjectReference = DotNetObjectReference.Create(this);
+            // Reached by route to update a list (pricelistID), the page is this dialog alone.
+            if (plid != null) { await DialogObj.ShowAsync(); }
         }
 
     }

@@ -384,6 +384,8 @@ public class PriceListsImport : ComponentBase, IDisposable, IAsyncDisposable
 				;
 			}
 			this.ObjectReference = DotNetObjectReference.Create(this);
+			// Reached by route to update a list (pricelistID), the page is this dialog alone.
+			if (plid != null) { await this.DialogObj.ShowAsync(); }
 		}
     }
     
