@@ -16,7 +16,7 @@ namespace ApiServer
     /// </summary>
     public class Inventory : IRoutes
     {
-        public IEnumerable<string> Entities => new[] { "stock", "stockprice", "warehousebinitem", "stocktransaction", "warehouse", "bin", "priceband", "stockcategory", "stocklistcategory", "stocklistsubcategory", "stockalternate", "stocksupplier", "stockbundle", "traceableitem" };
+        public IEnumerable<string> Entities => new[] { "stock", "stockprice", "warehousebinitem", "stocktransaction", "warehouse", "bin", "priceband", "stockcategory", "stocklistcategory", "stocklistsubcategory", "stockalternate", "stocksupplier", "stockbundle", "warehousebintraceableitem" };
 
         /// <summary>Navigation collections a posted stock carries; kept in their own lists, not in the stock record.</summary>
         private static readonly string[] Navigations = { "Stock_Prices", "Warehouse_BinItems", "DefaultStockPrice", "DefaultSupplier", "ManufacturerSupNavigation", "TaxCodes", "PurchaseTaxCode", "NominalCode", "PurchaseNominalCode", "Documents", "HierarchyCompanyLookup", "Quotes_Items", "Stock_AlternatesParentStock", "Stock_Supplier", "StockTypesCollection", "StockTypeT" };
@@ -146,8 +146,182 @@ namespace ApiServer
                         .OrderByDescending(t => t["TransactionDate"]?.GetValue<DateTime>()).Select(t => (JsonNode)Transaction(r, t)).ToArray()));
                 case "GenerateStockMovements":
                     return Results.Json(Movements(r, r.Body as JsonObject));
+
+                // Alternates (another item offered instead of this one), with the alternate item as Stock.
+                case "CreateAlternate":
+                    var parent = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    if (parent == null || r.Body?["stkalt"] is not JsonObject alt) { return Results.Json(-1); }
+                    return Results.Json(Add(r, "stockalternate", "AlternateStockID", alt, "ParentStockID", parent["StockID"]));
+                case "UpdateAlternate": return Results.Json(Update(r, "stockalternate", "AlternateStockID", r.Body as JsonObject));
+                case "DeleteStockAlternates": return Results.Json(Remove(r, "stockalternate", "AlternateStockID", Keys(r.Body, "AlternateStockID")) > 0);
+                case "SearchStockAlternates":
+                    return Results.Json(Linked(r, "stockalternate", "ParentStockID", r.Body as JsonObject, a => WithStock(r, a)));
+                // Alternate suppliers of an item, with the supplier (a customer record) as Supplier.
+                case "CreateAlternateSupplier":
+                    var supOf = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    if (supOf == null || r.Body?["stksup"] is not JsonObject sup) { return Results.Json(-1); }
+                    return Results.Json(Add(r, "stocksupplier", "AlternateSupplierID", sup, "StockID", supOf["StockID"]));
+                case "UpdateAlternateSupplier": return Results.Json(Update(r, "stocksupplier", "AlternateSupplierID", r.Body as JsonObject));
+                case "DeleteStockSupplierAlternates": return Results.Json(Remove(r, "stocksupplier", "AlternateSupplierID", Keys(r.Body, "AlternateSupplierID")) > 0);
+                case "SearchStockSupplierAlternates":
+                    return Results.Json(Linked(r, "stocksupplier", "StockID", r.Body as JsonObject, a =>
+                    {
+                        var o = (JsonObject)a.DeepClone();
+                        o["Supplier"] = Find(r, "customer", "CustomerID", a["SupplierID"]?.ToString())?.DeepClone();
+                        return o;
+                    }));
+                // A bundle's lines, kept by the bundle's BundleID in the order shown (itemIndex).
+                case "addStockBundle": return Results.Json(Add(r, "stockbundle", "StockBundleID", r.Body as JsonObject, null, null));
+                case "updateStockBundle": return Results.Json(Update(r, "stockbundle", "StockBundleID", r.Body as JsonObject));
+                case "DeleteBundleItems": return Results.Json(Remove(r, "stockbundle", "StockBundleID", Keys(r.Body?["bund"], "StockBundleID")) > 0);
+                case "SearchStockBundles":
+                    string bundle = r.Body?.ToString();
+                    return Results.Json(new JsonArray(r.List("stockbundle").OfType<JsonObject>().Where(b => string.Equals(b["BundleID"]?.ToString(), bundle, StringComparison.OrdinalIgnoreCase))
+                        .OrderBy(b => Store.Number(b["itemIndex"])).Select(b => b.DeepClone()).ToArray()));
+
+                // Traceable items: one serial-numbered unit each, held in a bin (WhBinItemId is that bin's stock row).
+                case "IsExistTraceable":
+                    string serial = r.Body?["serialnumber"]?.ToString();
+                    return Results.Json(!string.IsNullOrEmpty(serial) && Traceables(r).Any(t => string.Equals(t["SerialNumber"]?.ToString(), serial, StringComparison.OrdinalIgnoreCase)
+                        && Same(Find(r, "warehousebinitem", "WarehouseBinItemID", t["WhBinItemId"]?.ToString())?["BinID"], r.Body?["binID"])));
+                case "ProcessTraceableItem":
+                    return Results.Json(AddTraceable(r, r.Body as JsonObject));
+                case "UpdateTraceableItem2":
+                    var changedTrace = r.Body?["whbtraceitems"] as JsonObject;
+                    var storedTrace = Find(r, "warehousebintraceableitem", "WhBinTraceableItemId", changedTrace?["WhBinTraceableItemId"]?.ToString());
+                    if (storedTrace == null) { return Results.Json(false); }
+                    foreach (var f in new[] { "SerialNumber", "Barcode", "Cost", "Price", "Description", "AssetTypeID", "AssetSubTypeID", "DateReceived", "Warranty1StartT", "Warranty1EndT", "Warranty2StartT", "Warranty2EndT", "QRCode", "DataMatrix" })
+                    {
+                        if (changedTrace.ContainsKey(f)) { storedTrace[f] = changedTrace[f]?.DeepClone(); }
+                    }
+                    storedTrace["LastUpdated"] = DateTime.Now;
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "GetTraceableItemById":
+                    var trace = Find(r, "warehousebintraceableitem", "WhBinTraceableItemId", r.Q("id"));
+                    return trace == null ? Results.NotFound() : Results.Json(WithBinItem(r, trace));
+                case "GetTraceableItemsForSelectedStock":
+                    string traceText = r.Body?["SearchText"]?.ToString();
+                    return Results.Json(new JsonArray(Traceables(r).Where(t => Same(t["StockID"], r.Body?["stockId"]))
+                        .Where(t => string.IsNullOrWhiteSpace(traceText) || ApiServer.Search.Has(t, traceText, "SerialNumber", "Barcode", "Description"))
+                        .Select(t => (JsonNode)WithBinItem(r, t)).ToArray()));
+                case "DeleteWarehouseBinTraceableItems":
+                    return Results.Json(RemoveTraceable(r, r.Body?["whBinTraceItem"]?["WhBinTraceableItemId"]?.ToString()));
+                case "ProcessTransferTraceable":
+                    return Results.Json(MoveTraceable(r, r.Body as JsonObject));
             }
             return null;
+        }
+
+        // ---- alternates, alternate suppliers, bundles ----
+
+        /// <summary>Stores a new record (linked to its owner when one is named) and answers its key.</summary>
+        private static long Add(Request r, string list, string key, JsonObject posted, string ownerKey, JsonNode owner)
+        {
+            if (posted == null) { return -1; }
+            var o = Plain(posted);
+            o[key] = 0;
+            if (ownerKey != null) { o[ownerKey] = owner.DeepClone(); }
+            r.Store.AssignKey(r.CompanyId, list, key, o);
+            o["LastUpdated"] = DateTime.Now;
+            r.List(list).Add(o);
+            r.Store.Save();
+            return o[key].GetValue<long>();
+        }
+
+        private static bool Update(Request r, string list, string key, JsonObject posted)
+        {
+            var o = Find(r, list, key, posted?[key]?.ToString());
+            if (o == null) { return false; }
+            foreach (var p in Plain(posted)) { o[p.Key] = p.Value?.DeepClone(); }
+            o["LastUpdated"] = DateTime.Now;
+            r.Store.Save();
+            return true;
+        }
+
+        /// <summary>The records linked to the item that ParentID names, matched on the linked item's or supplier's name when a search text is sent, at most MaxResults.</summary>
+        private static JsonArray Linked(Request r, string list, string ownerKey, JsonObject q, Func<JsonObject, JsonObject> shape)
+        {
+            string text = q?["SearchText"]?.ToString();
+            int max = (int)Store.Number(q?["MaxResults"]);
+            var rows = r.List(list).OfType<JsonObject>().Where(x => Same(x[ownerKey], q?["ParentID"])).Select(shape)
+                .Where(x => string.IsNullOrWhiteSpace(text) || (x["Stock"] is JsonObject s && ApiServer.Search.Has(s, text, "StockName", "StockCode", "StockDescription"))
+                    || (x["Supplier"] is JsonObject c && ApiServer.Search.Has(c, text, "CustomerName", "CustomerRef")));
+            return new JsonArray((max > 0 ? rows.Take(max) : rows).Select(x => (JsonNode)x).ToArray());
+        }
+
+        private static JsonObject WithStock(Request r, JsonObject alt)
+        {
+            var o = (JsonObject)alt.DeepClone();
+            var s = Find(r, "stock", "StockID", alt["StockID"]?.ToString());
+            o["Stock"] = s == null ? null : Full(r, s);
+            return o;
+        }
+
+        // ---- traceable items ----
+
+        private static IEnumerable<JsonObject> Traceables(Request r) => r.List("warehousebintraceableitem").OfType<JsonObject>();
+
+        private static JsonObject WithBinItem(Request r, JsonObject trace)
+        {
+            var o = (JsonObject)trace.DeepClone();
+            var item = Find(r, "warehousebinitem", "WarehouseBinItemID", trace["WhBinItemId"]?.ToString());
+            o["WhBinItem"] = item == null ? null : WithPlaces(r, item);
+            return o;
+        }
+
+        /// <summary>A received unit: stored with its serial and prices, and one more of the item put into the chosen bin.</summary>
+        private static bool AddTraceable(Request r, JsonObject body)
+        {
+            var stock = Find(r, "stock", "StockID", body?["stk"]?.ToString());
+            var temp = body?["temptrace"] as JsonObject;
+            var bin = Find(r, "bin", "BinID", temp?["SelectedWarehouseBinID"]?.ToString());
+            if (stock == null || temp == null || bin == null) { return false; }
+            decimal q = temp["Quantity"] == null ? 1 : Store.Number(temp["Quantity"]);
+            Move(r, stock, null, bin, q, Store.Number(temp["Cost"]), "Inventory In", 1);
+            var item = BinItems(r, stock["StockID"].ToString()).First(b => Same(b["BinID"], bin["BinID"]));
+            var t = new JsonObject
+            {
+                ["WhBinTraceableItemId"] = 0, ["StockID"] = stock["StockID"].DeepClone(), ["stockName"] = stock["StockName"]?.DeepClone(), ["WhBinItemId"] = item["WarehouseBinItemID"].DeepClone(),
+                ["SerialNumber"] = temp["SerialNumber"]?.DeepClone(), ["Barcode"] = temp["Barcode"]?.DeepClone(), ["Cost"] = temp["Cost"]?.DeepClone(), ["Price"] = temp["Price"]?.DeepClone(),
+                ["Quantity"] = q, ["Description"] = (body["desc"] ?? temp["Description"])?.DeepClone(), ["AssetTypeID"] = temp["AssetTypeID"]?.DeepClone(), ["AssetSubTypeID"] = temp["AssetSubTypeID"]?.DeepClone(),
+                ["DateReceived"] = DateTime.Now, ["LastUpdated"] = DateTime.Now,
+            };
+            r.Store.AssignKey(r.CompanyId, "warehousebintraceableitem", "WhBinTraceableItemId", t);
+            r.List("warehousebintraceableitem").Add(t);
+            r.Store.Save();
+            return true;
+        }
+
+        /// <summary>Removes a unit (not one fitted to an asset) and takes it out of its bin.</summary>
+        private static bool RemoveTraceable(Request r, string id)
+        {
+            var t = Find(r, "warehousebintraceableitem", "WhBinTraceableItemId", id);
+            if (t == null || !string.IsNullOrEmpty(t["AssetID"]?.ToString())) { return false; }
+            var item = Find(r, "warehousebinitem", "WarehouseBinItemID", t["WhBinItemId"]?.ToString());
+            var stock = Find(r, "stock", "StockID", t["StockID"]?.ToString());
+            var bin = item == null ? null : Find(r, "bin", "BinID", item["BinID"]?.ToString());
+            if (stock != null && bin != null) { Move(r, stock, bin, null, Store.Number(t["Quantity"] ?? 1), Store.Number(t["Cost"]), "Inventory Out", 2); }
+            r.List("warehousebintraceableitem").Remove(t);
+            r.Store.Save();
+            return true;
+        }
+
+        /// <summary>Moves a unit to another bin (a movement of its quantity); answers the number of units moved.</summary>
+        private static int MoveTraceable(Request r, JsonObject body)
+        {
+            var t = Find(r, "warehousebintraceableitem", "WhBinTraceableItemId", body?["whbintrace"]?["WhBinTraceableItemId"]?.ToString());
+            var to = Find(r, "bin", "BinID", body?["towhBins"]?["BinID"]?.ToString());
+            var stock = Find(r, "stock", "StockID", (t?["StockID"] ?? body?["cur"]?["StockID"])?.ToString());
+            if (t == null || to == null || stock == null) { return 0; }
+            var item = Find(r, "warehousebinitem", "WarehouseBinItemID", t["WhBinItemId"]?.ToString());
+            var from = item == null ? null : Find(r, "bin", "BinID", item["BinID"]?.ToString());
+            if (from != null && Same(from["BinID"], to["BinID"])) { return 0; }
+            Move(r, stock, from, to, Store.Number(t["Quantity"] ?? 1), Store.Number(body["cost"]), "Inventory Movement", 3);
+            t["WhBinItemId"] = BinItems(r, stock["StockID"].ToString()).First(b => Same(b["BinID"], to["BinID"]))["WarehouseBinItemID"].DeepClone();
+            t["LastUpdated"] = DateTime.Now;
+            r.Store.Save();
+            return 1;
         }
 
         private static readonly string[] ShownColumns = { "IDColumn", "ReferenceColumn", "NameColumn", "DescriptionColumn", "CategoryColumn", "StockTypeColumn", "DefaultSupplierColumn", "StockPriceColumn", "BuyingAllowedColumn", "SellingAllowedColumn", "AllocatedColumn", "TotalColumn", "OnOrderColumn", "DefaultSellingPriceColumn", "CostColumn" };
