@@ -81,6 +81,7 @@ namespace ApiServer
                     m["PaymentTermDays"] = int.TryParse((o["PaymentTermDays"] ?? c?["PaymentTermDays"])?.ToString(), out int pt) ? pt : 0;
                     decimal net = Estimates.Net(r, o), vat = Estimates.Tax(r, o);
                     m["Net"] = net; m["VAT"] = vat; m["Gross"] = net + vat;
+                    m["orderItemsCount"] = Estimates.Lines(r, o).Count();
                     return Results.Json(m);
                 }
                 case "UpdateOrderNoFormsNoCatsTemplate":

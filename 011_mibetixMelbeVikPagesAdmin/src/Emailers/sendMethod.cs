@@ -100,7 +100,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                         m.ReplyTo = cc;
 
 
-                        var SC = new SendGridClient(apiKey);
+                        var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                         var response = await SC.SendEmailAsync(m);
 
                         // Only a 400 response raises the support alert. Other error statuses leave
@@ -178,7 +178,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                         m.ReplyTo = cc;
 
 
-                        var SC = new SendGridClient(apiKey);
+                        var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                         var response = await SC.SendEmailAsync(m);
 
                         if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
@@ -253,7 +253,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                     {
                         m.ReplyTo = cc;
 
-                        var SC = new SendGridClient(apiKey);
+                        var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                         var response = await SC.SendEmailAsync(m);
 
                         if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
@@ -358,7 +358,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                         {
                             m.ReplyTo = replyTo2;
 
-                            var SC = new SendGridClient(apiKey);
+                            var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                             var response = await SC.SendEmailAsync(m);
 
                             // After a 400 and its support alert, execution falls through to the
