@@ -10,7 +10,7 @@ namespace ApiServer
 {
     /// <summary>
     /// Document templates of the designer (entity "template", PageGen, key TemplateID; TemplateType 0 document,
-    /// 1 quote, 2 invoice). createDefault(Quote|Invoice)Template answer an unsaved template (TemplateID 0) filled
+    /// 1 quote, 2 invoice). GetTemplates/GetQuoteTemplates (and their counts) list the stored documents and quotes. createDefault(Quote|Invoice)Template answer an unsaved template (TemplateID 0) filled
     /// from the company's record; createTemplate stores one and answers its key; updateTemplate(EmailOnly) merge;
     /// DeleteTemplateByID removes. Template images (logo, cover, descriptionImage, ...) are kept as files in the
     /// company's folder under templates/ (UploadTemplateImageToStorageAPI, getTemplateImage, DeleteTemplateImages);
@@ -25,6 +25,11 @@ namespace ApiServer
                 case "createDefaultQuoteTemplate": return Results.Json(Default(r, 1, "Quote"));
                 case "createDefaultInvoiceTemplate": return Results.Json(Default(r, 2, "Invoice"));
                 case "createDefaultTemplate": return Results.Json(Default(r, 0, "Proposal"));
+                // The estimate's document lists: proposals (documents, type 0) and quotes (type 1), as stored.
+                case "GetTemplates": return Results.Json(new JsonArray(OfType(r, 0).Select(t => t.DeepClone()).ToArray()));
+                case "GetQuoteTemplates": return Results.Json(new JsonArray(OfType(r, 1).Select(t => t.DeepClone()).ToArray()));
+                case "GetTemplatesCount": return Results.Json(OfType(r, 0).Count());
+                case "GetQuoteTemplatesCount": return Results.Json(OfType(r, 1).Count());
                 case "createTemplate":
                 {
                     if (r.Body is not JsonObject t) { return Null; }
@@ -132,6 +137,9 @@ namespace ApiServer
         private const string Blank = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=";
 
         private static IResult Null => Results.Text("null", "application/json");
+
+        private static IEnumerable<JsonObject> OfType(Request r, int type) =>
+            r.List("template").OfType<JsonObject>().Where(t => (int)Store.Number(t["TemplateType"]) == type);
 
         private static JsonObject Find(Request r, string id) =>
             id == null ? null : r.List("template").OfType<JsonObject>().FirstOrDefault(t => Store.SameKey(t["TemplateID"], id));
