@@ -71,7 +71,8 @@ namespace mibetix.Tests.Requests
             Api.On("/CreateNewQuoteRequest", new JobRequests { IsQuoteRequest = true })
                .On("/GetGroupsMini", new List<miniGroup>())
                .On("/GetAllCompany", new mibetix.shared.ModelsAuthCore.Companies { CompanyName = "A25 Co" })
-               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>());
+               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>())
+               .On("/GetAllCompanyCatId", "cat25");
             bool? opened = null;
             var cut = Render<EstimatesQuoteRequest>(p => p
                 .Add(c => c.dialogFinishedOpen, (Action<bool>)(b => opened = b))
@@ -81,8 +82,8 @@ namespace mibetix.Tests.Requests
             cut.WaitForAssertion(() => Assert.True(opened));
             Assert.Single(Api.Calls("/CreateNewQuoteRequest"));
             Assert.Equal("Plumbing Request", cut.Instance.PageData.Details);
-            // Once opened, the form (not only its loading skeleton) is shown, with its send button.
-            cut.WaitForAssertion(() => Assert.Contains("id=\"sendqr\"", cut.Markup), TimeSpan.FromSeconds(5));
+            // Once opened, the form (not only its loading skeleton) is shown, starting at its subject.
+            cut.WaitForAssertion(() => Assert.Contains("id=\"subqr\"", cut.Markup), TimeSpan.FromSeconds(5));
         }
     }
 }
