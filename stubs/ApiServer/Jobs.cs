@@ -16,6 +16,13 @@ namespace ApiServer
     {
         public IEnumerable<string> Entities => new[] { Job, Part, Timesheet, Expense, Visit, "faultcode", "project", "jobcolumnsvisibility" };
 
+        /// <summary>
+        /// The job and visit validators (singletons in the host, with no signed-in HttpClient) ask for their column lengths
+        /// without a token: none are held here, so they add only their own rules (a job's reference must not be empty).
+        /// </summary>
+        public IResult HandleAnonymous(Request r) =>
+            r.Route is "GetEntityLengthPropsActivitiesItems" or "GetEntityLengthPropsActivitiesItemsDay" ? Results.Json(new JsonArray()) : null;
+
         public IResult Handle(Request r)
         {
             long jobId = Id(r, "jobid");
