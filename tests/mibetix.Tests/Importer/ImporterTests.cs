@@ -56,6 +56,36 @@ namespace mibetix.Tests.Importer
             cut.WaitForAssertion(() => Assert.Contains("Some of YourID column values are not unique.", cut.Markup));
         }
 
+        /// <summary>The browser's file input: holds one picked file, seen only through a reference to the drawn input.</summary>
+        private sealed class PickedFile : IFileReaderService, IFileReaderRef, IFileReference
+        {
+            private bool drawn;
+            public IFileReaderRef CreateReference(Microsoft.AspNetCore.Components.ElementReference element) => new PickedFile { drawn = !string.IsNullOrEmpty(element.Id) };
+            public Task RegisterDropEventsAsync(bool additive = false, bool preventDropOnDocument = true) => Task.CompletedTask;
+            public Task UnregisterDropEventsAsync() => Task.CompletedTask;
+            public Task ClearValue() => Task.CompletedTask;
+            public Task<IEnumerable<IFileReference>> EnumerateFilesAsync() => Task.FromResult<IEnumerable<IFileReference>>(drawn ? new[] { this } : new IFileReference[0]);
+            public Task<IFileInfo> ReadFileInfoAsync() => Task.FromResult<IFileInfo>(new BrowserFileInfo { Name = "stock.xlsx", Size = 10 });
+            public Task<Stream> OpenReadAsync() => Task.FromResult<Stream>(new MemoryStream(new byte[10]));
+            public Task<MemoryStream> CreateMemoryStreamAsync(int bufferSize) => Task.FromResult(new MemoryStream(new byte[10]));
+        }
+
+        [Fact]
+        public void InventoryListFilePickedInTheOpenDialogEnablesImport()
+        {
+            using var ctx = new BunitContext();
+            Host(ctx);
+            ctx.Services.AddSingleton<IFileReaderService>(new PickedFile());
+            var cut = ctx.Render<InvListsImport>();
+
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => cut.Find("input[type=file]"), System.TimeSpan.FromSeconds(5));
+            cut.Find("input[type=file]").Change("");
+
+            cut.WaitForAssertion(() => Assert.Contains("stock.xlsx", cut.Markup), System.TimeSpan.FromSeconds(5));
+            Assert.False(cut.FindAll("button").First(b => b.TextContent.Trim() == "Import").HasAttribute("disabled"));
+        }
+
         [Fact]
         public async Task PriceListRowsOpenInTheReviewDialog()
         {
