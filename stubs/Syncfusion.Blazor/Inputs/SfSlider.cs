@@ -89,11 +89,33 @@ namespace Syncfusion.Blazor.Inputs
             }
         }
 
+        // The callbacks re-render the page that holds the slider, which draws the slider again: the texts they word are
+        // kept and asked again only when the value or the scale changes.
+        private string tooltipOf, tooltipText, ticksOf;
+        private string[] tickTexts;
+
         private string TooltipText()
         {
             var args = new SliderTooltipEventArgs<TValue> { Value = Value, Text = string.Join(" - ", Values().Select(v => v.ToString(Tooltip?.Format ?? "0", CultureInfo.CurrentCulture))) };
+            if (args.Text == tooltipOf) return tooltipText;
+            tooltipOf = args.Text;
             if (Events?.OnTooltipChange.HasDelegate == true) Events.OnTooltipChange.InvokeAsync(args);
-            return args.Text;
+            return tooltipText = args.Text;
+        }
+
+        private string[] TickTexts()
+        {
+            string scale = string.Join("|", Min, Max, Ticks.LargeStep, Ticks.Format);
+            if (scale == ticksOf) return tickTexts;
+            ticksOf = scale;
+            var texts = new System.Collections.Generic.List<string>();
+            for (double t = Min; t <= Max; t += Ticks.LargeStep)
+            {
+                var tick = new SliderTickEventArgs { Value = t, Text = t.ToString(Ticks.Format ?? "0", CultureInfo.CurrentCulture) };
+                if (Events?.TicksRendering.HasDelegate == true) Events.TicksRendering.InvokeAsync(tick);
+                texts.Add(tick.Text);
+            }
+            return tickTexts = texts.ToArray();
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
@@ -136,13 +158,11 @@ namespace Syncfusion.Blazor.Inputs
                 b.OpenElement(17, "div");
                 b.AddAttribute(18, "class", "e-scale");
                 b.AddAttribute(19, "style", "display:flex;justify-content:space-between;");
-                for (double t = Min; t <= Max; t += Ticks.LargeStep)
+                foreach (var text in TickTexts())
                 {
-                    var tick = new SliderTickEventArgs { Value = t, Text = t.ToString(Ticks.Format ?? "0", CultureInfo.CurrentCulture) };
-                    if (Events?.TicksRendering.HasDelegate == true) Events.TicksRendering.InvokeAsync(tick);
                     b.OpenElement(20, "span");
                     b.AddAttribute(21, "class", "e-tick");
-                    b.AddContent(22, tick.Text);
+                    b.AddContent(22, text);
                     b.CloseElement();
                 }
                 b.CloseElement();
