@@ -30,11 +30,14 @@ namespace Syncfusion.Blazor.Lists
 
         void IListView.SetPart(object part)
         {
+            bool first = false;
             switch (part)
             {
-                case ListViewFieldSettings<TValue> f: fields = f; break;
-                case ListViewTemplates<TValue> t: templates = t; break;
+                case ListViewFieldSettings<TValue> f: first = fields == null; fields = f; break;
+                case ListViewTemplates<TValue> t: first = templates == null; templates = t; break;
             }
+            // The parts register after the list's first draw: the list is drawn again with them.
+            if (first) StateHasChanged();
         }
 
         private string ItemText(TValue item) => Convert.ToString(fields?.Text != null ? DataUtil.GetValue(item, fields.Text) : item);
