@@ -15,12 +15,13 @@ namespace mibetix.Tests.CRM
     /// <summary>The details dialogs of a customer, a site and a contact, opened on one record with its Details tab first.</summary>
     public class DetailsDialogTests
     {
-        private static IRenderedComponent<CascadingValue<List<Companies_LayoutInfo>>> RenderDialog<TDialog>(CrmTestContext ctx) where TDialog : IComponent =>
+        private static IRenderedComponent<CascadingValue<List<Companies_LayoutInfo>>> RenderDialog<TDialog>(CrmTestContext ctx, System.Action<Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder> parameters = null) where TDialog : IComponent =>
             ctx.Render<CascadingValue<List<Companies_LayoutInfo>>>((ComponentParameterCollectionBuilder<CascadingValue<List<Companies_LayoutInfo>>> p) => p
                 .Add(x => x.Name, "currentCompanyLayoutInfo").Add(x => x.Value, new List<Companies_LayoutInfo>())
                 .AddChildContent(b =>
                 {
                     b.OpenComponent<TDialog>(0);
+                    parameters?.Invoke(b);
                     b.CloseComponent();
                 }));
 
@@ -34,6 +35,20 @@ namespace mibetix.Tests.CRM
             cut.InvokeAsync(() => dialog.Instance.openDialog(7, "Harbour Cafe"));
             ctx.WaitForText(cut, "Customer - Harbour Cafe");
             ctx.WaitForValue(cut, "Harbour Cafe");
+        }
+
+        [Fact]
+        public void CustomerDetailsDeleteHandsTheCustomerToTheListsDelete()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetAllCustomerData", new Customers { CustomerID = 7, CustomerName = "Harbour Cafe" });
+            int? asked = null;
+            var cut = RenderDialog<CustomersDetails>(ctx, b => b.AddComponentParameter(1, "callDeletes", new System.Action<bool, int?>((_, id) => asked = id)));
+            var dialog = cut.FindComponent<CustomersDetails>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog(7, "Harbour Cafe"));
+            ctx.WaitForValue(cut, "Harbour Cafe");
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Delete").Click();
+            Assert.Equal(7, asked);
         }
 
         [Fact]
