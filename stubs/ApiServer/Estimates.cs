@@ -451,12 +451,24 @@ namespace ApiServer
         {
             var posted = r.Body as JsonObject;
             if (posted == null) { return Results.NotFound(); }
-            var source = r.Route == "CreateOrderClone" ? Order(r, posted["OrderID"]?.ToString()) : null;
+            // EstimatesClone posts {orderID, cloneSettings}: the copy takes the source's customer, addresses and type;
+            // its details (name, notes, spare fields) with CloneDetails, its dates with CloneDates (else dated today),
+            // its categories and lines with CloneOrderItems.
+            var source = r.Route == "CreateOrderClone" ? Order(r, posted["orderID"]?.ToString()) : null;
+            if (r.Route == "CreateOrderClone" && source == null) { return Results.NotFound(); }
+            var settings = posted["cloneSettings"] as JsonObject;
+            bool Setting(string k) => settings?[k]?.ToString() == "true";
             var order = (JsonObject)(source ?? posted).DeepClone();
             if (source != null)
             {
-                foreach (var p in posted.Where(p => p.Key != "OrderID" && p.Value != null).ToList()) { order[p.Key] = p.Value.DeepClone(); }
-                foreach (var k in new[] { "IsComplete", "Pending", "IsCancelled", "IsDeleted", "ReadyForPosting" }) { order.Remove(k); }
+                foreach (var k in new[] { "IsComplete", "Pending", "IsCancelled", "IsDeleted", "ReadyForPosting", "PostedToERP", "TemplateIDRef", "TemplateQuoteIDRef" }) { order.Remove(k); }
+                foreach (var k in order.Select(p => p.Key).ToList())
+                {
+                    bool detail = k is "OrderName" or "Note" or "Notes" or "CustomerDocNo" || k.StartsWith("Spare");
+                    bool date = k.EndsWith("Date") && k != "OrderDate";
+                    if ((detail && !Setting("CloneDetails")) || (date && !Setting("CloneDates"))) { order.Remove(k); }
+                }
+                if (!Setting("CloneDates")) { order.Remove("OrderDate"); }
             }
             foreach (var k in new[] { "Customer", "Contact", "Orders_Items", "Project" }) { order.Remove(k); }
             order["OrderID"] = 0;
@@ -465,7 +477,7 @@ namespace ApiServer
             order["OrderDate"] ??= DateTime.Now;
             order["CreatedBy"] = r.User["Email"]?.DeepClone();
             r.List("order").Add(order);
-            if (source != null)
+            if (source != null && Setting("CloneOrderItems"))
             {
                 // The copy takes the source's categories and lines.
                 var cats = r.List("ordercat");
