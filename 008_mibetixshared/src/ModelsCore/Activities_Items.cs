@@ -2011,7 +2011,7 @@ namespace mibetix.shared.ModelsCore
             }
         }
 
-        public string jobCustomerPhone { get; set; }
+        public string jobCustomerPhone;
         public string JobCustomerPhone
         {
             get
