@@ -122,8 +122,6 @@ namespace ApiServer
                     }
                 case "GetJobRequests":
                     return Results.Json(Orders(r).Count(o => o["isRequest"]?.ToString() == "true" && Store.SameKey(o["OriginatingOrderID"], r.Q("orderID"))));
-                case "CountOrderPlanDocuments":
-                    return Results.Json(r.List("document").OfType<JsonObject>().Count(d => Store.SameKey(d["OrderID"], r.Body?["orderID"]?.ToString() ?? r.Body?["OrderID"]?.ToString())));
                 case "checkforJustQRexists":
                     return Results.Json(Lines(r, r.Body?["OrderID"]?.ToString()).Any(l => Store.SameKey(l["OrderCatID"], r.Body?["OrderCatID"]?.ToString()) && l["IsQuoteRequest"]?.ToString() == "true"));
                 case "getProposalsList":

@@ -19,7 +19,7 @@ namespace ApiServer
     /// </summary>
     public class TakeOffs : IRoutes
     {
-        /// <summary>Search&lt;X&gt;PlanDocuments → the page types (BaseEntity) whose documents it lists.</summary>
+        /// <summary>Search&lt;X&gt;PlanDocuments (and the count, Count&lt;X&gt;PlanDocuments) → the page types (BaseEntity) whose documents it lists.</summary>
         private static readonly Dictionary<string, string[]> Parents = new()
         {
             ["Order"] = new[] { "Orders" }, ["Invoice"] = new[] { "Sales_Invoices", "Credit_Notes" }, ["Job"] = new[] { "Activities_Items" },
@@ -137,7 +137,8 @@ namespace ApiServer
                     return Results.Text(string.IsNullOrEmpty(data) ? "empty" : data);
                 }
             }
-            if (r.Route.StartsWith("Search") && r.Route.EndsWith("PlanDocuments") && Parents.TryGetValue(r.Route[6..^13], out var types))
+            bool count = r.Route.StartsWith("Count");
+            if ((r.Route.StartsWith("Search") || count) && r.Route.EndsWith("PlanDocuments") && Parents.TryGetValue(r.Route[(count ? 5 : 6)..^13], out var types))
             {
                 string parent = r.Body?["ParentID"]?.ToString();
                 bool? image = r.Body?["isImage"] is JsonValue iv ? iv.ToString() == "true" : null;
@@ -145,6 +146,7 @@ namespace ApiServer
                         && (image == null || (d["IsImage"]?.ToString() == "true") == image) && IsPicture(r, d))
                     .OrderByDescending(d => d["DateAdded"]?.ToString());
                 int max = int.TryParse(r.Body?["MaxResults"]?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
+                if (count) { return Results.Json(rows.Take(max).Count()); }
                 return Results.Json(new JsonArray(rows.Take(max).Select(d => d.DeepClone()).ToArray()));
             }
             return null;

@@ -21,6 +21,9 @@ foreach (var service in MauiProgram.CreateMauiAppBuilder().Services.Where(d => !
 }
 // MainPage's BlazorWebView renders Routes into #app of wwwroot/index.html; here index.html adds it by this name.
 builder.Services.Configure<CircuitOptions>(options => options.RootComponents.RegisterForJavaScript<Routes>("routes"));
+// The BlazorWebView passes messages of any size (a PDF made in the page comes back whole); Blazor Server's hub takes
+// 32 KB unless told otherwise.
+builder.Services.Configure<Microsoft.AspNetCore.SignalR.HubOptions>(o => o.MaximumReceiveMessageSize = null);
 builder.WebHost.UseStaticWebAssets();
 
 var app = builder.Build();
