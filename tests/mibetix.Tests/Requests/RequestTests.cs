@@ -83,7 +83,7 @@ namespace mibetix.Tests.Requests
             Assert.Single(Api.Calls("/CreateNewQuoteRequest"));
             Assert.Equal("Plumbing Request", cut.Instance.PageData.Details);
             // Once opened, the form (not only its loading skeleton) is shown, starting at its subject.
-            cut.WaitForAssertion(() => Assert.Contains("id=\"subqr\"", cut.Markup), TimeSpan.FromSeconds(5));
+            cut.WaitForAssertion(() => Assert.Contains("id=\"subqr\"", cut.Markup));
         }
     }
 }

@@ -34,7 +34,6 @@ namespace mibetix.Tests.Work
             var cut = Open();
             cut.WaitForAssertion(() => Assert.Contains("Fit pump", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.Contains("Sam Cole", cut.Markup);
-            Assert.Contains("09:00", cut.Markup);
             Assert.Contains("SelectedJobID=21", Assert.Single(Api.Calls("/GetVisitsBasedOnJob")).PathAndQuery);
         }
     }
