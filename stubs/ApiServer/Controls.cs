@@ -27,10 +27,15 @@ namespace ApiServer
             ["PurchaseOrders"] = "PurchaseOrderID", ["Customers_Contracts"] = "ContractID", ["JobRequests"] = "RequestID",
         };
 
+        /// <summary>
+        /// The validators' column lengths (GetEntityLengthProps*): none are held here, so each validator adds only its own
+        /// rules. They are answered without a token too, since the validators are kept app-wide in the host and send none.
+        /// </summary>
+        public IResult HandleAnonymous(Request r) => r.Route.StartsWith("GetEntityLengthProps") ? Results.Json(new JsonArray()) : null;
+
         public IResult Handle(Request r)
         {
             var company = r.Store.Company(r.CompanyId);
-            if (r.Route.StartsWith("GetEntityLengthProps")) { return Results.Json(new JsonArray()); }
             switch (r.Route)
             {
                 case "GetRegionalVocabs":

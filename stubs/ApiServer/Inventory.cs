@@ -28,7 +28,6 @@ namespace ApiServer
                 case "CreateNewStockItem": return Results.Json(NewStock(r));
                 case "CreateStock": return Results.Json(CreateStock(r, r.Body?["c"] as JsonObject, Store.Number(r.Body?["sellingPrice"]), Store.Number(r.Body?["margin"]), Store.Number(r.Body?["quan"])));
                 // No column lengths are held here, so the stock validator gets no length rules (its required-name rule still applies).
-                case "GetEntityLengthPropsStock": return Results.Json(new JsonArray());
                 case "GetStock": return Results.Json(Search(r, r.Body as JsonObject));
                 case "GetStockCount":
                     int forSelling = int.TryParse(r.Q("forSelling"), out int fs) ? fs : 2;

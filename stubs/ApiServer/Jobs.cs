@@ -16,13 +16,6 @@ namespace ApiServer
     {
         public IEnumerable<string> Entities => new[] { Job, Part, Timesheet, Expense, Visit, "faultcode", "project", "jobcolumnsvisibility" };
 
-        /// <summary>
-        /// The job and visit validators (singletons in the host, with no signed-in HttpClient) ask for their column lengths
-        /// without a token: none are held here, so they add only their own rules (a job's reference must not be empty).
-        /// </summary>
-        public IResult HandleAnonymous(Request r) =>
-            r.Route is "GetEntityLengthPropsActivitiesItems" or "GetEntityLengthPropsActivitiesItemsDay" ? Results.Json(new JsonArray()) : null;
-
         public IResult Handle(Request r)
         {
             long jobId = Id(r, "jobid");
@@ -82,9 +75,6 @@ namespace ApiServer
                 case "MarkJobQuotesAsReviewed":
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
-                case "GetEntityLengthPropsActivitiesItems":
-                    // No column lengths are held here, so the job's validator adds only its own rules.
-                    return Results.Json(new JsonArray());
                 case "ProcessJobsheetEmail": return Email(r, r.Body as JsonObject);
                 case "GetInvoiceStatusText": return Results.Text("Not invoiced");
                 case "GetProfileColumnsVisibilityJob":
