@@ -144,17 +144,27 @@ namespace ApiServer
             }
             if (r.Route.StartsWith("Search") && r.Route.EndsWith("Documents") && Searches.TryGetValue(r.Route[6..^9], out var types))
             {
-                string parent = Prop(r.Body, "ParentID")?.ToString();
-                bool? image = Prop(r.Body, "isImage") is JsonValue iv ? iv.ToString() == "true" : null;
-                var rows = Docs(r).Where(d => types.Contains(d["BaseEntity"]?.ToString()) && Store.SameKey(d["EntityID"], parent)
-                        && (image == null || (d["IsImage"]?.ToString() == "true") == image)
-                        && Notes.InRange(r.Body, d["DateAdded"]) && Notes.Matches(r.Body, d, "Name", "Description"))
-                    .OrderByDescending(d => d["DateAdded"].GetValue<DateTime>());
-                int max = int.TryParse(Prop(r.Body, "MaxResults")?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
-                return Results.Json(new JsonArray(rows.Take(max).Select(d => (JsonNode)Out(d)).ToArray()));
+                var rows = Of(r, types).Where(d => Notes.InRange(r.Body, d["DateAdded"]) && Notes.Matches(r.Body, d, "Name", "Description"));
+                return Results.Json(new JsonArray(rows.Take(Most(r)).Select(d => (JsonNode)Out(d)).ToArray()));
             }
             return null;
         }
+
+        /// <summary>
+        /// A record's documents as a search posts it (fields in any case): those of a page type in types whose EntityID is the
+        /// ParentID, pictures or not as isImage asks (either when it is not sent), newest first.
+        /// </summary>
+        public static IEnumerable<JsonObject> Of(Request r, string[] types)
+        {
+            string parent = Prop(r.Body, "ParentID")?.ToString();
+            bool? image = Prop(r.Body, "isImage") is JsonValue iv ? iv.ToString() == "true" : null;
+            return Docs(r).Where(d => types.Contains(d["BaseEntity"]?.ToString()) && Store.SameKey(d["EntityID"], parent)
+                    && (image == null || (d["IsImage"]?.ToString() == "true") == image))
+                .OrderByDescending(d => d["DateAdded"].GetValue<DateTime>());
+        }
+
+        /// <summary>The most results a search asks for (MaxResults), or no bound.</summary>
+        public static int Most(Request r) => int.TryParse(Prop(r.Body, "MaxResults")?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
 
         /// <summary>The company's file folder (its catalog without hyphens, as the start makes it).</summary>
         public static string Folder(Request r)

@@ -140,14 +140,9 @@ namespace ApiServer
             bool count = r.Route.StartsWith("Count");
             if ((r.Route.StartsWith("Search") || count) && r.Route.EndsWith("PlanDocuments") && Parents.TryGetValue(r.Route[(count ? 5 : 6)..^13], out var types))
             {
-                string parent = r.Body?["ParentID"]?.ToString();
-                bool? image = r.Body?["isImage"] is JsonValue iv ? iv.ToString() == "true" : null;
-                var rows = r.List("document").OfType<JsonObject>().Where(d => types.Contains(d["BaseEntity"]?.ToString()) && Store.SameKey(d["EntityID"], parent)
-                        && (image == null || (d["IsImage"]?.ToString() == "true") == image) && IsPicture(r, d))
-                    .OrderByDescending(d => d["DateAdded"]?.ToString());
-                int max = int.TryParse(r.Body?["MaxResults"]?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
-                if (count) { return Results.Json(rows.Take(max).Count()); }
-                return Results.Json(new JsonArray(rows.Take(max).Select(d => d.DeepClone()).ToArray()));
+                var rows = Documents.Of(r, types).Where(d => IsPicture(r, d)).Take(Documents.Most(r));
+                if (count) { return Results.Json(rows.Count()); }
+                return Results.Json(new JsonArray(rows.Select(d => d.DeepClone()).ToArray()));
             }
             return null;
         }
