@@ -65,8 +65,6 @@ namespace ApiServer
 
         private static bool Active(JsonObject c) => c["InActive"]?.ToString() != "true";
 
-        private static DateTime? Date(JsonNode n) => n != null && DateTime.TryParse(n.ToString(), out var d) ? d : null;
-
         /// <summary>The contract with its customer, type, job type and the assets it covers.</summary>
         private static JsonObject Joined(Request r, JsonObject c)
         {
@@ -113,11 +111,11 @@ namespace ApiServer
             string expiring = q["searchExpiring"]?.ToString(), notStarted = q["searchNotStarted"]?.ToString();
             if (!string.IsNullOrEmpty(expiring))
             {
-                list = list.Where(c => (Date(c["EndDate"]) is DateTime e && e >= now.Date && e <= now.Date.AddDays(30)).ToString() == expiring);
+                list = list.Where(c => (JobData.Date(c["EndDate"]) is DateTime e && e >= now.Date && e <= now.Date.AddDays(30)).ToString() == expiring);
             }
             if (!string.IsNullOrEmpty(notStarted))
             {
-                list = list.Where(c => (Date(c["StartDate"]) is DateTime s && s > now).ToString() == notStarted);
+                list = list.Where(c => (JobData.Date(c["StartDate"]) is DateTime s && s > now).ToString() == notStarted);
             }
             var all = list.OrderByDescending(c => c["DateAdded"]?.ToString()).ToList();
             int max = int.TryParse(q["MaxResults"]?.ToString(), out int mx) && mx > 0 ? mx : all.Count;
@@ -128,8 +126,8 @@ namespace ApiServer
 
         private static IEnumerable<JsonObject> Between(IEnumerable<JsonObject> list, string field, JsonNode from, JsonNode to)
         {
-            if (Date(from) is DateTime f) { list = list.Where(c => Date(c[field]) >= f); }
-            if (Date(to) is DateTime t) { list = list.Where(c => Date(c[field]) < t.Date.AddDays(1)); }
+            if (JobData.Date(from) is DateTime f) { list = list.Where(c => JobData.Date(c[field]) >= f); }
+            if (JobData.Date(to) is DateTime t) { list = list.Where(c => JobData.Date(c[field]) < t.Date.AddDays(1)); }
             return list;
         }
 

@@ -160,7 +160,7 @@ namespace ApiServer
             bool? image = Prop(r.Body, "isImage") is JsonValue iv ? iv.ToString() == "true" : null;
             return Docs(r).Where(d => types.Contains(d["BaseEntity"]?.ToString()) && Store.SameKey(d["EntityID"], parent)
                     && (image == null || (d["IsImage"]?.ToString() == "true") == image))
-                .OrderByDescending(d => d["DateAdded"].GetValue<DateTime>());
+                .OrderByDescending(d => JobData.Date(d["DateAdded"]));
         }
 
         /// <summary>The most results a search asks for (MaxResults), or no bound.</summary>

@@ -336,7 +336,7 @@ namespace ApiServer
                     {
                         var now = DateTime.Now;
                         var req = Active(r).Where(o => o["isRequest"]?.ToString() == "true" && o["requestExpires"] != null)
-                            .Select(o => o["requestExpires"].GetValue<DateTime>()).ToList();
+                            .Select(o => JobData.Date(o["requestExpires"])).ToList();
                         return Results.Json(new JsonObject
                         {
                             ["expired"] = req.Count(d => d < now.AddDays(-7)),
@@ -381,8 +381,8 @@ namespace ApiServer
             var args = r.Body as JsonObject;
             int mode = (int)Store.Number(args?["searchMode"]);
             string text = args?["searchText"]?.ToString();
-            var from = args?["from"] != null ? args["from"].GetValue<DateTime>() : (DateTime?)null;
-            var to = args?["to"] != null ? args["to"].GetValue<DateTime>() : (DateTime?)null;
+            var from = JobData.Date(args?["from"]);
+            var to = JobData.Date(args?["to"]);
             var rows = (mode == 100 ? Orders(r).Where(IsDeleted) : Active(r)).Where(o => mode switch
             {
                 2 => o["DeclinedRequest"]?.ToString() == "true",
@@ -394,8 +394,8 @@ namespace ApiServer
             var list = rows.Select(o => Simplified(r, o)).Where(s =>
                 (string.IsNullOrEmpty(text) || new[] { "UserDefinedID", "CustomerName", "FullBillingAddress", "FullDeliveryAddress", "OrderName" }
                     .Any(k => s[k]?.ToString().Contains(text, StringComparison.OrdinalIgnoreCase) == true))
-                && (from == null || s["OrderDate"] != null && s["OrderDate"].GetValue<DateTime>() >= from)
-                && (to == null || s["OrderDate"] != null && s["OrderDate"].GetValue<DateTime>() <= to))
+                && (from == null || JobData.Date(s["OrderDate"]) >= from)
+                && (to == null || JobData.Date(s["OrderDate"]) <= to))
                 .OrderByDescending(s => Store.Number(s["OrderID"])).ToList();
             int max = Math.Max(1, (int)Store.Number(args?["MaxResults"]));
             int page = Math.Max(1, (int)Store.Number(args?["pageNumber"]));

@@ -142,7 +142,7 @@ namespace ApiServer
                     return Results.Json(Transfer(r, r.Body as JsonObject));
                 case "SearchStockTransfers":
                     return Results.Json(new JsonArray(r.List("stocktransaction").OfType<JsonObject>().Where(t => Same(t["StockID"], r.Body?["ParentID"]))
-                        .OrderByDescending(t => t["TransactionDate"]?.GetValue<DateTime>()).Select(t => (JsonNode)Transaction(r, t)).ToArray()));
+                        .OrderByDescending(t => JobData.Date(t["TransactionDate"])).Select(t => (JsonNode)Transaction(r, t)).ToArray()));
                 case "GenerateStockMovements":
                     return Results.Json(Movements(r, r.Body as JsonObject));
 
@@ -464,8 +464,8 @@ namespace ApiServer
             if (q?["minicust"]?["CustomerID"] is JsonNode sup) { list = list.Where(s => Same(s["DefaultSupplierID"], sup)); }
             if (q?["minicust2"]?["CustomerID"] is JsonNode man) { list = list.Where(s => Same(s["ManufacturerSup"], man)); }
             if (q?["wh"]?["WarehouseID"] is JsonNode w) { list = list.Where(s => BinItems(r, s["StockID"].ToString()).Any(b => Same(b["WarehouseID"], w))); }
-            if (q?["updatedDateFilterFrom"] is JsonValue from) { var d = from.GetValue<DateTime>(); list = list.Where(s => s["LastUpdated"]?.GetValue<DateTime>() >= d); }
-            if (q?["updatedDateFilterTo"] is JsonValue to) { var d = to.GetValue<DateTime>(); list = list.Where(s => s["LastUpdated"]?.GetValue<DateTime>() <= d); }
+            if (JobData.Date(q?["updatedDateFilterFrom"]) is DateTime from) { list = list.Where(s => JobData.Date(s["LastUpdated"]) >= from); }
+            if (JobData.Date(q?["updatedDateFilterTo"]) is DateTime to) { list = list.Where(s => JobData.Date(s["LastUpdated"]) <= to); }
             string coln = q?["coln"]?.ToString();
             if (!string.IsNullOrEmpty(coln))
             {
@@ -679,14 +679,14 @@ namespace ApiServer
         /// <summary>The movements of the sent items between the dates, as StockMovement rows.</summary>
         private static JsonArray Movements(Request r, JsonObject body)
         {
-            var start = body?["startDate"]?.GetValue<DateTime>() ?? DateTime.MinValue;
-            var end = body?["endDate"]?.GetValue<DateTime>() ?? DateTime.MaxValue;
+            var start = JobData.Date(body?["startDate"]) ?? DateTime.MinValue;
+            var end = JobData.Date(body?["endDate"]) ?? DateTime.MaxValue;
             if (end.TimeOfDay == TimeSpan.Zero) { end = end.AddDays(1); }
             var ids = ((body?["allStocks"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>()).Select(s => s["StockID"]?.ToString()).ToHashSet();
             var rows = new JsonArray();
             foreach (var t in r.List("stocktransaction").OfType<JsonObject>().Where(t => ids.Contains(t["StockID"]?.ToString())))
             {
-                var when = t["TransactionDate"].GetValue<DateTime>();
+                var when = JobData.Date(t["TransactionDate"]);
                 if (when < start || when >= end) { continue; }
                 var s = Find(r, "stock", "StockID", t["StockID"].ToString());
                 rows.Add(new JsonObject

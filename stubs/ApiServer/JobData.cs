@@ -25,7 +25,7 @@ namespace ApiServer
 
         public static long L(JsonNode n) => long.TryParse(S(n), out var l) ? l : 0;
 
-        public static DateTime? Date(JsonNode n) => DateTime.TryParse(S(n), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var d) ? d : null;
+        public static DateTime? Date(JsonNode n) => n is JsonValue v && v.TryGetValue<DateTime>(out var t) ? t : DateTime.TryParse(S(n), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var d) ? d : null;
 
         /// <summary>Hours in a TimeOnly ("02:30:00") or a DateTime's time of day.</summary>
         public static decimal Hours(JsonNode n)

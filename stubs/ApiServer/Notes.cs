@@ -79,7 +79,7 @@ namespace ApiServer
                 var rows = r.List("historynote").OfType<JsonObject>()
                     .Where(h => Store.SameKey(h[field], parent) && (h["IsNote"]?.ToString() == "true") == notes)
                     .Where(h => InRange(r.Body, h["DateAdded"]) && Matches(r.Body, h, "Subject", "Description", "AddedBy"))
-                    .OrderByDescending(h => h["DateAdded"]?.GetValue<DateTime>());
+                    .OrderByDescending(h => JobData.Date(h["DateAdded"]));
                 return Results.Json(new JsonArray(rows.Take(Max(r.Body)).Select(h => h.DeepClone()).ToArray()));
             }
             return null;
@@ -103,9 +103,9 @@ namespace ApiServer
         public static bool InRange(JsonNode body, JsonNode date)
         {
             if (date == null) { return true; }
-            var d = date.GetValue<DateTime>();
-            if (DateTime.TryParse(body?["fromDate"]?.ToString(), out var from) && d < from.Date) { return false; }
-            if (DateTime.TryParse(body?["toDate"]?.ToString(), out var to) && d >= to.Date.AddDays(1)) { return false; }
+            var d = JobData.Date(date);
+            if (JobData.Date(body?["fromDate"]) is DateTime from && d < from.Date) { return false; }
+            if (JobData.Date(body?["toDate"]) is DateTime to && d >= to.Date.AddDays(1)) { return false; }
             return true;
         }
 

@@ -207,7 +207,7 @@ namespace ApiServer
             var order = new JsonObject
             {
                 ["OrderID"] = 0, ["CustomerID"] = cust["CustomerID"]?.DeepClone(), ["OrderName"] = sent["OrderName"]?.DeepClone(),
-                ["Note"] = args["desc"]?.DeepClone(), ["RequestNotes"] = args["refer"]?.DeepClone(), ["OrderDate"] = DateTime.Now,
+                ["Note"] = args["desc"]?.DeepClone(), ["RequestNotes"] = args["refer"]?.DeepClone(), ["OrderDate"] = sent["OrderDate"]?.DeepClone() ?? Assets.Now(),
                 ["isRequest"] = true, ["RequesterCompanyID"] = r.CompanyId, ["PostalName"] = cust["CustomerName"]?.DeepClone(),
             };
             store.KeyOf("order", order);

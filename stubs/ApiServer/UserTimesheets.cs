@@ -39,9 +39,7 @@ namespace ApiServer
 
         private static List<JsonObject> All(Request r) => r.List(List).OfType<JsonObject>().ToList();
 
-        private static bool Recent(JsonObject t) => DateTime.TryParse(t["UpdatedDate"]?.ToString(), out var d) && d > DateTime.UtcNow.AddDays(-7);
-
-        private static DateTime? Day(JsonNode n) => DateTime.TryParse(n?.ToString(), out var d) ? d.Date : null;
+        private static bool Recent(JsonObject t) => JobData.Date(t["UpdatedDate"]) > DateTime.UtcNow.AddDays(-7);
 
         /// <summary>searchTimesheetsData → searchTimesheetsDataRet: by quick view (1 recent), user, job, dates and text, a page at a time.</summary>
         private static JsonObject Search(Request r, JsonNode q)
@@ -50,11 +48,11 @@ namespace ApiServer
             if (q?["searchMode"]?.ToString() == "1") { list = list.Where(Recent); }
             if (q?["UserID"] is JsonValue user) { list = list.Where(t => Store.SameKey(t["UserID"], user.ToString())); }
             if (q?["ActivityItemID"] is JsonValue job) { list = list.Where(t => Store.SameKey(t["ActivityItemId"], job.ToString())); }
-            if (Day(q?["fromDate"]) is DateTime from) { list = list.Where(t => Day(t["TimesheetItemDate"]) is not DateTime d || d >= from); }
-            if (Day(q?["toDate"]) is DateTime to) { list = list.Where(t => Day(t["TimesheetItemDate"]) is not DateTime d || d <= to); }
+            if (JobData.Date(q?["fromDate"])?.Date is DateTime from) { list = list.Where(t => JobData.Date(t["TimesheetItemDate"])?.Date is not DateTime d || d >= from); }
+            if (JobData.Date(q?["toDate"])?.Date is DateTime to) { list = list.Where(t => JobData.Date(t["TimesheetItemDate"])?.Date is not DateTime d || d <= to); }
             string text = q?["searchText"]?.ToString();
             if (!string.IsNullOrEmpty(text)) { list = list.Where(t => t["Notes"]?.ToString()?.Contains(text, StringComparison.OrdinalIgnoreCase) == true); }
-            var all = list.OrderByDescending(t => Day(t["TimesheetItemDate"])).ToList();
+            var all = list.OrderByDescending(t => JobData.Date(t["TimesheetItemDate"])?.Date).ToList();
             int max = int.TryParse(q?["MaxResults"]?.ToString(), out int m) ? m : 0;
             int page = int.TryParse(q?["pageNumber"]?.ToString(), out int p) && p > 0 ? p : 1;
             var shown = max > 0 ? all.Skip((page - 1) * max).Take(max) : all;
