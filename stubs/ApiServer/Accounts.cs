@@ -26,14 +26,14 @@ namespace ApiServer
             }
         }
 
-        /// <summary>A field of a posted object, whatever the casing of its name.</summary>
+        /// <summary>A field of a posted object as text, whatever the casing of its name (a body sent with the web defaults spells it camelCase).</summary>
         public static string Field(JsonNode body, params string[] names)
         {
             if (body is not JsonObject o) { return null; }
             foreach (var n in names)
             {
                 var p = o.FirstOrDefault(x => string.Equals(x.Key, n, StringComparison.OrdinalIgnoreCase));
-                if (p.Value is JsonValue v && v.TryGetValue<string>(out var s)) { return s; }
+                if (p.Value is JsonValue v) { return v.ToString(); }
             }
             return null;
         }

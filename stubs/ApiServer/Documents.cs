@@ -129,7 +129,7 @@ namespace ApiServer
                 }
                 case "DeleteDocument":
                 {
-                    var d = Docs(r).FirstOrDefault(x => Store.SameKey(x["DocumentID"], Prop(r.Body, "DocumentID")?.ToString() ?? r.Body?.ToString()));
+                    var d = Docs(r).FirstOrDefault(x => Store.SameKey(x["DocumentID"], Accounts.Field(r.Body, "DocumentID") ?? r.Body?.ToString()));
                     if (d == null) { return Results.Json(false); }
                     r.List("document").Remove(d);
                     r.Store.Save();
@@ -156,15 +156,15 @@ namespace ApiServer
         /// </summary>
         public static IEnumerable<JsonObject> Of(Request r, string[] types)
         {
-            string parent = Prop(r.Body, "ParentID")?.ToString();
-            bool? image = Prop(r.Body, "isImage") is JsonValue iv ? iv.ToString() == "true" : null;
+            string parent = Accounts.Field(r.Body, "ParentID");
+            bool? image = Accounts.Field(r.Body, "isImage") is string iv ? iv == "true" : null;
             return Docs(r).Where(d => types.Contains(d["BaseEntity"]?.ToString()) && Store.SameKey(d["EntityID"], parent)
                     && (image == null || (d["IsImage"]?.ToString() == "true") == image))
                 .OrderByDescending(d => JobData.Date(d["DateAdded"]));
         }
 
         /// <summary>The most results a search asks for (MaxResults), or no bound.</summary>
-        public static int Most(Request r) => int.TryParse(Prop(r.Body, "MaxResults")?.ToString(), out int m) && m > 0 ? m : int.MaxValue;
+        public static int Most(Request r) => int.TryParse(Accounts.Field(r.Body, "MaxResults"), out int m) && m > 0 ? m : int.MaxValue;
 
         /// <summary>The company's file folder (its catalog without hyphens, as the start makes it).</summary>
         public static string Folder(Request r)
@@ -172,10 +172,6 @@ namespace ApiServer
             string catalog = r.Store.Company(r.CompanyId)?["CompanyCatalog"]?.ToString()?.Replace("-", "") ?? "company" + r.CompanyId;
             return Path.Combine(r.FilesRoot, Path.GetFileName(catalog));
         }
-
-        /// <summary>A field of the body under its name in any case (a search sent with the web defaults spells it camelCase).</summary>
-        private static JsonNode Prop(JsonNode body, string name) =>
-            (body as JsonObject)?.FirstOrDefault(x => string.Equals(x.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
 
         private static IEnumerable<JsonObject> Docs(Request r) => r.List("document").OfType<JsonObject>();
 

@@ -85,8 +85,9 @@ namespace ApiServer
             return null;
         }
 
-        private static JsonObject Find(Request r, string entity, string key, string id) =>
-            r.List(entity).OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x[key], id));
+        /// <summary>The record of an entity whose key is id (null when none, or no id).</summary>
+        public static JsonObject Find(Request r, string entity, string key, string id) =>
+            id == null ? null : r.List(entity).OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x[key], id));
 
         private static bool Remove(Request r, string entity, string key, string id)
         {

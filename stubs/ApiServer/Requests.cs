@@ -32,16 +32,16 @@ namespace ApiServer
                 case "CreateReqCSNoForms": return Results.Json(Save(r, r.Body?["requests"] as JsonObject, r.Body?["requestRec"] as JsonObject, r.Body?["reqParts"] as JsonArray, r.Body?["isFirst"]?.ToString() == "true"));
                 case "UpdateReqCSNoForms": return Results.Json(Save(r, r.Body?["requests"] as JsonObject, r.Body?["requestRec"] as JsonObject, null, false));
                 case "UpdateRequest":
-                    var upd = Find(r, "jobrequest", "RequestID", r.Body?["RequestID"]?.ToString());
+                    var upd = Notes.Find(r, "jobrequest", "RequestID", r.Body?["RequestID"]?.ToString());
                     if (upd == null) { return Results.Json(false); }
                     Merge(upd, r.Body as JsonObject);
                     r.Store.Save();
                     return Results.Json(true);
                 case "GetJobRequestByIdMin":
-                    var jr = Find(r, "jobrequest", "RequestID", r.Q("id"));
+                    var jr = Notes.Find(r, "jobrequest", "RequestID", r.Q("id"));
                     return jr == null ? Results.NotFound() : Results.Json(Full(r, jr));
                 case "GetJobRequestRecByID":
-                    var rec = Find(r, "jobrequestrec", "RecID", r.Q("id"));
+                    var rec = Notes.Find(r, "jobrequestrec", "RecID", r.Q("id"));
                     return rec == null ? Results.NotFound() : Results.Json(WithRequest(r, rec));
                 case "GetJobRequestRecinReq":
                     // The recipients of every request that covers one of the posted estimate lines.
@@ -51,10 +51,10 @@ namespace ApiServer
                     return Results.Json(new JsonArray(r.List("jobrequestrec").OfType<JsonObject>()
                         .Where(x => requests.Any(q => Store.SameKey(x["RequestID"], q))).Select(x => (JsonNode)WithRequest(r, x)).ToArray()));
                 case "DeleteReqRecCSNoForms":
-                    var gone = Find(r, "jobrequestrec", "RecID", r.Body?["requestRec"]?["RecID"]?.ToString());
+                    var gone = Notes.Find(r, "jobrequestrec", "RecID", r.Body?["requestRec"]?["RecID"]?.ToString());
                     if (gone == null) { return Results.Json(false); }
                     r.List("jobrequestrec").Remove(gone);
-                    if (r.Body?["lastone"]?.ToString() == "true" && Find(r, "jobrequest", "RequestID", gone["RequestID"]?.ToString()) is JsonObject last) { last["Cancelled"] = true; }
+                    if (r.Body?["lastone"]?.ToString() == "true" && Notes.Find(r, "jobrequest", "RequestID", gone["RequestID"]?.ToString()) is JsonObject last) { last["Cancelled"] = true; }
                     r.Store.Save();
                     return Results.Json(true);
                 case "CreateOrderCSNoFormsForRequest": return Results.Json(MakeEstimate(r, r.Body as JsonObject));
@@ -83,7 +83,7 @@ namespace ApiServer
                     return Results.Json(other > 0 && r.Store.Has(other, "company") ? r.Store.Company(other)?.DeepClone() : null);
                 case "GetCustomerByEmail":
                     return Results.Json(Customers.All(r).OfType<JsonObject>().FirstOrDefault(c => string.Equals(c["BillingEmail"]?.ToString(), r.Q("email"), StringComparison.OrdinalIgnoreCase))?.DeepClone());
-                case "GetContactByIdAsync" when r.Q("id") != null && Find(r, "contact", "ContactID", r.Q("id")) == null:
+                case "GetContactByIdAsync" when r.Q("id") != null && Notes.Find(r, "contact", "ContactID", r.Q("id")) == null:
                     return Results.Json((object)null);
                 case "CreateNewContact":
                     // A blank contact for the customer named (not stored until CreateContact).
@@ -95,9 +95,6 @@ namespace ApiServer
             }
             return null;
         }
-
-        private static JsonObject Find(Request r, string entity, string key, string id) =>
-            id == null ? null : r.List(entity).OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x[key], id));
 
         private static void Merge(JsonObject into, JsonObject from)
         {
@@ -120,7 +117,7 @@ namespace ApiServer
         private static JsonObject Save(Request r, JsonObject posted, JsonObject recipient, JsonArray parts, bool isFirst)
         {
             if (posted == null) { return null; }
-            var request = Find(r, "jobrequest", "RequestID", posted["RequestID"]?.ToString());
+            var request = Notes.Find(r, "jobrequest", "RequestID", posted["RequestID"]?.ToString());
             if (request == null || isFirst && posted["RequestID"]?.ToString() == "0")
             {
                 request = new JsonObject();
@@ -133,7 +130,7 @@ namespace ApiServer
             string id = request["RequestID"].ToString();
             if (recipient != null)
             {
-                var rec = Find(r, "jobrequestrec", "RecID", recipient["RecID"]?.ToString());
+                var rec = Notes.Find(r, "jobrequestrec", "RecID", recipient["RecID"]?.ToString());
                 if (rec == null) { rec = new JsonObject(); Merge(rec, recipient); Add(r, "jobrequestrec", "RecID", rec); }
                 else { Merge(rec, recipient); }
                 rec["RequestID"] = long.Parse(id);
@@ -163,7 +160,7 @@ namespace ApiServer
         private static JsonObject WithRequest(Request r, JsonObject rec)
         {
             var o = (JsonObject)rec.DeepClone();
-            var request = Find(r, "jobrequest", "RequestID", rec["RequestID"]?.ToString());
+            var request = Notes.Find(r, "jobrequest", "RequestID", rec["RequestID"]?.ToString());
             if (request != null) { o["Request"] = request.DeepClone(); }
             return o;
         }
