@@ -50,8 +50,8 @@ namespace ApiServer
                 var c = r.Store.Company(id);
                 if (named != null && (Store.SameKey(c?["CompanyCatalog"], named) || named == id.ToString())) { companyId = id; break; }
             }
-            if (companyId == null) { return Results.NotFound(); }
-            var guides = r.Store.List(companyId.Value, "guidepopup");
+            // A company not found has no guides (a list reads [], one guide null, an update false).
+            var guides = companyId == null ? new JsonArray() : r.Store.List(companyId.Value, "guidepopup");
             string gid = Accounts.Field(r.Body, "id");
             var guide = guides.OfType<JsonObject>().FirstOrDefault(g => gid != null && g["id"]?.ToString() == gid);
             switch (route)
@@ -60,12 +60,12 @@ namespace ApiServer
                     string table = Accounts.Field(r.Body, "tableName");
                     return Results.Json(new JsonArray(guides.OfType<JsonObject>().Where(g => table == null || g["tableName"]?.ToString() == table).Select(g => g.DeepClone()).ToArray()));
                 case "getGuidePopup":
-                    return guide == null ? Results.NotFound() : Results.Json(guide.DeepClone());
+                    return Results.Json(guide?.DeepClone());
                 case "updateAllGuidePopups":
                     // Starts the company's guides again (the Tutorials entry): every popup not completed, none waiting.
                     foreach (var g in guides.OfType<JsonObject>()) { g["hasCompleted"] = "0"; g["waitflag"] = null; }
                     r.Store.Save();
-                    return Results.Json(true);
+                    return Results.Json(companyId != null);
                 case "updateGuidePopups":
                 case "uncompleteGuidePopups":
                 case "waitflagGuidePopups":
