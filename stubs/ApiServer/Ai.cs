@@ -7,7 +7,7 @@ namespace ApiServer
     /// <summary>
     /// The AI routes. No model is here, so each answers an empty suggestion in the form its caller reads,
     /// and the caller keeps what the user typed: no work description (desc ""), no cost (cost null), no
-    /// simpler product name (simpleName ""), no trade examples or materials (""), and speech text handed back as it was sent (nothing refined).
+    /// simpler product name (simpleName ""), no trade examples or materials (""), no build type ("") or trade layout ([]), and speech text handed back as it was sent (nothing refined).
     /// </summary>
     public class Ai : IRoutes
     {
@@ -21,6 +21,9 @@ namespace ApiServer
                 case "RefineSpeechText": return Results.Json(new JsonObject { ["textret"] = r.Body?["Text"]?.ToString() ?? "" });
                 // The estimate's AI start: the trade is kept on the company; no example work or materials are suggested.
                 case "GetWorkingOnTradeAI": case "GetMaterialsTradeAI": return Results.Json("");
+                // No build type is suggested (buildtype ""), and no trade layout (no trades): the page keeps its own trade list.
+                case "GetTypeAI": return Results.Json(new JsonObject { ["buildtype"] = "" });
+                case "GetAIEstimateLayout": return Results.Json(new JsonArray());
                 case "SaveCompanyTrade":
                     var company = r.Store.Company(r.CompanyId);
                     if (company == null || r.Body?["tradeName"] == null) { return Results.Json(false); }
