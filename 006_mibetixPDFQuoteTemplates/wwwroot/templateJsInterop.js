@@ -80,12 +80,17 @@ export async function pdfDataUri(elementName, marginleft, marginright, paperSize
         return 'fail';
     }
     const html2pdf = await loadHtml2pdf();
+    // The page is as wide as the element (in pt, 96 px = 72 pt) plus its margins, so no column is cut off; the
+    // paper size gives the page its shape.
+    const left = 40 + (marginleft || 0), right = 40 + (marginright || 0);
+    const shape = (paperSize || 'a4').toLowerCase() === 'letter' ? 11 / 8.5 : Math.SQRT2;
+    const width = el.scrollWidth * 0.75 + left + right;
     const bytes = new Uint8Array(await html2pdf().set({
-        margin: [40, 40 + (marginleft || 0), 40, 40 + (marginright || 0)],
+        margin: [40, left, 40, right],
         filename: 'generated.pdf',
         image: { type: 'jpeg', quality: 0.95 },
         html2canvas: { scale: 2, useCORS: true },
-        jsPDF: { unit: 'pt', format: (paperSize || 'a4').toLowerCase(), orientation: 'portrait' },
+        jsPDF: { unit: 'pt', format: [width, width * shape], orientation: 'portrait' },
         pagebreak: { mode: ['css', 'legacy'] },
     }).from(el).outputPdf('arraybuffer'));
     let binary = '';

@@ -802,7 +802,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 args.Cancel = true;
                 return;
             }
-            userDDList.closeMan();
+            // The list's filter pop-up (EstimatesList.5) draws no users list, so userDDList may be unset.
+            userDDList?.closeMan();
             shouldClose = false;
 
 

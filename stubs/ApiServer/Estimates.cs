@@ -106,15 +106,12 @@ namespace ApiServer
                     // A bid needs a plan while the company is unpaid and out of its trial.
                     return Results.Json(!Start.ModuleStatuses(r.Store.Company(r.CompanyId))["Estimates"]);
                 case "extendTrial":
-                    {
-                        // One extension of a week: true answers that the trial was extended before.
-                        var c = r.Store.Company(r.CompanyId);
-                        if (c == null || c["TrialExtended"]?.ToString() == "true") { return Results.Json(true); }
-                        c["TrialExtended"] = true;
-                        c["TrialEndDate"] = DateTime.UtcNow.AddDays(7);
-                        r.Store.Save();
-                        return Results.Json(false);
-                    }
+                    // No trial is held here (the billing stand-in answers unpaid): true answers that it can't be extended again.
+                    return Results.Json(true);
+                case "SearchOrderReminders":
+                    // The estimate's reminders tab: the company's reminders of this estimate (ParentID).
+                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
+                        .Where(x => Store.SameKey(x["OrderID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetAllCompanyPart":
                     {
                         var c = r.Store.Company(r.CompanyId);

@@ -63,6 +63,9 @@ namespace ApiServer
                     r.Store.Save();
                     return Results.Json(true);
                 }
+                case "GetAllCompanyName":
+                    // The templates' company name, read as plain text.
+                    return Results.Text(r.Store.Company(r.CompanyId)?["CompanyName"]?.ToString() ?? "");
                 case "GetSpecificOrderForTemplateMini":
                 {
                     // The estimate with its customer's addresses and its totals from the stored lines (Estimates.Net/Tax).

@@ -473,7 +473,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     await Task.Delay(1000);
                 }
                 estimatesDesignPage.openDialog(null, true, false, false, null,
-                            PageData.OrderID, false);
+                            PageData.OrderID, false, _isProp: false);
                 if (SpinnerObj != null)
                 {
                     await SpinnerObj.HideAsync();
@@ -513,7 +513,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     await Task.Delay(1000);
                 }
                 estimatesDesignPage.openDialog(null, true, false, false, null,
-                            PageData.OrderID, false);
+                            PageData.OrderID, false, _isProp: false);
                 if (SpinnerObj != null)
                 {
                     await SpinnerObj.HideAsync();

@@ -260,7 +260,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         public Query StateQuery { get; set; }
 
-        public ObservableCollection<MiniTaxCodes> _taxCodes { get; set; }
+        public ObservableCollection<MiniTaxCodes> _taxCodes { get; set; } = new ObservableCollection<MiniTaxCodes>();
 
         #endregion
 
