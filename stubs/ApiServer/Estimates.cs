@@ -626,8 +626,11 @@ namespace ApiServer
         private static JsonObject Selection(Request r, JsonObject l)
         {
             var stock = l["StockID"] == null ? null : r.List("stock").OfType<JsonObject>().FirstOrDefault(s => Store.SameKey(s["StockID"], l["StockID"].ToString()));
+            string uomId = (l["UnitOfMeasureID"] ?? l["UnitofMeasureID"])?.ToString();
+            var uom = uomId == null ? null : r.List("unitofmeasure").OfType<JsonObject>().FirstOrDefault(u => Store.SameKey(u["MeasureID"], uomId));
             var q = new JsonObject
             {
+                ["MeasureName"] = uom?["Name"]?.DeepClone(), ["UnitofMeasureType"] = uom?["measureType"]?.DeepClone(), ["UnitofMeasureUnit"] = uom?["measureUnit"]?.DeepClone(),
                 ["OrderItemID"] = l["OrderItemID"]?.DeepClone(), ["StockID"] = l["StockID"]?.DeepClone(), ["Price"] = l["ItemPrice"]?.DeepClone(),
                 ["OriginalPrice"] = l["OriginalItemPrice"]?.DeepClone(), ["OverriddenPrice"] = l["PriceOverride"]?.ToString() == "true",
                 ["Quantity"] = Store.Number(l["Quantity"]), ["TaxCodeID"] = l["TaxCodesID"]?.DeepClone(), ["TaxCodeValue"] = CodeRate(r, l["TaxCodesID"]?.ToString()),

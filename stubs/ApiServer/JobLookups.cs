@@ -26,6 +26,27 @@ namespace ApiServer
                 case "GetSkillsets": return List(r, "skillset");
                 case "GetDefaultContactEmails": return List(r, "defaultcontactsemailmethod");
                 case "GetDefaultContactPhones": return List(r, "defaultcontactsphonemethod");
+                // A new job's form fields: those of the custom forms ("form") associated with the job's type.
+                case "AddJobTypeFormsToJob":
+                    {
+                        string type = S(r.Body?["at"]?["ActivityItemTypeID"]);
+                        var forms = r.List("form").OfType<JsonObject>().Where(f => (f["CustomFormAssociations"] as JsonArray)?.OfType<JsonObject>().Any(a => S(a["ActivityItemTypeID"]) == type) == true);
+                        return Results.Json(JobData.Array(forms.SelectMany(f => (f["CustomFieldDetails"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())));
+                    }
+                // A customer's or site's default address (its own addresses, then the stored "customersaddress" ones): null while it has none.
+                case "getDefaultAddressById":
+                    {
+                        string id = r.Q("customerID");
+                        var own = (r.List("customer").OfType<JsonObject>().FirstOrDefault(c => S(c["CustomerID"]) == id)?["Customers_AddressesCustomer"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>();
+                        var all = own.Concat(r.List("customersaddress").OfType<JsonObject>().Where(a => S(a["CustomerID"]) == id)).Where(a => S(a["InActive"]) != "true").ToList();
+                        return Results.Json((all.FirstOrDefault(a => S(a["IsDefault"]) == "true") ?? all.FirstOrDefault())?.DeepClone());
+                    }
+                // A customer, site or contract chosen for a job: the job as sent, with its stored timesheets (the callers read it and apply nothing).
+                case "updateChargeRatesforCustSite":
+                    {
+                        string job = S(r.Body?["act"]?["ActivityItemID"]);
+                        return Results.Json(new JsonObject { ["act"] = r.Body?["act"]?.DeepClone(), ["ts"] = JobData.Array(r.List("timesheet").OfType<JsonObject>().Where(t => job != null && job != "0" && S(t["ActivityItemID"]) == job)) });
+                    }
                 case "GetDropDownName":
                     return Results.Text(S(r.List("sparedropdownvalue").OfType<JsonObject>().FirstOrDefault(x => S(x["SpareDropdownValueID"]) == r.Q("value"))?["Name"]) ?? "");
             }

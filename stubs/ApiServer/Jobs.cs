@@ -87,9 +87,9 @@ namespace ApiServer
                     if (mine != null) { cols.Remove(mine); }
                     if (r.Body is JsonObject cb) { var c = (JsonObject)cb.DeepClone(); c["UserID"] = S(r.User["UserID"]); cols.Add(c); }
                     return Saved(r, true);
-                case "GetAllowSearchAllSitesCustomers":
-                case "GetAllowSearchAllCustomerSites":
-                    return Results.Json(B(r.Store.Company(r.CompanyId)?["AllowSearchAllSitesCustomers"]));
+                // The company's job settings, as its jobs settings page saves them.
+                case "GetAllowSearchAllSitesCustomers": return Results.Json(B(r.Store.Company(r.CompanyId)?["AllowSearchAllSiteCustomers"]));
+                case "GetAllowSearchAllCustomerSites": return Results.Json(B(r.Store.Company(r.CompanyId)?["AllowSearchAllCustomerSites"]));
                 case "isJobTypeTaxApplied":
                     string tid = r.Q("id") ?? r.Q("jobtypeid") ?? r.Q("typeid");
                     return Results.Json(JobTypes(r).FirstOrDefault(t => S(t["ActivityItemTypeID"]) == tid) is JsonObject tt && B(tt["IsTaxApplied"] ?? tt["TaxApplied"]));

@@ -99,6 +99,12 @@ namespace ApiServer
                 case "UpdateUsersAndJobTypes":
                     foreach (var m in (body?["actTypeMap"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>()) { Merge(r, "userjobtype", "UsersActivityItemTypeID", m); }
                     return Results.Json(true);
+                case "UpdateUsersAndSkillset": return Results.Json(MergeAll(r, "userskillset", "Users_Skillsets_MappingID", body?["skillmaps"]));
+                case "UpdateUsersAndWarehouse": return Results.Json(MergeAll(r, "userwarehouse", "WarehouseMappingID", body?["whMap"]));
+                // A user's last GPS position ("gpstracking", by ProfileDataID): null while none is stored.
+                case "GetLastUserGPSTrackingData":
+                    return Results.Json(r.List("gpstracking").OfType<JsonObject>().Where(g => Store.SameKey(g["ProfileDataID"], r.Q("profileid")))
+                        .OrderBy(g => g["CurrentDateTime"]?.ToString()).LastOrDefault()?.DeepClone());
                 case "UpdateUserJobTypeCharge": return Results.Json(Merge(r, "userjobtype", "UsersActivityItemTypeID", body as JsonObject));
 
                 // Warehouses of a user ("userwarehouse").
@@ -402,6 +408,9 @@ namespace ApiServer
             r.Store.Save();
             return true;
         }
+
+        private static bool MergeAll(Request r, string name, string key, JsonNode posted) =>
+            (posted as JsonArray)?.OfType<JsonObject>().Select(m => Merge(r, name, key, m)).ToList().All(ok => ok) ?? false;
 
         private static bool Merge(Request r, string name, string key, JsonObject posted)
         {

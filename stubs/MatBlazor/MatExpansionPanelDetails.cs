@@ -4,7 +4,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace MatBlazor
 {
-    /// <summary>The body of a MatExpansionPanel, rendered only while the panel is Expanded.</summary>
+    /// <summary>The body of a MatExpansionPanel: always rendered (the callers reach the components inside a closed panel
+    /// by their @ref), and shown only while the panel is Expanded.</summary>
     public class MatExpansionPanelDetails : ComponentBase
     {
         [CascadingParameter] public MatExpansionPanel Panel { get; set; }
@@ -12,10 +13,10 @@ namespace MatBlazor
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            if (Panel != null && !Panel.Expanded) return;
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "mat-expansion-panel-details");
-            builder.AddContent(2, ChildContent);
+            if (Panel != null && !Panel.Expanded) builder.AddAttribute(2, "style", "display:none");
+            builder.AddContent(3, ChildContent);
             builder.CloseElement();
         }
     }
