@@ -42,7 +42,7 @@ namespace ApiServer
                 case "CreateTaxCode":
                     return Add(r, "taxcode", "TaxCodeID", new JsonObject
                     {
-                        ["type"] = r.Body?["purch"]?.DeepClone(), ["reference"] = r.Body?["refs"]?.DeepClone(), ["value"] = r.Body?["value"]?.DeepClone(),
+                        ["type"] = r.Body?["purch"]?.ToString(), ["reference"] = r.Body?["refs"]?.DeepClone(), ["value"] = r.Body?["value"]?.DeepClone(),
                         ["valueText"] = r.Body?["valtext"]?.DeepClone(), ["active"] = true,
                     });
                 case "RefreshCompanyGeocode":
