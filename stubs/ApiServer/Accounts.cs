@@ -77,6 +77,7 @@ namespace ApiServer
                     ["Industry"] = Field(body, "Industry") ?? "Trade",
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
+                Inventory.Defaults(store, companyId);
                 // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain
                 // types on, idle time and the multiplied rates off until the company turns them on in its settings.
                 store.List(companyId, "timechargevi").Add(new JsonObject

@@ -342,6 +342,13 @@ namespace ApiServer
 
         // ---- stock records ----
 
+        /// <summary>A new company's first warehouse and its bin (1 and 1: where the stock importer puts each row, and the create dialog an opening quantity).</summary>
+        public static void Defaults(Store store, long companyId)
+        {
+            store.List(companyId, "warehouse").Add(new JsonObject { ["WarehouseID"] = 1, ["WarehouseName"] = "Main", ["InActive"] = false });
+            store.List(companyId, "bin").Add(new JsonObject { ["BinID"] = 1, ["BinName"] = "Main", ["WarehouseID"] = 1, ["InActive"] = false });
+        }
+
         internal static IEnumerable<JsonObject> Stocks(Request r) => r.List("stock").OfType<JsonObject>();
 
         private static IEnumerable<JsonObject> Active(Request r) => Stocks(r).Where(s => !Flag(s, "InActive", false));
