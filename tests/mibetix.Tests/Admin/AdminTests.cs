@@ -105,6 +105,29 @@ namespace mibetix.Tests.Admin
         }
     
         [Fact]
+        public void ActivatingANewUkAccountCreatesTheCompanyWithItsVatCodesThenOffersTheLogin()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
+            api.Routes["/testUniqueProfileD"] = _ => true;
+            api.Routes["/IsSubTempemail"] = _ => false;
+            foreach (var route in new[] { "/CreateCompany", "/createNewAccountfoldersComp", "/setStaging", "/CreateTaxCodeInit", "/AllAddDefaultUnitsOfMeasure", "/clearTemplateStockTaxcodes" }) { api.Routes[route] = _ => true; }
+            var nav = ctx.Services.GetRequiredService<NavigationManager>();
+            nav.NavigateTo("/Admin/activate?u=ada%40example.com&p=02079460958&t=3f2b8c1e-5d4a-4e6b-9c7d-1a2b3c4d5e6f&b=Acme&f=Ada&i=Trade");
+
+            var cut = ctx.Render<Activate>();
+            cut.WaitForAssertion(() => cut.Find("input[type=password]"));
+            cut.Find("input[type=password]").Change("Newpass12");
+            cut.Find("form").Submit();
+
+            cut.WaitForAssertion(() => Assert.Contains("/Login?u=ada@example.com", nav.Uri), System.TimeSpan.FromSeconds(10));
+            Assert.Contains("\"CountryID\":4", api.Requests.Single(r => r.Path == "/CreateCompany").Body);
+            Assert.Equal(4, api.Requests.Count(r => r.Path == "/CreateTaxCodeInit"));
+            Assert.Contains(api.Requests, r => r.Path == "/AllAddDefaultUnitsOfMeasure");
+        }
+
+        [Fact]
         public void AlertsShowTheTabsOfTheModulesTheCompanyUses()
         {
             using var ctx = new BunitContext();
