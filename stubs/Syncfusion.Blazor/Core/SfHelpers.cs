@@ -28,7 +28,7 @@ namespace Syncfusion.Blazor.Internal
             {
                 if (cur == null) return null;
                 if (cur is IDictionary<string, object> dict) { dict.TryGetValue(part, out cur); continue; }
-                var p = props.GetOrAdd((cur.GetType(), part), k => k.Item1.GetProperty(k.Item2, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase));
+                var p = props.GetOrAdd((cur.GetType(), part), k => Syncfusion.Blazor.Data.DataUtil.Property(k.Item1, k.Item2));
                 if (p == null)
                 {
                     var f = cur.GetType().GetField(part, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);

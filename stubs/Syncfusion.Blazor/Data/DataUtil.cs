@@ -19,7 +19,7 @@ namespace Syncfusion.Blazor.Data
             {
                 if (current == null) return null;
                 if (current is IDictionary dict) { current = dict.Contains(part) ? dict[part] : null; continue; }
-                PropertyInfo p = current.GetType().GetProperty(part, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                PropertyInfo p = Property(current.GetType(), part);
                 if (p != null) { current = p.GetValue(current); continue; }
                 FieldInfo f = current.GetType().GetField(part, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                 current = f?.GetValue(current);
@@ -34,18 +34,22 @@ namespace Syncfusion.Blazor.Data
             object target = dot < 0 ? item : GetValue(item, field.Substring(0, dot));
             string name = dot < 0 ? field : field.Substring(dot + 1);
             if (target == null) return;
-            PropertyInfo p = target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            PropertyInfo p = Property(target.GetType(), name);
             if (p != null && p.CanWrite) { p.SetValue(target, ConvertTo(value, p.PropertyType)); return; }
             FieldInfo f = target.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             f?.SetValue(target, ConvertTo(value, f.FieldType));
         }
+
+        /// <summary>The property of that exact name, else the one that differs only in case (a model may hold both, e.g. isX and IsX).</summary>
+        internal static PropertyInfo Property(Type type, string name) =>
+            type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance) ?? type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 
         public static Type GetFieldType(Type type, string field)
         {
             if (type == null || string.IsNullOrEmpty(field)) return null;
             foreach (string part in field.Split('.'))
             {
-                PropertyInfo p = type.GetProperty(part, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                PropertyInfo p = Property(type, part);
                 FieldInfo f = p == null ? type.GetField(part, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) : null;
                 type = p?.PropertyType ?? f?.FieldType;
                 if (type == null) return null;
