@@ -27,7 +27,9 @@ namespace Syncfusion.Blazor.SplitButtons
         {
             Selected = value;
             await SelectedChanged.InvokeAsync(value);
-            await SfHelpers.InvokeCaptured(UnmatchedAttributes, "onchange", new Microsoft.AspNetCore.Components.ChangeEventArgs { Value = value });
+            // As with radio inputs, a single-selection group reports the change on the newly selected button only.
+            if (value || Group?.Mode != SelectionMode.Single)
+                await SfHelpers.InvokeCaptured(UnmatchedAttributes, "onchange", new Microsoft.AspNetCore.Components.ChangeEventArgs { Value = value });
             await RefreshAsync();
         }
 
