@@ -85,11 +85,11 @@ namespace ApiServer
                     return t == null ? Results.Json((object)null) : Results.Json(t.DeepClone());
                 }
                 case "GetAllCompanyUsersMiniSimpleTask":
-                    return List(Rows(r, "profiledata").Where(p => Has(p, text, "Firstname", "Surname", "UserName")), max, User);
+                    return List(Rows(r, "profiledata").Where(p => Has(p, text, "Firstname", "Surname", "UserName")), max, p => User(r, p));
                 case "GetUserByIDMini":
                 {
                     var p = Rows(r, "profiledata").FirstOrDefault(x => Store.SameKey(x["ProfileDataID"], r.Q("id")) || Store.SameKey(x["UserID"], r.Q("id")));
-                    return p == null ? Results.Json((object)null) : Results.Json(User(p));
+                    return p == null ? Results.Json((object)null) : Results.Json(User(r, p));
                 }
 
                 // Products.
@@ -174,9 +174,11 @@ namespace ApiServer
             ["ContractName"] = c["Decsription"]?.DeepClone(), ["Decsription"] = c["Decsription"]?.DeepClone(), ["ContractTypeID"] = c["ContractTypeID"]?.DeepClone(),
         };
 
-        private static JsonNode User(JsonObject p) => new JsonObject
+        /// <summary>A profile as MiniUser: its UserID, or its account's when the profile holds none.</summary>
+        private static JsonNode User(Request r, JsonObject p) => new JsonObject
         {
-            ["ProfileDataID"] = p["ProfileDataID"]?.DeepClone(), ["UserID"] = Guid.TryParse(p["UserID"]?.ToString(), out var g) ? g.ToString() : null,
+            ["ProfileDataID"] = p["ProfileDataID"]?.DeepClone(),
+            ["UserID"] = Guid.TryParse((p["UserID"] ?? r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => Store.SameKey(u["CompanyID"], r.CompanyId.ToString()) && Store.SameKey(u["ProfileDataID"], p["ProfileDataID"]?.ToString()))?["UserID"])?.ToString(), out var g) ? g.ToString() : null,
             ["Fullname"] = FullName(p), ["WorkPhone"] = p["WorkPhone"]?.DeepClone(),
         };
 
