@@ -1,0 +1,42 @@
+using System;
+using mibetix.MelbeVik.Pages.Work.JobsPages;
+using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace mibetix.Tests.Work
+{
+    /// <summary>The job list: the jobs the back end finds, one row each.</summary>
+    public class JobsListTests : WorkTestContext
+    {
+        [Fact]
+        public void JobsList_lists_the_jobs_found()
+        {
+            Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            Services.AddScoped<mibetix.MelbeVik.TimeSheetCard.TSPopup>();
+            mibetix.shared.Helpers.AppContext3.Current["IsAdmin"] = System.Text.Encoding.UTF8.GetBytes("True");
+            JSInterop.SetupModule("./_content/mibetix.Administration/ScreenSizeJSInterop.js")
+                .Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
+            Api.On("/GetTSStatus", false).On("/GetIsEnterprise", false).On("/GetIsHierarchy", false).On("/GetLastUpdate", (object)null)
+               .On("/GetAllCompanyDetails", new mibetix.shared.ModelsAuthCore.compDetailsData { SubscriptionStatus = 1, countryID = 4 })
+               .On("/getInitialPermissions", new mibetix.shared.ModelsAuthCore.PermissionsMini()).On("/setInitialPermissions", true);
+            foreach (var list in new[] { "/GetLayouts", "/GetRenameFieldsForModule", "/GetRenamedFieldsVisAPINA", "/GetRegionalVocabsByID", "/GetRenamedFieldsNA",
+                "/GetHierarchyDefs", "/GetAllCompanyUsersMiniSimpleTask", "/GetRegions", "/GetSkillsets", "/GetJobTypes", "/GetJobStatuses", "/GetProjects", "/GetFaultcodes", "/GetActItemTypes" })
+            {
+                Api.On(list, Array.Empty<object>());
+            }
+            foreach (var count in new[] { "/GetAllInJobListCount", "/GetRecentAllInJobListCount", "/GetJobsCount", "/JobsListSearchJobRequestsCount" }) { Api.On(count, 2); }
+            Api.On("/GetProfileColumnsVisibilityJob", new { });
+            Api.On("/getProfileData", new { ProfileDataID = 1 });
+            Api.On("/GetJobsAndSDs", new
+            {
+                pageN = 2,
+                jobsList = new[] { new { ActivityItemID = 2, ActivityItemName = "Fit new pump" }, new { ActivityItemID = 1, ActivityItemName = "Replace boiler valve" } },
+            });
+            Services.GetRequiredService<mibetix.shared.ModelsEx.PermissionsMethodsClient>().setInitialPermissions(new mibetix.shared.ModelsAuthCore.PermissionsMini { ViewRequest = false });
+            var cut = Render<JobsList>();
+            cut.WaitForAssertion(() => Assert.Contains("Fit new pump", cut.Markup));
+            Assert.Contains("Replace boiler valve", cut.Markup);
+        }
+    }
+}
