@@ -100,6 +100,11 @@ namespace ApiServer
             // Other users start with the rights their creator chose (the user type's template on the posted profile).
             var perms = isAdmin ? (JsonObject)System.Text.Json.JsonSerializer.SerializeToNode(new app::mibetix.shared.PermissionTemplates.OfficeTemplate())
                 : profile["Permissions"]?.DeepClone() as JsonObject ?? new JsonObject();
+            // A right the template leaves unset is stored off, as the app's readers take each right's value.
+            foreach (var right in typeof(app::mibetix.shared.ModelsAuthCore.Permissions).GetProperties())
+            {
+                if (right.PropertyType == typeof(bool?) && Field(perms, right.Name) == null) { perms[right.Name] = false; }
+            }
             perms["PermissionsID"] = 0;
             perms["LastUpdated"] = now;
             store.AssignKey(companyId, "permission", store.KeyOf("permission", perms), perms);
