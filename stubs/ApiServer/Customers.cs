@@ -93,6 +93,8 @@ namespace ApiServer
                         var copy = (JsonObject)stored.DeepClone();
                         copy["CustomerID"] = 0;
                         copy["CustomerName"] = Text(stored["CustomerName"]) + " (copy)";
+                        // The client's CustomerNameFull sets CustomerName when read (after it), so a company's copy carries the new name there too.
+                        if (copy["isPerson"]?.ToString() != "true") { copy["CustomerNameFull"] = copy["CustomerName"].DeepClone(); }
                         copy["CustomerRef"] = null;
                         copy["DateAdded"] = null;
                         if (r.Body?["datet"] is JsonValue d && d.ToString() != DateTime.MinValue.ToString("yyyy-MM-ddTHH:mm:ss")) { copy["DateAdded"] = d.DeepClone(); }

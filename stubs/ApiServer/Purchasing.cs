@@ -102,7 +102,15 @@ namespace ApiServer
                         copy["PostedToERP"] = false;
                         copy["ReadyForPosting"] = false;
                         copy["FullyReceived"] = false;
-                        copy["OrderDate"] = DateTime.Now.ToString("o");
+                        // ClonePurchaseOrderSettings: the lines unless CloneOrderItems is off; the dates only when CloneDates is on.
+                        var set = r.Body?["clonePOSet"];
+                        if (set?["CloneOrderItems"]?.ToString() == "false") { copy["PurchaseOrders_Items"] = new JsonArray(); }
+                        if (set?["CloneDates"]?.ToString() != "true")
+                        {
+                            copy["OrderDate"] = DateTime.Now.ToString("o");
+                            copy["RequestedDate"] = null;
+                            copy["DeliveryDate"] = null;
+                        }
                         return Results.Json(new JsonArray(Row(r, Keep(r, copy))));
                     }
                 case "DeletePurchaseOrders": return SetFlag(r, "Active", false);
