@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Bunit;
+using mibetix.MelbeVik.Pages.Objects.AssetPages;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.Tests.CRM;
+using Xunit;
+
+namespace mibetix.Tests.Objects
+{
+    public class AssetListTests
+    {
+        [Fact]
+        public void AssetsListShowsTheAssetsTheBackEndFinds()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetProfileColumnsVisibilityAsset", new ColumnsVisibility_AssetsList { NameColumn = true, SerialColumn = true })
+                   .On("/GetAssetsCount", 1).On("/GetInactiveAssetsCount", 0).On("/GetAvailableAssetsCount", 0)
+                   .On("/GetAssetTypes", new List<Assets_Types>()).On("/GetAssetSubTypes", new List<Assets_SubTypes>())
+                   .On("/GetAssets", new getAssetsDataRet
+                   {
+                       pagen = 1,
+                       asss = new List<Assets> { new Assets { AssetID = Guid.NewGuid(), Name = "Boiler Vaillant", SerialNumber = "SN-1001" } },
+                   });
+            var cut = ctx.Render<AssetsList>();
+            ctx.WaitForText(cut, "Boiler Vaillant");
+            Assert.Contains("SN-1001", cut.Markup);
+        }
+
+        [Fact]
+        public void AssetsDetailsPageShowsTheAssetsNameAndSerial()
+        {
+            var id = Guid.NewGuid();
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetAssetWithDetails", new Assets { AssetID = id, Name = "Boiler Worcester", SerialNumber = "SN-1002" })
+                   .On("/GetAssetTypes", new List<Assets_Types>()).On("/GetAssetSubTypes", new List<Assets_SubTypes>())
+                   .On("/GetAllStatus", new mibetix.shared.ModelsEx.AllStatuses()).On("/SearchAssetJobsCount", 0);
+            var cut = ctx.Render<mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages.AssetsDetailsPage>(p => p.Add(c => c.selContact, id).Add(c => c.startSpinner, (Action<bool>)(_ => { })));
+            ctx.WaitForValue(cut, "SN-1002");
+            Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "Boiler Worcester");
+        }
+    }
+}
