@@ -144,6 +144,13 @@ namespace ApiServer
                 ["CompanyCountry"] = Store.SameKey(country?["CountryID"], b["CountryID"]?.ToString()) ? country.DeepClone() : new JsonObject { ["CountryID"] = b["CountryID"]?.DeepClone() },
             });
             r.Store.List(id, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
+            // The time charge visibility a company starts with (as at sign-up): the five plain types on, the rest off.
+            r.Store.List(id, "timechargevi").Add(new JsonObject
+            {
+                ["CompanyTimeChargeID"] = id, ["ProfileCompanyID"] = id,
+                ["NormalTimeVis"] = true, ["OvertimeVis"] = true, ["DoubleTimeVis"] = true, ["TravelTimeVis"] = true, ["BreakTimeVis"] = true,
+                ["IdleTimeVis"] = false, ["Time125Vis"] = false, ["Time15Vis"] = false, ["Time2Vis"] = false, ["Time225Vis"] = false, ["time25Vis"] = false,
+            });
             string password = b["isSub"]?.ToString() == "true" ? Convert.ToBase64String(RandomNumberGenerator.GetBytes(24)) : b["AdminPassword"]?.ToString();
             Accounts.CreateUser(r.Store, id, email, password, new JsonObject { ["Firstname"] = b["AdminFirst"]?.DeepClone(), ["Surname"] = b["AdminLast"]?.DeepClone() }, true);
             r.Store.Save();
