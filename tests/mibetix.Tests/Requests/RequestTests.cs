@@ -59,6 +59,11 @@ namespace mibetix.Tests.Requests
             Assert.Contains("quotes@acme.test", cut.Markup);
             Assert.Contains("Unopened", cut.Markup);
             Assert.Contains("\"OrderItemID\":5", Api.Calls("/GetJobRequestRecinReq").Single().Body);
+            // The row's View (an @onmousedown handler) loads the invitation for its view.
+            Api.On("/GetJobRequestRecByID", new JobRequests_Rec { RecID = 31, CustomerID = 9, EmailTo = "quotes@acme.test" })
+               .On("/GetCustomerByIdMini", new MiniCustomer { CustomerID = 9, CustomerName = "Acme Plumbing" });
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "View").MouseDown();
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GetJobRequestRecByID")));
         }
 
         [Fact]
