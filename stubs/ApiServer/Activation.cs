@@ -1,6 +1,7 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
 using System;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http;
 
@@ -31,6 +32,7 @@ namespace ApiServer
                 case "CreateCompany":
                     return Results.Json(Create(r));
                 case "setStaging":
+                    if (r.User != null) { Staging.Staged(r, r.Body?.ToString()); }
                     return Results.Json(Named(r, r.Body?.ToString()) != null);
                 case "CreateTaxCodeInit":
                     long? id = Named(r, Accounts.Field(r.Body, "compID"));
@@ -75,10 +77,12 @@ namespace ApiServer
         {
             string catalog = Accounts.Field(r.Body, "companyID");
             string email = Accounts.Field(r.Body, "AdminEmail");
+            // A sub-contractor's admin (a quote request's recipient) gets no password here: it sets one through forgot-password.
+            bool isSub = r.Body?["isSub"]?.ToString() == "true";
             if (catalog == null || Named(r, catalog) != null) { return false; }
             var made = Accounts.Register(r.Store, new JsonObject
             {
-                ["Email"] = email, ["Password"] = Accounts.Field(r.Body, "AdminPassword"), ["FirstName"] = Accounts.Field(r.Body, "AdminFirst"),
+                ["Email"] = email, ["Password"] = isSub ? Convert.ToBase64String(RandomNumberGenerator.GetBytes(24)) : Accounts.Field(r.Body, "AdminPassword"), ["FirstName"] = Accounts.Field(r.Body, "AdminFirst"),
                 ["LastName"] = Accounts.Field(r.Body, "AdminLast"), ["CompanyName"] = Accounts.Field(r.Body, "CompanyName"),
                 ["Industry"] = string.IsNullOrEmpty(Accounts.Field(r.Body, "Industry")) ? null : Accounts.Field(r.Body, "Industry"),
             });
@@ -86,7 +90,7 @@ namespace ApiServer
             var company = r.Store.Company(Accounts.Find(r.Store, email)["CompanyID"].GetValue<long>());
             company["CompanyCatalog"] = catalog;
             company["WorkPhone"] = Accounts.Field(r.Body, "WorkPhone");
-            company["isSub"] = r.Body?["isSub"]?.ToString() == "true";
+            company["isSub"] = isSub;
             // The country chosen on the page; its currency as the settings pages set it (4: "£", else "$").
             int country = (int)Store.Number(r.Body?["CountryID"]);
             if (country > 0) { company["CompanyCountry"] = new JsonObject { ["CountryID"] = country, ["CountryCurrencyCharacter"] = country == 4 ? "£" : "$" }; }
