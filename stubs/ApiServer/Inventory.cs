@@ -90,7 +90,8 @@ namespace ApiServer
                 case "SearchStockPrices":
                     return Results.Json(new JsonArray(Prices(r, r.Body?["ParentID"]?.ToString()).Select(p => (JsonNode)WithBand(r, p)).ToArray()));
                 case "CreateStockPrice2":
-                    var ps = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    // stkpr is written first and holds the item, so stk comes as a $ref: the price's StockID names it.
+                    var ps = Find(r, "stock", "StockID", (r.Body?["stk"]?["StockID"] ?? r.Body?["stkpr"]?["StockID"])?.ToString());
                     if (ps == null || r.Body?["stkpr"] is not JsonObject newPrice) { return Results.Json(-1); }
                     return Results.Json(AddPrice(r, ps, newPrice)["StockPriceID"].GetValue<long>());
                 case "UpdateStockPrice":
@@ -99,6 +100,7 @@ namespace ApiServer
                     if (oldPrice == null) { return Results.Json(false); }
                     foreach (var p in Plain(up)) { oldPrice[p.Key] = p.Value?.DeepClone(); }
                     oldPrice["LastUpdated"] = DateTime.Now;
+                    TakeFixedPrice(r, oldPrice);
                     SetDefault(r, oldPrice);
                     r.Store.Save();
                     return Results.Json(true);
@@ -375,6 +377,8 @@ namespace ApiServer
             s["LastUpdated"] = DateTime.Now;
             s["InActive"] ??= false;
             if (margin != 0) { s["ItemMargin"] = margin; }
+            // The create dialog's "Cost Price" is Cost; the costing page and the selling price read the item's cost as Cost2.
+            if (s["Cost2"] == null || s["Cost2"].GetValueKind() == System.Text.Json.JsonValueKind.Null) { s["Cost2"] = s["Cost"]?.DeepClone(); }
             r.List("stock").Add(s);
             var price = new JsonObject { ["UseMarkup"] = margin != 0, ["JobMarkup"] = margin != 0 ? margin : null, ["Price"] = margin != 0 ? 0 : sellingPrice, ["isDefaultStockPrice"] = true, ["IncludesTax"] = false };
             AddPrice(r, s, price);
@@ -413,7 +417,10 @@ namespace ApiServer
             var s = Find(r, "stock", "StockID", posted?["StockID"]?.ToString());
             if (s == null) { return false; }
             var plain = Plain(posted);
+            string cost2 = s["Cost2"]?.ToJsonString();
             foreach (var p in plain.ToList()) { s[p.Key] = p.Value?.DeepClone(); }
+            // A cost changed on the costing page (Cost2) is the cost the list's Cost column shows too.
+            if (s["Cost2"]?.ToJsonString() != cost2) { s["Cost"] = s["Cost2"]?.DeepClone(); }
             s["LastUpdated"] = DateTime.Now;
             var def = DefaultPrice(r, s);
             // The pricing page sends the margin (newstandardMarginPrice), the details page a fixed price (newStockPrice).
@@ -503,6 +510,7 @@ namespace ApiServer
             r.Store.AssignKey(r.CompanyId, "stockprice", "StockPriceID", p);
             p["StockID"] = stock["StockID"].DeepClone();
             p["LastUpdated"] = DateTime.Now;
+            TakeFixedPrice(r, p);
             r.List("stockprice").Add(p);
             SetDefault(r, p);
             r.Store.Save();
@@ -529,11 +537,27 @@ namespace ApiServer
                 ?? prices.FirstOrDefault(p => Same(p["StockPriceID"], stock["DefaultStockPriceID"]));
         }
 
+        /// <summary>A price as the pages read it: its band, and SellingPrice (the sales pricing grid's Price column) computed.</summary>
         private static JsonObject WithBand(Request r, JsonObject price)
         {
             var p = (JsonObject)price.DeepClone();
             p["PriceBandIDRefNavigation"] = Find(r, "priceband", "PriceBandID", price["PriceBandIDRef"]?.ToString())?.DeepClone();
+            var stock = Find(r, "stock", "StockID", price["StockID"]?.ToString());
+            p["SellingPrice"] = stock == null ? null : SellingPrice(r, stock, price);
             return p;
+        }
+
+        /// <summary>
+        /// The selling price dialog edits a fixed price as SellingPrice (shown only for a band without markup and the
+        /// price's UseMarkup off): that is the price's Price. A SellingPrice is otherwise only the computed value read back.
+        /// </summary>
+        private static void TakeFixedPrice(Request r, JsonObject price)
+        {
+            var sent = price["SellingPrice"];
+            price.Remove("SellingPrice");
+            var band = Find(r, "priceband", "PriceBandID", price["PriceBandIDRef"]?.ToString());
+            if (sent == null || sent.GetValueKind() == System.Text.Json.JsonValueKind.Null || price["UseMarkup"]?.ToString() == "true" || band?["UseMarkup"]?.ToString() == "true") { return; }
+            price["Price"] = Store.Number(sent);
         }
 
         /// <summary>
