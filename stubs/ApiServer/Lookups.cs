@@ -199,7 +199,8 @@ namespace ApiServer
             foreach (var row in sent.OfType<JsonObject>())
             {
                 var o = (JsonObject)row.DeepClone();
-                if (field != null) { o[field] = value?.DeepClone(); }
+                // A row that names its own parent keeps it (the bins editor lists every bin with its own Warehouse column).
+                if (field != null && (o[field] == null || o[field].GetValueKind() == System.Text.Json.JsonValueKind.Null)) { o[field] = value?.DeepClone(); }
                 kept.Add(Upsert(r, entity, o)[key].ToString());
             }
             foreach (var gone in list.OfType<JsonObject>().Where(x => (field == null || Store.SameKey(x[field], value?.ToString())) && !kept.Contains(x[key]?.ToString())).ToList())
