@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using Bunit;
+using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.Tests.UsersMods;
+using Xunit;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
+
+namespace mibetix.Tests.Inventory
+{
+    /// <summary>The inventory list (part 016) opened as the menu opens it: the items its search answers are listed.</summary>
+    public class InventoryListTests : UsersModsContext
+    {
+        [Fact]
+        public void InventoryList_lists_the_items_the_search_answers()
+        {
+            JSInterop.Setup<WindowDimensions>("getWindowSize").SetResult(new WindowDimensions { Width = 1400, Height = 900 });
+            Api.On("/GetIsEnterprise", false).On("/GetAIStatus", false).On("/GetAllCompanyDetails", new compDetailsData { SubscriptionStatus = 1, countryID = 4 })
+               .On("/GetLastUpdate", (DateTime?)null).On("/getInitialPermissions", new PermissionsMini { ViewStock = true, AddStock = true })
+               .On("/GetRegionalVocabsByID", new List<RegionalVocab>()).On("/GetLayouts", new List<Companies_LayoutInfo>())
+               .On("/GetProfileColumnsVisibilityStock", new ColumnsVisibility_StockList { NameColumn = true, CostColumn = true })
+               .On("/GetRenameFieldsForModule", new List<RenameField>()).On("/GetRenamedFieldsVisAPINA", new List<renameFieldsDataRet>())
+               .On("/GetRenamedFieldsNA", new List<renameFieldsDatasRet>()).On("/getProfileData", new ProfileData { ProfileDataID = 1 })
+               .On("/GetHierarchyDefs", new List<HierarchyDefinitions>()).On("/GetStockCount", 2).On("/GetInactiveStockCount", 0)
+               .On("/GetStockCategory", new List<StockCategory>()).On("/GetStockListCategory", new List<StockListCategory>()).On("/GetBothStockPrices", new List<StockPriceList>())
+               .On("/GetStockWarehouses", new List<Warehouses>()).On("/SimpleSupplierSearchMini", new List<MiniCustomer>()).On("/SimpleSupplierSearchOnlyInvMini", new List<MiniCustomer>())
+               .On("/GetStock", new getStockDataRet
+               {
+                   pageN = 2,
+                   stocksl = new List<Stock> { new Stock { StockID = 1, StockName = "Copper pipe 22mm", Cost = 8 }, new Stock { StockID = 2, StockName = "Ball valve 15mm", Cost = 5 } },
+               });
+            var cut = Render<InventoryList>();
+            cut.WaitForAssertion(() => Assert.Contains("Ball valve 15mm", cut.Markup), TimeSpan.FromSeconds(8));
+            Assert.Contains("Copper pipe 22mm", cut.Markup);
+        }
+    }
+}
