@@ -32,7 +32,7 @@ namespace ApiServer
                 case "CreateCompany":
                     return Results.Json(Create(r));
                 case "setStaging":
-                    if (r.User != null) { Staging.Staged(r, r.Body?.ToString()); }
+                    Staging.Staged(r.Store, r.Body?.ToString());
                     return Results.Json(Named(r, r.Body?.ToString()) != null);
                 case "CreateTaxCodeInit":
                     long? id = Named(r, Accounts.Field(r.Body, "compID"));

@@ -103,7 +103,14 @@ namespace ApiServer
             return null;
         }
 
-        /// <summary>setStaging from a sender (Activation answers the route): its portal is now a company.</summary>
-        public static void Staged(Request r, string id) => Mark(r, id, p => p["staged"] = true);
+        /// <summary>setStaging (Activation answers the route, token or not): the sender's portal of that guid is now a company.</summary>
+        public static void Staged(Store store, string id)
+        {
+            for (long c = 1; store.Has(c, "company"); c++)
+            {
+                var p = store.List(c, "stagingportal").OfType<JsonObject>().FirstOrDefault(x => Norm(x["stagesID"]?.ToString()) == Norm(id));
+                if (p != null) { p["staged"] = true; store.Save(); }
+            }
+        }
     }
 }
