@@ -524,14 +524,16 @@ namespace ApiServer
             return Results.Json(true);
         }
 
-        /// <summary>SetOrderCompletion / Pending / Cancelled ({orderID}): sets the estimate's state and answers it.</summary>
+        /// <summary>SetOrderCompletion / Pending / Cancelled ({orderID}, or the details page's orderComplCanData {a, isCancelled}:
+        /// the order and whether its box was ticked): sets the estimate's state (an unticked box clears it) and answers it.</summary>
         private static IResult SetStatus(Request r, bool complete, bool pending, bool cancelled)
         {
-            var o = Order(r, Accounts.Field(r.Body, "orderID") ?? r.Body?["orderID"]?.ToString() ?? r.Body?["OrderID"]?.ToString());
+            var o = Order(r, Accounts.Field(r.Body, "orderID") ?? r.Body?["orderID"]?.ToString() ?? r.Body?["OrderID"]?.ToString() ?? r.Body?["a"]?.ToString());
             if (o == null) { return Results.Json(false); }
-            o["IsComplete"] = complete;
-            o["Pending"] = pending;
-            o["IsCancelled"] = cancelled;
+            bool on = r.Body?["isCancelled"]?.ToString() != "false";
+            o["IsComplete"] = complete && on;
+            o["Pending"] = pending && on;
+            o["IsCancelled"] = cancelled && on;
             r.Store.Save();
             return Results.Json(true);
         }
