@@ -122,6 +122,7 @@ namespace mibetix.Tests.EstimatesMods
             using var ctx = new CrmTestContext();
             ctx.Api.On("/GetInvoices", new salesInvoiceGetDataRet { invoices = new List<InvoiceSimplified> { new() { InvoiceID = 3, UserDefinedID = "INV-3" } } });
             ctx.Api.On("/GetSubStatus", 1);
+            ctx.Api.On("/GetInvoicingStatus", true);
             ctx.Api.On("/GetSpecificInvoice", new Sales_Invoices { InvoiceID = 3, Net = 36m, VAT = 3.6m, Gross = 39.6m });
             var cut = ctx.Render<InvoicesList>();
 
@@ -129,6 +130,19 @@ namespace mibetix.Tests.EstimatesMods
             cut.FindAll("#invoicesList tbody tr").Single().Click();
             cut.WaitForAssertion(() => Assert.Contains("39.60", cut.Markup), CrmTestContext.Wait);
             Assert.Contains("/GetSpecificInvoice?invoiceID=3", ctx.Api.Requests.Select(r => r.PathAndQuery));
+        }
+
+        [Fact]
+        public void InvoicesListOfAnUnpaidCompanyShowsNoInvoices()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetInvoicingStatus", false);
+            ctx.Api.On("/GetInvoices", new salesInvoiceGetDataRet { invoices = new List<InvoiceSimplified> { new() { InvoiceID = 3, UserDefinedID = "INV-3" } } });
+            var cut = ctx.Render<InvoicesList>();
+
+            cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetInvoicingStatus")), CrmTestContext.Wait);
+            Assert.Empty(ctx.Api.Calls("/GetInvoices"));
+            Assert.DoesNotContain("INV-3", cut.Markup);
         }
     }
 }

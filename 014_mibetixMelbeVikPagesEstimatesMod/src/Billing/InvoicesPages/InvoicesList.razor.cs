@@ -27,9 +27,17 @@ namespace mibetix.MelbeVik.Pages.Billing.InvoicesPages
         private string searchText = "";
         private InvoicesDetails invoicesDetails;
 
+        // The invoicing module's switch, as the nav menu reads it: off (unpaid), the page shows its title only.
+        private bool invstatus;
+
         protected override async Task OnInitializedAsync()
         {
-            await search();
+            await httpService.setToken();
+            invstatus = await _httpClient.GetFromJsonAsync<bool>("/GetInvoicingStatus", options);
+            if (invstatus)
+            {
+                await search();
+            }
         }
 
         private async Task search()
