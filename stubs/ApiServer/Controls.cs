@@ -154,7 +154,13 @@ namespace ApiServer
                 case "GetInvoiceLongLat": return Position(Record(r, "salesinvoice", r.Body?.ToString()));
                 case "GetUserForDefaultPosition": return Position(Profile(r, r.User["ProfileDataID"]?.ToString()));
 
-                case "GetOrdersForSage": return Dated(r, "order", "OrderDate");
+                // An estimate's tax and gross from its lines, and its customer, as the accounts export writes them.
+                case "GetOrdersForSage": return Dated(r, "order", "OrderDate", o =>
+                {
+                    o["VAT2"] = Estimates.Tax(r, o);
+                    o["GROSS2"] = Estimates.Net(r, o) + Estimates.Tax(r, o);
+                    o["Customer"] = Estimates.Customer(r, o["CustomerID"])?.DeepClone();
+                });
                 case "GetInvoicesForSage": return Dated(r, "salesinvoice", "InvoiceDate");
                 case "GetPurchaseOrdersForSage": return Dated(r, "purchaseorder", "PurchaseOrderDate");
 
@@ -242,12 +248,14 @@ namespace ApiServer
         private static IResult Position(JsonObject o) =>
             Results.Json(new JsonObject { ["latitude"] = o?["Latitude"]?.DeepClone(), ["longitude"] = o?["Longitude"]?.DeepClone() });
 
-        private static IResult Dated(Request r, string entity, string field)
+        private static IResult Dated(Request r, string entity, string field, Action<JsonObject> complete = null)
         {
             DateTime.TryParse(r.Body?["from"]?.ToString(), out var from);
             bool hasTo = DateTime.TryParse(r.Body?["to"]?.ToString(), out var to);
             var rows = Rows(r, entity).Where(x => DateTime.TryParse((x[field] ?? x["DateAdded"])?.ToString(), out var d) && d >= from && (!hasTo || d <= to));
-            return Results.Json(new JsonArray(rows.Select(x => x.DeepClone()).ToArray()));
+            var copies = rows.Select(x => (JsonObject)x.DeepClone()).ToList();
+            copies.ForEach(x => complete?.Invoke(x));
+            return Results.Json(new JsonArray(copies.ToArray()));
         }
     }
 }
