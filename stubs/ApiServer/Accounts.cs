@@ -78,6 +78,13 @@ namespace ApiServer
                 });
                 store.List(companyId, "companynotification").Add(new JsonObject { ["NotificationsID"] = 1 });
                 Inventory.Defaults(store, companyId);
+                // The system units of measure, in the order the take-off's unit dialog (010 TakeoffUnitMissing) reads them:
+                // metric length, area, volume (IDs 1-3, unit m = 2), each (ID 4, 014's enUnitofMeasureObjectTypes.Each),
+                // then the imperial ones it offers US companies (IDs 10-12, unit f = 1). measureType: 0 length, 1 area, 2 volume, 3 quantity.
+                foreach (var (id, name, type, unit) in new (int, string, int, int?)[] { (1, "m", 0, 2), (2, "m²", 1, 2), (3, "m³", 2, 2), (4, "ea", 3, null), (10, "ft", 0, 1), (11, "sq ft", 1, 1), (12, "cu ft", 2, 1) })
+                {
+                    store.List(companyId, "unitofmeasure").Add(new JsonObject { ["MeasureID"] = id, ["Name"] = name, ["isSystem"] = true, ["measureType"] = type, ["measureUnit"] = unit });
+                }
                 // Which time types the time clock and the charge-rate pages offer (Companies_TimeChargeVis): the five plain
                 // types on, idle time and the multiplied rates off until the company turns them on in its settings.
                 store.List(companyId, "timechargevi").Add(new JsonObject
