@@ -26,8 +26,8 @@ namespace mibetix.shared.ModelsEx.MiniEntities
         SiteWCust = SimpleSiteForCustomerSearchMini,
         sitesForCust = SimpleSiteForCustomerSearchMini,
         CustomersForSite = SimpleCustomersForSiteSearchMini,
-        // No search chosen yet (the job pages' OEM and customer fields start so).
-        none,
+        // No parent chosen yet (the job pages' OEM and customer fields start so): all customers.
+        none = SimpleCustomerSearchMini,
         // The names the job pages of part 022 use for the same searches.
         None = none,
         all = SimpleSiteCustomerSuppliersSearchMini,
