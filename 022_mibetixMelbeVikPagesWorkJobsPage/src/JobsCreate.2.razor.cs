@@ -463,6 +463,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 // parentID is set before the lookups that follow. It is cleared further down only
                 // in the CustomerID 0 branch that has no CustomerCref.
                 parentID = customer.CustomerID;
+                PageData.Activity.CustomerCref = customer.CustomerID;
+                StateHasChanged();
                 //Contact Select
                 if (customer != null)
                 {
