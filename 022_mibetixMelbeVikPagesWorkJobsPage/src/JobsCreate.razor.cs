@@ -362,6 +362,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             if (response1 is not null)
             {
                 PageData.Activity.ClientCrefNavigation = response1!;
+                PageData.Activity.ClientCref = response1.CustomerID;
             }
             // A site with no default contact clears the site contact, so a contact from an earlier
             // site does not stay.
