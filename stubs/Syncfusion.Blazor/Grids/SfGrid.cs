@@ -396,6 +396,8 @@ namespace Syncfusion.Blazor.Grids
             if (!await Begin(args)) return;
             if (BatchMode) batch.AddedRecords.Insert(Math.Min(index ?? 0, batch.AddedRecords.Count), data);
             else InsertIntoSource(data, index ?? 0);
+            // In batch mode the new row opens with its first editable cell in edit, as the grid does.
+            if (BatchMode) editCell = (data, Columns.FirstOrDefault(c => c.Visible && c.AllowEditing && !c.IsPrimaryKey)?.Field);
             DataChanged();
             await Complete(args);
         }
