@@ -60,17 +60,9 @@ namespace ApiServer
             return null;
         }
 
-        /// <summary>The company whose catalog (dashes and braces aside) is the one sent.</summary>
-        private static long? Named(Request r, string catalog)
-        {
-            string Bare(string s) => s?.Replace("-", "").Replace("{", "").Replace("}", "").ToLowerInvariant();
-            if (string.IsNullOrEmpty(Bare(catalog))) { return null; }
-            foreach (long id in r.Store.Users.OfType<JsonObject>().Select(u => u["CompanyID"].GetValue<long>()).Distinct())
-            {
-                if (Bare(r.Store.Company(id)?["CompanyCatalog"]?.ToString()) == Bare(catalog)) { return id; }
-            }
-            return null;
-        }
+        /// <summary>The company whose catalog (dashes and braces aside) is the one sent (Staging's look-up), or null.</summary>
+        private static long? Named(Request r, string catalog) =>
+            string.IsNullOrEmpty(catalog) ? null : Staging.ByCatalog(r.Store, catalog) is long id && id > 0 ? id : null;
 
         /// <summary>A company and its admin from createComp, as registration makes them (unpaid, no trial); true when made.</summary>
         private static bool Create(Request r)

@@ -166,14 +166,7 @@ namespace ApiServer
         }
 
         /// <summary>The company the request goes to: the one whose catalog the sender named, else the sender's own.</summary>
-        private static long Recipient(Request r, string catalog)
-        {
-            for (long c = 1; catalog != null && r.Store.Has(c, "company"); c++)
-            {
-                if (Store.SameKey(r.Store.Company(c)?["CompanyCatalog"], catalog)) { return c; }
-            }
-            return r.CompanyId;
-        }
+        private static long Recipient(Request r, string catalog) => Staging.ByCatalog(r.Store, catalog) is long c && c > 0 ? c : r.CompanyId;
 
         /// <summary>The estimate a request made for a recipient (found by the request it came from).</summary>
         private static JsonObject Copy(Request r, string catalog, string requestId)

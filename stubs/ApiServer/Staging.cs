@@ -65,7 +65,7 @@ namespace ApiServer
                     {
                         // The portal taken longest ago and not yet made a company; else the one the next request gets.
                         var p = Portals(r).OfType<JsonObject>().Where(x => x["taken"]?.ToString() == "true" && x["staged"]?.ToString() != "true")
-                            .OrderBy(x => x["takenDate"]?.GetValue<DateTime>()).FirstOrDefault() ?? Free(r);
+                            .OrderBy(x => JobData.Date(x["takenDate"])).FirstOrDefault() ?? Free(r);
                         r.Store.Save();
                         return Results.Json(new JsonObject { ["takenDate"] = p["takenDate"]?.DeepClone(), ["stagesID"] = p["stagesID"]?.DeepClone() });
                     }

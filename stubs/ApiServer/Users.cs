@@ -104,7 +104,7 @@ namespace ApiServer
                 // A user's last GPS position ("gpstracking", by ProfileDataID): null while none is stored.
                 case "GetLastUserGPSTrackingData":
                     return Results.Json(r.List("gpstracking").OfType<JsonObject>().Where(g => Store.SameKey(g["ProfileDataID"], r.Q("profileid")))
-                        .OrderBy(g => g["CurrentDateTime"]?.ToString()).LastOrDefault()?.DeepClone());
+                        .OrderBy(g => JobData.Date(g["CurrentDateTime"])).LastOrDefault()?.DeepClone());
                 case "UpdateUserJobTypeCharge": return Results.Json(Merge(r, "userjobtype", "UsersActivityItemTypeID", body as JsonObject));
 
                 // Warehouses of a user ("userwarehouse").
