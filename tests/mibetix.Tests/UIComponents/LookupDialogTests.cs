@@ -1,6 +1,10 @@
 using System;
 using System.Linq;
+using System.Net.Http;
+using Blazored.LocalStorage;
 using Bunit;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Tests.CRM;
@@ -10,15 +14,23 @@ using Xunit;
 namespace mibetix.Tests.UIComponents
 {
     /// <summary>The dialogs that fields open to look up a record or a suggestion, with the back end played by the test's routes.</summary>
-    public class LookupDialogTests : CrmTestContext
+    public class LookupDialogTests : BunitContext
     {
+        private readonly CrmFakeApi Api = new CrmFakeApi()
+            .On("/GetAISuggestedWorkDescriptionPara", new { desc = "" })
+            .On("/GetCompanyCountry", new { })
+            .On("/GetIsEnterprise", false)
+            .On("/GetCatalog", "c1")
+            .On("/SimpleCustomerSearchMini", new[] { new { CustomerID = 3, CustomerName = "Acme Heating", Phone = "01234 333444" } });
+
         public LookupDialogTests()
         {
-            Api.On("/GetAISuggestedWorkDescriptionPara", new { desc = "" })
-               .On("/GetCompanyCountry", new { })
-               .On("/GetIsEnterprise", false)
-               .On("/GetCatalog", "c1")
-               .On("/SimpleCustomerSearchMini", new[] { new { CustomerID = 3, CustomerName = "Acme Heating", Phone = "01234 333444" } });
+            JSInterop.Mode = JSRuntimeMode.Loose;
+            Services.AddSingleton(new HttpClient(Api) { BaseAddress = new Uri("http://127.0.0.1/") });
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
         }
 
         /// <summary>The estimate's work description dialog (AlertDialogEx) asking the AI to extend the text.</summary>
