@@ -36,6 +36,15 @@ namespace ApiServer
                         r.Store.Save();
                         return Results.Json(true);
                     }
+                case "GetAllContactData":
+                    {
+                        // The details page draws the parent (Browse) from the contact's Customer.
+                        var c = Find(r, r.Q("id"));
+                        if (c == null) { return Results.NotFound(); }
+                        var o = (JsonObject)c.DeepClone();
+                        o["Customer"] = Customers.Find(r, c["CustomerID"]?.ToString())?.DeepClone();
+                        return Results.Json(o);
+                    }
                 case "CloneContact":
                     {
                         var src = r.Body?["c"] as JsonObject ?? r.Body?["cc"] as JsonObject;
