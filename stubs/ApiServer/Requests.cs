@@ -43,6 +43,24 @@ namespace ApiServer
                 case "GetJobRequestRecByID":
                     var rec = Notes.Find(r, "jobrequestrec", "RecID", r.Q("id"));
                     return rec == null ? Results.NotFound() : Results.Json(WithRequest(r, rec));
+                case "GetJobRequestByIdR": goto case "GetJobRequestByIdMin";
+                case "UpdateRequestRec":
+                    var ur = Notes.Find(r, "jobrequestrec", "RecID", r.Body?["RecID"]?.ToString());
+                    if (ur == null) { return Results.Json(false); }
+                    Merge(ur, r.Body as JsonObject);
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "SubmitRequestCrossDb": return Results.Json(Submit(r, r.Body as JsonObject));
+                case "OriginalCompanyCrossDb":
+                    long oc2 = long.TryParse(r.Body?.ToString(), out long ocv) ? ocv : 0;
+                    return Results.Json(oc2 > 0 && r.Store.Has(oc2, "company") ? r.Store.Company(oc2)?.DeepClone() : null);
+                case "UpdateOrderStatusCSNoFormsForRequest":
+                    // The requester's decision on the recipient's estimate (found by the recipient's catalog and the request).
+                    var decided = Copy(r, r.Body?["foreigncompanyGuid"]?.ToString(), r.Body?["req"]?["RequestID"]?.ToString());
+                    if (decided == null) { return Results.Json((object)null); }
+                    decided["wonRequest"] = r.Body?["won"]?.ToString() == "true";
+                    r.Store.Save();
+                    return Results.Json(decided.DeepClone());
                 case "GetJobRequestRecinReq":
                     // The recipients of every request that covers one of the posted estimate lines.
                     var lines = (r.Body as JsonArray)?.OfType<JsonObject>().Select(q => q["OrderItemID"]?.ToString()).ToList() ?? new List<string>();
@@ -153,7 +171,7 @@ namespace ApiServer
             var o = (JsonObject)request.DeepClone();
             string id = request["RequestID"]?.ToString();
             o["JobRequests_Rec"] = new JsonArray(r.List("jobrequestrec").OfType<JsonObject>().Where(x => Store.SameKey(x["RequestID"], id)).Select(x => x.DeepClone()).ToArray());
-            o["JobRequest_Parts"] = new JsonArray(r.List("jobrequestpart").OfType<JsonObject>().Where(x => Store.SameKey(x["RequestID"], id)).Select(x => x.DeepClone()).ToArray());
+            o["JobRequest_Parts"] = new JsonArray(r.List("jobrequestpart").OfType<JsonObject>().Where(x => Store.SameKey(x["RequestID"], id) && x["RequestRecID"] == null).Select(x => x.DeepClone()).ToArray());
             return o;
         }
 
@@ -162,6 +180,7 @@ namespace ApiServer
             var o = (JsonObject)rec.DeepClone();
             var request = Notes.Find(r, "jobrequest", "RequestID", rec["RequestID"]?.ToString());
             if (request != null) { o["Request"] = request.DeepClone(); }
+            o["JobRequest_Parts"] = new JsonArray(r.List("jobrequestpart").OfType<JsonObject>().Where(x => Store.SameKey(x["RequestRecID"], rec["RecID"]?.ToString())).Select(x => x.DeepClone()).ToArray());
             return o;
         }
 
@@ -174,6 +193,47 @@ namespace ApiServer
             long company = Recipient(r, catalog);
             return r.Store.List(company, "order").OfType<JsonObject>().LastOrDefault(o => o["isRequest"]?.ToString() == "true"
                 && Store.SameKey(o["RequesterCompanyID"], r.CompanyId.ToString()) && (requestId == null || Store.SameKey(o["RequestID"], requestId) || o["RequestID"] == null));
+        }
+
+        /// <summary>
+        /// A recipient submits its estimate (submitCrossDbReq, sent from the recipient's company): in the requester's
+        /// company (compID) its invitation (the request covering the recipient line's OriginatingOrderID, sent to this
+        /// company's catalog) is marked Submitted and gets the priced lines (RequestRecID, OriginatingOrderID = the
+        /// requester's line). Answers the requester's order, the selling total and the invitation (orderID -1 when none).
+        /// </summary>
+        private static JsonObject Submit(Request r, JsonObject q)
+        {
+            var none = new JsonObject { ["orderID"] = -1, ["totaltoRet"] = q?["SellingTotal"]?.DeepClone(), ["recID"] = 0 };
+            long requester = long.TryParse(q?["compID"]?.ToString(), out long c) ? c : 0;
+            if (requester <= 0 || !r.Store.Has(requester, "company")) { return none; }
+            var mine = r.List("orderitem").OfType<JsonObject>().FirstOrDefault(l => Store.SameKey(l["OrderItemID"], q["originatingorderitemID"]?.ToString()));
+            var part = r.Store.List(requester, "jobrequestpart").OfType<JsonObject>().FirstOrDefault(p => p["RequestRecID"] == null && Store.SameKey(p["Order_ItemsID"], mine?["OriginatingOrderID"]?.ToString()));
+            string catalog = r.Store.Company(r.CompanyId)?["CompanyCatalog"]?.ToString();
+            var rec = r.Store.List(requester, "jobrequestrec").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["RequestID"], part?["RequestID"]?.ToString())
+                && string.Equals(x["QRIdentifiter"]?.ToString()?.Replace("-", ""), catalog?.Replace("-", ""), StringComparison.OrdinalIgnoreCase));
+            var request = rec == null ? null : r.Store.List(requester, "jobrequest").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["RequestID"], rec["RequestID"]?.ToString()));
+            if (request == null) { return none; }
+            rec["Submitted"] = true;
+            rec["DateSubmitted"] = Assets.Now();
+            rec["RequestNotes"] = q["reqNotes"]?.DeepClone();
+            var parts = r.Store.List(requester, "jobrequestpart");
+            foreach (var old in parts.OfType<JsonObject>().Where(p => Store.SameKey(p["RequestRecID"], rec["RecID"]?.ToString())).ToList()) { parts.Remove(old); }
+            foreach (var e in (q["qes"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                var line = r.List("orderitem").OfType<JsonObject>().FirstOrDefault(l => Store.SameKey(l["OrderItemID"], e["OrderItemID"]?.ToString()));
+                if (line?["OriginatingOrderID"] == null) { continue; }
+                decimal qty = Store.Number(e["Quantity"]), price = Store.Number(e["Price"]);
+                var p = new JsonObject
+                {
+                    ["RequestPartID"] = 0, ["RequestID"] = rec["RequestID"]?.DeepClone(), ["RequestRecID"] = rec["RecID"]?.DeepClone(), ["Details"] = e["Description"]?.DeepClone(),
+                    ["Order_ItemsID"] = line["OriginatingOrderID"].DeepClone(), ["OriginatingOrderID"] = line["OriginatingOrderID"].DeepClone(),
+                    ["Quantity"] = qty, ["Price"] = price, ["TotalPrice"] = qty * price,
+                };
+                r.Store.AssignKey(requester, "jobrequestpart", "RequestPartID", p);
+                parts.Add(p);
+            }
+            r.Store.Save();
+            return new JsonObject { ["orderID"] = request["OrderID"]?.DeepClone(), ["totaltoRet"] = q["SellingTotal"]?.DeepClone(), ["recID"] = rec["RecID"]?.DeepClone() };
         }
 
         /// <summary>The recipient's estimate: the sender as its customer, the requested lines copied.</summary>
