@@ -45,6 +45,22 @@ namespace mibetix.Tests.Requests
         }
 
         [Fact]
+        public void EstimatesRequestView_accepts_a_submitted_estimate_after_the_confirm()
+        {
+            Api.On("/GetCustomerByIdMini", new MiniCustomer { CustomerID = 9, CustomerName = "Acme Plumbing" });
+            JobRequests_Rec accepted = null;
+            var cut = Render<EstimatesRequestView>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => { }))
+                .Add(c => c.acceptRequest, (Action<JobRequests_Rec, Orders>)((rec, _) => accepted = rec)));
+            var submitted = new JobRequests_Rec { RecID = 31, CustomerID = 9, Submitted = true };
+            submitted.JobRequest_Parts.Add(new JobRequest_Parts { Details = "Copper pipe", Quantity = 10, Price = 5.5m, TotalPrice = 55m });
+            cut.InvokeAsync(() => cut.Instance.openDialog(submitted, new Orders()));
+            cut.WaitForAssertion(() => Assert.Contains("Copper pipe", cut.Markup));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Accept").MouseDown();
+            cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok").Click());
+            cut.WaitForAssertion(() => Assert.Same(submitted, accepted));
+        }
+
+        [Fact]
         public void EstimatesRequestRec_lists_the_invitations_of_the_estimate_items()
         {
             var request = new JobRequests { RequestID = 12, Details = "Plumbing Request" };
