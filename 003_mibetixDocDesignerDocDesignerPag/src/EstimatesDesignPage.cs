@@ -619,7 +619,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 
                                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                                 // isInv is false, so the server stores this upload as a quote.
-                                uploadWebFileAzureDB12? upload = new uploadWebFileAzureDB12 { fileB = Encoding.ASCII.GetBytes(masterHTML), fileName = orderID.ToString(), isInv = false };
+                                uploadWebFileAzureDB12? upload = new uploadWebFileAzureDB12 { fileB = Encoding.UTF8.GetBytes(masterHTML), fileName = orderID.ToString(), isInv = false };
                                 var source = new CancellationTokenSource();
                                 HttpResponseMessage hrResponseDashboard = await _httpClient.PostAsJsonAsync("/UploadWebFileToStorage12", upload, source.Token);
                                 long versionNo = await hrResponseDashboard.Content.ReadFromJsonAsync<long>(options);
@@ -628,7 +628,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                                 // The flag false marks a quote. Order 42 at version 3 in catalog
                                 // C1 gives "C1~42-3|false".
                                 string clearValue = company.CompanyCatalog + "~" + orderID.ToString() + "-" + versionNo.ToString() + "|false";
-                                string? key = "ENCRYPTION_KEY_PLACEHOLDER";
+                                string? key = "YOUR-32-CHARACTER-ENCRYPTION-KEY"; // the review page's key (EstimatesProposalReview), so both build one link for a version
                                 string encrString = mibetix.shared.Helpers.StringEncrypt.EncryptString(clearValue, key);
                                 string url = "https://app." + glob.Domain + "/SignPage/?ar=" + HttpUtility.UrlEncode(encrString);
                                 htmlString = htmlString.Replace("linkPlaceHolder", "<p><a href='" + url + "'>Click here to view your quote.</a></p>");

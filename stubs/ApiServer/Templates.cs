@@ -92,6 +92,20 @@ namespace ApiServer
                     m["orderItemsCount"] = Estimates.Lines(r, o).Count();
                     return Results.Json(m);
                 }
+                case "UploadWebFileToStorage12":
+                {
+                    // A document sent for signature: its HTML (fileB) is kept as the estimate's (or invoice's) next version,
+                    // under sent/, and listed by getProposalsList; the caller reads the version number.
+                    string id = r.Body?["fileName"]?.ToString(), inv = r.Body?["isInv"]?.ToString() == "true" ? "1" : "0";
+                    long version = r.List("proposal").OfType<JsonObject>().Count(p => Store.SameKey(p["orderID"], id) && p["isInv"]?.ToString() == inv) + 1;
+                    string dir = Path.Combine(Documents.Folder(r), "sent");
+                    Directory.CreateDirectory(dir);
+                    File.WriteAllBytes(Path.Combine(dir, $"{(inv == "1" ? "invoice" : "order")}-{id}-{version}.html"), Convert.FromBase64String(r.Body?["fileB"]?.ToString() ?? ""));
+                    r.List("proposal").Add(new JsonObject { ["orderID"] = id, ["versionNo"] = version.ToString(), ["isInv"] = inv, ["isApproved"] = "0", ["isDeclined"] = "0",
+                        ["isViewed"] = "0", ["compID"] = r.CompanyId.ToString(), ["modtimeticks"] = DateTime.UtcNow.Ticks.ToString(), ["accesstimeticks"] = "" });
+                    r.Store.Save();
+                    return Results.Json(version);
+                }
                 case "UpdateOrderNoFormsNoCatsTemplate":
                     return Results.Json(r.List("order").OfType<JsonObject>().Any(o => Store.SameKey(o["OrderID"], r.Body?.ToString())));
                 case "UpdateInvoiceNoFormsNoCatsTemplate":

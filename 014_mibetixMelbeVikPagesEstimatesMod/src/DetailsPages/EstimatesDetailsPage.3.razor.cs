@@ -769,7 +769,7 @@ public partial class EstimatesDetailsPage: EstimatesBase
 
             await InvokeAsync(StateHasChanged);
 
-            if ((!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS()))
+            if ((!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS()) && htmlStringOptional == null)
             {
                 await Task.Delay(2000);
             }

@@ -721,8 +721,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 await InvokeAsync(this.StateHasChanged);
 
                 // The two-second wait applies only off Android and iOS, giving the desktop dialog
-                // time to render first.
-                if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
+                // time to render first. The designer that hands back e-mail HTML is already drawn, and
+                // must be reopened with it before its e-mail template loads, so that wait is skipped then.
+                if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && htmlStringOptional == null)
                 {
                     await Task.Delay(2000);
 
