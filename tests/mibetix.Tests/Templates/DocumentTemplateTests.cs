@@ -20,6 +20,18 @@ namespace mibetix.Tests.Templates
         }
 
         [Fact]
+        public async Task QuoteEmailLetterMarksWhereTheDesignerPutsTheSentDocumentsLink()
+        {
+            var tps = new TemplateParams { thePage = new PageGen { ShowDescriptionLetter = true, DescriptionLetter = "<p>Your quote is ready.</p>" } };
+            var html = await TemplateRenderer.Render<mibetix.PDFQuoteTemplates.Email.EmailLetterPage>(new Dictionary<string, object>
+            {
+                ["tps"] = tps, ["titleTextCol"] = "letterEmailTextTitle1", ["titleTextCol2"] = "letterEmailTextTitle2",
+            });
+            int letter = html.IndexOf("Your quote is ready.");
+            Assert.True(letter >= 0 && letter < html.IndexOf("linkPlaceHolder"));
+        }
+
+        [Fact]
         public async Task CoverPageShowsTheQuoteCustomerCompanyAndSalesPerson()
         {
             var tps = new TemplateParams

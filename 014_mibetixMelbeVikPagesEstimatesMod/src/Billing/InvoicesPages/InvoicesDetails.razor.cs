@@ -42,8 +42,8 @@ namespace mibetix.MelbeVik.Pages.Billing.InvoicesPages
         public int SelectedTab { get; private set; }
 
         /// <summary>
-        /// Loads invoice id and shows it under its reference (the id when it has none). isSub marks an
-        /// invoice to a subcontractor.
+        /// Loads invoice id and shows it under its reference (the id when it has none). isSub is the company's
+        /// subscription flag (GetisSub), as the openers read it.
         /// </summary>
         public async Task openDialog(long id, string reference, bool edit, int subStatus, bool isSub, int selectedTab = 0)
         {
