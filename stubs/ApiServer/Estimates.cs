@@ -469,7 +469,7 @@ namespace ApiServer
             order["OrderID"] = 0;
             r.Store.AssignKey(r.CompanyId, "order", "OrderID", order);
             if (string.IsNullOrEmpty(order["UserDefinedID"]?.ToString()) || source != null) { order["UserDefinedID"] = "EST-" + order["OrderID"]; }
-            order["OrderDate"] ??= DateTime.Now;
+            order["OrderDate"] ??= DateTime.Now.ToString("o"); // as text, the way a posted or stored date reads (the accounts export parses it)
             order["CreatedBy"] = r.User["Email"]?.DeepClone();
             r.List("order").Add(order);
             if (source != null && Setting("CloneOrderItems"))
