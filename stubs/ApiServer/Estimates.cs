@@ -59,7 +59,6 @@ namespace ApiServer
                 case "UnDeleteOrders": return MarkDeleted(r, false);
                 case "updateOrderBasic":
                 case "UpdateOrderNoFormsNoCats":
-                case "UpdateOrderStatusCSNoFormsForRequest":
                     return Merge(r, Order(r, Accounts.Field(r.Body, "OrderID") ?? r.Body?["OrderID"]?.ToString() ?? r.Body?["ai"]?["OrderID"]?.ToString()), r.Body?["ai"] as JsonObject ?? r.Body as JsonObject);
                 case "MarkForPosting":
                     {
