@@ -149,6 +149,7 @@ namespace ApiServer
             var s = Inventory.Plain(row);
             s["StockID"] = 0;
             r.Store.AssignKey(r.CompanyId, "stock", "StockID", s);
+            BothCosts(s, row);
             r.List("stock").Add(s);
             foreach (var p in Items(row["Stock_Prices"])) { Inventory.AddPrice(r, s, p); }
             PutQuantities(r, s, row);
@@ -158,6 +159,7 @@ namespace ApiServer
         private static JsonObject UpdateStock(Request r, JsonObject old, JsonObject row)
         {
             foreach (var p in Inventory.Plain(row)) { if (p.Key != "StockID") { old[p.Key] = p.Value?.DeepClone(); } }
+            BothCosts(old, row);
             var prices = Inventory.Prices(r, old["StockID"].ToString()).ToList();
             foreach (var p in Items(row["Stock_Prices"]))
             {
@@ -167,6 +169,14 @@ namespace ApiServer
             }
             PutQuantities(r, old, row);
             return Inventory.Full(r, old);
+        }
+
+        /// <summary>A sheet's cost comes as Cost (the review grid's column, the list's Cost) or Cost2 (what the costing page and the
+        /// selling price read): the one sent fills the other.</summary>
+        private static void BothCosts(JsonObject s, JsonObject row)
+        {
+            if (row["Cost"] == null && row["Cost2"] != null) { s["Cost"] = row["Cost2"].DeepClone(); }
+            if (row["Cost2"] == null && row["Cost"] != null) { s["Cost2"] = row["Cost"].DeepClone(); }
         }
 
         /// <summary>Sets the quantity in each bin the row names; the difference is recorded as a movement.</summary>

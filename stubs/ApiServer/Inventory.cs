@@ -32,6 +32,14 @@ namespace ApiServer
                 case "GetStockCount":
                     int forSelling = int.TryParse(r.Q("forSelling"), out int fs) ? fs : 2;
                     return Results.Json(Active(r).Count(s => forSelling == 2 || (forSelling == 1 ? Flag(s, "SellingAllowed", true) : Flag(s, "BuyingAllowed", true))));
+                case "getTraceStockImage":
+                    // A traceable item's picture: the first image its Images tab stored for it, else null.
+                    return Results.Json(r.List("document").OfType<JsonObject>().FirstOrDefault(d => d["BaseEntity"]?.ToString() == "Warehouse_Bin_TraceableItems"
+                        && Store.SameKey(d["EntityID"], r.Body?["WhBinTraceableItemId"]?.ToString()) && d["IsImage"]?.ToString() == "true")?.DeepClone());
+                case "SearchStockReminders":
+                    // The details page's reminders tab: the company's reminders of this item (ParentID).
+                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
+                        .Where(x => Store.SameKey(x["StockID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetInactiveStockCount": return Results.Json(Stocks(r).Count(s => Flag(s, "InActive", false)));
                 case "GetStockForListById":
                 case "GetStockByIDAsync":
@@ -544,6 +552,8 @@ namespace ApiServer
             p["PriceBandIDRefNavigation"] = Find(r, "priceband", "PriceBandID", price["PriceBandIDRef"]?.ToString())?.DeepClone();
             var stock = Find(r, "stock", "StockID", price["StockID"]?.ToString());
             p["SellingPrice"] = stock == null ? null : SellingPrice(r, stock, price);
+            // The price dialog's edit saves the row's own Stock back (UpdateStock) after the price.
+            p["Stock"] = stock == null ? null : Plain(stock);
             return p;
         }
 
