@@ -385,6 +385,8 @@ namespace ApiServer
             s["LastUpdated"] = DateTime.Now;
             s["InActive"] ??= false;
             if (margin != 0) { s["ItemMargin"] = margin; }
+            // A bundle (type 3) gets the BundleID its lines are kept under (the bundle dialog's Add Item reads it).
+            if (Store.Number(s["StockType"]) == 3 && s["BundleID"] == null) { s["BundleID"] = Guid.NewGuid(); }
             // The create dialog's "Cost Price" is Cost; the costing page and the selling price read the item's cost as Cost2.
             if (s["Cost2"] == null || s["Cost2"].GetValueKind() == System.Text.Json.JsonValueKind.Null) { s["Cost2"] = s["Cost"]?.DeepClone(); }
             r.List("stock").Add(s);

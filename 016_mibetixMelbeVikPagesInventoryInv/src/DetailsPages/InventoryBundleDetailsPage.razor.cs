@@ -119,7 +119,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 
 
 
-        public ObservableCollection<Stock_Bundle> BundleGridData { get; set; }
+        public ObservableCollection<Stock_Bundle> BundleGridData { get; set; } = new ObservableCollection<Stock_Bundle>();
 
         public decimal? quantity = null;
 
@@ -183,7 +183,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         private string ToastContent { get; set; }
         private string ToastContentE { get; set; }
 
-        public List<DropDownMenuItem> ActionItems;
+        public List<DropDownMenuItem> ActionItems = new List<DropDownMenuItem>();
 
         SfSpinner SpinnerObj;
 
@@ -613,7 +613,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             }
             StateHasChanged();
         }
-        public List<Stock_Bundle> deletedData { get; set; }
+        public List<Stock_Bundle> deletedData { get; set; } = new List<Stock_Bundle>();
 
 
         public async void deleteItem(Stock_Bundle selectedConts)
