@@ -158,7 +158,8 @@ namespace ApiServer
 
                 // Alternates (another item offered instead of this one), with the alternate item as Stock.
                 case "CreateAlternate":
-                    var parent = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    // stkalt is written first and holds the item as its Stock, so stk comes as a $ref: ParentStockID names it.
+                    var parent = Find(r, "stock", "StockID", (r.Body?["stk"]?["StockID"] ?? r.Body?["stkalt"]?["ParentStockID"])?.ToString());
                     if (parent == null || r.Body?["stkalt"] is not JsonObject alt) { return Results.Json(-1); }
                     return Results.Json(Add(r, "stockalternate", "AlternateStockID", alt, "ParentStockID", parent["StockID"]));
                 case "UpdateAlternate": return Results.Json(Update(r, "stockalternate", "AlternateStockID", r.Body as JsonObject));
@@ -167,7 +168,7 @@ namespace ApiServer
                     return Results.Json(Linked(r, "stockalternate", "ParentStockID", r.Body as JsonObject, a => WithStock(r, a)));
                 // Alternate suppliers of an item, with the supplier (a customer record) as Supplier.
                 case "CreateAlternateSupplier":
-                    var supOf = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    var supOf = Find(r, "stock", "StockID", (r.Body?["stk"]?["StockID"] ?? r.Body?["stksup"]?["StockID"])?.ToString());
                     if (supOf == null || r.Body?["stksup"] is not JsonObject sup) { return Results.Json(-1); }
                     return Results.Json(Add(r, "stocksupplier", "AlternateSupplierID", sup, "StockID", supOf["StockID"]));
                 case "UpdateAlternateSupplier": return Results.Json(Update(r, "stocksupplier", "AlternateSupplierID", r.Body as JsonObject));

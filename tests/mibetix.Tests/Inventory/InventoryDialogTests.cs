@@ -78,6 +78,19 @@ namespace mibetix.Tests.Inventory
         }
 
         [Fact]
+        public void InventoryBundle_opens_for_the_bundle_it_was_given()
+        {
+            var bundle = Guid.NewGuid();
+            Api.On("/GetAIStatus", false).On("/GetUnitsofMeasureMini", new List<MiniUOM>()).On("/GetAllCompany", new Companies { SubscriptionStatus = 1 })
+               .On("/SearchStockBundles", new List<Stock_Bundle>());
+            bool opened = false;
+            var cut = Render<InventoryBundleDetailsPage>(p => p.Add(c => c.BundleIsOpen, (Action<bool>)(b => opened = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Stock { StockID = 4, StockType = 3, BundleID = bundle, DefaultStockPrice = new Stock_Prices() }));
+            cut.WaitForAssertion(() => Assert.True(opened));
+            Assert.Equal($"\"{bundle}\"", Api.Calls("/SearchStockBundles").Single().Body);
+        }
+
+        [Fact]
         public void Inventory_spare_lists_keep_their_own_parent_ids()
         {
             var ids = Enum.GetValues<ItemTypeHolder>().Select(x => (int)x).ToList();
