@@ -32,6 +32,14 @@ namespace ApiServer
                 case "GetStockCount":
                     int forSelling = int.TryParse(r.Q("forSelling"), out int fs) ? fs : 2;
                     return Results.Json(Active(r).Count(s => forSelling == 2 || (forSelling == 1 ? Flag(s, "SellingAllowed", true) : Flag(s, "BuyingAllowed", true))));
+                case "getTraceStockImage":
+                    // A traceable item's picture: the first image its Images tab stored for it, else null.
+                    return Results.Json(r.List("document").OfType<JsonObject>().FirstOrDefault(d => d["BaseEntity"]?.ToString() == "Warehouse_Bin_TraceableItems"
+                        && Store.SameKey(d["EntityID"], r.Body?["WhBinTraceableItemId"]?.ToString()) && d["IsImage"]?.ToString() == "true")?.DeepClone());
+                case "SearchStockReminders":
+                    // The details page's reminders tab: the company's reminders of this item (ParentID).
+                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
+                        .Where(x => Store.SameKey(x["StockID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetInactiveStockCount": return Results.Json(Stocks(r).Count(s => Flag(s, "InActive", false)));
                 case "GetStockForListById":
                 case "GetStockByIDAsync":
@@ -150,7 +158,8 @@ namespace ApiServer
 
                 // Alternates (another item offered instead of this one), with the alternate item as Stock.
                 case "CreateAlternate":
-                    var parent = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    // stkalt is written first and holds the item as its Stock, so stk comes as a $ref: ParentStockID names it.
+                    var parent = Find(r, "stock", "StockID", (r.Body?["stk"]?["StockID"] ?? r.Body?["stkalt"]?["ParentStockID"])?.ToString());
                     if (parent == null || r.Body?["stkalt"] is not JsonObject alt) { return Results.Json(-1); }
                     return Results.Json(Add(r, "stockalternate", "AlternateStockID", alt, "ParentStockID", parent["StockID"]));
                 case "UpdateAlternate": return Results.Json(Update(r, "stockalternate", "AlternateStockID", r.Body as JsonObject));
@@ -159,7 +168,7 @@ namespace ApiServer
                     return Results.Json(Linked(r, "stockalternate", "ParentStockID", r.Body as JsonObject, a => WithStock(r, a)));
                 // Alternate suppliers of an item, with the supplier (a customer record) as Supplier.
                 case "CreateAlternateSupplier":
-                    var supOf = Find(r, "stock", "StockID", r.Body?["stk"]?["StockID"]?.ToString());
+                    var supOf = Find(r, "stock", "StockID", (r.Body?["stk"]?["StockID"] ?? r.Body?["stksup"]?["StockID"])?.ToString());
                     if (supOf == null || r.Body?["stksup"] is not JsonObject sup) { return Results.Json(-1); }
                     return Results.Json(Add(r, "stocksupplier", "AlternateSupplierID", sup, "StockID", supOf["StockID"]));
                 case "UpdateAlternateSupplier": return Results.Json(Update(r, "stocksupplier", "AlternateSupplierID", r.Body as JsonObject));
@@ -377,6 +386,8 @@ namespace ApiServer
             s["LastUpdated"] = DateTime.Now;
             s["InActive"] ??= false;
             if (margin != 0) { s["ItemMargin"] = margin; }
+            // A bundle (type 3) gets the BundleID its lines are kept under (the bundle dialog's Add Item reads it).
+            if (Store.Number(s["StockType"]) == 3 && s["BundleID"] == null) { s["BundleID"] = Guid.NewGuid(); }
             // The create dialog's "Cost Price" is Cost; the costing page and the selling price read the item's cost as Cost2.
             if (s["Cost2"] == null || s["Cost2"].GetValueKind() == System.Text.Json.JsonValueKind.Null) { s["Cost2"] = s["Cost"]?.DeepClone(); }
             r.List("stock").Add(s);
@@ -544,6 +555,8 @@ namespace ApiServer
             p["PriceBandIDRefNavigation"] = Find(r, "priceband", "PriceBandID", price["PriceBandIDRef"]?.ToString())?.DeepClone();
             var stock = Find(r, "stock", "StockID", price["StockID"]?.ToString());
             p["SellingPrice"] = stock == null ? null : SellingPrice(r, stock, price);
+            // The price dialog's edit saves the row's own Stock back (UpdateStock) after the price.
+            p["Stock"] = stock == null ? null : Plain(stock);
             return p;
         }
 
