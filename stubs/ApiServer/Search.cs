@@ -45,6 +45,7 @@ namespace ApiServer
                 }
 
                 case "CountOtherAddresses": return Results.Json(Rows(r, "customersaddress").Count());
+                case "SearchCustomerOtherAddresses": return List(Rows(r, "customersaddress").Where(a => Store.SameKey(a["CustomerID"], r.Q("ParentID"))), int.MaxValue, a => a.DeepClone());
                 case "SearchCustomerOtherAddressesMini":
                     return List(Rows(r, "customersaddress").Where(a => Store.SameKey(a["CustomerID"], r.Q("ParentID")) && Has(a, text, "PostalName", "Address1", "City", "ZipCode")), max, Building);
                 case "getAddressById": case "getAddressByIdAsyncAPI":
