@@ -128,6 +128,8 @@ namespace mibetix.NorsaVan
             b.Services.AddScoped<CalcTotals>();
             b.Services.AddScoped<PermissionsMethodsClient>();
             b.Services.AddScoped<MelbeVik.TimeSheetCard.TSPopup>();
+            // The contracts alerts page (001) injects its ScreenSizeJSInterop; nothing else registered it.
+            b.Services.AddScoped<mibetix.Administration.ScreenSizeJSInterop>();
 
             b.Services.AddScoped<shared.ModelsEx.BingGeocode.GeoCodeMethods>();
             b.Services.AddScoped<shared.Services.ZipTaxService>();
