@@ -7,6 +7,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
+using System.Collections.ObjectModel;
 using mibetix.Tests.CRM;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Xunit;
@@ -21,7 +22,10 @@ namespace mibetix.Tests.UIComponents
             .On("/GetCompanyCountry", new { })
             .On("/GetIsEnterprise", false)
             .On("/GetCatalog", "c1")
-            .On("/SimpleCustomerSearchMini", new[] { new { CustomerID = 3, CustomerName = "Acme Heating", Phone = "01234 333444" } });
+            .On("/SimpleCustomerSearchMini", new[] { new { CustomerID = 3, CustomerName = "Acme Heating", Phone = "01234 333444" } })
+            .On("/GetCustomFormsMini", Array.Empty<object>())
+            .On("/AddAssetSubTypeAndFormsToGCM", true)
+            .On("/GetAssetSubTypes", new[] { new { AssetSubTypeID = 1, Name = "Worcester" } });
 
         public LookupDialogTests()
         {
@@ -31,6 +35,7 @@ namespace mibetix.Tests.UIComponents
             Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
             Services.AddSingleton(new TokenProvider());
             Services.AddScoped<HttpService>();
+            Services.AddScoped<PermissionsMethodsClient>();
         }
 
         /// <summary>The estimate's work description dialog (AlertDialogEx) asking the AI to extend the text.</summary>
@@ -65,6 +70,22 @@ namespace mibetix.Tests.UIComponents
             Assert.Contains("\"searchText\":\"acme\"", Api.Calls("/SimpleCustomerSearchMini").Single().Body);
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Select").Click();
             cut.WaitForAssertion(() => Assert.Equal(3, picked?.CustomerID));
+        }
+
+        /// <summary>The asset subtypes editor (AssetSubTypeDDDialog): a subtype added through its New lists what the back end then holds.</summary>
+        [Fact]
+        public void A_new_subtype_is_listed_once_its_editor_closes()
+        {
+            var cut = Render<AssetSubTypeDDDialog<Assets_SubTypes>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
+            cut.InvokeAsync(() => cut.Instance.openDialog(1, new ObservableCollection<Assets_SubTypes>()));
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("button"), b => b.TextContent.Trim() == "New"));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "New").Click();
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("input[placeholder=Name]")), TimeSpan.FromSeconds(5));
+            cut.Find("input[placeholder=Name]").Change("Worcester");
+            cut.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains(Api.Calls("/AddAssetSubTypeAndFormsToGCM"), c => c.Body.Contains("Worcester")));
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("td"), td => td.TextContent.Contains("Worcester")));
         }
     }
 }
