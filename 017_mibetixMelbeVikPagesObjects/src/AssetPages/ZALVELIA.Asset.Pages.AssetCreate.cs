@@ -429,7 +429,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         public async Task setSubTypes()
         {
             await httpService.setToken();
-            var resY = await _httpClient.GetFromJsonAsync<List<Assets_SubTypes>>($"/GetAssetTypes", new JsonSerializerOptions
+            var resY = await _httpClient.GetFromJsonAsync<List<Assets_SubTypes>>($"/GetAssetSubTypes", new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false
             ,
