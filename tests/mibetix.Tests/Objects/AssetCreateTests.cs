@@ -63,7 +63,7 @@ namespace mibetix.Tests.Objects
             {
                 Api.On(s, true);
             }
-            Api.On("/CreateNewAsset", new Assets { Active = true }).On("/GetAssetTypes", new List<Assets_Types>()).On("/BeUniqueSerial", "")
+            Api.On("/CreateNewAsset", new Assets { Active = true }).On("/GetAssetTypes", new List<Assets_Types>()).On("/GetAssetSubTypes", new List<Assets_SubTypes>()).On("/BeUniqueSerial", "")
                .On("/CreateAsset", (_, body) => new Assets { Name = "Boiler B2", SerialNumber = "SN-2002" });
         }
 
