@@ -51,6 +51,10 @@ namespace ApiServer
                     r.Store.Save();
                     return Results.Json(true);
                 case "SubmitRequestCrossDb": return Results.Json(Submit(r, r.Body as JsonObject));
+                case "AcceptRequestCrossDb":
+                case "DeclineRequestCrossDb":
+                case "ReopenRequestCrossDb":
+                case "SetStatusOfRequestCrossDb": return Results.Json(Answer(r, r.Body as JsonObject));
                 case "OriginalCompanyCrossDb":
                     long oc2 = long.TryParse(r.Body?.ToString(), out long ocv) ? ocv : 0;
                     return Results.Json(oc2 > 0 && r.Store.Has(oc2, "company") ? r.Store.Company(oc2)?.DeepClone() : null);
@@ -59,6 +63,14 @@ namespace ApiServer
                     var decided = Copy(r, r.Body?["foreigncompanyGuid"]?.ToString(), r.Body?["req"]?["RequestID"]?.ToString());
                     if (decided == null) { return Results.Json((object)null); }
                     decided["wonRequest"] = r.Body?["won"]?.ToString() == "true";
+                    // A won invitation's priced lines become the requester's lines (price and cost, as the accept sets them).
+                    foreach (var wp in (decided["wonRequest"]?.ToString() == "true" ? r.Body?["req"]?["JobRequest_Parts"] as JsonArray : null)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                    {
+                        if (r.List("orderitem").OfType<JsonObject>().FirstOrDefault(l => Store.SameKey(l["OrderItemID"], wp["OriginatingOrderID"]?.ToString())) is not JsonObject won) { continue; }
+                        won["Quantity"] = Store.Number(wp["Quantity"]);
+                        won["ItemPrice"] = Store.Number(wp["Price"]);
+                        won["ItemCost"] = Store.Number(wp["Price"]);
+                    }
                     r.Store.Save();
                     return Results.Json(decided.DeepClone());
                 case "GetJobRequestRecinReq":
@@ -201,18 +213,52 @@ namespace ApiServer
         /// company's catalog) is marked Submitted and gets the priced lines (RequestRecID, OriginatingOrderID = the
         /// requester's line). Answers the requester's order, the selling total and the invitation (orderID -1 when none).
         /// </summary>
+        /// <summary>
+        /// The recipient's invitation in the requester's company (compID): the request covering the recipient line's
+        /// OriginatingOrderID (originatingorderitemID), sent to this company's catalog. Null when there is none.
+        /// </summary>
+        private static JsonObject Invitation(Request r, JsonObject q, out long requester, out JsonObject request)
+        {
+            request = null;
+            requester = long.TryParse(q?["compID"]?.ToString(), out long c) ? c : 0;
+            if (requester <= 0 || !r.Store.Has(requester, "company")) { return null; }
+            var mine = r.List("orderitem").OfType<JsonObject>().FirstOrDefault(l => Store.SameKey(l["OrderItemID"], q["originatingorderitemID"]?.ToString()));
+            var parts = r.Store.List(requester, "jobrequestpart").OfType<JsonObject>().Where(p => p["RequestRecID"] == null && Store.SameKey(p["Order_ItemsID"], mine?["OriginatingOrderID"]?.ToString())).ToList();
+            string catalog = r.Store.Company(r.CompanyId)?["CompanyCatalog"]?.ToString();
+            var rec = r.Store.List(requester, "jobrequestrec").OfType<JsonObject>().LastOrDefault(x => parts.Any(p => Store.SameKey(x["RequestID"], p["RequestID"]?.ToString()))
+                && string.Equals(x["QRIdentifiter"]?.ToString()?.Replace("-", ""), catalog?.Replace("-", ""), StringComparison.OrdinalIgnoreCase));
+            request = rec == null ? null : r.Store.List(requester, "jobrequest").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["RequestID"], rec["RequestID"]?.ToString()));
+            return request == null ? null : rec;
+        }
+
+        /// <summary>
+        /// The recipient opens, accepts, declines or reopens (setStatusOfRequestCrossData / acceptCrossDbReq /
+        /// declineCrossDbReqReq / reopenCrossDbReq): its invitation is marked Opened, Accepted or Declined (with the
+        /// notes), or no longer Submitted (its priced lines go).
+        /// Answers the requester's order ID (-1 when no invitation matches).
+        /// </summary>
+        private static long Answer(Request r, JsonObject q)
+        {
+            var rec = Invitation(r, q, out long requester, out JsonObject request);
+            if (rec == null) { return -1; }
+            if (r.Route == "SetStatusOfRequestCrossDb") { rec["Opened"] = true; rec["DateOpened"] ??= Assets.Now(); }
+            else if (r.Route == "AcceptRequestCrossDb") { rec["Accepted"] = true; rec["AcceptedDate"] = Assets.Now(); }
+            else if (r.Route == "DeclineRequestCrossDb") { rec["Declined"] = true; rec["DateDeclined"] = Assets.Now(); rec["RequestNotes"] = q["reqNotes"]?.DeepClone(); }
+            else
+            {
+                rec["Submitted"] = false;
+                var parts = r.Store.List(requester, "jobrequestpart");
+                foreach (var old in parts.OfType<JsonObject>().Where(p => Store.SameKey(p["RequestRecID"], rec["RecID"]?.ToString())).ToList()) { parts.Remove(old); }
+            }
+            r.Store.Save();
+            return (long)Store.Number(request["OrderID"]);
+        }
+
         private static JsonObject Submit(Request r, JsonObject q)
         {
             var none = new JsonObject { ["orderID"] = -1, ["totaltoRet"] = q?["SellingTotal"]?.DeepClone(), ["recID"] = 0 };
-            long requester = long.TryParse(q?["compID"]?.ToString(), out long c) ? c : 0;
-            if (requester <= 0 || !r.Store.Has(requester, "company")) { return none; }
-            var mine = r.List("orderitem").OfType<JsonObject>().FirstOrDefault(l => Store.SameKey(l["OrderItemID"], q["originatingorderitemID"]?.ToString()));
-            var part = r.Store.List(requester, "jobrequestpart").OfType<JsonObject>().FirstOrDefault(p => p["RequestRecID"] == null && Store.SameKey(p["Order_ItemsID"], mine?["OriginatingOrderID"]?.ToString()));
-            string catalog = r.Store.Company(r.CompanyId)?["CompanyCatalog"]?.ToString();
-            var rec = r.Store.List(requester, "jobrequestrec").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["RequestID"], part?["RequestID"]?.ToString())
-                && string.Equals(x["QRIdentifiter"]?.ToString()?.Replace("-", ""), catalog?.Replace("-", ""), StringComparison.OrdinalIgnoreCase));
-            var request = rec == null ? null : r.Store.List(requester, "jobrequest").OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["RequestID"], rec["RequestID"]?.ToString()));
-            if (request == null) { return none; }
+            var rec = Invitation(r, q, out long requester, out JsonObject request);
+            if (rec == null) { return none; }
             rec["Submitted"] = true;
             rec["DateSubmitted"] = Assets.Now();
             rec["RequestNotes"] = q["reqNotes"]?.DeepClone();
@@ -236,7 +282,23 @@ namespace ApiServer
             return new JsonObject { ["orderID"] = request["OrderID"]?.DeepClone(), ["totaltoRet"] = q["SellingTotal"]?.DeepClone(), ["recID"] = rec["RecID"]?.DeepClone() };
         }
 
-        /// <summary>The recipient's estimate: the sender as its customer, the requested lines copied.</summary>
+        /// <summary>The recipient's category (trade) for a requested line's: made once per estimate, named as the sender's.</summary>
+        private static JsonNode Category(Request r, long company, JsonObject order, string senderCat)
+        {
+            var from = r.List("ordercat").OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["OrderCatID"], senderCat));
+            if (from == null) { return null; }
+            var cats = r.Store.List(company, "ordercat");
+            var cat = cats.OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["OrderID"], order["OrderID"]?.ToString()) && Store.SameKey(c["FromCatID"], senderCat));
+            if (cat == null)
+            {
+                cat = new JsonObject { ["Name"] = from["Name"]?.DeepClone(), ["DisplayOrder"] = from["DisplayOrder"]?.DeepClone(), ["OrderID"] = order["OrderID"]?.DeepClone(), ["FromCatID"] = from["OrderCatID"]?.DeepClone(), ["OrderCatID"] = 0 };
+                r.Store.AssignKey(company, "ordercat", "OrderCatID", cat);
+                cats.Add(cat);
+            }
+            return cat["OrderCatID"].DeepClone();
+        }
+
+        /// <summary>The recipient's estimate: the sender as its customer, the requested lines copied (with their trades).</summary>
         private static JsonObject MakeEstimate(Request r, JsonObject args)
         {
             if (args?["order"] is not JsonObject sent) { return null; }
@@ -272,7 +334,7 @@ namespace ApiServer
                 copy["OriginatingOrderID"] = line["OrderItemID"]?.DeepClone();
                 copy["OrderID"] = order["OrderID"].DeepClone();
                 copy["OrderItemID"] = 0;
-                copy.Remove("OrderCatID");
+                copy["OrderCatID"] = Category(r, company, order, line["OrderCatID"]?.ToString());
                 store.KeyOf("orderitem", copy);
                 store.AssignKey(company, "orderitem", "OrderItemID", copy);
                 store.List(company, "orderitem").Add(copy);
