@@ -16,7 +16,7 @@ namespace ApiServer
     /// folder under FilesRoot, getDocumentFromStorage* serve them back (a TestLink answers a one-use link that a
     /// browser opens without a token), renameDocumentFromStorage, deleteDocumentFromStorage/DeleteDocument,
     /// Search*Documents, getStockImage(s), getContainerSize (the bytes kept). No storage plan is held here:
-    /// GetSubscriptionForCompany answers null, GetAddonsList [] and UpdateStorageSubscriptionAddon null.
+    /// GetAddonsList answers [] and UpdateStorageSubscriptionAddon null (GetSubscriptionForCompany: Users.cs).
     /// </summary>
     public class Documents : IRoutes
     {
@@ -137,7 +137,7 @@ namespace ApiServer
                 }
                 case "getContainerSize":
                     return Results.Json(Directory.Exists(folder) ? new DirectoryInfo(folder).EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length) : 0L);
-                case "GetSubscriptionForCompany": case "UpdateStorageSubscriptionAddon":
+                case "UpdateStorageSubscriptionAddon":
                     return Results.Json((object)null);
                 case "GetAddonsList":
                     return Results.Json(new JsonArray());

@@ -52,6 +52,13 @@ namespace ApiServer
                 // Billing: no plan or billing account is held here, so none is found and nothing changes.
                 case "GetSubscriptionForCompanyNoInv":
                     return Results.Json(Subscription(r));
+                // An unpaid company has no subscription (null: the storage add-on callers skip it); a paid one has
+                // no billing account here, and its plan no add-ons (the user create/delete callers then change nothing).
+                case "GetSubscriptionForCompany":
+                    if (r.Store.Company(r.CompanyId)?["SubscriptionStatus"]?.ToString() is null or "0") { return Results.Json((object)null); }
+                    var held = Subscription(r);
+                    held["Plan"] = new JsonObject { ["AddOns"] = new JsonArray() };
+                    return Results.Json(held);
                 case "ChangePlanForCompany": return Results.Json(Subscription(r));
                 case "ChangePlanForCompanyEx": return Results.Json(new JsonObject { ["subs"] = Subscription(r), ["strName"] = "No Account Found" });
                 case "GetGenericAddonsList": return Results.Json(new JsonArray());
