@@ -265,12 +265,13 @@ namespace Syncfusion.Blazor.Grids
                 else
                 {
                     object value = DataUtil.GetValue(row, col.Field);
-                    if (value is bool flag && (col.DisplayAsCheckBox || col.Type == ColumnType.Boolean))
+                    // A checkbox column shows an empty (null) value as an unticked box.
+                    if ((value is bool || value == null && col.DisplayAsCheckBox) && (col.DisplayAsCheckBox || col.Type == ColumnType.Boolean))
                     {
                         b.OpenElement(12, "input");
                         b.AddAttribute(13, "type", "checkbox");
                         b.AddAttribute(14, "disabled", true);
-                        b.AddAttribute(15, "checked", flag);
+                        b.AddAttribute(15, "checked", value is bool flag && flag);
                         b.CloseElement();
                     }
                     else b.AddContent(16, col.GetDisplayText(value));
