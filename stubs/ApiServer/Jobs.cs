@@ -76,7 +76,10 @@ namespace ApiServer
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
                 case "ProcessJobsheetEmail": return Email(r, r.Body as JsonObject);
-                case "GetInvoiceStatusText": return Results.Text("Not invoiced");
+                // No invoice is raised from a job here (the invoices family holds estimates' invoices).
+                case "GetInvoiceStatusText":
+                case "GetInvoiceStatusTextMain": return Results.Text("Not invoiced");
+                case "GetJobText": return Results.Text(StatusText(FindJob(r, L(r.Body?["ActivityItemID"])) ?? r.Body as JsonObject));
                 case "GetProfileColumnsVisibilityJob":
                     // The user's saved choice, else a record with no column set (the list's own defaults).
                     return Results.Json(r.List("jobcolumnsvisibility").OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]))?.DeepClone()
@@ -123,6 +126,18 @@ namespace ApiServer
                 sent++;
             }
             return Results.Json(sent > 0);
+        }
+
+        /// <summary>The job's progress as the details page's badge names it, from its flags, user and due time.</summary>
+        public static string StatusText(JsonObject j)
+        {
+            if (j == null) { return "Request"; }
+            if (B(j["IsCancelled"])) { return "Cancelled"; }
+            if (B(j["IsComplete"])) { return !string.IsNullOrEmpty(S(j["FurtherworksDesc"])) ? "Further Work is Required" : B(j["NeedsNewServiceDate"]) ? "Another Service Required" : "Complete"; }
+            if (B(j["PenciledIn"])) { return "Penciled In"; }
+            if (S(j["AssignedUser"]) == null) { return "Unassigned"; }
+            var due = Date(j["DueBy"]) ?? Date(j["ActivityItemEndDateTime"]);
+            return due < DateTime.Now ? "Due Time Missed" : due < DateTime.Now.AddDays(1) ? "Due Time Expiring" : "Awaiting Completion";
         }
 
         private static IResult Num(decimal d) => Results.Json((float)Math.Round(d, 2));
@@ -337,6 +352,8 @@ namespace ApiServer
             var act = j["Activity"] as JsonObject;
             var cust = Customer(r, act?["CustomerCref"] ?? j["CustomerID"]);
             var site = Customer(r, act?["ClientCref"]);
+            // The job's own status (Activities_Items_Status), as the list's Status column reads it.
+            if (JobStatuses(r).FirstOrDefault(st => S(st["ActivityItemStatusID"] ?? st["StatusID"]) == S(j["Status"])) is JsonObject status) { o["Activities_Items_Status"] = status.DeepClone(); }
             if (cust != null)
             {
                 o["JobCustomer_CustomerId"] = cust["CustomerID"]?.DeepClone();
