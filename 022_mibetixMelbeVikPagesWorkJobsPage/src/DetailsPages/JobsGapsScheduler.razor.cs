@@ -431,7 +431,7 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
              actualGaps =await ProcessAvailableUsersSingleDay(d, PageData, tokenSource2);
         } else
         {
-            ProcessAvailableUsers(d, PageData, tokenSource2);
+            await ProcessAvailableUsers(d, PageData, tokenSource2);
         }
         
 
@@ -600,10 +600,10 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
 
     }
     /// <summary>
-    /// This is async void, so the caller does not wait for it. Exceptions from findGaps are caught
-    /// here and logged to the console.
+    /// Awaited by checkAvailability, so the next day does not clear the users while this one is
+    /// analysed. Exceptions from findGaps are caught here and logged to the console.
     /// </summary>
-    private async void ProcessAvailableUsers(DateTime? date, Activities_Items SelectedJob, CancellationTokenSource tokenSource2)
+    private async Task ProcessAvailableUsers(DateTime? date, Activities_Items SelectedJob, CancellationTokenSource tokenSource2)
     {
 
 
