@@ -66,6 +66,15 @@ namespace ApiServer
                         ? r.List("todoitem").OfType<JsonObject>().Where(t => L(t["ActivityItemID"] ?? t["ActivityItemId"]) == parent) : Enumerable.Empty<JsonObject>()));
                 case "GetUserForIDJustNameAsync": return Results.Text(S(User(r, r.Body?["userid"])?["DisplayName"]) ?? "");
                 case "GetUserPDCmpForID": return Results.Json(Profile(r, User(r, r.Body?["userid"])));
+                case "GetUsersForIDStringAsync":
+                    // The account (Users) with its profile and profile data, as a chosen slot's user is read.
+                    var acc = User(r, r.Body?["userid"]);
+                    var pd = Profile(r, acc);
+                    if (pd == null) { return Results.Json((object)null); }
+                    var prof = (JsonObject)pd["Profile"].DeepClone();
+                    pd.Remove("Profile");
+                    prof["ProfileData"] = new JsonArray(pd);
+                    return Results.Json(new JsonObject { ["UserID"] = S(acc["UserID"]), ["Username"] = S(acc["Email"]), ["Email"] = S(acc["Email"]), ["Profiles"] = new JsonArray(prof) });
                 case "GetCalendarUsers":
                     string text = r.Q("searchText");
                     return Results.Json(new JsonArray(r.Store.Users.OfType<JsonObject>().Where(u => L(u["CompanyID"]) == r.CompanyId)
