@@ -44,7 +44,7 @@ namespace ApiServer
                 case "CreateJobQuoteCS": return Create(r, r.Body?["act"] as JsonObject, r.Body?["datacq"] as JsonArray);
                 case "CreateJobClone": return Clone(r);
                 case "GetJobsAndSDs": return Search(r);
-                case "GetJobsCount": return Results.Json(Active(r).Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
+                case "GetJobsCount": return Results.Json(r.List(Job).OfType<JsonObject>().Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
                 case "GetAllInJobListCount": return Results.Json(Active(r).Count());
                 case "GetRecentAllInJobListCount": return Results.Json(Active(r).Count(Recent));
                 case "JobsListSearchJobRequestsCount": return Results.Json(r.Store.Has(r.CompanyId, "jobrequest") ? r.List("jobrequest").Count : 0);
