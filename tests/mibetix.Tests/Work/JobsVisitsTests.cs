@@ -1,13 +1,15 @@
 using System;
 using Bunit;
+using System.Linq;
 using mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
+using mibetix.shared.ModelsCore;
 using Microsoft.Extensions.DependencyInjection;
 using Tewr.Blazor.FileReader;
 using Xunit;
 
 namespace mibetix.Tests.Work
 {
-    /// <summary>The job's visits tab as JobsDetails opens it (with the job's key): its board of stored visits.</summary>
+    /// <summary>The job's visits tab as JobsDetails opens it (with the job's key): its board of stored visits; the visit editor's overlap refusal.</summary>
     public class JobsVisitsTests : WorkTestContext
     {
         private static readonly Guid Sam = Guid.Parse("7e1f3c2a-0000-4000-8000-000000000001");
@@ -35,6 +37,27 @@ namespace mibetix.Tests.Work
             cut.WaitForAssertion(() => Assert.Contains("Fit pump", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.Contains("Sam Cole", cut.Markup);
             Assert.Contains("SelectedJobID=21", Assert.Single(Api.Calls("/GetVisitsBasedOnJob")).PathAndQuery);
+        }
+
+        [Fact]
+        public void A_new_visit_that_overlaps_another_is_refused_and_not_created()
+        {
+            Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemName = "Fit pump" });
+            Api.On("/SearchTasksForJobVisit", Array.Empty<object>());
+            Api.On("/GetUserPDCmpForID", new { ProfileDataID = 1 });
+            Api.On("/CheckForOverlappingVisits", new { boolret = true, vistsdays = new[] { new { DayItemId = 5, ActivityItem = new { ActivityItemName = "Boiler service" } } } });
+            Api.On("/CreateVisitItemForCurrentJob", true);
+            var cut = Render<JobsVisitsEditPage>(p => p.Add(c => c.contactCreated, _ => { }).Add(c => c.dialogClosed, _ => { }).Add(c => c.dialogSaved, _ => { }));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }, null, new DateTime(2026, 12, 14), TimeSpan.FromHours(1)));
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("button[type=submit]")), TimeSpan.FromSeconds(5));
+            cut.Instance.PageData.UserID = Sam;
+            cut.Instance.PageData.Title = "Visit C";
+            cut.Instance.PageData.StartTime = new TimeOnly(11, 0);
+            cut.Instance.PageData.EndTime = new TimeOnly(13, 0);
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains("Boiler service", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.Contains("\"DayItemDate\":\"2026-12-14\"", Api.Calls("/CheckForOverlappingVisits").Single().Body);
+            Assert.Empty(Api.Calls("/CreateVisitItemForCurrentJob"));
         }
     }
 }
