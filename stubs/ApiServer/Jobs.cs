@@ -43,6 +43,13 @@ namespace ApiServer
                 case "CreateNewJobNoSave": return Results.Json(Draft(r));
                 case "CreateJobQuoteCS": return Create(r, r.Body?["act"] as JsonObject, r.Body?["datacq"] as JsonArray);
                 case "CreateJobClone": return Clone(r);
+                case "UpdateJob":
+                    // The details page's save ({ai, cfdetails}): the job's own fields and its activity over the stored job.
+                    var uj = FindJob(r, L(r.Body?["ai"]?["ActivityItemID"]));
+                    if (uj == null || r.Body["ai"] is not JsonObject ai) { return Results.Json(false); }
+                    var sent = Strip((JsonObject)ai.DeepClone());
+                    foreach (var p in sent.ToList()) { if (p.Key != "ActivityItemID" && !p.Key.StartsWith("$")) { uj[p.Key] = p.Value?.DeepClone(); } }
+                    return Saved(r, true);
                 case "GetJobsAndSDs": return Search(r);
                 case "GetJobsCount": return Results.Json(r.List(Job).OfType<JsonObject>().Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
                 case "GetAllInJobListCount": return Results.Json(Active(r).Count());
@@ -175,13 +182,8 @@ namespace ApiServer
         private static IResult Create(Request r, JsonObject act, JsonArray lines)
         {
             if (act == null) { return Results.BadRequest(); }
-            var job = (JsonObject)act.DeepClone();
-            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
-            if (job["Activity"] is JsonObject a)
-            {
-                foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
-                job["CustomerID"] ??= a["CustomerCref"]?.DeepClone();
-            }
+            var job = Strip((JsonObject)act.DeepClone());
+            if (job["Activity"] is JsonObject a) { job["CustomerID"] ??= a["CustomerCref"]?.DeepClone(); }
             job["ActivityItemID"] = 0;
             r.Store.AssignKey(r.CompanyId, Job, "ActivityItemID", job);
             long id = L(job["ActivityItemID"]);
@@ -210,6 +212,17 @@ namespace ApiServer
             }
             r.Store.Save();
             return Results.Json(Full(r, job));
+        }
+
+        /// <summary>The job without its navigations (customer, type, lines, visits...), as it is stored.</summary>
+        private static JsonObject Strip(JsonObject job)
+        {
+            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
+            if (job["Activity"] is JsonObject a)
+            {
+                foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
+            }
+            return job;
         }
 
         private static IResult Clone(Request r)
