@@ -19,20 +19,15 @@ namespace mibetix.Tests.Work
     {
         protected readonly CrmFakeApi Api = new CrmFakeApi();
 
-        /// <summary>
-        /// The signed-in session the job entities read while they are sent (the company, its fixed-price switch and its plan),
-        /// as the app keeps it.
-        /// </summary>
-        static WorkTestContext()
+        protected WorkTestContext()
         {
+            // The signed-in session the job entities read while they are sent (the company, its fixed-price switch and its
+            // plan), as the app keeps it; set for each test, as other test contexts clear it when they are disposed
+            // (UsersModsContext sets CompanyID to null), which made JobsDeletes and JobsStatus time out after them.
             mibetix.shared.Helpers.AppContext3.Configure(true);
             mibetix.shared.Helpers.AppContext3.Current["CompanyID"] = System.Text.Encoding.UTF8.GetBytes("1");
             mibetix.shared.Helpers.AppContext3.Current["EnableFPriceForCustomer"] = System.Text.Encoding.UTF8.GetBytes("False");
             mibetix.shared.Helpers.AppContext3.Current["IsFreemium"] = System.Text.Encoding.UTF8.GetBytes("False");
-        }
-
-        protected WorkTestContext()
-        {
             mibetix.shared.Helpers.AppContext3.isBlazor = true;
             JSInterop.Mode = JSRuntimeMode.Loose;
             Services.AddSingleton(new HttpClient(Api) { BaseAddress = new Uri("http://127.0.0.1/") });
