@@ -43,8 +43,15 @@ namespace ApiServer
                 case "CreateNewJobNoSave": return Results.Json(Draft(r));
                 case "CreateJobQuoteCS": return Create(r, r.Body?["act"] as JsonObject, r.Body?["datacq"] as JsonArray);
                 case "CreateJobClone": return Clone(r);
+                case "UpdateJob":
+                    // The details page's save ({ai, cfdetails}): the job's own fields and its activity over the stored job.
+                    var uj = FindJob(r, L(r.Body?["ai"]?["ActivityItemID"]));
+                    if (uj == null || r.Body["ai"] is not JsonObject ai) { return Results.Json(false); }
+                    var sent = Strip((JsonObject)ai.DeepClone());
+                    foreach (var p in sent.ToList()) { if (p.Key != "ActivityItemID" && !p.Key.StartsWith("$")) { uj[p.Key] = p.Value?.DeepClone(); } }
+                    return Saved(r, true);
                 case "GetJobsAndSDs": return Search(r);
-                case "GetJobsCount": return Results.Json(Active(r).Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
+                case "GetJobsCount": return Results.Json(r.List(Job).OfType<JsonObject>().Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
                 case "GetAllInJobListCount": return Results.Json(Active(r).Count());
                 case "GetRecentAllInJobListCount": return Results.Json(Active(r).Count(Recent));
                 case "JobsListSearchJobRequestsCount": return Results.Json(r.Store.Has(r.CompanyId, "jobrequest") ? r.List("jobrequest").Count : 0);
@@ -76,7 +83,10 @@ namespace ApiServer
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
                 case "ProcessJobsheetEmail": return Email(r, r.Body as JsonObject);
-                case "GetInvoiceStatusText": return Results.Text("Not invoiced");
+                // No invoice is raised from a job here (the invoices family holds estimates' invoices).
+                case "GetInvoiceStatusText":
+                case "GetInvoiceStatusTextMain": return Results.Text("Not invoiced");
+                case "GetJobText": return Results.Text(StatusText(FindJob(r, L(r.Body?["ActivityItemID"])) ?? r.Body as JsonObject));
                 case "GetProfileColumnsVisibilityJob":
                     // The user's saved choice, else a record with no column set (the list's own defaults).
                     return Results.Json(r.List("jobcolumnsvisibility").OfType<JsonObject>().FirstOrDefault(c => S(c["UserID"]) == S(r.User["UserID"]))?.DeepClone()
@@ -125,6 +135,18 @@ namespace ApiServer
             return Results.Json(sent > 0);
         }
 
+        /// <summary>The job's progress as the details page's badge names it, from its flags, user and due time.</summary>
+        public static string StatusText(JsonObject j)
+        {
+            if (j == null) { return "Request"; }
+            if (B(j["IsCancelled"])) { return "Cancelled"; }
+            if (B(j["IsComplete"])) { return !string.IsNullOrEmpty(S(j["FurtherworksDesc"])) ? "Further Work is Required" : B(j["NeedsNewServiceDate"]) ? "Another Service Required" : "Complete"; }
+            if (B(j["PenciledIn"])) { return "Penciled In"; }
+            if (S(j["AssignedUser"]) == null) { return "Unassigned"; }
+            var due = Date(j["DueBy"]) ?? Date(j["ActivityItemEndDateTime"]);
+            return due < DateTime.Now ? "Due Time Missed" : due < DateTime.Now.AddDays(1) ? "Due Time Expiring" : "Awaiting Completion";
+        }
+
         private static IResult Num(decimal d) => Results.Json((float)Math.Round(d, 2));
 
         private static IResult Saved(Request r, bool answer)
@@ -160,13 +182,8 @@ namespace ApiServer
         private static IResult Create(Request r, JsonObject act, JsonArray lines)
         {
             if (act == null) { return Results.BadRequest(); }
-            var job = (JsonObject)act.DeepClone();
-            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
-            if (job["Activity"] is JsonObject a)
-            {
-                foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
-                job["CustomerID"] ??= a["CustomerCref"]?.DeepClone();
-            }
+            var job = Strip((JsonObject)act.DeepClone());
+            if (job["Activity"] is JsonObject a) { job["CustomerID"] ??= a["CustomerCref"]?.DeepClone(); }
             job["ActivityItemID"] = 0;
             r.Store.AssignKey(r.CompanyId, Job, "ActivityItemID", job);
             long id = L(job["ActivityItemID"]);
@@ -195,6 +212,17 @@ namespace ApiServer
             }
             r.Store.Save();
             return Results.Json(Full(r, job));
+        }
+
+        /// <summary>The job without its navigations (customer, type, lines, visits...), as it is stored.</summary>
+        private static JsonObject Strip(JsonObject job)
+        {
+            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
+            if (job["Activity"] is JsonObject a)
+            {
+                foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
+            }
+            return job;
         }
 
         private static IResult Clone(Request r)
@@ -337,6 +365,8 @@ namespace ApiServer
             var act = j["Activity"] as JsonObject;
             var cust = Customer(r, act?["CustomerCref"] ?? j["CustomerID"]);
             var site = Customer(r, act?["ClientCref"]);
+            // The job's own status (Activities_Items_Status), as the list's Status column reads it.
+            if (JobStatuses(r).FirstOrDefault(st => S(st["ActivityItemStatusID"] ?? st["StatusID"]) == S(j["Status"])) is JsonObject status) { o["Activities_Items_Status"] = status.DeepClone(); }
             if (cust != null)
             {
                 o["JobCustomer_CustomerId"] = cust["CustomerID"]?.DeepClone();
