@@ -1,10 +1,6 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using Blazored.LocalStorage;
 using Bunit;
-using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.DependencyInjection;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using System.Collections.ObjectModel;
@@ -15,27 +11,18 @@ using Xunit;
 namespace mibetix.Tests.UIComponents
 {
     /// <summary>The dialogs that fields open to look up a record or a suggestion, with the back end played by the test's routes.</summary>
-    public class LookupDialogTests : BunitContext
+    public class LookupDialogTests : CrmTestContext
     {
-        private readonly CrmFakeApi Api = new CrmFakeApi()
-            .On("/GetAISuggestedWorkDescriptionPara", new { desc = "" })
-            .On("/GetCompanyCountry", new { })
-            .On("/GetIsEnterprise", false)
-            .On("/GetCatalog", "c1")
-            .On("/SimpleCustomerSearchMini", new[] { new { CustomerID = 3, CustomerName = "Acme Heating", Phone = "01234 333444" } })
-            .On("/GetCustomFormsMini", Array.Empty<object>())
-            .On("/AddAssetSubTypeAndFormsToGCM", true)
-            .On("/GetAssetSubTypes", new[] { new { AssetSubTypeID = 1, Name = "Worcester" } });
-
         public LookupDialogTests()
         {
-            JSInterop.Mode = JSRuntimeMode.Loose;
-            Services.AddSingleton(new HttpClient(Api) { BaseAddress = new Uri("http://127.0.0.1/") });
-            Services.AddBlazoredLocalStorage();
-            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-            Services.AddSingleton(new TokenProvider());
-            Services.AddScoped<HttpService>();
-            Services.AddScoped<PermissionsMethodsClient>();
+            Api.On("/GetAISuggestedWorkDescriptionPara", new { desc = "" })
+               .On("/GetCompanyCountry", new { })
+               .On("/GetIsEnterprise", false)
+               .On("/GetCatalog", "c1")
+               .On("/SimpleCustomerSearchMini", new[] { new { CustomerID = 3, CustomerName = "Acme Heating", Phone = "01234 333444" } })
+               .On("/GetCustomFormsMini", Array.Empty<object>())
+               .On("/AddAssetSubTypeAndFormsToGCM", true)
+               .On("/GetAssetSubTypes", new[] { new { AssetSubTypeID = 1, Name = "Worcester" } });
         }
 
         /// <summary>The estimate's work description dialog (AlertDialogEx) asking the AI to extend the text.</summary>
