@@ -31,12 +31,7 @@ namespace ApiServer
                     });
                 case "CreateReqCSNoForms": return Results.Json(Save(r, r.Body?["requests"] as JsonObject, r.Body?["requestRec"] as JsonObject, r.Body?["reqParts"] as JsonArray, r.Body?["isFirst"]?.ToString() == "true"));
                 case "UpdateReqCSNoForms": return Results.Json(Save(r, r.Body?["requests"] as JsonObject, r.Body?["requestRec"] as JsonObject, null, false));
-                case "UpdateRequest":
-                    var upd = Notes.Find(r, "jobrequest", "RequestID", r.Body?["RequestID"]?.ToString());
-                    if (upd == null) { return Results.Json(false); }
-                    Merge(upd, r.Body as JsonObject);
-                    r.Store.Save();
-                    return Results.Json(true);
+                case "UpdateRequest": return Update(r, "jobrequest", "RequestID");
                 case "GetJobRequestByIdMin":
                     var jr = Notes.Find(r, "jobrequest", "RequestID", r.Q("id"));
                     return jr == null ? Results.NotFound() : Results.Json(Full(r, jr));
@@ -44,12 +39,7 @@ namespace ApiServer
                     var rec = Notes.Find(r, "jobrequestrec", "RecID", r.Q("id"));
                     return rec == null ? Results.NotFound() : Results.Json(WithRequest(r, rec));
                 case "GetJobRequestByIdR": goto case "GetJobRequestByIdMin";
-                case "UpdateRequestRec":
-                    var ur = Notes.Find(r, "jobrequestrec", "RecID", r.Body?["RecID"]?.ToString());
-                    if (ur == null) { return Results.Json(false); }
-                    Merge(ur, r.Body as JsonObject);
-                    r.Store.Save();
-                    return Results.Json(true);
+                case "UpdateRequestRec": return Update(r, "jobrequestrec", "RecID");
                 case "SubmitRequestCrossDb": return Results.Json(Submit(r, r.Body as JsonObject));
                 case "AcceptRequestCrossDb":
                 case "DeclineRequestCrossDb":
@@ -124,6 +114,16 @@ namespace ApiServer
                     return Results.Json(new JsonArray(r.List("group").Select(g => g?.DeepClone()).ToArray()));
             }
             return null;
+        }
+
+        /// <summary>The stored record of entity whose key the body carries, with the body's plain fields merged in; false when none is stored.</summary>
+        private static IResult Update(Request r, string entity, string key)
+        {
+            var stored = Notes.Find(r, entity, key, r.Body?[key]?.ToString());
+            if (stored == null) { return Results.Json(false); }
+            Merge(stored, r.Body as JsonObject);
+            r.Store.Save();
+            return Results.Json(true);
         }
 
         private static void Merge(JsonObject into, JsonObject from)
@@ -247,11 +247,18 @@ namespace ApiServer
             else
             {
                 rec["Submitted"] = false;
-                var parts = r.Store.List(requester, "jobrequestpart");
-                foreach (var old in parts.OfType<JsonObject>().Where(p => Store.SameKey(p["RequestRecID"], rec["RecID"]?.ToString())).ToList()) { parts.Remove(old); }
+                DropPricedLines(r, requester, rec);
             }
             r.Store.Save();
             return (long)Store.Number(request["OrderID"]);
+        }
+
+        /// <summary>Drops the invitation's priced lines from the requester's request lines, and answers those lines.</summary>
+        private static JsonArray DropPricedLines(Request r, long requester, JsonObject rec)
+        {
+            var parts = r.Store.List(requester, "jobrequestpart");
+            foreach (var old in parts.OfType<JsonObject>().Where(p => Store.SameKey(p["RequestRecID"], rec["RecID"]?.ToString())).ToList()) { parts.Remove(old); }
+            return parts;
         }
 
         private static JsonObject Submit(Request r, JsonObject q)
@@ -262,8 +269,7 @@ namespace ApiServer
             rec["Submitted"] = true;
             rec["DateSubmitted"] = Assets.Now();
             rec["RequestNotes"] = q["reqNotes"]?.DeepClone();
-            var parts = r.Store.List(requester, "jobrequestpart");
-            foreach (var old in parts.OfType<JsonObject>().Where(p => Store.SameKey(p["RequestRecID"], rec["RecID"]?.ToString())).ToList()) { parts.Remove(old); }
+            var parts = DropPricedLines(r, requester, rec);
             foreach (var e in (q["qes"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
             {
                 var line = r.List("orderitem").OfType<JsonObject>().FirstOrDefault(l => Store.SameKey(l["OrderItemID"], e["OrderItemID"]?.ToString()));
