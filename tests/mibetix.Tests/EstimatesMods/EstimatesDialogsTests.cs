@@ -3,16 +3,19 @@ using System.Linq;
 using Bunit;
 using mibetix.MelbeVik.Pages.Billing.InvoicesPages;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages;
+using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ChartsPages;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Tests.CRM;
 using mibetix.UIComponents.Components.GenericControls.Dialogs;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate pages' dialogs: cloning estimates, an estimate's invoice, the "each" take-off warning.</summary>
+    /// <summary>The estimate pages' dialogs: cloning estimates, an estimate's invoice, the "each" take-off warning, the charts.</summary>
     public class EstimatesDialogsTests
     {
         [Fact]
@@ -130,6 +133,22 @@ namespace mibetix.Tests.EstimatesMods
             cut.FindAll("#invoicesList tbody tr").Single().Click();
             cut.WaitForAssertion(() => Assert.Contains("39.60", cut.Markup), CrmTestContext.Wait);
             Assert.Contains("/GetSpecificInvoice?invoiceID=3", ctx.Api.Requests.Select(r => r.PathAndQuery));
+        }
+
+        [Fact]
+        public void EstimateChartsShowTheBackEndsWinRateAndExpiringRequests()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetChartEstTotals", new getOrderTotalsChartData { estimatesWon = 3, estimatesPending = 1, estimatesDraft = 2 });
+            ctx.Api.On("/GetChartEstWinRate", new getOrderWinRateChartData { ratewin = 75m });
+            ctx.Api.On("/GetChartEstProfitable", new getOrderProfitChartData { profitable = 2, profitableA = 339m, totalProfit = 339m });
+            ctx.Api.On("/GetJobRequestsExpire", new getReqExpireChartData { expired = 4, justexpired = 1, expiring = 2 });
+            ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            var cut = ctx.Render<EstimatesChartsPage>();
+
+            cut.WaitForAssertion(() => Assert.Contains("75%", cut.Markup), CrmTestContext.Wait);
+            Assert.Contains("Expired: 4", cut.Markup);
+            Assert.Contains("Expiring: 2", cut.Markup);
         }
 
         [Fact]
