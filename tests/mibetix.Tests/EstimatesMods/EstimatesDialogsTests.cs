@@ -4,6 +4,7 @@ using Bunit;
 using mibetix.MelbeVik.Pages.Billing.InvoicesPages;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ChartsPages;
+using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Tests.CRM;
@@ -15,7 +16,7 @@ using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate pages' dialogs: cloning estimates, an estimate's invoice, the "each" take-off warning, the charts.</summary>
+    /// <summary>The estimate pages' dialogs: cloning estimates, an estimate's invoice, the "each" take-off warning, the charts, the proposal review.</summary>
     public class EstimatesDialogsTests
     {
         [Fact]
@@ -149,6 +150,26 @@ namespace mibetix.Tests.EstimatesMods
             cut.WaitForAssertion(() => Assert.Contains("75%", cut.Markup), CrmTestContext.Wait);
             Assert.Contains("Expired: 4", cut.Markup);
             Assert.Contains("Expiring: 2", cut.Markup);
+        }
+
+        [Fact]
+        public void ProposalReviewListsTheEstimatesSentVersionsNewestFirstWithoutItsInvoices()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/getProposalsList", new List<proposalsListDataRet>
+            {
+                new() { orderID = "5", versionNo = "17", isInv = "0", isApproved = "1", isViewed = "0", accesstimeticks = "", modtimeticks = "" },
+                new() { orderID = "5", versionNo = "23", isInv = "1", isViewed = "0", accesstimeticks = "", modtimeticks = "" },
+                new() { orderID = "5", versionNo = "31", isInv = null, isViewed = "0", accesstimeticks = "", modtimeticks = "" },
+            });
+            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
+            var cut = ctx.Render<EstimatesProposalReview>();
+            cut.InvokeAsync(() => cut.Instance.openDialog(5));
+
+            cut.WaitForAssertion(() => Assert.Equal(new[] { "31", "17" },
+                cut.FindAll("table.est-styled-table tbody tr").Select(tr => tr.QuerySelector("td").TextContent.Trim())), CrmTestContext.Wait);
+            Assert.Contains("\"orderID\":5", ctx.Api.Calls("/getProposalsList").Single().Body);
+            Assert.NotNull(cut.FindAll("table.est-styled-table tbody tr")[1].QuerySelector("td:nth-child(2) .fa-square-check"));
         }
 
         [Fact]
