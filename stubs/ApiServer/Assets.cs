@@ -44,8 +44,8 @@ namespace ApiServer
                 case "UpdateAssetAndFormsToGCM":
                 case "UpdateAssetAndSkillsetsToGCM":
                     if (r.Body is not JsonObject upd || Find(r, upd["AssetID"]?.ToString()) == null) { return Results.Json(false); }
-                    var saved = Store(r, upd, false);
-                    return r.Route == "UpdateAssetAndSkillsetsToGCM" ? Results.Json(saved) : Results.Json(true);
+                    Store(r, upd, false);
+                    return Results.Json(true);
                 case "BeUniqueSerial":
                     return Results.Text(SerialUsedOn(r, r.Body?["serial"]?.ToString(), r.Body?["assID"]?.ToString()));
                 case "DeleteAssets":
@@ -81,7 +81,7 @@ namespace ApiServer
                     string aid = Key(r);
                     return Results.Json(new JsonArray(r.List("locationhistory").OfType<JsonObject>()
                         .Where(h => Store_SameKey(h["AssetID"], aid) && h["InActive"]?.ToString() != "true")
-                        .OrderByDescending(h => h["InstallationDate"]?.ToString()).Select(h => h.DeepClone()).ToArray()));
+                        .OrderByDescending(h => h["InstallationDate"]?.ToString()).Select(h => { var o = (JsonObject)h.DeepClone(); o["CrefNavigation"] = Customer(r, h["Cref"]); return o; }).ToArray()));
                 case "AddLocationHistory":
                     return r.Body is JsonObject move ? Results.Json(Move(r, move)) : Results.BadRequest();
                 case "UninstallAsset":
@@ -89,6 +89,9 @@ namespace ApiServer
                 case "AddToDoItem":
                 case "UpdateToDoItem":
                     return r.Body is JsonObject todo ? Results.Json(SaveToDo(r, todo)) : Results.BadRequest();
+                case "GetTraceableByIDAsync":
+                    var unit = Inventory.Find(r, "warehousebintraceableitem", "WhBinTraceableItemId", r.Q("traceID"));
+                    return unit == null ? Results.NotFound() : Results.Json(unit.DeepClone());
                 case "GetTraceableItemsForSelectedAsset":
                     string forAsset = r.Body?["assetId"]?.ToString();
                     string text = r.Body?["SearchText"]?.ToString();

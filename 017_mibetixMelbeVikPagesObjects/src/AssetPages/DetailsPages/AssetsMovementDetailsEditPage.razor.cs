@@ -10,7 +10,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 {
     /// <summary>
     /// Moves an asset: edits the movement history entry openDialog was given, or with none a new entry (installed
-    /// now) for the asset. Save sends a new entry to /AddLocationHistory and an edited one to /UpdateLocationHistory,
+    /// now, at the customer the asset is currently located at) for the asset. Save sends a new entry to /AddLocationHistory and an edited one to /UpdateLocationHistory,
     /// then tells additionalDetailsCreated so the history reloads; closing tells dialogClosed.
     /// </summary>
     public partial class AssetsMovementDetailsEditPage : ComponentBase
@@ -32,7 +32,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
         {
             Asset = asset;
             isNew = entry == null;
-            PageData = entry ?? new Assets_LocationHistory { AssetID = asset.AssetID, InstallationDate = DateTimeProvider.Now };
+            PageData = entry ?? new Assets_LocationHistory { AssetID = asset.AssetID, Cref = asset.CurrentClientCref, InstallationDate = DateTimeProvider.Now };
             StateHasChanged();
             await DialogObj.ShowAsync();
         }
