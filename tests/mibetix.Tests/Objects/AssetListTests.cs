@@ -29,6 +29,23 @@ namespace mibetix.Tests.Objects
         }
 
         [Fact]
+        public void ContractsListShowsTheContractsTheBackEndFinds()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetProfileColumnsVisibilityContract", new ColumnsVisibility_ContractList { ReferenceColumn = true, DescriptionColumn = true })
+                   .On("/GetContractsCount", 1).On("/GetInactiveContractsCount", 0).On("/SimpleSiteCustomerSuppliersSearchMini", new List<mibetix.shared.ModelsEx.MiniCustomer>())
+                   .On("/setContractTypes", new List<Customers_Contracts_Types>()).On("/GetJobTypes", new List<Activities_Items_Types>())
+                   .On("/GetContracts", new getContractsDataRet
+                   {
+                       pagen = 1,
+                       contrs = new List<Customers_Contracts> { new Customers_Contracts { CustomerContractID = 1, UserDefinedReference = "CON-1", Decsription = "Boiler service plan" } },
+                   });
+            var cut = ctx.Render<mibetix.MelbeVik.Pages.Objects.ContractPages.ContractsList>();
+            ctx.WaitForText(cut, "CON-1");
+            Assert.Contains("Boiler service plan", cut.Markup);
+        }
+
+        [Fact]
         public void AssetsDetailsPageShowsTheAssetsNameAndSerial()
         {
             var id = Guid.NewGuid();

@@ -77,6 +77,21 @@ namespace mibetix.Tests.Objects
         }
 
         [Fact]
+        public void ContractsDelete_deletes_the_selected_contracts()
+        {
+            Api.On("/DeleteContracts", true);
+            var selected = new List<Customers_Contracts> { new Customers_Contracts { CustomerContractID = 42 } };
+            List<Customers_Contracts> deleted = null;
+            var cut = Render<ContractsDelete>(p => p.AddCascadingValue("selectedConts", selected)
+                .Add(c => c.dialogClosed, (Action<List<Customers_Contracts>>)(l => deleted = l)));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.Contains("Delete Contracts", cut.Markup));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Single(deleted ?? new List<Customers_Contracts>()));
+            Assert.Contains("42", Assert.Single(Api.Calls("/DeleteContracts")).Body);
+        }
+
+        [Fact]
         public void ContractsClone_opens_and_clones_the_contract_after_the_confirm()
         {
             Api.On("/GetContractByIDAsync", new Customers_Contracts { CustomerContractID = 42, CustomerID = 9 })
