@@ -22,7 +22,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     {
         DotNetObjectReference<CheckBoxField> ObjectReference;
         /// <summary>
-        /// Only the checkbox rendered without a tooltip receives this value.
+        /// As in the other fields, true lets the box be changed. Only the checkbox rendered without a tooltip receives this value.
         /// </summary>
         [Parameter] public bool Disabled { get; set; } = true;
         [Parameter] public string ids { get; set; }= "_cbtemp";

@@ -993,7 +993,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(sequence + 4, "regionalVocab", regionalVocab);
             // The checkbox is read-only without the EditQuotes permission, whatever the item's
             // edit state.
-            builder.AddAttribute(sequence + 5, "Disabled", !permMethods.Permission.EditQuotes);
+            builder.AddAttribute(sequence + 5, "Disabled", permMethods.Permission.EditQuotes);
             builder.AddAttribute(sequence + 6, "renameFields", renameFields);
             builder.AddAttribute(sequence + 7, "nameOfString", nameOfString);
             builder.AddAttribute(sequence + 8, "blurredPassMS", new Action<EditContext, string>(setMessageStore));

@@ -786,7 +786,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.AddAttribute(1130, "regionalVocab", regionalVocab);
                         // The flags are locked for users without the EditQuotes permission, even
                         // while the row itself is in edit mode.
-                        __builder.AddAttribute(1131, "Disabled", !permMethods.Permission.EditQuotes);
+                        __builder.AddAttribute(1131, "Disabled", permMethods.Permission.EditQuotes);
                         __builder.AddAttribute(1132, "renameFields", renameFields);
                         // nameOfString tells CheckBoxField which Orders_Items property it stands
                         // for. The property can then be renamed through renameFields or
@@ -810,7 +810,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.OpenComponent<CheckBoxField>(1143);
                         __builder.AddAttribute(1144, "entityType", typeof(Orders_Items));
                         __builder.AddAttribute(1145, "regionalVocab", regionalVocab);
-                        __builder.AddAttribute(1146, "Disabled", !permMethods.Permission.EditQuotes);
+                        __builder.AddAttribute(1146, "Disabled", permMethods.Permission.EditQuotes);
                         __builder.AddAttribute(1147, "renameFields", renameFields);
                         __builder.AddAttribute(1148, "nameOfString", nameof(Orders_Items.PrimeCost).ToString());
                         __builder.AddAttribute(1149, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
@@ -827,7 +827,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.OpenComponent<CheckBoxField>(1158);
                         __builder.AddAttribute(1159, "entityType", typeof(Orders_Items));
                         __builder.AddAttribute(1160, "regionalVocab", regionalVocab);
-                        __builder.AddAttribute(1161, "Disabled", !permMethods.Permission.EditQuotes);
+                        __builder.AddAttribute(1161, "Disabled", permMethods.Permission.EditQuotes);
                         __builder.AddAttribute(1162, "renameFields", renameFields);
                         __builder.AddAttribute(1163, "nameOfString", nameof(Orders_Items.AppearOnForm).ToString());
                         __builder.AddAttribute(1164, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
@@ -847,7 +847,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.OpenComponent<CheckBoxField>(1173);
                         __builder.AddAttribute(1174, "entityType", typeof(Orders_Items));
                         __builder.AddAttribute(1175, "regionalVocab", regionalVocab);
-                        __builder.AddAttribute(1176, "Disabled", !permMethods.Permission.EditQuotes);
+                        __builder.AddAttribute(1176, "Disabled", permMethods.Permission.EditQuotes);
                         __builder.AddAttribute(1177, "renameFields", renameFields);
                         __builder.AddAttribute(1178, "nameOfString", nameof(Orders_Items.ProvisionalSum).ToString());
                         __builder.AddAttribute(1179, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
@@ -864,7 +864,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.OpenComponent<CheckBoxField>(1188);
                         __builder.AddAttribute(1189, "entityType", typeof(Orders_Items));
                         __builder.AddAttribute(1190, "regionalVocab", regionalVocab);
-                        __builder.AddAttribute(1191, "Disabled", !permMethods.Permission.EditQuotes);
+                        __builder.AddAttribute(1191, "Disabled", permMethods.Permission.EditQuotes);
                         __builder.AddAttribute(1192, "renameFields", renameFields);
                         __builder.AddAttribute(1193, "nameOfString", nameof(Orders_Items.PrimeCost).ToString());
                         __builder.AddAttribute(1194, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
@@ -881,7 +881,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.OpenComponent<CheckBoxField>(1203);
                         __builder.AddAttribute(1204, "entityType", typeof(Orders_Items));
                         __builder.AddAttribute(1205, "regionalVocab", regionalVocab);
-                        __builder.AddAttribute(1206, "Disabled", !permMethods.Permission.EditQuotes);
+                        __builder.AddAttribute(1206, "Disabled", permMethods.Permission.EditQuotes);
                         __builder.AddAttribute(1207, "renameFields", renameFields);
                         __builder.AddAttribute(1208, "nameOfString", nameof(Orders_Items.AppearOnForm).ToString());
                         __builder.AddAttribute(1209, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
