@@ -160,6 +160,9 @@ namespace ApiServer
                     o["VAT2"] = Estimates.Tax(r, o);
                     o["GROSS2"] = Estimates.Net(r, o) + Estimates.Tax(r, o);
                     o["Customer"] = Estimates.Customer(r, o["CustomerID"])?.DeepClone();
+                    // The CSV's Date column reads InvoiceDate: the estimate's last invoice date, from its stored invoices.
+                    o["InvoiceDate"] ??= Rows(r, "salesinvoice").Where(i => Store.SameKey(i["OrderID"], o["OrderID"]?.ToString()))
+                        .Max(i => JobData.Date(i["InvoiceDate"]));
                 });
                 case "GetInvoicesForSage": return Dated(r, "salesinvoice", "InvoiceDate");
                 case "GetPurchaseOrdersForSage": return Dated(r, "purchaseorder", "PurchaseOrderDate");
