@@ -29,6 +29,16 @@ namespace mibetix.Tests.UIComponents
             JSInterop.Mode = JSRuntimeMode.Loose;
         }
 
+        private void AddHttpService()
+        {
+            var client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1/") };
+            Services.AddSingleton(client);
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+        }
+
         [Fact]
         public void CubeLoader_covers_the_page_with_the_folding_cube()
         {
@@ -39,12 +49,7 @@ namespace mibetix.Tests.UIComponents
         [Fact]
         public void NumericFieldDecimal_shows_its_value_and_reports_a_typed_one()
         {
-            var client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1/") };
-            Services.AddSingleton(client);
-            Services.AddBlazoredLocalStorage();
-            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-            Services.AddSingleton(new TokenProvider());
-            Services.AddScoped<HttpService>();
+            AddHttpService();
             decimal? reported = null;
             var cut = Render<NumericFieldDecimal>(p => p
                 .Add(c => c.CustomNumericValue, 12.5m)
@@ -53,6 +58,21 @@ namespace mibetix.Tests.UIComponents
             Assert.Equal(12.5m, decimal.Parse(input.GetAttribute("value"), System.Globalization.CultureInfo.CurrentCulture));
             input.Change("7");
             Assert.Equal(7m, reported);
+        }
+
+        [Fact]
+        public void CheckBoxField_can_be_ticked_when_the_caller_gives_the_edit_right_and_not_without_it()
+        {
+            AddHttpService();
+            bool? reported = null;
+            var cut = Render<CheckBoxField>(p => p
+                .Add(c => c.Disabled, true)
+                .Add(c => c.CustomCheckBoxValueChanged, v => reported = v));
+            Assert.False(cut.Find("input").HasAttribute("disabled"));
+            cut.Find("input").Change(true);
+            Assert.True(reported);
+            cut = Render<CheckBoxField>(p => p.Add(c => c.Disabled, false));
+            Assert.True(cut.Find("input").HasAttribute("disabled"));
         }
 
         [Fact]
