@@ -419,6 +419,9 @@ namespace ApiServer
             decimal inStock = items.Sum(b => Store.Number(b["Quantity"]));
             s["CountStockInWarehouses"] = inStock;
             s["Available"] = inStock - Store.Number(s["CountAllocatedStockOnJobs"]);
+            // The details page shows the supplier's and manufacturer's names from these navigations.
+            s["DefaultSupplier"] = Find(r, "customer", "CustomerID", s["DefaultSupplierID"]?.ToString())?.DeepClone();
+            s["ManufacturerSupNavigation"] = Find(r, "customer", "CustomerID", s["ManufacturerSup"]?.ToString())?.DeepClone();
             return s;
         }
 

@@ -115,6 +115,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         private int?[] selectVals;
         public bool isSub;
         public bool supcreatcat;
+        public bool mancreat;
         private CancellationTokenSource source;
 
         #endregion
@@ -1061,6 +1062,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         {
             if (args == 0)
             {
+                mancreat = false;
                 openCreateCustSup();
             }
         }
@@ -1103,8 +1105,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 
         public void openCreateCustMan()
         {
-            custCreateDialogSup.openDialog();
-            StateHasChanged();
+            mancreat = true;
+            openCreateCustSup();
         }
 
         public async void custCreatedMan(bool refresh, Customers customer)
