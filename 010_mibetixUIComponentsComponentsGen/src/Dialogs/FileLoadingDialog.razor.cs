@@ -85,8 +85,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         }
 
         /// <summary>
-        /// Waits half a second so the last progress is visible, then hides the dialog, resets state
-        /// and tells the parent, which cancels any upload still running.
+        /// Waits half a second so the last progress is visible, then hides the dialog and resets state.
         /// </summary>
         public async Task<bool> closeDialog()
         {
@@ -104,7 +103,6 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // parent's pointerValue.
             pointerValue = 10;
 
-            dialogClosed(true);
             return true;
 
         }
