@@ -264,14 +264,26 @@ namespace ApiServer
         public static IResult ChangePassword(Store store, string email, string token, string password)
         {
             if (string.IsNullOrEmpty(password) || !ResetTokenMatches(store, email, token)) { return Results.Json(false); }
+            return SetPassword(store, Find(store, email), password, "ResetToken", "ResetExpires");
+        }
+
+        /// <summary>The Activate page's {username, password}: the first password of a sub-contractor's admin that has none yet.</summary>
+        public static IResult SetFirstPassword(Store store, string email, string password)
+        {
             var user = Find(store, email);
+            if (string.IsNullOrEmpty(password) || user?["FirstPasswordUnset"]?.GetValue<bool>() != true) { return Results.Json(false); }
+            return SetPassword(store, user, password, "FirstPasswordUnset");
+        }
+
+        /// <summary>Keeps the new password's salted hash and drops the marks that allowed the change.</summary>
+        private static IResult SetPassword(Store store, JsonObject user, string password, params string[] spent)
+        {
             lock (store.Gate)
             {
                 var salt = RandomNumberGenerator.GetBytes(16);
                 user["Salt"] = Convert.ToBase64String(salt);
                 user["Hash"] = Tokens.HashPassword(password, salt);
-                user.Remove("ResetToken");
-                user.Remove("ResetExpires");
+                foreach (var mark in spent) { user.Remove(mark); }
                 store.Save();
             }
             return Results.Json(true);

@@ -69,7 +69,7 @@ namespace ApiServer
         {
             string catalog = Accounts.Field(r.Body, "companyID");
             string email = Accounts.Field(r.Body, "AdminEmail");
-            // A sub-contractor's admin (a quote request's recipient) gets no password here: it sets one through forgot-password.
+            // A sub-contractor's admin (a quote request's recipient) gets no password here: it sets its first one on the Activate page.
             bool isSub = r.Body?["isSub"]?.ToString() == "true";
             if (catalog == null || Named(r, catalog) != null) { return false; }
             var made = Accounts.Register(r.Store, new JsonObject
@@ -83,6 +83,7 @@ namespace ApiServer
             company["CompanyCatalog"] = catalog;
             company["WorkPhone"] = Accounts.Field(r.Body, "WorkPhone");
             company["isSub"] = isSub;
+            if (isSub) { Accounts.Find(r.Store, email)["FirstPasswordUnset"] = true; }
             // The country chosen on the page; its currency as the settings pages set it (4: "£", else "$").
             int country = (int)Store.Number(r.Body?["CountryID"]);
             if (country > 0) { company["CompanyCountry"] = new JsonObject { ["CountryID"] = country, ["CountryCurrencyCharacter"] = country == 4 ? "£" : "$" }; }

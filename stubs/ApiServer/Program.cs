@@ -77,7 +77,8 @@ namespace ApiServer
                 case "checkifgooglecontroller": return Results.Json(Accounts.Find(store, q["userName"])?["Google"]?.GetValue<bool>() == true);
                 case "forgot-password": return Accounts.Forgot(store, q["Email"]);
                 case "resettokenval": return Results.Json(Accounts.ResetTokenMatches(store, q["email"], q["token"]));
-                case "changepassword": return Accounts.ChangePassword(store, q["email"], q["token"], q["password"]);
+                case "changepassword": return body?["username"] != null ? Accounts.SetFirstPassword(store, body["username"]?.ToString(), body["password"]?.ToString())
+                    : Accounts.ChangePassword(store, q["email"], q["token"], q["password"]);
             }
 
             foreach (var f in families)
