@@ -386,6 +386,8 @@ namespace ApiServer
             s["LastUpdated"] = DateTime.Now;
             s["InActive"] ??= false;
             if (margin != 0) { s["ItemMargin"] = margin; }
+            // The create dialog's unit 0 is "none chosen": no unit is kept (there is no unit 0 to read back).
+            if (s["DimensionMeasure"] != null && Store.Number(s["DimensionMeasure"]) == 0) { s["DimensionMeasure"] = null; }
             // A bundle (type 3) gets the BundleID its lines are kept under (the bundle dialog's Add Item reads it).
             if (Store.Number(s["StockType"]) == 3 && s["BundleID"] == null) { s["BundleID"] = Guid.NewGuid(); }
             // The create dialog's "Cost Price" is Cost; the costing page and the selling price read the item's cost as Cost2.
