@@ -166,6 +166,10 @@ namespace ApiServer
                         r.Store.Save();
                         return Results.Json(joined.DeepClone());
                     }
+                case "CreateCustomerAddress":
+                case "UpdateCustomerAddress":
+                case "DeleteCustomerAddress":
+                    return Address(r);
                 case "GetCustomersCount": return Count(r, "customer", true);
                 case "GetInactiveCustomersCount": return Count(r, "customer", false);
                 case "GetSitesCount": return Count(r, "site", true);
@@ -236,6 +240,31 @@ namespace ApiServer
             }
             r.Store.Save();
             return Results.Json(n > 0);
+        }
+
+        /// <summary>
+        /// The Property Details tab's addresses, kept where its list reads them ("customersaddress", by AddressID):
+        /// create and update answer the stored address (the dialog reads it back), delete whether it went.
+        /// </summary>
+        private static IResult Address(Request r)
+        {
+            if (r.Body is not JsonObject posted) { return Results.BadRequest(); }
+            var all = r.List("customersaddress");
+            var found = all.OfType<JsonObject>().FirstOrDefault(a => posted["AddressID"]?.ToString() is string id && id != "0" && Store.SameKey(a["AddressID"], id));
+            if (r.Route == "DeleteCustomerAddress")
+            {
+                if (found != null) { all.Remove(found); r.Store.Save(); }
+                return Results.Json(found != null);
+            }
+            if (found == null)
+            {
+                found = new JsonObject { ["AddressID"] = 0 };
+                r.Store.AssignKey(r.CompanyId, "customersaddress", "AddressID", found);
+                all.Add(found);
+            }
+            foreach (var p in posted.Where(p => p.Key != "AddressID" && p.Value is not JsonArray).ToList()) { found[p.Key] = p.Value?.DeepClone(); }
+            r.Store.Save();
+            return Results.Json(found.DeepClone());
         }
 
         private static IResult Count(Request r, string kind, bool active) =>
