@@ -173,7 +173,7 @@ namespace ApiServer
         {
             if (id == null) { return null; }
             string key = id.ToString();
-            var found = r.List("customeraddress").OfType<JsonObject>().FirstOrDefault(x => Store_SameKey(x["AddressID"], key));
+            var found = r.List("customersaddress").OfType<JsonObject>().FirstOrDefault(x => Store_SameKey(x["AddressID"], key));
             found ??= r.List("customer").OfType<JsonObject>().SelectMany(c => (c["Customers_AddressesCustomer"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
                 .FirstOrDefault(x => Store_SameKey(x["AddressID"], key));
             return found?.DeepClone() as JsonObject;
