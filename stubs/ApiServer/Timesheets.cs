@@ -53,6 +53,7 @@ namespace ApiServer
                     return Results.Json(total);
 
                 case "getSingleJobMini":
+                case "getSingleJobMiniNA":
                     var job = Find(r, "id", "ActivityItemID", "activityitem");
                     if (job is not JsonObject j) { return (IResult)job; }
                     return Results.Json(new JsonObject { ["ActivityItemID"] = j["ActivityItemID"]?.DeepClone(), ["ActivityItemName"] = j["ActivityItemName"]?.DeepClone() });
@@ -68,7 +69,8 @@ namespace ApiServer
             var row = (JsonObject)posted.DeepClone();
             // Not kept: the linked records, and the totals the model works out from the row itself.
             foreach (var nav in new[] { "ActivityItem", "Customer", "ItemAssociation", "JobAsset", "Supplier", "ToDoListItem", "RealJob", "HierarchyCompanyLookup" }) { row.Remove(nav); }
-            foreach (var calc in row.Select(p => p.Key).Where(k => k.EndsWith("Calculated") || k.EndsWith("CalculatedCost") || k == "CalculatedTotal").ToList()) { row.Remove(calc); }
+            // Nor the rates' aliases (NormalLabourCharge2, ChargeRate1_252...): read back, a stale alias would overwrite its rate.
+            foreach (var calc in row.Select(p => p.Key).Where(k => k.EndsWith("Calculated") || k.EndsWith("CalculatedCost") || k == "CalculatedTotal" || k.EndsWith("Charge2") || (k.StartsWith("ChargeRate") && k.EndsWith("2"))).ToList()) { row.Remove(calc); }
             string id = row["TimesheetItemId"]?.ToString();
             var existing = id == null || id == "0" ? null : list.OfType<JsonObject>().FirstOrDefault(x => Store.SameKey(x["TimesheetItemId"], id));
             row["UpdatedDate"] ??= DateTime.UtcNow;

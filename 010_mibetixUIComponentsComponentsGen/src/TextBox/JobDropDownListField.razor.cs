@@ -571,7 +571,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             picker.AddAttribute(7, "FilterBarPlaceholder", "Enter search text here");
             picker.AddAttribute(8, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             picker.AddAttribute(9, "Placeholder", genericPickerVal);
-            picker.AddAttribute(10, "AllowFiltering", false);
+            picker.AddAttribute(10, "AllowFiltering", true);
             picker.AddAttribute(11, "PopupHeight", "400px");
             // The picker reads the list in place; replacing DataSourceObs shows only after the
             // next render.
