@@ -41,6 +41,30 @@ namespace mibetix.Tests.TimeSheetCard
         }
 
         [Fact]
+        public async Task TheJobPickerListsTheJobsFoundForTheTypedText()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
+            {
+                NormalTimeVis = true, OvertimeVis = false, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
+                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
+            };
+            api.Routes["/GetJobsStatus"] = _ => true;
+            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.Zero;
+            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.Zero;
+            api.Routes["/SimpleJobsSearchMini"] = _ => new[] { new mibetix.shared.ModelsEx.MiniJob { ActivityItemID = 1, ActivityItemName = "Replace boiler valve" } };
+
+            var cut = ctx.Render<TimesheetsCard>();
+            await cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => cut.Find("input[placeholder=Job]"));
+            cut.Find("input[placeholder=Job]").Click();
+            cut.Find("input.e-input-filter").Input("boiler");
+
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Replace boiler valve")));
+        }
+
+        [Fact]
         public async Task ClockingOutWithoutAJobAddsTheTimeOfTheChosenTypeCostedForTheUser()
         {
             using var ctx = new BunitContext();
