@@ -481,7 +481,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
       }
       else
       {
-        userDDList.closeMan();
+        userDDList?.closeMan();
         await dPickerCon.Hide();
         // The flag is reset after closing, so the next close request is cancelled unless
         // regionClose sets it to true again.

@@ -378,7 +378,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                 args.Cancel = true;
                 return;
             }
-            userDDList.closeMan();
+            userDDList?.closeMan();
 
 
 

@@ -737,7 +737,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
             }
             else
             {
-                userDDList.closeMan();
+                userDDList?.closeMan();
                 shouldClose = false;
             }
         }

@@ -415,7 +415,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                 args.Cancel = true;
                 return;
             }
-            userDDList.closeMan();
+            userDDList?.closeMan();
 
             shouldClose = false;
         }
