@@ -119,7 +119,8 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
 
     public async void newCusts(bool args)
     {
-        createPressed(0);
+        // The search dialog's Create New makes what this field holds (0 customer, 1 site, 2 OEM), as its create button does.
+        createPressed(jobType);
     }
 
     private CustomerSearchDialog customerSearchDialog;
