@@ -850,11 +850,11 @@ namespace mibetix.MelbeVik.Pages.Admin
                         await Task.Delay(1200);
                         if (OperatingSystem.IsIOS() || OperatingSystem.IsAndroid())
                         {
-                            NavigationManager.NavigateTo("/Login?u=" + signupEmail+"&p="+ iS.Password, false, false);
+                            NavigationManager.NavigateTo("/Login?u=" + signupEmail+"&p="+ Uri.EscapeDataString(iS.Password), false, false);
                         }
                         else
                         {
-                            NavigationManager.NavigateTo("/Login?u=" + signupEmail + "&p=" + iS.Password, true);
+                            NavigationManager.NavigateTo("/Login?u=" + signupEmail + "&p=" + Uri.EscapeDataString(iS.Password), true);
                         }
                     }
                     else

@@ -28,7 +28,7 @@ namespace ApiServer
                     // An account made for a quote request's recipient (a sub contractor's company, isSub) that has not
                     // set its own password yet: the page lets it do so.
                     var user = Accounts.Find(r.Store, r.Q("email"));
-                    return Results.Json(user != null && r.Store.Company(user["CompanyID"].GetValue<long>())?["isSub"]?.ToString() == "true");
+                    return Results.Json(user?["FirstPasswordUnset"]?.GetValue<bool>() == true && r.Store.Company(user["CompanyID"].GetValue<long>())?["isSub"]?.ToString() == "true");
                 case "CreateCompany":
                     return Results.Json(Create(r));
                 case "setStaging":

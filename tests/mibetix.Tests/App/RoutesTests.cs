@@ -31,5 +31,28 @@ namespace mibetix.Tests.App
             Assert.Contains("Sign In", cut.Find("form").TextContent + cut.Find("form").InnerHtml);
             Assert.Contains("Forgotten password?", cut.Find("form").TextContent);
         }
+
+        [Fact]
+        public void ActivationLinkOpensItsPageSignedOut()
+        {
+            using var ctx = new BunitContext();
+            ctx.JSInterop.Mode = JSRuntimeMode.Loose;
+            var testTypes = new HashSet<System.Type>(ctx.Services.Select(d => d.ServiceType).Where(t => !t.Namespace.Contains("Authorization")));
+            foreach (var service in MauiProgram.CreateMauiAppBuilder().Services.Where(d => !testTypes.Contains(d.ServiceType)))
+            {
+                ctx.Services.Add(service);
+            }
+            var api = new PageApi();
+            api.Routes["/testUniqueProfileD"] = _ => false;
+            api.Routes["/IsSubTempemail"] = _ => false;
+            ctx.Services.AddSingleton(new System.Net.Http.HttpClient(api) { BaseAddress = new System.Uri("http://api.test/") });
+            var nav = ctx.Services.GetRequiredService<NavigationManager>();
+            nav.NavigateTo("/Admin/activate?u=ada%40example.com");
+
+            var cut = ctx.Render<Routes>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Account already active", cut.Markup));
+            Assert.Contains("/Admin/activate", nav.Uri);
+        }
     }
 }
