@@ -131,7 +131,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         private mibetix.UIComponents.Components.GenericControls.Dialogs.ViewImageDialog imageLarger;
 
-        private mibetix.TakeOffs.PlansPageDialog<long> plansLarger;
+        private mibetix.UIComponents.Components.GenericControls.Dialogs.PlansDialog<long> plansLarger;
 
         private mibetix.MelbeVik.Pages.Inventory.InventoryPages.InventoryCreate invCreateDialog;
 
