@@ -292,15 +292,6 @@ public partial class PlansPageDialog<TItem> : ComponentBase, IDisposable, IAsync
     public bool onlyPage = false;
     public float? totalC = null;
     public int? currentPage = null;
-    /// <summary>
-    /// Reloads the open plan's pages after the take-off scale changes, and redraws.
-    /// </summary>
-    public async void triggerRefresh()
-    {
-        await setDocs();
-        StateHasChanged();
-    }
-
     public long? docC = null;
     public int anglex;
     /// <summary>
