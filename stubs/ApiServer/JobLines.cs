@@ -32,6 +32,10 @@ namespace ApiServer
             switch (r.Route)
             {
                 case "AddStockItemToEntityPreCalc": return AddPart(r);
+                case "GetStockByIDPartValSaveAsync":
+                    // The save's check of a line's item (its type and bin rows), as stored.
+                    var vs = r.List("stock").OfType<JsonObject>().FirstOrDefault(x => S(x["StockID"]) == r.Q("stockID"));
+                    return vs == null ? Results.NotFound() : Results.Json(Inventory.Full(r, vs));
                 case "SearchJobQuotePartsAndChargesMini":
                     long parent = L(r.Body?["ParentID"]);
                     return Results.Json(new JsonArray(r.List(Part).OfType<JsonObject>().Where(q => L(q["QuoteID"]) == parent && !B(q["IsExpensesItem"]))

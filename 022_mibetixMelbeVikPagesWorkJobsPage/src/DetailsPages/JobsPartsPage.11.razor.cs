@@ -38,7 +38,23 @@ public partial class JobsPartsPage
                 {
                     v.OpenElement(219, "div");
                     v.AddAttribute(220, "class", "col");
-                    v.AddContent(221, currentData.StockName);
+                    if (currentData.isEdit)
+                    {
+                        // The row's stock picker, with the handlers the page's lost markup bound (JobsPartsPage.cs, aez).
+                        var row = currentData;
+                        v.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.StockDropDownListField>(225);
+                        v.AddComponentParameter(226, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((id, mini) => template.hja.onRowFilterInvChange(row, id, mini, row.QuoteItemID)));
+                        v.AddComponentParameter(227, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)(n => template.hja.createCalledMan(n, row)));
+                        v.AddComponentParameter(228, "pageData", template.hja.PageData);
+                        v.AddComponentParameter(234, "openBrowses", (System.Action)template.hja.openBrowse);
+                        v.AddComponentParameter(229, "defaultNameOfString", "");
+                        v.AddComponentParameter(230, "BrowseDescription", row.StockName);
+                        v.AddComponentParameter(231, "BrowseDescriptionChanged", EventCallback.Factory.Create<string>(template.hja, x => row.StockName = x));
+                        v.AddComponentParameter(232, "CustomStockDropValue", row.StockID);
+                        v.AddComponentParameter(233, "CustomStockDropValueChanged", EventCallback.Factory.Create<long?>(template.hja, x => row.StockID = x));
+                        v.CloseComponent();
+                    }
+                    else { v.AddContent(221, currentData.StockName); }
                     v.CloseElement();
                     v.OpenElement(222, "div");
                     v.AddAttribute(223, "class", "col");
