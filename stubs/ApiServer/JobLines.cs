@@ -52,8 +52,9 @@ namespace ApiServer
                     var job = FindJob(r, L(r.Body?["jobid"]));
                     return Results.Json(new JsonObject { ["fl"] = (float)Math.Round(tax, 2), ["boo"] = job?["JobFixedPrice"] != null, ["it"] = null });
                 case "SearchJobAssetsMini":
+                case "SearchJobAssets2":
                     // The job's assets (Activities_Items_Assets, "jobasset"), as stored.
-                    long assetsOf = L(r.Body?["ParentID"]);
+                    long assetsOf = r.Route == "SearchJobAssets2" ? L(JsonValue.Create(r.Q("ParentID"))) : L(r.Body?["ParentID"]);
                     return Results.Json(JobData.Array(Named(r, "jobasset").Where(a => L(a["ActivityItemID"] ?? a["ActivitiesItemID"]) == assetsOf)));
                 case "SearchJobQuoteCustomForms2":
                     // The job's forms (Activities_Items_CustomFormDetailsNID, "jobform"), as stored.
