@@ -44,9 +44,12 @@ namespace ApiServer
                 case "CreateJobQuoteCS": return Create(r, r.Body?["act"] as JsonObject, r.Body?["datacq"] as JsonArray);
                 case "CreateJobClone": return Clone(r);
                 case "UpdateJob":
-                    // The details page's save ({ai, cfdetails}): the job's own fields and its activity over the stored job.
-                    var uj = FindJob(r, L(r.Body?["ai"]?["ActivityItemID"]));
-                    if (uj == null || r.Body["ai"] is not JsonObject ai) { return Results.Json(false); }
+                case "UpdateJobAndSkillsetsToGCM":
+                    // The details page's save ({ai, cfdetails}), or Misc Data's (the job itself, with its skillset and
+                    // fault code mappings): the job's own fields and its activity over the stored job.
+                    var ai = r.Route == "UpdateJob" ? r.Body?["ai"] as JsonObject : r.Body as JsonObject;
+                    var uj = FindJob(r, L(ai?["ActivityItemID"]));
+                    if (uj == null || ai == null) { return Results.Json(false); }
                     var sent = Strip((JsonObject)ai.DeepClone());
                     foreach (var p in sent.ToList()) { if (p.Key != "ActivityItemID" && !p.Key.StartsWith("$")) { uj[p.Key] = p.Value?.DeepClone(); } }
                     return Saved(r, true);
