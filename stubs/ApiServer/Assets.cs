@@ -88,7 +88,7 @@ namespace ApiServer
                     return r.Body is JsonObject un ? Results.Json(Uninstall(r, un)) : Results.BadRequest();
                 case "AddToDoItem":
                 case "UpdateToDoItem":
-                    return r.Body is JsonObject todo ? Results.Json(SaveToDo(r, todo)) : Results.BadRequest();
+                    return r.Body is JsonObject todo ? Results.Json(SaveToDo(r, todo) != null) : Results.BadRequest();
                 case "GetTraceableByIDAsync":
                     var unit = Inventory.Find(r, "warehousebintraceableitem", "WhBinTraceableItemId", r.Q("traceID"));
                     return unit == null ? Results.NotFound() : Results.Json(unit.DeepClone());
