@@ -14,7 +14,7 @@ namespace mibetix.Tests.CRM
     /// <summary>The clone dialogs, each cloning the rows selected in its list (cascaded as "selectedConts").</summary>
     public class CloneTests
     {
-        private static IRenderedComponent<CascadingValue<List<TRow>>> RenderWithSelection<TDialog, TRow>(CrmTestContext ctx, List<TRow> rows, System.Action<bool> closed)
+        internal static IRenderedComponent<CascadingValue<List<TRow>>> RenderWithSelection<TDialog, TRow, TClosed>(CrmTestContext ctx, List<TRow> rows, System.Action<TClosed> closed)
             where TDialog : IComponent =>
             ctx.Render<CascadingValue<List<TRow>>>((ComponentParameterCollectionBuilder<CascadingValue<List<TRow>>> p) => p
                 .Add(x => x.Name, "selectedConts").Add(x => x.Value, rows)
@@ -31,7 +31,7 @@ namespace mibetix.Tests.CRM
             using var ctx = new CrmTestContext();
             ctx.Api.On("/CloneCustSuppSite", new Customers { CustomerID = 30 });
             bool closed = false;
-            var cut = RenderWithSelection<SitesClone, MiniCustomerSearch>(ctx,
+            var cut = RenderWithSelection<SitesClone, MiniCustomerSearch, bool>(ctx,
                 new List<MiniCustomerSearch> { new() { CustomerID = 21, CustomerName = "Quay Street Unit 4" }, new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
             var dialog = cut.FindComponent<SitesClone>();
             cut.InvokeAsync(() => dialog.Instance.openDialog());
@@ -49,7 +49,7 @@ namespace mibetix.Tests.CRM
             using var ctx = new CrmTestContext();
             ctx.Api.On("/CloneContact", new Customers_Contacts { ContactID = 40 });
             bool closed = false;
-            var cut = RenderWithSelection<ContactsClone, MiniCustomerContactSearch>(ctx,
+            var cut = RenderWithSelection<ContactsClone, MiniCustomerContactSearch, bool>(ctx,
                 new List<MiniCustomerContactSearch> { new() { ContactID = 11, Firstname = "Mary", Surname = "Dunmore" } }, r => closed = r);
             var dialog = cut.FindComponent<ContactsClone>();
             cut.InvokeAsync(() => dialog.Instance.openDialog());
@@ -66,7 +66,7 @@ namespace mibetix.Tests.CRM
             ctx.Api.On("/GetCustomerById", new Customers { CustomerID = 7, CustomerName = "Harbour Cafe" })
                    .On("/CloneCustSuppSite", new Customers { CustomerID = 31 });
             bool closed = false;
-            var cut = RenderWithSelection<CustomersClone, MiniCustomerSearch>(ctx, new List<MiniCustomerSearch>(), r => closed = r);
+            var cut = RenderWithSelection<CustomersClone, MiniCustomerSearch, bool>(ctx, new List<MiniCustomerSearch>(), r => closed = r);
             var dialog = cut.FindComponent<CustomersClone>();
             cut.InvokeAsync(() => dialog.Instance.openDialog(7));
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();

@@ -12,17 +12,6 @@ namespace mibetix.Tests.CRM
     /// <summary>The sites list's Assign Parent dialog and the sites' and contacts' delete dialogs, on the rows selected in their list.</summary>
     public class SiteParentAndDeleteTests
     {
-        private static IRenderedComponent<CascadingValue<List<TRow>>> Render<TDialog, TRow>(CrmTestContext ctx, List<TRow> rows, System.Action<List<TRow>> closed)
-            where TDialog : IComponent =>
-            ctx.Render<CascadingValue<List<TRow>>>((ComponentParameterCollectionBuilder<CascadingValue<List<TRow>>> p) => p
-                .Add(x => x.Name, "selectedConts").Add(x => x.Value, rows)
-                .AddChildContent(b =>
-                {
-                    b.OpenComponent<TDialog>(0);
-                    b.AddAttribute(1, "dialogClosed", closed);
-                    b.CloseComponent();
-                }));
-
         [Fact]
         public void SelectParentSetsThePickedParentOnTheSelectedSites()
         {
@@ -30,7 +19,7 @@ namespace mibetix.Tests.CRM
             ctx.Api.On("/SetParentCustomer", true).On("/GetRenameFields", new List<mibetix.shared.ModelsAuthCore.RenameField>())
                    .On("/GetCompanyCountry", new mibetix.shared.ModelsAuthCore.Countries()).On("/GetRegionalVocabs", new List<mibetix.shared.ModelsAuthCore.RegionalVocab>());
             List<MiniCustomerSearch> closed = null;
-            var cut = Render<SitesSelectParent, MiniCustomerSearch>(ctx, new List<MiniCustomerSearch> { new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
+            var cut = CloneTests.RenderWithSelection<SitesSelectParent, MiniCustomerSearch, List<MiniCustomerSearch>>(ctx, new List<MiniCustomerSearch> { new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
             var dialog = cut.FindComponent<SitesSelectParent>();
             cut.InvokeAsync(() => { dialog.Instance.openDialog(); dialog.Instance.rowCustomerVal = 21; });
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
@@ -47,7 +36,7 @@ namespace mibetix.Tests.CRM
             using var ctx = new CrmTestContext();
             ctx.Api.On("/DeleteMiniCustomerSearch", true);
             List<MiniCustomerSearch> closed = null;
-            var cut = Render<SitesDelete, MiniCustomerSearch>(ctx, new List<MiniCustomerSearch> { new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
+            var cut = CloneTests.RenderWithSelection<SitesDelete, MiniCustomerSearch, List<MiniCustomerSearch>>(ctx, new List<MiniCustomerSearch> { new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
             cut.InvokeAsync(() => cut.FindComponent<SitesDelete>().Instance.openDialog());
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
 
@@ -61,7 +50,7 @@ namespace mibetix.Tests.CRM
             using var ctx = new CrmTestContext();
             ctx.Api.On("/DeleteContacts", true);
             List<MiniCustomerContactSearch> closed = null;
-            var cut = Render<ContactsDelete, MiniCustomerContactSearch>(ctx, new List<MiniCustomerContactSearch> { new() { ContactID = 11, Firstname = "Mary", Surname = "Dunmore" } }, r => closed = r);
+            var cut = CloneTests.RenderWithSelection<ContactsDelete, MiniCustomerContactSearch, List<MiniCustomerContactSearch>>(ctx, new List<MiniCustomerContactSearch> { new() { ContactID = 11, Firstname = "Mary", Surname = "Dunmore" } }, r => closed = r);
             cut.InvokeAsync(() => cut.FindComponent<ContactsDelete>().Instance.openDialog());
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
 
