@@ -127,7 +127,7 @@ namespace ApiServer
             return s == null ? null : r.List("customer").OfType<JsonObject>().FirstOrDefault(c => S(c["CustomerID"]) == s);
         }
 
-        /// <summary>The job with its customer, site, contact, type, status and lines joined, as GetActivityItemById answers it.</summary>
+        /// <summary>The job with its customer, site, contact, type, status, lines and tasks joined, as GetActivityItemById answers it.</summary>
         public static JsonObject Full(Request r, JsonObject job)
         {
             var o = (JsonObject)job.DeepClone();
@@ -142,6 +142,7 @@ namespace ApiServer
             o["Activities_Items_Timesheet"] = new JsonArray(Of(r, Timesheet, "ActivityItemId", id).Where(t => !B(t["InActive"])).Select(x => x.DeepClone()).ToArray());
             o["Expenses"] = new JsonArray(Expenses(r, id).Select(x => x.DeepClone()).ToArray());
             o["Activities_Items_Day"] = new JsonArray(Of(r, Visit, "ActivityItemId", id).Select(x => x.DeepClone()).ToArray());
+            o["ToDoListItems"] = new JsonArray(Of(r, "todolistitem", "Activities_Items_ID", id).Select(x => x.DeepClone()).ToArray());
             return o;
         }
 
