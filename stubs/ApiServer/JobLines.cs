@@ -56,6 +56,29 @@ namespace ApiServer
                     // The job's assets (Activities_Items_Assets, "jobasset"), as stored.
                     long assetsOf = r.Route == "SearchJobAssets2" ? L(JsonValue.Create(r.Q("ParentID"))) : L(r.Body?["ParentID"]);
                     return Results.Json(JobData.Array(Named(r, "jobasset").Where(a => L(a["ActivityItemID"] ?? a["ActivitiesItemID"]) == assetsOf)));
+                case "SearchCustomerAssets":
+                    // The assets of the customer or site sent (parentid; -1 all), matching the search text, as MiniAssets.
+                    long owner = L(r.Body?["parentid"]);
+                    string text = S(r.Body?["searchText"]) ?? "";
+                    return Results.Json(JobData.Array(r.List("asset").OfType<JsonObject>()
+                        .Where(a => (owner == -1 || L(a["CurrentClientCref"]) == owner || L(a["BelongsToCref"]) == owner) && (S(a["Name"]) ?? "").Contains(text, StringComparison.OrdinalIgnoreCase))
+                        .Select(a => new JsonObject { ["AssetID"] = a["AssetID"]?.DeepClone(), ["Name"] = a["Name"]?.DeepClone(), ["SerialNumber"] = a["SerialNumber"]?.DeepClone() })));
+                case "UpdateAssetJobItem":
+                    // The assets chosen for the job ({ai, asset}) become its job assets, not complete.
+                    long toJob = L(r.Body?["ai"]?["ActivityItemID"]);
+                    foreach (var a in (r.Body?["asset"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                    {
+                        var ja = new JsonObject { ["Activities_Items_Assets_ID"] = 0, ["ActivityItemID"] = toJob, ["Activities_Items_ID"] = toJob, ["AssetID"] = a["AssetID"]?.DeepClone(), ["Name"] = a["Name"]?.DeepClone(), ["SerialNumber"] = a["SerialNumber"]?.DeepClone(), ["IsComplete"] = false };
+                        r.Store.AssignKey(r.CompanyId, "jobasset", "Activities_Items_Assets_ID", ja);
+                        r.List("jobasset").Add(ja);
+                    }
+                    r.Store.Save();
+                    return Results.Json(toJob != 0);
+                case "CompleteJobAsset":
+                    var done = r.List("jobasset").OfType<JsonObject>().FirstOrDefault(x => L(x["Activities_Items_Assets_ID"]) == L(r.Body?["Activities_Items_Assets_ID"]));
+                    if (done != null) { done["IsComplete"] = true; }
+                    r.Store.Save();
+                    return Results.Json(done != null);
                 case "SearchJobQuoteCustomForms2":
                     // The job's forms (Activities_Items_CustomFormDetailsNID, "jobform"), as stored.
                     long formsOf = L(r.Body?["ParentID"]?["ActivityItemID"]);
