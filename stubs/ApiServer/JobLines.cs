@@ -79,6 +79,11 @@ namespace ApiServer
                     if (done != null) { done["IsComplete"] = true; }
                     r.Store.Save();
                     return Results.Json(done != null);
+                case "DeleteJobAsset":
+                    // The job's asset link sent (MiniAsset) is removed; the asset itself stays.
+                    var unlink = r.List("jobasset").OfType<JsonObject>().FirstOrDefault(x => L(x["Activities_Items_Assets_ID"]) == L(r.Body?["Activities_Items_Assets_ID"]));
+                    if (unlink != null) { r.List("jobasset").Remove(unlink); r.Store.Save(); }
+                    return Results.Json(unlink != null);
                 case "SearchJobQuoteCustomForms2":
                     // The job's forms (Activities_Items_CustomFormDetailsNID, "jobform"), as stored.
                     long formsOf = L(r.Body?["ParentID"]?["ActivityItemID"]);
