@@ -79,11 +79,12 @@ namespace ApiServer
                 ["Industry"] = string.IsNullOrEmpty(Accounts.Field(r.Body, "Industry")) ? null : Accounts.Field(r.Body, "Industry"),
             });
             if ((made as IStatusCodeHttpResult)?.StatusCode != 201) { return false; }
-            var company = r.Store.Company(Accounts.Find(r.Store, email)["CompanyID"].GetValue<long>());
+            var admin = Accounts.Find(r.Store, email);
+            var company = r.Store.Company(admin["CompanyID"].GetValue<long>());
             company["CompanyCatalog"] = catalog;
             company["WorkPhone"] = Accounts.Field(r.Body, "WorkPhone");
             company["isSub"] = isSub;
-            if (isSub) { Accounts.Find(r.Store, email)["FirstPasswordUnset"] = true; }
+            if (isSub) { admin["FirstPasswordUnset"] = true; }
             // The country chosen on the page; its currency as the settings pages set it (4: "£", else "$").
             int country = (int)Store.Number(r.Body?["CountryID"]);
             if (country > 0) { company["CompanyCountry"] = new JsonObject { ["CountryID"] = country, ["CountryCurrencyCharacter"] = country == 4 ? "£" : "$" }; }

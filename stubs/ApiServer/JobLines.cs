@@ -75,13 +75,13 @@ namespace ApiServer
                     r.Store.Save();
                     return Results.Json(toJob != 0);
                 case "CompleteJobAsset":
-                    var done = r.List("jobasset").OfType<JsonObject>().FirstOrDefault(x => L(x["Activities_Items_Assets_ID"]) == L(r.Body?["Activities_Items_Assets_ID"]));
+                    var done = SentJobAsset(r);
                     if (done != null) { done["IsComplete"] = true; }
                     r.Store.Save();
                     return Results.Json(done != null);
                 case "DeleteJobAsset":
                     // The job's asset link sent (MiniAsset) is removed; the asset itself stays.
-                    var unlink = r.List("jobasset").OfType<JsonObject>().FirstOrDefault(x => L(x["Activities_Items_Assets_ID"]) == L(r.Body?["Activities_Items_Assets_ID"]));
+                    var unlink = SentJobAsset(r);
                     if (unlink != null) { r.List("jobasset").Remove(unlink); r.Store.Save(); }
                     return Results.Json(unlink != null);
                 case "SearchJobQuoteCustomForms2":
@@ -102,6 +102,10 @@ namespace ApiServer
         }
 
         /// <summary>Stores a line from the parts grid (QuickStockSelection) on the job, priced as sent, else at the stock's price.</summary>
+        /// <summary>The stored job asset whose key the body sends (Complete and Delete of the equipment tab), or null.</summary>
+        private static JsonObject SentJobAsset(Request r) =>
+            r.List("jobasset").OfType<JsonObject>().FirstOrDefault(x => L(x["Activities_Items_Assets_ID"]) == L(r.Body?["Activities_Items_Assets_ID"]));
+
         private static IResult AddPart(Request r)
         {
             var qs = r.Body?["qss"] as JsonObject;
