@@ -45,6 +45,17 @@ namespace ApiServer
                     var gone = r.List(Part).OfType<JsonObject>().FirstOrDefault(q => S(q["QuoteItemID"]) == S(qi?["QuoteItemID"]));
                     if (gone != null) { r.List(Part).Remove(gone); r.Store.Save(); }
                     return Results.Json(gone != null);
+                case "UnassOrderItemsQuoteItems":
+                    // Before a job line (qi) is deleted, the estimate lines (Orders_Items) that point at it point at it no more.
+                    foreach (var oi in r.List("orderitem").OfType<JsonObject>().Where(o => L(o["QuoteItemID"]) != 0 && S(o["QuoteItemID"]) == S(r.Body?["qi"]?["QuoteItemID"])))
+                    {
+                        oi["QuoteItemID"] = null;
+                    }
+                    r.Store.Save();
+                    return Results.Json(true);
+                case "UnassOrderItemsPOItems":
+                    // Purchase order lines (PurchaseOrders_Items) keep no job line: there is nothing to unlink.
+                    return Results.Json(true);
                 case "calculateJustPartsTotalTax":
                     // The lines sent: quantity × price × their tax code's rate / 100.
                     decimal tax = (r.Body?["q"] as JsonArray ?? new JsonArray()).OfType<JsonObject>()
@@ -116,7 +127,7 @@ namespace ApiServer
             var q = new JsonObject
             {
                 ["QuoteItemID"] = 0, ["ActivitiesItemID"] = jobId, ["QuoteID"] = L(act["QuoteID"]) != 0 ? L(act["QuoteID"]) : jobId,
-                ["StockID"] = qs["StockID"]?.DeepClone(), ["Description"] = qs["Description"]?.DeepClone() ?? stock?["Description"]?.DeepClone(),
+                ["StockID"] = qs["StockID"]?.DeepClone(), ["Description"] = qs["Description"]?.DeepClone() ?? stock?["StockDescription"]?.DeepClone(),
                 ["Quantity"] = qs["Quantity"]?.DeepClone() ?? 1,
                 ["ItemPrice"] = qs["Price"]?.DeepClone() ?? stock?["Price"]?.DeepClone() ?? 0,
                 ["OriginalItemPrice"] = qs["OriginalPrice"]?.DeepClone() ?? qs["Price"]?.DeepClone(),
@@ -144,7 +155,7 @@ namespace ApiServer
                 ["QuoteItemID"] = q["QuoteItemID"]?.DeepClone(), ["indexPosition"] = q["ItemIndex"]?.DeepClone(), ["Quantity"] = qty,
                 ["OriginalPrice"] = q["OriginalItemPrice"]?.DeepClone() ?? price, ["Price"] = price, ["Cost"] = q["ItemCost"]?.DeepClone(),
                 ["totalPrice"] = qty * price * (1 + rate / 100), ["totalCost"] = qty * cost,
-                ["StockID"] = q["StockID"]?.DeepClone(), ["StockName"] = stock?["Name"]?.DeepClone(), ["StockDescription"] = stock?["Description"]?.DeepClone(),
+                ["StockID"] = q["StockID"]?.DeepClone(), ["StockName"] = stock?["StockName"]?.DeepClone(), ["StockDescription"] = stock?["StockDescription"]?.DeepClone(),
                 ["Description"] = q["Description"]?.DeepClone(), ["SupplierID"] = q["SupplierID"]?.DeepClone(), ["UnitofMeasureID"] = q["UnitOfMeasureID"]?.DeepClone(),
                 ["BinItemID"] = q["BinID"]?.DeepClone(), ["TaxCodeID"] = q["TaxCodesID"]?.DeepClone(), ["TaxCodeValue"] = rate,
                 ["IsTask"] = q["IsLabourItem"]?.DeepClone(), ["JobAssetID"] = q["JobAssetID"]?.DeepClone(), ["InvoiceItemID"] = q["InvoiceItemID"]?.DeepClone(),
