@@ -185,6 +185,7 @@ namespace ApiServer
                 case "updateStockBundle": return Results.Json(Update(r, "stockbundle", "StockBundleID", r.Body as JsonObject));
                 case "DeleteBundleItems": return Results.Json(Remove(r, "stockbundle", "StockBundleID", Keys(r.Body?["bund"], "StockBundleID")) > 0);
                 case "SearchStockBundles":
+                case "SearchStockBundlesForPartAdd":
                     string bundle = r.Body?.ToString();
                     return Results.Json(new JsonArray(r.List("stockbundle").OfType<JsonObject>().Where(b => string.Equals(b["BundleID"]?.ToString(), bundle, StringComparison.OrdinalIgnoreCase))
                         .OrderBy(b => Store.Number(b["itemIndex"])).Select(b => b.DeepClone()).ToArray()));
