@@ -114,9 +114,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                     await DialogObj.HideAsync();
                 }
 
-                // The site check runs after the customer check, so when both references are null
-                // and text was typed, the quick-create sequence runs a second time with the same
-                // text.
+                // The site check runs after the customer check; a site typed and not chosen is
+                // created from the site field's own text, as the customer is above.
                 if (PageData.Activity.ClientCref != null)
                 {
                     await httpService.setToken();
@@ -144,7 +143,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         MaxDepth = 128
                     });
                 }
-                else if (textValue != null)
+                else if (sitetextValue != null)
                 {
                     await httpService.setToken();
                     profileData = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.ProfileData>("/getProfileData", new System.Text.Json.JsonSerializerOptions
@@ -168,7 +167,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                         MaxDepth = 128
                     });
-                    tempC.CustomerName = textValue;
+                    tempC.CustomerName = sitetextValue;
 
                     await httpService.setToken();
                     var createResponse = await _httpClient.PostAsJsonAsync<Customers>("/CreateCustomer", tempC, new System.Text.Json.JsonSerializerOptions

@@ -25,5 +25,28 @@ namespace mibetix.Tests.Work
             cut.WaitForAssertion(() => Assert.Contains("JB 0042", cut.FindAll("input").Select(i => i.GetAttribute("value")).ToList()));
             Assert.Single(cut.FindAll("form"));
         }
+
+        [Fact]
+        public void JobsCreate_saves_a_typed_new_site_under_the_site_fields_text_not_the_customers()
+        {
+            Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            Api.On("/GetFaultcodes", Array.Empty<object>()).On("/GetActItemTypes", Array.Empty<object>()).On("/GetAllowSearchAllCustomerSites", false)
+               .On("/CreateNewJobNoSave", new { ActivityItemID = 0, Activity = new { ActivityID = 0 } }).On("/GetAllCompany", new { PrefixJobId = "JB", SuffixJobId = "0042" })
+               .On("/GetCompanyCountry", new { CountryID = 4 }).On("/GetCustomerById", new { CustomerID = 1, CustomerName = "Acme Ltd" })
+               .On("/getProfileData", new { ProfileDataID = 1 }).On("/CreateCustomerQuick", new { CustomerID = 0 }).On("/CreateCustomer", new { CustomerID = 7 })
+               .On("/CreateJobQuoteCS", new { ActivityItemID = 5 });
+            var cut = Render<JobsCreate>();
+            cut.InvokeAsync(() => cut.Instance.openDialog(null, null, null, null, null, null));
+            cut.WaitForAssertion(() => Assert.Equal("JB 0042", cut.Instance.PageData.UserDefinedReference));
+            // The customer was chosen after typing "Acm"; the site was typed as a new one.
+            cut.InvokeAsync(() =>
+            {
+                cut.Instance.PageData.Activity.CustomerCref = 1;
+                cut.Instance.getTextValueNames("Acm");
+                cut.Instance.getSiteTextValueNames("North Yard");
+            });
+            Assert.Equal(5, cut.InvokeAsync(() => cut.Instance.saveSubmit()).Result.ActivityItemID);
+            Assert.Contains("\"CustomerName\":\"North Yard\"", Assert.Single(Api.Calls("/CreateCustomer")).Body);
+        }
     }
 }
