@@ -50,8 +50,21 @@ namespace Syncfusion.Blazor.DropDowns
             await ClosePopup();
         }
 
+        /// <summary>Closing the suggestions (also a Filtering handler's HidePopupAsync when nothing matches) keeps the text typed.</summary>
+        protected override async Task ClosePopup()
+        {
+            var typed = FilterText;
+            await base.ClosePopup();
+            if (typed != null)
+            {
+                FilterText = typed;
+                await RefreshAsync();
+            }
+        }
+
         private async Task Change(TValue value, TItem item)
         {
+            FilterText = null;
             var previous = ItemOf(Value);
             await SetValue(value);
             if (Ev != null) await Ev.ValueChange.InvokeAsync(new ChangeEventArgs<TValue, TItem> { Value = value, ItemData = item, PreviousItemData = previous, IsInteracted = true });
