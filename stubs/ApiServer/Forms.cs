@@ -20,6 +20,12 @@ namespace ApiServer
         {
             switch (r.Route)
             {
+                case "DownloadJobsheetEmail":
+                case "DownloadJobsheetAssetEmail2":
+                case "DownloadJobsheetUserEmail":
+                    // A filled form's PDF (View on a job's, an asset's or a user's forms tab) is drawn by the back end's renderer,
+                    // which is not rebuilt here: it answers no file (null), which those tabs show as nothing.
+                    return Results.Json((object)null);
                 case "CreateNewCustomForm":
                     return Results.Json(new JsonObject { ["FormID"] = Guid.NewGuid().ToString(), ["CustomFieldDetails"] = new JsonArray(), ["CustomFormAssociations"] = new JsonArray() });
                 case "GetCustomFormsMini":

@@ -86,10 +86,6 @@ namespace ApiServer
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
                 case "ProcessJobsheetEmail": return Email(r, r.Body as JsonObject);
-                case "DownloadJobsheetEmail":
-                    // A job form's PDF (the forms tab's View) is drawn by the back end's renderer, which is not rebuilt here:
-                    // it answers no file (null), which the tab shows as nothing.
-                    return Results.Json((object)null);
                 // No invoice is raised from a job here (the invoices family holds estimates' invoices).
                 case "GetInvoiceStatusText":
                 case "GetInvoiceStatusTextMain": return Results.Text("Not invoiced");
