@@ -61,6 +61,15 @@ namespace ApiServer
                     return a == null ? Results.NotFound() : Results.Json(Joined(r, a));
                 case "GetAssets":
                     return GetAssets(r);
+                case "SearchOtherSiteAssets":
+                {
+                    // Linked Items' "all sites" switch: the active assets of the customer sent (ParentID) and of its sites (ParentSiteID).
+                    string owner = r.Body?["ParentID"]?.ToString();
+                    var owners = r.List("customer").OfType<JsonObject>().Where(c => Store_SameKey(c["ParentSiteID"], owner)).Select(c => c["CustomerID"]?.ToString()).Append(owner).ToList();
+                    int most = int.TryParse(r.Body?["MaxResults"]?.ToString(), out int mr) && mr > 0 ? mr : int.MaxValue;
+                    return Results.Json(new JsonArray(All(r).Where(x => Active(x) && owners.Any(o => Store_SameKey(x["CurrentClientCref"], o) || Store_SameKey(x["BelongsToCref"], o)))
+                        .Where(x => Search.Has(x, r.Body?["SearchText"]?.ToString(), "Name", "SerialNumber", "Details")).Take(most).Select(x => (JsonNode)Joined(r, x)).ToArray()));
+                }
                 case "GetAssetsCount": return Results.Json(All(r).Count(x => Active(x)));
                 case "GetAvailableAssetsCount": return Results.Json(All(r).Count(x => Active(x) && Available(x)));
                 case "GetInactiveAssetsCount": return Results.Json(All(r).Count(x => !Active(x)));
