@@ -152,7 +152,8 @@ namespace ApiServer
             decimal qty = D(q["Quantity"]), price = D(q["ItemPrice"]), cost = D(q["ItemCost"]), rate = Rate(r, q["TaxCodesID"]);
             return new JsonObject
             {
-                ["QuoteItemID"] = q["QuoteItemID"]?.DeepClone(), ["indexPosition"] = q["ItemIndex"]?.DeepClone(), ["Quantity"] = qty,
+                // TQuoteItemsEditId is the row's identity on the parts page (its delete finds the row by it): a stored line's own id.
+                ["QuoteItemID"] = q["QuoteItemID"]?.DeepClone(), ["TQuoteItemsEditId"] = q["QuoteItemID"]?.DeepClone(), ["indexPosition"] = q["ItemIndex"]?.DeepClone(), ["Quantity"] = qty,
                 ["OriginalPrice"] = q["OriginalItemPrice"]?.DeepClone() ?? price, ["Price"] = price, ["Cost"] = q["ItemCost"]?.DeepClone(),
                 ["totalPrice"] = qty * price * (1 + rate / 100), ["totalCost"] = qty * cost,
                 ["StockID"] = q["StockID"]?.DeepClone(), ["StockName"] = stock?["StockName"]?.DeepClone(), ["StockDescription"] = stock?["StockDescription"]?.DeepClone(),
