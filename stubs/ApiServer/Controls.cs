@@ -171,7 +171,8 @@ namespace ApiServer
                 case "GetProfileDataByIdAsync":
                 {
                     var p = Profile(r, r.Body?.ToString());
-                    return p == null ? Results.Json((object)null) : Results.Json(p.DeepClone());
+                    // With its Profile (the account's UserID), by which the user's documents tab finds the documents.
+                    return p == null ? Results.Json((object)null) : Results.Json(Users.Full(r, p));
                 }
             }
             // Take-off measurements of a plan page: load/save/delete{Order,Invoice,Job}Plan(s)Measure(ment)Objects.
