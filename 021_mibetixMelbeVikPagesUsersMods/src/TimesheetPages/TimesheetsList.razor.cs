@@ -65,7 +65,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
 		[Inject]
 		private TSPopup? tpop { get; set; }
 		private string modName = "Timesheets";
-		public ObservableCollection<HierarchyDefinitions> _hierarchyDefs { get; set; }
+		public ObservableCollection<HierarchyDefinitions> _hierarchyDefs { get; set; } = new ObservableCollection<HierarchyDefinitions>();
 
 		private SfGrid<Activities_Items_Timesheet>? mainDataGrid;
 

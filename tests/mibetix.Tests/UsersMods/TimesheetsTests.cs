@@ -58,6 +58,8 @@ namespace mibetix.Tests.UsersMods
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("tbody td"), td => td.TextContent.Trim() == "37"), TimeSpan.FromSeconds(5));
             Assert.Single(cut.FindAll("tbody tr"));
             Assert.Single(Api.Calls("/SearchAllTimesheetItems"));
+            // Leaving the page disposes it; a company that is not an enterprise loads no hierarchy definitions.
+            cut.InvokeAsync(() => cut.Instance.DisposeAsync().AsTask()).Wait();
         }
     }
 }
