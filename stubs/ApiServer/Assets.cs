@@ -66,9 +66,8 @@ namespace ApiServer
                     // Linked Items' "all sites" switch: the active assets of the customer sent (ParentID) and of its sites (ParentSiteID).
                     string owner = r.Body?["ParentID"]?.ToString();
                     var owners = r.List("customer").OfType<JsonObject>().Where(c => Store_SameKey(c["ParentSiteID"], owner)).Select(c => c["CustomerID"]?.ToString()).Append(owner).ToList();
-                    int most = int.TryParse(r.Body?["MaxResults"]?.ToString(), out int mr) && mr > 0 ? mr : int.MaxValue;
-                    return Results.Json(new JsonArray(All(r).Where(x => Active(x) && owners.Any(o => Store_SameKey(x["CurrentClientCref"], o) || Store_SameKey(x["BelongsToCref"], o)))
-                        .Where(x => Search.Has(x, r.Body?["SearchText"]?.ToString(), "Name", "SerialNumber", "Details")).Take(most).Select(x => (JsonNode)Joined(r, x)).ToArray()));
+                    return Results.Json(new JsonArray(All(r).Where(x => Active(x) && owners.Any(o => OwnedBy(x, o)))
+                        .Where(x => Search.Has(x, r.Body?["SearchText"]?.ToString(), "Name", "SerialNumber", "Details")).Take(Documents.Most(r)).Select(x => (JsonNode)Joined(r, x)).ToArray()));
                 }
                 case "GetAssetsCount": return Results.Json(All(r).Count(x => Active(x)));
                 case "GetAvailableAssetsCount": return Results.Json(All(r).Count(x => Active(x) && Available(x)));
@@ -118,6 +117,9 @@ namespace ApiServer
         internal static JsonNode Now() => JsonValue.Create(DateTime.Now.ToString("o"));
 
         internal static bool Store_SameKey(JsonNode a, string b) => ApiServer.Store.SameKey(a, b);
+
+        /// <summary>Whether the asset is at, or belongs to, the customer or site whose key is given.</summary>
+        internal static bool OwnedBy(JsonObject a, string owner) => Store_SameKey(a["CurrentClientCref"], owner) || Store_SameKey(a["BelongsToCref"], owner);
 
         /// <summary>The key the caller sent: a posted value (a GUID as JSON) or the one query value.</summary>
         internal static string Key(Request r)
@@ -250,7 +252,7 @@ namespace ApiServer
             if (q["parentCustomerID"] is JsonNode pc)
             {
                 string c = pc.ToString();
-                list = list.Where(x => Store_SameKey(x["CurrentClientCref"], c) || Store_SameKey(x["BelongsToCref"], c));
+                list = list.Where(x => OwnedBy(x, c));
             }
             if (q["custAdd"] is JsonArray adds)
             {

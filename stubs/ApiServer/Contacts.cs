@@ -54,10 +54,6 @@ namespace ApiServer
                         copy["DateAdded"] = r.Body?["now"]?.DeepClone();
                         return Results.Json(Create(r, copy).DeepClone());
                     }
-                case "SearchContactReminders":
-                    // The reminders tab: the company's reminders of this record (ParentID).
-                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
-                        .Where(x => Store.SameKey(x["ContactID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "DeleteContacts": return SetActive(r, false);
                 case "UnDeleteContacts": return SetActive(r, true);
                 case "GetContactsCount": return Results.Json(All(r).OfType<JsonObject>().Count(Active));

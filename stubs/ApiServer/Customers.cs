@@ -131,10 +131,6 @@ namespace ApiServer
                     }
                 case "GetCustSiteSuppSimpleModelsMini":
                     return Search(r);
-                case "SearchCustomerReminders":
-                    // The reminders tab: the company's reminders of this record (ParentID).
-                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
-                        .Where(x => Store.SameKey(x["CustomerID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "SimpleSearchGroups":
                     {
                         // The groups dialog's list: the company's groups matching searchText, at most MaxResults.

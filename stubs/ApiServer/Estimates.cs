@@ -107,10 +107,6 @@ namespace ApiServer
                 case "extendTrial":
                     // No trial is held here (the billing stand-in answers unpaid): true answers that it can't be extended again.
                     return Results.Json(true);
-                case "SearchOrderReminders":
-                    // The estimate's reminders tab: the company's reminders of this estimate (ParentID).
-                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
-                        .Where(x => Store.SameKey(x["OrderID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetAllCompanyPart":
                     {
                         var c = r.Store.Company(r.CompanyId);

@@ -36,10 +36,6 @@ namespace ApiServer
                     // A traceable item's picture: the first image its Images tab stored for it, else null.
                     return Results.Json(r.List("document").OfType<JsonObject>().FirstOrDefault(d => d["BaseEntity"]?.ToString() == "Warehouse_Bin_TraceableItems"
                         && Store.SameKey(d["EntityID"], r.Body?["WhBinTraceableItemId"]?.ToString()) && d["IsImage"]?.ToString() == "true")?.DeepClone());
-                case "SearchStockReminders":
-                    // The details page's reminders tab: the company's reminders of this item (ParentID).
-                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
-                        .Where(x => Store.SameKey(x["StockID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetInactiveStockCount": return Results.Json(Stocks(r).Count(s => Flag(s, "InActive", false)));
                 case "GetStockForListById":
                 case "GetStockByIDAsync":

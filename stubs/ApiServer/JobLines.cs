@@ -72,7 +72,7 @@ namespace ApiServer
                     long owner = L(r.Body?["parentid"]);
                     string text = S(r.Body?["searchText"]) ?? "";
                     return Results.Json(JobData.Array(r.List("asset").OfType<JsonObject>()
-                        .Where(a => (owner == -1 || L(a["CurrentClientCref"]) == owner || L(a["BelongsToCref"]) == owner) && (S(a["Name"]) ?? "").Contains(text, StringComparison.OrdinalIgnoreCase))
+                        .Where(a => (owner == -1 || Assets.OwnedBy(a, owner.ToString())) && (S(a["Name"]) ?? "").Contains(text, StringComparison.OrdinalIgnoreCase))
                         .Select(a => new JsonObject { ["AssetID"] = a["AssetID"]?.DeepClone(), ["Name"] = a["Name"]?.DeepClone(), ["SerialNumber"] = a["SerialNumber"]?.DeepClone() })));
                 case "UpdateAssetJobItem":
                     // The assets chosen for the job ({ai, asset}) become its job assets, not complete.
@@ -112,11 +112,11 @@ namespace ApiServer
             return null;
         }
 
-        /// <summary>Stores a line from the parts grid (QuickStockSelection) on the job, priced as sent, else at the stock's price.</summary>
         /// <summary>The stored job asset whose key the body sends (Complete and Delete of the equipment tab), or null.</summary>
         private static JsonObject SentJobAsset(Request r) =>
             r.List("jobasset").OfType<JsonObject>().FirstOrDefault(x => L(x["Activities_Items_Assets_ID"]) == L(r.Body?["Activities_Items_Assets_ID"]));
 
+        /// <summary>Stores a line from the parts grid (QuickStockSelection) on the job, priced as sent, else at the stock's price.</summary>
         private static IResult AddPart(Request r)
         {
             var qs = r.Body?["qss"] as JsonObject;

@@ -86,9 +86,6 @@ namespace ApiServer
                     foreach (var j in Jobs_(r, r.Body)) { j["Reviewed"] = true; }
                     return Saved(r, true);
                 case "ProcessJobsheetEmail": return Email(r, r.Body as JsonObject);
-                case "SearchJobReminders":
-                    // The job's reminders tab: the company's reminders of this job (ParentID).
-                    return Results.Json(JobData.Array(Named(r, "reminder").Where(x => Store.SameKey(x["ActivityItemID"], r.Body?["ParentID"]?.ToString()))));
                 // No invoice is raised from a job here (the invoices family holds estimates' invoices).
                 case "GetInvoiceStatusText":
                 case "GetInvoiceStatusTextMain": return Results.Text("Not invoiced");

@@ -27,6 +27,13 @@ namespace ApiServer
             ["bin"] = "BinID", ["sparedropdownvalue"] = "SpareDropdownValueID", ["reminder"] = "ReminderItemID",
         };
 
+        /// <summary>Search&lt;X&gt;Reminders (a record's reminders tab) → the reminder's field that holds the record's key (ParentID).</summary>
+        private static readonly Dictionary<string, string> ReminderOwners = new()
+        {
+            ["Customer"] = "CustomerID", ["Contact"] = "ContactID", ["Stock"] = "StockID", ["Order"] = "OrderID",
+            ["Job"] = "ActivityItemID", ["User"] = "OwnerProfileDataID",
+        };
+
         /// <summary>List routes → entity.</summary>
         private static readonly Dictionary<string, string> Lists = new(StringComparer.OrdinalIgnoreCase)
         {
@@ -117,6 +124,10 @@ namespace ApiServer
                     Upsert(r, "reminder", rem);
                     r.Store.Save();
                     return Results.Json(true);
+            }
+            if (route.StartsWith("Search") && route.EndsWith("Reminders") && ReminderOwners.TryGetValue(route[6..^9], out var owner))
+            {
+                return Results.Json(new JsonArray(Rows(r, "reminder").Where(x => Store.SameKey(x[owner], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
             }
             if (ById.TryGetValue(route, out var byId))
             {

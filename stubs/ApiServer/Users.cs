@@ -27,10 +27,6 @@ namespace ApiServer
                 case "GetAllCompanyUsersData": return Results.Json(Search(r, body));
                 case "GetCompanyUsersData": return Results.Json(Profile(r, r.Q("profiledataID")) is JsonObject p ? Row(r, p) : null);
                 case "GetUsersCount": return Results.Json(Profiles(r).Count);
-                case "SearchUserReminders":
-                    // The user's reminders tab: the company's reminders this user owns (ParentID, the ProfileDataID).
-                    return Results.Json(new JsonArray(r.List("reminder").OfType<JsonObject>()
-                        .Where(x => Store.SameKey(x["OwnerProfileDataID"], r.Body?["ParentID"]?.ToString())).Select(x => x.DeepClone()).ToArray()));
                 case "GetIsLockedOutUsersCount": return Results.Json(Profiles(r).Count(p => Account(r, p)?["IsLockedOut"]?.ToString() == "true"));
                 case "GetSubUsersCount": return Results.Json(Profiles(r).Count(p => Flag(p, "IsSubcontractor")));
                 case "GetAdminUsersCount": return Results.Json(Profiles(r).Count(p => Flag(p, "isCompanyAdmin")));

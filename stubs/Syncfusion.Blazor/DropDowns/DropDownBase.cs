@@ -119,11 +119,14 @@ namespace Syncfusion.Blazor.DropDowns
             await RefreshAsync();
         }
 
+        /// <summary>Whether closing the popup keeps the filter text (an autocomplete's text is its input's, not the popup's).</summary>
+        protected virtual bool KeepsTextOnClose => false;
+
         protected virtual async Task ClosePopup()
         {
             if (!PopupOpen) return;
             PopupOpen = false;
-            FilterText = null;
+            if (!KeepsTextOnClose) FilterText = null;
             filtered = null;
             await RefreshAsync();
         }

@@ -51,16 +51,7 @@ namespace Syncfusion.Blazor.DropDowns
         }
 
         /// <summary>Closing the suggestions (also a Filtering handler's HidePopupAsync when nothing matches) keeps the text typed.</summary>
-        protected override async Task ClosePopup()
-        {
-            var typed = FilterText;
-            await base.ClosePopup();
-            if (typed != null)
-            {
-                FilterText = typed;
-                await RefreshAsync();
-            }
-        }
+        protected override bool KeepsTextOnClose => true;
 
         private async Task Change(TValue value, TItem item)
         {
