@@ -4,6 +4,7 @@ using System.Linq;
 using Bunit;
 using mibetix.MelbeVik.Pages.UsersMods.TimesheetPages;
 using mibetix.shared.ModelsCore;
+using mibetix.Tests.CRM;
 using Xunit;
 using RenameField = mibetix.shared.ModelsCore.RenameField;
 
@@ -31,24 +32,34 @@ namespace mibetix.Tests.UsersMods
             Assert.Contains("\"TimesheetItemId\":42", body);
         }
 
-        [Fact]
-        public void TimesheetsList_lists_the_timesheet_lines_found()
+        /// <summary>
+        /// The routes a timesheet grid (the timesheets list, a job's timesheets tab) reads besides its search: every charge
+        /// column shown, a paid company that is not an enterprise, and empty look-ups.
+        /// </summary>
+        internal static CrmFakeApi TimesheetGridRoutes(CrmFakeApi api)
         {
-            JSInterop.Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
             var vis = new mibetix.shared.ModelsAuthCore.Companies_TimeChargeVis();
             foreach (var flag in vis.GetType().GetProperties().Where(f => f.PropertyType == typeof(bool?)))
                 flag.SetValue(vis, true);
-            Api.On("/GetTimeChargeVis", vis).On("/GetIsEnterprise", false)
+            return api.On("/GetTimeChargeVis", vis).On("/GetIsEnterprise", false)
                .On("/GetAllCompanyDetails", new mibetix.shared.ModelsAuthCore.compDetailsData { SubscriptionStatus = 1, countryID = 4 })
                .On("/GetLastUpdate", (object)null).On("/getInitialPermissions", new mibetix.shared.ModelsAuthCore.PermissionsMini())
                .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>())
-               .On("/GetRenameFieldsForModule", new List<RenameField>()).On("/GetRenamedFieldsVisAPINA", new List<mibetix.shared.ModelsEx.renameFieldsDataRet>())
-               .On("/GetRenamedFieldsNA", new List<mibetix.shared.ModelsEx.renameFieldsDatasRet>())
+               .On("/GetRenameFieldsForModule", new List<RenameField>())
                .On("/getProfileData", new mibetix.shared.ModelsAuthCore.ProfileData { ProfileDataID = 1 })
                .On("/GetRegionalVocabsByID", new List<mibetix.shared.ModelsAuthCore.RegionalVocab>())
                .On("/GetAllCompanyUsersMiniSimpleTask", new List<mibetix.shared.ModelsEx.MiniUser>())
                .On("/SearchSuppliers", new List<Customers>()).On("/SearchCustomers", new List<Customers>()).On("/SearchAssets", new List<Assets>())
-               .On("/GetTimesheetCount", 1).On("/GetRecentTimesheetCount", 1)
+               .On("/GetTimesheetCount", 1).On("/GetRecentTimesheetCount", 1);
+        }
+
+        [Fact]
+        public void TimesheetsList_lists_the_timesheet_lines_found()
+        {
+            JSInterop.Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
+            TimesheetGridRoutes(Api)
+               .On("/GetRenamedFieldsVisAPINA", new List<mibetix.shared.ModelsEx.renameFieldsDataRet>())
+               .On("/GetRenamedFieldsNA", new List<mibetix.shared.ModelsEx.renameFieldsDatasRet>())
                .On("/SearchAllTimesheetItems", new searchTimesheetsDataRet
                {
                    countP = 1,

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Bunit;
 using mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 using mibetix.shared.ModelsCore;
 using Xunit;
-using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Tests.Work
 {
@@ -15,21 +13,10 @@ namespace mibetix.Tests.Work
         [Fact]
         public void JobsTimesheetsPage_lists_the_timesheets_of_its_job()
         {
-            var vis = new mibetix.shared.ModelsAuthCore.Companies_TimeChargeVis();
-            foreach (var flag in vis.GetType().GetProperties().Where(f => f.PropertyType == typeof(bool?)))
-                flag.SetValue(vis, true);
-            Api.On("/GetTimeChargeVis", vis).On("/GetIsEnterprise", false)
-               .On("/GetAllCompanyDetails", new mibetix.shared.ModelsAuthCore.compDetailsData { SubscriptionStatus = 1, countryID = 4 })
-               .On("/GetLastUpdate", (object)null).On("/getInitialPermissions", new mibetix.shared.ModelsAuthCore.PermissionsMini())
-               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>())
-               .On("/GetRenameFieldsForModule", new List<RenameField>()).On("/GetRenamedFieldVisAPINA", true).On("/GetRenamedFieldNA", "")
-               .On("/getProfileData", new mibetix.shared.ModelsAuthCore.ProfileData { ProfileDataID = 1 })
-               .On("/GetRegionalVocabsByID", new List<mibetix.shared.ModelsAuthCore.RegionalVocab>())
+            mibetix.Tests.UsersMods.TimesheetsTests.TimesheetGridRoutes(Api)
+               .On("/GetRenamedFieldVisAPINA", true).On("/GetRenamedFieldNA", "")
                .On("/GetAllCompany", new { CompanyID = 1 })
                .On("/GetActivityItemByIdTS", new { ActivityItemID = 21, ActivityItemName = "Service boiler" })
-               .On("/GetAllCompanyUsersMiniSimpleTask", new List<mibetix.shared.ModelsEx.MiniUser>())
-               .On("/SearchSuppliers", new List<Customers>()).On("/SearchCustomers", new List<Customers>()).On("/SearchAssets", new List<Assets>())
-               .On("/GetTimesheetCount", 1).On("/GetRecentTimesheetCount", 1)
                .On("/SearchAllTimesheetItems", new searchTimesheetsDataRet
                {
                    countP = 1,
