@@ -266,7 +266,7 @@ namespace ApiServer
                     {
                         var o = Order(r, r.Q("orderid"));
                         if (o == null) { return Results.NotFound(); }
-                        return Results.Json((float)(Net(r, o) - Lines(r, o).Where(TopLevel).Sum(Cost)));
+                        return Results.Json((float)Profit(r, o));
                     }
                 case "calculateEstimateFixedPrice":
                     {
@@ -314,7 +314,7 @@ namespace ApiServer
                     }
                 case "GetChartEstProfitable":
                     {
-                        var profits = Active(r).Select(o => Net(r, o) - Lines(r, o).Where(TopLevel).Sum(Cost)).ToList();
+                        var profits = Active(r).Select(o => Profit(r, o)).ToList();
                         return Results.Json(new JsonObject
                         {
                             ["profitable"] = profits.Count(p => p > 0),
@@ -421,7 +421,7 @@ namespace ApiServer
             s["NET"] = net;
             s["VAT"] = Math.Round(tax, 2);
             s["Gross"] = Math.Round(net + tax, 2);
-            s["Profit"] = net - Lines(r, o).Where(TopLevel).Sum(Cost);
+            s["Profit"] = Profit(r, o);
             s["TotalInvoiced"] = r.List("salesinvoice").OfType<JsonObject>().Where(i => Store.SameKey(i["OrderID"], o["OrderID"]?.ToString())).Sum(i => Store.Number(i["Gross"]));
             return s;
         }
@@ -562,6 +562,24 @@ namespace ApiServer
 
         /// <summary>The selling total before tax: the fixed price where one applies, else the lines' prices.</summary>
         internal static decimal Net(Request r, JsonObject o) => Fixed(r, o).price ?? Lines(r, o).Where(TopLevel).Sum(Price);
+
+        /// <summary>
+        /// The profit as the estimate's page works it out (008 CalcTotals.calctotals): for each of the estimate's categories, its
+        /// rows' prices with their tax, the category's and then the estimate's Discount added on as a percentage (or, under a
+        /// fixed price, that price, which the page adds for each category), less its rows' cost.
+        /// </summary>
+        internal static decimal Profit(Request r, JsonObject o)
+        {
+            decimal? fixedPrice = Fixed(r, o).price;
+            decimal profit = 0;
+            foreach (var cat in r.List("ordercat").OfType<JsonObject>().Where(c => Store.SameKey(c["OrderID"], o["OrderID"]?.ToString())))
+            {
+                var rows = Lines(r, o).Where(l => TopLevel(l) && Store.SameKey(l["OrderCatID"], cat["OrderCatID"]?.ToString())).ToList();
+                decimal selling = fixedPrice ?? rows.Sum(l => Price(l) * (1 + Rate(r, o, l) / 100)) * (1 + Store.Number(cat["Discount"]) / 100) * (1 + Store.Number(o["Discount"]) / 100);
+                profit += selling - rows.Sum(Cost);
+            }
+            return profit;
+        }
 
         /// <summary>The tax of an estimate: none under a fixed price, else each line's price × its rate.</summary>
         internal static decimal Tax(Request r, JsonObject o) => Fixed(r, o).price != null ? 0 : Lines(r, o).Where(TopLevel).Sum(l => Price(l) * Rate(r, o, l) / 100);

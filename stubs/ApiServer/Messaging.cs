@@ -59,7 +59,9 @@ namespace ApiServer
         {
             string folder = Path.Combine(companyFolder, "outbox");
             Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, $"{DateTime.UtcNow:yyyyMMddHHmmssfff}-{kind}.json");
+            // Named by the moment it was written; another message of the same millisecond gets the next free number, not its file.
+            string name = $"{DateTime.UtcNow:yyyyMMddHHmmssfff}-{kind}", path = Path.Combine(folder, name + ".json");
+            for (int n = 2; File.Exists(path); n++) { path = Path.Combine(folder, $"{name}-{n}.json"); }
             var message = new JsonObject { ["Kind"] = kind, ["To"] = to, ["Subject"] = subject, ["Body"] = body, ["Date"] = DateTime.UtcNow };
             File.WriteAllText(path, message.ToJsonString());
             Console.WriteLine($"[outbox] {kind} to {to}: {subject} (not sent; kept in {path})");

@@ -10,7 +10,8 @@ namespace ApiServer
     /// <summary>
     /// Notes and call history (HistoryNotes, entity "historynote") of customers, contacts, stock, assets, jobs,
     /// estimates, invoices and users: NoteCreate's AddCCXNoteHistory / updateNote, the notes and calls pages'
-    /// Search*Notes / Search*History, DeleteHistoryNote; and the change log's SearchGenericHistory / DeleteChangeLog.
+    /// Search*Notes / Search*History, DeleteHistoryNote; and the change log's SearchGenericHistory (newest first) / DeleteChangeLog,
+    /// whose entries the store writes as each audited record is saved (Store.Audit).
     /// </summary>
     public class Notes : IRoutes
     {
@@ -65,7 +66,7 @@ namespace ApiServer
                 case "SearchGenericHistory":
                     var logs = r.List("changelog").OfType<JsonObject>()
                         .Where(c => Store.SameKey(c["EntityID"], r.Body?["ParentID"]?.ToString()) && (r.Body?["objectTypetext"] == null || Store.SameKey(c["Table"], r.Body["objectTypetext"].ToString())))
-                        .Where(c => InRange(r.Body, c["Date"]) && Matches(r.Body, c, "ChangedValues", "UserName"));
+                        .Where(c => InRange(r.Body, c["Date"]) && Matches(r.Body, c, "ChangedValues", "UserName")).OrderByDescending(c => JobData.Date(c["Date"]));
                     return Results.Json(new JsonArray(logs.Take(Max(r.Body)).Select(c => c.DeepClone()).ToArray()));
                 case "DeleteChangeLog":
                     return Results.Json(Remove(r, "changelog", "Id", r.Body?["Id"]?.ToString()));

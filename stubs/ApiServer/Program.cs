@@ -97,6 +97,7 @@ namespace ApiServer
                 lock (store.Gate) { user = Accounts.Find(store, Tokens.Claim(payload, "Email")); }
             }
             if (user == null) { return Results.Unauthorized(); }
+            Store.Caller.Value = user;
             long companyId = user["CompanyID"].GetValue<long>();
 
             // A read of one record by its key (…ById, …ByID, GetSpecific…) sent without any key is a bad request.

@@ -2,14 +2,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading;
 
 namespace ApiServer
 {
     /// <summary>
     /// Everything the jobs store: the accounts, and per company one list of JSON records per
     /// entity name. Held in memory; written to a JSON file after each change when a path is set.
+    /// Each save also keeps the change log (008 ChangeLog, "changelog") of the audited records.
     /// </summary>
     public class Store
     {
@@ -17,19 +20,83 @@ namespace ApiServer
         private readonly string _path;
         private readonly JsonObject _root;
 
+        /// <summary>The signed-in account of the request being answered (null for a route sent without a token): the change log's user.</summary>
+        public static readonly AsyncLocal<JsonObject> Caller = new AsyncLocal<JsonObject>();
+
+        /// <summary>The records whose changes are logged: entity → the Table and key that 010's Audit Log tab searches by.</summary>
+        private static readonly Dictionary<string, (string table, string key)> Audited = new()
+        {
+            ["customer"] = ("Customers", "CustomerID"), ["contact"] = ("Customers_Contacts", "ContactID"), ["stock"] = ("Stock", "StockID"),
+            ["order"] = ("Orders", "OrderID"), ["activityitem"] = ("Activities_Items", "ActivityItemID"),
+        };
+
+        /// <summary>Each audited record's plain fields as last saved, by company, entity and key.</summary>
+        private readonly Dictionary<string, string> _saved = new();
+
         public Store(string path)
         {
             _path = path;
             _root = path != null && File.Exists(path)
                 ? (JsonObject)JsonNode.Parse(File.ReadAllText(path))
                 : new JsonObject { ["users"] = new JsonArray(), ["companies"] = new JsonObject(), ["keys"] = new JsonObject(), ["next"] = new JsonObject() };
+            Audit(false);
         }
 
         public JsonArray Users => (JsonArray)_root["users"];
 
         public void Save()
         {
+            Audit(true);
             if (_path != null) { File.WriteAllText(_path, _root.ToJsonString()); }
+        }
+
+        /// <summary>
+        /// Compares each audited record's plain fields with those last saved and, when logging, adds a ChangeLog to its
+        /// company for each record made or changed since: ChangedValues lists "Field: old → new" for each field that
+        /// changed (for a new record, each field given a value), KeyValues the record's key as JSON, by the caller.
+        /// </summary>
+        private void Audit(bool log)
+        {
+            lock (Gate)
+            {
+                foreach (var company in ((JsonObject)_root["companies"]).ToList())
+                {
+                    foreach (var (entity, (table, key)) in Audited)
+                    {
+                        foreach (var record in (company.Value?[entity] as JsonArray)?.OfType<JsonObject>().ToList() ?? new List<JsonObject>())
+                        {
+                            string id = record[key]?.ToString(), at = $"{company.Key}/{entity}/{id}";
+                            var now = new JsonObject(record.Where(p => p.Value is JsonValue).Select(p => KeyValuePair.Create(p.Key, p.Value.DeepClone())));
+                            string text = now.ToJsonString();
+                            _saved.TryGetValue(at, out var before);
+                            if (id == null || text == before) { continue; }
+                            _saved[at] = text;
+                            var old = before == null ? new JsonObject() : (JsonObject)JsonNode.Parse(before);
+                            var changes = now.Where(p => p.Key != key && !Same(old[p.Key], p.Value) && (before != null || !Same(null, p.Value) && !Same(false, p.Value) && !Same(0, p.Value)))
+                                .Select(p => $"{p.Key}: {old[p.Key]} → {p.Value}").ToList();
+                            if (!log || changes.Count == 0) { continue; }
+                            var caller = Caller.Value;
+                            var entry = new JsonObject
+                            {
+                                ["Id"] = 0, ["User"] = caller?["UserID"]?.DeepClone() ?? Guid.Empty.ToString(), ["Date"] = DateTime.Now, ["Table"] = table,
+                                ["KeyValues"] = new JsonObject { [key] = record[key].DeepClone() }.ToJsonString(), ["ChangedValues"] = string.Join("; ", changes),
+                                ["UserName"] = (caller?["DisplayName"] ?? caller?["Email"])?.DeepClone(), ["EntityID"] = id,
+                            };
+                            long companyId = long.Parse(company.Key);
+                            AssignKey(companyId, "changelog", "Id", entry);
+                            List(companyId, "changelog").Add(entry);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>Two stored values alike: the same text (null as ""), the same number or the same moment.</summary>
+        private static bool Same(JsonNode a, JsonNode b)
+        {
+            string x = a?.ToString() ?? "", y = b?.ToString() ?? "";
+            return x == y || decimal.TryParse(x, NumberStyles.Float, CultureInfo.InvariantCulture, out var m) && decimal.TryParse(y, NumberStyles.Float, CultureInfo.InvariantCulture, out var n) && m == n
+                || x.Length > 9 && y.Length > 9 && DateTimeOffset.TryParse(x, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) && DateTimeOffset.TryParse(y, CultureInfo.InvariantCulture, DateTimeStyles.None, out var e) && d == e;
         }
 
         /// <summary>The next number of a running counter (accounts, companies).</summary>
