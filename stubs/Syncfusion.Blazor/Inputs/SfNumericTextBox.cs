@@ -18,7 +18,7 @@ namespace Syncfusion.Blazor.Inputs
     /// </summary>
     public class SfNumericTextBox<TValue> : InputBase<TValue>
     {
-        private bool focused, hasMin, hasMax;
+        private bool hasMin, hasMax;
 
         [Parameter] public TValue Min { get; set; }
         [Parameter] public TValue Max { get; set; }
@@ -88,16 +88,16 @@ namespace Syncfusion.Blazor.Inputs
         public Task IncrementAsync(decimal step = 1) => Change((Number(Value) ?? 0) + step, null);
         public Task DecrementAsync(decimal step = 1) => Change((Number(Value) ?? 0) - step, null);
 
+        // Shown in Format while focused too: a render on focus would rewrite the box under the first keys typed.
         private string Shown()
         {
             if (Value == null) return "";
-            if (focused || string.IsNullOrEmpty(Format) || Value is not IFormattable f) return SfHelpers.Text(Value);
+            if (string.IsNullOrEmpty(Format) || Value is not IFormattable f) return SfHelpers.Text(Value);
             return f.ToString(Format, CultureInfo.CurrentCulture);
         }
 
         private async Task Blurred()
         {
-            focused = false;
             if (Events != null) await Events.Blur.InvokeAsync(new NumericBlurEventArgs<TValue> { Value = Value });
         }
 
@@ -114,7 +114,6 @@ namespace Syncfusion.Blazor.Inputs
             b.AddMultipleAttributes(17, InputAttributes);
             b.AddAttribute(18, "type", "text");
             b.AddAttribute(19, "value", Shown());
-            b.AddAttribute(20, "onfocus", EventCallback.Factory.Create<FocusEventArgs>(this, () => focused = true));
             b.AddAttribute(21, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, Blurred));
             b.AddAttribute(22, "onchange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => Change(Parse(e.Value?.ToString()), e)));
             b.AddAttribute(23, "oninput", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => SfHelpers.InvokeCaptured(UnmatchedAttributes, "oninput", e)));

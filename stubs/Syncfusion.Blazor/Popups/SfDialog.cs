@@ -1,4 +1,8 @@
 // Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -11,6 +15,7 @@ namespace Syncfusion.Blazor.Popups
     /// A dialog box whose header, content and footer come from DialogTemplates / DialogButtons. It shows while Visible
     /// (bound through VisibleChanged) or after ShowAsync, hides after HideAsync or its close icon, and fires DialogEvents.
     /// Its content (DialogTemplates.Content) is rendered only while it is visible, so a hidden dialog's children don't load.
+    /// A shown dialog is drawn over the whole window, above the page and above the dialogs shown before it.
     /// </summary>
     public class SfDialog : SfBaseComponent
     {
@@ -18,6 +23,10 @@ namespace Syncfusion.Blazor.Popups
         private bool? lastVisibleParameter;
         private bool created;
         private bool pendingOpened, pendingClosed;
+        private double zIndex;
+
+        // The dialogs shown now, each drawn above those shown before it.
+        private static readonly List<SfDialog> shown = new();
 
         [Parameter] public bool Visible { get; set; }
         [Parameter] public EventCallback<bool> VisibleChanged { get; set; }
@@ -48,6 +57,7 @@ namespace Syncfusion.Blazor.Popups
                 bool was = visible;
                 lastVisibleParameter = Visible;
                 visible = Visible;
+                Stack();
                 // Opened / Closed fire once the dialog has rendered in its new state.
                 pendingOpened |= !was && visible;
                 pendingClosed |= was && !visible;
@@ -79,6 +89,7 @@ namespace Syncfusion.Blazor.Popups
             FullScreen = isFullScreen == true;
             if (visible) return;
             visible = Visible = true;
+            Stack();
             await InvokeAsync(StateHasChanged);
             await VisibleChanged.InvokeAsync(true);
             if (Events != null) await Events.Opened.InvokeAsync(new OpenEventArgs());
@@ -94,6 +105,7 @@ namespace Syncfusion.Blazor.Popups
             if (Events != null) await Events.OnClose.InvokeAsync(before);
             if (before.Cancel) return;
             visible = Visible = false;
+            Stack();
             await RefreshAsync();
             await VisibleChanged.InvokeAsync(false);
             if (Events != null) await Events.Closed.InvokeAsync(new CloseEventArgs { IsInteracted = interacted });
@@ -104,50 +116,81 @@ namespace Syncfusion.Blazor.Popups
             if (Events != null) await Events.OnOverlayClick.InvokeAsync(e);
         }
 
+        /// <summary>
+        /// Puts a dialog that has become visible above the dialogs shown now: its ZIndex, at least the default 1000 that
+        /// lies above the page, and above every dialog shown before it; a hidden one leaves the stack.
+        /// </summary>
+        private void Stack()
+        {
+            lock (shown)
+            {
+                shown.Remove(this);
+                if (!visible) return;
+                zIndex = shown.Select(d => d.zIndex + 2).Append(Math.Max(ZIndex, 1000)).Max();
+                shown.Add(this);
+            }
+        }
+
+        public override void Dispose()
+        {
+            lock (shown) shown.Remove(this);
+            base.Dispose();
+        }
+
+        // The window-wide layer that holds the overlay and the dialog, placed as PositionData says.
+        private string LayerStyle()
+        {
+            if (!visible) return "display:none;";
+            string x = PositionData?.X ?? "center", y = PositionData?.Y ?? "center";
+            string across = x switch { "left" => "flex-start", "right" => "flex-end", _ => "center" };
+            string down = y switch { "top" => "flex-start", "bottom" => "flex-end", _ => "center" };
+            return $"position:fixed;inset:0;z-index:{zIndex.ToString(CultureInfo.InvariantCulture)};display:flex;justify-content:{across};align-items:{down};pointer-events:none;";
+        }
+
         private string Style()
         {
-            string x = PositionData?.X ?? "center", y = PositionData?.Y ?? "center";
-            string left = x switch { "left" => "left:0;", "right" => "right:0;", _ => "left:50%;" };
-            string top = y switch { "top" => "top:0;", "bottom" => "bottom:0;", _ => "top:50%;" };
-            string shift = $"transform:translate({(x is "left" or "right" ? "0" : "-50%")},{(y is "top" or "bottom" ? "0" : "-50%")});";
-            string size = FullScreen ? "width:100%;height:100%;left:0;top:0;transform:none;" : $"width:{Width};height:{Height};max-height:100%;";
-            return $"position:fixed;{left}{top}{shift}{size}z-index:{ZIndex};display:{(visible ? "flex" : "none")};flex-direction:column;background:#fff;"
+            string size = FullScreen ? "width:100%;height:100%;" : $"width:{Width};height:{Height};max-height:100%;max-width:100%;";
+            return $"position:relative;{size}display:flex;flex-direction:column;background:#fff;pointer-events:auto;"
                 + (Animation != null && visible && !AnimationsOff ? $"animation-duration:{Animation.Duration}ms;" : "");
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
+            b.OpenElement(0, "div");
+            b.AddAttribute(1, "class", "e-dlg-container");
+            b.AddAttribute(2, "style", LayerStyle());
             if (visible && IsModal)
             {
-                b.OpenElement(0, "div");
-                b.AddAttribute(1, "class", "e-dlg-overlay");
-                b.AddAttribute(2, "style", $"position:fixed;inset:0;z-index:{ZIndex - 1};background:rgba(0,0,0,.3);");
-                b.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OverlayClick));
+                b.OpenElement(3, "div");
+                b.AddAttribute(4, "class", "e-dlg-overlay");
+                b.AddAttribute(5, "style", "position:absolute;inset:0;background:rgba(0,0,0,.3);pointer-events:auto;");
+                b.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OverlayClick));
                 b.CloseElement();
             }
-            b.OpenElement(4, "div");
-            b.AddMultipleAttributes(5, UnmatchedAttributes);
-            b.AddAttribute(6, "class", SfHelpers.Css("e-dialog e-popup", visible ? "e-popup-open" : "e-popup-close",
+            b.OpenElement(7, "div");
+            b.AddMultipleAttributes(8, UnmatchedAttributes);
+            b.AddAttribute(9, "class", SfHelpers.Css("e-dialog e-popup", visible ? "e-popup-open" : "e-popup-close",
                 Animation != null && !AnimationsOff ? "e-dlg-" + Animation.Effect.ToString().ToLowerInvariant() : null, CssClass));
-            b.AddAttribute(7, "role", "dialog");
-            b.AddAttribute(8, "style", Style());
+            b.AddAttribute(10, "role", "dialog");
+            b.AddAttribute(11, "style", Style());
             if (ShowCloseIcon)
             {
-                b.OpenElement(9, "button");
-                b.AddAttribute(10, "type", "button");
-                b.AddAttribute(11, "class", "e-dlg-closeicon-btn");
-                b.AddAttribute(12, "style", "position:absolute;right:8px;top:8px;z-index:1;");
-                b.AddAttribute(13, "aria-label", "Close");
-                b.AddAttribute(14, "onclick", EventCallback.Factory.Create(this, () => Close(true)));
-                b.AddContent(15, "×");
+                b.OpenElement(12, "button");
+                b.AddAttribute(13, "type", "button");
+                b.AddAttribute(14, "class", "e-dlg-closeicon-btn");
+                b.AddAttribute(15, "style", "position:absolute;right:8px;top:8px;z-index:1;");
+                b.AddAttribute(16, "aria-label", "Close");
+                b.AddAttribute(17, "onclick", EventCallback.Factory.Create(this, () => Close(true)));
+                b.AddContent(18, "×");
                 b.CloseElement();
             }
             // DialogTemplates and DialogButtons render the header, content and footer where they stand.
-            b.OpenComponent<CascadingValue<SfDialog>>(16);
-            b.AddAttribute(17, "Value", this);
-            b.AddAttribute(18, "IsFixed", true);
-            b.AddAttribute(19, "ChildContent", ChildContent);
+            b.OpenComponent<CascadingValue<SfDialog>>(19);
+            b.AddAttribute(20, "Value", this);
+            b.AddAttribute(21, "IsFixed", true);
+            b.AddAttribute(22, "ChildContent", ChildContent);
             b.CloseComponent();
+            b.CloseElement();
             b.CloseElement();
         }
     }
