@@ -721,7 +721,7 @@ public class InvListsImport : ComponentBase, IDisposable, IAsyncDisposable
             content.CloseElement();
         }
         content.AddMarkupContent(5, "<h3 style=\"color: white;\">Import Items from an Excel file</h3>\n\n");
-        content.AddMarkupContent(6, "<h4 style=\"color: white;\"><a style=\"color: green;\" href=\"/ImportTemplates/InventoryList.xlsx\">Click to Download our Excel template</a></h4>\n\n");
+        content.AddMarkupContent(6, "<h4 style=\"color: white;\"><a style=\"color: green;\" href=\"/ImportTemplates/InventoryList.xlsx\" download>Click to Download our Excel template</a></h4>\n\n");
 
         content.OpenElement(7, "div");
         content.AddAttribute(8, "class", "row ml-2 mt-4 mb-2");

@@ -189,7 +189,7 @@ public class PriceListsImport : ComponentBase, IDisposable, IAsyncDisposable
 				    content.CloseElement();
 			    }
 			    content.AddMarkupContent(37, "<h3 style=\"color: white;\">Import vendor pricelist from an Excel file</h3>\n");
-			    content.AddMarkupContent(38, "<h4 style=\"color: white;\"><a style=\"color: green;\" href=\"/ImportTemplates/PriceLists.xlsx\">Click to Download our Excel template</a></h4>\n");
+			    content.AddMarkupContent(38, "<h4 style=\"color: white;\"><a style=\"color: green;\" href=\"/ImportTemplates/PriceLists.xlsx\" download>Click to Download our Excel template</a></h4>\n");
 
 			    content.OpenElement(39, "div");
 			    content.AddAttribute(40, "class", "row ml-2 mt-4 mb-2");

@@ -350,11 +350,16 @@ namespace ApiServer
 
         // ---- stock records ----
 
-        /// <summary>A new company's first warehouse and its bin (1 and 1: where the stock importer puts each row, and the create dialog an opening quantity).</summary>
+        /// <summary>
+        /// A new company's first warehouse and its bin (1 and 1: where the stock importer puts each row, and the create dialog an
+        /// opening quantity), and its standard price band (1, no markup: GenerateDefaults' "Standard", the band the importer puts each
+        /// row's price on).
+        /// </summary>
         public static void Defaults(Store store, long companyId)
         {
             store.List(companyId, "warehouse").Add(new JsonObject { ["WarehouseID"] = 1, ["WarehouseName"] = "Main", ["InActive"] = false });
             store.List(companyId, "bin").Add(new JsonObject { ["BinID"] = 1, ["BinName"] = "Main", ["WarehouseID"] = 1, ["InActive"] = false });
+            store.List(companyId, "priceband").Add(new JsonObject { ["PriceBandID"] = 1, ["BandName"] = "Standard", ["IsStandard"] = true, ["IncludesTax"] = false, ["UseMarkup"] = false, ["JobMarkup"] = 0 });
         }
 
         internal static IEnumerable<JsonObject> Stocks(Request r) => r.List("stock").OfType<JsonObject>();
@@ -418,6 +423,7 @@ namespace ApiServer
             decimal inStock = items.Sum(b => Store.Number(b["Quantity"]));
             s["CountStockInWarehouses"] = inStock;
             s["Available"] = inStock - Store.Number(s["CountAllocatedStockOnJobs"]);
+            s["CountStockOnOrder"] = Purchasing.OnOrder(r, id);
             // The details page shows the supplier's and manufacturer's names from these navigations.
             s["DefaultSupplier"] = Find(r, "customer", "CustomerID", s["DefaultSupplierID"]?.ToString())?.DeepClone();
             s["ManufacturerSupNavigation"] = Find(r, "customer", "CustomerID", s["ManufacturerSup"]?.ToString())?.DeepClone();

@@ -50,6 +50,14 @@ namespace ApiServer
             po["GROSS2"] = net + tax;
         }
 
+        /// <summary>
+        /// How many of an item the open orders (not deleted, not fully received) still hold: their lines' quantities for it.
+        /// No goods received notes are held here, so a line counts in full until its order is marked fully received.
+        /// </summary>
+        public static decimal OnOrder(Request r, string stockId) => All(r).OfType<JsonObject>().Where(p => Active(p) && p["FullyReceived"]?.ToString() != "true")
+            .SelectMany(p => (p["PurchaseOrders_Items"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            .Where(l => Store.SameKey(l["StockID"], stockId)).Sum(l => Store.Number(l["Quantity"]));
+
         /// <summary>The list row (PurchaseOrdersSimplified) of an order, with the supplier's name and address.</summary>
         private static JsonObject Row(Request r, JsonObject po)
         {
