@@ -155,7 +155,12 @@ public partial class EstimatesPartsPage : ComponentBase,IDisposable, IAsyncDispo
         // later edits can be compared to this base.
         s.OriginalPrice = s.Price;
         // Totals are price times quantity plus the tax from taxtotalsingle; cost totals carry no
-        // tax.
+        // tax. taxtotalsingle reads the line's own rate, so the tax code set above is looked up
+        // first.
+        if (s.TaxCodeID != null)
+        {
+            await taxChanged(s.TaxCodeID, s);
+        }
         Tuple<decimal, bool, int?> taxtotal = await _calcTotals.taxtotalsingle(s, PageData, company.TaxCodeId, _allTaxCodes.ToList(), company);
         s.totalPrice = s.Quantity * s.Price + taxtotal.Item1;
         s.totalCost = s.Quantity * s.Cost;

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Text;
+using Bunit;
+using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
+using mibetix.shared.Helpers;
+using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsCore;
+using mibetix.shared.ModelsEx;
+using mibetix.Tests.CRM;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace mibetix.Tests.EstimatesMods
+{
+    /// <summary>The estimate's parts page: a line picked from a stock item.</summary>
+    public class EstimatesPartsPageTests
+    {
+        [Fact]
+        public void ALinePickedFromATaxedItemShowsItsTaxAtOnce()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
+            ctx.Services.AddScoped<CalcTotals>();
+            ctx.Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
+            ctx.Services.AddScoped<GuideMethodsMatList>();
+            ctx.Services.AddScoped<GuideMethodsMatEdit>();
+            ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            // A UK company (its session as the app keeps it); the item is on its 20% code 2.
+            AppContext3.Current["CompanyCountry"] = Encoding.UTF8.GetBytes("<Countries><CountryID>4</CountryID></Countries>");
+            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
+            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
+            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
+               .On("/GetAllStatus", new AllStatuses())
+               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
+               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc> { new() { TaxCodeID = 2, value = 20 } })
+               .On("/GetIsEnterprise", false)
+               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 })
+               .On("/GetStockByIDAddPartAsync", new Stock
+               {
+                   StockID = 1, StockName = "Radiator", StockType = 1, Cost2 = 90, TaxCodesID = 2, DefaultStockPriceID = 5,
+                   Stock_Prices = new List<Stock_Prices> { new() { StockPriceID = 5, SellingPrice = 140 } },
+               })
+               .On("/GetTaxCodeByID", new TaxCodes { TaxCodeID = 2, value = 20 })
+               .On("/GetItemCostForCustomer", (object)null)
+               .On("/GetAllowedWarehousesForStockItem", new List<Warehouse_BinItems>());
+            try
+            {
+                var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
+                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
+                var line = new QuickEstimateItemSelection { Quantity = 4, isEdit = true, editState = "Done", Description = "" };
+                cut.InvokeAsync(() =>
+                {
+                    cut.Instance.PageData = new Orders { OrderID = 7 };
+                    cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Heating", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
+                });
+                cut.Render();
+
+                cut.Find("input.lineStock").Change("1");
+
+                // 4 x 140 and its 20% tax of 112, before anything is saved.
+                cut.WaitForAssertion(() => Assert.Equal(672m, line.totalPrice), CrmTestContext.Wait);
+                Assert.Equal(20m, line.TaxCodeValue);
+                Assert.Contains(">672", cut.Markup);
+            }
+            finally
+            {
+                AppContext3.Current["CompanyCountry"] = null;
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
+    }
+}
