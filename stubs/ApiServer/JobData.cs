@@ -127,7 +127,7 @@ namespace ApiServer
             return s == null ? null : r.List("customer").OfType<JsonObject>().FirstOrDefault(c => S(c["CustomerID"]) == s);
         }
 
-        /// <summary>The job with its customer, site, contact, type, status, lines and tasks joined, as GetActivityItemById answers it.</summary>
+        /// <summary>The job with its customer, site, contact, type, status, lines, quote and tasks joined, as GetActivityItemById answers it.</summary>
         public static JsonObject Full(Request r, JsonObject job)
         {
             var o = (JsonObject)job.DeepClone();
@@ -139,6 +139,8 @@ namespace ApiServer
             string type = S(o["ActivityItemTypeID"]);
             o["ActivityItemType"] = type == null ? null : JobTypes(r).FirstOrDefault(t => S(t["ActivityItemTypeID"]) == type)?.DeepClone();
             o["Quotes_Items"] = new JsonArray(Of(r, Part, "ActivitiesItemID", id).Select(x => x.DeepClone()).ToArray());
+            // Its quote (Quotes, keyed by the job's QuoteID): the lines of that quote, whose totals the parts page's save reads.
+            o["Quote"] = new JsonObject { ["ActivityQuoteID"] = L(o["QuoteID"]), ["Quotes_Items"] = new JsonArray(Of(r, Part, "QuoteID", L(o["QuoteID"])).Select(x => x.DeepClone()).ToArray()) };
             o["Activities_Items_Timesheet"] = new JsonArray(Of(r, Timesheet, "ActivityItemId", id).Where(t => !B(t["InActive"])).Select(x => x.DeepClone()).ToArray());
             o["Expenses"] = new JsonArray(Expenses(r, id).Select(x => x.DeepClone()).ToArray());
             o["Activities_Items_Day"] = new JsonArray(Of(r, Visit, "ActivityItemId", id).Select(x => x.DeepClone()).ToArray());

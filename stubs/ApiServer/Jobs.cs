@@ -220,7 +220,7 @@ namespace ApiServer
         /// <summary>The job without its navigations (customer, type, lines, visits...), as it is stored.</summary>
         private static JsonObject Strip(JsonObject job)
         {
-            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
+            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Quote", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day" }) { job.Remove(nav); }
             if (job["Activity"] is JsonObject a)
             {
                 foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }
