@@ -115,7 +115,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 }
 
                 // The site check runs after the customer check; a site typed and not chosen is
-                // created from the site field's own text, as the customer is above.
+                // created from the site field's own text; a site left empty creates nothing.
                 if (PageData.Activity.ClientCref != null)
                 {
                     await httpService.setToken();
@@ -143,7 +143,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         MaxDepth = 128
                     });
                 }
-                else if (sitetextValue != null)
+                else if (!string.IsNullOrEmpty(sitetextValue))
                 {
                     await httpService.setToken();
                     profileData = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.ProfileData>("/getProfileData", new System.Text.Json.JsonSerializerOptions

@@ -26,8 +26,8 @@ namespace mibetix.Tests.Work
             Assert.Single(cut.FindAll("form"));
         }
 
-        [Fact]
-        public void JobsCreate_saves_a_typed_new_site_under_the_site_fields_text_not_the_customers()
+        /// <summary>The new-job form opened against the routes its save calls (a customer read answers Acme Ltd, a created one 7).</summary>
+        private IRenderedComponent<JobsCreate> OpenToSave()
         {
             Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
             Api.On("/GetFaultcodes", Array.Empty<object>()).On("/GetActItemTypes", Array.Empty<object>()).On("/GetAllowSearchAllCustomerSites", false)
@@ -38,6 +38,13 @@ namespace mibetix.Tests.Work
             var cut = Render<JobsCreate>();
             cut.InvokeAsync(() => cut.Instance.openDialog(null, null, null, null, null, null));
             cut.WaitForAssertion(() => Assert.Equal("JB 0042", cut.Instance.PageData.UserDefinedReference));
+            return cut;
+        }
+
+        [Fact]
+        public void JobsCreate_saves_a_typed_new_site_under_the_site_fields_text_not_the_customers()
+        {
+            var cut = OpenToSave();
             // The customer was chosen after typing "Acm"; the site was typed as a new one.
             cut.InvokeAsync(() =>
             {
@@ -47,6 +54,16 @@ namespace mibetix.Tests.Work
             });
             Assert.Equal(5, cut.InvokeAsync(() => cut.Instance.saveSubmit()).Result.ActivityItemID);
             Assert.Contains("\"CustomerName\":\"North Yard\"", Assert.Single(Api.Calls("/CreateCustomer")).Body);
+        }
+
+        [Fact]
+        public void JobsCreate_with_a_chosen_customer_and_no_site_creates_no_customer_and_keeps_the_chosen_one()
+        {
+            var cut = OpenToSave();
+            cut.InvokeAsync(() => cut.Instance.PageData.Activity.CustomerCref = 1);
+            Assert.Equal(5, cut.InvokeAsync(() => cut.Instance.saveSubmit()).Result.ActivityItemID);
+            Assert.Empty(Api.Calls("/CreateCustomer"));
+            Assert.DoesNotContain("\"CustomerID\":7", Assert.Single(Api.Calls("/CreateJobQuoteCS")).Body);
         }
     }
 }
