@@ -68,12 +68,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         }
 
         /// <summary>
-        /// Runs after the user confirms: posts one clone request an estimate, in list order, then closes and tells
-        /// the list to refresh. isCloning keeps a second confirmation from starting another run.
+        /// ConfirmDialog calls this with true for Ok and false for Cancel. On Ok: posts one clone request an estimate,
+        /// in list order, then closes and tells the list to refresh. isCloning keeps a second confirmation from starting
+        /// another run.
         /// </summary>
         public async void diagClosedAlert(bool args)
         {
-            if (isCloning)
+            if (!args || isCloning)
             {
                 return;
             }

@@ -80,12 +80,12 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         [Inject] public PermissionsMethodsClient permissionsMethods { get; set; }
         /// <summary>
-        /// ConfirmDialog calls this after the user confirms. isCloning stops a second confirmation
-        /// from starting another run while the first loop is still posting.
+        /// ConfirmDialog calls this with true for Ok and false for Cancel; only Ok clones. isCloning
+        /// stops a second confirmation from starting another run while the first loop is still posting.
         /// </summary>
         public async void diagClosedAlert(bool args)
         {
-            if (!isCloning)
+            if (args && !isCloning)
             {
                 isCloning = true;
                 await SpinnerObj.ShowAsync();

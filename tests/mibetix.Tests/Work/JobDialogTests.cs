@@ -55,14 +55,19 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
-        public void JobsClone_offers_the_clone_options_and_asks_to_confirm()
+        public void JobsClone_offers_the_clone_options_asks_to_confirm_and_Cancel_clones_nothing()
         {
-            var cut = Render<JobsClone>();
-            cut.InvokeAsync(() => cut.Instance.openDialog(new List<Activities_Items> { new Activities_Items { ActivityItemID = 8 } }));
+            Api.On("/CreateJobClone", new Activities_Items { ActivityItemID = 9 });
+            bool? closed = null;
+            var cut = Render<JobsClone>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new List<Activities_Items> { new Activities_Items { ActivityItemID = 8, Activity = new Activities() } }));
             cut.WaitForAssertion(() => Assert.Contains("Clone job type", cut.Markup));
             ClickButton(cut, "Yes");
             cut.WaitForAssertion(() => Assert.Contains("Are you sure you want to clone selected jobs?", cut.Markup));
+            ClickButton(cut, "Cancel");
+            System.Threading.Thread.Sleep(300);
             Assert.Empty(Api.Calls("/CreateJobClone"));
+            Assert.Null(closed);
         }
 
         [Fact]
