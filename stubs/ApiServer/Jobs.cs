@@ -52,6 +52,8 @@ namespace ApiServer
                     if (uj == null || ai == null) { return Results.Json(false); }
                     var sent = Strip((JsonObject)ai.DeepClone());
                     foreach (var p in sent.ToList()) { if (p.Key != "ActivityItemID" && !p.Key.StartsWith("$")) { uj[p.Key] = p.Value?.DeepClone(); } }
+                    // The details page picks a customer into its activity (CustomerCref) and shows the job's Customer (CustomerID): the job's customer follows its activity's.
+                    if (uj["Activity"] is JsonObject ua && ua["CustomerCref"] != null) { uj["CustomerID"] = ua["CustomerCref"].DeepClone(); }
                     return Saved(r, true);
                 case "GetJobsAndSDs": return Search(r);
                 case "GetJobsCount": return Results.Json(r.List(Job).OfType<JsonObject>().Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
