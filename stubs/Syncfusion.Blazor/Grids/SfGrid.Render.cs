@@ -215,7 +215,10 @@ namespace Syncfusion.Blazor.Grids
         private string CellStyle(GridColumn col)
         {
             string align = col.TextAlign == TextAlign.Right ? "right" : col.TextAlign == TextAlign.Center ? "center" : "left";
-            string width = autoFit || col.AutoFit || string.IsNullOrEmpty(col.Width) ? "" : $"width:{Size(col.Width)};";
+            // A fixed-layout table gives a column with no width what the others leave, which is nothing once they fill the
+            // row: so an AutoFit column keeps its Width there, and one given only a MinWidth is drawn at it.
+            string given = string.IsNullOrEmpty(col.Width) ? col.MinWidth : col.Width;
+            string width = autoFit || string.IsNullOrEmpty(given) ? "" : $"width:{Size(given)};";
             string min = string.IsNullOrEmpty(col.MinWidth) ? "" : $"min-width:{Size(col.MinWidth)};";
             string border = GridLines == GridLine.Both ? "border:1px solid #e0e0e0;" : "";
             return $"text-align:{align};{width}{min}{border}overflow:hidden;text-overflow:ellipsis";
