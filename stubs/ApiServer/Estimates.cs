@@ -571,10 +571,11 @@ namespace ApiServer
         internal static decimal Profit(Request r, JsonObject o)
         {
             decimal? fixedPrice = Fixed(r, o).price;
+            var lines = Lines(r, o).Where(TopLevel).ToList();
             decimal profit = 0;
             foreach (var cat in r.List("ordercat").OfType<JsonObject>().Where(c => Store.SameKey(c["OrderID"], o["OrderID"]?.ToString())))
             {
-                var rows = Lines(r, o).Where(l => TopLevel(l) && Store.SameKey(l["OrderCatID"], cat["OrderCatID"]?.ToString())).ToList();
+                var rows = lines.Where(l => Store.SameKey(l["OrderCatID"], cat["OrderCatID"]?.ToString())).ToList();
                 decimal selling = fixedPrice ?? rows.Sum(l => Price(l) * (1 + Rate(r, o, l) / 100)) * (1 + Store.Number(cat["Discount"]) / 100) * (1 + Store.Number(o["Discount"]) / 100);
                 profit += selling - rows.Sum(Cost);
             }
