@@ -266,6 +266,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
 
                 PageData.Activity.JobCustomer = customer;
+                // The job's customer as the picker binds, shows and saves it (CustomerCref, Customer).
+                PageData.Activity.CustomerCref = customer.CustomerID;
+                PageData.Customer = customer;
                 // The customer's default contract becomes the job's contract. It is then sent with
                 // the charge-rate update below.
                 PageData.Customers_Contracts2 = customer.DefaultContract;
