@@ -1104,6 +1104,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 // A failed lookup keeps the previous site navigation, while the site contact below
                 // is cleared.
                 PageData.Activity.ClientCrefNavigation = site;
+                // The job's site as the picker binds and saves it (ClientCref).
+                PageData.Activity.ClientCref = site.CustomerID;
             }
 
             if (site != null && site.DefaultCustomerContactsID != null)
