@@ -66,11 +66,12 @@ namespace ApiServer
                         foreach (var record in (company.Value?[entity] as JsonArray)?.OfType<JsonObject>().ToList() ?? new List<JsonObject>())
                         {
                             string id = record[key]?.ToString(), at = $"{company.Key}/{entity}/{id}";
-                            string text = new JsonObject(record.Where(p => p.Value is JsonValue).Select(p => KeyValuePair.Create(p.Key, p.Value.DeepClone()))).ToJsonString();
+                            var now = new JsonObject(record.Where(p => p.Value is JsonValue).Select(p => KeyValuePair.Create(p.Key, p.Value.DeepClone())));
+                            string text = now.ToJsonString();
                             _saved.TryGetValue(at, out var before);
                             if (id == null || text == before) { continue; }
                             _saved[at] = text;
-                            JsonObject now = (JsonObject)JsonNode.Parse(text), old = before == null ? new JsonObject() : (JsonObject)JsonNode.Parse(before);
+                            var old = before == null ? new JsonObject() : (JsonObject)JsonNode.Parse(before);
                             var changes = now.Where(p => p.Key != key && !Same(old[p.Key], p.Value) && (before != null || !Same(null, p.Value) && !Same(false, p.Value) && !Same(0, p.Value)))
                                 .Select(p => $"{p.Key}: {old[p.Key]} → {p.Value}").ToList();
                             if (!log || changes.Count == 0) { continue; }
