@@ -92,10 +92,11 @@ namespace mibetix.MelbeVik.Pages.Importer
 
     
         /// <summary>
-        /// Shows the main dialog that holds the grid.
+        /// Shows the main dialog that holds the grid, with the lists as they are stored now.
         /// </summary>
         public async void openDialog()
         {
+            await SearchPriceLists();
             await DialogObj.ShowAsync();
         }
 

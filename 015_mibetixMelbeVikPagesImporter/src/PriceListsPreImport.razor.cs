@@ -110,6 +110,7 @@ namespace mibetix.MelbeVik.Pages.Importer
 
         public async void openDialog()
         {
+            await SearchPriceLists();
             await this.DialogObj.ShowAsync();
         }
 
