@@ -353,7 +353,7 @@ namespace ApiServer
         /// <summary>
         /// A new company's first warehouse and its bin (1 and 1: where the stock importer puts each row, and the create dialog an
         /// opening quantity), and its standard price band (1, no markup: GenerateDefaults' "Standard", the band the importer puts each
-        /// row's price on).
+        /// row's price on, and the create route a new item's default price).
         /// </summary>
         public static void Defaults(Store store, long companyId)
         {
@@ -378,7 +378,10 @@ namespace ApiServer
             };
         }
 
-        /// <summary>Stores a new item with its default price (a markup when a margin is given, else the selling price) and its opening quantity.</summary>
+        /// <summary>The company's standard price band (IsStandard), the band an item's default price is on.</summary>
+        private static JsonNode StandardBand(Request r) => r.List("priceband").OfType<JsonObject>().FirstOrDefault(b => Flag(b, "IsStandard", false))?["PriceBandID"]?.DeepClone();
+
+        /// <summary>Stores a new item with its default price on the standard band (a markup when a margin is given, else the selling price) and its opening quantity.</summary>
         internal static JsonObject CreateStock(Request r, JsonObject posted, decimal sellingPrice, decimal margin, decimal quantity)
         {
             if (posted == null) { return null; }
@@ -395,7 +398,7 @@ namespace ApiServer
             // The create dialog's "Cost Price" is Cost; the costing page and the selling price read the item's cost as Cost2.
             if (s["Cost2"] == null || s["Cost2"].GetValueKind() == System.Text.Json.JsonValueKind.Null) { s["Cost2"] = s["Cost"]?.DeepClone(); }
             r.List("stock").Add(s);
-            var price = new JsonObject { ["UseMarkup"] = margin != 0, ["JobMarkup"] = margin != 0 ? margin : null, ["Price"] = margin != 0 ? 0 : sellingPrice, ["isDefaultStockPrice"] = true, ["IncludesTax"] = false };
+            var price = new JsonObject { ["UseMarkup"] = margin != 0, ["JobMarkup"] = margin != 0 ? margin : null, ["Price"] = margin != 0 ? 0 : sellingPrice, ["isDefaultStockPrice"] = true, ["IncludesTax"] = false, ["PriceBandIDRef"] = StandardBand(r) };
             AddPrice(r, s, price);
             foreach (var p in (posted["Stock_Prices"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>()) { AddPrice(r, s, p); }
             if (quantity != 0)
