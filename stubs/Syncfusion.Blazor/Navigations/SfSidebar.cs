@@ -22,7 +22,10 @@ namespace Syncfusion.Blazor.Navigations
 
         private bool isOpen, initialised;
 
-        /// <summary>Whether the panel is open; setting it from code opens or closes it and raises the callbacks.</summary>
+        /// <summary>
+        /// Whether the panel is open; setting it from code opens or closes it and raises the callbacks, which (as a bound
+        /// component's) still read the value as it stood before the change.
+        /// </summary>
         [Parameter]
         public bool IsOpen
         {
@@ -30,8 +33,8 @@ namespace Syncfusion.Blazor.Navigations
             set
             {
                 if (isOpen == value) return;
-                isOpen = value;
-                if (initialised) InvokeAsync(Changed);
+                if (initialised) InvokeAsync(() => Changed(value));
+                else isOpen = value;
             }
         }
 
@@ -42,19 +45,15 @@ namespace Syncfusion.Blazor.Navigations
             if (firstRender) await Created.InvokeAsync(null);
         }
 
-        private async Task Changed()
+        private async Task Changed(bool value)
         {
+            if (value) await OnOpen.InvokeAsync(new EventArgs());
+            await IsOpenChanged.InvokeAsync(value);
+            isOpen = value;
             StateHasChanged();
-            if (isOpen) await OnOpen.InvokeAsync(new EventArgs());
-            await IsOpenChanged.InvokeAsync(isOpen);
         }
 
-        private Task Close()
-        {
-            if (!isOpen) return Task.CompletedTask;
-            isOpen = false;
-            return Changed();
-        }
+        private Task Close() => isOpen ? Changed(false) : Task.CompletedTask;
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {

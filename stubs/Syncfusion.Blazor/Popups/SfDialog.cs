@@ -15,7 +15,8 @@ namespace Syncfusion.Blazor.Popups
     /// A dialog box whose header, content and footer come from DialogTemplates / DialogButtons. It shows while Visible
     /// (bound through VisibleChanged) or after ShowAsync, hides after HideAsync or its close icon, and fires DialogEvents.
     /// Its content (DialogTemplates.Content) is rendered only while it is visible, so a hidden dialog's children don't load.
-    /// A shown dialog is drawn over the whole window, above the page and above the dialogs shown before it.
+    /// A shown dialog is drawn over the whole window, above the page and above the dialogs shown before it, dark with
+    /// light text (as the app's own dark panes and white headings inside dialogs expect); one taller than the window scrolls.
     /// </summary>
     public class SfDialog : SfBaseComponent
     {
@@ -144,13 +145,14 @@ namespace Syncfusion.Blazor.Popups
             string x = PositionData?.X ?? "center", y = PositionData?.Y ?? "center";
             string across = x switch { "left" => "flex-start", "right" => "flex-end", _ => "center" };
             string down = y switch { "top" => "flex-start", "bottom" => "flex-end", _ => "center" };
-            return $"position:fixed;inset:0;z-index:{zIndex.ToString(CultureInfo.InvariantCulture)};display:flex;justify-content:{across};align-items:{down};pointer-events:none;";
+            return $"position:fixed;inset:0;z-index:{zIndex.ToString(CultureInfo.InvariantCulture)};display:flex;justify-content:{across};align-items:{down};overflow:auto;pointer-events:none;";
         }
 
         private string Style()
         {
-            string size = FullScreen ? "width:100%;height:100%;" : $"width:{Width};height:{Height};max-height:100%;max-width:100%;";
-            return $"position:relative;{size}display:flex;flex-direction:column;background:#fff;pointer-events:auto;"
+            // Height's default (auto) is not written, so that a CssClass may size the dialog.
+            string size = FullScreen ? "width:100%;height:100%;" : $"width:{Width};{(Height == "auto" ? "" : $"height:{Height};")}max-height:100%;max-width:100%;";
+            return $"position:relative;{size}display:flex;flex-direction:column;background:#424242;color:#fff;pointer-events:auto;"
                 + (Animation != null && visible && !AnimationsOff ? $"animation-duration:{Animation.Duration}ms;" : "");
         }
 

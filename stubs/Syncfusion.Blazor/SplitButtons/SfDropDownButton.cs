@@ -1,21 +1,28 @@
 // Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
 using Syncfusion.Blazor.Internal;
 
 namespace Syncfusion.Blazor.SplitButtons
 {
     /// <summary>
     /// A button that opens a pop-up with its Items (picking one fires ItemSelected) or its PopupContent. Clicking the
-    /// button or Toggle() opens and closes it; OnOpen/OnClose may cancel.
+    /// button or Toggle() opens and closes it; OnOpen/OnClose may cancel. The pop-up opens over the page (in its top
+    /// layer, so no parent clips or covers it), below its button and flipped to stay within the window.
     /// </summary>
     public class SfDropDownButton : SfBaseComponent
     {
-        private bool open;
+        private static int count;
+        private readonly string key = "sf-ddb-" + Interlocked.Increment(ref count);
+        private bool open, shown;
         private bool created;
+
+        [Inject] private IJSRuntime JS { get; set; }
 
         [Parameter] public string Content { get; set; }
         [Parameter] public string CssClass { get; set; }
@@ -34,6 +41,15 @@ namespace Syncfusion.Blazor.SplitButtons
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            bool opened = open && !shown;
+            shown = open;
+            if (opened)
+            {
+                // A newly drawn pop-up is shown in the page's top layer.
+                var popup = await JS.InvokeAsync<IJSObjectReference>("document.getElementById", key);
+                await popup.InvokeVoidAsync("showPopover");
+                await popup.DisposeAsync();
+            }
             if (!firstRender || created) return;
             created = true;
             if (Events != null) await Events.Created.InvokeAsync(null);
@@ -64,7 +80,7 @@ namespace Syncfusion.Blazor.SplitButtons
             b.CloseComponent();
             b.OpenElement(4, "span");
             b.AddAttribute(5, "class", "e-dropdown-btn-wrapper");
-            b.AddAttribute(6, "style", "position:relative;display:inline-block;");
+            b.AddAttribute(6, "style", $"position:relative;display:inline-block;anchor-name:--{key};");
             b.OpenElement(7, "button");
             b.AddAttribute(8, "type", "button");
             b.AddMultipleAttributes(9, UnmatchedAttributes);
@@ -89,7 +105,10 @@ namespace Syncfusion.Blazor.SplitButtons
             {
                 b.OpenElement(21, "div");
                 b.AddAttribute(22, "class", "e-dropdown-popup e-popup-open");
-                b.AddAttribute(23, "style", "position:absolute;z-index:1000;background:#fff;");
+                b.AddAttribute(33, "id", key);
+                b.AddAttribute(34, "popover", "manual");
+                b.AddAttribute(23, "style", $"position-anchor:--{key};position-area:bottom span-right;position-try-fallbacks:flip-inline,flip-block,flip-block flip-inline;"
+                    + "inset:auto;margin:0;border:1px solid #ccc;background:#fff;color:#212529;");
                 if (PopupContent != null) b.AddContent(24, PopupContent);
                 else if (Items != null)
                 {
