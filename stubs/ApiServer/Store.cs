@@ -153,7 +153,10 @@ namespace ApiServer
             return found;
         }
 
-        /// <summary>Gives the record a new key when it has none (null, 0 or an empty GUID).</summary>
+        /// <summary>
+        /// Gives the record a new key when it has none (null, 0 or an empty GUID); as a database's identity, a number once
+        /// given is not given again after its record is deleted (records that still point at it would take the new one).
+        /// </summary>
         public void AssignKey(long companyId, string name, string key, JsonObject item)
         {
             var v = item[key];
@@ -166,7 +169,11 @@ namespace ApiServer
             {
                 if (long.TryParse(other[key]?.ToString(), out long n) && n > max) { max = n; }
             }
-            item[key] = max + 1;
+            var next = (JsonObject)_root["next"];
+            string counter = companyId + "/" + name;
+            long given = Math.Max(max, next[counter]?.GetValue<long>() ?? 0) + 1;
+            next[counter] = given;
+            item[key] = given;
         }
 
         public static bool SameKey(JsonNode a, string b)
