@@ -36,13 +36,13 @@ namespace Syncfusion.Blazor.Calendars
             };
         }
 
-        /// <summary>Reads the input's text into the bound type.</summary>
+        /// <summary>Reads the input's text into the bound type; a text it can't read leaves the value unset.</summary>
         protected static TValue Read(string text)
         {
             if (string.IsNullOrEmpty(text)) return default;
             var type = Nullable.GetUnderlyingType(typeof(TValue)) ?? typeof(TValue);
-            if (type == typeof(TimeOnly)) return (TValue)(object)TimeOnly.Parse(text, CultureInfo.InvariantCulture);
-            var d = DateTime.Parse(text, CultureInfo.InvariantCulture);
+            if (type == typeof(TimeOnly)) return TimeOnly.TryParse(text, CultureInfo.InvariantCulture, out var t) ? (TValue)(object)t : default;
+            if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, out var d)) return default;
             if (type == typeof(DateOnly)) return (TValue)(object)DateOnly.FromDateTime(d);
             if (type == typeof(DateTimeOffset)) return (TValue)(object)new DateTimeOffset(d);
             return (TValue)(object)d;

@@ -38,7 +38,7 @@ namespace Syncfusion.Blazor.Grids
 
             b.OpenElement(30, "div");
             b.AddAttribute(31, "class", "e-gridcontent");
-            b.AddAttribute(32, "style", Height != null && !printAll ? $"height:{Height};overflow:auto" : null);
+            b.AddAttribute(32, "style", printAll ? null : Height != null ? $"height:{Height};overflow:auto" : "overflow-x:auto");
             b.OpenElement(33, "table");
             b.AddAttribute(34, "class", "e-table");
             b.AddAttribute(35, "style", $"border-collapse:collapse;width:100%;table-layout:{(autoFit ? "auto" : "fixed")};{(AllowTextWrap ? "" : "white-space:nowrap;")}");
