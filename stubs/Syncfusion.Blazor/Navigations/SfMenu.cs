@@ -10,7 +10,7 @@ using Syncfusion.Blazor.Data;
 
 namespace Syncfusion.Blazor.Navigations
 {
-    /// <summary>A menu of Items (Text, IconCss, Url, sub Items, Hidden): links navigate, entries with sub-items open them.</summary>
+    /// <summary>A menu of Items (Text, IconCss, Url, sub Items, Hidden): links (the whole entry) navigate, entries with sub-items open them.</summary>
     public class SfMenu<TValue> : ComponentBase
     {
         [Parameter] public List<TValue> Items { get; set; }
@@ -87,7 +87,7 @@ namespace Syncfusion.Blazor.Navigations
                 b.AddEventStopPropagationAttribute(4, "onclick", true);
                 b.AddAttribute(5, "onmouseenter", EventCallback.Factory.Create<MouseEventArgs>(this, () => Hovered(item)));
                 b.OpenElement(6, string.IsNullOrEmpty(url) ? "span" : "a");
-                if (!string.IsNullOrEmpty(url)) b.AddAttribute(7, "href", url);
+                if (!string.IsNullOrEmpty(url)) { b.AddAttribute(7, "href", url); b.AddAttribute(11, "style", "display:block"); }
                 if (!string.IsNullOrEmpty(icon))
                 {
                     b.OpenElement(8, "span");
