@@ -15,6 +15,9 @@ namespace Syncfusion.Blazor.Internal
     {
         private static readonly ConcurrentDictionary<(Type, string), PropertyInfo> props = new();
 
+        /// <summary>A light pop-up's or panel's colours: dark text on white, over the page's and dialogs' light text.</summary>
+        public const string Light = "background:#fff;color:#212529;";
+
         /// <summary>Joins the non-empty class names.</summary>
         public static string Css(params string[] names) => string.Join(" ", names.Where(n => !string.IsNullOrWhiteSpace(n)).Select(n => n.Trim()));
 

@@ -174,7 +174,7 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenRegion(seq);
             b.OpenElement(0, "div");
             b.AddAttribute(1, "class", "e-popup e-ddl e-popup-open");
-            b.AddAttribute(2, "style", $"position:absolute;left:0;right:0;z-index:1000;background:#fff;color:#212529;max-height:{PopupHeight};overflow:auto;");
+            b.AddAttribute(2, "style", $"position:absolute;left:0;right:0;z-index:1000;{SfHelpers.Light}max-height:{PopupHeight};overflow:auto;");
             if (Templates?.HeaderTemplate != null) b.AddContent(3, Templates.HeaderTemplate);
             if (filterBox)
             {

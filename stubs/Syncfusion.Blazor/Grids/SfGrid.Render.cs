@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Data;
+using Syncfusion.Blazor.Internal;
 
 namespace Syncfusion.Blazor.Grids
 {
@@ -118,7 +119,7 @@ namespace Syncfusion.Blazor.Grids
             b.OpenElement(21, "div");
             b.AddAttribute(22, "id", ID + "_ccdlg");
             b.AddAttribute(23, "class", "e-ccdlg");
-            b.AddAttribute(24, "style", $"position:absolute;left:{chooserX.ToString(CultureInfo.InvariantCulture)}px;top:{chooserY.ToString(CultureInfo.InvariantCulture)}px;background:#fff;color:#212529;border:1px solid #ccc;padding:8px;z-index:3");
+            b.AddAttribute(24, "style", $"position:absolute;left:{chooserX.ToString(CultureInfo.InvariantCulture)}px;top:{chooserY.ToString(CultureInfo.InvariantCulture)}px;{SfHelpers.Light}border:1px solid #ccc;padding:8px;z-index:3");
             b.OpenElement(25, "input");
             b.AddAttribute(26, "placeholder", "Search");
             b.AddAttribute(27, "value", chooserSearch);
@@ -151,7 +152,7 @@ namespace Syncfusion.Blazor.Grids
         private void RenderHeader(RenderTreeBuilder b, List<GridColumn> visible, List<TValue> rows)
         {
             b.OpenElement(36, "thead");
-            b.AddAttribute(37, "style", EnableStickyHeader ? "position:sticky;top:0;background:#fff;color:#212529" : null);
+            b.AddAttribute(37, "style", EnableStickyHeader ? "position:sticky;top:0;" + SfHelpers.Light : null);
             b.OpenElement(38, "tr");
             for (int i = 0; i < visible.Count; i++)
             {

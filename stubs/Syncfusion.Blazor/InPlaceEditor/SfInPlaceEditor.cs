@@ -111,7 +111,7 @@ namespace Syncfusion.Blazor.InPlaceEditor
             }
             b.OpenElement(12, "div");
             b.AddAttribute(13, "class", Mode == RenderMode.Popup ? "e-inplaceeditor-tip" : "e-editable-elements");
-            b.AddAttribute(14, "style", (Editing ? "" : "display:none;") + (Mode == RenderMode.Popup ? "position:absolute;z-index:1000;background:#fff;color:#212529;" : "")
+            b.AddAttribute(14, "style", (Editing ? "" : "display:none;") + (Mode == RenderMode.Popup ? "position:absolute;z-index:1000;" + SfHelpers.Light : "")
                 + (popup?.Width != null ? $"width:{popup.Width};" : ""));
             if (Mode == RenderMode.Popup && popup?.Title != null)
             {

@@ -98,7 +98,7 @@ namespace Syncfusion.Blazor.RichTextEditor
             b.AddMultipleAttributes(1, UnmatchedAttributes);
             if (ID != null) b.AddAttribute(2, "id", ID);
             b.AddAttribute(3, "class", SfHelpers.Css("e-richtexteditor", fullScreen ? "e-rte-full-screen" : null, Enabled ? null : "e-disabled", CssClass));
-            b.AddAttribute(4, "style", fullScreen ? "position:fixed;inset:0;z-index:1000;background:#fff;color:#212529;" : $"width:{Width};");
+            b.AddAttribute(4, "style", fullScreen ? "position:fixed;inset:0;z-index:1000;" + SfHelpers.Light : $"width:{Width};");
             b.OpenComponent<CascadingValue<SfRichTextEditor>>(5);
             b.AddAttribute(6, "Value", this);
             b.AddAttribute(7, "IsFixed", true);

@@ -108,7 +108,7 @@ namespace Syncfusion.Blazor.SplitButtons
                 b.AddAttribute(33, "id", key);
                 b.AddAttribute(34, "popover", "manual");
                 b.AddAttribute(23, "style", $"position-anchor:--{key};position-area:bottom span-right;position-try-fallbacks:flip-inline,flip-block,flip-block flip-inline;"
-                    + "inset:auto;margin:0;border:1px solid #ccc;background:#fff;color:#212529;");
+                    + "inset:auto;margin:0;border:1px solid #ccc;" + SfHelpers.Light);
                 if (PopupContent != null) b.AddContent(24, PopupContent);
                 else if (Items != null)
                 {
