@@ -64,6 +64,8 @@ namespace mibetix.Tests.EstimatesMods
                 cut.WaitForAssertion(() => Assert.Equal(672m, line.totalPrice), CrmTestContext.Wait);
                 Assert.Equal(20m, line.TaxCodeValue);
                 Assert.Contains(">672", cut.Markup);
+                // Save sends only edited lines: a saved line's Stock no. change must reach it.
+                Assert.True(line.isEdited);
             }
             finally
             {
