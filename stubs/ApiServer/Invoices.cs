@@ -11,7 +11,8 @@ namespace ApiServer
     /// Invoices raised from estimates ("salesinvoice", Sales_Invoices with its Invoice_Items) and the estimate's
     /// payment stages ("invoiceestimatestage"). ProcessOrderToInvoices invoices the estimate's next stage that
     /// has no invoice yet (its amount, or its percentage of the estimate's gross), or the whole estimate when it
-    /// has no stages; the estimate's lines are copied, or one line is made when asked (oneLItem) or for a stage.
+    /// has no stages; the estimate's lines are copied (a picked product's by its name), or one line is made when
+    /// asked (oneLItem) or for a stage.
     /// </summary>
     public sealed class Invoices : IRoutes
     {
@@ -99,9 +100,11 @@ namespace ApiServer
                 int index = 0;
                 foreach (var l in lines)
                 {
+                    // A line picked by its stock no. holds no description of its own: it is shown by its stock's name.
+                    var stock = Inventory.Stocks(r).FirstOrDefault(s => Store.SameKey(s["StockID"], l["StockID"]?.ToString()));
                     items.Add(new JsonObject
                     {
-                        ["StockID"] = l["StockID"]?.DeepClone(), ["Description"] = l["Description"]?.DeepClone(), ["Quantity"] = l["Quantity"]?.DeepClone(),
+                        ["StockID"] = l["StockID"]?.DeepClone(), ["Description"] = (string.IsNullOrEmpty(l["Description"]?.ToString()) ? stock?["StockName"] : l["Description"])?.DeepClone(), ["Quantity"] = l["Quantity"]?.DeepClone(),
                         ["ItemPrice"] = l["ItemPrice"]?.DeepClone(), ["ItemCost"] = l["ItemCost"]?.DeepClone(), ["TaxCodesID"] = l["TaxCodesID"]?.DeepClone(),
                         ["TaxAmount"] = Math.Round(Estimates.Price(l) * Estimates.Rate(r, o, l) / 100, 2), ["UnitOfMeasureString"] = l["UnitOfMeasureString"]?.DeepClone(),
                         ["IsTask"] = l["IsTask"]?.DeepClone(), ["OrderCatID"] = l["OrderCatID"]?.DeepClone(), ["ItemIndex"] = index++,
