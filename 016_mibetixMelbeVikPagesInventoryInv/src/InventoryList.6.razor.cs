@@ -877,19 +877,19 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             AddGridColumn(columns, 23, "StockDescription", ColumnType.String, "DescriptionColumn",
                 GetRenamedFieldVis(DescriptionColumn, null, renameFields, "StockDescription"),
                 GetRenamedField("Description", null, regionalVocab, renameFields, "StockDescription"), "400");
-            AddGridColumn(columns, 24, "CategoryName", ColumnType.String, "CategoryColumn",
+            AddGridColumn(columns, 24, "BuildersCategory", ColumnType.String, "CategoryColumn",
                 GetRenamedFieldVis(Category1Column, null, renameFields, "CategoryName"),
                 GetRenamedField("Builders Group", null, regionalVocab, renameFields, "CategoryName"), "400", sortAndFilter: false);
-            AddGridColumn(columns, 25, "CategoryListName", ColumnType.String, "CategoryListColumn",
+            AddGridColumn(columns, 25, "ListCategory", ColumnType.String, "CategoryListColumn",
                 GetRenamedFieldVis(CategoryListColumn, null, renameFields, "CategoryListName"),
                 GetRenamedField("Category", null, regionalVocab, renameFields, "CategoryListName"), "400");
-            AddGridColumn(columns, 26, "CategorySubListName", ColumnType.String, "CategorySubListColumn",
+            AddGridColumn(columns, 26, "SubListCategory", ColumnType.String, "CategorySubListColumn",
                 GetRenamedFieldVis(CategorySubListColumn, null, renameFields, "CategorySubListName"),
                 GetRenamedField("Sub Category", null, regionalVocab, renameFields, "CategorySubListName"), "400");
             AddGridColumn(columns, 27, "PriceListName", ColumnType.String, "PriceListColumn",
                 GetRenamedFieldVis(PriceListColumn, null, renameFields, "PriceListName"),
                 GetRenamedField("Price List", null, regionalVocab, renameFields, "PriceListName"), "400");
-            AddGridColumn(columns, 28, "UnitName", ColumnType.String, "UnitsColumn",
+            AddGridColumn(columns, 28, "UnitOfMeasureString", ColumnType.String, "UnitsColumn",
                 GetRenamedFieldVis(UnitsColumn, null, renameFields, "UnitName"),
                 GetRenamedField("Units", null, regionalVocab, renameFields, "UnitName"), "400");
             AddGridColumn(columns, 29, "catalogueNumber", ColumnType.String, "CatalogueNumberColumn",
@@ -928,10 +928,10 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             AddGridColumn(columns, 40, "SupplierLeadTimeDays", ColumnType.Number, "LeadTimeColumn",
                 GetRenamedFieldVis(LeadTimeColumn, null, renameFields, "SupplierLeadTimeDays"),
                 GetRenamedField("Lead Time", null, regionalVocab, renameFields, "SupplierLeadTimeDays"), "200", autoFit: true);
-            AddGridColumn(columns, 41, "ManufacturerName", ColumnType.String, "ManufacturerColumn",
+            AddGridColumn(columns, 41, "ManufacturerSupNavigation.CustomerNameFull", ColumnType.String, "ManufacturerColumn",
                 GetRenamedFieldVis(ManufacturerColumn, null, renameFields, "ManufacturerName"),
                 GetRenamedField("Manufacturer", null, regionalVocab, renameFields, "ManufacturerName"), "200");
-            AddGridColumn(columns, 42, "SupplierName", ColumnType.String, "SupplierColumn",
+            AddGridColumn(columns, 42, "DefaultSupplier.CustomerNameFull", ColumnType.String, "SupplierColumn",
                 GetRenamedFieldVis(SupplierColumn, null, renameFields, "SupplierName"),
                 GetRenamedField("Supplier", null, regionalVocab, renameFields, "SupplierName"), "200");
             AddGridColumn(columns, 43, "Barcode", ColumnType.String, "BarcodeColumn",

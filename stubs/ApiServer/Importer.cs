@@ -10,7 +10,7 @@ namespace ApiServer
     /// <summary>
     /// The importers (part 015): rows read from an Excel sheet stored in bulk as customers, sites,
     /// suppliers, contacts, assets and stock items; inventory and price lists ("stockpricelist":
-    /// StockPriceListID, PriceListName, FileName, isInventory); the stock categories, list
+    /// StockPriceListID, PriceListName, FileName, isInventory, LastImportDate: when rows were last imported into it); the stock categories, list
     /// categories with their sub categories (ParentID) and units of measure ("unitofmeasure",
     /// MeasureID) that a stock sheet names; and the look-ups by name or YourID that link the rows.
     /// </summary>
@@ -85,6 +85,7 @@ namespace ApiServer
                 case "BulkCreateStocks":
                     var made = new JsonArray();
                     foreach (var s in Items(r.Body)) { made.Add(CreateStock(r, s)); }
+                    Imported(r, Items(r.Body));
                     r.Store.Save();
                     return Results.Json(new JsonObject { ["name"] = made.Count + " items imported.", ["stks"] = made });
                 case "BulkUpdateStocks":
@@ -96,10 +97,20 @@ namespace ApiServer
                         if (old == null) { updated.Add(CreateStock(r, s)); added++; continue; }
                         updated.Add(UpdateStock(r, old, s));
                     }
+                    Imported(r, Items(r.Body));
                     r.Store.Save();
                     return Results.Json(new JsonObject { ["name"] = (updated.Count - added) + " items updated, " + added + " added.", ["stks"] = updated });
             }
             return null;
+        }
+
+        /// <summary>The lists that the imported rows went into were last imported now (their LastImportDate).</summary>
+        private static void Imported(Request r, IEnumerable<JsonObject> rows)
+        {
+            foreach (var id in rows.Select(s => s["StockPriceListID"]?.ToString()).Distinct())
+            {
+                if (Inventory.Find(r, "stockpricelist", "StockPriceListID", id) is JsonObject list) { list["LastImportDate"] = DateTime.Now; }
+            }
         }
 
         private static IEnumerable<JsonObject> Items(JsonNode n) => (n as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>();

@@ -430,6 +430,15 @@ namespace ApiServer
             // The details page shows the supplier's and manufacturer's names from these navigations.
             s["DefaultSupplier"] = Find(r, "customer", "CustomerID", s["DefaultSupplierID"]?.ToString())?.DeepClone();
             s["ManufacturerSupNavigation"] = Find(r, "customer", "CustomerID", s["ManufacturerSup"]?.ToString())?.DeepClone();
+            // The Products list's columns: the names of the item's builders category, list category and sub category, unit and
+            // price list (an imported item's sheet names, or those of the records the details page links), and its supplier's lead time.
+            foreach (var (name, list, key, field, nameField) in new[] { ("BuildersCategory", "stockcategory", "StockCategoryID", "StockCategoryID", "Name"),
+                ("ListCategory", "stocklistcategory", "StockCategoryID", "StockListCategoryID", "Name"), ("SubListCategory", "stocklistsubcategory", "StockCategoryID", "StockListSubCategoryID", "Name"),
+                ("UnitOfMeasureString", "unitofmeasure", "MeasureID", "DimensionMeasure", "Name"), ("PriceListName", "stockpricelist", "StockPriceListID", "StockPriceListID", "PriceListName") })
+            {
+                if (Find(r, list, key, s[field]?.ToString()) is JsonObject linked) { s[name] = linked[nameField]?.DeepClone(); }
+            }
+            s["SupplierLeadTimeDays"] = s["DefaultSupplier"]?["SupplierLeadTimeDays"]?.DeepClone();
             return s;
         }
 
@@ -792,7 +801,7 @@ namespace ApiServer
             foreach (var p in posted)
             {
                 if (Navigations.Contains(p.Key) || p.Key == "Stock" || p.Key == "PriceBandIDRefNavigation" || p.Key == "Warehouse" || p.Key == "Bin"
-                    || p.Key == "CountStockInWarehouses" || p.Key == "Available" || p.Key == "readonlyStockPrice") { continue; }
+                    || p.Key == "CountStockInWarehouses" || p.Key == "Available" || p.Key == "readonlyStockPrice" || p.Key == "PriceListName" || p.Key == "SupplierLeadTimeDays") { continue; }
                 o[p.Key] = p.Value?.DeepClone();
             }
             return o;

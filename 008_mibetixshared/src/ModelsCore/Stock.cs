@@ -107,6 +107,9 @@ namespace mibetix.shared.ModelsCore
         public Nullable<bool> BuyingAllowed { get; set; }
         public Nullable<bool> SellingAllowed { get; set; }
         public Nullable<int> StockPriceListID { get; set; }
+        // Read by the Products list (016): the name of the price list the item was imported into, and its default supplier's lead time.
+        public string PriceListName { get; set; }
+        public Nullable<decimal> SupplierLeadTimeDays { get; set; }
         public Nullable<decimal> ItemMargin { get; set; }
         public Nullable<decimal> tempPrice { get; set; }
         public Nullable<decimal> tempQuan { get; set; }

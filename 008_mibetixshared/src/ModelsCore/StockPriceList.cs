@@ -11,5 +11,6 @@ namespace mibetix.shared.ModelsCore
         public int StockPriceListID { get; set; }
         public string PriceListName { get; set; }
         public string FileName { get; set; }
+        public Nullable<DateTime> LastImportDate { get; set; }
     }
 }
