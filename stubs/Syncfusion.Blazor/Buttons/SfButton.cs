@@ -43,11 +43,14 @@ namespace Syncfusion.Blazor.Buttons
             b.OpenElement(0, "button");
             b.AddAttribute(1, "type", "button");
             b.AddMultipleAttributes(2, HtmlAttributes);
-            b.AddMultipleAttributes(3, SfHelpers.Splat(UnmatchedAttributes, "onclick", "class"));
+            b.AddMultipleAttributes(3, SfHelpers.Splat(UnmatchedAttributes, "onclick", "class", "style"));
             if (ID != null) b.AddAttribute(4, "id", ID);
             b.AddAttribute(5, "class", SfHelpers.Css(BaseCss, IsPrimary ? "e-primary" : null, IsActive ? "e-active" : null, CssClass, SfHelpers.ClassOf(UnmatchedAttributes)));
             b.AddAttribute(6, "disabled", Disabled);
             b.AddAttribute(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleClick));
+            // The browser's dark button colours (light text on dark grey, for the app's dark pages) under any colours
+            // the caller's classes or style set: its light grey default lay under the app's white text (.e-outlines).
+            b.AddAttribute(13, "style", "color-scheme:dark;" + SfHelpers.StyleOf(UnmatchedAttributes));
             b.AddElementReferenceCapture(8, r => element = r);
             bool iconFirst = IconPosition == IconPosition.Left || IconPosition == IconPosition.Top;
             if (IconCss != null && iconFirst) Icon(b, 9);

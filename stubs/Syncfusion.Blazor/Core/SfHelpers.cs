@@ -18,6 +18,9 @@ namespace Syncfusion.Blazor.Internal
         /// <summary>A light pop-up's or panel's colours: dark text on white, over the page's and dialogs' light text.</summary>
         public const string Light = "background:#fff;color:#212529;";
 
+        /// <summary>A list's items one under another, without the browser's bullets and indent.</summary>
+        public const string PlainList = "list-style:none;margin:0;padding:0;";
+
         /// <summary>Joins the non-empty class names.</summary>
         public static string Css(params string[] names) => string.Join(" ", names.Where(n => !string.IsNullOrWhiteSpace(n)).Select(n => n.Trim()));
 
@@ -101,6 +104,10 @@ namespace Syncfusion.Blazor.Internal
         /// <summary>The "class" a caller passed as an unmatched attribute, to be merged with the component's own classes.</summary>
         public static string ClassOf(IDictionary<string, object> attributes) =>
             attributes?.FirstOrDefault(kv => string.Equals(kv.Key, "class", StringComparison.OrdinalIgnoreCase)).Value?.ToString();
+
+        /// <summary>The "style" a caller passed as an unmatched attribute, to be merged with the component's own style.</summary>
+        public static string StyleOf(IDictionary<string, object> attributes) =>
+            attributes?.FirstOrDefault(kv => string.Equals(kv.Key, "style", StringComparison.OrdinalIgnoreCase)).Value?.ToString();
     }
 
 }

@@ -204,6 +204,8 @@ namespace Syncfusion.Blazor.DropDowns
             {
                 b.OpenElement(15, "ul");
                 b.AddAttribute(16, "class", "e-list-parent e-ul");
+                // The app paints the items dark (#424242/#555, the library's dark theme): their text is light.
+                b.AddAttribute(17, "style", SfHelpers.PlainList + "background:#424242;color:#fff;");
                 foreach (var item in items) drawItem(b, item);
                 b.CloseElement();
             }

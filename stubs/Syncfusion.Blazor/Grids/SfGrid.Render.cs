@@ -321,6 +321,7 @@ namespace Syncfusion.Blazor.Grids
                     var pick = choices.FirstOrDefault(ch => Convert.ToString(ch.Key, CultureInfo.InvariantCulture) == e.Value as string);
                     EditValueChanged(row, col, pick.Key);
                 }));
+                b.AddElementReferenceCapture(48, r => newEditor ??= r);
                 b.OpenElement(42, "option");
                 b.AddAttribute(43, "value", "");
                 b.CloseElement();
@@ -363,6 +364,7 @@ namespace Syncfusion.Blazor.Grids
                     EditValueChanged(row, col, inputType == "datetime-local" || inputType == "date" || inputType == "number"
                         ? ParseInvariant(e.Value as string, type) : e.Value)));
             }
+            b.AddElementReferenceCapture(57, r => newEditor ??= r);
             b.CloseElement();
         }
 

@@ -89,6 +89,8 @@ namespace Syncfusion.Blazor.Grids
         private bool editing, adding;
         private Dictionary<string, object> editOriginal;
         private (TValue Row, string Field)? editCell;
+        // An editor just drawn (the first of a row): it takes the focus, as the grid's does when a cell or row opens.
+        private ElementReference? newEditor;
         private int dragColumn = -1;
 
         public SfGrid()
@@ -179,6 +181,11 @@ namespace Syncfusion.Blazor.Grids
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            if (newEditor is ElementReference editor)
+            {
+                newEditor = null;
+                await editor.FocusAsync();
+            }
             if (events == null) return;
             if (!created)
             {

@@ -114,6 +114,8 @@ namespace Syncfusion.Blazor.Inputs
             b.AddMultipleAttributes(17, InputAttributes);
             b.AddAttribute(18, "type", "text");
             b.AddAttribute(19, "value", Shown());
+            // The input fills the box's width (its Width, else its container's), as the library's does, not its own 20 characters.
+            b.AddAttribute(20, "style", "width:100%;box-sizing:border-box;");
             b.AddAttribute(21, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, Blurred));
             b.AddAttribute(22, "onchange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => Change(Parse(e.Value?.ToString()), e)));
             b.AddAttribute(23, "oninput", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => SfHelpers.InvokeCaptured(UnmatchedAttributes, "oninput", e)));

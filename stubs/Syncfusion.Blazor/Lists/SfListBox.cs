@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Data;
+using Syncfusion.Blazor.Internal;
 
 namespace Syncfusion.Blazor.DropDowns
 {
@@ -176,6 +177,7 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenElement(14, "ul");
             b.AddAttribute(15, "class", "e-list-parent e-ul");
             b.AddAttribute(16, "role", "listbox");
+            b.AddAttribute(18, "style", SfHelpers.PlainList);
             foreach (TItem item in shown)
             {
                 int index = items.IndexOf(item);

@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Data;
+using Syncfusion.Blazor.Internal;
 
 namespace Syncfusion.Blazor.Lists
 {
@@ -76,6 +77,7 @@ namespace Syncfusion.Blazor.Lists
             }
             b.OpenElement(11, "ul");
             b.AddAttribute(12, "class", "e-list-parent e-ul");
+            b.AddAttribute(14, "style", SfHelpers.PlainList);
             foreach (TValue item in DataSource ?? Enumerable.Empty<TValue>())
             {
                 b.OpenRegion(13);

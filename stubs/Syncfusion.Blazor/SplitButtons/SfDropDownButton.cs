@@ -13,7 +13,8 @@ namespace Syncfusion.Blazor.SplitButtons
     /// <summary>
     /// A button that opens a pop-up with its Items (picking one fires ItemSelected) or its PopupContent. Clicking the
     /// button or Toggle() opens and closes it; OnOpen/OnClose may cancel. The pop-up opens over the page (in its top
-    /// layer, so no parent clips or covers it), below its button and flipped to stay within the window.
+    /// layer, so no parent clips or covers it), below its button and flipped to stay within the window; a click
+    /// outside it, Escape or another drop-down button's pop-up opening closes it.
     /// </summary>
     public class SfDropDownButton : SfBaseComponent
     {
@@ -53,6 +54,16 @@ namespace Syncfusion.Blazor.SplitButtons
             if (!firstRender || created) return;
             created = true;
             if (Events != null) await Events.Created.InvokeAsync(null);
+        }
+
+        /// <summary>The browser hid the pop-up (a click outside it, Escape, another pop-up opening): the button closes too.</summary>
+        private async Task Toggled()
+        {
+            if (!open) return;
+            var popup = await JS.InvokeAsync<IJSObjectReference>("document.getElementById", key);
+            bool showing = await popup.InvokeAsync<bool>("matches", ":popover-open");
+            await popup.DisposeAsync();
+            if (open && !showing) await Toggle();
         }
 
         /// <summary>Opens the pop-up if shut, shuts it if open.</summary>
@@ -106,13 +117,15 @@ namespace Syncfusion.Blazor.SplitButtons
                 b.OpenElement(21, "div");
                 b.AddAttribute(22, "class", "e-dropdown-popup e-popup-open");
                 b.AddAttribute(33, "id", key);
-                b.AddAttribute(34, "popover", "manual");
+                b.AddAttribute(34, "popover", "auto");
+                b.AddAttribute(35, "ontoggle", EventCallback.Factory.Create(this, Toggled));
                 b.AddAttribute(23, "style", $"position-anchor:--{key};position-area:bottom span-right;position-try-fallbacks:flip-inline,flip-block,flip-block flip-inline;"
                     + "inset:auto;margin:0;border:1px solid #ccc;" + SfHelpers.Light);
                 if (PopupContent != null) b.AddContent(24, PopupContent);
                 else if (Items != null)
                 {
                     b.OpenElement(25, "ul");
+                    b.AddAttribute(36, "style", SfHelpers.PlainList);
                     foreach (var item in Items)
                     {
                         b.OpenElement(26, "li");
