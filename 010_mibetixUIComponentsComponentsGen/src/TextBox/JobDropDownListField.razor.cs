@@ -588,9 +588,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 content.AddAttribute(19, "ItemTemplate", (RenderFragment<MiniJob>)RenderJobItem);
                 content.CloseComponent();
                 content.OpenComponent<DropDownListFieldSettings>(20);
-                // Text and Value both map to the ID, so the closed picker shows the number; names
-                // appear only in the item template.
-                content.AddAttribute(21, "Text", "ActivityItemID");
+                content.AddAttribute(21, "Text", "ActivityItemName");
                 content.AddAttribute(22, "Value", "ActivityItemID");
                 content.CloseComponent();
                 content.OpenComponent<DropDownListEvents<long?, MiniJob>>(23);

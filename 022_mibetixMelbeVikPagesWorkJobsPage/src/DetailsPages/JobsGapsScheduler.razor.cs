@@ -520,11 +520,10 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
             var startDTDate = new DateTime(ctDate.Year, ctDate.Month, 1);
 
 
-            // DayOfWeek numbers run from Sunday = 0 to Saturday = 6. For a month that starts on a
-            // Wednesday (3), the grid start moves back 3 days to the Sunday before. A month that
-            // starts on a Monday (1) keeps its first day as the grid start.
+            // DayOfWeek numbers run from Sunday = 0 to Saturday = 6. The grid's columns run mon to sun,
+            // so it starts on the Monday on or before the month's first day.
             var startDayNumber = DayOfWeekNumber(startDTDate.DayOfWeek);
-            if (startDayNumber != 1) startDTDate = startDTDate.AddDays(-startDayNumber);
+            startDTDate = startDTDate.AddDays(-((startDayNumber + 6) % 7));
 
 
 
