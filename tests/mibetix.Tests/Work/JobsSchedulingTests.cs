@@ -18,6 +18,15 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task JobsGapsScheduler_calendar_puts_each_day_under_its_weekday_from_monday()
+        {
+            var page = new JobsGapsScheduler();
+            await page.BuildCalendar(new DateTime(2026, 12, 16), false);
+            Assert.Equal(new DateTime(2026, 11, 30), page.Days[0].Date);
+            Assert.All(page.Days, d => Assert.Equal((d.Id - 1) % 7, ((int)d.Date.DayOfWeek + 6) % 7));
+        }
+
+        [Fact]
         public void JobsVisitsEditPage_puts_a_gaps_start_one_duration_before_its_end()
         {
             var page = new JobsVisitsEditPage { SelectedDurationDisplay = new TimeSpan(1, 30, 0) };
