@@ -6,6 +6,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.JSInterop;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Internal;
@@ -15,6 +16,7 @@ namespace Syncfusion.Blazor.DropDowns
     /// <summary>
     /// What the drop-downs share: a DataSource shown through the Fields mapping (Text/Value), a bound Value, a pop-up
     /// list that can be filtered (by typing, or by a Filtering handler through FilterAsync), item/header/empty templates.
+    /// The pop-up opens below its box in the page's top layer, so a dialog's scrolling content doesn't clip it.
     /// </summary>
     public abstract class DropDownBase<TValue, TItem> : SfBaseComponent, IDropDownHost
     {
@@ -23,6 +25,10 @@ namespace Syncfusion.Blazor.DropDowns
         protected bool Spinning;
         protected string FilterText;
         private IEnumerable<TItem> filtered;
+        private readonly string key = "sf-ddl-" + Guid.NewGuid().ToString("N");
+        private bool shown;
+
+        [Inject] private IJSRuntime JS { get; set; }
 
         [Parameter] public IEnumerable<TItem> DataSource { get; set; }
         [Parameter] public TValue Value { get; set; }
@@ -112,6 +118,16 @@ namespace Syncfusion.Blazor.DropDowns
 
         public ValueTask FocusAsync() => InputElement.FocusAsync();
 
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            bool opened = PopupOpen && !shown;
+            shown = PopupOpen;
+            if (!opened) return;
+            var popup = await JS.InvokeAsync<IJSObjectReference>("document.getElementById", key);
+            await popup.InvokeVoidAsync("showPopover");
+            await popup.DisposeAsync();
+        }
+
         protected virtual async Task OpenPopup()
         {
             if (PopupOpen || !Enabled || Readonly) return;
@@ -152,7 +168,7 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenElement(0, "div");
             b.AddMultipleAttributes(1, SfHelpers.Splat(UnmatchedAttributes, "onclick"));
             b.AddAttribute(2, "class", SfHelpers.Css("e-ddl e-input-group", css, Enabled ? null : "e-disabled", PopupOpen ? "e-popup-expand" : null, CssClass));
-            b.AddAttribute(3, "style", $"position:relative;display:inline-block;width:{Width};");
+            b.AddAttribute(3, "style", $"position:relative;display:inline-block;width:{Width};anchor-name:--{key};");
             if (FloatLabelType != FloatLabelType.Never && !string.IsNullOrEmpty(Placeholder))
             {
                 b.OpenElement(4, "label");
@@ -174,7 +190,10 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenRegion(seq);
             b.OpenElement(0, "div");
             b.AddAttribute(1, "class", "e-popup e-ddl e-popup-open");
-            b.AddAttribute(2, "style", $"position:absolute;left:0;right:0;z-index:1000;{SfHelpers.Light}max-height:{PopupHeight};overflow:auto;");
+            b.AddAttribute(18, "id", key);
+            b.AddAttribute(19, "popover", "manual");
+            b.AddAttribute(2, "style", $"position-anchor:--{key};position-area:bottom span-right;position-try-fallbacks:flip-block;inset:auto;margin:0;"
+                + $"min-width:anchor-size(width);border:1px solid #ccc;{SfHelpers.Light}max-height:{PopupHeight};overflow:auto;");
             if (Templates?.HeaderTemplate != null) b.AddContent(3, Templates.HeaderTemplate);
             if (filterBox)
             {

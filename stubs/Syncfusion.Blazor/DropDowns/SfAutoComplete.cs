@@ -21,6 +21,7 @@ namespace Syncfusion.Blazor.DropDowns
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            await base.OnAfterRenderAsync(firstRender);
             if (!firstRender || created) return;
             created = true;
             if (Ev != null) await Ev.Created.InvokeAsync(null);
