@@ -247,8 +247,8 @@ namespace Syncfusion.Blazor.Grids
                 string classes = cellClasses.TryGetValue((row, col.Field), out string c) ? "e-rowcell " + c : "e-rowcell";
                 b.AddAttribute(1, "class", classes);
                 b.AddAttribute(2, "style", CellStyle(col));
-                bool cellEditing = BatchMode && editCell.HasValue && Equals(editCell.Value.Row, row) && editCell.Value.Field == col.Field;
-                if (BatchMode && editSettings?.AllowEditing == true && col.AllowEditing && !col.IsPrimaryKey && col.Type != ColumnType.CheckBox)
+                bool cellEditing = BatchMode && editCell.HasValue && Equals(editCell.Value.Row, row) && col.Field != null && editCell.Value.Field == col.Field;
+                if (BatchMode && editSettings?.AllowEditing == true && col.AllowEditing && !col.IsPrimaryKey && col.Field != null && col.Type != ColumnType.CheckBox)
                     b.AddAttribute(3, "ondblclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => editCell = (row, col.Field)));
                 if (col.Type == ColumnType.CheckBox)
                 {

@@ -404,7 +404,7 @@ namespace Syncfusion.Blazor.Grids
             if (BatchMode) batch.AddedRecords.Insert(Math.Min(index ?? 0, batch.AddedRecords.Count), data);
             else InsertIntoSource(data, index ?? 0);
             // In batch mode the new row opens with its first editable cell in edit, as the grid does.
-            if (BatchMode) editCell = (data, Columns.FirstOrDefault(c => c.Visible && c.AllowEditing && !c.IsPrimaryKey)?.Field);
+            if (BatchMode) editCell = (data, Columns.FirstOrDefault(c => c.Visible && c.AllowEditing && !c.IsPrimaryKey && c.Field != null)?.Field);
             DataChanged();
             await Complete(args);
         }

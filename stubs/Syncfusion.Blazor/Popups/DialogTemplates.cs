@@ -15,7 +15,7 @@ namespace Syncfusion.Blazor.Popups
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
             Part(b, 0, "e-dlg-header-content", "order:0;", Header);
-            Part(b, 1, "e-dlg-content", "order:1;overflow:auto;flex:1;", Dialog == null || Dialog.IsVisible ? Content : null);
+            Part(b, 1, "e-dlg-content", "order:1;overflow:auto;flex:1;position:relative;", Dialog == null || Dialog.IsVisible ? Content : null);
             Part(b, 2, "e-footer-content", "order:2;", FooterTemplate);
         }
 
