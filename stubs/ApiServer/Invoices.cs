@@ -101,10 +101,9 @@ namespace ApiServer
                 foreach (var l in lines)
                 {
                     // A line picked by its stock no. holds no description of its own: it is shown by its stock's name.
-                    var stock = Inventory.Stocks(r).FirstOrDefault(s => Store.SameKey(s["StockID"], l["StockID"]?.ToString()));
                     items.Add(new JsonObject
                     {
-                        ["StockID"] = l["StockID"]?.DeepClone(), ["Description"] = (string.IsNullOrEmpty(l["Description"]?.ToString()) ? stock?["StockName"] : l["Description"])?.DeepClone(), ["Quantity"] = l["Quantity"]?.DeepClone(),
+                        ["StockID"] = l["StockID"]?.DeepClone(), ["Description"] = (string.IsNullOrEmpty(l["Description"]?.ToString()) ? Inventory.Find(r, "stock", "StockID", l["StockID"]?.ToString())?["StockName"] : l["Description"])?.DeepClone(), ["Quantity"] = l["Quantity"]?.DeepClone(),
                         ["ItemPrice"] = l["ItemPrice"]?.DeepClone(), ["ItemCost"] = l["ItemCost"]?.DeepClone(), ["TaxCodesID"] = l["TaxCodesID"]?.DeepClone(),
                         ["TaxAmount"] = Math.Round(Estimates.Price(l) * Estimates.Rate(r, o, l) / 100, 2), ["UnitOfMeasureString"] = l["UnitOfMeasureString"]?.DeepClone(),
                         ["IsTask"] = l["IsTask"]?.DeepClone(), ["OrderCatID"] = l["OrderCatID"]?.DeepClone(), ["ItemIndex"] = index++,

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 
 namespace Syncfusion.Blazor.Internal
 {
@@ -20,6 +21,14 @@ namespace Syncfusion.Blazor.Internal
 
         /// <summary>A list's items one under another, without the browser's bullets and indent.</summary>
         public const string PlainList = "list-style:none;margin:0;padding:0;";
+
+        /// <summary>Shows the pop-up drawn with this id in the page's top layer (its showPopover).</summary>
+        public static async Task ShowPopover(IJSRuntime js, string id)
+        {
+            var popup = await js.InvokeAsync<IJSObjectReference>("document.getElementById", id);
+            await popup.InvokeVoidAsync("showPopover");
+            await popup.DisposeAsync();
+        }
 
         /// <summary>Joins the non-empty class names.</summary>
         public static string Css(params string[] names) => string.Join(" ", names.Where(n => !string.IsNullOrWhiteSpace(n)).Select(n => n.Trim()));

@@ -123,9 +123,7 @@ namespace Syncfusion.Blazor.DropDowns
             bool opened = PopupOpen && !shown;
             shown = PopupOpen;
             if (!opened) return;
-            var popup = await JS.InvokeAsync<IJSObjectReference>("document.getElementById", key);
-            await popup.InvokeVoidAsync("showPopover");
-            await popup.DisposeAsync();
+            await SfHelpers.ShowPopover(JS, key);
         }
 
         protected virtual async Task OpenPopup()

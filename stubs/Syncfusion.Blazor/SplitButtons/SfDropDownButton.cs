@@ -47,9 +47,7 @@ namespace Syncfusion.Blazor.SplitButtons
             if (opened)
             {
                 // A newly drawn pop-up is shown in the page's top layer.
-                var popup = await JS.InvokeAsync<IJSObjectReference>("document.getElementById", key);
-                await popup.InvokeVoidAsync("showPopover");
-                await popup.DisposeAsync();
+                await SfHelpers.ShowPopover(JS, key);
             }
             if (!firstRender || created) return;
             created = true;
