@@ -898,7 +898,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             AddGridColumn(columns, 30, "StockTypeT", ColumnType.String, "StockTypeColumn",
                 GetRenamedFieldVis(StockTypeColumn, null, renameFields, "StockTypeT"),
                 GetRenamedField("Type", null, regionalVocab, renameFields, "StockTypeT"), "100", autoFit: true);
-            AddGridColumn(columns, 31, "Customer2", ColumnType.String, "DefaultSupplierColumn",
+            AddGridColumn(columns, 31, "DefaultSupplier.CustomerNameFull", ColumnType.String, "DefaultSupplierColumn",
                 GetRenamedFieldVis(DefaultSupplierColumn, null, renameFields, "Customer2"),
                 GetRenamedField("Supplier", null, regionalVocab, renameFields, "Customer2"), "100");
             AddGridColumn(columns, 32, "AltStockID1", ColumnType.String, "AltStockID1Column",

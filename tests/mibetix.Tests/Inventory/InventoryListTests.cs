@@ -21,7 +21,7 @@ namespace mibetix.Tests.Inventory
             Api.On("/GetIsEnterprise", false).On("/GetAIStatus", false).On("/GetAllCompanyDetails", new compDetailsData { SubscriptionStatus = 1, countryID = 4 })
                .On("/GetLastUpdate", (DateTime?)null).On("/getInitialPermissions", new PermissionsMini { ViewStock = true, AddStock = true })
                .On("/GetRegionalVocabsByID", new List<RegionalVocab>()).On("/GetLayouts", new List<Companies_LayoutInfo>())
-               .On("/GetProfileColumnsVisibilityStock", new ColumnsVisibility_StockList { NameColumn = true, CostColumn = true })
+               .On("/GetProfileColumnsVisibilityStock", new ColumnsVisibility_StockList { NameColumn = true, CostColumn = true, DefaultSupplierColumn = true })
                .On("/GetRenameFieldsForModule", new List<RenameField>()).On("/GetRenamedFieldsVisAPINA", new List<renameFieldsDataRet>())
                .On("/GetRenamedFieldsNA", new List<renameFieldsDatasRet>()).On("/getProfileData", new ProfileData { ProfileDataID = 1 })
                .On("/GetHierarchyDefs", new List<HierarchyDefinitions>()).On("/GetStockCount", 2).On("/GetInactiveStockCount", 0)
@@ -30,11 +30,12 @@ namespace mibetix.Tests.Inventory
                .On("/GetStock", new getStockDataRet
                {
                    pageN = 2,
-                   stocksl = new List<Stock> { new Stock { StockID = 1, StockName = "Copper pipe 22mm", Cost = 8 }, new Stock { StockID = 2, StockName = "Ball valve 15mm", Cost = 5 } },
+                   stocksl = new List<Stock> { new Stock { StockID = 1, StockName = "Copper pipe 22mm", Cost = 8, DefaultSupplier = new Customers { CustomerName = "Acme Supplies" } }, new Stock { StockID = 2, StockName = "Ball valve 15mm", Cost = 5 } },
                });
             var cut = Render<InventoryList>();
             cut.WaitForAssertion(() => Assert.Contains("Ball valve 15mm", cut.Markup), TimeSpan.FromSeconds(8));
             Assert.Contains("Copper pipe 22mm", cut.Markup);
+            Assert.Contains("Acme Supplies", cut.Markup);
         }
     }
 }
