@@ -514,8 +514,8 @@ namespace ApiServer
             string coln = q?["coln"]?.ToString();
             if (!string.IsNullOrEmpty(coln))
             {
-                bool desc = q?["direction"]?.ToString() == "true";
-                Func<JsonObject, string> key = s => s[coln]?.ToString() ?? "";
+                bool desc = q?["direction"]?.ToString() == "false";
+                Func<JsonObject, (decimal, string)> key = s => (Store.Number(s[coln]), s[coln]?.ToString() ?? "");
                 list = desc ? list.OrderByDescending(key) : list.OrderBy(key);
             }
             return list;
