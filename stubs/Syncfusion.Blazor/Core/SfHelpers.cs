@@ -30,6 +30,15 @@ namespace Syncfusion.Blazor.Internal
             await popup.DisposeAsync();
         }
 
+        /// <summary>Whether the element with this id matches the CSS selector (a pop-up ":popover-open", say).</summary>
+        public static async Task<bool> Matches(IJSRuntime js, string id, string selector)
+        {
+            var element = await js.InvokeAsync<IJSObjectReference>("document.getElementById", id);
+            bool matches = await element.InvokeAsync<bool>("matches", selector);
+            await element.DisposeAsync();
+            return matches;
+        }
+
         /// <summary>Joins the non-empty class names.</summary>
         public static string Css(params string[] names) => string.Join(" ", names.Where(n => !string.IsNullOrWhiteSpace(n)).Select(n => n.Trim()));
 

@@ -16,7 +16,8 @@ namespace Syncfusion.Blazor.DropDowns
     /// <summary>
     /// What the drop-downs share: a DataSource shown through the Fields mapping (Text/Value), a bound Value, a pop-up
     /// list that can be filtered (by typing, or by a Filtering handler through FilterAsync), item/header/empty templates.
-    /// The pop-up opens below its box in the page's top layer, so a dialog's scrolling content doesn't clip it.
+    /// The pop-up opens below its box in the page's top layer, so a dialog's scrolling content doesn't clip it; a click
+    /// outside it, Escape, another pop-up opening or the focus leaving the box and its pop-up closes it without a pick.
     /// </summary>
     public abstract class DropDownBase<TValue, TItem> : SfBaseComponent, IDropDownHost
     {
@@ -133,6 +134,17 @@ namespace Syncfusion.Blazor.DropDowns
             await RefreshAsync();
         }
 
+        /// <summary>Closes the pop-up, without a pick, unless it still matches the selector.</summary>
+        private async Task CloseUnless(string selector)
+        {
+            if (!PopupOpen) return;
+            bool stays = await SfHelpers.Matches(JS, key, selector);
+            if (PopupOpen && !stays) await ClosePopup();
+        }
+
+        /// <summary>The style that makes the element the box that the pop-up opens below.</summary>
+        protected string Anchor => $"anchor-name:--{key};";
+
         /// <summary>Whether closing the popup keeps the filter text (an autocomplete's text is its input's, not the popup's).</summary>
         protected virtual bool KeepsTextOnClose => false;
 
@@ -166,7 +178,9 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenElement(0, "div");
             b.AddMultipleAttributes(1, SfHelpers.Splat(UnmatchedAttributes, "onclick"));
             b.AddAttribute(2, "class", SfHelpers.Css("e-ddl e-input-group", css, Enabled ? null : "e-disabled", PopupOpen ? "e-popup-expand" : null, CssClass));
-            b.AddAttribute(3, "style", $"position:relative;display:inline-block;width:{Width};anchor-name:--{key};");
+            b.AddAttribute(3, "style", $"position:relative;display:inline-block;width:{Width};");
+            // The focus left the box: the pop-up stays while the focus is in it (its filter box) or in its parent, the box.
+            b.AddAttribute(11, "onfocusout", EventCallback.Factory.Create(this, () => CloseUnless(":focus-within, :focus-within > *")));
             if (FloatLabelType != FloatLabelType.Never && !string.IsNullOrEmpty(Placeholder))
             {
                 b.OpenElement(4, "label");
@@ -189,7 +203,11 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenElement(0, "div");
             b.AddAttribute(1, "class", "e-popup e-ddl e-popup-open");
             b.AddAttribute(18, "id", key);
-            b.AddAttribute(19, "popover", "manual");
+            b.AddAttribute(19, "popover", "auto");
+            // The browser hid it (a click outside, Escape, another pop-up opening).
+            b.AddAttribute(20, "ontoggle", EventCallback.Factory.Create(this, () => CloseUnless(":popover-open")));
+            // A press on an item puts the focus in the pop-up, so that it stays open for the pick.
+            b.AddAttribute(21, "tabindex", "-1");
             b.AddAttribute(2, "style", $"position-anchor:--{key};position-area:bottom span-right;position-try-fallbacks:flip-block;inset:auto;margin:0;"
                 + $"min-width:anchor-size(width);border:1px solid #ccc;{SfHelpers.Light}max-height:{PopupHeight};overflow:auto;");
             if (Templates?.HeaderTemplate != null) b.AddContent(3, Templates.HeaderTemplate);

@@ -72,6 +72,7 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenElement(20, "input");
             if (ID != null) b.AddAttribute(21, "id", ID);
             b.AddAttribute(22, "class", "e-input");
+            b.AddAttribute(22, "style", Anchor);
             b.AddAttribute(23, "readonly", true);
             b.AddAttribute(24, "disabled", !Enabled);
             b.AddAttribute(25, "placeholder", Placeholder);

@@ -90,7 +90,7 @@ namespace Syncfusion.Blazor.DropDowns
             b.OpenElement(20, "div");
             if (ID != null) b.AddAttribute(21, "id", ID);
             b.AddAttribute(22, "class", "e-multi-select-wrapper e-input");
-            b.AddAttribute(23, "style", "min-height:1.5em;cursor:pointer;");
+            b.AddAttribute(23, "style", "min-height:1.5em;cursor:pointer;" + Anchor);
             b.AddAttribute(24, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => PopupOpen ? ClosePopup() : OpenPopup()));
             if (selected.Count == 0 && FloatLabelType == Inputs.FloatLabelType.Never)
             {

@@ -126,6 +126,9 @@ namespace Syncfusion.Blazor.Grids
             b.AddAttribute(28, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => chooserSearch = e.Value as string));
             b.CloseElement();
             string op = (chooserSettings?.Operator ?? Operator.StartsWith).ToString().ToLowerInvariant();
+            // The columns scroll within the window's height, so that OK stays in view.
+            b.OpenElement(29, "div");
+            b.AddAttribute(29, "style", "max-height:60vh;overflow-y:auto");
             foreach (GridColumn col in Columns.Where(c => c.Type != ColumnType.CheckBox && !string.IsNullOrEmpty(c.HeaderText)))
             {
                 if (!string.IsNullOrEmpty(chooserSearch) && !DataUtil.Compare(col.HeaderText, op, chooserSearch, true, false)) continue;
@@ -141,6 +144,7 @@ namespace Syncfusion.Blazor.Grids
                 b.CloseElement();
                 b.CloseRegion();
             }
+            b.CloseElement();
             b.OpenElement(29, "button");
             b.AddAttribute(29, "type", "button");
             b.AddAttribute(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => chooserOpen = false));

@@ -58,9 +58,7 @@ namespace Syncfusion.Blazor.SplitButtons
         private async Task Toggled()
         {
             if (!open) return;
-            var popup = await JS.InvokeAsync<IJSObjectReference>("document.getElementById", key);
-            bool showing = await popup.InvokeAsync<bool>("matches", ":popover-open");
-            await popup.DisposeAsync();
+            bool showing = await SfHelpers.Matches(JS, key, ":popover-open");
             if (open && !showing) await Toggle();
         }
 
