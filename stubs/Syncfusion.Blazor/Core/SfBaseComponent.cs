@@ -11,7 +11,7 @@ namespace Syncfusion.Blazor
     {
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> UnmatchedAttributes { get; set; }
 
-        [Inject] private IServiceProvider Services { get; set; }
+        [Inject] protected IServiceProvider Services { get; set; }
 
         protected bool IsDisposed { get; private set; }
 

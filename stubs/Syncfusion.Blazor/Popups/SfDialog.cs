@@ -26,7 +26,7 @@ namespace Syncfusion.Blazor.Popups
         private bool pendingOpened, pendingClosed;
         private double zIndex;
 
-        // The dialogs shown now, each drawn above those shown before it.
+        // The dialogs shown now, each drawn above those shown before it in the same session (the same services).
         private static readonly List<SfDialog> shown = new();
 
         [Parameter] public bool Visible { get; set; }
@@ -127,7 +127,7 @@ namespace Syncfusion.Blazor.Popups
             {
                 shown.Remove(this);
                 if (!visible) return;
-                zIndex = shown.Select(d => d.zIndex + 2).Append(Math.Max(ZIndex, 1000)).Max();
+                zIndex = shown.Where(d => d.Services == Services).Select(d => d.zIndex + 2).Append(Math.Max(ZIndex, 1000)).Max();
                 shown.Add(this);
             }
         }
