@@ -674,6 +674,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         {
             if (qs != null)
             {
+                qs.isEdited = true;
                 StateHasChanged();
             }
         }

@@ -66,6 +66,10 @@ namespace mibetix.Tests.EstimatesMods
                 Assert.Contains(">672", cut.Markup);
                 // Save sends only edited lines: a saved line's Stock no. change must reach it.
                 Assert.True(line.isEdited);
+                // So must a unit picked for it in the take-off's Unit Required dialog.
+                line.isEdited = false;
+                cut.InvokeAsync(() => cut.Instance.unitsMissingSel(line));
+                Assert.True(line.isEdited);
             }
             finally
             {

@@ -46,6 +46,10 @@ namespace mibetix.Tests.UIComponents
             cut.FindAll("button").First(b => b.TextContent.Trim() == "Close").Click();
 
             cut.WaitForAssertion(() => Assert.Equal((true, (long?)5, true, false), closed));
+            // Opened from line 5's take-off, Measure goes back to that line's take-off, not to a measure with no line.
+            await cut.InvokeAsync(() => cut.Instance.openDialog(7, true, 5, true, false, false));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Measure").Click();
+            cut.WaitForAssertion(() => Assert.Equal((true, (long?)5, false, false), closed));
             var doc = JsonNode.Parse(api.Calls("/CreateAndAddDocumentAzure").Single().Body);
             Assert.Equal("Orders", (string)doc["baseEntity"]);
             Assert.Equal("7", (string)doc["entityID"]);
