@@ -11,7 +11,7 @@ namespace Syncfusion.Blazor.Popups
     /// <summary>
     /// Wraps its child content and shows Content (or TooltipTemplates.Content) in a pop-up when the content is
     /// hovered, clicked or focused (OpensOn), or when OpenAsync is called; it closes on leaving (after CloseDelay)
-    /// unless IsSticky, or on CloseAsync. OnOpen can cancel the opening.
+    /// unless IsSticky, or on CloseAsync. OnOpen can cancel the opening. A tip with no content shows nothing; one that isn't sticky lets the pointer through.
     /// </summary>
     public class SfTooltip : SfBaseComponent
     {
@@ -112,13 +112,14 @@ namespace Syncfusion.Blazor.Popups
             b.AddAttribute(12, "IsFixed", true);
             b.AddAttribute(13, "ChildContent", ChildContent);
             b.CloseComponent();
-            if (open)
+            if (open && (Templates?.Content != null || !string.IsNullOrEmpty(Content)))
             {
                 bool below = Position == Position.BottomCenter;
                 b.OpenElement(14, "div");
                 b.AddAttribute(15, "role", "tooltip");
                 b.AddAttribute(16, "class", SfHelpers.Css("e-tooltip-wrap e-popup-open", CssClass));
-                b.AddAttribute(17, "style", $"position:absolute;z-index:1000;width:{Width};height:{Height};"
+                b.AddAttribute(17, "style", $"position:absolute;z-index:1000;width:{Width};height:{Height};background:#616161;color:#fff;padding:4px 8px;border-radius:4px;"
+                    + (IsSticky ? "" : "pointer-events:none;")
                     + (Position == Position.TopLeft ? "left:0;" : "left:50%;transform:translateX(-50%);")
                     + (below ? $"top:calc(100% + {OffsetY}px);" : $"bottom:calc(100% - {OffsetY}px);"));
                 if (IsSticky)
