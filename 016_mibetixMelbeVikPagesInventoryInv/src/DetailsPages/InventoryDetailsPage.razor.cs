@@ -297,18 +297,24 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         }
 
         /// <summary>
-        /// Picking a manufacturer or a supplier saves at once, without waiting for the Save button.
+        /// Picking a manufacturer or a supplier saves at once, without waiting for the Save button; its box shows the picked name.
         /// </summary>
         private async void onRowManuChange(int args)
         {
             PageData.ManufacturerSup = args;
+            await httpService.setToken();
+            PageData.ManufacturerSupNavigation = args > 0 ? await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new JsonSerializerOptions { ReferenceHandler = ReferenceHandler.Preserve }) : null;
             await saveSubmit();
+            StateHasChanged();
         }
 
         private async void onRowUsersSupChange(int args)
         {
             PageData.DefaultSupplierID = args;
+            await httpService.setToken();
+            PageData.DefaultSupplier = args > 0 ? await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new JsonSerializerOptions { ReferenceHandler = ReferenceHandler.Preserve }) : null;
             await saveSubmit();
+            StateHasChanged();
         }
 
         public async void setFocusedJobTitles(bool args)
