@@ -302,17 +302,23 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         private async void onRowManuChange(int args)
         {
             PageData.ManufacturerSup = args;
-            await httpService.setToken();
-            PageData.ManufacturerSupNavigation = args > 0 ? await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new JsonSerializerOptions { ReferenceHandler = ReferenceHandler.Preserve }) : null;
+            PageData.ManufacturerSupNavigation = await pickedCustomer(args);
             await saveSubmit();
             StateHasChanged();
+        }
+
+        /// <summary>The picked manufacturer or supplier, whose name its box shows; none for a cleared pick (-1).</summary>
+        private async Task<Customers> pickedCustomer(int id)
+        {
+            if (id <= 0) return null;
+            await httpService.setToken();
+            return await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + id, new JsonSerializerOptions { ReferenceHandler = ReferenceHandler.Preserve });
         }
 
         private async void onRowUsersSupChange(int args)
         {
             PageData.DefaultSupplierID = args;
-            await httpService.setToken();
-            PageData.DefaultSupplier = args > 0 ? await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new JsonSerializerOptions { ReferenceHandler = ReferenceHandler.Preserve }) : null;
+            PageData.DefaultSupplier = await pickedCustomer(args);
             await saveSubmit();
             StateHasChanged();
         }
