@@ -249,6 +249,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
                              if (done == true)
             {
+                // If the deleted line was the one being edited, the page-wide edit lock is released so
+                // that another line can be added or edited.
+                if (selectedConts.isEdit && isEditingItem)
+                {
+                    isEditingItem = false;
+                    selectedConts.isEdit = false;
+                    selectedConts.editState = "Edit";
+                }
                 await calctotals();
             }
 

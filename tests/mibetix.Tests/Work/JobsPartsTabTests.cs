@@ -34,6 +34,10 @@ namespace mibetix.Tests.Work
             Assert.Contains("Pump", cut.Markup);
             Assert.Contains("80.00", cut.Markup);
             Assert.Contains("\"ParentID\":9", Api.Calls("/SearchJobQuotePartsAndChargesMini").First().Body);
+            // A new line that is deleted while it is being edited releases the edit lock, so Add Part adds a line again.
+            var page = cut.Instance;
+            cut.InvokeAsync(async () => { await page.createQuoteItemD(); await page.delItems(page.QuoteItemsGridData[0], page.QuoteItemsGridData); await page.createQuoteItemD(); }).Wait();
+            Assert.Equal(3, page.QuoteItemsGridData.Count);
         }
     }
 }
