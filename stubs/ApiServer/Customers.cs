@@ -268,7 +268,7 @@ namespace ApiServer
 
         /// <summary>
         /// setCustomerSearchData: customers (isCustomer), sites (isSite) or suppliers (neither);
-        /// searchMode 100 the deleted ones; text, parent, region and type filters; isRecents the
+        /// searchMode 100 the deleted ones; text, parent, region, stage and type filters; isRecents the
         /// latest changed first; a page of MaxResults rows, with the whole count in pagen.
         /// </summary>
         private static IResult Search(Request r)
@@ -287,6 +287,8 @@ namespace ApiServer
             }
             var regions = (q["regions"] as JsonArray)?.Select(x => x?["RegionID"]?.ToString()).ToList();
             if (regions?.Count > 0) { rows = rows.Where(c => regions.Contains(c["RegionID"]?.ToString())); }
+            var stages = (q["stages"] as JsonArray)?.Select(x => x?["StageID"]?.ToString()).ToList();
+            if (stages?.Count > 0) { rows = rows.Where(c => stages.Contains(c["StageID"]?.ToString())); }
             var types = (q["custType"] as JsonArray)?.Select(x => Text(x?["Value"] ?? x?["Text"] ?? x)).ToList();
             if (types?.Count > 0) { rows = rows.Where(c => types.Any(t => c[t]?.ToString() == "true")); }
             if (q["lastUpdatedDateFrom"] is JsonValue from && DateTime.TryParse(from.ToString(), out var f)) { rows = rows.Where(c => DateTime.TryParse(Text(c["LastUpdated"]), out var d) && d >= f); }

@@ -506,8 +506,8 @@ namespace ApiServer
             if (q?["stockListSubCat"]?["StockCategoryID"] is JsonNode lsc) { list = list.Where(s => Same(s["StockListSubCategoryID"], lsc)); }
             if (q?["stockPriceList"]?["StockPriceListID"] is JsonNode pl) { list = list.Where(s => Same(s["StockPriceListID"], pl)); }
             if (q?["stockTypeL"]?["ID"] is JsonNode st) { list = list.Where(s => Same(s["StockType"], st)); }
-            if (q?["minicust"]?["CustomerID"] is JsonNode sup) { list = list.Where(s => Same(s["DefaultSupplierID"], sup)); }
-            if (q?["minicust2"]?["CustomerID"] is JsonNode man) { list = list.Where(s => Same(s["ManufacturerSup"], man)); }
+            if (q?["minicust"]?["CustomerID"] is JsonNode man) { list = list.Where(s => Same(s["ManufacturerSup"], man)); }
+            if (q?["minicust2"]?["CustomerID"] is JsonNode sup) { list = list.Where(s => Same(s["DefaultSupplierID"], sup)); }
             if (q?["wh"]?["WarehouseID"] is JsonNode w) { list = list.Where(s => BinItems(r, s["StockID"].ToString()).Any(b => Same(b["WarehouseID"], w))); }
             if (JobData.Date(q?["updatedDateFilterFrom"]) is DateTime from) { list = list.Where(s => JobData.Date(s["LastUpdated"]) >= from); }
             if (JobData.Date(q?["updatedDateFilterTo"]) is DateTime to) { list = list.Where(s => JobData.Date(s["LastUpdated"]) <= to); }

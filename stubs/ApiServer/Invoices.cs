@@ -100,12 +100,13 @@ namespace ApiServer
                 int index = 0;
                 foreach (var l in lines)
                 {
-                    // A line picked by its stock no. holds no description of its own: it is shown by its stock's name.
+                    // A line picked by its stock no. holds no description of its own: it is shown by its stock's name; a line whose unit
+                    // was picked (Unit Required) holds only UnitOfMeasureID: it is shown by its unit's name.
                     items.Add(new JsonObject
                     {
                         ["StockID"] = l["StockID"]?.DeepClone(), ["Description"] = (string.IsNullOrEmpty(l["Description"]?.ToString()) ? Inventory.Find(r, "stock", "StockID", l["StockID"]?.ToString())?["StockName"] : l["Description"])?.DeepClone(), ["Quantity"] = l["Quantity"]?.DeepClone(),
                         ["ItemPrice"] = l["ItemPrice"]?.DeepClone(), ["ItemCost"] = l["ItemCost"]?.DeepClone(), ["TaxCodesID"] = l["TaxCodesID"]?.DeepClone(),
-                        ["TaxAmount"] = Math.Round(Estimates.Price(l) * Estimates.Rate(r, o, l) / 100, 2), ["UnitOfMeasureString"] = l["UnitOfMeasureString"]?.DeepClone(),
+                        ["TaxAmount"] = Math.Round(Estimates.Price(l) * Estimates.Rate(r, o, l) / 100, 2), ["UnitOfMeasureString"] = (string.IsNullOrEmpty(l["UnitOfMeasureString"]?.ToString()) ? Inventory.Find(r, "unitofmeasure", "MeasureID", l["UnitOfMeasureID"]?.ToString())?["Name"] : l["UnitOfMeasureString"])?.DeepClone(),
                         ["IsTask"] = l["IsTask"]?.DeepClone(), ["OrderCatID"] = l["OrderCatID"]?.DeepClone(), ["ItemIndex"] = index++,
                     });
                 }
