@@ -11,7 +11,7 @@ namespace ApiServer
     /// <summary>
     /// The shared pickers' searches (010's CustSup*, CustomerSearchDialog, ProductSearchDialog, StockDropDownListField,
     /// Contact/Asset/Contract/Job/Task/User/Building pickers): the stored records whose text holds what was typed
-    /// (any case), at most MaxResults, in the Mini shapes the pickers read; and their by-key reads.
+    /// (any case), less those the lists show as deleted, at most MaxResults, in the Mini shapes the pickers read; and their by-key reads.
     /// </summary>
     public class Search : IRoutes
     {
@@ -56,7 +56,7 @@ namespace ApiServer
 
                 case "SimpleContactsSearchMini":
                     string cust = r.Q("id");
-                    return List(Rows(r, "contact").Where(c => (cust == null || cust == "-1" || cust == "0" || Store.SameKey(c["CustomerID"], cust)) && Has(c, text, "Firstname", "Surname", "PostalName", "WorkEmail", "WorkPhone", "MobilePhone")), max, Contact);
+                    return List(Rows(r, "contact").Where(c => c["Active"]?.ToString() != "false" && (cust == null || cust == "-1" || cust == "0" || Store.SameKey(c["CustomerID"], cust)) && Has(c, text, "Firstname", "Surname", "PostalName", "WorkEmail", "WorkPhone", "MobilePhone")), max, Contact);
                 case "GetContactByIdNA": case "GetContactByNameNA":
                 {
                     string v = r.Q("id");
@@ -64,20 +64,20 @@ namespace ApiServer
                     return c == null ? Results.Json((object)null) : Results.Json(Contact(c));
                 }
 
-                case "SimpleAssetsSearchMini": return List(Rows(r, "asset").Where(a => Has(a, text, "Name", "SerialNumber", "Details")), max, Asset);
+                case "SimpleAssetsSearchMini": return List(Rows(r, "asset").Where(a => a["Active"]?.ToString() != "false" && Has(a, text, "Name", "SerialNumber", "Details")), max, Asset);
                 case "GetAssetByIdNAS":
                 {
                     var a = Rows(r, "asset").FirstOrDefault(x => Store.SameKey(x["AssetID"], r.Q("id")));
                     return a == null ? Results.Json((object)null) : Results.Json(Asset(a));
                 }
-                case "SimpleContractsSearchMini": return List(Rows(r, "customerscontract").Where(c => Has(c, text, "Decsription", "UserDefinedReference")), max, Contract);
+                case "SimpleContractsSearchMini": return List(Rows(r, "customercontract").Where(c => c["InActive"]?.ToString() != "true" && Has(c, text, "Decsription", "UserDefinedReference")), max, Contract);
                 case "GetContractByIdMiniNoAsync":
                 {
-                    var c = Rows(r, "customerscontract").FirstOrDefault(x => Store.SameKey(x["CustomerContractID"], r.Q("id")));
+                    var c = Rows(r, "customercontract").FirstOrDefault(x => Store.SameKey(x["CustomerContractID"], r.Q("id")));
                     return c == null ? Results.Json((object)null) : Results.Json(Contract(c));
                 }
                 case "SimpleJobsSearchMini":
-                    return List(Rows(r, "activityitem").Where(j => Has(j, text, "ActivityItemName", "ActivityItemDetails", "UserDefinedReference")), max,
+                    return List(Rows(r, "activityitem").Where(j => !JobData.B(j["InActive"]) && Has(j, text, "ActivityItemName", "ActivityItemDetails", "UserDefinedReference")), max,
                         j => new JsonObject { ["ActivityItemID"] = j["ActivityItemID"]?.DeepClone(), ["ActivityItemName"] = j["ActivityItemName"]?.DeepClone() });
                 case "SearchTasks": return List(Rows(r, "todolistitem").Where(t => Has(t, text, "Name", "Description")), max, t => t.DeepClone());
                 case "getSingleTask":
@@ -138,7 +138,7 @@ namespace ApiServer
             Results.Json(new JsonArray(rows.Take(max).Select(shape).ToArray()));
 
         private static IResult Customers(Request r, Func<JsonObject, bool> kind, string text, int max) =>
-            List(Rows(r, "customer").Where(c => kind(c) && Has(c, text, "CustomerName", "CustomerRef", "FirstName", "SurName", "BillingPostalName", "BillingAddress1", "BillingZipCode", "BillingEmail", "Phone")), max, MiniCustomer);
+            List(Rows(r, "customer").Where(c => kind(c) && ApiServer.Customers.Active(c) && Has(c, text, "CustomerName", "CustomerRef", "FirstName", "SurName", "BillingPostalName", "BillingAddress1", "BillingZipCode", "BillingEmail", "Phone")), max, MiniCustomer);
 
         private static JsonNode MiniCustomer(JsonObject c)
         {
