@@ -262,6 +262,8 @@ namespace Syncfusion.Blazor.Grids
                     b.AddAttribute(7, "checked", isSelected);
                     b.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e => RowClicked(row, true, e.ShiftKey, true)));
                     b.AddEventStopPropagationAttribute(9, "onclick", true);
+                    // The browser doesn't tick the box itself: it shows what the grid holds selected once drawn again.
+                    b.AddEventPreventDefaultAttribute(17, "onclick", true);
                     b.CloseElement();
                 }
                 else if ((rowEditing && col.AllowEditing && (!col.IsPrimaryKey || adding)) || cellEditing)
@@ -320,6 +322,7 @@ namespace Syncfusion.Blazor.Grids
                     : (DataSource ?? Enumerable.Empty<TValue>()).Select(r => DataUtil.GetValue(r, col.Field)).Where(v => v != null).Distinct()
                         .Select(v => new KeyValuePair<object, string>(v, col.GetDisplayText(v))).ToList();
                 b.OpenElement(40, "select");
+                b.AddAttribute(49, "style", "width:100%;box-sizing:border-box");
                 b.AddAttribute(41, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e =>
                 {
                     var pick = choices.FirstOrDefault(ch => Convert.ToString(ch.Key, CultureInfo.InvariantCulture) == e.Value as string);
@@ -363,6 +366,7 @@ namespace Syncfusion.Blazor.Grids
                         : value is DateOnly d2 ? d2.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : text;
                 }
                 b.AddAttribute(54, "type", inputType);
+                b.AddAttribute(58, "style", "width:100%;box-sizing:border-box");
                 b.AddAttribute(55, "value", text);
                 b.AddAttribute(56, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e =>
                     EditValueChanged(row, col, inputType == "datetime-local" || inputType == "date" || inputType == "number"

@@ -85,6 +85,8 @@ namespace Syncfusion.Blazor.Lists
                 b.AddAttribute(1, "class", "e-list-item" + (checkedItems.Contains(item) ? " e-active" : ""));
                 b.AddAttribute(2, "data-uid", fields?.Id != null ? Convert.ToString(DataUtil.GetValue(item, fields.Id)) : null);
                 b.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ItemClicked(item)));
+                // An item is a positioned box: what its template places absolutely sits on the item.
+                b.AddAttribute(9, "style", "position:relative");
                 if (ShowCheckBox)
                 {
                     b.OpenElement(4, "input");

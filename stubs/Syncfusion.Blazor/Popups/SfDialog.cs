@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
 using Syncfusion.Blazor.Internal;
 
 namespace Syncfusion.Blazor.Popups
@@ -28,6 +29,8 @@ namespace Syncfusion.Blazor.Popups
 
         // The dialogs shown now, each drawn above those shown before it in the same session (the same services).
         private static readonly List<SfDialog> shown = new();
+
+        [Inject] private IJSRuntime JS { get; set; }
 
         [Parameter] public bool Visible { get; set; }
         [Parameter] public EventCallback<bool> VisibleChanged { get; set; }
@@ -75,7 +78,10 @@ namespace Syncfusion.Blazor.Popups
             if (pendingOpened)
             {
                 pendingOpened = false;
-                if (Events != null) await Events.Opened.InvokeAsync(new OpenEventArgs());
+                // The library raises Opened from the browser: a handler that fails there is reported in the browser's
+                // console, and the circuit goes on.
+                try { if (Events != null) await Events.Opened.InvokeAsync(new OpenEventArgs()); }
+                catch (Exception e) { await JS.InvokeVoidAsync("console.error", e.ToString()); }
             }
             if (pendingClosed)
             {
@@ -84,16 +90,16 @@ namespace Syncfusion.Blazor.Popups
             }
         }
 
-        /// <summary>Opens the dialog (full screen when asked) and fires Opened.</summary>
+        /// <summary>Opens the dialog (full screen when asked); Opened fires once its content has rendered.</summary>
         public async Task ShowAsync(bool? isFullScreen = null)
         {
             FullScreen = isFullScreen == true;
             if (visible) return;
             visible = Visible = true;
+            pendingOpened = true;
             Stack();
             await InvokeAsync(StateHasChanged);
             await VisibleChanged.InvokeAsync(true);
-            if (Events != null) await Events.Opened.InvokeAsync(new OpenEventArgs());
         }
 
         /// <summary>Closes the dialog unless an OnClose handler cancels, then fires Closed.</summary>

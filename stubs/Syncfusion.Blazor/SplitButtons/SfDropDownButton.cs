@@ -54,12 +54,19 @@ namespace Syncfusion.Blazor.SplitButtons
             if (Events != null) await Events.Created.InvokeAsync(null);
         }
 
-        /// <summary>The browser hid the pop-up (a click outside it, Escape, another pop-up opening): the button closes too.</summary>
+        /// <summary>
+        /// The browser hid the pop-up (a click outside it, Escape, another pop-up opening): the button closes too. When
+        /// OnClose cancels, the pop-up is shown again, unless another pop-up now holds the page's top layer (where one
+        /// shows at a time): then the button shuts, and its next click opens it again.
+        /// </summary>
         private async Task Toggled()
         {
             if (!open) return;
             bool showing = await SfHelpers.Matches(JS, key, ":popover-open");
             if (open && !showing) await Toggle();
+            if (!open || showing) return;
+            if (!await JS.InvokeAsync<bool>("document.documentElement.matches", ":has(:popover-open)")) await SfHelpers.ShowPopover(JS, key);
+            else { open = false; await RefreshAsync(); }
         }
 
         /// <summary>Opens the pop-up if shut, shuts it if open.</summary>
