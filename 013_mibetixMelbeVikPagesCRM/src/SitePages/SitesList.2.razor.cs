@@ -354,6 +354,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                 await SearchCurrent(val);
             }
             await loadQuickItemList();
+            StateHasChanged();
 
 
         }

@@ -76,5 +76,24 @@ namespace mibetix.Tests.CRM
             ctx.WaitForText(cut, "Contact - Mary Dunmore");
             ctx.WaitForValue(cut, "mary@harbourcafe.example");
         }
+
+        [Fact]
+        public void ContactDetailsParentPickShowsThePickedCustomer()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetAllContactData", new Customers_Contacts { ContactID = 11, Firstname = "Mary", Surname = "Dunmore" })
+                   .On("/GetJobTitles", new List<Job_Titles>()).On("/GetDepartments", new List<Departments>())
+                   .On("/GetDefaultContactPhones", new List<DefaultContactsPhoneMethods>()).On("/GetDefaultContactEmails", new List<DefaultContactsEmailMethods>())
+                   .On("/GetCustomerById", new Customers { CustomerID = 7, CustomerName = "Harbour Cafe" })
+                   .On("/GetCustomerByIdMini", new mibetix.shared.ModelsEx.MiniCustomer { CustomerID = 7, CustomerName = "Harbour Cafe" })
+                   .On("/UpdateContact", true);
+            var cut = RenderDialog<ContactsDetails>(ctx);
+            cut.InvokeAsync(() => cut.FindComponent<ContactsDetails>().Instance.openDialog(11, "Mary Dunmore"));
+            ctx.WaitForText(cut, "Contact - Mary Dunmore");
+            var picker = cut.WaitForComponent<mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField>(CrmTestContext.Wait);
+            cut.InvokeAsync(() => picker.Instance.pickedItem(new mibetix.shared.ModelsEx.MiniCustomer { CustomerID = 7, CustomerName = "Harbour Cafe" }));
+            // The Parent Customer box reads the contact's Customer, which the pick must set.
+            cut.WaitForAssertion(() => Assert.Equal("Harbour Cafe", cut.FindComponent<mibetix.MelbeVik.Pages.CRM.Contacts.DetailsPages.ContactsDetailsPage>().Instance.PageData.Customer?.CustomerName), CrmTestContext.Wait);
+        }
     }
 }

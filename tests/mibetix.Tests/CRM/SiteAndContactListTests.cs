@@ -27,6 +27,21 @@ namespace mibetix.Tests.CRM
         }
 
         [Fact]
+        public void SitesListDropsADeletedSiteAtOnce()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            var found = new List<MiniCustomerSearch> { new MiniCustomerSearch { CustomerID = 21, CustomerName = "Quay Street Unit 4" }, new MiniCustomerSearch { CustomerID = 22, CustomerName = "Pier Kiosk" } };
+            ctx.Api.On("/GetProfileColumnsVisibilitySite", new ColumnsVisibility_SiteList { NameColumn = true })
+                   .On("/GetSitesCount", 1).On("/GetInactiveSitesCount", 0)
+                   .On("/GetCustSiteSuppSimpleModelsMini", (_, _) => new setCustomerMiniSearchDataRet { pagen = found.Count, customers = new List<MiniCustomerSearch>(found) });
+            var cut = ctx.Render<SitesList>();
+            ctx.WaitForText(cut, "Pier Kiosk");
+            found.RemoveAt(1);
+            cut.InvokeAsync(() => cut.Instance.deleteDialogClosed(new List<MiniCustomerSearch> { new MiniCustomerSearch { CustomerID = 22 } }));
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Pier Kiosk", cut.Markup), CrmTestContext.Wait);
+        }
+
+        [Fact]
         public void ContactsListShowsTheContactsTheBackEndFinds()
         {
             using var ctx = new CrmTestContext().WithCompany();

@@ -206,10 +206,14 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts.DetailsPages
 
 		private async void onRowUsersChange(int args)
 		{
-			// Picking a customer row saves immediately, outside the form's validation.
+			// Picking a customer row saves immediately, outside the form's validation; its box shows the picked
+			// customer's name, so the pick fetches that customer as the contact's Customer.
 			PageData.CustomerID = args;
+			await httpService.setToken();
+			PageData.Customer = args > 0 ? await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new System.Text.Json.JsonSerializerOptions { ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve }) : null;
 
 			await saveSubmit();
+			StateHasChanged();
 		}
 
 		public async void setFocusedJobTitles(bool args)
