@@ -138,8 +138,12 @@ namespace Syncfusion.Blazor.DropDowns
         private async Task CloseUnless(string selector)
         {
             if (!PopupOpen) return;
+            var text = FilterText;
             bool stays = await SfHelpers.Matches(JS, key, selector);
-            if (PopupOpen && !stays) await ClosePopup();
+            if (!PopupOpen || stays) return;
+            // Text typed meanwhile (just after the click that hid it) wants its suggestions: the pop-up is shown again.
+            if (FilterText != text) { shown = false; await RefreshAsync(); }
+            else await ClosePopup();
         }
 
         /// <summary>The style that makes the element the box that the pop-up opens below.</summary>
@@ -152,6 +156,8 @@ namespace Syncfusion.Blazor.DropDowns
         {
             if (!PopupOpen) return;
             PopupOpen = false;
+            // Drawn again before this drawing's OnAfterRenderAsync (typing reopens it at once), it is a new, hidden element.
+            shown = false;
             if (!KeepsTextOnClose) FilterText = null;
             filtered = null;
             await RefreshAsync();
