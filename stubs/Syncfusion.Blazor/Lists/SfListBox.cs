@@ -45,6 +45,8 @@ namespace Syncfusion.Blazor.DropDowns
             fields = f;
             fieldsState = state;
             itemsChanged = true;
+            // The field settings register after the list's first draw: the list is drawn again with them.
+            StateHasChanged();
         }
 
         private string fieldsState;
