@@ -132,7 +132,7 @@ namespace ApiServer
 
         internal static JsonObject Find(Request r, string id) => id == null ? null : All(r).FirstOrDefault(x => Store_SameKey(x["AssetID"], id));
 
-        private static bool Active(JsonObject a) => a["Active"]?.ToString() != "false";
+        public static bool Active(JsonObject a) => a["Active"]?.ToString() != "false";
 
         /// <summary>Available: installed at no site and not out on repair or hire.</summary>
         private static bool Available(JsonObject a) => a["CustomerAddressID"] == null && a["CurrentClientCref"] == null && a["OnRepair"]?.ToString() != "true";

@@ -18,7 +18,7 @@ namespace ApiServer
         private static JsonObject Find(Request r, string id) =>
             All(r).OfType<JsonObject>().FirstOrDefault(c => Store.SameKey(c["ContactID"], id));
 
-        private static bool Active(JsonObject c) => c["Active"]?.ToString() != "false";
+        public static bool Active(JsonObject c) => c["Active"]?.ToString() != "false";
 
         public IResult Handle(Request r)
         {

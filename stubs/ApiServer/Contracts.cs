@@ -63,7 +63,7 @@ namespace ApiServer
 
         private static JsonObject Find(Request r, string id) => id == null ? null : All(r).FirstOrDefault(c => Store.SameKey(c["CustomerContractID"], id));
 
-        private static bool Active(JsonObject c) => c["InActive"]?.ToString() != "true";
+        public static bool Active(JsonObject c) => c["InActive"]?.ToString() != "true";
 
         /// <summary>The contract with its customer, type, job type and the assets it covers.</summary>
         private static JsonObject Joined(Request r, JsonObject c)

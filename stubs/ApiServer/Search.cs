@@ -56,7 +56,7 @@ namespace ApiServer
 
                 case "SimpleContactsSearchMini":
                     string cust = r.Q("id");
-                    return List(Rows(r, "contact").Where(c => c["Active"]?.ToString() != "false" && (cust == null || cust == "-1" || cust == "0" || Store.SameKey(c["CustomerID"], cust)) && Has(c, text, "Firstname", "Surname", "PostalName", "WorkEmail", "WorkPhone", "MobilePhone")), max, Contact);
+                    return List(Rows(r, "contact").Where(c => Contacts.Active(c) && (cust == null || cust == "-1" || cust == "0" || Store.SameKey(c["CustomerID"], cust)) && Has(c, text, "Firstname", "Surname", "PostalName", "WorkEmail", "WorkPhone", "MobilePhone")), max, Contact);
                 case "GetContactByIdNA": case "GetContactByNameNA":
                 {
                     string v = r.Q("id");
@@ -64,13 +64,13 @@ namespace ApiServer
                     return c == null ? Results.Json((object)null) : Results.Json(Contact(c));
                 }
 
-                case "SimpleAssetsSearchMini": return List(Rows(r, "asset").Where(a => a["Active"]?.ToString() != "false" && Has(a, text, "Name", "SerialNumber", "Details")), max, Asset);
+                case "SimpleAssetsSearchMini": return List(Rows(r, "asset").Where(a => Assets.Active(a) && Has(a, text, "Name", "SerialNumber", "Details")), max, Asset);
                 case "GetAssetByIdNAS":
                 {
                     var a = Rows(r, "asset").FirstOrDefault(x => Store.SameKey(x["AssetID"], r.Q("id")));
                     return a == null ? Results.Json((object)null) : Results.Json(Asset(a));
                 }
-                case "SimpleContractsSearchMini": return List(Rows(r, "customercontract").Where(c => c["InActive"]?.ToString() != "true" && Has(c, text, "Decsription", "UserDefinedReference")), max, Contract);
+                case "SimpleContractsSearchMini": return List(Rows(r, "customercontract").Where(c => Contracts.Active(c) && Has(c, text, "Decsription", "UserDefinedReference")), max, Contract);
                 case "GetContractByIdMiniNoAsync":
                 {
                     var c = Rows(r, "customercontract").FirstOrDefault(x => Store.SameKey(x["CustomerContractID"], r.Q("id")));
