@@ -396,23 +396,33 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
         StateHasChanged();
     }
     /// <summary>
-    /// Timer variants pass 4 where the event templates pass 0, and they do not set renderSMS first.
-    /// They therefore rely on an earlier edit having already rendered the dialog; otherwise
-    /// sMSTemplateDialogJobs is still null.
+    /// Timer variants pass 4 where the event templates pass 0. They render the dialog first, in the
+    /// same order as the event templates, so they work when no other template was opened before.
     /// </summary>
     public async void editSMSTemplateJobsTimer(string editSMSTemplate, string propName)
     {
+        renderSMS = true;
+        await InvokeAsync(StateHasChanged);
+        if (!(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS()))
+        {
+            await Task.Delay(1000);
+        }
         await sMSTemplateDialogJobs.openDialog(editSMSTemplate, 4, propName);
 
         StateHasChanged();
     }
     /// <summary>
-    /// As with the SMS timer variant, this relies on renderEmail having been set by an earlier edit
-    /// so that emailTemplateDialogJobs exists.
+    /// As with the SMS timer variant, renderEmail is set and a render run before
+    /// emailTemplateDialogJobs is used.
     /// </summary>
     public async void editEmailTemplateJobsTimer(string editEmailTemplate, string propName, string subName, string subject)
     {
-
+        renderEmail = true;
+        await InvokeAsync(StateHasChanged);
+        if (!(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS()))
+        {
+            await Task.Delay(1000);
+        }
         await emailTemplateDialogJobs.openDialog(editEmailTemplate, 4, propName, subName, subject);
         StateHasChanged();
     }

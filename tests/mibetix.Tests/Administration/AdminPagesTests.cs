@@ -99,5 +99,22 @@ namespace mibetix.Tests.Administration
             api.Reply("/GetAllCompanyNotifications", AllOff<Companies_Notifications>());
             SavesWithSwitchOn(page, "/SaveCompanyNotifications", turnedOn);
         }
+
+        [Theory]
+        [InlineData("Email Template", "#targetEmailTemplateDialog input", "InformCustomerBeforeDueEmailTemplateSubject")]
+        [InlineData("sms Template", "#targetSMSTemplateDialog textarea", "InformCustomerBeforeDueSMSTemplate")]
+        public void JobsAlerts_before_due_template_opened_first_saves_what_is_typed(string button, string box, string property)
+        {
+            api.Reply("/GetAllCompanyNotifications", AllOff<Companies_Notifications>());
+            var cut = Render<JobsAlerts>();
+            cut.WaitForElement("form", Wait);
+            // The last of these buttons is the "Before due:" row's, and no template was opened before it.
+            cut.FindAll("button").Last(b => b.TextContent.Trim() == button).Click();
+            cut.WaitForElement(box, Wait).Change("Due tomorrow");
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok").Click();
+            cut.WaitForAssertion(() => Assert.Contains(api.Sent, s => s.Path == "/SaveCompanyNotifications"), Wait);
+            var saved = JsonDocument.Parse(api.Sent.Last(s => s.Path == "/SaveCompanyNotifications").Body).RootElement;
+            Assert.Equal("Due tomorrow", saved.GetProperty(property).GetString());
+        }
     }
 }
