@@ -246,7 +246,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                 return;
             }
 
-            userDDList.closeMan();
+            userDDList?.closeMan();
 
             // Resets the flag so that the next click inside the reopened menu does not close it.
             shouldClose = false;

@@ -72,5 +72,23 @@ namespace mibetix.Tests.UsersMods
             // Leaving the page disposes it; a company that is not an enterprise loads no hierarchy definitions.
             cut.InvokeAsync(() => cut.Instance.DisposeAsync().AsTask()).Wait();
         }
+
+        [Fact]
+        public void TimesheetsList_filter_panel_closes_on_Close()
+        {
+            JSInterop.Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
+            TimesheetGridRoutes(Api)
+               .On("/GetRenamedFieldsVisAPINA", new List<mibetix.shared.ModelsEx.renameFieldsDataRet>())
+               .On("/GetRenamedFieldsNA", new List<mibetix.shared.ModelsEx.renameFieldsDatasRet>())
+               .On("/SearchAllTimesheetItems", new searchTimesheetsDataRet { countP = 0, ts = new List<Activities_Items_Timesheet>() });
+            var cut = Render<TimesheetsList>();
+            cut.WaitForElement("#menuFTimesheet button").Click();
+            cut.WaitForElement("#dropDownFilterTimesheet");
+
+            // The panel draws no UsersDropDownListField, so its close has no users list to close.
+            cut.FindAll("#dropDownFilterTimesheet button").Single(b => b.TextContent.Trim() == "Close").Click();
+
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll("#dropDownFilterTimesheet")));
+        }
     }
 }
