@@ -160,5 +160,22 @@ namespace mibetix.Tests.Admin
             cut.WaitForAssertion(() => Assert.Equal("020 7946 0000", cut.Find("input[placeholder='Work Phone']").GetAttribute("value")), System.TimeSpan.FromSeconds(10));
             Assert.Single(cut.FindComponents<CompanyDetailsPage>());
         }
+
+        [Fact]
+        public void CloseOnThePortalSettingsTabClosesCompanyAsOnDetails()
+        {
+            using var ctx = new BunitContext();
+            var api = new mibetix.Tests.Administration.FakeAdminApi();
+            api.AddTo(ctx);
+            api.Reply("/GetCPStatus", true);
+            api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme" });
+            bool closed = false;
+            var cut = ctx.Render<CompanyDetails>(p => p.Add(d => d.dialogClosed, _ => closed = true));
+            cut.WaitForAssertion(() => cut.FindAll("button[role=tab]").Single(b => b.TextContent == "Default Portal Settings").Click(), System.TimeSpan.FromSeconds(10));
+
+            cut.WaitForAssertion(() => cut.FindComponent<CompanyPortalSettings>().FindAll("button").Single(b => b.TextContent == "Close").Click(), System.TimeSpan.FromSeconds(10));
+
+            Assert.True(closed);
+        }
     }
 }
