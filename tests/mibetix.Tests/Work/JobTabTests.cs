@@ -1,6 +1,9 @@
+using System.Linq;
 using mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 using mibetix.shared.ModelsCore;
 using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using mibetix.MelbeVik.TimeSheetCard;
 using Xunit;
 
 namespace mibetix.Tests.Work
@@ -8,6 +11,11 @@ namespace mibetix.Tests.Work
     /// <summary>Tabs of the job details written for the part: address, linked items and tasks.</summary>
     public class JobTabTests : WorkTestContext
     {
+        public JobTabTests()
+        {
+            Services.AddSingleton(new TSPopup());
+        }
+
         /// <summary>The job as the back end sends it.</summary>
         private static object Job() => new
         {
@@ -42,6 +50,28 @@ namespace mibetix.Tests.Work
             var cut = Render<JobsTasksPage<long>>(p => p.Add(c => c.selContact, 21L));
             cut.WaitForAssertion(() => Assert.Contains("Isolate supply", cut.Markup));
             Assert.Contains("Sam", cut.Markup);
+        }
+
+        [Fact]
+        public void A_tasks_clock_opens_the_time_clock_with_that_task()
+        {
+            Api.On("/GetTimeChargeVis", new mibetix.shared.ModelsAuthCore.Companies_TimeChargeVis
+            {
+                NormalTimeVis = true, OvertimeVis = false, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
+                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
+            });
+            Api.On("/GetJobsStatus", true).On("/GetTimesheetTimeDay", System.TimeSpan.Zero).On("/GetTimesheetTimeWeek", System.TimeSpan.Zero);
+            Api.On("/GetActivityItemById", Job());
+            Api.On("/getSingleTask", new { ToDoListItemId = 2, Name = "Isolate supply" });
+            var card = Render<TimesheetsCard>();
+            Services.GetRequiredService<TSPopup>()._timesheetsCard = card.Instance;
+            var cut = Render<JobsTasksPage<long>>(p => p.Add(c => c.selContact, 21L));
+            cut.WaitForAssertion(() => Assert.Contains("Isolate supply", cut.Markup));
+
+            ClickButton(cut, "Clock");
+
+            card.WaitForAssertion(() => Assert.Contains("Isolate supply", card.Markup));
+            Assert.EndsWith("id=2", Api.Calls("/getSingleTask").First().PathAndQuery);
         }
     }
 }
