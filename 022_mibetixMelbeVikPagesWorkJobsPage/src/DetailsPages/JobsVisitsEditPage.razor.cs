@@ -1025,7 +1025,6 @@ public class JobsVisitsEditPage : ComponentBase, IDisposable, IAsyncDisposable
     /// </summary>
     public async Task<bool> setDataForPage(Activities_Items_Day selectedInventory)
     {
-        UsersL.Clear();
         if (selectedInventory is not null)
         {
             if (selectedInventory.UserID is not null)

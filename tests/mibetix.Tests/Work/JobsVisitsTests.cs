@@ -9,7 +9,7 @@ using Xunit;
 
 namespace mibetix.Tests.Work
 {
-    /// <summary>The job's visits tab as JobsDetails opens it (with the job's key): its board of stored visits; the visit editor's overlap refusal.</summary>
+    /// <summary>The job's visits tab as JobsDetails opens it (with the job's key): its board of stored visits; the visit editor's overlap refusal, and a stored visit's user among the company users.</summary>
     public class JobsVisitsTests : WorkTestContext
     {
         private static readonly Guid Sam = Guid.Parse("7e1f3c2a-0000-4000-8000-000000000001");
@@ -58,6 +58,25 @@ namespace mibetix.Tests.Work
             cut.WaitForAssertion(() => Assert.Contains("Boiler service", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.Contains("\"DayItemDate\":\"2026-12-14\"", Api.Calls("/CheckForOverlappingVisits").Single().Body);
             Assert.Empty(Api.Calls("/CreateVisitItemForCurrentJob"));
+        }
+
+        [Fact]
+        public void A_stored_visit_opens_with_its_user_among_the_company_users_and_saves_another()
+        {
+            var ada = Guid.Parse("7e1f3c2a-0000-4000-8000-000000000002");
+            Api.On("/GetAllCompanyUsersMiniSimpleTask", new[] { new { UserID = Sam, Fullname = "Sam Cole" }, new { UserID = ada, Fullname = "Ada Park" } });
+            Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemName = "Fit pump" });
+            Api.On("/GetUsersForIDStringAsync", new { UserID = Sam, Profiles = new[] { new { ProfileData = new[] { new { ProfileDataID = 1 } } } } });
+            Api.On("/GetProfileDataByIdAsync", new { ProfileDataID = 1 });
+            Api.On("/UpdateVisitItem", true);
+            var cut = Render<JobsVisitsEditPage>(p => p.Add(c => c.contactCreated, _ => { }).Add(c => c.dialogClosed, _ => { }).Add(c => c.dialogSaved, _ => { }).Add(c => c.additionalDetailsCreated, _ => { }));
+            var visit = new Activities_Items_Day { DayItemId = 5, ActivityItemId = 21, UserID = Sam, Title = "Fit pump", StartTime = new TimeOnly(9, 0), EndTime = new TimeOnly(11, 0) };
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }, visit));
+            cut.WaitForAssertion(() => Assert.Equal("Sam Cole", cut.Find("input[placeholder=User]").GetAttribute("value")), TimeSpan.FromSeconds(5));
+            Assert.Equal(new[] { "Sam Cole", "Ada Park" }, cut.Instance.UsersL.Select(u => u.Fullname));
+            cut.Instance.PageData.UserID = ada;
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains(ada.ToString(), Assert.Single(Api.Calls("/UpdateVisitItem")).Body), TimeSpan.FromSeconds(5));
         }
     }
 }
