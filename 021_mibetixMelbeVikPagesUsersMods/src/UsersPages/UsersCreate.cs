@@ -92,11 +92,13 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages {
         }
         /// <summary>
         /// Selecting user type 0, 1 or 2 overwrites the permissions with the office, field or
-        /// planner template. Any other value leaves the permissions unchanged, and clearing the
-        /// selection (null) does nothing.
+        /// planner template, and a field user (1) is marked as an engineer, the flag the users
+        /// list reads its type from. Any other value leaves the permissions unchanged, and
+        /// clearing the selection (null) does nothing.
         /// </summary>
         public async void usertypechange(ChangeEventArgs<int?, PermissionsTemplates> args) {
             if (args.Value != null) {
+                PageData.IsEngineer = args.Value == 1;
                 // Creates a target object for the template to be copied into.
                 if (PageData.Permissions == null) {
                     PageData.Permissions = new Permissions();

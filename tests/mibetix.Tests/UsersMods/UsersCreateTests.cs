@@ -37,19 +37,31 @@ namespace mibetix.Tests.UsersMods
             Assert.Empty(Api.Calls("/ChangePlanForCompany"));
         }
 
+        [Fact]
+        public void UsersCreate_saves_a_picked_field_user_as_an_engineer()
+        {
+            AnswerCreate(new Companies { SubscriptionStatus = 0, TrialEndDate = DateTime.Now });
+            Api.On("/GetSubscriptionForCompany", (object)null);
+
+            // The users list shows a user's type from IsEngineer, so a field user must be sent as one.
+            var created = CreateUser("Field", "field.hire@harbour.com", "Field");
+            Assert.True(created.IsEngineer);
+            Assert.Contains("\"IsEngineer\":true", Api.Calls("/SetupNewUser").Single().Body);
+        }
+
         /// <summary>The routes the create dialog calls for a company in the given state.</summary>
         private void AnswerCreate(Companies company)
         {
             Api.On("/CreateNewTempUser", new ProfileData { ProfileDataID = 0, Permissions = new Permissions() })
-               .On("/GetUserTypes", new List<PermissionsTemplates> { new PermissionsTemplates { ID = 0, Text = "Office" } })
+               .On("/GetUserTypes", new List<PermissionsTemplates> { new PermissionsTemplates { ID = 0, Text = "Office" }, new PermissionsTemplates { ID = 1, Text = "Field" } })
                .On("/GetAllSpareDropDownItemsTask", new List<SpareDropdownValues>())
                .On("/testUniqueProfileD", true).On("/GetAllCompany", company)
                .On("/SetupNewUser", true)
                .On("/GetUsersCount", 3);
         }
 
-        /// <summary>Fills the create dialog with a user named first Hire, signing in as email, submits it and answers the user it hands back.</summary>
-        private ProfileData CreateUser(string first, string email)
+        /// <summary>Fills the create dialog with a user named first Hire, signing in as email (of the user type picked, if any), submits it and answers the user it hands back.</summary>
+        private ProfileData CreateUser(string first, string email, string userType = null)
         {
             ProfileData created = null;
             var cut = Render<UsersCreate>(p => p
@@ -63,6 +75,11 @@ namespace mibetix.Tests.UsersMods
             names[0].Change(first);
             names[1].Change("Hire");
             names[2].Change(email);
+            if (userType != null)
+            {
+                cut.Find("input[placeholder='User Type']").Click();
+                cut.FindAll("li").First(li => li.TextContent.Trim() == userType).Click();
+            }
             cut.Find("input[placeholder='Password']").Change("Harbour7x");
             cut.Find("input[placeholder='Confirm Password']").Change("Harbour7x");
             cut.Find("form").Submit();

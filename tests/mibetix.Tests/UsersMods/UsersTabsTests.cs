@@ -46,6 +46,29 @@ namespace mibetix.Tests.UsersMods
         }
 
         [Fact]
+        public void UsersPermissionsPage_saves_an_engineer_picked_as_office_user_as_not_one()
+        {
+            ModuleStatuses();
+            Api.On("/GetUserTypes", new List<PermissionsTemplates> { new PermissionsTemplates { ID = 0, Text = "Office" }, new PermissionsTemplates { ID = 1, Text = "Field" } })
+               .On("/GetStages", new List<Stage>())
+               .On("/GetUserByID", new ProfileData { ProfileDataID = 7, Firstname = "Ada", IsEngineer = true, Permissions = new Permissions() })
+               .On("/GetAllCompanyUsersMiniSimpleTask", new List<MiniUser>())
+               .On("/UpdateUserAndPerms", true);
+            var cut = RenderTab<UsersPermissionsPage>(p => p
+                .Add(c => c.selContact, 7).Add(c => c.ExpanderChangedd, true)
+                .Add(c => c.fieldUpdatedCasc, (Action<bool>)(_ => { })));
+            cut.WaitForAssertion(() => Assert.Contains("ViewJobs", cut.Markup));
+
+            // The users list shows a user's type from IsEngineer.
+            cut.Find("input[placeholder='User Type']").Click();
+            cut.FindAll("li").First(li => li.TextContent.Trim() == "Office").Click();
+            cut.Find("form").Submit();
+
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/UpdateUserAndPerms")));
+            Assert.Contains("\"IsEngineer\":false", Api.Calls("/UpdateUserAndPerms").Single().Body);
+        }
+
+        [Fact]
         public void UsersSkillsPage_lists_the_users_skills()
         {
             Api.On("/GetUserByID", new ProfileData { ProfileDataID = 5, ProfileID = 50 })

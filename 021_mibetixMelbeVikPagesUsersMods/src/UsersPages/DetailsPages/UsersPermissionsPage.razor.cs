@@ -238,13 +238,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
         /// <summary>
         /// Applies a preset to the loaded user. A value of 0 uses the office template, 1 the field
-        /// template and 2 the planner template. Each preset also turns reminders on. A null value
-        /// or any other number leaves the permissions unchanged.
+        /// template and 2 the planner template. Each preset also turns reminders on, and marks the
+        /// user as an engineer only for the field template (the users list reads its type from
+        /// IsEngineer). A null value or any other number leaves the permissions unchanged.
         /// </summary>
         public async void usertypechange(ChangeEventArgs<int?, PermissionsTemplates> args)
         {
             if (args.Value != null)
             {
+                PageData.IsEngineer = args.Value == 1;
                 if (args.Value == 0)
                 {
                     OfficeTemplate officeTemplate = new OfficeTemplate();
