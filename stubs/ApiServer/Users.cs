@@ -237,7 +237,7 @@ namespace ApiServer
             if (mode == 3) { list = list.Where(p => Flag(p, "IsSubcontractor")); }
             if (mode == 4) { list = list.Where(p => Flag(p, "isCompanyAdmin")); }
             if (q?["IsAdminVal"] is JsonValue admin) { list = list.Where(p => Flag(p, "isCompanyAdmin") == (admin.ToString() == "true")); }
-            if (q?["UserTypeVal"] is JsonValue eng) { list = list.Where(p => Flag(p, "IsEngineer") == (eng.ToString() == "true")); }
+            if (q?["UserTypeVal"] is JsonValue eng) { list = list.Where(p => Flag(p, "IsEngineer") != (eng.ToString() == "true")); }
             if (q?["userTeam"]?["TeamID"] is JsonNode team) { list = list.Where(p => Store.SameKey(p["TeamID"], team.ToString())); }
             string text = q?["searchText"]?.ToString();
             if (!string.IsNullOrEmpty(text))
