@@ -532,7 +532,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
                     if (PageData.selTaskID != null)
                     {
                         await httpService.setToken();
-                        var curTask = await _httpClient.GetFromJsonAsync<ToDoListItems>($"/getSingleTask?id={selTask}", jsonOptions);
+                        var curTask = await _httpClient.GetFromJsonAsync<ToDoListItems>($"/getSingleTask?id={PageData.selTaskID}", jsonOptions);
                         actt.ToDoListItemId = curTask.ToDoListItemId;
                     }
                     await httpService.setToken();

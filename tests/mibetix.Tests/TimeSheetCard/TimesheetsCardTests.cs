@@ -115,5 +115,40 @@ namespace mibetix.Tests.TimeSheetCard
             cut.WaitForAssertion(() => Assert.Contains("01:30", cut.Markup));
             Assert.Equal("null", js.Storage["currentTimeSheetTime"]);
         }
+
+        [Fact]
+        public async Task ClockingOutAfterReopeningFromTheMenuKeepsTheTaskStillShown()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
+            {
+                NormalTimeVis = true, OvertimeVis = false, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
+                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
+            };
+            api.Routes["/GetJobsStatus"] = _ => true;
+            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.Zero;
+            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.Zero;
+            api.Routes["/getSingleTask"] = q => q.RequestUri.Query == "?id=5" ? new ToDoListItems { ToDoListItemId = 5, Name = "Fit new pump" } : null;
+            api.Routes["/CreateNewTimesheet"] = _ => new Activities_Items_Timesheet { TimesheetItemId = 7 };
+            api.Routes["/GetUserForIDAsyncU"] = _ => new ProfileData();
+            api.Routes["/GetUserIDAsync"] = _ => Guid.NewGuid();
+            api.Routes["/UpdateChargeCostOfJobByType"] = _ => new updateChargeCostbyTDataRet { ts = new System.Collections.Generic.List<Activities_Items_Timesheet>() };
+            api.Routes["/AddTimesheets"] = _ => true;
+
+            var cut = ctx.Render<TimesheetsCard>();
+            // Clocked in from a task's Clock, then the card is opened again from the side menu (no task passed): the Task box keeps the task.
+            await cut.InvokeAsync(() => cut.Instance.openDialog(null, 5));
+            cut.WaitForAssertion(() => Assert.Contains(api.Requests, q => q.Path == "/getSingleTask"));
+            cut.Find("#clickInButOperationsBBB").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Clock Out", cut.Markup));
+            await cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.Find("#clickInButOperationsBBB").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains(api.Requests, q => q.Path == "/AddTimesheets"));
+            var added = JsonSerializer.Deserialize<Activities_Items_Timesheet>(api.Requests.Last(q => q.Path == "/AddTimesheets").Body,
+                new JsonSerializerOptions { ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve });
+            Assert.Equal(5, added.ToDoListItemId);
+        }
     }
 }

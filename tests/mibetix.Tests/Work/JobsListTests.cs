@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using mibetix.MelbeVik.Pages.Work.JobsPages;
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
@@ -11,6 +12,34 @@ namespace mibetix.Tests.Work
     {
         [Fact]
         public void JobsList_lists_the_jobs_found()
+        {
+            var cut = RenderList();
+            cut.WaitForAssertion(() => Assert.Contains("Fit new pump", cut.Markup));
+            Assert.Contains("Replace boiler valve", cut.Markup);
+        }
+
+        [Fact]
+        public void A_jobs_clock_opens_the_time_clock_with_that_job()
+        {
+            Api.On("/GetTimeChargeVis", new mibetix.shared.ModelsAuthCore.Companies_TimeChargeVis
+            {
+                NormalTimeVis = true, OvertimeVis = false, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
+                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
+            });
+            Api.On("/GetJobsStatus", true).On("/GetTimesheetTimeDay", TimeSpan.Zero).On("/GetTimesheetTimeWeek", TimeSpan.Zero);
+            Api.On("/getSingleJobMini", new { ActivityItemID = 2, ActivityItemName = "Fit new pump" }).On("/getSingleJobMiniNA", new { ActivityItemID = 2, ActivityItemName = "Fit new pump" });
+            var cut = RenderList();
+            var card = Render<mibetix.MelbeVik.TimeSheetCard.TimesheetsCard>();
+            Services.GetRequiredService<mibetix.MelbeVik.TimeSheetCard.TSPopup>()._timesheetsCard = card.Instance;
+            cut.WaitForAssertion(() => Assert.Contains("Fit new pump", cut.Markup));
+
+            cut.FindAll("tr").First(r => r.TextContent.Contains("Fit new pump")).QuerySelectorAll("button").First(b => b.TextContent == "Clock").Click();
+
+            card.WaitForAssertion(() => Assert.Equal("Fit new pump", card.Find("input[placeholder=Job]").GetAttribute("value")));
+            Assert.EndsWith("id=2", Api.Calls("/getSingleJobMini").First().PathAndQuery);
+        }
+
+        private IRenderedComponent<JobsList> RenderList()
         {
             Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
             Services.AddScoped<mibetix.MelbeVik.TimeSheetCard.TSPopup>();
@@ -34,9 +63,7 @@ namespace mibetix.Tests.Work
                 jobsList = new[] { new { ActivityItemID = 2, ActivityItemName = "Fit new pump" }, new { ActivityItemID = 1, ActivityItemName = "Replace boiler valve" } },
             });
             Services.GetRequiredService<mibetix.shared.ModelsEx.PermissionsMethodsClient>().setInitialPermissions(new mibetix.shared.ModelsAuthCore.PermissionsMini { ViewRequest = false });
-            var cut = Render<JobsList>();
-            cut.WaitForAssertion(() => Assert.Contains("Fit new pump", cut.Markup));
-            Assert.Contains("Replace boiler valve", cut.Markup);
+            return Render<JobsList>();
         }
     }
 }
