@@ -64,7 +64,8 @@ namespace ApiServer
                     long parent = L(r.Body?["ParentID"]);
                     return Results.Json(JobData.Array(r.Store.Has(r.CompanyId, "todoitem")
                         ? r.List("todoitem").OfType<JsonObject>().Where(t => L(t["ActivityItemID"] ?? t["ActivityItemId"]) == parent) : Enumerable.Empty<JsonObject>()));
-                case "GetUserForIDJustNameAsync": return Results.Text(S(User(r, r.Body?["userid"])?["DisplayName"]) ?? "");
+                // The name as the user's profile holds it now (Users > View edits it), as the user lists show it.
+                case "GetUserForIDJustNameAsync": return Results.Text(User(r, r.Body?["userid"]) is JsonObject named ? Search.FullName(Profile(r, named)) ?? S(named["DisplayName"]) : "");
                 case "GetUserPDCmpForID": return Results.Json(Profile(r, User(r, r.Body?["userid"])));
                 case "GetUsersForIDStringAsync":
                     // The account (Users) with its profile and profile data, as a chosen slot's user is read.

@@ -184,9 +184,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         {
             SkillDefs.Clear();
             UsersL.Clear();
-            // setUsers replaces UsersL with the server list; setDataForPage in the edit path
-            // clears UsersL again before the form renders, so in edit mode the user dropdown
-            // starts empty.
+            // setUsers replaces UsersL with the server list, which the user dropdown offers in
+            // both add and edit mode.
             await setUsers();
             await httpService.setToken();
             CancellationToken cancellation = new CancellationToken();
@@ -394,7 +393,6 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         public async Task<bool> setDataForPage(ToDoListItems selectedInventory)
         {
             AssetsL.Clear();
-            UsersL.Clear();
             if (selectedInventory != null)
             {
                 if (selectedInventory.UserId != null)

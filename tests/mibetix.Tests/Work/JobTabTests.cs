@@ -8,7 +8,7 @@ using Xunit;
 
 namespace mibetix.Tests.Work
 {
-    /// <summary>Tabs of the job details written for the part: address, linked items and tasks.</summary>
+    /// <summary>Tabs of the job details written for the part: address, linked items and tasks, and a stored task's user among the company users.</summary>
     public class JobTabTests : WorkTestContext
     {
         public JobTabTests()
@@ -72,6 +72,25 @@ namespace mibetix.Tests.Work
 
             card.WaitForAssertion(() => Assert.Contains("Isolate supply", card.Markup));
             Assert.EndsWith("id=2", Api.Calls("/getSingleTask").First().PathAndQuery);
+        }
+
+        [Fact]
+        public void A_stored_task_opens_with_its_user_among_the_company_users_and_saves_another()
+        {
+            var sam = System.Guid.Parse("7e1f3c2a-0000-4000-8000-000000000001");
+            var ada = System.Guid.Parse("7e1f3c2a-0000-4000-8000-000000000002");
+            Api.On("/GetAllCompanyUsersMiniSimpleTask", new[] { new { UserID = sam, Fullname = "Sam Cole" }, new { UserID = ada, Fullname = "Ada Park" } });
+            Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemName = "Boiler service" });
+            Api.On("/GetUsersForIDStringAsync", new { UserID = sam, Profiles = new[] { new { ProfileData = new[] { new { ProfileDataID = 1 } } } } });
+            Api.On("/GetProfileDataByIdAsync", new { ProfileDataID = 1 });
+            Api.On("/UpdateToDoItem", true);
+            var cut = Render<JobsTasksEditPage>(p => p.Add(c => c.additionalDetailsCreated, _ => { }).Add(c => c.dialogClosed, _ => { }));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }, new ToDoListItems { ToDoListItemId = 2, Name = "Isolate supply", Activities_Items_ID = 21, UserId = sam }));
+            cut.WaitForAssertion(() => Assert.Equal("Sam Cole", cut.Find("input[placeholder=User]").GetAttribute("value")), System.TimeSpan.FromSeconds(5));
+            Assert.Equal(new[] { "Sam Cole", "Ada Park" }, cut.Instance.UsersL.Select(u => u.Fullname));
+            cut.Instance.PageData.UserId = ada;
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains(ada.ToString(), Assert.Single(Api.Calls("/UpdateToDoItem")).Body), System.TimeSpan.FromSeconds(5));
         }
     }
 }
