@@ -264,6 +264,9 @@ namespace ApiServer
                 profile[p.Key] = p.Value?.DeepClone();
             }
             profile["LastModifiedDate"] = DateTime.UtcNow;
+            // The account's display name follows the profile's names, as CreateUser makes it.
+            string display = string.Join(" ", new[] { profile["Firstname"]?.ToString(), profile["Surname"]?.ToString() }.Where(s => !string.IsNullOrEmpty(s)));
+            if (display.Length > 0 && Account(r, profile) is JsonObject account) { account["DisplayName"] = display; }
             if (perms && posted["Permissions"] is JsonObject sent && Permissions(r, profile) is JsonObject record)
             {
                 foreach (var p in sent)
