@@ -354,6 +354,8 @@ namespace ApiServer
                 list.Add(item);
             }
             if (item["IsComplete"]?.ToString() == "true") { item["CompletedDate"] ??= Now(); }
+            // The task's user by name, as the job's Tasks tab lists it.
+            item["UserName"] = Visits.User(r, item["UserId"])?["DisplayName"]?.DeepClone();
             r.Store.Save();
             return (JsonObject)item.DeepClone();
         }

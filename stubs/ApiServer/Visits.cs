@@ -62,8 +62,8 @@ namespace ApiServer
                         && x["StartTime"] != null && x["EndTime"] != null)));
                 case "SearchTasksForJobVisit":
                     long parent = L(r.Body?["ParentID"]);
-                    return Results.Json(JobData.Array(r.Store.Has(r.CompanyId, "todoitem")
-                        ? r.List("todoitem").OfType<JsonObject>().Where(t => L(t["ActivityItemID"] ?? t["ActivityItemId"]) == parent) : Enumerable.Empty<JsonObject>()));
+                    return Results.Json(JobData.Array(r.List("todolistitem").OfType<JsonObject>()
+                        .Where(t => L(t["Activities_Items_ID"]) == parent && Search.Has(t, S(r.Body?["SearchText"]), "Name", "Description"))));
                 case "GetUserForIDJustNameAsync": return Results.Text(S(User(r, r.Body?["userid"])?["DisplayName"]) ?? "");
                 case "GetUserPDCmpForID": return Results.Json(Profile(r, User(r, r.Body?["userid"])));
                 case "GetUsersForIDStringAsync":
@@ -124,7 +124,7 @@ namespace ApiServer
                 && TimeSpan.TryParse(S(v["StartTime"]), out var s) && TimeSpan.TryParse(S(v["EndTime"]), out var e) && s < end && start < e);
         }
 
-        private static JsonObject User(Request r, JsonNode userId) =>
+        internal static JsonObject User(Request r, JsonNode userId) =>
             r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => L(u["CompanyID"]) == r.CompanyId && string.Equals(S(u["UserID"]), S(userId), StringComparison.OrdinalIgnoreCase));
 
         /// <summary>A user's profile record with its Profile (UserID, UserName) as ProfileData reads it.</summary>
