@@ -22,18 +22,25 @@ namespace Syncfusion.Blazor.Internal
         /// <summary>A list's items one under another, without the browser's bullets and indent.</summary>
         public const string PlainList = "list-style:none;margin:0;padding:0;";
 
-        /// <summary>Shows the pop-up drawn with this id in the page's top layer (its showPopover).</summary>
-        public static async Task ShowPopover(IJSRuntime js, string id)
+        /// <summary>
+        /// Shows the pop-up drawn with this id in the page's top layer (its showPopover). False when the page doesn't hold
+        /// it: a drawing sent meanwhile took it out (it closed), or the one that draws it hasn't reached the browser yet.
+        /// </summary>
+        public static async Task<bool> ShowPopover(IJSRuntime js, string id)
         {
             var popup = await js.InvokeAsync<IJSObjectReference>("document.getElementById", id);
-            await popup.InvokeVoidAsync("showPopover");
-            await popup.DisposeAsync();
+            if (popup == null) return false;
+            try { await popup.InvokeVoidAsync("showPopover"); }
+            catch (JSException) { return false; }
+            finally { await popup.DisposeAsync(); }
+            return true;
         }
 
-        /// <summary>Whether the element with this id matches the CSS selector (a pop-up ":popover-open", say).</summary>
-        public static async Task<bool> Matches(IJSRuntime js, string id, string selector)
+        /// <summary>Whether the element with this id matches the CSS selector (a pop-up ":popover-open", say); null when the page doesn't hold it.</summary>
+        public static async Task<bool?> Matches(IJSRuntime js, string id, string selector)
         {
             var element = await js.InvokeAsync<IJSObjectReference>("document.getElementById", id);
+            if (element == null) return null;
             bool matches = await element.InvokeAsync<bool>("matches", selector);
             await element.DisposeAsync();
             return matches;

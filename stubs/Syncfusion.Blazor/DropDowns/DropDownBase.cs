@@ -124,7 +124,8 @@ namespace Syncfusion.Blazor.DropDowns
             bool opened = PopupOpen && !shown;
             shown = PopupOpen;
             if (!opened) return;
-            await SfHelpers.ShowPopover(JS, key);
+            // Not shown (not in the page at this moment): the drawing that holds it shows it.
+            if (!await SfHelpers.ShowPopover(JS, key)) shown = false;
         }
 
         protected virtual async Task OpenPopup()
@@ -139,7 +140,8 @@ namespace Syncfusion.Blazor.DropDowns
         {
             if (!PopupOpen) return;
             var text = FilterText;
-            bool stays = await SfHelpers.Matches(JS, key, selector);
+            // A pop-up that the page no longer holds (drawn away since the event) tells nothing of the one drawn now.
+            bool stays = await SfHelpers.Matches(JS, key, selector) != false;
             if (!PopupOpen || stays) return;
             // Text typed meanwhile (just after the click that hid it) wants its suggestions: the pop-up is shown again.
             if (FilterText != text) { shown = false; await RefreshAsync(); }
@@ -224,6 +226,8 @@ namespace Syncfusion.Blazor.DropDowns
                 b.AddAttribute(6, "placeholder", FilterBarPlaceholder);
                 b.AddAttribute(7, "value", FilterText);
                 b.AddAttribute(8, "oninput", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => Filter(e.Value?.ToString(), filtering)));
+                // The text that the browser sent stands as drawn, so that a drawing of older text doesn't undo keys typed since.
+                b.SetUpdatesAttributeName("value");
                 b.CloseElement();
             }
             if (Spinning)

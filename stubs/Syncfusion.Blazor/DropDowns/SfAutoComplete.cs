@@ -82,6 +82,8 @@ namespace Syncfusion.Blazor.DropDowns
             b.AddAttribute(26, "autocomplete", "off");
             b.AddAttribute(27, "value", FilterText ?? SfHelpers.Text(Value));
             b.AddAttribute(28, "oninput", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, Typed));
+            // The text that the browser sent stands as drawn, so that a drawing of older text doesn't undo keys typed since.
+            b.SetUpdatesAttributeName("value");
             b.AddAttribute(29, "onchange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this,
                 e => PopupOpen ? Task.CompletedTask : Change(SfHelpers.Convert<TValue>(e.Value), ItemOf(e.Value))));
             b.AddAttribute(30, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, () => Ev?.Blur.InvokeAsync(null) ?? Task.CompletedTask));

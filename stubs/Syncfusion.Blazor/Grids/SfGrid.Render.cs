@@ -253,7 +253,7 @@ namespace Syncfusion.Blazor.Grids
                 b.AddAttribute(2, "style", CellStyle(col));
                 bool cellEditing = BatchMode && editCell.HasValue && Equals(editCell.Value.Row, row) && col.Field != null && editCell.Value.Field == col.Field;
                 if (BatchMode && editSettings?.AllowEditing == true && col.AllowEditing && !col.IsPrimaryKey && col.Field != null && col.Type != ColumnType.CheckBox)
-                    b.AddAttribute(3, "ondblclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => editCell = (row, col.Field)));
+                    b.AddAttribute(3, "ondblclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { editCell = (row, col.Field); escapedCell = null; }));
                 if (col.Type == ColumnType.CheckBox)
                 {
                     b.OpenElement(4, "input");
@@ -316,6 +316,14 @@ namespace Syncfusion.Blazor.Grids
         {
             object value = DataUtil.GetValue(row, col.Field);
             Type type = Nullable.GetUnderlyingType(DataUtil.GetFieldType(typeof(TValue), col.Field) ?? typeof(string)) ?? typeof(string);
+            // In batch mode Enter keeps the cell's value (a changed one is saved by its change) and Escape drops what was
+            // typed: either closes the cell's editor, as the grid's do.
+            var keys = EventCallback.Factory.Create<KeyboardEventArgs>(this, e =>
+            {
+                if (!BatchMode || e.Key is not ("Enter" or "Escape")) return;
+                if (e.Key == "Escape") escapedCell = editCell;
+                editCell = null;
+            });
             if (col is IForeignColumn foreign || col.EditType == EditType.DropDownEdit)
             {
                 var choices = col is IForeignColumn fc ? fc.Choices.ToList()
@@ -328,6 +336,7 @@ namespace Syncfusion.Blazor.Grids
                     var pick = choices.FirstOrDefault(ch => Convert.ToString(ch.Key, CultureInfo.InvariantCulture) == e.Value as string);
                     EditValueChanged(row, col, pick.Key);
                 }));
+                b.AddAttribute(39, "onkeydown", keys);
                 b.AddElementReferenceCapture(48, r => newEditor ??= r);
                 b.OpenElement(42, "option");
                 b.AddAttribute(43, "value", "");
@@ -372,6 +381,7 @@ namespace Syncfusion.Blazor.Grids
                     EditValueChanged(row, col, inputType == "datetime-local" || inputType == "date" || inputType == "number"
                         ? ParseInvariant(e.Value as string, type) : e.Value)));
             }
+            b.AddAttribute(59, "onkeydown", keys);
             b.AddElementReferenceCapture(57, r => newEditor ??= r);
             b.CloseElement();
         }

@@ -89,6 +89,8 @@ namespace Syncfusion.Blazor.Grids
         private bool editing, adding;
         private Dictionary<string, object> editOriginal;
         private (TValue Row, string Field)? editCell;
+        // The cell whose editor Escape closed: the change that the browser still sends as the editor goes is dropped.
+        private (TValue Row, string Field)? escapedCell;
         // An editor just drawn (the first of a row): it takes the focus, as the grid's does when a cell or row opens.
         private ElementReference? newEditor;
         private int dragColumn = -1;
@@ -595,6 +597,7 @@ namespace Syncfusion.Blazor.Grids
 
         private void EditValueChanged(TValue row, GridColumn col, object value)
         {
+            if (Equals(escapedCell, (row, col.Field))) { escapedCell = null; return; }
             try
             {
                 object previous = DataUtil.GetValue(row, col.Field);

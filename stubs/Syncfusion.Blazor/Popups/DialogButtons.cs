@@ -9,6 +9,6 @@ namespace Syncfusion.Blazor.Popups
     {
         [Parameter] public RenderFragment ChildContent { get; set; }
 
-        protected override void BuildRenderTree(RenderTreeBuilder b) => DialogTemplates.Part(b, 0, "e-footer-content", "order:3;", ChildContent);
+        protected override void BuildRenderTree(RenderTreeBuilder b) => DialogTemplates.Part(b, 0, "e-footer-content", "order:3;padding:8px;", ChildContent);
     }
 }

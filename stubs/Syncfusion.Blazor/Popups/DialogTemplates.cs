@@ -14,9 +14,10 @@ namespace Syncfusion.Blazor.Popups
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
-            Part(b, 0, "e-dlg-header-content", "order:0;", Header);
-            Part(b, 1, "e-dlg-content", "order:1;overflow:auto;flex:1;position:relative;", Dialog == null || Dialog.IsVisible ? Content : null);
-            Part(b, 2, "e-footer-content", "order:2;", FooterTemplate);
+            // Padded as the library's parts are: the content starts right under a header.
+            Part(b, 0, "e-dlg-header-content", "order:0;padding:18px;", Header);
+            Part(b, 1, "e-dlg-content", $"order:1;overflow:auto;flex:1;position:relative;padding:{(Header != null ? "0 18px 18px" : "18px")};", Dialog == null || Dialog.IsVisible ? Content : null);
+            Part(b, 2, "e-footer-content", "order:2;padding:8px;", FooterTemplate);
         }
 
         internal static void Part(RenderTreeBuilder b, int seq, string css, string style, RenderFragment fragment)

@@ -62,7 +62,7 @@ namespace Syncfusion.Blazor.SplitButtons
         private async Task Toggled()
         {
             if (!open) return;
-            bool showing = await SfHelpers.Matches(JS, key, ":popover-open");
+            bool showing = await SfHelpers.Matches(JS, key, ":popover-open") != false;
             if (open && !showing) await Toggle();
             if (!open || showing) return;
             if (!await JS.InvokeAsync<bool>("document.documentElement.matches", ":has(:popover-open)")) await SfHelpers.ShowPopover(JS, key);
