@@ -689,7 +689,7 @@ public partial class JobsList : ComponentBase, IDisposable, IAsyncDisposable
         }
         else
         {
-            userDDList!.closeMan();
+            userDDList?.closeMan();
             shouldClose = false;
         }
     }

@@ -545,7 +545,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             rowProjectVal = null;
 
 
+            await localStorage.SetItemAsync<string>("rowWorkToDoFiltersJob", null);
             rowWorkToDoVal = "";
+            await localStorage.SetItemAsync<string>("rowWorkDoneFiltersJob", null);
             rowWorkDoneVal = "";
 
             await localStorage.SetItemAsync<bool?>("rowHasContractsSwitchFiltersJob", null);
@@ -555,9 +557,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
             //date filter
             await localStorage.SetItemAsync<DateTime?>("searchJobCreatedListStartValue", null);
-            StartValue = DateTime.Now.AddYears(-4);
+            StartValueCreated = DateTime.Now.AddYears(-4);
             await localStorage.SetItemAsync<DateTime?>("searchJobCreatedListEndValue", null);
-            EndValue = DateTime.Now.AddYears(4);
+            EndValueCreated = DateTime.Now.AddYears(4);
 
             await localStorage.SetItemAsync<DateTime?>("searchJobListStartValue", null);
             StartValue = DateTime.Now.AddYears(-4);

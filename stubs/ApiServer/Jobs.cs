@@ -333,18 +333,32 @@ namespace ApiServer
             string user = S(b["userID"]);
             var types = (b["actitemtypes"] as JsonArray)?.Select(t => S(t?["ActivityItemTypeID"])).ToList();
             var statuses = (b["actitemstatus"] as JsonArray)?.Select(t => S(t?["ActivityItemStatusID"] ?? t?["StatusID"] ?? t?["ID"])).ToList();
+            var projects = (b["projects"] as JsonArray)?.Select(t => S(t?["ProjectID"])).ToList();
+            var skills = (b["userSkills"] as JsonArray)?.Select(t => S(t?["SkillsetID"])).ToList();
+            var custRegions = (b["regions1"] as JsonArray)?.Select(t => S(t?["RegionID"])).ToList();
+            var siteRegions = (b["regions2"] as JsonArray)?.Select(t => S(t?["RegionID"])).ToList();
+            string toDo = S(b["workToBeDone"]), done = S(b["workCompleted"]), hd = S(b["hds"]?["HierarchyDefinitionID"]);
             var rows = r.List(Job).OfType<JsonObject>().Where(j => Mode(r, j, mode) || B(b["isRecents"]) && Recent(j))
+                .Where(j => skills == null || skills.Count == 0 || (j["Activities_Items_Skillsets_Mapping"] as JsonArray)?.Any(m => skills.Contains(S(m?["SkillsetID"]))) == true)
+                // "Has Contracts" ticked: the switch's Yes (isWithoutContractsFilter, the page's hasContractBool) lists the jobs with a contract, No those without.
+                .Where(j => !B(b["enableHasContract"]) || (S(j["ContractID"]) != null) == B(b["isWithoutContractsFilter"]))
+                .Where(j => hd == null || Named(r, "hierarchycompanylookup").Any(h => S(h["ActivityItemID"]) == S(j["ActivityItemID"]) && S(h["HierarchyDefinitionID"]) == hd))
                 .Select(j => Simplified(r, j))
                 .Where(s => string.IsNullOrEmpty(text) || new[] { "ActivityItemName", "UserDefinedReference", "ActivityItemDetails", "JobCustomer_CustomerName", "JobSite_CustomerName", "AssignedUserName" }
                     .Any(k => S(s[k])?.Contains(text, StringComparison.OrdinalIgnoreCase) == true || k == "UserDefinedReference" && S(s["ActivityItemID"]) == text))
-                // The date ranges hold back only jobs whose date lies outside them (an unscheduled job stays listed).
-                .Where(s => from == null || !(Date(s["ScheduledDate"]) < from))
-                .Where(s => to == null || !(Date(s["ScheduledDate"]) > to))
+                // The date ranges hold back only jobs whose date (scheduled, else proposed, as the list's Date shows it) lies outside them (an undated job stays listed).
+                .Where(s => from == null || !(Date(s["ScheduledDate"] ?? s["ProposedDate"]) < from))
+                .Where(s => to == null || !(Date(s["ScheduledDate"] ?? s["ProposedDate"]) > to))
                 .Where(s => cFrom == null || !(Date(s["DateAdded"]) < cFrom))
                 .Where(s => cTo == null || !(Date(s["DateAdded"]) > cTo))
                 .Where(s => user == null || S(s["AssignedUser"]) == user)
                 .Where(s => types == null || types.Count == 0 || types.Contains(S(s["ActivityItemTypeID"])))
                 .Where(s => statuses == null || statuses.Count == 0 || statuses.Contains(S(s["Status"])))
+                .Where(s => projects == null || projects.Count == 0 || projects.Contains(S(s["ProjectID"])))
+                .Where(s => custRegions == null || custRegions.Count == 0 || custRegions.Contains(S(Customer(r, s["JobCustomer_CustomerId"])?["RegionID"])))
+                .Where(s => siteRegions == null || siteRegions.Count == 0 || siteRegions.Contains(S(Customer(r, s["JobSite_CustomerId"])?["RegionID"])))
+                .Where(s => string.IsNullOrEmpty(toDo) || S(s["ActivityItemName"])?.Contains(toDo, StringComparison.OrdinalIgnoreCase) == true)
+                .Where(s => string.IsNullOrEmpty(done) || S(s["ActivityItemDetails"])?.Contains(done, StringComparison.OrdinalIgnoreCase) == true)
                 .OrderByDescending(s => L(s["ActivityItemID"])).ToList();
             int max = (int)L(b["MaxResults"]);
             int page = Math.Max(1, (int)L(b["pageNumber"]));

@@ -39,7 +39,28 @@ namespace mibetix.Tests.Work
             Assert.EndsWith("id=2", Api.Calls("/getSingleJobMini").First().PathAndQuery);
         }
 
-        private IRenderedComponent<JobsList> RenderList()
+        [Fact]
+        public void The_filter_panels_Apply_sends_the_picked_type_and_closes_the_panel()
+        {
+            var cut = RenderList(() => Api.On("/GetJobTypes", new[] { new { ActivityItemTypeID = 7, Name = "Install" } }));
+            // An exception thrown in an async void handler reaches the renderer's context (in the app it ends the circuit).
+            var thrown = new System.Collections.Generic.List<object>();
+            Renderer.UnhandledSynchronizationException += (_, e) => thrown.Add(e.ExceptionObject);
+            cut.WaitForAssertion(() => Assert.Contains("Fit new pump", cut.Markup));
+            cut.Find("#menuFJobs button").Click();
+            cut.WaitForElement("#dropDownFilterJobs .e-multi-select-wrapper", TimeSpan.FromSeconds(2));
+
+            // The panel draws no UsersDropDownListField, so its close has no users list to close.
+            cut.FindAll("#dropDownFilterJobs .e-multi-select-wrapper")[3].Click();
+            cut.FindAll("#dropDownFilterJobs li").First(li => li.TextContent.Contains("Install")).Click();
+            ClickButton(cut, "Apply");
+
+            cut.WaitForAssertion(() => Assert.Contains("\"ActivityItemTypeID\":7", Api.Calls("/GetJobsAndSDs").Last().Body));
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll("#dropDownFilterJobs")));
+            Assert.Empty(thrown);
+        }
+
+        private IRenderedComponent<JobsList> RenderList(Action routes = null)
         {
             Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
             Services.AddScoped<mibetix.MelbeVik.TimeSheetCard.TSPopup>();
@@ -62,6 +83,7 @@ namespace mibetix.Tests.Work
                 pageN = 2,
                 jobsList = new[] { new { ActivityItemID = 2, ActivityItemName = "Fit new pump" }, new { ActivityItemID = 1, ActivityItemName = "Replace boiler valve" } },
             });
+            routes?.Invoke();
             Services.GetRequiredService<mibetix.shared.ModelsEx.PermissionsMethodsClient>().setInitialPermissions(new mibetix.shared.ModelsAuthCore.PermissionsMini { ViewRequest = false });
             return Render<JobsList>();
         }
