@@ -905,6 +905,7 @@ using Syncfusion.Blazor.Inputs;
                 await Task.Delay(1000);
             }
 
+            await SpinnerObjD.HideAsync();
             DeleteDialog.openDialog(customer, null);
 
         }

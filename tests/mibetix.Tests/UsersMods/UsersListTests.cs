@@ -13,8 +13,7 @@ namespace mibetix.Tests.UsersMods
 {
     public class UsersListTests : UsersModsContext
     {
-        [Fact]
-        public void UsersList_lists_the_companys_users()
+        private IRenderedComponent<UsersList> RenderTwoUsers()
         {
             JSInterop.Setup<WindowDimensions>("getWindowSize").SetResult(new WindowDimensions { Width = 1400, Height = 900 });
             Api.On("/GetIsEnterprise", false).On("/GetAllCompanyDetails", new compDetailsData { SubscriptionStatus = 1, countryID = 4 })
@@ -36,6 +35,13 @@ namespace mibetix.Tests.UsersMods
                });
             var cut = Render<UsersList>();
             cut.WaitForAssertion(() => Assert.Contains("tom@harbour.com", cut.Markup), TimeSpan.FromSeconds(5));
+            return cut;
+        }
+
+        [Fact]
+        public void UsersList_lists_the_companys_users()
+        {
+            var cut = RenderTwoUsers();
             Assert.Contains("ada@harbour.com", cut.Markup);
 
             // View opens the user's details dialog (rendered on first use).
@@ -46,6 +52,15 @@ namespace mibetix.Tests.UsersMods
                .On("/GetUsersTeams", new List<Users_Teams>()).On("/GetRegions", new List<Regions>()).On("/GetDepartments", new List<Departments>());
             cut.FindAll("button").Where(b => b.TextContent.Trim() == "View").ElementAt(1).TriggerEvent("onmouseup", new Microsoft.AspNetCore.Components.Web.MouseEventArgs());
             cut.WaitForAssertion(() => Assert.Contains("User - Tom Reyes", cut.Markup), TimeSpan.FromSeconds(8));
+        }
+
+        [Fact]
+        public void UsersList_delete_confirmation_is_not_covered_by_please_wait()
+        {
+            var cut = RenderTwoUsers();
+            cut.FindAll("button").Where(b => b.TextContent.Trim() == "Delete").ElementAt(1).TriggerEvent("onmouseup", new Microsoft.AspNetCore.Components.Web.MouseEventArgs());
+            cut.WaitForAssertion(() => Assert.Contains("Are you sure you want to delete the selected Users?", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.DoesNotContain("Please wait this can take several minutes", cut.Markup);
         }
     }
 }
