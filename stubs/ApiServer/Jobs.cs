@@ -381,6 +381,8 @@ namespace ApiServer
         {
             var o = new JsonObject();
             foreach (var f in SimpleFields) { if (j[f] != null) { o[f] = j[f].DeepClone(); } }
+            // The assigned user (the job summary's team leader) by name, as the list's Assigned To reads it.
+            if (Visits.User(r, j["AssignedUser"]) is JsonObject assigned) { o["AssignedUserName"] = assigned["DisplayName"]?.DeepClone(); }
             var act = j["Activity"] as JsonObject;
             var cust = Customer(r, act?["CustomerCref"] ?? j["CustomerID"]);
             var site = Customer(r, act?["ClientCref"]);
