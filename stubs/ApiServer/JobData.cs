@@ -127,7 +127,7 @@ namespace ApiServer
             return s == null ? null : r.List("customer").OfType<JsonObject>().FirstOrDefault(c => S(c["CustomerID"]) == s);
         }
 
-        /// <summary>The job with its customer, site, contact, type, status, lines, quote and tasks joined, as GetActivityItemById answers it.</summary>
+        /// <summary>The job with its customer, site, contact, project, type, status, lines, quote and tasks joined, as GetActivityItemById answers it.</summary>
         public static JsonObject Full(Request r, JsonObject job)
         {
             var o = (JsonObject)job.DeepClone();
@@ -135,6 +135,8 @@ namespace ApiServer
             if (o["Activity"] is not JsonObject act) { o["Activity"] = act = new JsonObject { ["ActivityID"] = L(o["ActivityID"]) }; }
             act["CustomerCrefNavigation"] = Customer(r, act["CustomerCref"])?.DeepClone();
             act["ClientCrefNavigation"] = Customer(r, act["ClientCref"])?.DeepClone();
+            // Its project (Project, by the activity's ProjectID), whose dates the job's StartDateForProject / EndDateForProject read.
+            act["Project"] = S(act["ProjectID"]) is string pid ? r.List("project").OfType<JsonObject>().FirstOrDefault(p => S(p["ProjectID"]) == pid)?.DeepClone() : null;
             o["Customer"] = Customer(r, o["CustomerID"])?.DeepClone();
             string type = S(o["ActivityItemTypeID"]);
             o["ActivityItemType"] = type == null ? null : JobTypes(r).FirstOrDefault(t => S(t["ActivityItemTypeID"]) == type)?.DeepClone();
