@@ -667,7 +667,7 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
             tooltipBuilder.AddAttribute(50, "FilterBarPlaceholder", "Enter search text here");
             tooltipBuilder.AddAttribute(51, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             tooltipBuilder.AddAttribute(52, "Placeholder", genericPickerVal);
-            tooltipBuilder.AddAttribute(53, "AllowFiltering", false);
+            tooltipBuilder.AddAttribute(53, "AllowFiltering", true);
             tooltipBuilder.AddAttribute(54, "PopupHeight", "400px");
             tooltipBuilder.AddAttribute(55, "DataSource", (object)(IEnumerable<MiniContract>)DataSourceObs);
             tooltipBuilder.AddAttribute(56, "Value", (object)CustomContractDropValue);

@@ -10,12 +10,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
     /// <summary>
     /// Picks several fault codes from DataSource by their FaultCodeID. The chosen IDs are the value
     /// (an int?[]); each change is passed back through SyncValueChanged and faultsSet, and reported
-    /// for validation of nameOfString on pageData through blurredPassMS. Disabled locks the choices.
+    /// for validation of nameOfString on pageData through blurredPassMS. Disabled false locks the choices (callers pass their edit permission).
     /// </summary>
     public partial class FaultCodesMultiSelectField<TValue> : ComponentBase
     {
         [Parameter] public Type entityType { get; set; }
-        [Parameter] public bool Disabled { get; set; }
+        [Parameter] public bool Disabled { get; set; } = true;
         [Parameter] public string nameOfString { get; set; }
         [Parameter] public string defaultNameOfString { get; set; }
         [Parameter] public object pageData { get; set; }

@@ -72,6 +72,8 @@ namespace Syncfusion.Blazor.Calendars
             b.AddAttribute(17, "type", Html.Type);
             b.AddAttribute(18, "value", Text());
             b.AddAttribute(19, "onchange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, Change));
+            // The text that the browser sent stands as drawn, so that a drawing of older text doesn't undo keys typed since.
+            b.SetUpdatesAttributeName("value");
             b.AddAttribute(20, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, () => Events?.Blur.InvokeAsync(new BlurEventArgs()) ?? Task.CompletedTask));
             b.AddElementReferenceCapture(21, r => InputElement = r);
             b.CloseElement();

@@ -94,6 +94,8 @@ namespace Syncfusion.Blazor.Calendars
             b.AddAttribute(4, "aria-label", (start ? "Start of " : "End of ") + Placeholder);
             b.AddAttribute(5, "value", Text(start ? StartDate : EndDate));
             b.AddAttribute(6, "onchange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => Set(start, e.Value?.ToString())));
+            // The text that the browser sent stands as drawn, so that a drawing of older text doesn't undo keys typed since.
+            b.SetUpdatesAttributeName("value");
             b.CloseElement();
             b.CloseRegion();
         }

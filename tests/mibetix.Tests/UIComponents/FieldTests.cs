@@ -93,6 +93,31 @@ namespace mibetix.Tests.UIComponents
         }
 
         [Fact]
+        public void SkillsMultiSelectField_ticks_for_a_user_with_the_edit_permission()
+        {
+            int?[] set = null;
+            var cut = Render<SkillsMultiSelectField<int?[]>>(p => p
+                .Add(c => c.Disabled, true)
+                .Add(c => c.DataSource, new List<Users_Skillsets> { new Users_Skillsets { SkillsetID = 4, Name = "Gas" } })
+                .Add(c => c.skillsSet, (Action<int?[]>)(v => set = v)));
+            Assert.False(cut.Find("input").HasAttribute("disabled"));
+            cut.Find("input").Change(true);
+            Assert.Equal(new int?[] { 4 }, set);
+        }
+
+        [Fact]
+        public void ContractDropDownListField_lists_the_contracts_found_for_the_typed_text()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            api.Routes["/SimpleContractsSearchMini"] = _ => new[] { new MiniContract { CustomerContractID = 1, Decsription = "Annual boiler cover" } };
+            var cut = ctx.Render<ContractDropDownListField>(p => p.Add(c => c.pageData, new Activities_Items()));
+            cut.Find("input").Click();
+            cut.Find("input.e-input-filter").Input("boiler");
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Annual boiler cover")));
+        }
+
+        [Fact]
         public void CategoryMultiSelectField_reports_untick_and_asks_for_the_edit()
         {
             int?[] set = null;
