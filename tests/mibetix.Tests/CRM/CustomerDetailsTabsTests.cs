@@ -70,6 +70,7 @@ namespace mibetix.Tests.CRM
 
             var type = cut.FindComponent<SfDropDownList<string, MiniTimesheetRef>>();
             type.Find("input").Click();
+            type.WaitForAssertion(() => Assert.Contains(type.FindAll("li"), li => li.TextContent.Contains("Normal Time")));
             type.FindAll("li").First(li => li.TextContent.Contains("Normal Time")).Click();
             ctx.WaitForText(cut, "Standard hour");
         }

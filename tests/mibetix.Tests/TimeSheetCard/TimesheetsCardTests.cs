@@ -12,6 +12,21 @@ namespace mibetix.Tests.TimeSheetCard
 {
     public class TimesheetsCardTests
     {
+        /// <summary>The card's services, its company showing Normal Time and Overtime and the job pickers, no time logged yet.</summary>
+        private static (PageApi Api, LocalStorageRuntime Js) CardServices(BunitContext ctx)
+        {
+            var (api, js) = ctx.AddPageServices();
+            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
+            {
+                NormalTimeVis = true, OvertimeVis = true, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
+                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
+            };
+            api.Routes["/GetJobsStatus"] = _ => true;
+            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.Zero;
+            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.Zero;
+            return (api, js);
+        }
+
         [Fact]
         public async Task ClockingInStoresTheStartAndOffersClockOut()
         {
@@ -44,15 +59,7 @@ namespace mibetix.Tests.TimeSheetCard
         public async Task TheJobPickerListsTheJobsFoundForTheTypedText()
         {
             using var ctx = new BunitContext();
-            var (api, _) = ctx.AddPageServices();
-            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
-            {
-                NormalTimeVis = true, OvertimeVis = false, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
-                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
-            };
-            api.Routes["/GetJobsStatus"] = _ => true;
-            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.Zero;
-            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.Zero;
+            var (api, _) = CardServices(ctx);
             api.Routes["/SimpleJobsSearchMini"] = _ => new[] { new mibetix.shared.ModelsEx.MiniJob { ActivityItemID = 1, ActivityItemName = "Replace boiler valve" } };
 
             var cut = ctx.Render<TimesheetsCard>();
@@ -68,17 +75,10 @@ namespace mibetix.Tests.TimeSheetCard
         public async Task ClockingOutWithoutAJobAddsTheTimeOfTheChosenTypeCostedForTheUser()
         {
             using var ctx = new BunitContext();
-            var (api, js) = ctx.AddPageServices();
+            var (api, js) = CardServices(ctx);
             var user = Guid.NewGuid();
-            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
-            {
-                NormalTimeVis = true, OvertimeVis = true, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
-                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
-            };
-            api.Routes["/GetJobsStatus"] = _ => false;
             // The day's total read again after the clock-out counts the time just added.
             api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.FromMinutes(api.Requests.Any(q => q.Path == "/AddTimesheets") ? 90 : 0);
-            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.FromHours(5);
             api.Routes["/CreateNewTimesheet"] = _ => new Activities_Items_Timesheet { TimesheetItemId = 7 };
             api.Routes["/GetUserForIDAsyncU"] = _ => new ProfileData { HoursBillable = true };
             api.Routes["/GetUserIDAsync"] = _ => user;
@@ -93,6 +93,7 @@ namespace mibetix.Tests.TimeSheetCard
             await cut.InvokeAsync(() => cut.Instance.openDialog());
             cut.WaitForAssertion(() => Assert.Contains("Clock In", cut.Markup));
             cut.Find("input[placeholder=Type]").Click();
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent == "Normal Time"));
             cut.FindAll("li").First(li => li.TextContent == "Normal Time").Click();
             cut.Find("textarea").Change("Boiler service");
             cut.Find("#clickInButOperationsBBB").Click();
@@ -120,15 +121,7 @@ namespace mibetix.Tests.TimeSheetCard
         public async Task ClockingOutAfterReopeningFromTheMenuKeepsTheTaskStillShown()
         {
             using var ctx = new BunitContext();
-            var (api, _) = ctx.AddPageServices();
-            api.Routes["/GetTimeChargeVis"] = _ => new Companies_TimeChargeVis
-            {
-                NormalTimeVis = true, OvertimeVis = false, DoubleTimeVis = false, TravelTimeVis = false, BreakTimeVis = false, IdleTimeVis = false,
-                Time125Vis = false, Time15Vis = false, Time2Vis = false, Time225Vis = false, time25Vis = false
-            };
-            api.Routes["/GetJobsStatus"] = _ => true;
-            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.Zero;
-            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.Zero;
+            var (api, _) = CardServices(ctx);
             api.Routes["/getSingleTask"] = q => q.RequestUri.Query == "?id=5" ? new ToDoListItems { ToDoListItemId = 5, Name = "Fit new pump" } : null;
             api.Routes["/CreateNewTimesheet"] = _ => new Activities_Items_Timesheet { TimesheetItemId = 7 };
             api.Routes["/GetUserForIDAsyncU"] = _ => new ProfileData();

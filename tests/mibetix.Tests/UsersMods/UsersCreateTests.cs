@@ -78,6 +78,7 @@ namespace mibetix.Tests.UsersMods
             if (userType != null)
             {
                 cut.Find("input[placeholder='User Type']").Click();
+                cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Trim() == userType));
                 cut.FindAll("li").First(li => li.TextContent.Trim() == userType).Click();
             }
             cut.Find("input[placeholder='Password']").Change("Harbour7x");

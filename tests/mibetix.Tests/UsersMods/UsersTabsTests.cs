@@ -61,6 +61,7 @@ namespace mibetix.Tests.UsersMods
 
             // The users list shows a user's type from IsEngineer.
             cut.Find("input[placeholder='User Type']").Click();
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Trim() == "Office"));
             cut.FindAll("li").First(li => li.TextContent.Trim() == "Office").Click();
             cut.Find("form").Submit();
 
