@@ -14,7 +14,7 @@ using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate's parts page: a line picked from a stock item.</summary>
+    /// <summary>The estimate's parts page: a line picked from a stock item, a line's typed price and cost.</summary>
     public class EstimatesPartsPageTests
     {
         [Fact]
@@ -74,6 +74,59 @@ namespace mibetix.Tests.EstimatesMods
             finally
             {
                 AppContext3.Current["CompanyCountry"] = null;
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
+
+        [Fact]
+        public void ATypedPriceOrCostStaysAfterDone()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
+            ctx.Services.AddScoped<CalcTotals>();
+            ctx.Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
+            ctx.Services.AddScoped<GuideMethodsMatList>();
+            ctx.Services.AddScoped<GuideMethodsMatEdit>();
+            ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
+            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
+            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
+               .On("/GetAllStatus", new AllStatuses())
+               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
+               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc>())
+               .On("/GetIsEnterprise", false)
+               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 });
+            try
+            {
+                var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
+                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
+                // A stock line: cost 2.20 priced 4.50 by its markup.
+                var line = new QuickEstimateItemSelection { Description = "Skirting board", Quantity = 10, Cost = 2.20m, Price = 4.50m, Discount = (4.50m - 2.20m) / 2.20m * 100 };
+                cut.InvokeAsync(() =>
+                {
+                    cut.Instance.PageData = new Orders { OrderID = 7 };
+                    cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
+                });
+                cut.Render();
+
+                cut.Find("button.lineDone").Click();
+                cut.Find("input.linePrice").Change("3.90");
+                cut.Find("button.lineDone").Click();
+
+                // Done keeps the typed price (not cost x the old markup, 4.50), and the line's total comes from it.
+                cut.WaitForAssertion(() => Assert.Equal(39m, line.totalPrice.Value, 2), CrmTestContext.Wait);
+                Assert.Equal(3.90m, line.Price.Value, 2);
+
+                // A typed cost keeps the price too: the markup is worked out again from them.
+                cut.Find("button.lineDone").Click();
+                cut.Find("input.lineCost").Change("2.00");
+                cut.Find("button.lineDone").Click();
+                cut.WaitForAssertion(() => Assert.Equal(95m, line.Discount.Value, 2), CrmTestContext.Wait);
+                Assert.Equal(3.90m, line.Price.Value, 2);
+            }
+            finally
+            {
                 AppContext3.Current["CompanyCatalog"] = null;
             }
         }
