@@ -560,9 +560,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(7, "FilterBarPlaceholder", "Enter search text here");
             builder.AddAttribute(8, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(9, "Placeholder", genericPickerVal);
-            // AllowFiltering is off here, but the Filtering event is still wired to the server
-            // search.
-            builder.AddAttribute(10, "AllowFiltering", false);
+            // The list is filled only by the Filtering handler's server search, so filtering is on.
+            builder.AddAttribute(10, "AllowFiltering", true);
             builder.AddAttribute(11, "PopupHeight", "400px");
             builder.AddAttribute(12, "DataSource", DataSourceObs);
             builder.AddAttribute(13, "Value", CustomAssDropValue);

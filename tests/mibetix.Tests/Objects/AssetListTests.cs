@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Bunit;
 using mibetix.MelbeVik.Pages.Objects.AssetPages;
 using mibetix.shared.ModelsAuthCore;
@@ -56,6 +57,24 @@ namespace mibetix.Tests.Objects
             var cut = ctx.Render<mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages.AssetsDetailsPage>(p => p.Add(c => c.selContact, id).Add(c => c.startSpinner, (Action<bool>)(_ => { })));
             ctx.WaitForValue(cut, "SN-1002");
             Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "Boiler Worcester");
+        }
+
+        [Fact]
+        public void AssetsDetailsPageOwnerPickShowsThePickedCustomer()
+        {
+            var id = Guid.NewGuid();
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetAssetWithDetails", new Assets { AssetID = id, Name = "Boiler A1", SerialNumber = "SN-A1" })
+                   .On("/GetAssetTypes", new List<Assets_Types>()).On("/GetAssetSubTypes", new List<Assets_SubTypes>())
+                   .On("/GetAllStatus", new mibetix.shared.ModelsEx.AllStatuses()).On("/SearchAssetJobsCount", 0)
+                   .On("/GetCustomerById", new Customers { CustomerID = 1, CustomerName = "Acme Builders" })
+                   .On("/GetCustomerByIdMini", new mibetix.shared.ModelsEx.MiniCustomer { CustomerID = 1, CustomerName = "Acme Builders" });
+            var cut = ctx.Render<mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages.AssetsDetailsPage>(p => p.Add(c => c.selContact, id).Add(c => c.startSpinner, (Action<bool>)(_ => { })));
+            ctx.WaitForValue(cut, "SN-A1");
+            var owner = cut.FindComponents<mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField>().Single(f => f.Instance.nameOfString == nameof(Assets.BelongsToCref));
+            cut.InvokeAsync(() => owner.Instance.pickedItem(new mibetix.shared.ModelsEx.MiniCustomer { CustomerID = 1, CustomerName = "Acme Builders" }));
+            // The Owner box reads the asset's BelongsToCrefNavigation, which the pick must set.
+            cut.WaitForAssertion(() => Assert.Equal("Acme Builders", cut.Instance.PageData.BelongsToCrefNavigation?.CustomerName), CrmTestContext.Wait);
         }
     }
 }

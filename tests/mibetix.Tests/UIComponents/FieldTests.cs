@@ -118,6 +118,18 @@ namespace mibetix.Tests.UIComponents
         }
 
         [Fact]
+        public void AssetDropDownListField_lists_the_assets_found_for_the_typed_text()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            api.Routes["/SimpleAssetsSearchMini"] = _ => new[] { new MiniAsset { AssetID = Guid.NewGuid(), Name = "Boiler A1" } };
+            var cut = ctx.Render<AssetDropDownListField>(p => p.Add(c => c.pageData, new ToDoListItems()));
+            cut.Find("input").Click();
+            cut.Find("input.e-input-filter").Input("boiler");
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Boiler A1")));
+        }
+
+        [Fact]
         public void CategoryMultiSelectField_reports_untick_and_asks_for_the_edit()
         {
             int?[] set = null;

@@ -250,7 +250,11 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 
         private async void onRowBelongCREFChange(int args)
         {
+            // The Owner box shows the owner's name (BelongsToCrefNavigation), so the pick fetches the picked customer.
             PageData.BelongsToCref = args;
+            await httpService.setToken();
+            PageData.BelongsToCrefNavigation = args > 0 ? await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + args, new JsonSerializerOptions { ReferenceHandler = ReferenceHandler.Preserve }) : null;
+            StateHasChanged();
         }
 
 
