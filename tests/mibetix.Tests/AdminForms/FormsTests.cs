@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bunit;
+using mibetix.MelbeVik.Pages.AdminForms;
 using mibetix.MelbeVik.Pages.AdminForms.FormsDetailsPages;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
@@ -54,6 +55,28 @@ namespace mibetix.Tests.AdminForms
             Assert.True(created.Task.Wait(5000));
             Assert.Equal("Site check", created.Task.Result.TitleText);
             Assert.Contains("Site check", api.Requests.Single(r => r.Path == "/CreateForm").Body);
+        }
+
+        [Fact]
+        public void TheFormsListNamesCreateFormsTitleAndPageNumberBoxes()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            PageTestHost.SignInCompany();
+            mibetix.shared.Helpers.AppContext3.Current["ProfileDataID"] = System.Text.Encoding.UTF8.GetBytes("1");
+            api.Routes["/GetCustomFormsMini"] = _ => new List<MiniForm>();
+            api.Routes["/GetRenameFieldsForModule"] = _ => new List<RenameField>();
+            api.Routes["/GetAllCompanyDetails"] = _ => new mibetix.shared.ModelsAuthCore.compDetailsData { countryID = 4 };
+            api.Routes["/GetRegionalVocabsByID"] = _ => new List<mibetix.shared.ModelsAuthCore.RegionalVocab>();
+            api.Routes["/getProfileData"] = _ => new mibetix.shared.ModelsAuthCore.ProfileData();
+            api.Routes["/GetFormsStatus"] = _ => true;
+            api.Routes["/CreateNewCustomForm"] = _ => new CustomFormDetails();
+            var cut = ctx.Render<FormsList>();
+
+            cut.WaitForElement("#formsList");
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "New Form").Click();
+
+            cut.WaitForAssertion(() => Assert.Equal(new[] { "Title", "Page Number" }, cut.FindAll("form .e-float-text").Select(l => l.TextContent.Trim()).Where(t => t != "Type of custom form to create")));
         }
     }
 }

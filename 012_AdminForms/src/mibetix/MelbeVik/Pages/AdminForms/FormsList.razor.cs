@@ -6,8 +6,10 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using mibetix.MelbeVik.Pages.AdminForms.FormsDetailsPages;
+using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
+using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.MelbeVik.Pages.AdminForms
 {
@@ -21,9 +23,20 @@ namespace mibetix.MelbeVik.Pages.AdminForms
         private List<MiniForm> selectedForms = new List<MiniForm>();
         private FormsCreate formsCreate;
         private FormsClone formsClone;
+        private List<RenameField> renameFields;
+        private List<RegionalVocab> regionalVocab;
 
         protected override async Task OnInitializedAsync()
         {
+            await httpService.setToken();
+            var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
+            renameFields = await _httpClient.GetFromJsonAsync<List<RenameField>>("/GetRenameFieldsForModule?ID=CustomFormDetails", options);
+            var company = await _httpClient.GetFromJsonAsync<compDetailsData>("/GetAllCompanyDetails", options);
+            if (company.countryID != null)
+            {
+                var response = await _httpClient.PostAsJsonAsync("/GetRegionalVocabsByID", company.countryID.Value, options);
+                regionalVocab = await response.Content.ReadFromJsonAsync<List<RegionalVocab>>(options);
+            }
             await loadForms();
         }
 
