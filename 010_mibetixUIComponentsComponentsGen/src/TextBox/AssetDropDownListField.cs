@@ -95,7 +95,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             }
             set
             {
-                if (value != null)
+                // A caller hands its list on every redraw; once an asset is picked, the list the
+                // value setter filled with it stays, so the box keeps showing its name.
+                if (value != null && _value == null)
                 {
                     DataSourceObs = new ObservableCollection<MiniAsset>(value);
                 }

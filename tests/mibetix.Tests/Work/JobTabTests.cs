@@ -92,5 +92,26 @@ namespace mibetix.Tests.Work
             cut.Find("form").Submit();
             cut.WaitForAssertion(() => Assert.Contains(ada.ToString(), Assert.Single(Api.Calls("/UpdateToDoItem")).Body), System.TimeSpan.FromSeconds(5));
         }
+
+        [Fact]
+        public void A_tasks_asset_box_shows_the_asset_picked_in_place_of_the_stored_one()
+        {
+            var boiler = new { AssetID = System.Guid.Parse("a55e7000-0000-4000-8000-000000000001"), Name = "Boiler A1", SerialNumber = "SN-A1" };
+            var pump = new { AssetID = System.Guid.Parse("a55e7000-0000-4000-8000-000000000002"), Name = "Pump P2", SerialNumber = "SN-P2" };
+            Api.On("/GetAllCompanyUsersMiniSimpleTask", new object[0]);
+            Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemName = "Boiler service" });
+            Api.On("/GetAssetById", boiler).On("/SimpleAssetsSearchMini", new[] { pump });
+            Api.On("/GetAssetByIdNAS", (r, _) => r.RequestUri.Query.Contains(pump.AssetID.ToString()) ? pump : boiler);
+            var cut = Render<JobsTasksEditPage>(p => p.Add(c => c.additionalDetailsCreated, _ => { }).Add(c => c.dialogClosed, _ => { }));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }, new ToDoListItems { ToDoListItemId = 2, Name = "Isolate supply", Activities_Items_ID = 21, AssetID = boiler.AssetID }));
+            cut.WaitForAssertion(() => Assert.Equal("Boiler A1", cut.Find("input[placeholder=Asset]").GetAttribute("value")), System.TimeSpan.FromSeconds(5));
+            cut.Find("input[placeholder=Asset]").Click();
+            cut.Find("input.e-input-filter").Input("pump");
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Pump P2")), System.TimeSpan.FromSeconds(5));
+            cut.FindAll("li").First(li => li.TextContent.Contains("Pump P2")).Click();
+            // The page hands its list (the stored asset) again as it redraws; the box still reads the picked one.
+            cut.WaitForAssertion(() => Assert.Equal("Pump P2", cut.Find("input[placeholder=Asset]").GetAttribute("value")), System.TimeSpan.FromSeconds(5));
+            Assert.Equal(pump.AssetID, cut.Instance.PageData.AssetID);
+        }
     }
 }
