@@ -415,8 +415,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             {
                 autositeSelection.AutoPopulateSearch = true;
                 autositeSelection.RelatedObject = args;
-                // Here custContact is used without a null check, unlike in the else branch.
-                custContact.RelatedObject = args;
+                if (custContact != null)
+                {
+                    custContact.RelatedObject = args;
+                }
 
                 searchTypSite = searchType.BySupplierSites;
                 autositeSelection.setSearchT(searchTypSite);

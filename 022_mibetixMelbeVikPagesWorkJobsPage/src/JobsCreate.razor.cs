@@ -653,13 +653,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         /// <summary>
         /// Cancels the page's pending lookups and frees the .NET reference handed to scripts, the same
-        /// cleanup whichever of Dispose and DisposeAsync runs.
+        /// cleanup whichever of Dispose and DisposeAsync runs; dialogDisposed tells the list the dialog has left the page.
         /// </summary>
         public void Dispose()
         {
             cancellationTokenSource.Cancel();
             prevcancellationTokenSource?.Cancel();
             ObjectReference?.Dispose();
+            dialogDisposed?.Invoke(true);
         }
 
         public ValueTask DisposeAsync()

@@ -156,8 +156,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         }
         /// <summary>
         /// Loads a newly created job, puts it at the top of the grid and opens it for editing. A
-        /// null id does nothing, so a dialog closed without creating a job leaves the grid
-        /// untouched.
+        /// null id (a dialog closed without creating a job) leaves the grid untouched and only takes
+        /// the create dialog away, as detailsCreateDialogClosed does.
         /// </summary>
         public async void statusDialogClosed(long? refresht)
         {
@@ -273,6 +273,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 // renderer's context.
                 CanRenderCreate = false;
                 await InvokeAsync(StateHasChanged);
+            }
+            else
+            {
+                detailsCreateDialogClosed(true);
             }
         }
         /// <summary>

@@ -26,6 +26,26 @@ namespace mibetix.Tests.Work
             Assert.Single(cut.FindAll("form"));
         }
 
+        [Fact]
+        public void A_customer_typed_in_New_Job_and_the_dialog_closed_does_not_throw()
+        {
+            var cut = OpenToSave();
+            Api.On("/GetCustomerByNamesFull", new { CustomerID = 1, CustomerName = "Acme Builders" }).On("/GetCustomerByNameMini", new { CustomerID = 1, CustomerName = "Acme Builders" })
+               .On("/updateChargeRatesforCustSite", new { }).On("/getDefaultAddressById", (object)null).On("/GetContactsCount", 0).On("/CountCustomerOtherAddresses", 0);
+            // An exception thrown in an async void handler reaches the renderer's context (in the app it ends the circuit).
+            var thrown = new System.Collections.Generic.List<object>();
+            Renderer.UnhandledSynchronizationException += (_, e) => thrown.Add(e.ExceptionObject);
+            cut.WaitForAssertion(() => cut.FindAll("*").First(e => e.Children.Length == 0 && e.TextContent.Trim() == "Details").Click());
+
+            // Typed, not picked: the customer is set before the contact box that it scopes is drawn.
+            cut.WaitForElement("input[placeholder^='Customer']").Change("Acme Builders");
+            cut.Find(".e-dlg-closeicon-btn").Click();
+
+            cut.WaitForAssertion(() => Assert.NotEmpty(Api.Calls("/updateChargeRatesforCustSite")));
+            cut.WaitForAssertion(() => Assert.Equal(1, cut.Instance.PageData.Activity.CustomerCref));
+            Assert.Empty(thrown);
+        }
+
         /// <summary>The new-job form opened against the routes its save calls (a customer read answers Acme Ltd, a created one 7).</summary>
         private IRenderedComponent<JobsCreate> OpenToSave()
         {

@@ -60,6 +60,20 @@ namespace mibetix.Tests.Work
             Assert.Empty(thrown);
         }
 
+        [Fact]
+        public void New_Job_closed_with_its_close_icon_leaves_the_list_without_the_create_dialog_or_a_spinner()
+        {
+            var cut = RenderList(() => Api.On("/CreateNewJobNoSave", new { ActivityItemID = 0, Activity = new { ActivityID = 0 } })
+                .On("/GetAllCompany", new { PrefixJobId = "JB", SuffixJobId = "0042" }).On("/GetAllowSearchAllCustomerSites", false));
+            cut.WaitForAssertion(() => Assert.Contains("Fit new pump", cut.Markup));
+            ClickButton(cut, "New Job");
+            cut.WaitForElement(".e-popup-open .e-dlg-closeicon-btn", TimeSpan.FromSeconds(5)).Click();
+
+            // The create dialog draws the customer, site and contact dialogs, each holding a NavigationLock.
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindComponents<JobsCreate>()), TimeSpan.FromSeconds(2));
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-spinner-pane")));
+        }
+
         private IRenderedComponent<JobsList> RenderList(Action routes = null)
         {
             Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
