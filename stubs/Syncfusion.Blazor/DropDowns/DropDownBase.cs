@@ -25,7 +25,9 @@ namespace Syncfusion.Blazor.DropDowns
         protected bool PopupOpen;
         protected bool Spinning;
         protected string FilterText;
+        private int typings;
         private IEnumerable<TItem> filtered;
+        private ElementReference filterInput;
         private readonly string key = "sf-ddl-" + Guid.NewGuid().ToString("N");
         private bool shown;
 
@@ -126,6 +128,8 @@ namespace Syncfusion.Blazor.DropDowns
             if (!opened) return;
             // Not shown (not in the page at this moment): the drawing that holds it shows it.
             if (!await SfHelpers.ShowPopover(JS, key)) shown = false;
+            // As the library's, a list with a search box gives it the focus as it opens (unless drawn away meanwhile).
+            else if (filterInput.Context != null) try { await filterInput.FocusAsync(); } catch (JSException) { }
         }
 
         protected virtual async Task OpenPopup()
@@ -139,12 +143,12 @@ namespace Syncfusion.Blazor.DropDowns
         private async Task CloseUnless(string selector)
         {
             if (!PopupOpen) return;
-            var text = FilterText;
+            int typed = typings;
             // A pop-up that the page no longer holds (drawn away since the event) tells nothing of the one drawn now.
             bool stays = await SfHelpers.Matches(JS, key, selector) != false;
             if (!PopupOpen || stays) return;
-            // Text typed meanwhile (just after the click that hid it) wants its suggestions: the pop-up is shown again.
-            if (FilterText != text) { shown = false; await RefreshAsync(); }
+            // Keys typed meanwhile (just after the click that hid it, even back to the same text) want its suggestions: the pop-up is shown again.
+            if (typings != typed) { shown = false; await RefreshAsync(); }
             else await ClosePopup();
         }
 
@@ -169,6 +173,7 @@ namespace Syncfusion.Blazor.DropDowns
         protected async Task Filter(string text, EventCallback<FilteringEventArgs> filtering)
         {
             FilterText = text;
+            typings++;
             filtered = null;
             var args = new FilteringEventArgs { Text = text };
             await filtering.InvokeAsync(args);
@@ -228,6 +233,7 @@ namespace Syncfusion.Blazor.DropDowns
                 b.AddAttribute(8, "oninput", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, e => Filter(e.Value?.ToString(), filtering)));
                 // The text that the browser sent stands as drawn, so that a drawing of older text doesn't undo keys typed since.
                 b.SetUpdatesAttributeName("value");
+                b.AddElementReferenceCapture(22, r => filterInput = r);
                 b.CloseElement();
             }
             if (Spinning)
