@@ -66,7 +66,7 @@ namespace mibetix.Tests.TimeSheetCard
             await cut.InvokeAsync(() => cut.Instance.openDialog());
             cut.WaitForAssertion(() => cut.Find("input[placeholder=Job]"));
             cut.Find("input[placeholder=Job]").Click();
-            cut.Find("input.e-input-filter").Input("boiler");
+            cut.WaitForElement("input.e-input-filter").Input("boiler");
 
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Replace boiler valve")));
         }

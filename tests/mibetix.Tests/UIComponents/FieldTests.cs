@@ -113,7 +113,7 @@ namespace mibetix.Tests.UIComponents
             api.Routes["/SimpleContractsSearchMini"] = _ => new[] { new MiniContract { CustomerContractID = 1, Decsription = "Annual boiler cover" } };
             var cut = ctx.Render<ContractDropDownListField>(p => p.Add(c => c.pageData, new Activities_Items()));
             cut.Find("input").Click();
-            cut.Find("input.e-input-filter").Input("boiler");
+            cut.WaitForElement("input.e-input-filter").Input("boiler");
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Annual boiler cover")));
         }
 
@@ -125,7 +125,7 @@ namespace mibetix.Tests.UIComponents
             api.Routes["/SimpleAssetsSearchMini"] = _ => new[] { new MiniAsset { AssetID = Guid.NewGuid(), Name = "Boiler A1" } };
             var cut = ctx.Render<AssetDropDownListField>(p => p.Add(c => c.pageData, new ToDoListItems()));
             cut.Find("input").Click();
-            cut.Find("input.e-input-filter").Input("boiler");
+            cut.WaitForElement("input.e-input-filter").Input("boiler");
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Boiler A1")));
         }
 

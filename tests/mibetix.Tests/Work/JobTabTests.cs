@@ -106,7 +106,7 @@ namespace mibetix.Tests.Work
             cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }, new ToDoListItems { ToDoListItemId = 2, Name = "Isolate supply", Activities_Items_ID = 21, AssetID = boiler.AssetID }));
             cut.WaitForAssertion(() => Assert.Equal("Boiler A1", cut.Find("input[placeholder=Asset]").GetAttribute("value")), System.TimeSpan.FromSeconds(5));
             cut.Find("input[placeholder=Asset]").Click();
-            cut.Find("input.e-input-filter").Input("pump");
+            cut.WaitForElement("input.e-input-filter").Input("pump");
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Pump P2")), System.TimeSpan.FromSeconds(5));
             cut.FindAll("li").First(li => li.TextContent.Contains("Pump P2")).Click();
             // The page hands its list (the stored asset) again as it redraws; the box still reads the picked one.
