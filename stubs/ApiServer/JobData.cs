@@ -135,6 +135,9 @@ namespace ApiServer
             if (o["Activity"] is not JsonObject act) { o["Activity"] = act = new JsonObject { ["ActivityID"] = L(o["ActivityID"]) }; }
             act["CustomerCrefNavigation"] = Customer(r, act["CustomerCref"])?.DeepClone();
             act["ClientCrefNavigation"] = Customer(r, act["ClientCref"])?.DeepClone();
+            act["OEMCrefNavigation"] = Customer(r, act["OEMCref"])?.DeepClone();
+            act["ContactCrefNavigation"] = Notes.Find(r, "contact", "ContactID", S(act["ContactCref"]))?.DeepClone();
+            act["SiteContactCrefNavigation"] = Notes.Find(r, "contact", "ContactID", S(act["SiteContactCref"]))?.DeepClone();
             // Its project (Project, by the activity's ProjectID), whose dates the job's StartDateForProject / EndDateForProject read.
             act["Project"] = S(act["ProjectID"]) is string pid ? r.List("project").OfType<JsonObject>().FirstOrDefault(p => S(p["ProjectID"]) == pid)?.DeepClone() : null;
             o["Customer"] = Customer(r, o["CustomerID"])?.DeepClone();
