@@ -17,10 +17,10 @@ namespace mibetix.Tests.EstimatesMods
     /// <summary>The estimate's parts page: a line picked from a stock item, a line's typed price and cost.</summary>
     public class EstimatesPartsPageTests
     {
-        [Fact]
-        public void ALinePickedFromATaxedItemShowsItsTaxAtOnce()
+        /// <summary>The services the parts page injects, as the program registers them.</summary>
+        private static CrmTestContext PartsPageContext()
         {
-            using var ctx = new CrmTestContext();
+            var ctx = new CrmTestContext();
             ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
             ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
             ctx.Services.AddScoped<CalcTotals>();
@@ -28,6 +28,13 @@ namespace mibetix.Tests.EstimatesMods
             ctx.Services.AddScoped<GuideMethodsMatList>();
             ctx.Services.AddScoped<GuideMethodsMatEdit>();
             ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            return ctx;
+        }
+
+        [Fact]
+        public void ALinePickedFromATaxedItemShowsItsTaxAtOnce()
+        {
+            using var ctx = PartsPageContext();
             // A UK company (its session as the app keeps it); the item is on its 20% code 2.
             AppContext3.Current["CompanyCountry"] = Encoding.UTF8.GetBytes("<Countries><CountryID>4</CountryID></Countries>");
             AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
@@ -81,14 +88,7 @@ namespace mibetix.Tests.EstimatesMods
         [Fact]
         public void ATypedPriceOrCostStaysAfterDone()
         {
-            using var ctx = new CrmTestContext();
-            ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
-            ctx.Services.AddScoped<CalcTotals>();
-            ctx.Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
-            ctx.Services.AddScoped<GuideMethodsMatList>();
-            ctx.Services.AddScoped<GuideMethodsMatEdit>();
-            ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            using var ctx = PartsPageContext();
             AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
             AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
             ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
