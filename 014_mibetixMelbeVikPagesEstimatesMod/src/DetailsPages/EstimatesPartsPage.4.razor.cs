@@ -261,6 +261,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                     s.coverage = stocki.coverage;
                     s.StockName = stocki.StockName;
+                    s.Description = stocki.StockDescription;
                     s.stockType = stocki.StockType;
                     s.stockTypeT = stocki.StockTypeT;
 
