@@ -47,7 +47,7 @@ namespace mibetix.Tests.EstimatesMods
                .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 })
                .On("/GetStockByIDAddPartAsync", new Stock
                {
-                   StockID = 1, StockName = "Radiator", StockType = 1, Cost2 = 90, TaxCodesID = 2, DefaultStockPriceID = 5,
+                   StockID = 1, StockName = "Radiator", StockDescription = "Radiator", StockType = 1, Cost2 = 90, TaxCodesID = 2, DefaultStockPriceID = 5,
                    Stock_Prices = new List<Stock_Prices> { new() { StockPriceID = 5, SellingPrice = 140 } },
                })
                .On("/GetTaxCodeByID", new TaxCodes { TaxCodeID = 2, value = 20 })
@@ -61,6 +61,7 @@ namespace mibetix.Tests.EstimatesMods
                 cut.InvokeAsync(() =>
                 {
                     cut.Instance.PageData = new Orders { OrderID = 7 };
+                    cut.Instance.isEditingItem = true;
                     cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Heating", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
                 });
                 cut.Render();
@@ -77,6 +78,10 @@ namespace mibetix.Tests.EstimatesMods
                 line.isEdited = false;
                 cut.InvokeAsync(() => cut.Instance.unitsMissingSel(line));
                 Assert.True(line.isEdited);
+                // The picked item describes the line, so Done can take it out of edit.
+                cut.WaitForAssertion(() => Assert.Equal("Radiator", cut.Find("input.lineDesc").GetAttribute("value")), CrmTestContext.Wait);
+                cut.Find("button.lineDone").Click();
+                cut.WaitForAssertion(() => Assert.Equal("Edit", cut.Find("button.lineDone").TextContent), CrmTestContext.Wait);
             }
             finally
             {
@@ -124,59 +129,6 @@ namespace mibetix.Tests.EstimatesMods
                 cut.Find("button.lineDone").Click();
                 cut.WaitForAssertion(() => Assert.Equal(95m, line.Discount.Value, 2), CrmTestContext.Wait);
                 Assert.Equal(3.90m, line.Price.Value, 2);
-            }
-            finally
-            {
-                AppContext3.Current["CompanyCatalog"] = null;
-            }
-        }
-
-        [Fact]
-        public void ALinePickedByStockNoTakesItsDescriptionAndLeavesEdit()
-        {
-            using var ctx = new CrmTestContext();
-            ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
-            ctx.Services.AddScoped<CalcTotals>();
-            ctx.Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
-            ctx.Services.AddScoped<GuideMethodsMatList>();
-            ctx.Services.AddScoped<GuideMethodsMatEdit>();
-            ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
-            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
-            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
-            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
-               .On("/GetAllStatus", new AllStatuses())
-               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
-               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc>())
-               .On("/GetIsEnterprise", false)
-               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 })
-               .On("/GetStockByIDAddPartAsync", new Stock
-               {
-                   StockID = 1, StockName = "Skirting board", StockDescription = "Skirting board", StockType = 0, Cost2 = 2.20m, DefaultStockPriceID = 1,
-                   Stock_Prices = new List<Stock_Prices> { new() { StockPriceID = 1, SellingPrice = 4.50m } },
-               })
-               .On("/GetItemCostForCustomer", (object)null)
-               .On("/GetAllowedWarehousesForStockItem", new List<Warehouse_BinItems>());
-            try
-            {
-                var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
-                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
-                // A new line, in edit, with nothing typed.
-                var line = new QuickEstimateItemSelection { Quantity = 1, isEdit = true, editState = "Done", Description = "" };
-                cut.InvokeAsync(() =>
-                {
-                    cut.Instance.PageData = new Orders { OrderID = 7 };
-                    cut.Instance.isEditingItem = true;
-                    cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
-                });
-                cut.Render();
-
-                cut.Find("input.lineStock").Change("1");
-
-                // The picked item describes the line, so Done can take it out of edit.
-                cut.WaitForAssertion(() => Assert.Equal("Skirting board", cut.Find("input.lineDesc").GetAttribute("value")), CrmTestContext.Wait);
-                cut.Find("button.lineDone").Click();
-                cut.WaitForAssertion(() => Assert.Equal("Edit", cut.Find("button.lineDone").TextContent), CrmTestContext.Wait);
             }
             finally
             {
