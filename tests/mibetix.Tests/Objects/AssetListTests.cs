@@ -46,31 +46,33 @@ namespace mibetix.Tests.Objects
             Assert.Contains("Boiler service plan", cut.Markup);
         }
 
-        [Fact]
-        public void AssetsDetailsPageShowsTheAssetsNameAndSerial()
+        /// <summary>An asset's details page, opened on a stored asset with the given name and serial, drawn.</summary>
+        private static IRenderedComponent<mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages.AssetsDetailsPage> RenderAssetDetails(CrmTestContext ctx, string name, string serial)
         {
             var id = Guid.NewGuid();
-            using var ctx = new CrmTestContext().WithCompany();
-            ctx.Api.On("/GetAssetWithDetails", new Assets { AssetID = id, Name = "Boiler Worcester", SerialNumber = "SN-1002" })
+            ctx.Api.On("/GetAssetWithDetails", new Assets { AssetID = id, Name = name, SerialNumber = serial })
                    .On("/GetAssetTypes", new List<Assets_Types>()).On("/GetAssetSubTypes", new List<Assets_SubTypes>())
                    .On("/GetAllStatus", new mibetix.shared.ModelsEx.AllStatuses()).On("/SearchAssetJobsCount", 0);
             var cut = ctx.Render<mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages.AssetsDetailsPage>(p => p.Add(c => c.selContact, id).Add(c => c.startSpinner, (Action<bool>)(_ => { })));
-            ctx.WaitForValue(cut, "SN-1002");
+            ctx.WaitForValue(cut, serial);
+            return cut;
+        }
+
+        [Fact]
+        public void AssetsDetailsPageShowsTheAssetsNameAndSerial()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            var cut = RenderAssetDetails(ctx, "Boiler Worcester", "SN-1002");
             Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "Boiler Worcester");
         }
 
         [Fact]
         public void AssetsDetailsPageOwnerPickShowsThePickedCustomer()
         {
-            var id = Guid.NewGuid();
             using var ctx = new CrmTestContext().WithCompany();
-            ctx.Api.On("/GetAssetWithDetails", new Assets { AssetID = id, Name = "Boiler A1", SerialNumber = "SN-A1" })
-                   .On("/GetAssetTypes", new List<Assets_Types>()).On("/GetAssetSubTypes", new List<Assets_SubTypes>())
-                   .On("/GetAllStatus", new mibetix.shared.ModelsEx.AllStatuses()).On("/SearchAssetJobsCount", 0)
-                   .On("/GetCustomerById", new Customers { CustomerID = 1, CustomerName = "Acme Builders" })
+            ctx.Api.On("/GetCustomerById", new Customers { CustomerID = 1, CustomerName = "Acme Builders" })
                    .On("/GetCustomerByIdMini", new mibetix.shared.ModelsEx.MiniCustomer { CustomerID = 1, CustomerName = "Acme Builders" });
-            var cut = ctx.Render<mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages.AssetsDetailsPage>(p => p.Add(c => c.selContact, id).Add(c => c.startSpinner, (Action<bool>)(_ => { })));
-            ctx.WaitForValue(cut, "SN-A1");
+            var cut = RenderAssetDetails(ctx, "Boiler A1", "SN-A1");
             var owner = cut.FindComponents<mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField>().Single(f => f.Instance.nameOfString == nameof(Assets.BelongsToCref));
             cut.InvokeAsync(() => owner.Instance.pickedItem(new mibetix.shared.ModelsEx.MiniCustomer { CustomerID = 1, CustomerName = "Acme Builders" }));
             // The Owner box reads the asset's BelongsToCrefNavigation, which the pick must set.
