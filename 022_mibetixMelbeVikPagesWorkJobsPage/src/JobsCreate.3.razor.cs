@@ -152,7 +152,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                         MaxDepth = 128
                     });
-                    quickCustomerData args = new quickCustomerData() { parentID = null, profileData = profileData };
+                    quickCustomerData args = new quickCustomerData() { parentID = PageData.Activity.CustomerCref ?? PageData.CustomerID, profileData = profileData };
 
                     await httpService.setToken();
                     var quickResponse = await _httpClient.PostAsJsonAsync<quickCustomerData>("/CreateCustomerQuick", args, new System.Text.Json.JsonSerializerOptions
@@ -168,6 +168,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         MaxDepth = 128
                     });
                     tempC.CustomerName = sitetextValue;
+                    tempC.IsCustomer = false;
+                    tempC.IsSite = true;
 
                     await httpService.setToken();
                     var createResponse = await _httpClient.PostAsJsonAsync<Customers>("/CreateCustomer", tempC, new System.Text.Json.JsonSerializerOptions
@@ -182,8 +184,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                         MaxDepth = 128
                     });
-                    PageData.CustomerID = newCustomer.CustomerID;
-                    PageData.Customer = newCustomer;
+                    PageData.Activity.ClientCref = newCustomer.CustomerID;
+                    PageData.Activity.JobSite = newCustomer;
                     await DialogObj.HideAsync();
                 }
             }

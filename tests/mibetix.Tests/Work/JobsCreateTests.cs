@@ -77,6 +77,26 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
+        public void JobsCreate_makes_a_typed_new_site_a_site_under_the_chosen_customer_and_the_jobs_site()
+        {
+            var cut = OpenToSave();
+            cut.InvokeAsync(() =>
+            {
+                cut.Instance.PageData.Activity.CustomerCref = 1;
+                cut.Instance.getSiteTextValueNames("Riverside Works");
+            });
+            Assert.Equal(5, cut.InvokeAsync(() => cut.Instance.saveSubmit()).Result.ActivityItemID);
+            Assert.Contains("\"parentID\":1", Assert.Single(Api.Calls("/CreateCustomerQuick")).Body);
+            var site = Assert.Single(Api.Calls("/CreateCustomer")).Body;
+            Assert.Contains("\"IsCustomer\":false", site);
+            Assert.Contains("\"IsSite\":true", site);
+            var job = System.Text.Json.Nodes.JsonNode.Parse(Assert.Single(Api.Calls("/CreateJobQuoteCS")).Body)["act"];
+            Assert.Equal(7, (int)job["Activity"]["ClientCref"]);
+            Assert.Equal(1, (int)job["Activity"]["CustomerCref"]);
+            Assert.Null(job["CustomerID"]);
+        }
+
+        [Fact]
         public void JobsCreate_with_a_chosen_customer_and_no_site_creates_no_customer_and_keeps_the_chosen_one()
         {
             var cut = OpenToSave();
