@@ -65,10 +65,10 @@ namespace ApiServer
             switch (route)
             {
                 case "CreateCustomerQuick":
-                    // A new record with the caller's defaults, not stored until CreateCustomer.
+                    // A new record with the caller's defaults, not stored until CreateCustomer: a customer unless the caller says otherwise.
                     return Results.Json(new JsonObject
                     {
-                        ["CustomerID"] = 0, ["Active"] = true, ["Account"] = true, ["isPerson"] = false,
+                        ["CustomerID"] = 0, ["Active"] = true, ["Account"] = true, ["isPerson"] = false, ["IsCustomer"] = true, ["IsSite"] = false,
                         ["ParentSiteID"] = r.Body?["parentID"]?.DeepClone(),
                         ["CreatedBy"] = r.User["DisplayName"]?.DeepClone() ?? r.User["Email"]?.DeepClone(),
                         ["TaxCodeID"] = r.Store.Company(r.CompanyId)?["TaxCodeId"]?.DeepClone(),
