@@ -10,7 +10,8 @@ namespace ApiServer
     /// <summary>
     /// The projects list (018): the search and its counts by view (0 active, 1 archived = InActive,
     /// 2 all, 100 deleted), delete and undelete (a deleted project is kept, marked Deleted), the
-    /// project statuses and the user's column settings. Projects are the generic "project" records.
+    /// project statuses and the user's column settings. Projects are the generic "project" records; a
+    /// listed one carries its ParentCustomer (the stored customer of its ParentCustomerId).
     /// </summary>
     public class Projects : IRoutes
     {
@@ -32,7 +33,7 @@ namespace ApiServer
                     int size = Math.Max(1, (int?)Num(b?["MaxResults"]) ?? 10), page = Math.Max(1, (int?)Num(b?["pageNumber"]) ?? 1);
                     return Results.Json(new JsonObject
                     {
-                        ["projects"] = new JsonArray(found.Skip((page - 1) * size).Take(size).Select(p => p.DeepClone()).ToArray()),
+                        ["projects"] = new JsonArray(found.Skip((page - 1) * size).Take(size).Select(p => (JsonNode)Joined(r, p)).ToArray()),
                         ["pageN"] = found.Count,
                     });
                 case "GetProjectsCount":
@@ -60,6 +61,14 @@ namespace ApiServer
                 bool deleted = p["Deleted"]?.ToString() == "true", inactive = p["InActive"]?.ToString() == "true";
                 return mode switch { 100 => deleted, 1 => !deleted && inactive, 2 => !deleted, _ => !deleted && !inactive };
             });
+        }
+
+        /// <summary>The project with its parent customer.</summary>
+        private static JsonObject Joined(Request r, JsonObject p)
+        {
+            var o = (JsonObject)p.DeepClone();
+            o["ParentCustomer"] = Assets.Customer(r, p["ParentCustomerId"]);
+            return o;
         }
 
         private static long? Num(JsonNode n) => long.TryParse(n?.ToString(), out long v) ? v : null;
