@@ -80,6 +80,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 }
                                 itm.Price = (decimal)jobPart.Price;
                                 itm.Cost = (decimal)jobPart.Price;
+                                itm.Discount = 0m;
                                 itm.totalPrice = jobPart.TotalPrice;
                                              
                                 ff = true;

@@ -135,5 +135,48 @@ namespace mibetix.Tests.EstimatesMods
                 AppContext3.Current["CompanyCatalog"] = null;
             }
         }
+
+        [Fact]
+        public void AnAcceptedQuotesPriceStaysAfterDone()
+        {
+            using var ctx = PartsPageContext();
+            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
+            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
+            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
+               .On("/GetAllStatus", new AllStatuses())
+               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
+               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc>())
+               .On("/GetIsEnterprise", false)
+               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 })
+               .On("/GetAllCompany", new Companies());
+            try
+            {
+                var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
+                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
+                // A line priced by its markup of 95; the supplier's quote of 4.20 is accepted for it.
+                var line = new QuickEstimateItemSelection { OrderItemID = 11, Description = "Skirting board", Quantity = 10, Cost = 2.20m, Price = 4.29m, Discount = 95 };
+                cut.InvokeAsync(() =>
+                {
+                    cut.Instance.PageData = new Orders { OrderID = 7 };
+                    cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
+                });
+                var quote = new JobRequests_Rec { JobRequest_Parts = new List<JobRequest_Parts> { new() { OriginatingOrderID = 11, Quantity = 10, Price = 4.20m, TotalPrice = 42 } } };
+                cut.InvokeAsync(() => cut.Instance.acceptedRequest(quote, null));
+                cut.WaitForAssertion(() => Assert.Equal(4.20m, line.Price), CrmTestContext.Wait);
+                cut.Render();
+
+                cut.Find("button.lineDone").Click();
+                cut.Find("button.lineDone").Click();
+
+                // Done keeps the accepted price, not its cost x the old markup (8.19).
+                cut.WaitForAssertion(() => Assert.Equal("Edit", cut.Find("button.lineDone").TextContent), CrmTestContext.Wait);
+                Assert.Equal(4.20m, line.Price.Value, 2);
+                Assert.Equal(42m, line.totalPrice.Value, 2);
+            }
+            finally
+            {
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
     }
 }
