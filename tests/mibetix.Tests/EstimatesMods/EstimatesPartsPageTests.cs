@@ -14,7 +14,7 @@ using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate's parts page: a line picked from a stock item, a line's typed price and cost.</summary>
+    /// <summary>The estimate's parts page: a line picked from a stock item, a line's typed price and cost, an accepted quote's price.</summary>
     public class EstimatesPartsPageTests
     {
         /// <summary>The services the parts page injects, as the program registers them.</summary>
@@ -29,6 +29,29 @@ namespace mibetix.Tests.EstimatesMods
             ctx.Services.AddScoped<GuideMethodsMatEdit>();
             ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
             return ctx;
+        }
+
+        /// <summary>The parts page of estimate 7, for a company with no tax codes, with one Joinery line.</summary>
+        private static IRenderedComponent<EstimatesPartsPage> RenderWithLine(CrmTestContext ctx, QuickEstimateItemSelection line)
+        {
+            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
+            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
+            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
+               .On("/GetAllStatus", new AllStatuses())
+               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
+               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc>())
+               .On("/GetIsEnterprise", false)
+               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 })
+               .On("/GetAllCompany", new Companies());
+            var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
+            cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
+            cut.InvokeAsync(() =>
+            {
+                cut.Instance.PageData = new Orders { OrderID = 7 };
+                cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
+            });
+            cut.Render();
+            return cut;
         }
 
         [Fact]
@@ -94,26 +117,11 @@ namespace mibetix.Tests.EstimatesMods
         public void ATypedPriceOrCostStaysAfterDone()
         {
             using var ctx = PartsPageContext();
-            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
-            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
-            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
-               .On("/GetAllStatus", new AllStatuses())
-               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
-               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc>())
-               .On("/GetIsEnterprise", false)
-               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 });
             try
             {
-                var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
-                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
                 // A stock line: cost 2.20 priced 4.50 by its markup.
                 var line = new QuickEstimateItemSelection { Description = "Skirting board", Quantity = 10, Cost = 2.20m, Price = 4.50m, Discount = (4.50m - 2.20m) / 2.20m * 100 };
-                cut.InvokeAsync(() =>
-                {
-                    cut.Instance.PageData = new Orders { OrderID = 7 };
-                    cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
-                });
-                cut.Render();
+                var cut = RenderWithLine(ctx, line);
 
                 cut.Find("button.lineDone").Click();
                 cut.Find("input.linePrice").Change("3.90");
@@ -140,26 +148,11 @@ namespace mibetix.Tests.EstimatesMods
         public void AnAcceptedQuotesPriceStaysAfterDone()
         {
             using var ctx = PartsPageContext();
-            AppContext3.Current["CompanyCatalog"] = Encoding.UTF8.GetBytes("harbourtrading");
-            AppContext3.Current["EnableFPriceForCustomer"] = Encoding.UTF8.GetBytes("False");
-            ctx.Api.On("/GetAllCompanyDetails", new compDetailsData { countryID = 4 })
-               .On("/GetAllStatus", new AllStatuses())
-               .On("/GetCompanyCountry", new Countries { CountryID = 4 })
-               .On("/GetTaxCodesMiniCalc", new List<MiniTaxCodesCalc>())
-               .On("/GetIsEnterprise", false)
-               .On("/GetAllCompanyPart", new partChangeData { CountryID = 4 })
-               .On("/GetAllCompany", new Companies());
             try
             {
-                var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
-                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
                 // A line priced by its markup of 95; the supplier's quote of 4.20 is accepted for it.
                 var line = new QuickEstimateItemSelection { OrderItemID = 11, Description = "Skirting board", Quantity = 10, Cost = 2.20m, Price = 4.29m, Discount = 95 };
-                cut.InvokeAsync(() =>
-                {
-                    cut.Instance.PageData = new Orders { OrderID = 7 };
-                    cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
-                });
+                var cut = RenderWithLine(ctx, line);
                 var quote = new JobRequests_Rec { JobRequest_Parts = new List<JobRequest_Parts> { new() { OriginatingOrderID = 11, Quantity = 10, Price = 4.20m, TotalPrice = 42 } } };
                 cut.InvokeAsync(() => cut.Instance.acceptedRequest(quote, null));
                 cut.WaitForAssertion(() => Assert.Equal(4.20m, line.Price), CrmTestContext.Wait);
