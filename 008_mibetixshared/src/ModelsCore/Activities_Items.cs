@@ -2038,7 +2038,7 @@ namespace mibetix.shared.ModelsCore
 
         public bool goToCustContactVisibility = true;
         public bool goToSiteContactVisibility = true;
-        public string jobCustomerBillEmail { get; set; }
+        public string jobCustomerBillEmail;
         public string JobCustomerBillEmail
         {
             get

@@ -173,6 +173,22 @@ namespace mibetix.Tests.EstimatesMods
         }
 
         [Fact]
+        public void EstimatesCreateWithATypedClientStoresThatClient()
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Services.AddSingleton<mibetix.shared.Services.ZipTaxService>();
+            ctx.Api.On("/CreateCustomerQuick", new Customers { CustomerID = 0, IsCustomer = true, IsSite = false })
+                   .On("/CreateCustomer", new Customers { CustomerID = 6, CustomerName = "Harbour Joinery", IsCustomer = true });
+            var cut = ctx.Render<EstimatesCreate>();
+            // A client name typed in the customer box (not picked), then Start AI's step.
+            cut.Instance.textChanged("Harbour Joinery");
+            cut.InvokeAsync(() => cut.Instance.saveSubmitAI(true, true));
+
+            cut.WaitForAssertion(() => Assert.Equal(6, cut.Instance.PageData.CustomerID), CrmTestContext.Wait);
+            Assert.Contains("Harbour Joinery", ctx.Api.Calls("/CreateCustomer").Single().Body);
+        }
+
+        [Fact]
         public void InvoicesListOfAnUnpaidCompanyShowsNoInvoices()
         {
             using var ctx = new CrmTestContext();
