@@ -1,7 +1,9 @@
 // Stand-in for the back-end API server (not part of these sources): written from the app's callers.
+extern alias app;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http;
 
@@ -75,7 +77,7 @@ namespace ApiServer
                     });
                 case "CreateCustomer":
                     if (r.Body is not JsonObject posted) { return Results.BadRequest(); }
-                    return Results.Json(Create(r, (JsonObject)posted.DeepClone()).DeepClone());
+                    return Results.Json(Create(r, new JsonObject(posted.Select(p => KeyValuePair.Create(ModelNames.GetValueOrDefault(p.Key, p.Key), p.Value?.DeepClone())))).DeepClone());
                 case "UpdateCustomer":
                     {
                         var c = Find(r, r.Body?["CustomerID"]?.ToString());
@@ -203,6 +205,10 @@ namespace ApiServer
             }
             return null;
         }
+
+        /// <summary>The customer model's names by the camelCase that a body posted with the web defaults spells them in (014's new estimate): stored as the model spells them, as a back end binding the model reads them.</summary>
+        private static readonly Dictionary<string, string> ModelNames = typeof(app::mibetix.shared.ModelsCore.Customers).GetProperties()
+            .GroupBy(p => JsonNamingPolicy.CamelCase.ConvertName(p.Name)).ToDictionary(g => g.Key, g => g.First().Name);
 
         /// <summary>Stores a new customer record with its key, dates and creator.</summary>
         public static JsonObject Create(Request r, JsonObject c)
