@@ -447,9 +447,6 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 
                             PageData.CustomerID = responseC.CustomerID;
                             PageData.Customer = responseC;
-
-                            if (DialogObj != null)
-                                await DialogObj.HideAsync();
                         }
                     }
                 }

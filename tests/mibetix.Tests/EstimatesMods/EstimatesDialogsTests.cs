@@ -5,6 +5,7 @@ using mibetix.MelbeVik.Pages.Billing.InvoicesPages;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ChartsPages;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
+using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Tests.CRM;
@@ -178,14 +179,24 @@ namespace mibetix.Tests.EstimatesMods
             using var ctx = new CrmTestContext().WithCompany();
             ctx.Services.AddSingleton<mibetix.shared.Services.ZipTaxService>();
             ctx.Api.On("/CreateCustomerQuick", new Customers { CustomerID = 0, IsCustomer = true, IsSite = false })
-                   .On("/CreateCustomer", new Customers { CustomerID = 6, CustomerName = "Harbour Joinery", IsCustomer = true });
-            var cut = ctx.Render<EstimatesCreate>();
+                   .On("/CreateCustomer", new Customers { CustomerID = 6, CustomerName = "Harbour Joinery", IsCustomer = true })
+                   .On("/GetAllCompany", new Companies()).On("/GetUserForIDAsyncU", new ProfileData()).On("/GetEstItemTypes", new List<Orders_Item_Types>())
+                   .On("/GetAllCompanyCatId", "1");
+            ctx.Services.AddScoped<mibetix.shared.Helpers.GuideMethods>();
+            long? closedWith = null;
+            var cut = ctx.Render<EstimatesCreate>(p => p.Add(x => x.dialogClosed, (id, ai, single) => closedWith = id));
+            // Opened as the list's New opens it.
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetEstItemTypes")), CrmTestContext.Wait);
             // A client name typed in the customer box (not picked), then Start AI's step.
             cut.Instance.textChanged("Harbour Joinery");
             cut.InvokeAsync(() => cut.Instance.saveSubmitAI(true, true));
 
-            cut.WaitForAssertion(() => Assert.Equal(6, cut.Instance.PageData.CustomerID), CrmTestContext.Wait);
+            cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetTypeAI")), CrmTestContext.Wait);
+            Assert.Equal(6, cut.Instance.PageData.CustomerID);
             Assert.Contains("Harbour Joinery", ctx.Api.Calls("/CreateCustomer").Single().Body);
+            // The dialog stays open for the estimate the AI steps make: the list isn't told 0 (closed without one).
+            Assert.Null(closedWith);
         }
 
         [Fact]
