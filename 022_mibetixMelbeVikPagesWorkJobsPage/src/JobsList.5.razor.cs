@@ -403,6 +403,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         private async void tooltipopened(long jobID)
         {
             currentTooltipText = await calcValsSingleRecord(jobID);
+            StateHasChanged();
         }
         /// <summary>
         /// Waiting until the grid has bound lets the column-chooser script find the dialog by the

@@ -56,6 +56,10 @@ namespace ApiServer
                     if (uj["Activity"] is JsonObject ua && ua["CustomerCref"] != null) { uj["CustomerID"] = ua["CustomerCref"].DeepClone(); }
                     return Saved(r, true);
                 case "GetJobsAndSDs": return Search(r);
+                // The list's site link reads the job's site (a customer record) by key.
+                case "SimpleCustomerSearchWithIncludesByID":
+                    var site = Customer(r, JsonValue.Create(r.Q("id")));
+                    return site == null ? Results.NotFound() : Results.Json(site.DeepClone());
                 case "GetJobsCount": return Results.Json(r.List(Job).OfType<JsonObject>().Count(j => CountMode(r, j, (int)L(JsonValue.Create(r.Q("searchMode"))))));
                 case "GetAllInJobListCount": return Results.Json(Active(r).Count());
                 case "GetRecentAllInJobListCount": return Results.Json(Active(r).Count(Recent));
@@ -363,6 +367,20 @@ namespace ApiServer
             int max = (int)L(b["MaxResults"]);
             int page = Math.Max(1, (int)L(b["pageNumber"]));
             var shown = max > 0 ? rows.Skip((page - 1) * max).Take(max) : rows;
+            // The totals switch (showTotals) asks for each listed job's totals, as the client's calcDurations names them.
+            if (B(b["showTotals"]))
+            {
+                foreach (var s in shown)
+                {
+                    long id = L(s["ActivityItemID"]);
+                    s["CalcDurationSum"] = Duration(FindJob(r, id));
+                    s["TotalCalculatedNetPriceSum"] = (float)Net(r, id);
+                    s["TotalCalculatedLabourSum"] = (float)TimesheetsTotal(r, id, false);
+                    s["TotalCalculatedPartsSum"] = (float)PartsPrice(r, id, false);
+                    s["TaxSum"] = (float)Tax(r, id);
+                    s["GrossSum"] = (float)(Net(r, id) + Tax(r, id));
+                }
+            }
             return Results.Json(new JsonObject { ["jobsList"] = JobData.Array(shown), ["pageN"] = rows.Count });
         }
 
@@ -373,7 +391,7 @@ namespace ApiServer
             "EstimatedDuration", "ActivityItemTypeID", "Status", "NeedsNewServiceDate", "ActivityItemCompletionTime", "Reviewed", "SpareDate1", "SpareDate2",
             "SpareDatetime1", "SpareDatetime2", "SpareTime1", "SpareTime2", "SpareNum1", "SpareNum2", "SpareNum3", "SpareNum4", "SpareBool1", "SpareBool2",
             "SpareBool3", "SpareBool4", "SpareDropDown1", "SpareDropDown2", "SpareDropDown3", "SpareDropDown4", "NextServiceDateBooked", "FurtherworksDesc",
-            "CustomerOrderNumber", "QuoteID", "PenciledIn",
+            "CustomerOrderNumber", "QuoteID", "PenciledIn", "Spare1", "Spare2", "Spare3", "Spare4", "Spare5",
         };
 
         /// <summary>The job as the list reads it (JobSimplified): its own fields, with its customer's and site's names and addresses.</summary>
@@ -408,6 +426,15 @@ namespace ApiServer
             foreach (var f in new[] { "ActivityCity", "ActivityState", "ActivityCountry", "ActivityPostcode", "CustomerContact", "CustomerContactTel", "ActivityContact", "ActivityContactTel", "BillingAddress1", "BillingAddress2", "ProjectID" })
             {
                 if (act?[f] != null) { o[f] = act[f].DeepClone(); }
+            }
+            // Its project's alias and its contract (the list's Project and Contract Renewal columns, and their links).
+            if (S(o["ProjectID"]) is string pid && r.List("project").OfType<JsonObject>().FirstOrDefault(p => S(p["ProjectID"]) == pid) is JsonObject project) { o["Project_Alias"] = project["Alias"]?.DeepClone(); }
+            if (S(j["ContractID"]) is string cid)
+            {
+                o["contractID"] = j["ContractID"].DeepClone();
+                var contract = r.Store.Has(r.CompanyId, "customercontract") ? r.List("customercontract").OfType<JsonObject>().FirstOrDefault(c => S(c["CustomerContractID"]) == cid) : null;
+                o["contractName"] = contract?["Decsription"]?.DeepClone();
+                o["renewalDate"] = contract?["EndDate"]?.DeepClone();
             }
             return o;
         }
