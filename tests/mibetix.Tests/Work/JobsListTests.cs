@@ -74,13 +74,44 @@ namespace mibetix.Tests.Work
             cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-spinner-pane")));
         }
 
-        private IRenderedComponent<JobsList> RenderList(Action routes = null)
+        [Fact]
+        public void Next_lists_the_ninth_job()
+        {
+            // Nine jobs, eight to a page (the page size of a window 767px wide or less).
+            var cut = RenderList(() => Api.On("/GetJobsAndSDs", (_, body) =>
+            {
+                var b = System.Text.Json.JsonDocument.Parse(body).RootElement;
+                int page = b.GetProperty("pageNumber").GetInt32(), max = b.GetProperty("MaxResults").GetInt32();
+                return new { pageN = 9, jobsList = Enumerable.Range(1, 9).Skip((page - 1) * max).Take(max).Select(i => new { ActivityItemID = i, ActivityItemName = "Job number " + i }) };
+            }), 700);
+            cut.WaitForAssertion(() => Assert.Contains("Job number 8", cut.Markup));
+            Assert.DoesNotContain("Job number 9", cut.Markup);
+
+            cut.WaitForAssertion(() => ClickButton(cut, "Next"));
+
+            cut.WaitForAssertion(() => Assert.Contains("Job number 9", cut.Markup));
+            Assert.DoesNotContain("Job number 8", cut.Markup);
+        }
+
+        [Fact]
+        public void A_column_chosen_in_the_profile_shows_its_values()
+        {
+            var cut = RenderList(() => Api.On("/GetProfileColumnsVisibilityJob", new { ReferenceColumn = true }).On("/GetJobsAndSDs", new
+            {
+                pageN = 1,
+                jobsList = new[] { new { ActivityItemID = 2, ActivityItemName = "Fit new pump", UserDefinedReference = "REF-77" } },
+            }));
+            cut.WaitForAssertion(() => Assert.Contains("REF-77", cut.Markup));
+            Assert.Contains("Reference", cut.FindAll("th").Select(th => th.TextContent));
+        }
+
+        private IRenderedComponent<JobsList> RenderList(Action routes = null, int width = 1400)
         {
             Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
             Services.AddScoped<mibetix.MelbeVik.TimeSheetCard.TSPopup>();
             mibetix.shared.Helpers.AppContext3.Current["IsAdmin"] = System.Text.Encoding.UTF8.GetBytes("True");
             JSInterop.SetupModule("./_content/mibetix.Administration/ScreenSizeJSInterop.js")
-                .Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
+                .Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = width, Height = 900 });
             Api.On("/GetTSStatus", false).On("/GetIsEnterprise", false).On("/GetIsHierarchy", false).On("/GetLastUpdate", (object)null)
                .On("/GetAllCompanyDetails", new mibetix.shared.ModelsAuthCore.compDetailsData { SubscriptionStatus = 1, countryID = 4 })
                .On("/getInitialPermissions", new mibetix.shared.ModelsAuthCore.PermissionsMini()).On("/setInitialPermissions", true);
