@@ -2505,8 +2505,8 @@ $"/GetAllCompanyDetails", JsonOptions);
     }
 
     public bool IsBatchVisible { get; set; } = false;
-    public bool IsExcelVisible { get; set; } = false;
-    public bool IsPrintVisible { get; set; } = false;
+    public bool IsExcelVisible { get; set; } = true;
+    public bool IsPrintVisible { get; set; } = true;
 
     private async Task initialHideBatch()
     {
