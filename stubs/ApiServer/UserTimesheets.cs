@@ -10,7 +10,7 @@ namespace ApiServer
     /// <summary>
     /// The timesheets list page (021): its search, its two quick-view counts and its delete, over the
     /// timesheet records that AddTimesheets/UpdateTimesheets keep ("timesheet", key TimesheetItemId).
-    /// "Recently added" is a timesheet saved in the last 7 days.
+    /// "Recently added" is a timesheet saved in the last 7 days. A listed row carries its job's name.
     /// </summary>
     public class UserTimesheets : IRoutes
     {
@@ -56,7 +56,15 @@ namespace ApiServer
             int max = int.TryParse(q?["MaxResults"]?.ToString(), out int m) ? m : 0;
             int page = int.TryParse(q?["pageNumber"]?.ToString(), out int p) && p > 0 ? p : 1;
             var shown = max > 0 ? all.Skip((page - 1) * max).Take(max) : all;
-            return new JsonObject { ["ts"] = new JsonArray(shown.Select(t => t.DeepClone()).ToArray()), ["countP"] = all.Count };
+            return new JsonObject { ["ts"] = new JsonArray(shown.Select(t => Named(r, t)).ToArray()), ["countP"] = all.Count };
+        }
+
+        /// <summary>A row as listed: with its job's name (JobName, which the rows' tooltip shows).</summary>
+        private static JsonNode Named(Request r, JsonObject t)
+        {
+            var o = (JsonObject)t.DeepClone();
+            o["JobName"] = JobData.FindJob(r, JobData.L(t["ActivityItemId"]))?["ActivityItemName"]?.DeepClone();
+            return o;
         }
     }
 }
