@@ -6,7 +6,7 @@ namespace ApiServer
 {
     /// <summary>
     /// The AI routes. No model is here, so each answers an empty suggestion in the form its caller reads,
-    /// and the caller keeps what the user typed: no work description (desc ""), no cost (cost null), no
+    /// and the caller keeps what the user typed: no work description (desc ""), no cost (cost null), no markup (0), no
     /// simpler product name (simpleName ""), no trade examples or materials (""), no build type ("") or trade layout ([]), and speech text handed back as it was sent (nothing refined).
     /// </summary>
     public class Ai : IRoutes
@@ -16,7 +16,9 @@ namespace ApiServer
             switch (r.Route)
             {
                 case "GetAISuggestedWorkDescriptionPara": return Results.Json(new JsonObject { ["desc"] = "" });
-                case "GetAISuggestedCostParaMini": return Results.Json(new JsonObject { ["cost"] = null });
+                case "GetAISuggestedCostParaMini": case "GetAISuggestedCostPara2": return Results.Json(new JsonObject { ["cost"] = null });
+                // The parts page's AI pricing and markup: no markup (0), so each line keeps its price.
+                case "GetAISuggestedMarkupPara2": return Results.Json(new JsonObject { ["markup"] = 0 });
                 case "GetSimpleName": return Results.Json(new JsonObject { ["simpleName"] = "" });
                 case "RefineSpeechText": return Results.Json(new JsonObject { ["textret"] = r.Body?["Text"]?.ToString() ?? "" });
                 // The estimate's AI start: the trade is kept on the company; no example work or materials are suggested.

@@ -729,6 +729,7 @@ public partial class EstimatesPartsPage
 
             await loadActionList();
             await loadInvoicingList();
+            await loadMoreList();
 
             // Page data is loaded here only when the expander change flag is set, and the flag is
             // cleared first so the load runs once.
