@@ -729,7 +729,6 @@ public partial class EstimatesPartsPage
 
             await loadActionList();
             await loadInvoicingList();
-            await loadMoreList();
 
             // Page data is loaded here only when the expander change flag is set, and the flag is
             // cleared first so the load runs once.
