@@ -293,7 +293,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         public bool WorkDoneColumn { get; set; }
         
-        public bool SAssignedUserNameColumn { get; set; }
+        public bool AssignedUserNameColumn { get; set; }
 
         public bool SiteCountyColumn { get; set; }
 
@@ -301,9 +301,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         public bool SiteRegionColumn { get; set; }
 
-        public bool SiteContactNameColumn { get; set; }
+        public bool SiteContactColumn { get; set; }
 
-        public bool SiteContactPhoneColumn { get; set; }
+        public bool SiteContactTelColumn { get; set; }
 
         public bool CustomerNameColumn { get; set; }
 
@@ -331,7 +331,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         public bool JobReviewedColumn { get; set; }
 
-        public bool SkillsetColumn { get; set; }
+        public bool Skillset { get; set; }
 
 
         public bool TotalProfitColumn { get; set; }
@@ -346,15 +346,15 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         public bool TotalTaxColumn { get; set; }
 
-        public bool Spare1Column { get; set; }
+        public bool Spare1 { get; set; }
 
-        public bool Spare2Column { get; set; }
+        public bool Spare2 { get; set; }
 
-        public bool Spare3Column { get; set; }
+        public bool Spare3 { get; set; }
 
-        public bool Spare4Column { get; set; }
+        public bool Spare4 { get; set; }
 
-        public bool Spare5Column { get; set; }
+        public bool Spare5 { get; set; }
 
         public bool Spare6Column { get; set; }
 
@@ -369,21 +369,21 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
         public bool SpareDate2Column { get; set; }
 
-        public bool SpareDateTime1Column { get; set; }
+        public bool SpareDatetime1Column { get; set; }
 
-        public bool SpareDateTime2Column { get; set; }
+        public bool SpareDatetime2Column { get; set; }
 
         public bool SpareTime1Column { get; set; }
 
         public bool SpareTime2Column { get; set; }
 
-        public bool SpareNum1Column { get; set; }
+        public bool SpareNumeric1Column { get; set; }
 
-        public bool SpareNum2Column { get; set; }
+        public bool SpareNumeric2Column { get; set; }
 
-        public bool SpareNum3Column { get; set; }
+        public bool SpareNumeric3Column { get; set; }
 
-        public bool SpareNum4Column { get; set; }
+        public bool SpareNumeric4Column { get; set; }
 
         public bool SpareBool1Column { get; set; }
 
@@ -395,13 +395,13 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
 
 
-        public bool SpareSelection1Column { get; set; }
+        public bool SpareDropdown1Column { get; set; }
 
-        public bool SpareSelection2Column { get; set; }
+        public bool SpareDropdown2Column { get; set; }
 
-        public bool SpareSelection3Column { get; set; }
+        public bool SpareDropdown3Column { get; set; }
 
-        public bool SpareSelection4Column { get; set; }
+        public bool SpareDropdown4Column { get; set; }
 
 
         public bool IsFiltered;
