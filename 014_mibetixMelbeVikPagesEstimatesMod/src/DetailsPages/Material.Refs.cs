@@ -851,7 +851,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         {
             showTotalText = "Show Totals";
 
-            ConfirmDialogsItm.openDialog("Warning!", "Clicking 'OK' will delete all costings and takeoffs for this item.");
+            ConfirmDialogsItm.openDialog("Warning!", "Clicking 'OK' will delete all costings and takeoffs for this item.", null, null, null, null, true);
 
             // The list is refreshed right after the confirmation opens, before the user answers.
             if (virtList != null)
