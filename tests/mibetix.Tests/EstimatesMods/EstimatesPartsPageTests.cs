@@ -1,20 +1,23 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Text;
 using Bunit;
+using MatBlazor;
 using mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages;
 using mibetix.shared.Helpers;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Tests.CRM;
+using mibetix.UIComponents.Components.GenericControls.TextBox;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate's parts page: a line picked from a stock item, a line's typed price and cost, an accepted quote's price.</summary>
+    /// <summary>The estimate's parts page, its lines drawn by their line editor (PartEdit): a line picked from a stock item, a line's typed price and cost, an accepted quote's price, Done and delete on a line.</summary>
     public class EstimatesPartsPageTests
     {
         /// <summary>The services the parts page injects, as the program registers them.</summary>
@@ -28,6 +31,13 @@ namespace mibetix.Tests.EstimatesMods
             ctx.Services.AddScoped<GuideMethodsMatList>();
             ctx.Services.AddScoped<GuideMethodsMatEdit>();
             ctx.Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
+            ctx.Services.AddMatBlazor();
+            // The lists behind the line's stock picker (its Browse dialog): none.
+            ctx.Api.On("/SimpleSupplierSearchOnlyInvMini", new object[0]).On("/GetStockCategory", new object[0]).On("/GetStockListCategory", new object[0])
+               .On("/GetBothStockPrices", new object[0]).On("/GetCatalog", "harbourtrading")
+               .On("/GetAllCompany", new Companies()).On("/GetAllCompanyCatId", "harbourtrading");
+            // A user who may see an estimate's prices and costs and edit and delete its lines (the line editor's buttons).
+            ctx.Services.GetRequiredService<PermissionsMethodsClient>().setInitialPermissions(new PermissionsMini { ViewEstimatePricing = true, ViewEstimateCost = true, EditJobs = true, DeleteJobs = true }).Wait();
             return ctx;
         }
 
@@ -48,6 +58,7 @@ namespace mibetix.Tests.EstimatesMods
             cut.InvokeAsync(() =>
             {
                 cut.Instance.PageData = new Orders { OrderID = 7 };
+                cut.Instance._Measures = new ObservableCollection<MiniUOM>();
                 cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Joinery", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
             });
             cut.Render();
@@ -73,6 +84,7 @@ namespace mibetix.Tests.EstimatesMods
                    StockID = 1, StockName = "Radiator", StockDescription = "Radiator", StockType = 1, Cost2 = 90, TaxCodesID = 2, DefaultStockPriceID = 5,
                    Stock_Prices = new List<Stock_Prices> { new() { StockPriceID = 5, SellingPrice = 140 } },
                })
+               .On("/GetStockByIDBasicDDpop", new MiniStock { StockID = 1, Name = "Radiator" })
                .On("/GetTaxCodeByID", new TaxCodes { TaxCodeID = 2, value = 20 })
                .On("/GetItemCostForCustomer", (object)null)
                .On("/GetAllowedWarehousesForStockItem", new List<Warehouse_BinItems>());
@@ -80,31 +92,35 @@ namespace mibetix.Tests.EstimatesMods
             {
                 var cut = ctx.Render<EstimatesPartsPage>(p => p.Add(x => x.countests, 5));
                 cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/GetIsEnterprise")), CrmTestContext.Wait);
-                var line = new QuickEstimateItemSelection { Quantity = 4, isEdit = true, editState = "Done", Description = "" };
+                // A saved line of 4 towel rails, to be changed to the item.
+                var line = new QuickEstimateItemSelection { OrderItemID = 11, Quantity = 4, Description = "Towel rail", editState = "Edit" };
                 cut.InvokeAsync(() =>
                 {
                     cut.Instance.PageData = new Orders { OrderID = 7 };
-                    cut.Instance.isEditingItem = true;
+                cut.Instance._Measures = new ObservableCollection<MiniUOM>();
                     cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Heating", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection> { line } });
                 });
                 cut.Render();
 
-                cut.Find("input.lineStock").Change("1");
+                // The line opened for editing, the item picked in its stock picker (its Browse dialog's Select).
+                cut.Find("div.e-list-wrapper-part").Click();
+                cut.WaitForAssertion(() => Assert.True(line.isEdit), CrmTestContext.Wait);
+                var picker = cut.FindComponent<StockDropDownListField>();
+                cut.InvokeAsync(() => picker.Instance.pickedItem(new MiniBrowseStock { StockID = 1, Name = "Radiator" }));
 
                 // 4 x 140 and its 20% tax of 112, before anything is saved.
                 cut.WaitForAssertion(() => Assert.Equal(672m, line.totalPrice), CrmTestContext.Wait);
                 Assert.Equal(20m, line.TaxCodeValue);
-                Assert.Contains(">672", cut.Markup);
-                // Save sends only edited lines: a saved line's Stock no. change must reach it.
+                // Save sends only edited lines: a saved line's item change must reach it.
                 Assert.True(line.isEdited);
                 // So must a unit picked for it in the take-off's Unit Required dialog.
                 line.isEdited = false;
                 cut.InvokeAsync(() => cut.Instance.unitsMissingSel(line));
                 Assert.True(line.isEdited);
-                // The picked item describes the line, so Done can take it out of edit.
-                cut.WaitForAssertion(() => Assert.Equal("Radiator", cut.Find("input.lineDesc").GetAttribute("value")), CrmTestContext.Wait);
-                cut.Find("button.lineDone").Click();
-                cut.WaitForAssertion(() => Assert.Equal("Edit", cut.Find("button.lineDone").TextContent), CrmTestContext.Wait);
+                // The picked item describes the line, so Done takes it out of edit, showing its total.
+                cut.Find("#CloseItem").MouseUp();
+                cut.WaitForAssertion(() => Assert.Contains("672.00", cut.Markup), CrmTestContext.Wait);
+                Assert.False(line.isEdit);
             }
             finally
             {
@@ -123,18 +139,20 @@ namespace mibetix.Tests.EstimatesMods
                 var line = new QuickEstimateItemSelection { Description = "Skirting board", Quantity = 10, Cost = 2.20m, Price = 4.50m, Discount = (4.50m - 2.20m) / 2.20m * 100 };
                 var cut = RenderWithLine(ctx, line);
 
-                cut.Find("button.lineDone").Click();
-                cut.Find("input.linePrice").Change("3.90");
-                cut.Find("button.lineDone").Click();
+                // A click on the line opens it for editing; Done (its button's mouse-up) closes it.
+                cut.Find("div.e-list-wrapper-part").Click();
+                cut.WaitForElement("input[placeholder=Price]", CrmTestContext.Wait).Change("3.90");
+                cut.Find("#CloseItem").MouseUp();
 
                 // Done keeps the typed price (not cost x the old markup, 4.50), and the line's total comes from it.
                 cut.WaitForAssertion(() => Assert.Equal(39m, line.totalPrice.Value, 2), CrmTestContext.Wait);
                 Assert.Equal(3.90m, line.Price.Value, 2);
 
                 // A typed cost keeps the price too: the markup is worked out again from them.
-                cut.Find("button.lineDone").Click();
-                cut.Find("input.lineCost").Change("2.00");
-                cut.Find("button.lineDone").Click();
+                cut.WaitForAssertion(() => Assert.False(line.isEdit), CrmTestContext.Wait);
+                cut.Find("div.e-list-wrapper-part").Click();
+                cut.WaitForElement("input[placeholder='My Cost']", CrmTestContext.Wait).Change("2.00");
+                cut.Find("#CloseItem").MouseUp();
                 cut.WaitForAssertion(() => Assert.Equal(95m, line.Discount.Value, 2), CrmTestContext.Wait);
                 Assert.Equal(3.90m, line.Price.Value, 2);
             }
@@ -158,13 +176,39 @@ namespace mibetix.Tests.EstimatesMods
                 cut.WaitForAssertion(() => Assert.Equal(4.20m, line.Price), CrmTestContext.Wait);
                 cut.Render();
 
-                cut.Find("button.lineDone").Click();
-                cut.Find("button.lineDone").Click();
+                cut.Find("div.e-list-wrapper-part").Click();
+                cut.WaitForElement("#CloseItem", CrmTestContext.Wait).MouseUp();
 
                 // Done keeps the accepted price, not its cost x the old markup (8.19).
-                cut.WaitForAssertion(() => Assert.Equal("Edit", cut.Find("button.lineDone").TextContent), CrmTestContext.Wait);
+                cut.WaitForAssertion(() => Assert.Equal("Edit", line.editState), CrmTestContext.Wait);
                 Assert.Equal(4.20m, line.Price.Value, 2);
                 Assert.Equal(42m, line.totalPrice.Value, 2);
+            }
+            finally
+            {
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
+
+        [Fact]
+        public void DoneOnALineWithNoDescriptionWarnsAndItsOwnDeleteRemovesIt()
+        {
+            using var ctx = PartsPageContext();
+            try
+            {
+                // A line just added: open for editing, nothing picked or typed.
+                var line = new QuickEstimateItemSelection { TQuoteItemsEditId = 3, Description = "", isEdit = true, editState = "Done" };
+                var cut = RenderWithLine(ctx, line);
+
+                cut.Find("#CloseItem").MouseUp();
+                cut.WaitForAssertion(() => Assert.Contains("Description/ Item Missing", cut.Markup), CrmTestContext.Wait);
+                Assert.True(line.isEdit);
+
+                // The line's own delete, confirmed, takes it off its trade.
+                cut.Find("i.fa-trash").ParentElement.Click();
+                cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok" && b.ParentElement.TextContent.Contains("Cancel")).Click(), CrmTestContext.Wait);
+                cut.WaitForAssertion(() => Assert.Empty(cut.Instance._ordercats[0].QuoteItemsGridData), CrmTestContext.Wait);
+                Assert.Empty(cut.FindComponents<PartEdit>());
             }
             finally
             {
