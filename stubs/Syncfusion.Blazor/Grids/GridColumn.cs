@@ -1,4 +1,5 @@
 // Stand-in for the Syncfusion Blazor library (not served here): written from this project's callers.
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 
 namespace Syncfusion.Blazor.Grids
@@ -26,6 +27,19 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public EditType EditType { get; set; }
         [Parameter] public RenderFragment<object> Template { get; set; }
         [Parameter] public RenderFragment<object> EditTemplate { get; set; }
+
+        /// <summary>The Visible the parent last handed: a parent re-render that hands the same value again keeps what the
+        /// column chooser set since.</summary>
+        private bool? handedVisible;
+
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            bool shown = Visible, handed = !parameters.TryGetValue(nameof(Visible), out bool v) || v;
+            parameters.SetParameterProperties(this);
+            if (handed == handedVisible) Visible = shown;
+            handedVisible = handed;
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
 
         /// <summary>The text shown for a value: foreign columns look it up, others apply Format.</summary>
         public virtual string GetDisplayText(object value)
