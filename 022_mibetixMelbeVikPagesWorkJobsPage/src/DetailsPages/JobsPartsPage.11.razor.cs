@@ -52,6 +52,44 @@ public partial class JobsPartsPage
                         v.AddComponentParameter(231, "BrowseDescriptionChanged", EventCallback.Factory.Create<string>(template.hja, x => row.StockName = x));
                         v.AddComponentParameter(232, "CustomStockDropValue", row.StockID);
                         v.AddComponentParameter(233, "CustomStockDropValueChanged", EventCallback.Factory.Create<long?>(template.hja, x => row.StockID = x));
+                        v.AddComponentParameter(235, "popupLinkClick", (Action<long>)template.hja.EditStockClicked);
+                        v.CloseComponent();
+                        // The row's unit and tax code (the page's invUnits and TaxCodeDD).
+                        v.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsEx.MiniUOM>>(236);
+                        v.AddComponentParameter(237, "CValueChanged", (Action<int?>)(id => template.hja.unitChanged(id, row)));
+                        v.AddComponentParameter(238, "editCalled", (Action<string>)template.hja.editStatus);
+                        v.AddComponentParameter(239, "DataSource", template.hja._Measures);
+                        v.AddComponentParameter(240, "itemText", "Name");
+                        v.AddComponentParameter(241, "itemValue", "MeasureID");
+                        v.AddComponentParameter(242, "defaultNameOfString", "Units");
+                        v.AddComponentParameter(243, "CustomDropDownValue", row.UnitofMeasureID);
+                        v.AddComponentParameter(244, "CustomDropDownValueChanged", EventCallback.Factory.Create<int?>(template.hja, x => row.UnitofMeasureID = x));
+                        v.AddComponentReferenceCapture(245, c => template.hja.invUnits = (mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsEx.MiniUOM>)c);
+                        v.CloseComponent();
+                        v.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsEx.MiniTaxCodes>>(246);
+                        v.AddComponentParameter(247, "CValueChanged", (Action<int?>)(id => template.hja.taxChanged(id, row)));
+                        v.AddComponentParameter(248, "DataSource", template.hja._taxCodes);
+                        v.AddComponentParameter(249, "itemText", "FormatTaxCodeValueOneLine");
+                        v.AddComponentParameter(250, "itemValue", "TaxCodeID");
+                        v.AddComponentParameter(251, "defaultNameOfString", "Tax Code");
+                        v.AddComponentParameter(252, "CustomDropDownValue", row.TaxCodeID);
+                        v.AddComponentParameter(253, "CustomDropDownValueChanged", EventCallback.Factory.Create<int?>(template.hja, x => row.TaxCodeID = x));
+                        v.AddComponentReferenceCapture(254, c => template.hja.TaxCodeDD = (mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsEx.MiniTaxCodes>)c);
+                        v.CloseComponent();
+                    }
+                    else if (currentData.TraceParent == true)
+                    {
+                        // A traceable part's unit: picking one adds it as a line under this row.
+                        var row = currentData;
+                        v.AddContent(255, currentData.StockName);
+                        v.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.StockAssetTraceDropDownListField>(256);
+                        v.AddComponentParameter(257, "JobItemsGridData", template.hja.QuoteItemsGridData);
+                        v.AddComponentParameter(258, "Disabled", !template.hja.isEditingItem);
+                        v.AddComponentParameter(259, "CValueChanged", (Action<long>)(id => template.hja.onRowFilterTraceChange(row, id, row.QuoteItemID)));
+                        v.AddComponentParameter(260, "pageData", template.hja.PageData);
+                        v.AddComponentParameter(261, "defaultNameOfString", "");
+                        v.AddComponentParameter(262, "CustomStockDropValue", row.WhBinTraceableItemId);
+                        v.AddComponentParameter(263, "CustomStockDropValueChanged", EventCallback.Factory.Create<long>(template.hja, x => row.WhBinTraceableItemId = x));
                         v.CloseComponent();
                     }
                     else { v.AddContent(221, currentData.StockName); }
