@@ -62,6 +62,10 @@ public partial class JobsPartsPage
                         v.AddComponentParameter(240, "itemText", "Name");
                         v.AddComponentParameter(241, "itemValue", "MeasureID");
                         v.AddComponentParameter(242, "defaultNameOfString", "Units");
+                        v.AddComponentParameter(264, "nameOfString", nameof(row.UnitofMeasureID));
+                        v.AddComponentParameter(265, "entityType", typeof(QuickStockSelection));
+                        v.AddComponentParameter(266, "renameFields", template.hja.renameFields);
+                        v.AddComponentParameter(267, "regionalVocab", template.hja.regionalVocab);
                         v.AddComponentParameter(243, "CustomDropDownValue", row.UnitofMeasureID);
                         v.AddComponentParameter(244, "CustomDropDownValueChanged", EventCallback.Factory.Create<int?>(template.hja, x => row.UnitofMeasureID = x));
                         v.AddComponentReferenceCapture(245, c => template.hja.invUnits = (mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsEx.MiniUOM>)c);
@@ -72,6 +76,10 @@ public partial class JobsPartsPage
                         v.AddComponentParameter(249, "itemText", "FormatTaxCodeValueOneLine");
                         v.AddComponentParameter(250, "itemValue", "TaxCodeID");
                         v.AddComponentParameter(251, "defaultNameOfString", "Tax Code");
+                        v.AddComponentParameter(268, "nameOfString", nameof(row.TaxCodeID));
+                        v.AddComponentParameter(269, "entityType", typeof(QuickStockSelection));
+                        v.AddComponentParameter(270, "renameFields", template.hja.renameFields);
+                        v.AddComponentParameter(271, "regionalVocab", template.hja.regionalVocab);
                         v.AddComponentParameter(252, "CustomDropDownValue", row.TaxCodeID);
                         v.AddComponentParameter(253, "CustomDropDownValueChanged", EventCallback.Factory.Create<int?>(template.hja, x => row.TaxCodeID = x));
                         v.AddComponentReferenceCapture(254, c => template.hja.TaxCodeDD = (mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsEx.MiniTaxCodes>)c);
