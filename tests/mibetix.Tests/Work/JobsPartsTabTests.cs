@@ -39,5 +39,33 @@ namespace mibetix.Tests.Work
             cut.InvokeAsync(async () => { await page.createQuoteItemD(); await page.delItems(page.QuoteItemsGridData[0], page.QuoteItemsGridData); await page.createQuoteItemD(); }).Wait();
             Assert.Equal(3, page.QuoteItemsGridData.Count);
         }
+        [Fact]
+        public void JobsPartsPage_a_tax_code_picked_on_a_line_is_the_one_its_total_is_taxed_at()
+        {
+            Services.AddMatBlazor();
+            Api.On("/GetActivityItemById", new { ActivityItemID = 21, QuoteID = 9 })
+               .On("/SearchJobQuotePartsAndChargesMini", new List<QuickStockSelection> { new QuickStockSelection { QuoteItemID = 1, StockID = 3, StockName = "Valve", Quantity = 2, Price = 10, OriginalPrice = 10, Cost = 4, editState = "Edit" } })
+               .On("/calculateJustPartsTotalTax", new calcJustPartsActDataRet { fl = 4, boo = false })
+               .On("/GetTaxCodesSales", new List<MiniTaxCodes> { new MiniTaxCodes { TaxCodeID = 5, FormatTaxCodeValueOneLine = "VAT20 20%" } })
+               .On("/GetTaxCodeByID", new TaxCodes { TaxCodeID = 5, value = 20, reference = "VAT20" })
+               .On("/GetAllCompany", new mibetix.shared.ModelsAuthCore.Companies()).On("/SimpleSupplierSearchOnlyInvMini", new List<MiniCustomer>())
+               .On("/GetStockCategory", new List<StockCategory>()).On("/GetStockListCategory", new List<StockListCategory>()).On("/GetBothStockPrices", new List<StockPriceList>()).On("/GetCatalog", "c")
+               .On("/GetStockByIDBasicDDpop", new MiniStock { StockID = 3, Name = "Valve" })
+               .On("/GetUnitsofMeasureMini", new List<MiniUOM>()).On("/GetPOItemsForQIAmount", new List<long>()).On("/getStockImage", (object)null)
+               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>()).On("/GetAIStatus", false).On("/GetAssetsStatus", false)
+               .On("/getProfileData", new mibetix.shared.ModelsAuthCore.ProfileData { ProfileDataID = 1 }).On("/GetIsEnterprise", false)
+               .On("/GetCompanyCountry", new mibetix.shared.ModelsAuthCore.Countries { CountryID = 4 });
+            var cut = Render<JobsPartsPage>(p => p.Add(c => c.selContact, 21L).Add(c => c.ExpanderChangedd, true));
+            cut.WaitForAssertion(() => Assert.Contains("Valve", cut.Markup), TimeSpan.FromSeconds(5));
+            ClickButton(cut, "Edit");
+            var tax = cut.WaitForComponent<mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<MiniTaxCodes>>();
+            tax.Find("input").Click();
+            tax.WaitForAssertion(() => Assert.Contains(tax.FindAll("li"), li => li.TextContent.Contains("VAT20 20%")));
+            tax.FindAll("li").First(li => li.TextContent.Contains("VAT20 20%")).Click();
+            cut.WaitForAssertion(() => Assert.Contains("args=5", Api.Calls("/GetTaxCodeByID").Single().PathAndQuery));
+            // Done works the line's total out: the tax sent for it is at the picked code's rate.
+            ClickButton(cut, "Done");
+            cut.WaitForAssertion(() => Assert.Contains(Api.Calls("/calculateJustPartsTotalTax"), c => c.Body.Contains("\"TaxCodeID\":5") && c.Body.Contains("\"TaxCodeValue\":20")));
+        }
     }
 }
