@@ -174,23 +174,9 @@ namespace ApiServer
             var ts = r.Body?["ts"] as JsonObject;
             var act = r.Body?["act"] as JsonObject;
             if (ts == null) { return Results.Json(false); }
-            var t = (JsonObject)ts.DeepClone();
-            foreach (var nav in new[] { "ActivityItem", "Customer", "ItemAssociation", "JobAsset", "Supplier", "ToDoListItem", "HierarchyCompanyLookup" }) { t.Remove(nav); }
             long jobId = L(act?["ActivityItemID"]);
-            if (jobId != 0) { t["ActivityItemId"] = jobId; }
-            var list = r.List(Timesheet);
-            var found = list.OfType<JsonObject>().FirstOrDefault(x => L(x["TimesheetItemId"]) != 0 && S(x["TimesheetItemId"]) == S(t["TimesheetItemId"]));
-            if (found != null)
-            {
-                foreach (var p in t.ToList()) { found[p.Key] = p.Value?.DeepClone(); }
-            }
-            else
-            {
-                t["TimesheetItemId"] = 0;
-                r.Store.AssignKey(r.CompanyId, Timesheet, "TimesheetItemId", t);
-                t["CreatedDate"] ??= DateTime.Now;
-                list.Add(t);
-            }
+            if (jobId != 0) { ts["ActivityItemId"] = jobId; }
+            Timesheets.Keep(r, ts);
             var job = FindJob(r, jobId);
             if (job != null)
             {
@@ -204,8 +190,11 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// The charge rates (or costs) of each timesheet sent, or of the job's stored timesheets: those
-        /// of the profile of the user who did the work, where it has them; a timesheet keeps its own otherwise.
+        /// The charge rates (or costs) of each timesheet sent, or of the job's stored timesheets, from where the job's
+        /// method (TypeOfChargeRates / TypeOfChargeCost: 0 Manual, 1 Customer, 2 Site, 3 User, 4 Contract, 5 Inheritance)
+        /// takes them: the job's customer's or site's charge rates (CustomerChargeRate), its contract's, the profile of
+        /// the user who did the work, or the first of these in the company's inheritance order that has the rate.
+        /// Manual, or a source without the rate, leaves a timesheet its own.
         /// </summary>
         private static IResult Rates(Request r, bool cost)
         {
@@ -213,16 +202,19 @@ namespace ApiServer
             long jobId = L(act?["ActivityItemID"]);
             var sent = (r.Body?["ts"] as JsonArray)?.OfType<JsonObject>().ToList() ?? Of(r, Timesheet, "ActivityItemId", jobId).ToList();
             var fields = cost ? CostFields : RateFields;
+            string method = new[] { "Manual", "Customer", "Site", "User", "Contract", "Inheritance" }.ElementAtOrDefault((int)L(act?[cost ? "TypeOfChargeCost" : "TypeOfChargeRates"]));
+            var order = method == "Inheritance" ? (S(r.Store.Company(r.CompanyId)?["ChargeRateInheritanceOrder"]) ?? "").Split(',') : new[] { method };
             var answer = new JsonArray();
             bool any = false;
             foreach (var ts in sent)
             {
                 var o = (JsonObject)ts.DeepClone();
-                var user = r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => L(u["CompanyID"]) == r.CompanyId && string.Equals(S(u["UserID"]), S(ts["UserID"]), StringComparison.OrdinalIgnoreCase));
-                var pd = user == null ? null : r.List("profiledata").OfType<JsonObject>().FirstOrDefault(p => S(p["ProfileDataID"]) == S(user["ProfileDataID"]));
+                var sources = order.Select(m => Source(r, act, ts, m)).Where(x => x != null).ToList();
                 foreach (var f in fields)
                 {
-                    if (pd?[f] != null) { o[f] = pd[f].DeepClone(); }
+                    // The customer's charge rates name the break rate BreakChargeRate.
+                    var v = sources.Select(x => x[f] ?? (f == "BreakCharge" ? x["BreakChargeRate"] : null)).FirstOrDefault(x => x != null);
+                    if (v != null) { o[f] = v.DeepClone(); }
                     any |= o[f] != null;
                 }
                 answer.Add(o);
@@ -230,6 +222,22 @@ namespace ApiServer
             var job = act == null ? new JsonObject() : (JsonObject)act.DeepClone();
             job[cost ? "ChargeCostNotNull" : "ChargeRateNotNull"] = any;
             return Results.Json(new JsonObject { ["act"] = job, ["ts"] = answer });
+        }
+
+        /// <summary>The record a method (by name) takes a timesheet's rates from, or null.</summary>
+        private static JsonObject Source(Request r, JsonObject act, JsonObject ts, string method)
+        {
+            var a = act?["Activity"] as JsonObject;
+            switch (method?.Trim())
+            {
+                case "Customer": return Customer(r, a?["CustomerCref"] ?? act?["CustomerID"])?["CustomerChargeRate"] as JsonObject;
+                case "Site": return Customer(r, a?["ClientCref"])?["CustomerChargeRate"] as JsonObject;
+                case "Contract": return Named(r, "customercontract").FirstOrDefault(c => L(c["CustomerContractID"]) != 0 && S(c["CustomerContractID"]) == S(act?["ContractID"]));
+                case "User":
+                    var user = r.Store.Users.OfType<JsonObject>().FirstOrDefault(u => L(u["CompanyID"]) == r.CompanyId && string.Equals(S(u["UserID"]), S(ts["UserID"]), StringComparison.OrdinalIgnoreCase));
+                    return user == null ? null : r.List("profiledata").OfType<JsonObject>().FirstOrDefault(p => S(p["ProfileDataID"]) == S(user["ProfileDataID"]));
+            }
+            return null;
         }
     }
 }

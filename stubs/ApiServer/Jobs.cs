@@ -223,10 +223,10 @@ namespace ApiServer
             return Results.Json(Full(r, job));
         }
 
-        /// <summary>The job without its navigations (customer, type, lines, visits...) and its project's dates (read from the project), as it is stored.</summary>
+        /// <summary>The job without its navigations (customer, type, lines, visits...), its project's dates (read from the project) and the aliases of its rate methods (TypeOfChargeRates2...: read back, a stale alias would overwrite its method), as it is stored.</summary>
         private static JsonObject Strip(JsonObject job)
         {
-            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Quote", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day", "StartDateForProject", "EndDateForProject" }) { job.Remove(nav); }
+            foreach (var nav in new[] { "Customer", "Contact", "ActivityItemType", "StatusNavigation", "Quotes_Items", "Quote", "Expenses", "Activities_Items_Timesheet", "Activities_Items_Day", "StartDateForProject", "EndDateForProject", "TypeOfChargeRates2", "TypeOfChargeCost2", "IsChargeRatesOverriden2" }) { job.Remove(nav); }
             if (job["Activity"] is JsonObject a)
             {
                 foreach (var nav in new[] { "CustomerCrefNavigation", "ClientCrefNavigation", "ContactCrefNavigation", "SiteContactCrefNavigation", "OEMCrefNavigation", "JobCustomer", "JobSite", "Project" }) { a.Remove(nav); }

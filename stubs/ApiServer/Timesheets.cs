@@ -63,7 +63,7 @@ namespace ApiServer
         }
 
         /// <summary>Adds a row or merges it into the stored one with its key.</summary>
-        private static void Keep(Request r, JsonObject posted)
+        internal static void Keep(Request r, JsonObject posted)
         {
             var list = r.List("timesheet");
             var row = (JsonObject)posted.DeepClone();
