@@ -17,7 +17,7 @@ using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate's parts page, its lines drawn by their line editor (PartEdit): a line picked from a stock item, a line's typed price and cost, an accepted quote's price, Done and delete on a line.</summary>
+    /// <summary>The estimate's parts page, its lines drawn by their line editor (PartEdit): a line picked from a stock item, a line's typed price and cost, an accepted quote's price, Done and delete on a line; a trade's clone.</summary>
     public class EstimatesPartsPageTests
     {
         /// <summary>The services the parts page injects, as the program registers them.</summary>
@@ -206,9 +206,34 @@ namespace mibetix.Tests.EstimatesMods
 
                 // The line's own delete, confirmed, takes it off its trade.
                 cut.Find("i.fa-trash").ParentElement.Click();
-                cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok" && b.ParentElement.TextContent.Contains("Cancel")).Click(), CrmTestContext.Wait);
+                cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("button"), b => b.TextContent.Trim() == "Ok" && b.ParentElement.TextContent.Contains("Cancel")), CrmTestContext.Wait);
+                cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok" && b.ParentElement.TextContent.Contains("Cancel")).Click();
                 cut.WaitForAssertion(() => Assert.Empty(cut.Instance._ordercats[0].QuoteItemsGridData), CrmTestContext.Wait);
                 Assert.Empty(cut.FindComponents<PartEdit>());
+            }
+            finally
+            {
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
+
+        [Fact]
+        public void CloneTradeCopiesTheTradeWithItsLinesOnceConfirmed()
+        {
+            using var ctx = PartsPageContext();
+            try
+            {
+                var cut = RenderWithLine(ctx, new QuickEstimateItemSelection { Description = "Skirting board", Quantity = 10, Price = 4.50m });
+                cut.InvokeAsync(() => cut.Instance._ordercats[0].OrderCatID = 3);
+
+                cut.Find("button.catClone").Click();
+                cut.WaitForAssertion(() => Assert.Contains("clone the trade", cut.Markup), CrmTestContext.Wait);
+                cut.FindAll("button").First(b => b.TextContent.Trim() == "Ok" && b.ParentElement.ParentElement.TextContent.Contains("clone the trade")).Click();
+
+                cut.WaitForAssertion(() => Assert.Equal(new[] { "Joinery", "Joinery clone" }, cut.FindAll(".estimate-parts-cat-name").Select(e => e.TextContent)), CrmTestContext.Wait);
+                var clone = cut.Instance._ordercats.Last();
+                Assert.Equal("Skirting board", Assert.Single(clone.QuoteItemsGridData).Description);
+                Assert.Equal(10, clone.QuoteItemsGridData[0].Quantity);
             }
             finally
             {
