@@ -45,7 +45,7 @@ namespace ApiServer
                 case "updateChargeRatesforCustSite":
                     {
                         string job = S(r.Body?["act"]?["ActivityItemID"]);
-                        return Results.Json(new JsonObject { ["act"] = r.Body?["act"]?.DeepClone(), ["ts"] = JobData.Array(r.List("timesheet").OfType<JsonObject>().Where(t => job != null && job != "0" && S(t["ActivityItemID"]) == job)) });
+                        return Results.Json(new JsonObject { ["act"] = r.Body?["act"]?.DeepClone(), ["ts"] = JobData.Array(r.List("timesheet").OfType<JsonObject>().Where(t => job != null && job != "0" && S(t["ActivityItemId"]) == job)) });
                     }
                 case "GetDropDownName":
                     return Results.Text(S(r.List("sparedropdownvalue").OfType<JsonObject>().FirstOrDefault(x => S(x["SpareDropdownValueID"]) == r.Q("value"))?["Name"]) ?? "");
