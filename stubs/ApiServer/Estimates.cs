@@ -235,12 +235,12 @@ namespace ApiServer
                     }
                 case "deleteCatsandItems":
                     {
+                        // The estimate's id (PageData.OrderID): every trade and line of it goes.
                         string id = r.Body?.ToString();
-                        if (r.Body is JsonObject bo) { id = bo["OrderCatID"]?.ToString(); }
                         var items = r.List("orderitem");
-                        foreach (var l in items.OfType<JsonObject>().Where(l => Store.SameKey(l["OrderCatID"], id)).ToList()) { items.Remove(l); }
+                        foreach (var l in items.OfType<JsonObject>().Where(l => Store.SameKey(l["OrderID"], id)).ToList()) { items.Remove(l); }
                         var cats = r.List("ordercat");
-                        foreach (var c in cats.OfType<JsonObject>().Where(c => Store.SameKey(c["OrderCatID"], id)).ToList()) { cats.Remove(c); }
+                        foreach (var c in cats.OfType<JsonObject>().Where(c => Store.SameKey(c["OrderID"], id)).ToList()) { cats.Remove(c); }
                         r.Store.Save();
                         return Results.Json(true);
                     }

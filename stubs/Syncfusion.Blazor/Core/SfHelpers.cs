@@ -118,12 +118,13 @@ namespace Syncfusion.Blazor.Internal
             return Task.CompletedTask;
         }
 
-        /// <summary>The attributes to put on the rendered element, less those the component handles itself.</summary>
+        /// <summary>The attributes to put on the rendered element, less those the component handles itself and a caller's
+        /// preventDefault flags (on an input they would drop its key presses); its stopPropagation flags stay.</summary>
         public static IEnumerable<KeyValuePair<string, object>> Splat(IDictionary<string, object> attributes, params string[] except)
         {
             if (attributes == null) yield break;
             foreach (var kv in attributes)
-                if (!except.Any(e => string.Equals(e, kv.Key, StringComparison.OrdinalIgnoreCase))) yield return kv;
+                if (!except.Any(e => string.Equals(e, kv.Key, StringComparison.OrdinalIgnoreCase)) && !kv.Key.StartsWith("__internal_preventDefault_")) yield return kv;
         }
 
         /// <summary>The "class" a caller passed as an unmatched attribute, to be merged with the component's own classes.</summary>

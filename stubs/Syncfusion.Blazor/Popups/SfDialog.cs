@@ -125,7 +125,9 @@ namespace Syncfusion.Blazor.Popups
 
         /// <summary>
         /// Puts a dialog that has become visible above the dialogs shown now: its ZIndex, at least the default 1000 that
-        /// lies above the page, and above every dialog shown before it; a hidden one leaves the stack.
+        /// lies above the page, and above every dialog shown before it; a hidden one leaves the stack. A modal one shown over
+        /// another dialog (the library lifts it to the page body) lies above all drawn inside that dialog (its spinners'
+        /// overlays reach 999999).
         /// </summary>
         private void Stack()
         {
@@ -133,7 +135,8 @@ namespace Syncfusion.Blazor.Popups
             {
                 shown.Remove(this);
                 if (!visible) return;
-                zIndex = shown.Where(d => d.Services == Services).Select(d => d.zIndex + 2).Append(Math.Max(ZIndex, 1000)).Max();
+                var over = shown.Where(d => d.Services == Services).Select(d => d.zIndex + 2).ToList();
+                zIndex = over.Append(Math.Max(ZIndex, IsModal && over.Count > 0 ? 1000000 : 1000)).Max();
                 shown.Add(this);
             }
         }
