@@ -99,9 +99,8 @@ export function enableScroll(name) {
 export function blackToElement(name) {
     const el = document.getElementById(name);
     if (!el) return '';
-    el.style.position = el.style.position || 'relative';
-    el.style.zIndex = '1000';
-    el.style.boxShadow = '0 0 0 100vmax rgba(0,0,0,0.6)';
+    // Its callers (014's ScrollToElementId) call it on a line that has just left edit: bring it into view.
+    el.scrollIntoView({ block: 'nearest' });
     return name;
 }
 
