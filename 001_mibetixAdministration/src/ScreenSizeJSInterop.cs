@@ -134,7 +134,7 @@ namespace mibetix.Administration
         }
 
         /// <summary>
-        /// Darkens the page around the element with the given id; blackToElementOff lifts it.
+        /// Brings the element with the given id into view (014 calls it on a line that has just left edit).
         /// </summary>
         public async ValueTask<string> blackToElement(string name)
         {
