@@ -373,12 +373,13 @@ namespace ApiServer
                 foreach (var s in shown)
                 {
                     long id = L(s["ActivityItemID"]);
+                    decimal net = Net(r, id), tax = Tax(r, id);
                     s["CalcDurationSum"] = Duration(FindJob(r, id));
-                    s["TotalCalculatedNetPriceSum"] = (float)Net(r, id);
+                    s["TotalCalculatedNetPriceSum"] = (float)net;
                     s["TotalCalculatedLabourSum"] = (float)TimesheetsTotal(r, id, false);
                     s["TotalCalculatedPartsSum"] = (float)PartsPrice(r, id, false);
-                    s["TaxSum"] = (float)Tax(r, id);
-                    s["GrossSum"] = (float)(Net(r, id) + Tax(r, id));
+                    s["TaxSum"] = (float)tax;
+                    s["GrossSum"] = (float)(net + tax);
                 }
             }
             return Results.Json(new JsonObject { ["jobsList"] = JobData.Array(shown), ["pageN"] = rows.Count });
@@ -432,7 +433,7 @@ namespace ApiServer
             if (S(j["ContractID"]) is string cid)
             {
                 o["contractID"] = j["ContractID"].DeepClone();
-                var contract = r.Store.Has(r.CompanyId, "customercontract") ? r.List("customercontract").OfType<JsonObject>().FirstOrDefault(c => S(c["CustomerContractID"]) == cid) : null;
+                var contract = Named(r, "customercontract").FirstOrDefault(c => S(c["CustomerContractID"]) == cid);
                 o["contractName"] = contract?["Decsription"]?.DeepClone();
                 o["renewalDate"] = contract?["EndDate"]?.DeepClone();
             }
