@@ -644,7 +644,8 @@ namespace ApiServer
             var q = new JsonObject
             {
                 ["MeasureName"] = uom?["Name"]?.DeepClone(), ["UnitofMeasureType"] = uom?["measureType"]?.DeepClone(), ["UnitofMeasureUnit"] = uom?["measureUnit"]?.DeepClone(),
-                ["OrderItemID"] = l["OrderItemID"]?.DeepClone(), ["StockID"] = l["StockID"]?.DeepClone(), ["Price"] = l["ItemPrice"]?.DeepClone(),
+                // TQuoteItemsEditId is the row's identity on the parts page (AI costing finds its row by it): a stored line's own id.
+                ["OrderItemID"] = l["OrderItemID"]?.DeepClone(), ["TQuoteItemsEditId"] = l["OrderItemID"]?.DeepClone(), ["StockID"] = l["StockID"]?.DeepClone(), ["Price"] = l["ItemPrice"]?.DeepClone(),
                 ["OriginalPrice"] = l["OriginalItemPrice"]?.DeepClone(), ["OverriddenPrice"] = l["PriceOverride"]?.ToString() == "true",
                 ["Quantity"] = Store.Number(l["Quantity"]), ["TaxCodeID"] = l["TaxCodesID"]?.DeepClone(), ["TaxCodeValue"] = CodeRate(r, l["TaxCodesID"]?.ToString()),
                 ["Description"] = l["Description"]?.DeepClone(), ["BinItemID"] = l["BinID"]?.DeepClone(), ["UnitofMeasureString"] = l["UnitOfMeasureString"]?.DeepClone(),

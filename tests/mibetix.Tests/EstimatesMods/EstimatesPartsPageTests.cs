@@ -17,7 +17,7 @@ using Xunit;
 
 namespace mibetix.Tests.EstimatesMods
 {
-    /// <summary>The estimate's parts page, its lines drawn by their line editor (PartEdit): a line picked from a stock item, a line's typed price and cost, an accepted quote's price, Done and delete on a line; a trade's clone.</summary>
+    /// <summary>The estimate's parts page, its lines drawn by their line editor (PartEdit): a line picked from a stock item, a line's typed price and cost, an accepted quote's price, Done and delete on a line; a trade's clone and rename.</summary>
     public class EstimatesPartsPageTests
     {
         /// <summary>The services the parts page injects, as the program registers them.</summary>
@@ -234,6 +234,32 @@ namespace mibetix.Tests.EstimatesMods
                 var clone = cut.Instance._ordercats.Last();
                 Assert.Equal("Skirting board", Assert.Single(clone.QuoteItemsGridData).Description);
                 Assert.Equal(10, clone.QuoteItemsGridData[0].Quantity);
+            }
+            finally
+            {
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
+
+        [Fact]
+        public void ATradeRenamedInItsBoxIsStoredOnSave()
+        {
+            using var ctx = PartsPageContext();
+            try
+            {
+                ctx.Api.On("/calculateJustPartsTotalTaxOrder", new calcJustPartsRetuData())
+                   .On("/UpdateOrderCat", (_, body) => System.Text.Json.JsonSerializer.Deserialize<Orders_Items_Cats>(body, CrmFakeApi.Json));
+                var cut = RenderWithLine(ctx, new QuickEstimateItemSelection { OrderItemID = 11, Description = "Skirting board", Quantity = 10, Price = 4.50m, editState = "Edit" });
+                cut.InvokeAsync(() => cut.Instance._ordercats[0].OrderCatID = 3);
+
+                cut.Find(".catRename input").Change("Plumbing");
+                cut.Find("#saveParts").Click();
+
+                // Save sends the renamed trade to the store under its own id.
+                cut.WaitForAssertion(() => Assert.Single(ctx.Api.Calls("/UpdateOrderCat")), CrmTestContext.Wait);
+                var sent = System.Text.Json.JsonSerializer.Deserialize<Orders_Items_Cats>(ctx.Api.Calls("/UpdateOrderCat").Single().Body, CrmFakeApi.Json);
+                Assert.Equal(3, sent.OrderCatID);
+                Assert.Equal("Plumbing", sent.Name);
             }
             finally
             {
