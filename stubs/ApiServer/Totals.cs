@@ -8,8 +8,8 @@ namespace ApiServer
     /// <summary>
     /// 008's CalcTotalsInvoice / CalcTotalsChangeOrder tax routes: the tax of the lines sent (q), each line's
     /// Quantity × Price × its rate / 100, the rate being the line's TaxCodeValue or else its tax code's stored value
-    /// (fl; bo false: no fixed price here). The tax breakdown (calculategetHowTaxIsCalc*) needs a sales-tax look-up
-    /// service that is not here: area null, so the page says it cannot work the breakdown out.
+    /// (fl; bo false: no fixed price here). The tax breakdown (calculategetHowTaxIsCalc*) answers as area the sales-tax
+    /// look-up that 001's company details stored, zipped, in the company's JobSheetEmailHTML (null while none is stored).
     /// </summary>
     public class Totals : IRoutes
     {
@@ -27,7 +27,7 @@ namespace ApiServer
                     }
                     return Results.Json(new JsonObject { ["fl"] = (float)tax, ["bo"] = false, ["intt"] = null });
                 case "calculategetHowTaxIsCalcInvoice": case "calculategetHowTaxIsCalcOrder":
-                    return Results.Json(new JsonObject { ["area"] = null, ["value"] = null });
+                    return Results.Json(new JsonObject { ["area"] = r.Store.Company(r.CompanyId)?["JobSheetEmailHTML"]?.DeepClone(), ["value"] = null });
             }
             return null;
         }
