@@ -816,7 +816,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         public long countryID;
 
-        private ObservableCollection<MiniTaxCodesCalc> _allTaxCodes;
+        private ObservableCollection<MiniTaxCodesCalc> _allTaxCodes = new();
 
         public int[] curex;
 
