@@ -15,6 +15,7 @@ namespace ApiServer
     /// </summary>
     public static class Start
     {
+        private static readonly string[] RateMethods = { "Manual", "Customer", "Site", "User", "Contract", "Inheritance" };
         private static readonly string[] Modules = { "Estimates", "Jobs", "Invoicing", "Projects", "Assets", "AI", "Forms", "PS", "TS", "Reporting", "CP", "OM", "Cont", "SO" };
 
         public static Dictionary<string, bool> ModuleStatuses(JsonObject company)
@@ -42,7 +43,14 @@ namespace ApiServer
                     case "GetUserIDAsync": return Results.Json(Guid.Parse(user["UserID"].ToString()));
                     case "SetupNewUser": return Accounts.SetupNewUser(store, user, companyId, body);
 
-                    case "GetAllCompany": return Results.Json(company?.DeepClone());
+                    case "GetAllCompany":
+                        var answered = company?.DeepClone() as JsonObject;
+                        // The rate methods that the job rate routes take (JobLines: 0 Manual ... 5 Inheritance), for the rate method boxes.
+                        foreach (var list in new[] { "SellingRateType", "CostRateType" })
+                        {
+                            if (answered != null) { answered[list] ??= new JsonArray(RateMethods.Select((t, i) => (JsonNode)new JsonObject { ["ID"] = i, ["Text"] = t }).ToArray()); }
+                        }
+                        return Results.Json(answered);
                     case "SaveCompany": return Merge(store, company, body, "ProfileCompanyID");
                     case "GetAllCompanyCatId": return Results.Text(company?["CompanyCatalog"]?.ToString() ?? "");
                     case "GetCompanyCountry": return Results.Json(company?["CompanyCountry"]?.DeepClone());

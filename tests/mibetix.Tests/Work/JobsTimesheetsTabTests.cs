@@ -50,6 +50,7 @@ namespace mibetix.Tests.Work
             cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("tbody tr").Count), TimeSpan.FromSeconds(5));
             cut.Find("input[placeholder='Selling rates from']").Click();
             cut.FindAll("li.e-list-item").First(li => li.TextContent.Trim() == "User").Click();
+            Assert.Contains(cut.FindAll("label"), l => l.TextContent == "Selling rates from");
             cut.WaitForAssertion(() => Assert.Equal(2, Api.Calls("/UpdateTimesheetsandJob").Count()), TimeSpan.FromSeconds(5));
             foreach (var id in new[] { "7301", "7302" })
             {
