@@ -36,8 +36,9 @@ namespace Syncfusion.Blazor.Calendars
 
         private static string Text(TValue v) => v is DateTime d ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : "";
 
+        /// <summary>Reads a box's text; a text it can't read (a half-typed year, say) leaves the date unset.</summary>
         private static TValue Read(string text) =>
-            string.IsNullOrEmpty(text) ? default : SfHelpers.Convert<TValue>(DateTime.Parse(text, CultureInfo.InvariantCulture));
+            DateTime.TryParse(text, CultureInfo.InvariantCulture, out var d) ? SfHelpers.Convert<TValue>(d) : default;
 
         private async Task Set(bool start, string text)
         {

@@ -316,10 +316,12 @@ namespace Syncfusion.Blazor.Grids
         {
             object value = DataUtil.GetValue(row, col.Field);
             Type type = Nullable.GetUnderlyingType(DataUtil.GetFieldType(typeof(TValue), col.Field) ?? typeof(string)) ?? typeof(string);
-            // In batch mode Enter keeps the cell's value (a changed one is saved by its change) and Escape drops what was
-            // typed: either closes the cell's editor, as the grid's do.
+            // In batch mode Enter keeps the cell's value (a changed one is saved by its change, a typed date here) and Escape
+            // drops what was typed: either closes the cell's editor, as the grid's do.
             var keys = EventCallback.Factory.Create<KeyboardEventArgs>(this, e =>
             {
+                if (e.Key == "Enter") SaveTypedDate();
+                else if (e.Key == "Escape") typedDate = null;
                 if (!BatchMode || e.Key is not ("Enter" or "Escape")) return;
                 if (e.Key == "Escape") escapedCell = editCell;
                 editCell = null;
@@ -377,9 +379,14 @@ namespace Syncfusion.Blazor.Grids
                 b.AddAttribute(54, "type", inputType);
                 b.AddAttribute(58, "style", "width:100%;box-sizing:border-box");
                 b.AddAttribute(55, "value", text);
+                bool dated = inputType == "datetime-local" || inputType == "date";
                 b.AddAttribute(56, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e =>
-                    EditValueChanged(row, col, inputType == "datetime-local" || inputType == "date" || inputType == "number"
-                        ? ParseInvariant(e.Value as string, type) : e.Value)));
+                {
+                    object typed = dated || inputType == "number" ? ParseInvariant(e.Value as string, type) : e.Value;
+                    if (dated) typedDate = (row, col, typed);
+                    else EditValueChanged(row, col, typed);
+                }));
+                if (dated) b.AddAttribute(60, "onfocusout", EventCallback.Factory.Create<FocusEventArgs>(this, SaveTypedDate));
             }
             b.AddAttribute(59, "onkeydown", keys);
             b.AddElementReferenceCapture(57, r => newEditor ??= r);

@@ -91,6 +91,8 @@ namespace Syncfusion.Blazor.Grids
         private (TValue Row, string Field)? editCell;
         // The cell whose editor Escape closed: the change that the browser still sends as the editor goes is dropped.
         private (TValue Row, string Field)? escapedCell;
+        // The date typed into a date editor so far: the browser sends each date that the keys make, so it is saved on leaving or Enter.
+        private (TValue Row, GridColumn Col, object Value)? typedDate;
         // An editor just drawn (the first of a row): it takes the focus, as the grid's does when a cell or row opens.
         private ElementReference? newEditor;
         private int dragColumn = -1;
@@ -613,6 +615,13 @@ namespace Syncfusion.Blazor.Grids
             {
                 _ = Fail(e);
             }
+        }
+
+        private void SaveTypedDate()
+        {
+            if (typedDate is not { } t) return;
+            typedDate = null;
+            EditValueChanged(t.Row, t.Col, t.Value);
         }
 
         private async Task SaveRow()

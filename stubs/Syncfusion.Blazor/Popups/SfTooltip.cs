@@ -17,6 +17,7 @@ namespace Syncfusion.Blazor.Popups
     {
         private bool open;
         private CancellationTokenSource closing;
+        private readonly string key = "sf-tip-" + System.Guid.NewGuid().ToString("N");
 
         [Parameter] public string ID { get; set; }
         [Parameter] public string Target { get; set; }
@@ -70,7 +71,7 @@ namespace Syncfusion.Blazor.Popups
         /// <summary>Re-renders the tooltip with its current content.</summary>
         public Task RefreshAsync() => base.RefreshAsync();
 
-        /// <summary>The tooltip stands by its content through CSS, so placing it again is a re-render.</summary>
+        /// <summary>The tip stands by its content through CSS anchoring, so placing it again is a re-render.</summary>
         public Task RefreshPositionAsync() => base.RefreshAsync();
 
         private async Task Leave()
@@ -95,7 +96,8 @@ namespace Syncfusion.Blazor.Popups
             b.AddMultipleAttributes(1, UnmatchedAttributes);
             if (ID != null) b.AddAttribute(2, "id", ID);
             b.AddAttribute(3, "class", "e-tooltip");
-            b.AddAttribute(4, "style", "position:relative;display:inline-block;width:100%;");
+            // The wrapper leaves what it wraps laid out as it is: it only names itself as the anchor the tip is placed from.
+            b.AddAttribute(4, "style", $"anchor-name:--{key};");
             if (Opens("Hover"))
             {
                 b.AddAttribute(5, "onmouseenter", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenAsync()));
@@ -118,10 +120,11 @@ namespace Syncfusion.Blazor.Popups
                 b.OpenElement(14, "div");
                 b.AddAttribute(15, "role", "tooltip");
                 b.AddAttribute(16, "class", SfHelpers.Css("e-tooltip-wrap e-popup-open", CssClass));
-                b.AddAttribute(17, "style", $"position:absolute;z-index:1000;width:{Width};height:{Height};background:#616161;color:#fff;padding:4px 8px;border-radius:4px;"
+                // Fixed and anchored to the wrapper, so that no ancestor's overflow cuts the tip; it flips or shifts to stay in the window.
+                b.AddAttribute(17, "style", $"position:fixed;position-anchor:--{key};position-try-fallbacks:flip-block;z-index:1000;width:{Width};height:{Height};background:#616161;color:#fff;padding:4px 8px;border-radius:4px;"
                     + (IsSticky ? "" : "pointer-events:none;")
-                    + (Position == Position.TopLeft ? "left:0;" : "left:50%;transform:translateX(-50%);")
-                    + (below ? $"top:calc(100% + {OffsetY}px);" : $"bottom:calc(100% - {OffsetY}px);"));
+                    + $"position-area:{(below ? "bottom" : "top")}{(Position == Position.TopLeft ? " span-right" : "")};"
+                    + (below ? $"margin-top:{OffsetY}px;" : $"margin-bottom:{-OffsetY}px;"));
                 if (IsSticky)
                 {
                     b.OpenElement(18, "span");
