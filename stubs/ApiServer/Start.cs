@@ -46,9 +46,9 @@ namespace ApiServer
                     case "GetAllCompany":
                         var answered = company?.DeepClone() as JsonObject;
                         // The rate methods that the job rate routes take (JobLines: 0 Manual ... 5 Inheritance), for the rate method boxes.
-                        foreach (var list in new[] { "SellingRateType", "CostRateType" })
+                        if (answered != null)
                         {
-                            if (answered != null) { answered[list] ??= new JsonArray(RateMethods.Select((t, i) => (JsonNode)new JsonObject { ["ID"] = i, ["Text"] = t }).ToArray()); }
+                            foreach (var list in new[] { "SellingRateType", "CostRateType" }) { answered[list] ??= new JsonArray(RateMethods.Select((t, i) => (JsonNode)new JsonObject { ["ID"] = i, ["Text"] = t }).ToArray()); }
                         }
                         return Results.Json(answered);
                     case "SaveCompany": return Merge(store, company, body, "ProfileCompanyID");
