@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace Syncfusion.Blazor.Navigations
 {
-    /// <summary>One accordion item: a clickable HeaderTemplate and the ContentTemplate it opens.</summary>
+    /// <summary>One accordion item: a clickable HeaderTemplate and the ContentTemplate it opens, in a padded content box.</summary>
     public class AccordionItem : ComponentBase, IDisposable
     {
         [CascadingParameter] public SfAccordion Parent { get; set; }
@@ -54,7 +54,11 @@ namespace Syncfusion.Blazor.Navigations
                 b.OpenElement(8, "div");
                 b.AddAttribute(9, "class", "e-acrdn-panel");
                 b.AddAttribute(10, "style", IsExpanded ? null : "display:none");
-                b.AddContent(11, ContentTemplate);
+                b.OpenElement(11, "div");
+                b.AddAttribute(12, "class", "e-acrdn-content");
+                b.AddAttribute(13, "style", "padding:16px");
+                b.AddContent(14, ContentTemplate);
+                b.CloseElement();
                 b.CloseElement();
             }
             b.CloseElement();
