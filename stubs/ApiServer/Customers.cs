@@ -133,6 +133,8 @@ namespace ApiServer
                     }
                 case "GetCustSiteSuppSimpleModelsMini":
                     return Search(r);
+                case "GetCustSiteSuppSimpleModels":
+                    return Search(r, full: true);
                 case "SimpleSearchGroups":
                     {
                         // The groups dialog's list: the company's groups matching searchText, at most MaxResults.
@@ -275,9 +277,9 @@ namespace ApiServer
         /// <summary>
         /// setCustomerSearchData: customers (isCustomer), sites (isSite) or suppliers (neither);
         /// searchMode 100 the deleted ones; text, parent, region, stage and type filters; isRecents the
-        /// latest changed first; a page of MaxResults rows, with the whole count in pagen.
+        /// latest changed first; a page of MaxResults rows (mini records, or whole ones when full), with the whole count in pagen.
         /// </summary>
-        private static IResult Search(Request r)
+        private static IResult Search(Request r, bool full = false)
         {
             var q = r.Body as JsonObject ?? new JsonObject();
             string kind = q["isSite"]?.ToString() == "true" ? "site" : q["isCustomer"]?.ToString() == "true" ? "customer" : "supplier";
@@ -304,7 +306,7 @@ namespace ApiServer
                 : rows.OrderBy(c => Text(c["CustomerName"])).ToList();
             int max = int.TryParse(q["MaxResults"]?.ToString(), out int m) && m > 0 ? m : list.Count;
             int page = int.TryParse(q["pageNumber"]?.ToString(), out int p) && p > 0 ? p : 1;
-            var pageRows = list.Skip((page - 1) * max).Take(Math.Max(max, 1)).Select(c => (JsonNode)Mini(r, c)).ToArray();
+            var pageRows = list.Skip((page - 1) * max).Take(Math.Max(max, 1)).Select(c => full ? c.DeepClone() : (JsonNode)Mini(r, c)).ToArray();
             return Results.Json(new JsonObject { ["customers"] = new JsonArray(pageRows), ["pagen"] = list.Count });
         }
     }

@@ -9,7 +9,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace Syncfusion.Blazor.Navigations
 {
-    /// <summary>Stacked items whose headers open and close their contents (one at a time with ExpandMode Single).</summary>
+    /// <summary>Stacked items whose headers open and close their contents (one at a time with ExpandMode Single), as wide as their parent.</summary>
     public class SfAccordion : SfBaseComponent
     {
         [Parameter] public ExpandMode ExpandMode { get; set; }
@@ -53,18 +53,19 @@ namespace Syncfusion.Blazor.Navigations
             b.OpenElement(0, "div");
             b.AddMultipleAttributes(1, UnmatchedAttributes);
             b.AddAttribute(2, "class", "e-accordion");
-            b.OpenComponent<CascadingValue<SfAccordion>>(3);
-            b.AddAttribute(4, "Value", this);
-            b.AddAttribute(5, "IsFixed", true);
-            b.AddAttribute(6, "ChildContent", ChildContent);
+            b.AddAttribute(3, "style", "width:100%");
+            b.OpenComponent<CascadingValue<SfAccordion>>(4);
+            b.AddAttribute(5, "Value", this);
+            b.AddAttribute(6, "IsFixed", true);
+            b.AddAttribute(7, "ChildContent", ChildContent);
             b.CloseComponent();
             if (ChildContent == null && DataSource != null)
             {
                 foreach (object entry in DataSource)
                 {
-                    b.OpenElement(7, "div");
-                    b.AddAttribute(8, "class", "e-acrdn-item");
-                    b.AddContent(9, System.Convert.ToString(Syncfusion.Blazor.Data.DataUtil.GetValue(entry, "Header") ?? entry));
+                    b.OpenElement(8, "div");
+                    b.AddAttribute(9, "class", "e-acrdn-item");
+                    b.AddContent(10, System.Convert.ToString(Syncfusion.Blazor.Data.DataUtil.GetValue(entry, "Header") ?? entry));
                     b.CloseElement();
                 }
             }
