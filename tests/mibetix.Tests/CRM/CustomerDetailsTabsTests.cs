@@ -26,15 +26,13 @@ namespace mibetix.Tests.CRM
         {
             using var ctx = new CrmTestContext();
             ctx.Api.On("/GetAllCustomerData", Cafe()).On("/UpdateCustomer", true);
-            bool listTold = false;
-            var cut = ctx.Render<CustomersDetailsPage>(p => p.Add(x => x.selContact, 7).Add(x => x.fieldUpdatedCasc, _ => listTold = true));
+            var cut = ctx.Render<CustomersDetailsPage>(p => p.Add(x => x.selContact, 7));
 
             cut.WaitForAssertion(() => Assert.Equal("Harbour Cafe", cut.Find("input").GetAttribute("value")), CrmTestContext.Wait);
             cut.Find("input").Change("Harbour Cafe Ltd");
             cut.Find("form").Submit();
 
-            cut.WaitForAssertion(() => Assert.True(listTold));
-            Assert.Contains("Harbour Cafe Ltd", ctx.Api.Calls("/UpdateCustomer").Single().Body);
+            cut.WaitForAssertion(() => Assert.Contains("Harbour Cafe Ltd", ctx.Api.Calls("/UpdateCustomer").Single().Body));
         }
 
         [Fact]

@@ -86,6 +86,31 @@ namespace mibetix.Tests.Purchasing
         }
 
         [Fact]
+        public void A_site_listed_under_a_supplier_opens_in_its_details_dialog_and_saves()
+        {
+            using var ctx = new mibetix.Tests.CRM.CrmTestContext();
+            var depot = new Customers { CustomerID = 3, CustomerName = "Acme Depot", CustomerNameFull = "Acme Depot", ParentSiteID = 2 };
+            ctx.Api.On("/GetAllCustomerData", (req, _) => req.RequestUri.Query.Contains("c=3") ? depot : new Customers { CustomerID = 2, CustomerName = "Acme Supplies" })
+                   .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>())
+                   .On("/GetAssetsStatus", false)
+                   .On("/GetCustSiteSuppSimpleModels", new setCustomerSearchDataRet { customers = new List<Customers> { depot }, pagen = 1 });
+            var cut = ctx.Render<mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages.SuppliersLinkedItemsPage>(p => p.Add(x => x.selContact, 2).Add(x => x.ExpanderChangedd, true));
+            ctx.WaitForText(cut, "Sites");
+
+            cut.FindComponents<Syncfusion.Blazor.Navigations.SfAccordion>().First(a => a.Markup.Contains("Sites")).Find("*").Click();
+            ctx.WaitForText(cut, "Acme Depot");
+            var view = cut.FindAll("button").First(b => b.TextContent.Trim() == "View");
+            view.MouseDown();
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "View").MouseUp();
+
+            ctx.WaitForText(cut, "Customer - Acme Depot");
+            // Saved from this dialog, which no list hands a field-update callback, the site is stored and the page goes on.
+            ctx.Api.On("/UpdateCustomer", true);
+            cut.WaitForAssertion(() => cut.Find("form").Submit(), mibetix.Tests.CRM.CrmTestContext.Wait);
+            cut.WaitForAssertion(() => Assert.Contains("Acme Depot", ctx.Api.Calls("/UpdateCustomer").Single().Body));
+        }
+
+        [Fact]
         public void Supplier_and_order_lists_and_the_details_dialog_answer_their_routes()
         {
             string Route(Type t) => t.GetCustomAttributes<RouteAttribute>().Single().Template;

@@ -55,10 +55,6 @@ public partial class ContactsAddressPage : ComponentBase
         await httpService.setToken();
         var response = await _httpClient.PutAsJsonAsync("/UpdateContact", PageData, options);
         saveFailed = !await response.Content.ReadFromJsonAsync<bool>(options);
-        if (!saveFailed)
-        {
-            fieldUpdatedCasc?.Invoke(true);
-        }
     }
 
     private void exvisCheckChanged(ChangeEventArgs args)

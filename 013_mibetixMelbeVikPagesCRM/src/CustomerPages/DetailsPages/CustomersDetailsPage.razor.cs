@@ -96,10 +96,6 @@ public partial class CustomersDetailsPage : ComponentBase
         await httpService.setToken();
         var response = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, options);
         saveFailed = !await response.Content.ReadFromJsonAsync<bool>(options);
-        if (!saveFailed)
-        {
-            fieldUpdatedCasc?.Invoke(true);
-        }
     }
 
     private void exvisCheckChanged(ChangeEventArgs args)

@@ -1319,6 +1319,20 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
         padding: 4px;
     }
 </style>");
+
+            // The site dialog that EditSiteClicked opens, with the site layouts (panel 3) loaded for it.
+            builder.OpenComponent<CascadingValue<List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>>>(32);
+            builder.AddComponentParameter(33, "Value", currentSiteCompanyLayoutInfo);
+            builder.AddComponentParameter(34, "Name", "currentCompanyLayoutInfo");
+            builder.AddAttribute(35, "ChildContent", (RenderFragment)(site =>
+            {
+                site.OpenComponent<mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersDetails>(0);
+                site.AddComponentParameter(1, "dialogClosed", new System.Action<int>(id => detailsDialogClosed(id, false)));
+                site.AddComponentParameter(2, "issub", true);
+                site.AddComponentReferenceCapture(3, value => SitesDetailsDialog = (mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersDetails)value);
+                site.CloseComponent();
+            }));
+            builder.CloseComponent();
         }
 
         private void BuildCubeLoaderTemplate(RenderTreeBuilder spinner)
