@@ -580,22 +580,33 @@ namespace mibetix.Administration.AdminPages
 
 
 
-            // The token is set before every request so the call to the back-end service is
-            // authorised.
-            await httpService.setToken();
-            CancellationToken cancellationToken = new CancellationToken();
+            bool saved = false;
+            try
+            {
+                // The token is set before every request so the call to the back-end service is
+                // authorised.
+                await httpService.setToken();
+                CancellationToken cancellationToken = new CancellationToken();
 
-            JsonSerializerOptions options = new JsonSerializerOptions();
-            options.PropertyNameCaseInsensitive = false;
-            options.ReferenceHandler = ReferenceHandler.Preserve;
-            options.MaxDepth = 128;
+                JsonSerializerOptions options = new JsonSerializerOptions();
+                options.PropertyNameCaseInsensitive = false;
+                options.ReferenceHandler = ReferenceHandler.Preserve;
+                options.MaxDepth = 128;
 
 
-            var res = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, cancellationToken);
+                var res = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, cancellationToken);
 
-            // The response body must be a JSON boolean. False shows the error toast and true shows
-            // the success toast, while a body that is not a boolean throws from ReadFromJsonAsync.
-            if (!await res.Content.ReadFromJsonAsync<bool>(options))
+                // The response body must be a JSON boolean. False shows the error toast and true
+                // shows the success toast. An error status, a body that is not a boolean or a
+                // failed request also shows the error toast.
+                saved = res.IsSuccessStatusCode && await res.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+
+            if (!saved)
             {
                 await ToastObjE.ShowAsync();
             }
