@@ -513,13 +513,13 @@ namespace mibetix.Administration.AdminPages
         }
 
         /// <summary>
-        /// dialogClosed is expected to be supplied by the parent. It is declared non-null with
-        /// default!, and is called here without a check.
+        /// dialogClosed is supplied by a parent. On the route no parent supplies it, so it is
+        /// called only when set.
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
 
-            dialogClosed(true);
+            dialogClosed?.Invoke(true);
         }
 
         public async void setFocusedDefaultPhone(bool args)
@@ -644,7 +644,12 @@ namespace mibetix.Administration.AdminPages
             };
 
             var responseState = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, opts);
-            var redFlag = await responseState.Content.ReadFromJsonAsync<bool>(opts);
+            var redFlag = false;
+            if (responseState.IsSuccessStatusCode)
+            {
+                try { redFlag = await responseState.Content.ReadFromJsonAsync<bool>(opts); }
+                catch (Exception) { redFlag = false; }
+            }
 
             if (!redFlag)
             {
@@ -735,7 +740,7 @@ namespace mibetix.Administration.AdminPages
                 {
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
 
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
 
                 }
                 else
