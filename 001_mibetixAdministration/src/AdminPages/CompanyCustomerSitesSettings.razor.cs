@@ -256,8 +256,8 @@ namespace mibetix.Administration.AdminPages
         /// <summary>
         /// This is async void, so the EditForm cannot await it, and an exception thrown after the
         /// first await is not returned to the form's submit handling. The spinner is shown before
-        /// the token is set and the post is sent, and it is hidden only at the end. A failing call
-        /// therefore leaves the spinner visible.
+        /// the token is set and the post is sent, and it is hidden only at the end. A failing save
+        /// request is treated as false, so the error toast shows and the spinner is hidden.
         /// </summary>
         private async void HandleValidSubmit()
         {
@@ -275,11 +275,19 @@ namespace mibetix.Administration.AdminPages
                 MaxDepth = 128
             };
 
-            var x = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, ct);
+            bool resultx = false;
+            try
+            {
+                var x = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, ct);
 
-            // The server's reply body is read as a JSON boolean whatever the status code. False
-            // selects the error toast and true selects the success toast.
-            var resultx = await x.Content.ReadFromJsonAsync<bool>(options);
+                // The server's reply body is read as a JSON boolean whatever the status code. False
+                // selects the error toast and true selects the success toast.
+                resultx = await x.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                resultx = false;
+            }
 
             if (resultx == false)
             {
