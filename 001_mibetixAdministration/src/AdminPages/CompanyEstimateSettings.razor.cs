@@ -244,9 +244,9 @@ namespace mibetix.Administration.AdminPages
             // The whole PageData record is posted, including fields this page does not display, so
             // the server receives whatever was last loaded.
             HttpResponseMessage xresponse = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, token);
-            // The response body is read as a JSON boolean. False selects the error toast, and true
-            // selects the success toast.
-            var x = await xresponse.Content.ReadFromJsonAsync<Boolean>(options);
+            // A non-success status selects the error toast. Otherwise the response body is read as
+            // a JSON boolean. False selects the error toast, and true selects the success toast.
+            var x = xresponse.IsSuccessStatusCode && await xresponse.Content.ReadFromJsonAsync<Boolean>(options);
 
             if (x == false)
             {
@@ -403,7 +403,7 @@ namespace mibetix.Administration.AdminPages
         public async void CloseAlert(MouseEventArgs args)
         {
 
-            dialogClosed(true);
+            dialogClosed?.Invoke(true);
         }
         public async void tabSelectedReload()
         {
