@@ -261,9 +261,10 @@ namespace mibetix.Administration.AdminPages
             // loaded by setDataSources is written back as it stands.
             var resultsg = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, jsonSerializerOptions, cc);
 
-            // The body is read as a plain bool; false selects the error toast and true the success
-            // toast. A body that is not a JSON boolean throws here.
-            var result = await resultsg.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+            // On a success status the body is read as a plain bool, and an error status counts as
+            // false; false selects the error toast and true the success toast. A success body that
+            // is not a JSON boolean throws here.
+            var result = resultsg.IsSuccessStatusCode && await resultsg.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
 
             if (result == false)
             {
@@ -440,12 +441,11 @@ namespace mibetix.Administration.AdminPages
 
 
         /// <summary>
-        /// Calls the parent's dialogClosed callback with no null check, so the parent must always
-        /// supply it.
+        /// Calls the parent's dialogClosed callback when one is supplied; a routed page has none.
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
-            dialogClosed(true);
+            dialogClosed?.Invoke(true);
         }
 
 
