@@ -308,7 +308,7 @@ namespace mibetix.Administration.AdminPages
 
         public async void CloseAlert(MouseEventArgs args)
         {
-            dialogClosed(true);
+            dialogClosed?.Invoke(true);
         }
 
         /// <summary>

@@ -231,8 +231,8 @@ namespace mibetix.Administration.AdminPages
 
         public async void CloseAlert(MouseEventArgs args)
         {
-            // This throws if the parent did not supply dialogClosed.
-            dialogClosed(true);
+            // This does nothing if the parent did not supply dialogClosed.
+            dialogClosed?.Invoke(true);
         }
 
         /// <summary>
@@ -501,9 +501,9 @@ namespace mibetix.Administration.AdminPages
             // the save succeeded.
             var response = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, options, cancellationToken);
 
-            // false shows the error toast and true shows the success toast. If the body is not a
-            // JSON bool, ReadFromJsonAsync throws.
-            if (await response.Content.ReadFromJsonAsync<bool>(options) == false)
+            // An error status or false shows the error toast and true shows the success toast. If a
+            // success body is not a JSON bool, ReadFromJsonAsync throws.
+            if ((response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options)) == false)
             {
                 await ToastObjE.ShowAsync();
             }

@@ -255,7 +255,7 @@ namespace mibetix.Administration.AdminPages
         }
         public async void CloseAlert(MouseEventArgs args)
         {
-            this.dialogClosed(true);
+            this.dialogClosed?.Invoke(true);
 
         }
         /// <summary>
