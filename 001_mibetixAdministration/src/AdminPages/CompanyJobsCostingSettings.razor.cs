@@ -260,7 +260,7 @@ namespace mibetix.Administration.AdminPages
 
             // The server replies with a bare JSON bool. Anything other than true, including false,
             // shows the error toast.
-            var result = await resp.Content.ReadFromJsonAsync<bool>(options);
+            var result = resp.IsSuccessStatusCode && await resp.Content.ReadFromJsonAsync<bool>(options);
             if (result != true)
             {
                 await ToastObjE.ShowAsync();
@@ -312,12 +312,12 @@ namespace mibetix.Administration.AdminPages
         public Companies selContact { get; set; }
 
         /// <summary>
-        /// dialogClosed must be supplied by the parent, because it is invoked without a check.
+        /// dialogClosed is supplied by a parent; on the route no parent supplies it and nothing is called.
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
 
-            dialogClosed(true);
+            dialogClosed?.Invoke(true);
 
         }
 
