@@ -305,8 +305,8 @@ namespace mibetix.Administration.AdminPages
         /// <summary>
         /// Shows the spinner, posts the whole company record, then shows a success or error toast
         /// based on the boolean in the response body. The flow is async void because it is wired
-        /// through EventCallback. Exceptions here, such as a non-boolean body or a network failure,
-        /// are not observed by the form, and the spinner stays visible.
+        /// through EventCallback. A non-boolean body or a network failure is treated as a failed
+        /// save, so the error toast is shown and the spinner is hidden.
         /// </summary>
         private async void HandleValidSubmit()
         {
@@ -322,11 +322,19 @@ namespace mibetix.Administration.AdminPages
 
             // The whole Companies entity is sent, not just the job settings on this page. Fields
             // edited elsewhere are written back with whatever values were loaded.
-            var response = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, token);
+            bool result;
+            try
+            {
+                var response = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, token);
 
-            // The response status is not checked. Only the body's true/false decides which toast
-            // is shown.
-            var result = await response.Content.ReadFromJsonAsync<bool>(options);
+                // The response status is not checked. Only the body's true/false decides which toast
+                // is shown.
+                result = await response.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
             if (!result)
             { await ToastObjE.ShowAsync(); }
             else
@@ -855,6 +863,7 @@ namespace mibetix.Administration.AdminPages
         public async void actitemTypeDialogClosed(bool args)
         {
             await setActItemTypes();
+            await InvokeAsync(StateHasChanged);
 
         }
 
