@@ -266,9 +266,9 @@ public class CompanyMobileSettings : ComponentBase, IDisposable, IAsyncDisposabl
         // as $id/$ref metadata. The server must read the same format.
         var ED = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options: options, cancellationToken: cancellationToken);
 
-        // The response body is expected to be a JSON boolean. False shows the error toast and true
-        // shows the success toast.
-        bool edvalret = await ED.Content.ReadFromJsonAsync<bool>(options: options);
+        // The response body is expected to be a JSON boolean. A failed status or false shows the
+        // error toast and true shows the success toast.
+        bool edvalret = ED.IsSuccessStatusCode && await ED.Content.ReadFromJsonAsync<bool>(options: options);
 
         if (edvalret == false)
         {
