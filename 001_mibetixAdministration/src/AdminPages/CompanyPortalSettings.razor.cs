@@ -163,8 +163,17 @@ public partial class CompanyPortalSettings : IDisposable, IAsyncDisposable
             ReferenceHandler = ReferenceHandler.Preserve,
             MaxDepth = 128,
         };
-        var stateResult =await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, cust, ct);
-        var resultAgain = await stateResult.Content.ReadFromJsonAsync<bool>(cust);
+        bool resultAgain;
+        try
+        {
+            var stateResult =await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, cust, ct);
+            stateResult.EnsureSuccessStatusCode();
+            resultAgain = await stateResult.Content.ReadFromJsonAsync<bool>(cust);
+        }
+        catch (Exception)
+        {
+            resultAgain = false;
+        }
         if (resultAgain == false)
         {
             // ToastObjE is called without a null check. It relies on the first render having set
@@ -259,7 +268,7 @@ public partial class CompanyPortalSettings : IDisposable, IAsyncDisposable
     }
     public async void CloseAlert(MouseEventArgs args)
     {
-        dialogClosed(true);
+        dialogClosed?.Invoke(true);
     }
 
     public class CountryListItem
