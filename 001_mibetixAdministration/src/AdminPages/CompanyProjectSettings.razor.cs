@@ -225,7 +225,7 @@ namespace mibetix.Administration.AdminPages
             var response = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, options, cToken);
             // The server answers with a plain JSON boolean; false selects the error toast and true
             // selects the success toast.
-            var content = await response.Content.ReadFromJsonAsync<bool>(options);
+            var content = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
 
             if (!content)
             {
@@ -389,12 +389,12 @@ namespace mibetix.Administration.AdminPages
         }
 
         /// <summary>
-        /// Tells the host that the dialog closed. This throws if no dialogClosed callback was
-        /// supplied.
+        /// Tells the host that the dialog closed. Nothing is called when no dialogClosed callback
+        /// was supplied, as on the /Admin/CompanyProjectSettings route.
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
-            dialogClosed(true);
+            dialogClosed?.Invoke(true);
         }
 
 

@@ -281,9 +281,9 @@ namespace mibetix.Administration.AdminPages
                     MaxDepth = 128,
                 };
                 var response = await _httpClient.PostAsJsonAsync("/SaveCompany", this.PageData, options, cancellationToken);
-                // The server replies with a bare JSON boolean. False shows the error toast, and a
-                // non-boolean body throws instead of showing either toast.
-                var result = await response.Content.ReadFromJsonAsync<bool>(options);
+                // The server replies with a bare JSON boolean. An error status or false shows the
+                // error toast, and a non-boolean success body throws instead of showing either toast.
+                var result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
                 if (!result)
                 {
                     // Only the success toast is null-checked, so a missing error toast reference
