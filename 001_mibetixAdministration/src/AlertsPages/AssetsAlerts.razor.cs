@@ -194,7 +194,7 @@ namespace mibetix.Administration.AlertsPages
 
         /// <summary>
         /// Runs only when the form passes validation. It saves the whole PageData. The error toast
-        /// appears only when the server answers false; nothing is shown when it answers true.
+        /// appears when the request fails or the server answers false; nothing is shown when it answers true.
         /// </summary>
         private async void HandleValidSubmit()
         {
@@ -209,7 +209,7 @@ namespace mibetix.Administration.AlertsPages
             });
 
             // The response body is read as a bare JSON boolean telling whether the save succeeded.
-            bool outPut = await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            bool outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
@@ -633,12 +633,17 @@ protected override async Task OnAfterRenderAsync(bool firstRender)
                 MaxDepth = 128,
             });
 
-            bool outPut = await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            bool outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128,
             });
+
+            if (outPut == false)
+            {
+                await ToastObjE.ShowAsync();
+            }
 
         }
 
@@ -661,12 +666,17 @@ protected override async Task OnAfterRenderAsync(bool firstRender)
                 MaxDepth = 128,
             });
 
-            bool outPut = await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            bool outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128,
             });
+
+            if (outPut == false)
+            {
+                await ToastObjE.ShowAsync();
+            }
 
         }
         public async void departmentsDialogClosed(bool args)
