@@ -215,7 +215,7 @@ namespace mibetix.Administration.AlertsPages
                 MaxDepth = 128
             };
             var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options);
-            var saved = await response.Content.ReadFromJsonAsync<bool>(options);
+            var saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
             if (!saved)
             {
                 await ToastObjE2.ShowAsync();
