@@ -242,9 +242,9 @@ namespace mibetix.Administration.AlertsPages
             // The full notification settings object is sent with PUT. The reply body must be a
             // JSON bool.
             var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
-            bool succ = await req.Content.ReadFromJsonAsync<bool>(options);
-            // Only a false reply shows the error toast. A true reply shows nothing, and an
-            // exception from the request or from reading the reply is not caught here.
+            bool succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            // Only an error status or a false reply shows the error toast. A true reply shows
+            // nothing, and an exception from the request or from reading the reply is not caught here.
             if (succ == false)
             {
                 await ToastObjE.ShowAsync();
@@ -714,9 +714,13 @@ namespace mibetix.Administration.AlertsPages
             // the form's Save button. Any switch changes made so far are sent along with the
             // template.
             var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
-            // The server's bool reply is read here, but nothing is shown to the user on either
-            // outcome. Only HandleValidSubmit raises the error toast.
-            bool succ = await req.Content.ReadFromJsonAsync<bool>(options);
+            // The server's bool reply is read here. An error status or a false reply shows the
+            // error toast; a true reply shows nothing.
+            bool succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            if (succ == false)
+            {
+                await ToastObjE.ShowAsync();
+            }
 
         }
 
@@ -738,7 +742,11 @@ namespace mibetix.Administration.AlertsPages
 
             };
             var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
-            bool succ = await req.Content.ReadFromJsonAsync<bool>(options);
+            bool succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            if (succ == false)
+            {
+                await ToastObjE.ShowAsync();
+            }
 
         }
 
