@@ -563,6 +563,10 @@ if ((PageData.InformCustomer.HasValue) && (PageData.InformCustomer.Value) || ((P
     {
 			await Task.Delay(1000);
 			}
+			while (emailTemplateDialogContracts == null)
+			{
+				await Task.Yield();
+			}
 				// emailTemplateDialogContracts stays null until EmailTemplateDialog has rendered
 				// at least once, which the steps above are there to ensure.
 				await emailTemplateDialogContracts.openDialog(editEmailTemplate, 4, propName, subName, subject);
@@ -580,6 +584,10 @@ if ((PageData.InformCustomer.HasValue) && (PageData.InformCustomer.Value) || ((P
     {
 			await Task.Delay(1000);
 	}
+			while (sMSTemplateDialogContracts == null)
+			{
+				await Task.Yield();
+			}
 	        await sMSTemplateDialogContracts.openDialog(editSMSTemplate, 4, propName);
 			StateHasChanged();
 
@@ -658,7 +666,11 @@ if ((PageData.InformCustomer.HasValue) && (PageData.InformCustomer.Value) || ((P
                     // any switch changes not yet saved with the Save button are stored along with
                     // the template.
                     var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
-                    bool ifSaved = await response.Content.ReadFromJsonAsync<bool>();
+                    bool ifSaved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>();
+                    if (ifSaved == false)
+                    {
+                        await ToastObjE.ShowAsync();
+                    }
     }
 	    public async void sMSTemplateDialogClosed(bool args, string text, string propName)
     {
@@ -672,7 +684,11 @@ if ((PageData.InformCustomer.HasValue) && (PageData.InformCustomer.Value) || ((P
                     options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                     options.MaxDepth = 128;
                     var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
-                    bool ifSaved = await response.Content.ReadFromJsonAsync<bool>();
+                    bool ifSaved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>();
+                    if (ifSaved == false)
+                    {
+                        await ToastObjE.ShowAsync();
+                    }
     }
 
     public async void departmentsDialogClosed(bool args)
@@ -702,8 +718,8 @@ await httpService.setToken();
                     options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                     options.MaxDepth = 128;
                     var responses = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
-                bool isSaved = await responses.Content.ReadFromJsonAsync<bool>();
-	// The body must be a JSON boolean. Only false shows the error toast; success shows nothing.
+                bool isSaved = responses.IsSuccessStatusCode && await responses.Content.ReadFromJsonAsync<bool>();
+	// The body must be a JSON boolean. An error status or false shows the error toast; success shows nothing.
 	if (isSaved) { 
 
 }                 
