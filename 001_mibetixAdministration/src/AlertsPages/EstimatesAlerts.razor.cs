@@ -283,8 +283,8 @@ namespace mibetix.Administration.AlertsPages
 
         }
         /// <summary>
-        /// Saves the whole PageData object. The error toast appears only when the server replies
-        /// with false. On success there is no toast, only a console line.
+        /// Saves the whole PageData object. The error toast appears only when the save is refused
+        /// or the server replies with false. On success there is no toast, only a console line.
         /// </summary>
         private async void HandleValidSubmit()
         {
@@ -301,7 +301,7 @@ namespace mibetix.Administration.AlertsPages
             // false.
             var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
             var Content = response.Content;
-            bool res = await Content.ReadFromJsonAsync<bool>(options);
+            bool res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
             if (res == false)
             {
                 await ToastObjE.ShowAsync();
@@ -670,11 +670,15 @@ namespace mibetix.Administration.AlertsPages
                 MaxDepth = 128
             };
 
-            // The same save endpoint as the Save button. The boolean result is read but no toast
-            // is shown for it here.
+            // The same save endpoint as the Save button. An error status or a false result shows
+            // the error toast.
             var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
             var Content = response.Content;
-            bool res = await Content.ReadFromJsonAsync<bool>(options);
+            bool res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            if (res == false)
+            {
+                await ToastObjE.ShowAsync();
+            }
         }
 
         /// <summary>
@@ -696,7 +700,11 @@ namespace mibetix.Administration.AlertsPages
 
             var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
             var Content = response.Content;
-            bool res = await Content.ReadFromJsonAsync<bool>(options);
+            bool res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            if (res == false)
+            {
+                await ToastObjE.ShowAsync();
+            }
         }
 
         public async void departmentsDialogClosed(bool args)

@@ -485,9 +485,9 @@ namespace mibetix.Administration.AlertsPages
                            MaxDepth = 128
                        });
 
-            // The server answers with a bare bool; false shows the orange-red error toast, true
-            // the green success toast.
-            if (await PageDataresponse.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            // The server answers with a bare bool; an error status or false shows the orange-red
+            // error toast, true the green success toast.
+            if (!PageDataresponse.IsSuccessStatusCode || await PageDataresponse.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -920,8 +920,8 @@ namespace mibetix.Administration.AlertsPages
             typeof(Companies_Notifications).GetProperty(propName).SetValue(PageData, text);
             typeof(Companies_Notifications).GetProperty(subName).SetValue(PageData, subject);
             // The whole PageData, including any unsaved switch or recipient changes, is saved as
-            // soon as a template dialog closes, not only on the Save button. The bool result is
-            // read but not shown to the user.
+            // soon as a template dialog closes, not only on the Save button. An error status or a
+            // false result shows the orange-red error toast.
             await httpService.setToken();
             var response = await _httpClient.PutAsJsonAsync<mibetix.shared.ModelsAuthCore.Companies_Notifications>("/SaveCompanyNotifications",
                        PageData, new JsonSerializerOptions
@@ -932,12 +932,15 @@ namespace mibetix.Administration.AlertsPages
                        });
 
 
-            await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            if (!response.IsSuccessStatusCode || await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                 MaxDepth = 128
-            });
+            }) == false)
+            {
+                await ToastObjE2.ShowAsync();
+            }
         }
 
         public async void sMSTemplateDialogClosed(bool args, string text, string propName)
@@ -957,12 +960,15 @@ namespace mibetix.Administration.AlertsPages
                        });
 
 
-            await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            if (!response.IsSuccessStatusCode || await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                 MaxDepth = 128
-            });
+            }) == false)
+            {
+                await ToastObjE2.ShowAsync();
+            }
         }
         public async void departmentsDialogClosed(bool args)
         {

@@ -126,9 +126,9 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
     {
     }
     /// <summary>
-    /// The save sends the whole PageData, including every switch, and reads a bool back. Only a
-    /// false result shows the error toast. A non-JSON or failed response throws inside this async
-    /// void handler.
+    /// The save sends the whole PageData, including every switch, and reads a bool back. An error
+    /// status or a false result shows the error toast. A non-JSON success body or a failed request
+    /// throws inside this async void handler.
     /// </summary>
     private async void HandleValidSubmit()
     {
@@ -140,7 +140,7 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
                          ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                          MaxDepth = 128
                      });
-        bool rslt = await addUps.Content.ReadFromJsonAsync<bool>();
+        bool rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
         if (rslt == false)
         {
             await this.ToastObjE.ShowAsync();
@@ -498,7 +498,11 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
                       ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                       MaxDepth = 128
                   });
-        bool rslt = await addUps.Content.ReadFromJsonAsync<bool>();
+        bool rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        if (rslt == false)
+        {
+            await this.ToastObjE.ShowAsync();
+        }
     }
     /// <summary>
     /// The SMS text is written into PageData by property name and saved right away, the same way as
@@ -515,9 +519,13 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
                       ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                       MaxDepth = 128
                   });
-        // The service's bool result is read here but nothing checks it, so a failed save from a
-        // template dialog shows no error toast.
-        bool rslt = await addUps.Content.ReadFromJsonAsync<bool>();
+        // An error status or a false result from the service shows the error toast, as the Save
+        // button does.
+        bool rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        if (rslt == false)
+        {
+            await this.ToastObjE.ShowAsync();
+        }
 
     }
     public async void departmentsDialogClosed(bool args)
