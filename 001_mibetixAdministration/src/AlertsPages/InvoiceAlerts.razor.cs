@@ -246,9 +246,9 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
                 cts.Token);
            
 
-        // The service answers with a JSON boolean; false shows the error toast, and a true result
-        // shows nothing.
-        if (!await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions))
+        // The service answers with a JSON boolean; an error status or false shows the error toast,
+        // and a true result shows nothing.
+        if (!(response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions)))
         {
             await ToastObjE.ShowAsync();
         }
@@ -711,7 +711,11 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
         var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
                 cts.Token);
 
-        var jsResult = await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        var jsResult = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        if (!jsResult)
+        {
+            await ToastObjE.ShowAsync();
+        }
     }
 
     public async void sMSTemplateDialogClosed(bool args, string text, string propName)
@@ -733,7 +737,11 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
         var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
                 cts.Token);
 
-        var jsResult = await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        var jsResult = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        if (!jsResult)
+        {
+            await ToastObjE.ShowAsync();
+        }
     }
 
     /// <summary>
@@ -943,7 +951,7 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
                 formBuilder.AddAttribute(74, "Content", "Email Template");
                 formBuilder.AddAttribute(75, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
                     editEmailTemplateInvoice(PageData.InvoiceEmailTemplate,
-                        "InformAssignedUserOfCompleteProjectTemplate", "InvoiceEmailTemplateSubject",
+                        "InvoiceEmailTemplate", "InvoiceEmailTemplateSubject",
                         PageData.InvoiceEmailTemplateSubject)));
                 formBuilder.CloseComponent();
                 formBuilder.CloseElement();
