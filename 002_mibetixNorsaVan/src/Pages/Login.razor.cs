@@ -577,8 +577,19 @@ namespace mibetix.NorsaVan.Pages
                     await progB.EndProgressAsync();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ShowAuthError = true;
+                Error = ex.Message;
+                if (SpinnerObj != null)
+                {
+                    await SpinnerObj.HideAsync();
+                }
+                if (progB != null)
+                {
+                    await progB.EndProgressAsync();
+                }
+                StateHasChanged();
             }
         }
 
