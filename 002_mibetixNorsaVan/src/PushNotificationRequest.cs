@@ -4,12 +4,13 @@ namespace mibetix.NorsaVan
 {
     /// <summary>
     /// Newtonsoft.Json serializes these public fields under their own names, so the names become
-    /// the JSON keys.
+    /// the JSON keys, unless a JsonProperty attribute sets the key.
     /// </summary>
     public class PushNotificationRequest
     {
         public List<string> registration_ids;
 
+        [JsonProperty("notification")]
         public NotificationMessageBody bodymes;
         public Dictionary<string, string> data;
 
