@@ -687,9 +687,12 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 await masterB.changeBack(PageData.TemplateID);
                 await masterB.changeDesc(PageData.TemplateID);
                 await masterB.changeDesc2(PageData.TemplateID);
-                // The signature calls read orderID.Value and throw if no order is set.
-                await masterB.changeSignature(PageData.TemplateID, versionNo, orderID.Value);
-                await masterB.changeSignature2(PageData.TemplateID, versionNo, orderID.Value);
+                // The signature calls need an order and are skipped when none is set.
+                if (orderID.HasValue)
+                {
+                    await masterB.changeSignature(PageData.TemplateID, versionNo, orderID.Value);
+                    await masterB.changeSignature2(PageData.TemplateID, versionNo, orderID.Value);
+                }
             }
 
             if (invisible == false)
