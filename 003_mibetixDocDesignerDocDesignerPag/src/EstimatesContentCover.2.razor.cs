@@ -42,22 +42,32 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages{
         public MarkupString convertedMarkdown { get; set; }
 
         /// <summary>
-        /// async void, so an exception from the interop call is not seen by the caller, and the
-        /// spinner is not hidden when the call throws.
+        /// async void, so the caller cannot await it; an exception from the interop call is
+        /// logged, and the spinner is still hidden when the call throws.
         /// </summary>
         public async void runPDF(MouseEventArgs args){
-            if(SpinnerObj != null){
-                await SpinnerObj.ShowAsync();
+            try
+            {
+                if(SpinnerObj != null){
+                    await SpinnerObj.ShowAsync();
+                }
+                // A new interop wrapper is built on each click, replacing the one held in JS.
+                JS = new PDFJsInterop(JsRuntime);
+                await JS.generatePDF("quote", 0,0, paperSize, "quoteDoc");
+               
+                // The spinner stays up for a fixed five seconds after the PDF call returns, however
+                // long the browser takes to finish the PDF.
+                await Task.Delay(5000);
             }
-            // A new interop wrapper is built on each click, replacing the one held in JS.
-            JS = new PDFJsInterop(JsRuntime);
-            await JS.generatePDF("quote", 0,0, paperSize, "quoteDoc");
-           
-            // The spinner stays up for a fixed five seconds after the PDF call returns, however
-            // long the browser takes to finish the PDF.
-            await Task.Delay(5000);
-            if(SpinnerObj != null){
-                await SpinnerObj.HideAsync();
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+            finally
+            {
+                if(SpinnerObj != null){
+                    await SpinnerObj.HideAsync();
+                }
             }
         }
 
@@ -289,8 +299,8 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages{
 
         public async Task NavigateToUrlAsync(string url, bool openInNewTab)
         {
-            // On Android and iOS, and when a new tab is asked for, the link opens through JS with
-            // "_self". Otherwise the NavigationManager navigates.
+            // On Android and iOS the link opens through JS with "_self"; when a new tab is asked
+            // for, it opens through JS with "_blank". Otherwise the NavigationManager navigates.
             if (System.OperatingSystem.IsAndroid() || System.OperatingSystem.IsIOS())
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
@@ -300,7 +310,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages{
             else if (openInNewTab)
             {
             JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
             }
 
             else
