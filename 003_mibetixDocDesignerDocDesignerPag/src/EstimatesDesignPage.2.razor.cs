@@ -100,13 +100,15 @@ public partial class EstimatesDesignPage
 
         if (masterBQ != null)
         {
-            // orderID.Value must be non-null when masterBQ exists, or both signature calls throw
-            // InvalidOperationException.
+            // The signature calls run only when an orderID is present.
             await masterBQ.changeDesc(PageData.TemplateID);
             await masterBQ.changeDesc2(PageData.TemplateID);
-            await masterBQ.changeSignature(PageData.TemplateID, versionNo, orderID.Value);
-            await masterBQ.changeSignature2(PageData.TemplateID, versionNo,
-                orderID.Value);
+            if (orderID != null)
+            {
+                await masterBQ.changeSignature(PageData.TemplateID, versionNo, orderID.Value);
+                await masterBQ.changeSignature2(PageData.TemplateID, versionNo,
+                    orderID.Value);
+            }
         }
 
         // The dialog is shown only in the visible mode. The invisible mode renders the same
@@ -434,10 +436,13 @@ public partial class EstimatesDesignPage
         {
             await masterBQ.changeDesc(PageData.TemplateID);
             await masterBQ.changeDesc2(PageData.TemplateID);
-            // Same precondition as for invoices: orderID must be non-null when masterBQ exists.
-            await masterBQ.changeSignature(PageData.TemplateID, versionNo, orderID.Value);
-            await masterBQ.changeSignature2(PageData.TemplateID, versionNo,
-                orderID.Value);
+            // As for invoices, the signature calls run only when an orderID is present.
+            if (orderID != null)
+            {
+                await masterBQ.changeSignature(PageData.TemplateID, versionNo, orderID.Value);
+                await masterBQ.changeSignature2(PageData.TemplateID, versionNo,
+                    orderID.Value);
+            }
         }
 
         if (!invisible) await DialogObj.ShowAsync();
