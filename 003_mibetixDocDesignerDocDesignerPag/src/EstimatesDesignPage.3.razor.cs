@@ -50,7 +50,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             if (SpinnerObj != null)
                 await SpinnerObj.ShowAsync();
             // This pushes the previous PageData before the fetch below replaces it. The fetched
-            // template is pushed again through setDataForPage.
+            // template is pushed again through setDataSources.
             if (masterE != null)
                 await masterE.setPageGenData(PageData);
 
@@ -66,7 +66,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     MaxDepth = 128
                 }) ;
 
-                await setDataForPage(PageData);
+                await setDataSources(PageData);
             }
             else
             {
@@ -79,7 +79,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 });
-                await setDataForPage(PageData);
+                await setDataSources(PageData);
             }
           
             if (SpinnerObj != null)
