@@ -285,12 +285,12 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                                 MaxDepth = 128
                             };
-                            // The HTML is encoded as ASCII, so any non-ASCII character in the
-                            // template is stored as '?'. The file name is the order id. When
+                            // The HTML is encoded as UTF-8, so non-ASCII characters in the
+                            // template are kept. The file name is the order id. When
                             // orderID is null this is an empty string.
                             var uploadFI = new uploadWebFileAzureDB12()
                             {
-                                fileB = Encoding.ASCII.GetBytes(masterHTML),
+                                fileB = Encoding.UTF8.GetBytes(masterHTML),
                                 fileName = this.orderID.ToString(),
                                 isInv = false
                             };

@@ -299,9 +299,9 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                                 // Uploads the rendered masterHTML under the order id. The long
                                 // read back below is the version number that the link embeds, so
-                                // the link points at this exact upload. ASCII encoding turns any
-                                // non-ASCII character into '?'.
-                                uploadWebFileAzureDB12? upload = new uploadWebFileAzureDB12 { fileB = Encoding.ASCII.GetBytes(masterHTML), fileName = orderID.ToString(), isInv = true };
+                                // the link points at this exact upload. The HTML is encoded as
+                                // UTF-8, so non-ASCII characters are kept.
+                                uploadWebFileAzureDB12? upload = new uploadWebFileAzureDB12 { fileB = Encoding.UTF8.GetBytes(masterHTML), fileName = orderID.ToString(), isInv = true };
                                 var source = new CancellationTokenSource();
                                 HttpResponseMessage hrResponseDashboard = await _httpClient.PostAsJsonAsync("/UploadWebFileToStorage12", upload, source.Token);
                                 long versionNo = await hrResponseDashboard.Content.ReadFromJsonAsync<long>(options);
