@@ -792,6 +792,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         /// </summary>
         public async void checkPreviewShowItems(PageGen args)
         {
+            var prevShowItems = args.ShowItems;
             // Only an explicit true turns the flag off. Both false and null turn it on.
             if (args.ShowItems == true)
             {
@@ -824,11 +825,26 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             };
             // The whole PageData is sent, not just the toggled flag. Other unsaved edits are
             // stored by this call too.
-            var response = await _httpClient.PutAsJsonAsync(
+            bool saved = false;
+            try
+            {
+                var response = await _httpClient.PutAsJsonAsync(
            "/updateTemplate", PageData, options, cancellationToken);
-            // The boolean reply is read and then discarded. Nothing here branches on whether the
-            // save succeeded.
-            await response.Content.ReadFromJsonAsync<bool>(options);
+                // The save succeeded only when the status is a success and the reply is true.
+                if (response.IsSuccessStatusCode)
+                {
+                    saved = await response.Content.ReadFromJsonAsync<bool>(options);
+                }
+            }
+            catch (Exception)
+            {
+                saved = false;
+            }
+
+            if (!saved)
+            {
+                args.ShowItems = prevShowItems;
+            }
 
             StateHasChanged();
 
@@ -839,7 +855,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 
             // The redraw is not awaited, so this method can return before the preview section is
             // rebuilt.
-            refreshQuoteItems(args);
+            if (saved)
+            {
+                refreshQuoteItems(args);
+            }
 
         }
 
