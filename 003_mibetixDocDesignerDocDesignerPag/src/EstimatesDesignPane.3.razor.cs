@@ -148,9 +148,8 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             else if (openInNewTab)
             {
 
-                // The new-tab branch also passes "_self", so it behaves the same as the mobile
-                // branch.
-                JSscreen = new ScreenSizeJSInterop(JsRuntime); await JSscreen.openLink(url, "_self");
+                // The new-tab branch passes "_blank", so the link opens in a new tab.
+                JSscreen = new ScreenSizeJSInterop(JsRuntime); await JSscreen.openLink(url, "_blank");
             }
             else
             {
