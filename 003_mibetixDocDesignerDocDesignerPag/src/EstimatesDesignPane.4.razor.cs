@@ -77,9 +77,8 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     await setDataForPage(res);
                 }
                 // This check runs after the isInvoice/isProp chain rather than as part of it.
-                // Whenever isProp is false, the quote default is also fetched, and its
-                // setDataForPage call runs last.
-                if (!isProp)
+                // The quote default is fetched only when both isInvoice and isProp are false.
+                if (!isInvoice && !isProp)
                 {
                     await httpService.setToken();
 
