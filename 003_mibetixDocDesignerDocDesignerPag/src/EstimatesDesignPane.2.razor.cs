@@ -39,7 +39,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 			await saveSubmit();
 			// 31457280 bytes is 30 × 1024 × 1024, the 30 MB named in the alert. Files of exactly
 			// that size or larger are refused before any request is sent.
-			if (selectedFiletoUploadBack.Size < 31457280)
+			if (selectedFiletoUploadBack == null)
+			{
+				AlertDialogs.openDialog("No File", "No file attached");
+			}
+			else if (selectedFiletoUploadBack.Size < 31457280)
 			{
 				await readFileFullInputFileBack(selectedFiletoUploadBack);
 
@@ -57,7 +61,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 		public async void UploadFileDesc(MouseEventArgs args)
 		{
 			await saveSubmit();
-			if (selectedFiletoUploadDesc.Size < 31457280)
+			if (selectedFiletoUploadDesc == null)
+			{
+				AlertDialogs.openDialog("No File", "No file attached");
+			}
+			else if (selectedFiletoUploadDesc.Size < 31457280)
 			{
 				await readFileFullInputFileDesc(selectedFiletoUploadDesc);
 
@@ -72,7 +80,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 		public async void UploadFileDesc2(MouseEventArgs args)
 		{
 			await saveSubmit();
-			if (selectedFiletoUploadDesc2.Size < 31457280)
+			if (selectedFiletoUploadDesc2 == null)
+			{
+				AlertDialogs.openDialog("No File", "No file attached");
+			}
+			else if (selectedFiletoUploadDesc2.Size < 31457280)
 			{
 				await readFileFullInputFileDesc2(selectedFiletoUploadDesc2);
 

@@ -587,12 +587,12 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         async Task SingleUpload(InputFileChangeEventArgs e)
         {
 
-            selectedFiletoUpload = e.File;
-            fileName = e.File.Name;
-            // The upload button is enabled only while a file is selected. e.File is read before
-            // FileCount is checked.
+            // The upload button is enabled only while a file is selected. e.File is read only
+            // after FileCount is checked.
             if (e.FileCount > 0)
             {
+                selectedFiletoUpload = e.File;
+                fileName = e.File.Name;
                 isdisab = false;
             }
             else
@@ -604,10 +604,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         async Task SingleUploadCov(InputFileChangeEventArgs e)
         {
 
-            selectedFiletoUploadCov = e.File;
-            fileNameCov = e.File.Name;
             if (e.FileCount > 0)
             {
+                selectedFiletoUploadCov = e.File;
+                fileNameCov = e.File.Name;
                 isdisabCov = false;
             }
             else
@@ -619,10 +619,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         async Task SingleUploadBack(InputFileChangeEventArgs e)
         {
 
-            selectedFiletoUploadBack = e.File;
-            fileNameBack = e.File.Name;
             if (e.FileCount > 0)
             {
+                selectedFiletoUploadBack = e.File;
+                fileNameBack = e.File.Name;
                 isdisabBack = false;
             }
             else
@@ -634,10 +634,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         async Task SingleUploadDesc(InputFileChangeEventArgs e)
         {
 
-            selectedFiletoUploadDesc = e.File;
-            fileNameDesc = e.File.Name;
             if (e.FileCount > 0)
             {
+                selectedFiletoUploadDesc = e.File;
+                fileNameDesc = e.File.Name;
                 isdisabDesc = false;
             }
             else
@@ -649,10 +649,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         async Task SingleUploadDesc2(InputFileChangeEventArgs e)
         {
 
-            selectedFiletoUploadDesc2 = e.File;
-            fileNameDesc2 = e.File.Name;
             if (e.FileCount > 0)
             {
+                selectedFiletoUploadDesc2 = e.File;
+                fileNameDesc2 = e.File.Name;
                 isdisabDesc2 = false;
             }
             else
@@ -826,10 +826,14 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
         public async void UploadFileCov(MouseEventArgs args)
         {
             // This save runs first so that a new template has a TemplateID before the cover image
-            // is attached to it. Unlike UploadFile, there is no null check on
-            // selectedFiletoUploadCov before reading its Size.
+            // is attached to it. As in UploadFile, selectedFiletoUploadCov is checked for null
+            // before its Size is read.
             await saveSubmit();
-            if (selectedFiletoUploadCov.Size < 31457280)
+            if (selectedFiletoUploadCov == null)
+            {
+                AlertDialogs.openDialog("No File", "No file attached");
+            }
+            else if (selectedFiletoUploadCov.Size < 31457280)
             {
                 await readFileFullInputFileCov(selectedFiletoUploadCov);
             }
