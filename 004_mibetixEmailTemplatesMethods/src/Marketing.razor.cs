@@ -245,8 +245,8 @@ public class Marketing : ComponentBase, IDisposable, IAsyncDisposable
     {
         builder.OpenRegion(sequence);
         // The value "tba" marks a recipient with no known first name, and it gets the generic
-        // "Hi,". A null marketingData throws here before anything is rendered.
-        if (marketingData.firstName != "tba")
+        // "Hi,". A null marketingData also gets the generic "Hi,".
+        if (marketingData != null && marketingData.firstName != "tba")
         {
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "style", TextStyle);
