@@ -90,22 +90,22 @@ namespace mibetix.EmailTemplatesMethods
 
         /// <summary>
         /// Builds the activation or quote URL from trimmed signup fields and dbName. Values are
-        /// concatenated without URL encoding, so a '&amp;' or '#' in them changes the query. Throws
+        /// URL-encoded before they are concatenated. Throws
         /// if dbName, phone, firstName or email is null.
         /// </summary>
         string ActivationLink(string host, bool withReferrer)
         {
-            var link = "https://" + host + "/Admin/activate?p=" + signupData.phone.Trim()
-                + "&b=" + signupData.firstName.Trim()
-                + "&f=" + signupData.firstName.Trim()
-                + "&u=" + signupData.email.Trim()
-                + "&t=" + dbName.Trim();
+            var link = "https://" + host + "/Admin/activate?p=" + Uri.EscapeDataString(signupData.phone.Trim())
+                + "&b=" + Uri.EscapeDataString(signupData.firstName.Trim())
+                + "&f=" + Uri.EscapeDataString(signupData.firstName.Trim())
+                + "&u=" + Uri.EscapeDataString(signupData.email.Trim())
+                + "&t=" + Uri.EscapeDataString(dbName.Trim());
             if (withReferrer)
             {
-                link += "&r=" + dbName.Trim();
+                link += "&r=" + Uri.EscapeDataString(dbName.Trim());
             }
             // Industry is appended untrimmed and last; a null Industry yields an empty "i=" value.
-            return link + "&i=" + signupData.Industry;
+            return link + "&i=" + Uri.EscapeDataString("" + signupData.Industry);
         }
 
         /// <summary>
@@ -308,13 +308,17 @@ namespace mibetix.EmailTemplatesMethods
             {
                 builder.OpenElement(118, "td");
                 builder.AddAttribute(119, "style", ButtonCellStyle);
-                // A Signup email in production gets an empty green button cell with no link; only
-                // the non-production branch adds one.
+                // A Signup email links to MainLocalHostDomain outside production and to the
+                // "app." host in production.
                 if (!isProd)
                 {
                     // Passing false leaves out the "&r=" parameter, so the welcome link carries no
                     // referrer.
                     AddButtonLink(builder, 120, ActivationLink(MainLocalHostDomain, false), "Activate Account →");
+                }
+                else
+                {
+                    AddButtonLink(builder, 170, ActivationLink("app." + domains, false), "Activate Account →");
                 }
                 builder.CloseElement();
             }
