@@ -180,13 +180,13 @@ namespace mibetix.PDFQuoteTemplates.Basic
         }
 
         /// <summary>
-        /// Nothing changes unless tps.logoSize is already set. Then a null size throws on .Value,
-        /// and values other than 0, 1 or 2 keep the current width. Call this before changeLogo,
+        /// Nothing changes when size is null. Otherwise values other than 0, 1 or 2 keep the
+        /// current width. Call this before changeLogo,
         /// since only later loads use the new width.
         /// </summary>
         public async Task<bool> setLogoSize(int? size)
         {
-            if (tps.logoSize != null)
+            if (size != null)
             {
                 tps.logoSize = size.Value;
 
