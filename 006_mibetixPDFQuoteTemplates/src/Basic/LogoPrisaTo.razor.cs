@@ -138,7 +138,7 @@ namespace mibetix.PDFQuoteTemplates.Basic
             // Perceived brightness uses the Rec. 709 luma weights on a scale of 0 to 255. For
             // example, #34495e (52, 73, 94) gives 11.06 + 52.21 + 6.79 = 70.06, which is below
             // 127, so it counts as dark.
-            if (((double)darkC.R * 0.2126 + (double)darkC.G * 0.7152 + (double)darkC.B * 0.0722) < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && ((double)darkC.R * 0.2126 + (double)darkC.G * 0.7152 + (double)darkC.B * 0.0722) < 127)
             {
 
 
@@ -154,7 +154,7 @@ namespace mibetix.PDFQuoteTemplates.Basic
                 }
 
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // On a light background the colour is darkened by 65% to give a deep shade of the
                 // same hue.

@@ -149,7 +149,7 @@ public class SubHead : PDFBase, IDisposable, IAsyncDisposable
 
         // Backgrounds below the midpoint get their text brightened by 0.90; the rest get it
         // darkened by -0.65.
-        if (luminescence < 127)
+        if (!string.IsNullOrEmpty(tps.colourStyle) && luminescence < 127)
         {
 		var newCol = await change.ChangeColorBrightness(incomingBackColour, 0.90f);
 		var newColHex = await change.ToHtmlHexadecimal(newCol);
@@ -159,7 +159,7 @@ public class SubHead : PDFBase, IDisposable, IAsyncDisposable
         {
             await JS.changeColor(newColHex, titleTextCol);
         } 
-		}else{
+		}else if (!string.IsNullOrEmpty(tps.colourStyle)){
 
         var newCol = await change.ChangeColorBrightness(incomingBackColour, -0.65f);
 		var newColHex = await change.ToHtmlHexadecimal(newCol);

@@ -88,7 +88,7 @@ namespace mibetix.PDFTemplates.Basic
 			double brightness = (double)col.R * .2126 + (double)col.G * .7152 + (double)col.B * .0722;
 			ColorChange ch = new ColorChange();
 
-			if (brightness < 127) // Dark colors
+			if (!string.IsNullOrEmpty(tps.colourStyle) && brightness < 127) // Dark colors
 			{
 				System.Drawing.Color newCol = await ch.ChangeColorBrightness(col, (float)0.90);
 				string newColHex = await ch.ToHtmlHexadecimal(newCol);
@@ -101,7 +101,7 @@ namespace mibetix.PDFTemplates.Basic
 				}
 
 			}
-			else // Light colors
+			else if (!string.IsNullOrEmpty(tps.colourStyle)) // Light colors
 			{
 				System.Drawing.Color newCol = await ch.ChangeColorBrightness(col, (float)-0.65);
 				string newColHex = await ch.ToHtmlHexadecimal(newCol);

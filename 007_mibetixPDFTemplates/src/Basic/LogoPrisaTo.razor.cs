@@ -96,7 +96,7 @@ namespace mibetix.PDFTemplates.Basic
             ColorChange change = new ColorChange();
 
             //We calculate the perceived brightness of the colour and set the text colour accordingly
-            if (((make_color.R * 0.2126) + (make_color.G * 0.7152) + (make_color.B * 0.0722)) < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && ((make_color.R * 0.2126) + (make_color.G * 0.7152) + (make_color.B * 0.0722)) < 127)
             {
                 // Dark backgrounds get a title colour pushed 0.9 towards lighter so the text stays
                 // readable against it.
@@ -109,7 +109,7 @@ namespace mibetix.PDFTemplates.Basic
                     await JS.changeColor(changed_color_brightness_hex, titleTextCol);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // Light backgrounds get a title colour pushed 0.65 towards darker instead.
                 Color changed_color_brightness = await change.ChangeColorBrightness(make_color, -0.65f);

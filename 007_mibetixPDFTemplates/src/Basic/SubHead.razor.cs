@@ -87,7 +87,7 @@ namespace mibetix.PDFTemplates.Basic
 
             // Text colour is derived from the background itself: factor 0.9 for backgrounds below
             // the midpoint, -0.65 otherwise, to keep contrast.
-            if (d1 < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && d1 < 127)
             {
                 //dark
                 Color newLuight = await change.ChangeColorBrightness(hAlt, 0.9f);
@@ -99,7 +99,7 @@ namespace mibetix.PDFTemplates.Basic
                     }
 
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
                 {
                 //light
                 Color newLuight = await change.ChangeColorBrightness(hAlt, -0.65f);

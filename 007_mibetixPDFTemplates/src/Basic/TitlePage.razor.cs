@@ -73,7 +73,7 @@ namespace mibetix.PDFTemplates.Basic
             // relative-luminance weights in which green counts most and blue least, compared
             // against roughly half of the 0–255 range. For example, navy (0, 0, 128) scores about
             // 9.2 and counts as dark, while white scores 255 and counts as bright.
-            if (theColor.R * 0.2126 + theColor.G * 0.7152 + theColor.B * 0.0722 < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && theColor.R * 0.2126 + theColor.G * 0.7152 + theColor.B * 0.0722 < 127)
             {
                 // dark color, use bright font
                 System.Drawing.Color newColor = await change.ChangeColorBrightness(theColor, 0.9f);
@@ -85,7 +85,7 @@ namespace mibetix.PDFTemplates.Basic
                     await JS.changeColor(newColOne, titleTextCol);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // bright color, so dark text
                 System.Drawing.Color newColor = await change.ChangeColorBrightness(theColor, -0.65f);

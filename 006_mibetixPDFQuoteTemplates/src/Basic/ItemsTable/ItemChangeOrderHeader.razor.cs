@@ -87,7 +87,7 @@ namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable
 
             // Text colour moves away from the background's brightness so it stays readable, and
             // both spans get the same colour.
-            if (brightness < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && brightness < 127)
             {
                 // Make it lighter
                 Color newer = await cc.ChangeColorBrightness(color, .9f);
@@ -100,7 +100,7 @@ namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable
                 }
 
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // Make it darker
                 Color newer = await cc.ChangeColorBrightness(color, -.65f);

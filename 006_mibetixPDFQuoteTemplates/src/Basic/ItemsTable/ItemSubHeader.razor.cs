@@ -89,7 +89,7 @@ namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable
             // Weighted luminance decides whether the theme is dark. For #336699: 51*0.2126 +
             // 102*0.7152 + 153*0.0722 ≈ 94.8, which is below 127, so the text takes the 0.9
             // branch.
-            if (colorToEdit.R * 0.2126 + colorToEdit.G * 0.7152 + colorToEdit.B * 0.0722 < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && colorToEdit.R * 0.2126 + colorToEdit.G * 0.7152 + colorToEdit.B * 0.0722 < 127)
             {
                 Color newRGB = await colorChange.ChangeColorBrightness(colorToEdit, 0.9f);//For Light
                 string newColor = await colorChange.ToHtmlHexadecimal(newRGB);
@@ -108,7 +108,7 @@ namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable
                     await JS.changeColor(newColor, titleTextCol7);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // The negative factor is used for light themes, the positive one above for dark
                 // themes.

@@ -80,7 +80,7 @@ namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable
 
             // Same dark/light test as the item sub-header: dark themes get the 0.9 factor, light
             // themes get -0.65.
-            if (colorToEdit.R * 0.2126 + colorToEdit.G * 0.7152 + colorToEdit.B * 0.0722 < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && colorToEdit.R * 0.2126 + colorToEdit.G * 0.7152 + colorToEdit.B * 0.0722 < 127)
             {
                 Color newRGB = await colorChange.ChangeColorBrightness(colorToEdit, 0.9f);//For Light
                 string newColor = await colorChange.ToHtmlHexadecimal(newRGB);
@@ -89,7 +89,7 @@ namespace mibetix.PDFQuoteTemplates.Basic.ItemsTable
                     await JS.changeColor(newColor, titleTextCol);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 Color newRGB = await colorChange.ChangeColorBrightness(colorToEdit, -0.65f);//For Dark
                 string newColor = await colorChange.ToHtmlHexadecimal(newRGB);

@@ -94,7 +94,7 @@ namespace mibetix.PDFTemplates.Basic.ItemsTable
             // Weighted brightness on a 0–255 scale. Below 127 the colour counts as dark, so the
             // text is lightened by 0.9; otherwise it is darkened by 0.65. For example, #336699
             // gives 51*0.2126 + 102*0.7152 + 153*0.0722 ≈ 94.8, so its text is lightened.
-            if (FormatColor.R * 0.2126 + FormatColor.G * 0.7152 + FormatColor.B * 0.0722 < 127.0)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && FormatColor.R * 0.2126 + FormatColor.G * 0.7152 + FormatColor.B * 0.0722 < 127.0)
             {
                 Color marger = await ColorChangeHelper.ChangeColorBrightness(FormatColor, 0.9f);
                 newColor = await ColorChangeHelper.ToHtmlHexadecimal(marger);
@@ -112,7 +112,7 @@ namespace mibetix.PDFTemplates.Basic.ItemsTable
 
 
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 Color marger = await ColorChangeHelper.ChangeColorBrightness(FormatColor, -0.65f);
                 newColor = await ColorChangeHelper.ToHtmlHexadecimal(marger);

@@ -74,7 +74,7 @@ namespace mibetix.PDFTemplates.Basic.ItemsTable
 
             // Same dark/light test as the sub-header. Weighted brightness below 127 lightens the
             // text by 0.9; otherwise it is darkened by 0.65. Only the title span is recoloured.
-            if (FormatColor.R * 0.2126 + FormatColor.G * 0.7152 + FormatColor.B * 0.0722 < 127.0)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && FormatColor.R * 0.2126 + FormatColor.G * 0.7152 + FormatColor.B * 0.0722 < 127.0)
             {
                 Color marger = await ColorChangeHelper.ChangeColorBrightness(FormatColor, 0.9f);
                 newColor = await ColorChangeHelper.ToHtmlHexadecimal(marger);
@@ -82,7 +82,7 @@ namespace mibetix.PDFTemplates.Basic.ItemsTable
                     await JS.changeColor(newColor, titleTextCol);
 
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 Color marger = await ColorChangeHelper.ChangeColorBrightness(FormatColor, -0.65f);
                 newColor = await ColorChangeHelper.ToHtmlHexadecimal(marger);
