@@ -177,8 +177,8 @@ namespace mibetix.PDFQuoteTemplates.Email
             // Only the instance whose titText is "headerText1" shows the reference, and then only
             // when a page and a reference exist. Other instances render an empty coloured band.
             // Because of the short-circuit, tps.order is read only after the first two checks
-            // pass, and it must then be non-null.
-            if (tps.thePage != null && titText == "headerText1" && tps.order.UserDefinedReference != null)
+            // pass, and a null order counts as having no reference.
+            if (tps.thePage != null && titText == "headerText1" && tps.order?.UserDefinedReference != null)
             {
                 builder.OpenElement(31, "p");
                 builder.AddAttribute(32, "style", "line-height: 140%; text-align: center; margin:0px");
