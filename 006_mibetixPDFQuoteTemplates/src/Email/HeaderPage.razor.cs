@@ -76,7 +76,7 @@ namespace mibetix.PDFQuoteTemplates.Email
             // 0.2126*255 = 54.2, below 127, so it takes the first branch. Pure yellow gives 54.2 +
             // 182.4 = 236.6, so it takes the second.
             double y = (0.2126) * cc.R + (0.7152) * cc.G + (0.0722) * cc.B;
-            if (y < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && y < 127)
             {
                 // Dark brand colours get a positive brightness factor and light ones a negative
                 // factor, so the background contrasts with the brand colour.
@@ -89,7 +89,7 @@ namespace mibetix.PDFQuoteTemplates.Email
 
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 var txt = await cd.ChangeColorBrightness(cc, -0.65f);
                 var col = await cd.ToHtmlHexadecimal(txt);

@@ -133,7 +133,7 @@ namespace mibetix.PDFTemplates.Email
             // Relative luminance from the R, G and B weights. The weights sum to 1, so the result
             // runs from 0 to 255, and 127 splits dark from light. For #336699 it is 51*0.2126 +
             // 102*0.7152 + 153*0.0722 = 94.8, which counts as dark.
-            if (Text1.R * 0.2126 + Text1.G * 0.7152 + Text1.B * 0.0722 < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && Text1.R * 0.2126 + Text1.G * 0.7152 + Text1.B * 0.0722 < 127)
             {
                 // A dark background gets its own colour shifted by +0.9 as the title text colour.
                 var bright1 = await newColor.ChangeColorBrightness(Text1, 0.9f);
@@ -145,7 +145,7 @@ namespace mibetix.PDFTemplates.Email
                     await JS.changeColor(bright2, titleTextCol);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // A light background gets its colour shifted by -0.65 as the text colour. For
                 // #FFCC00 the luminance is 54.2 + 145.9 + 0 = 200.1, so this branch runs.

@@ -126,7 +126,7 @@ namespace mibetix.PDFTemplates.Email
             string content;
             // This is the same luminance split as the header. Below 127 the background counts as
             // dark and the text is lightened by 0.9; otherwise it is darkened by 0.65.
-            if (color.R * 0.2126 + color.G * 0.7152 + color.B * 0.0722 < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && color.R * 0.2126 + color.G * 0.7152 + color.B * 0.0722 < 127)
             {
                 var bright1 = await newColor.ChangeColorBrightness(color, 0.9f);
                 content = await newColor.ToHtmlHexadecimal(bright1);
@@ -141,7 +141,7 @@ namespace mibetix.PDFTemplates.Email
                     await JS.changeColor(content, titleTextCol3);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 var brighter = await newColor.ChangeColorBrightness(color, -0.65f);
                 content = await newColor.ToHtmlHexadecimal(brighter);

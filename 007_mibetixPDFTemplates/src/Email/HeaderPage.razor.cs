@@ -87,7 +87,7 @@ namespace mibetix.PDFTemplates.Email
             // Weighted luminance uses the 0.2126/0.7152/0.0722 coefficients. For #336699
             // (51,102,153): 10.84+72.95+11.05 = 94.84, which is below 127, so the 0.9 branch runs.
             // Pure white scores 255 and takes the -0.65 branch.
-            if (((colorFromHex.R * 0.2126) + (colorFromHex.G * 0.7152) + (colorFromHex.B * 0.0722)) < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && ((colorFromHex.R * 0.2126) + (colorFromHex.G * 0.7152) + (colorFromHex.B * 0.0722)) < 127)
             {
                 var valss = await dln.ChangeColorBrightness(colorFromHex, 0.9f);
                 var wisss = await dln.ToHtmlHexadecimal(valss);
@@ -99,7 +99,7 @@ namespace mibetix.PDFTemplates.Email
                     await JS.changeBackgroundEmail(wisss, titText);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 // The factor has the opposite sign to the branch above, so light and dark inputs
                 // are shifted in opposite directions.

@@ -142,7 +142,7 @@ namespace mibetix.PDFQuoteTemplates.Email.ItemsTable
             {
                 System.Drawing.Color colo = await colorChange.ChangeColorBrightness(color, 0.9f);
                 String hexFirstValue = await colorChange.ToHtmlHexadecimal(colo);
-                if (hexFirstValue != "" && hexFirstValue != null)
+                if (hexFirstValue != "" && hexFirstValue != null && !string.IsNullOrEmpty(tps.colourStyle))
                 {
                     await JS.changeColor(hexFirstValue, titleTextCol);
                 }
@@ -151,7 +151,7 @@ namespace mibetix.PDFQuoteTemplates.Email.ItemsTable
             {
                 System.Drawing.Color colo = await colorChange.ChangeColorBrightness(color, -0.65f);
                 String hexFirstValue = await colorChange.ToHtmlHexadecimal(colo);
-                if (hexFirstValue != "" && hexFirstValue != null)
+                if (hexFirstValue != "" && hexFirstValue != null && !string.IsNullOrEmpty(tps.colourStyle))
                 {
 
                     await JS.changeColor(hexFirstValue, titleTextCol);

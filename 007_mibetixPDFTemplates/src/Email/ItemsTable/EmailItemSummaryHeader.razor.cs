@@ -70,7 +70,7 @@ namespace mibetix.PDFTemplates.Email.ItemsTable
 
             // Same luminance test as HeaderPage, but here the shifted colour is applied to the
             // text instead of the background.
-            if (((colorFromHex.R * 0.2126) + (colorFromHex.G * 0.7152) + (colorFromHex.B * 0.0722)) < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && ((colorFromHex.R * 0.2126) + (colorFromHex.G * 0.7152) + (colorFromHex.B * 0.0722)) < 127)
             {
                 var valss = await dln.ChangeColorBrightness(colorFromHex, 0.9f);
                 var wisss = await dln.ToHtmlHexadecimal(valss);
@@ -80,7 +80,7 @@ namespace mibetix.PDFTemplates.Email.ItemsTable
                     await JS.changeColor(wisss, titleTextCol);
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(tps.colourStyle))
             {
                 var valss = await dln.ChangeColorBrightness(colorFromHex, -0.65f);
                 var wisss = await dln.ToHtmlHexadecimal(valss);
