@@ -108,7 +108,7 @@ public partial class MasterBasic : PDFBase, IDisposable, IAsyncDisposable
             }
 
             int Sindex = 0;
-            foreach (var cn in _ordercats)
+            foreach (var cn in buns)
             {
                 cn.ItemIndex = Sindex;
                 Sindex++;
