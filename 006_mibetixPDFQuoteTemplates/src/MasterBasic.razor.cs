@@ -392,6 +392,26 @@ namespace mibetix.PDFQuoteTemplates
             await ItemsTablePage.setColorSchemeSubs();
             }
 
+            if (titlePage3 != null)
+            {
+                await titlePage3.setColorScheme();
+            }
+
+            if (SubHead1 != null)
+            {
+                await SubHead1.setColorScheme();
+            }
+
+            if (pageDesc2 != null)
+            {
+                await pageDesc2.setColorScheme();
+            }
+
+            if (AllowancesTablePage != null)
+            {
+                await AllowancesTablePage.setColorScheme();
+            }
+
             if (titlePage4 != null)
             {
             await titlePage4.setColorScheme();
