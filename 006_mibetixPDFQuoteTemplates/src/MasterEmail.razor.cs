@@ -788,7 +788,7 @@ namespace mibetix.PDFQuoteTemplates
                 _invoicecats = new List<Invoices_Items_Cats>(buns);
 
                 int i = 0;
-                foreach (var cn in _ordercats)
+                foreach (var cn in _invoicecats)
                 {
                     cn.ItemIndex = i;
                     i++;
