@@ -31,9 +31,9 @@ namespace mibetix.shared.Helpers
                     // NameId acts as the marker: while it is present in the session, none of the
                     // claims are copied again.
                     _httpContextAccessor.HttpContext.Session.TryGetValue("NameId", out abyte);
-                    // When NameId is missing the session is filled, so every later read in the
-                    // session uses the stored values even if the claims change.
-                    if (abyte == null)
+                    // When NameId is missing and the user has every listed claim, the session is filled,
+                    // so every later read in the session uses the stored values even if the claims change.
+                    if (abyte == null && new[] { "NameId", "Email", "MinsNot", "SecsNot", "enTEX", "ProfileDataID", "CompanyID", "CompanyCatalog", "CompanyCountry", "IsAdmin", "IsEnterprise", "IsFreemium", "UseAvCost", "CurrencyCharacter", "EnableFPriceForCustomer", "IsMixedTypeOfSubscriptionPreferred", "PermissionsID", "Modules", "TypeOfRates", "Jti" }.All(t => _httpContextAccessor.HttpContext.User.Claims.Any(c => c.Type == t)))
                     {
                         // Every claim listed below must be present: FirstOrDefault returns null
                         // for a missing type, and .Value then throws. Each value is passed through
