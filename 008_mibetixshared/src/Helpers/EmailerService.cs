@@ -20,8 +20,8 @@ namespace mibetix.shared.Helpers
 
         /// <summary>
         /// Failures are reported by sending a second mail to support@ the GlobalVariable domain.
-        /// The caller receives that mail's response, not the response for the original mail, so a
-        /// successful return does not mean the original was delivered. ToName is unused here.
+        /// The caller receives the response for the original mail, and an exception is rethrown
+        /// after the alert is sent. ToName is unused here.
         /// </summary>
         public static async Task<Response> SendMultipleAsync(string from, string subject, List<string> toList, string htmlContent, string fromName = null, string ToName = null)
         {
@@ -60,7 +60,8 @@ namespace mibetix.shared.Helpers
                     // The alert has no HTML body, only plain text, and it does not list the
                     // intended recipients.
                     msg = MailHelper.CreateSingleEmailToMultipleRecipients(msgFrom, toMulti2, $"Error when sending email :Bad Request", null, $"Error when sending email at : {DateTime.UtcNow}");
-                    return await client.SendEmailAsync(msg);
+                    await client.SendEmailAsync(msg);
+                    return response;
 
                 }
                 else
@@ -84,7 +85,8 @@ namespace mibetix.shared.Helpers
                 toMulti2.Add(to2);
 
                 msg = MailHelper.CreateSingleEmailToMultipleRecipients(msgFrom, toMulti2, $"Error when sending email :" + ex.Message.ToString(), null, $"Error when sending email at : {DateTime.UtcNow}");
-                return await client.SendEmailAsync(msg);
+                await client.SendEmailAsync(msg);
+                throw;
 
             }
             #endregion
@@ -122,7 +124,8 @@ namespace mibetix.shared.Helpers
                     toMulti2.Add(to2);
 
                     msg = MailHelper.CreateSingleEmailToMultipleRecipients(msgFrom, toMulti2, $"Error when sending email :Bad Request", null, $"Error when sending email to {to} at : {DateTime.UtcNow}");
-                    return await client.SendEmailAsync(msg);
+                    await client.SendEmailAsync(msg);
+                    return response;
 
                 }
                 else
@@ -141,7 +144,8 @@ namespace mibetix.shared.Helpers
                 toMulti2.Add(to2);
 
                 msg = MailHelper.CreateSingleEmailToMultipleRecipients(msgFrom, toMulti2, $"Error when sending email :" + ex.Message.ToString(), null, $"Error when sending email to {to} at : {DateTime.UtcNow}");
-                return await client.SendEmailAsync(msg);
+                await client.SendEmailAsync(msg);
+                throw;
 
             }
 
