@@ -280,16 +280,16 @@ namespace mibetix.shared.Helpers
             if (guideHello != null)
             {
                 // This popup shows only when the previous one is "1" and this one is "0".
-                if (guideHello.hasCompleted == "1" && guideName.hasCompleted == "0")
+                if (guideHello.hasCompleted == "1" && guideName?.hasCompleted == "0")
                 {
                     if (guideName != null) guideName.show = true;
                 }
                 else
                 {
-                    // Otherwise this popup is hidden and the next is shown. The cached rows are
-                    // changed in place.
+                    // Otherwise this popup is hidden, and the next is shown once this popup is
+                    // completed. The cached rows are changed in place.
                     if (guideName != null) guideName.show = false;
-                    if (guideNext != null) guideNext.show = true;
+                    if (guideNext != null && guideName?.hasCompleted == "1") guideNext.show = true;
                 }
             }
 
