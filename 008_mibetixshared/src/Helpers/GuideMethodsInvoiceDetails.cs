@@ -297,17 +297,17 @@ namespace mibetix.shared.Helpers
             {
                 // The popup is shown only when the one before it is completed ("1") and this one
                 // is not ("0"). Any other value, including null, takes the else branch.
-                if (guideHello.hasCompleted == "1" && guideName.hasCompleted == "0")
+                if (guideHello.hasCompleted == "1" && guideName?.hasCompleted == "0")
                 {
                     if (guideName != null) guideName.show = true;
                 }
                 else
                 {
                     if (guideName != null) guideName.show = false;
-                    // The else branch hides this popup and moves on to the next one. The flags
-                    // change the cached objects in place, so callers holding those rows see the
-                    // change.
-                    if (guideNext != null) guideNext.show = true;
+                    // The else branch hides this popup and moves on to the next one once this popup
+                    // is completed. The flags change the cached objects in place, so callers
+                    // holding those rows see the change.
+                    if (guideNext != null && guideName?.hasCompleted == "1") guideNext.show = true;
                 }
             }
 
