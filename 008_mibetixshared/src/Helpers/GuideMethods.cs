@@ -287,7 +287,7 @@ namespace mibetix.shared.Helpers
         /// Decides locally whether guide id should show, based on the guide numbered one below it.
         /// id must parse as an int, or Convert.ToInt32 throws; a null id gives 0. For example, id
         /// "5" checks "4" and "6": if 4 is completed ("1") and 5 is not ("0"), 5 shows. Otherwise 5
-        /// is hidden and 6 is shown.
+        /// is hidden, and 6 is shown once 5 is completed.
         /// </summary>
         public async Task<guideMessageData> getNextGuidePopup(string id, string companyID)
         {
@@ -332,7 +332,7 @@ namespace mibetix.shared.Helpers
                     {
                         guideMessageData.show = false;
                     }
-                    if (guidemessageData2 != null)
+                    if (guidemessageData2 != null && guideMessageData?.hasCompleted == "1")
                     {
                         guidemessageData2.show = true;
                     }

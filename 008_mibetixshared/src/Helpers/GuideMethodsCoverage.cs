@@ -265,8 +265,8 @@ namespace mibetix.shared.Helpers
 
         /// <summary>
         /// id must parse as an int, or Convert.ToInt32 throws. Example: id "3" looks at "2" and
-        /// "4". If 2 has hasCompleted "1" and 3 has "0", 3 shows; otherwise 3 is hidden and 4 is
-        /// shown.
+        /// "4". If 2 has hasCompleted "1" and 3 has "0", 3 shows; otherwise 3 is hidden, and 4 is
+        /// shown once 3 is completed.
         /// </summary>
         public async Task<guideMessageData> getNextGuidePopup(string id, string companyID)
         {
@@ -294,7 +294,7 @@ namespace mibetix.shared.Helpers
             if (guidemessageData1 != null)
             {
                 // The null-conditional operator turns a missing current guide into a failed test,
-                // so the else branch runs and the next guide is shown.
+                // so the else branch runs; the next guide is shown only once this one is completed.
                 if(guidemessageData1.hasCompleted =="1" && guideMessageData?.hasCompleted =="0")
                 {
                     if (guideMessageData != null)
@@ -309,7 +309,7 @@ namespace mibetix.shared.Helpers
                     {
                         guideMessageData.show = false;
                     }
-                    if (guidemessageData2 != null)
+                    if (guidemessageData2 != null && guideMessageData?.hasCompleted == "1")
                     {
                         guidemessageData2.show = true;
                     }

@@ -242,13 +242,13 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // In this branch the current popup is hidden and the next one shown, so this
-                    // step is skipped. This holds even when the previous step is not yet done.
+                    // In this branch the current popup is hidden, and the next one is shown only
+                    // when the current step is completed.
                     if (guideRetVal != null)
                     {
                         guideRetVal.show = false;
                     }
-                    if (gudieNext != null)
+                    if (gudieNext != null && guideRetVal?.hasCompleted == "1")
                     {
                         gudieNext.show = true;
                     }

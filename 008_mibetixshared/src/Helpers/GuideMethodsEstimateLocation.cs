@@ -229,13 +229,13 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // This branch hides the current popup and shows the next, even if the previous
-                    // step is not done.
+                    // This branch hides the current popup, and shows the next only when the current
+                    // step is completed.
                     if (guideRetVal != null)
                     {
                         guideRetVal.show = false;
                     }
-                    if (gudieNext != null)
+                    if (gudieNext != null && guideRetVal?.hasCompleted == "1")
                     {
                         gudieNext.show = true;
                     }

@@ -290,13 +290,13 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // Otherwise the current step is hidden and the next step is shown, whether or
-                    // not that next step is completed.
+                    // Otherwise the current step is hidden, and the next step is shown only when
+                    // the current step is completed.
                     if (guideCurrent != null)
                     {
                         guideCurrent.show = false;
                     }
-                    if (guideNext != null)
+                    if (guideNext != null && guideCurrent?.hasCompleted == "1")
                     {
                         guideNext.show = true;
                     }

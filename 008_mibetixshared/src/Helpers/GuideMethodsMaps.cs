@@ -229,7 +229,7 @@ namespace mibetix.shared.Helpers
             {
             // The current guide is shown only when the previous one is "1" (completed) and the
             // current one is "0". Any other state, including a missing current guide, hides the
-            // current guide and shows the next.
+            // current guide; the next is shown only when the current one is completed.
             if (guidelocalback.hasCompleted == "1" && guidelocal?.hasCompleted == "0")
                 {
                     if (guidelocal != null)
@@ -243,7 +243,7 @@ namespace mibetix.shared.Helpers
                     {
                         guidelocal.show = false;
                     }
-                    if (guidelocalnext != null)
+                    if (guidelocalnext != null && guidelocal?.hasCompleted == "1")
                     {
                         guidelocalnext.show = true;
                     }

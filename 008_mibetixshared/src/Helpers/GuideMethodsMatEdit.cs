@@ -224,8 +224,8 @@ namespace mibetix.shared.Helpers
             if (guidelocalback != null)
             {
             // Shows the current guide only if the previous one is "1" and the current one is "0".
-            // Otherwise the current guide is hidden and the next is shown, even when the current
-            // guide is missing.
+            // Otherwise the current guide is hidden, and the next is shown only when the current
+            // guide is completed.
             if (guidelocalback.hasCompleted == "1" && guidelocal?.hasCompleted == "0")
             {
                     if (guidelocal != null)
@@ -239,7 +239,7 @@ namespace mibetix.shared.Helpers
                     {
                         guidelocal.show = false;
                     }
-                    if (guidelocalnext != null)
+                    if (guidelocalnext != null && guidelocal?.hasCompleted == "1")
                     {
                         guidelocalnext.show = true;
                     }

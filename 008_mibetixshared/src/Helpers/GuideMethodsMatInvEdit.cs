@@ -244,12 +244,12 @@ namespace mibetix.shared.Helpers
                 else
                 {
                     // If the previous step is not complete, or the current one is already done or
-                    // missing, the current step is hidden and the next step is shown.
+                    // missing, the current step is hidden; the next step is shown only when the current one is done.
                     if (filtercurrent != null)
                     {
                         filtercurrent.show = false;
                     }
-                    if (filternext != null)
+                    if (filternext != null && filtercurrent?.hasCompleted == "1")
                     {
                         filternext.show = true;
                     }

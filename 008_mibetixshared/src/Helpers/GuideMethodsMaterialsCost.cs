@@ -257,14 +257,14 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // Hides this step and marks the next one to show, without checking whether the
-                    // next step is already completed.
+                    // Hides this step and marks the next one to show when this step is "1", without
+                    // checking whether the next step is already completed.
                     if (result != null)
                     {
 
                         result.show = false;
                     }
-                    if (guideGetNextData != null)
+                    if (guideGetNextData != null && result?.hasCompleted == "1")
                     {
 
                         guideGetNextData.show = true;

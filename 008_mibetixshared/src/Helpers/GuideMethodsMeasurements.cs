@@ -233,10 +233,10 @@ public class GuideMethodsMeasurements
             }
             else
             {
-                // In any other case the current step is hidden and the next step, if present, is
-                // marked to show.
+                // In any other case the current step is hidden, and the next step, if present, is
+                // marked to show when the current step is "1".
                 if (curguide != null) curguide.show = false;
-                if (guide != null) guide.show = true;
+                if (guide != null && curguide?.hasCompleted == "1") guide.show = true;
             }
         }
 

@@ -325,7 +325,7 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // Otherwise the current popup is hidden and the next one is turned on. The
+                    // Otherwise the current popup is hidden, and the next one is turned on once the current one is "1". The
                     // next popup's own hasCompleted is not checked, so an already completed one
                     // can still be shown.
                     if (guide != null)
@@ -333,7 +333,7 @@ namespace mibetix.shared.Helpers
                         guide.show = false;
                     }
 
-                    if (guideNext != null)
+                    if (guideNext != null && guide?.hasCompleted == "1")
                     {
                         guideNext.show = true;
                     }

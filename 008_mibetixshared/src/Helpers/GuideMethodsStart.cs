@@ -311,14 +311,14 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // In every other case this popup is hidden and id+1 is shown, even if that one
-                    // is already completed.
+                    // In every other case this popup is hidden, and id+1 is shown once this popup is
+                    // completed, even if id+1 is already completed.
                     if (guide != null)
                     {
                         guide.show = false;
                     }
 
-                    if (guideNext != null)
+                    if (guideNext != null && guide?.hasCompleted == "1")
                     {
                         guideNext.show = true;
                     }

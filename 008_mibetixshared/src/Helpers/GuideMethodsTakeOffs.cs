@@ -287,8 +287,8 @@ namespace mibetix.shared.Helpers
             {
                 guideCall.show = false;
             }
-            // Set the show property of the found guide to true
-            if(guideCurrentNext != null)
+            // Set the show property of the next guide to true once the found guide is completed
+            if(guideCurrentNext != null && guideCall?.hasCompleted == "1")
             {
                 guideCurrentNext.show = true;
             }

@@ -237,7 +237,7 @@ public class GuideMethodsTakeOffsMeasure
         {
             // The current step shows only when the previous one is done ("1") and this one is not
             // ("0"). Any other value, including null, falls to the else branch, which hides this
-            // step and shows the next.
+            // step and shows the next once this one is done.
             if(data1.hasCompleted == "1" && data3?.hasCompleted == "0")
             {
                 if (data3 != null)
@@ -251,7 +251,7 @@ public class GuideMethodsTakeOffsMeasure
                 {
                     data3.show = false;
                 }
-                if (data2 != null)
+                if (data2 != null && data3?.hasCompleted == "1")
                 {
                     data2.show = true;
                 }

@@ -226,7 +226,7 @@ public class GuideMethodsTakeOffsMeasurements
         if (data1 != null)
         {
             // The current step shows only when the previous one is "1" and this one is "0".
-            // Otherwise it is hidden and the next step, if present, is shown.
+            // Otherwise it is hidden, and the next step, if present, is shown once this one is done.
             if(data1.hasCompleted == "1" && data3?.hasCompleted == "0")
             {
                 if (data3 != null)
@@ -240,7 +240,7 @@ public class GuideMethodsTakeOffsMeasurements
                 {
                     data3.show = false;
                 }
-                if (data2 != null)
+                if (data2 != null && data3?.hasCompleted == "1")
                 {
                     data2.show = true;
                 }

@@ -281,7 +281,7 @@ namespace mibetix.shared.Helpers
             {
                 if (test3 != null)
                     test3.show = false;
-                    if (test2 != null)
+                    if (test2 != null && test3?.hasCompleted == "1")
                     test2.show = true;
             }
             // Null when the id is not in guidesLocal.

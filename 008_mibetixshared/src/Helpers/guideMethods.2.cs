@@ -303,10 +303,10 @@ namespace mibetix.shared.Helpers
                     { if (guides != null) guides.show = true; }
                 else
                 {
-                    // In that case the current step is hidden and the next one, if it is cached,
-                    // is shown. Other entries keep their existing show flags.
+                    // In that case the current step is hidden, and the next one, if it is cached,
+                    // is shown once the current step is completed. Other entries keep their existing show flags.
                     if (guides != null) guides.show = false;
-                    if (guide2s != null) guide2s.show = true;
+                    if (guide2s != null && guides?.hasCompleted == "1") guide2s.show = true;
                 }
             }
 
@@ -580,13 +580,13 @@ namespace mibetix.shared.Helpers
             {
 
                 // The current step is shown only if the previous one is "1" and the current one is
-                // "0". Every other combination hides the current step and shows the next.
+                // "0". Every other combination hides the current step and shows the next once the current one is "1".
                 if ((guide1s.hasCompleted == "1") && (guides != null && guides.hasCompleted == "0"))
                 { if (guides != null) guides.show = true; }
                 else
                 {
                     if (guides != null) guides.show = false;
-                    if (guide2s != null) guide2s.show = true;
+                    if (guide2s != null && guides?.hasCompleted == "1") guide2s.show = true;
                 }
             }
 
