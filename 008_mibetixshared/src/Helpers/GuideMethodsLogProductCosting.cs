@@ -336,8 +336,8 @@ namespace mibetix.shared.Helpers
 			{
 				// The current guide is shown only when the previous guide has hasCompleted "1" and
 				// this one has "0". In every other case this guide is hidden and the next one is
-				// shown, if it exists.
-				if (guideBack1.hasCompleted == "1" && guide1.hasCompleted == "0")
+				// shown, if it exists and this guide is completed.
+				if (guideBack1.hasCompleted == "1" && guide1 != null && guide1.hasCompleted == "0")
 				{
 					if (guide1 != null)
 					{
@@ -353,7 +353,7 @@ namespace mibetix.shared.Helpers
 					{
 						guide1.show = false;
 					}
-					if (guideNext1 != null)
+					if (guideNext1 != null && guide1?.hasCompleted == "1")
 					{
 						guideNext1.show = true;
 					}
