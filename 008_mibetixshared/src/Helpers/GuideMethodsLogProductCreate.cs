@@ -332,8 +332,8 @@ namespace mibetix.shared.Helpers
 			{
 				// The current guide is shown only after the previous guide has hasCompleted "1"
 				// while this one has "0". Otherwise this guide is hidden and the next one is
-				// shown, when it exists in guidesLocal.
-				if (guideBack1.hasCompleted == "1" && guide1.hasCompleted == "0")
+				// shown, when it exists in guidesLocal and this guide is completed.
+				if (guideBack1.hasCompleted == "1" && guide1 != null && guide1.hasCompleted == "0")
 				{
 					if (guide1 != null)
 					{
@@ -349,7 +349,7 @@ namespace mibetix.shared.Helpers
 					{
 						guide1.show = false;
 					}
-					if (guideNext1 != null)
+					if (guideNext1 != null && guide1?.hasCompleted == "1")
 					{
 						guideNext1.show = true;
 					}
