@@ -268,7 +268,8 @@ namespace mibetix.shared.Helpers
             if (guidePrev != null)
             {
                 // The current step is shown only if the previous step is "1" and the current one
-                // is "0". Otherwise the current step is hidden and the next one is shown.
+                // is "0". Otherwise the current step is hidden, and the next one is shown only
+                // when the previous step is "1".
                 if (guidePrev.hasCompleted == "1" && guideCurrent?.hasCompleted == "0")
                 {
                     if (guideCurrent != null)
@@ -282,7 +283,7 @@ namespace mibetix.shared.Helpers
                     {
                         guideCurrent.show = false;
                     }
-                    if (guideNext != null)
+                    if (guideNext != null && guidePrev.hasCompleted == "1")
                     {
                         guideNext.show = true;
                     }
