@@ -244,10 +244,11 @@ public class GuideMethodsMatList
             }
             else
             {
-                // Otherwise the current step is hidden and the next is flagged to show. The next
+                // Otherwise the current step is hidden, and the next is flagged to show only when
+                // the previous and current steps are both done. The next
                 // step's own completion is not checked.
                 if (curguide != null) curguide.show = false;
-                if (guide != null) guide.show = true;
+                if (guide != null && guideBack.hasCompleted == "1" && curguide != null && curguide.hasCompleted == "1") guide.show = true;
             }
         }
 
