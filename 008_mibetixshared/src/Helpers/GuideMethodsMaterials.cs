@@ -263,14 +263,14 @@ namespace mibetix.shared.Helpers
                 }
                 else
                 {
-                    // Otherwise this step is hidden and the next one is marked to show. The next
-                    // step's own hasCompleted is not checked here.
+                    // Otherwise this step is hidden, and the next one is marked to show when this
+                    // step is "1". The next step's own hasCompleted is not checked here.
                     if (result != null)
                     {
 
                         result.show = false;
                     }
-                    if (guideGetNextData != null)
+                    if (guideGetNextData != null && result?.hasCompleted == "1")
                     {
 
                         guideGetNextData.show = true;
