@@ -301,7 +301,7 @@ namespace mibetix.shared.Helpers
                 guideCall.show = false;
             }
             // Set the show property of the found guide to true
-            if(guideCurrentNext != null)
+            if(guideCurrentNext != null && guideCall?.hasCompleted == "1")
             {
                 guideCurrentNext.show = true;
             }
