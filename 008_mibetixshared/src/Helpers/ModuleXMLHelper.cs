@@ -6,6 +6,8 @@ namespace mibetix.shared.Helpers
 {
     public static class ModuleXMLHelper
     {
+        private static XmlSerializer cachedModulesSerializer;
+
         /// <summary>
         /// path holds base64 text of gzip-compressed XML, not a file path. It is first decoded,
         /// then decompressed, then deserialized. Bad base64 throws FormatException, and data that
@@ -23,14 +25,14 @@ namespace mibetix.shared.Helpers
                         xmlInput = streamReader.ReadToEnd();
                     }
             
-            // The override maps "Modules" elements for List<Modules>. A new XmlSerializer is built
-            // on each call.
+            // The override maps "Modules" elements for List<Modules>. The XmlSerializer is built
+            // once and reused.
             XmlAttributeOverrides xOver = new XmlAttributeOverrides();
             XmlAttributes attrs = new XmlAttributes();
             attrs.XmlIgnore = true;
             attrs.XmlElements.Add(new XmlElementAttribute("Modules"));
             xOver.Add(typeof(List<Modules>), "Modules", attrs);
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<Modules>),xOver);
+            XmlSerializer xmlSerializer = cachedModulesSerializer ??= new XmlSerializer(typeof(List<Modules>),xOver);
             List<Modules> permModule = new List<Modules>();
             using (TextReader textReader = new StringReader(xmlInput))
             {
@@ -62,7 +64,7 @@ namespace mibetix.shared.Helpers
             attrs.XmlIgnore = true;
             attrs.XmlElements.Add(new XmlElementAttribute("Modules"));
             xOver.Add(typeof(List<Modules>), "Modules", attrs);
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<Modules>),xOver);
+            XmlSerializer xmlSerializer = cachedModulesSerializer ??= new XmlSerializer(typeof(List<Modules>),xOver);
             List<Modules> permModule = new List<Modules>();
             using (TextReader textReader = new StringReader(xmlInput))
             {
