@@ -5,6 +5,7 @@ namespace mibetix.shared.Helpers
 {
     public static class PermissionXMLHelper
     {
+        private static XmlSerializer? permsSerializer;
         /// <summary>
         /// path is the XML text itself, not a file path and not compressed. The method contains no
         /// await and runs synchronously.
@@ -14,11 +15,11 @@ namespace mibetix.shared.Helpers
             XmlAttributeOverrides xOver = new XmlAttributeOverrides();
             XmlAttributes attrs = new XmlAttributes();
             attrs.XmlIgnore = true;
-            // The override maps "ProfileData" elements for Permissions. A new serializer is built
-            // each call.
+            // The override maps "ProfileData" elements for Permissions. The serializer is built
+            // once and reused.
             attrs.XmlElements.Add(new XmlElementAttribute("ProfileData"));
             xOver.Add(typeof(Permissions), "ProfileData", attrs);
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(Permissions),xOver);
+            XmlSerializer xmlSerializer = permsSerializer ??= new XmlSerializer(typeof(Permissions),xOver);
             Permissions permData = new Permissions();
             using (TextReader textReader = new StringReader(path))
             {
@@ -39,7 +40,7 @@ namespace mibetix.shared.Helpers
             attrs.XmlIgnore = true;
             attrs.XmlElements.Add(new XmlElementAttribute("ProfileData"));
             xOver.Add(typeof(Permissions), "ProfileData", attrs);
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(Permissions),xOver);
+            XmlSerializer xmlSerializer = permsSerializer ??= new XmlSerializer(typeof(Permissions),xOver);
             Permissions permData = new Permissions();
             using (TextReader textReader = new StringReader(path))
             {
