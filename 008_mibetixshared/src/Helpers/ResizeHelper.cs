@@ -54,7 +54,7 @@ namespace mibetix.shared.Helpers
             {
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32(maxWidth), 0);                      
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);                      
                      
                 });
             }
@@ -79,7 +79,7 @@ namespace mibetix.shared.Helpers
 
             var resizeOptions = new ResizeOptions();
             double maxWidth = width;
-                image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth), 0));
+                image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0));
 
             int height = image.Size().Height;
 
@@ -107,7 +107,7 @@ namespace mibetix.shared.Helpers
 
             var resizeOptions = new ResizeOptions();
             double maxWidth = width;
-            image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth), 0));
+            image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0));
             int height = image.Size().Height;
 
             var encoder = new WebpEncoder();
@@ -141,7 +141,7 @@ namespace mibetix.shared.Helpers
             {
                 image.Mutate(i =>
                 {                        
-                        i.Resize(Convert.ToInt32( maxWidth),0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth),0);
                        
                 });
             }
@@ -170,7 +170,7 @@ namespace mibetix.shared.Helpers
 
             var resizeOptions = new ResizeOptions();
             double maxWidth = width;
-                image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth), 0));
+                image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0));
             int height = image.Size().Height;
 
             var encoder = new JpegEncoder();
@@ -201,7 +201,7 @@ namespace mibetix.shared.Helpers
 
             var resizeOptions = new ResizeOptions();
             double maxWidth = width;
-            image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth), 0));
+            image.Mutate(i => i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0));
             
             int height = image.Size().Height;
 
@@ -237,7 +237,7 @@ namespace mibetix.shared.Helpers
                 double maxWidth = width;
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32(maxWidth), 0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);
                 });
                 height = image.Size().Height;
 
@@ -253,7 +253,7 @@ namespace mibetix.shared.Helpers
                 double maxWidth = width;
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32(maxWidth), 0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);
                 });
                 height = image.Size().Height;
 
@@ -268,7 +268,7 @@ namespace mibetix.shared.Helpers
                 double maxWidth = width;
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32( maxWidth), 0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);
                 });
                 height = image.Size().Height;
 
@@ -294,7 +294,7 @@ namespace mibetix.shared.Helpers
                 double maxWidth = width;
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32(maxWidth), 0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);
                 });
                  height = image.Size().Height;
 
@@ -310,7 +310,7 @@ namespace mibetix.shared.Helpers
                 double maxWidth = width;
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32(maxWidth), 0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);
                 });
                 height = image.Size().Height;
 
@@ -325,7 +325,7 @@ namespace mibetix.shared.Helpers
                 double maxWidth = width;
                 image.Mutate(i =>
                 {
-                        i.Resize(Convert.ToInt32(maxWidth), 0);
+                        i.Resize(Convert.ToInt32(maxWidth == 0 ? image.Width : maxWidth), 0);
                 });
                 height = image.Size().Height;
 
