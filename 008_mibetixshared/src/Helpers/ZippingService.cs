@@ -30,9 +30,9 @@ public static class ZippingService
 			CopyTo(attachmentStream, gZipStream);
 		}
 
-		// The result is raw gzip bytes that start with a binary header, not text.
+		// The gzip bytes are binary, so they are returned as Base64 text.
 		byte[] bytes = output.ToArray();
-		return Encoding.UTF8.GetString(bytes);
+		return Convert.ToBase64String(bytes);
 	}
 
 	/// <summary>
