@@ -7,9 +7,8 @@ using System.Runtime.Serialization;
 namespace mibetix.shared.ModelsAuthCore
 {
     /// <summary>
-    /// Company user profile with address, role flags and audit dates. Every address line is
-    /// Required, so an empty Address2 to Address4 fails validation even though FullAddress treats
-    /// empty lines as optional.
+    /// Company user profile with address, role flags and audit dates. Address2 to Address4 are
+    /// optional (null or empty), matching FullAddress, which skips empty lines.
     /// </summary>
     [ComplexType]
     public class CompanyUserData
@@ -63,7 +62,6 @@ namespace mibetix.shared.ModelsAuthCore
         [Bindable(true, BindingDirection.TwoWay)]
         [Editable(true)]
         [Display(Name = "Address2", AutoGenerateField = true)]
-        [Required(ErrorMessageResourceName = "CompanyUserData_Address2")]
         [MaxLength(128, ErrorMessageResourceName = "CompanyUserData_Address2")]
         public string Address2 { get; set; }
 
@@ -72,7 +70,6 @@ namespace mibetix.shared.ModelsAuthCore
         [Bindable(true, BindingDirection.TwoWay)]
         [Editable(true)]
         [Display(Name = "Address3", AutoGenerateField = true)]
-        [Required(ErrorMessageResourceName = "CompanyUserData_Address3")]
         [MaxLength(128, ErrorMessageResourceName = "CompanyUserData_Address3")]
         public string Address3 { get; set; }
 
@@ -81,7 +78,6 @@ namespace mibetix.shared.ModelsAuthCore
         [Bindable(true, BindingDirection.TwoWay)]
         [Editable(true)]
         [Display(Name = "Address4", AutoGenerateField = true)]
-        [Required(ErrorMessageResourceName = "CompanyUserData_Address4")]
         [MaxLength(128, ErrorMessageResourceName = "CompanyUserData_Address4")]
         public string Address4 { get; set; }
 
