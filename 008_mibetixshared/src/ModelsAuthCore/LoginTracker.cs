@@ -10,7 +10,6 @@ namespace mibetix.shared.ModelsAuthCore
         {
         }
         [Required]
-        [StringLength(64)]
         public long UserLoginTrackerID { get; set; }
 
         public string Username { get; set; }
