@@ -304,7 +304,7 @@ namespace mibetix.shared.ModelsCore
 
                 Countries companyCountry = CountryXMLHelper.deserializeCountries(Encoding.UTF8.GetString(value2));
                 // A company country with a culture is used; otherwise the current culture applies.
-                CultureInfo currentCultureInfo = new CultureInfo(!userGuid.HasValue ? CultureInfo.CurrentCulture.Name : (companyCountry.CultureInfo == null ? CultureInfo.CurrentCulture.Name : companyCountry.CultureInfo));
+                CultureInfo currentCultureInfo = new CultureInfo(!userGuid.HasValue ? CultureInfo.CurrentCulture.Name : (companyCountry == null || companyCountry.CultureInfo == null ? CultureInfo.CurrentCulture.Name : companyCountry.CultureInfo));
                 #endregion
 
                 #endregion
@@ -467,7 +467,7 @@ namespace mibetix.shared.ModelsCore
                     // both in the job customer's mappings and in this item's loaded mappings for
                     // the referenced customer. Otherwise a type-level fixed price applies, and
                     // failing that a per-job fixed price.
-                    if (EnableFPriceForCustomer && this.Activity.JobCustomer.Customers_Activities_Items_Types_Mapping.Any(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID) &&
+                    if (EnableFPriceForCustomer && this.Activity != null && this.Activity.JobCustomer.Customers_Activities_Items_Types_Mapping.Any(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID) &&
                         this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID) != null &&
                         this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID).Any(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID))
                     {
@@ -551,7 +551,7 @@ namespace mibetix.shared.ModelsCore
                         // The fallback looks only at mappings whose customer matches the
                         // Activity's referenced customer. If that filtered set is empty, the job
                         // type's price is used.
-                        Customers_Activities_Items_Types_Mapping cuMapping = (this.Activity.JobCustomer.Customers_Activities_Items_Types_Mapping.FirstOrDefault(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID)) ?? ((this.CustomersActivitiesItemsTypesMappings == null || this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID) == null || !this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID).Any()) ? null : this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID).FirstOrDefault(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID));
+                        Customers_Activities_Items_Types_Mapping cuMapping = (this.Activity?.JobCustomer.Customers_Activities_Items_Types_Mapping.FirstOrDefault(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID)) ?? ((this.Activity == null || this.CustomersActivitiesItemsTypesMappings == null || this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID) == null || !this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID).Any()) ? null : this.CustomersActivitiesItemsTypesMappings.Where(x => x.CustomerID == Activity.CustomerCrefNavigation.CustomerID).FirstOrDefault(jtype => jtype.ActivityItemTypeID == this.Activities_Items_Types2.ActivityItemTypeID));
                         // The chosen price becomes 0 when no price is found. It is then cast to
                         // long, which drops the fraction: 99.99 becomes 99.
                         jobfixedprice = (long)((cuMapping == null ? this.Activities_Items_Types2.FixedPrice : (cuMapping.FixedPrice ?? this.Activities_Items_Types2.FixedPrice)).GetValueOrDefault());
@@ -572,10 +572,9 @@ namespace mibetix.shared.ModelsCore
             {
                 if (this.IsThisJobFixedPrice)
                 {
-                    // For fixed-price jobs the display total is the per-job price alone.
-                    // Timesheets are ignored, and it is 0 when only a type or customer price
-                    // applies.
-                    return JobFixedPrice2.GetValueOrDefault();
+                    // For fixed-price jobs the display total is the calculated fixed price alone.
+                    // Timesheets are ignored, and it is 0 when no fixed price is found.
+                    return CalculatedJobFixedPrice.GetValueOrDefault();
                 }
                 else
                 {
@@ -596,9 +595,9 @@ namespace mibetix.shared.ModelsCore
             {
                 if (this.IsThisJobFixedPrice)
                 {
-                    // The fixed-price branch returns the per-job price, or 0, and ignores any
-                    // timesheet totals.
-                    return (decimal)JobFixedPrice2.GetValueOrDefault();
+                    // The fixed-price branch returns the calculated fixed price, or 0, and ignores
+                    // any timesheet totals.
+                    return (decimal)CalculatedJobFixedPrice.GetValueOrDefault();
                 }
                 else
                 {
@@ -856,7 +855,8 @@ namespace mibetix.shared.ModelsCore
                                         foreach (CustomFieldDetails invCFD in cfd.InverseLinker)
                                         {
                                             var requestInverseCustomField = newControlDict.TryGetValue(invCFD.FieldID, out var inverseCustomField);
-                                            customField.InverseLinker.Add(inverseCustomField);
+                                            if (requestCustomField && requestInverseCustomField)
+                                                customField.InverseLinker.Add(inverseCustomField);
                                         }
                                     }
                             }
@@ -934,7 +934,7 @@ namespace mibetix.shared.ModelsCore
                 long CompanyId = Convert.ToInt64(Encoding.UTF8.GetString(valueCompanyID));
                 // A contract is checked only when one is supplied and the current type has a
                 // non-zero ID. Otherwise it is assigned as given.
-                if (value != null && this.ActivityItemType.ActivityItemTypeID != 0)
+                if (value != null && this.ActivityItemType != null && this.ActivityItemType.ActivityItemTypeID != 0)
                 {
                     // A contract bound to a customer and a specific job type is rejected when that
                     // type differs from this job's type. The contract is cleared, and
@@ -1032,6 +1032,9 @@ namespace mibetix.shared.ModelsCore
 
             if (this.ActivityItemEndDateTime != null)
             {
+                this.ScheduledDate = value;
+                OnPropertyChanged("ScheduledDate");
+                OnPropertyChanged("ScheduledDate2");
                 CheckMessageAndSetStartToActivity(value, withMessage);
             }
             else
@@ -1124,12 +1127,17 @@ namespace mibetix.shared.ModelsCore
             {
                 // The end date is checked against the scheduled start, or against the proposed
                 // date when no start is set. If the new end is earlier than that reference, the
-                // end is cleared rather than kept. A later end is not written back here, so
-                // callers must assign ActivityItemEndDateTime themselves when the value is valid.
-                DateTime compareTo = (ScheduledDate ?? ProposedDate).Value;
-                if (compareTo.Ticks > value.Value.Ticks)
+                // end is cleared rather than kept. Otherwise the new end is stored.
+                DateTime? compareTo = ScheduledDate ?? ProposedDate;
+                if (compareTo.HasValue && compareTo.Value.Ticks > value.Value.Ticks)
                 {
                     ActivityItemEndDateTime = null;
+                    OnPropertyChanged("ActivityItemEndDateTime");
+                    OnPropertyChanged("ActivityItemEndDateTime2");
+                }
+                else
+                {
+                    ActivityItemEndDateTime = value;
                     OnPropertyChanged("ActivityItemEndDateTime");
                     OnPropertyChanged("ActivityItemEndDateTime2");
                 }
