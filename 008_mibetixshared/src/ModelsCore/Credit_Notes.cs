@@ -352,7 +352,7 @@ namespace mibetix.shared.ModelsCore
                             bool? enTEX = null;
                             // An empty byte array means no flag was stored, which is treated the
                             // same as the flag being off.
-                            if (data2.Length != 0)
+                            if (data2 != null && data2.Length != 0)
                             {
                                 enTEX = Convert.ToBoolean(Encoding.UTF8.GetString(data2));
                             }
