@@ -8,7 +8,7 @@ namespace mibetix.shared.ModelsCore
     /// Customer or supplier address with optional map coordinates; the Geocoded setters keep the
     /// coordinates from going stale.
     /// </summary>
-    public class Customers_Addresses
+    public class Customers_Addresses : INotifyPropertyChanged
     {
         public int AddressID { get; set; }
         public string PostalName { get; set; }
@@ -56,8 +56,7 @@ namespace mibetix.shared.ModelsCore
         }
 
         /// <summary>
-        /// Lets outside code raise a change notice for any property name, since the plain auto
-        /// properties raise none.
+        /// Lets outside code raise a change notice for any property name.
         /// </summary>
         public void UpdateProp(string propName)
         {
