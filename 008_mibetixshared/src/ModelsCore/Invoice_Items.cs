@@ -261,7 +261,7 @@ namespace mibetix.shared.ModelsCore
                 {
                     if (this.TaxCodes.value.HasValue)
                     {
-                        return (this.Quantity * this.ItemPrice) + (this.TaxCodes.value.Value);
+                        return (this.Quantity * this.ItemPrice) + (this.Quantity * this.ItemPrice) * this.TaxCodes.value.Value / 100;
                     }
                     else
                         return (this.Quantity * this.ItemPrice);
