@@ -86,7 +86,7 @@ public class Purchase_Invoice_Items : IAsyncDisposable, IDisposable, INotifyProp
         {
             decimal vat = decimal.Zero;
             // With no tax code ID or a code with no rate the line carries no tax.
-            if (this.TaxCodesID == null || this.TaxCodes.value == null)
+            if (this.TaxCodesID == null || this.TaxCodes == null || this.TaxCodes.value == null)
                 return decimal.Zero;
 
             decimal rate = this.TaxCodes.value.Value;
