@@ -369,7 +369,7 @@ public class Quotes_Items : IAsyncDisposable, IDisposable, INotifyPropertyChange
 
             // Recomputes price from cost to keep the stored margin; margins above 100 are capped
             // at 100.
-            if (this.ItemMargin != null)
+            if (this.ItemMargin != null && this.ItemCost != null)
             {
                 var m = this.ItemMargin.Value > 100 ? 100 : this.ItemMargin.Value;
                 if (m == 100)
@@ -534,7 +534,13 @@ public class Quotes_Items : IAsyncDisposable, IDisposable, INotifyPropertyChange
             if (value < 0)
                 return;
 
+            bool priceChanged = this.ItemPrice != value;
             this.ItemPrice = value;
+            if (priceChanged && this.ItemMargin != null && this.ItemCost != null)
+            {
+                this.ItemMargin = value == 0 ? 0 : (1 - (this.ItemCost.Value / value)) * 100;
+                this.OnPropertyChanged(nameof(ItemMargin2));
+            }
 
             this.OnPropertyChanged(nameof(ItemPriceForTotal));
             this.OnPropertyChanged(nameof(SellingTotal));
