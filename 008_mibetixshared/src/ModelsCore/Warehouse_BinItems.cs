@@ -100,7 +100,7 @@ namespace mibetix.shared.ModelsCore
         public decimal Allocated {
             get
             {
-                long sid = this.StockID;
+                long sid = this.WarehouseBinItemID;
                 return this.Quotes_Items.Where(y => (y.BinID == sid && y.OrderItemID == null && y.ActivitiesItemID != null && y.ActivitiesItem.AssignedUser != null)).Select(o => (decimal?)o.Quantity).Sum().Value;
             }
         }
