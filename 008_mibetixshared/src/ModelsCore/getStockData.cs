@@ -702,9 +702,9 @@ namespace mibetix.shared.ModelsCore
         selectedWarehouse = value;
         OnPropertyChanged("AllWarehouse_Bins");
 
-        // Throws when the value is null, because AllWarehouse_Bins then returns null and
-        // FirstOrDefault needs a list. A warehouse with no bins gives a null bin.
-        SelectedWarehouseBin = AllWarehouse_Bins.FirstOrDefault();
+        // A null value gives a null bin, because AllWarehouse_Bins then returns null.
+        // A warehouse with no bins gives a null bin.
+        SelectedWarehouseBin = AllWarehouse_Bins?.FirstOrDefault();
         OnPropertyChanged("SelectedWarehouseBin");
       }
     }
