@@ -39,9 +39,9 @@ public class GeoCodeMethods
 
                 _httpClient.DefaultRequestHeaders.Add("Connection", "keep-alive");
 
-                // Values are inserted into the query unencoded, so characters such as & or # in an
-                // address change the query.
-                var responseLASGDIFlood = await _httpClient.GetAsync($"https://dev.virtualearth.net/REST/v1/Locations/?postalCode={postalCode}&addressLine={addressLine}&key={bingKey}&countryRegion={country}");
+                // The postal code and address line are escaped before they are inserted into the
+                // query.
+                var responseLASGDIFlood = await _httpClient.GetAsync($"https://dev.virtualearth.net/REST/v1/Locations/?postalCode={Uri.EscapeDataString(postalCode ?? string.Empty)}&addressLine={Uri.EscapeDataString(addressLine ?? string.Empty)}&key={bingKey}&countryRegion={country}");
 
                 if (responseLASGDIFlood.StatusCode == System.Net.HttpStatusCode.OK)
                 {
@@ -91,8 +91,8 @@ public class GeoCodeMethods
     /// </summary>
     public async Task<IEnumerable<AddressData>> AutoComplete(string term,string country, string llong, string llat, CancellationToken cantok)
     {
-        // The existing list is cleared before a new one is created, so a list returned earlier is
-        // emptied too.
+        // The existing list is cleared before a new one is created. Each call collects its
+        // results in its own list.
         if (addressLists is not null)
         {
             addressLists.Clear();
@@ -102,6 +102,7 @@ public class GeoCodeMethods
         // out.
         var location = llat + "," + llong;
         addressLists = new();
+        List<AddressData> results = new();
         try
         {
             // The key comes from GlobalVariable, not from a parameter as in GetGeocodefromAddress.
@@ -118,6 +119,7 @@ public class GeoCodeMethods
 
                 _httpClient.DefaultRequestHeaders.Add("Connection", "keep-alive");
                 HttpResponseMessage responseRepoGeneral;
+                term = Uri.EscapeDataString(term ?? string.Empty);
 
                 if (location == ",")
                 {
@@ -241,7 +243,7 @@ public class GeoCodeMethods
 
 
 
-                                addressLists.Add(dataInnr);
+                                results.Add(dataInnr);
 
                                 asdsa++;
                             }
@@ -252,12 +254,12 @@ public class GeoCodeMethods
                 {
                     // A non-200 status returns null, not an empty list, so callers must handle
                     // null.
-                    addressLists = null;
+                    results = null;
                 }
             }
             else
             {
-                addressLists = null;
+                results = null;
             }
         }
         catch (Exception e)
@@ -265,7 +267,7 @@ public class GeoCodeMethods
 
         }
 
-        return addressLists;
+        return results;
     }
 
     /// <summary>
@@ -282,6 +284,7 @@ public class GeoCodeMethods
         // Empty coordinates give "," and the request is sent without userLocation.
         var location = llat + "," + llong;
         addressLists = new();
+        List<AddressData> results = new();
         try
         {
             string appTokenAcc = new GlobalVariable().bingKey;
@@ -296,6 +299,7 @@ public class GeoCodeMethods
 
                 _httpClient.DefaultRequestHeaders.Add("Connection", "keep-alive");
                 HttpResponseMessage responseRepoGeneral;
+                term = Uri.EscapeDataString(term ?? string.Empty);
 
                 if (location == ",")
                 {
@@ -412,7 +416,7 @@ public class GeoCodeMethods
 
 
 
-                                addressLists.Add(dataInnr);
+                                results.Add(dataInnr);
 
                                 asdsa++;
                             }
@@ -422,12 +426,12 @@ public class GeoCodeMethods
                 else
                 {
                     // A non-200 status yields null.
-                    addressLists = null;
+                    results = null;
                 }
             }
             else
             {
-                addressLists = null;
+                results = null;
             }
         }
         catch (Exception e)
@@ -435,7 +439,7 @@ public class GeoCodeMethods
 
         }
 
-        return addressLists;
+        return results;
     }
 }
 

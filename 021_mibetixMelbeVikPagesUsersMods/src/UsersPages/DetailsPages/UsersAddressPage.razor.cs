@@ -413,14 +413,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                         _httpClient.DefaultRequestHeaders.Add("Connection", "keep-alive");
 
                         HttpResponseMessage response = null;
+                        term = Uri.EscapeDataString(term ?? string.Empty);
                         // Phones get 3 suggestions and other platforms get 7. Otherwise the four
                         // requests differ only in whether userLocation biases the results.
                         if (userL == ",")
                         {
                             if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS())
                             {
-                                // The term is placed in the URL without escaping, so characters
-                                // such as '&' or '#' in typed text change the query.
+                                // The term is escaped above, so characters such as '&' or '#'
+                                // in typed text stay in the query value.
                                 response = await _httpClient.GetAsync($"https://dev.virtualearth.net/REST/v1/Autosuggest?key={key}&query={term}&countryFilter={country}&maxResults=3&includeEntityTypes=Business,Address", cantok);
                             }
                             else
