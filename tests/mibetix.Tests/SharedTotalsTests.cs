@@ -90,16 +90,17 @@ namespace mibetix.Tests
         }
 
         [Fact]
-        public async Task ChangeOrderTotalsApplyACategoryDiscountToSellingButNotToTheTaxTotal()
+        public async Task ChangeOrderTotalsApplyACategoryDiscountToSellingAndToTheTaxTotal()
         {
             var client = Api();
             var cat = new Change_Orders_Cats { Discount = -10, QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection>(Lines()) };
 
             var totals = await new CalcTotalsChangeOrder(null, Service(client), client).calctotals(new Change_Orders { ChangeID = 3, InvoiceIDRef = 9 }, new ObservableCollection<Change_Orders_Cats> { cat });
 
-            Assert.Equal(20f, totals.TaxTotalf);
+            Assert.Equal(18f, totals.TaxTotalf, 3);
             Assert.Equal(135f, totals.SellingTotalf, 3);
             Assert.Equal(64f, totals.CostTotalf);
+            Assert.Equal(117.0.ToString("C2", System.Globalization.CultureInfo.CurrentCulture), cat.totalAmount);
         }
 
         /// <summary>

@@ -114,12 +114,11 @@ namespace mibetix.shared.ModelsEx
 
                 float? totalCat = new float?((float)taxtotalcatfloat.Value);
                 // The order discount is applied on top of the category-discounted tax. Without an
-                // order discount the plain tax is used, and any category discount is left out of
-                // the tax total.
+                // order discount the category-discounted tax is used as it is.
                 if (oo.Discount.HasValue && oo.Discount.Value != 0)
                     totalCat = totalCat * oo.Discount.Value / 100 + totalCat;
                 else
-                    totalCat = new float?((float)taxtotalcat);
+                    totalCat = taxtotalcatfloat;
 
                 // The category tax shown includes only the category discount, while the grand tax
                 // total uses totalCat.
@@ -170,14 +169,14 @@ namespace mibetix.shared.ModelsEx
                     {
                         tempSellingtotal += totalcat.Value;
                         // The category amount never includes the order discount. Without
-                        // includeTaxOnTotals, the undiscounted tax is taken back out.
+                        // includeTaxOnTotals, the category-discounted tax is taken back out.
                         if (includeTaxOnTotals)
                         {
                             cat.totalAmount = Math.Round(totalcatexcltax.Value, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture); 
                         }
                         else
                         {
-                            cat.totalAmount = Math.Round(totalcatexcltax.Value - Convert.ToSingle(taxtotalcat), 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
+                            cat.totalAmount = Math.Round(totalcatexcltax.Value - taxtotalcatfloat.Value, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                         }
                     }
                 }
@@ -709,8 +708,9 @@ namespace mibetix.shared.ModelsEx
             float cost_decimal = (float)Convert.ToDecimal(CostTotal.Replace('$', ' ').Replace('£', ' '));
             if (seltodel.Cost != null)
             {
-                float cost2_decimal = (float)seltodel.Cost.Value;
-                // Cost is reduced by the line Cost as it stands, without multiplying by Quantity.
+                // For stockType 4 items the Cost is taken off once; other items use Quantity * Cost,
+                // matching the full recalculation.
+                float cost2_decimal = (seltodel.StockID != null && seltodel.stockType == 4) ? (float)seltodel.Cost.Value : (float)seltodel.Cost.Value * (float)seltodel.Quantity;
                 CostTotal = (cost_decimal - cost2_decimal).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
             }
             else
