@@ -315,8 +315,8 @@ namespace mibetix.shared.ModelsEx
                     }
                     float? tempTaxTotalSummaryFinalt = (float)tempTaxTotalSummary;
                     // The order discount is applied after the category discount for the running
-                    // total. With no order discount, the running total takes the raw tax and skips
-                    // the category discount, while the category's shown totalTax keeps it.
+                    // total. With no order discount, the running total takes the category-discounted
+                    // tax, as the category's shown totalTax does.
                     if (oo.Discount != null && oo.Discount != 0)
                     {
                         tempTaxTotalSummaryFinalt = (float)tempTaxTotalSummary.Value * oo.Discount.Value / 100 + (float)tempTaxTotalSummary;
@@ -324,7 +324,7 @@ namespace mibetix.shared.ModelsEx
                     }
                     else
                     {
-                        tempTaxTotalSummaryFinalt = (float)tempcosttax;
+                        tempTaxTotalSummaryFinalt = (float)tempTaxTotalSummary;
                     }
 
                     cat.totalTax = Convert.ToDecimal(tempTaxTotalSummary).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
@@ -403,7 +403,7 @@ namespace mibetix.shared.ModelsEx
                             }
                             else
                             {
-                                cat.totalAmount = Math.Round((double)(CalculateGridItemsTotal - Convert.ToSingle(tempcosttax)), 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
+                                cat.totalAmount = Math.Round((double)(CalculateGridItemsTotal - (cat.Discount != null && cat.Discount != 0 ? (float)tempcosttax * (float)cat.Discount / 100 + (float)tempcosttax : (float)tempcosttax)), 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                             }
                         }
                     }
@@ -557,7 +557,7 @@ namespace mibetix.shared.ModelsEx
                     }
                     else
                     {
-                        tempTaxTotalSummaryFinalt = (float)tempcosttax;
+                        tempTaxTotalSummaryFinalt = (float)tempTaxTotalSummary;
                     }
 
                     cat.totalTax = Convert.ToDecimal(tempTaxTotalSummary).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
@@ -622,7 +622,7 @@ namespace mibetix.shared.ModelsEx
                             }
                             else
                             {
-                                cat.totalAmount = Math.Round((double)(CalculateGridItemsTotal - Convert.ToSingle(tempcosttax)), 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
+                                cat.totalAmount = Math.Round((double)(CalculateGridItemsTotal - (cat.Discount != null && cat.Discount != 0 ? (float)tempcosttax * (float)cat.Discount / 100 + (float)tempcosttax : (float)tempcosttax)), 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                             }
                         }
                     }
@@ -1217,14 +1217,13 @@ namespace mibetix.shared.ModelsEx
                     cat.totalAmount = (tscat1 - (tscat2 + tscat3) - percentTemp2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                 }
 
-                // The cost total falls by the item's Cost alone, not Cost times Quantity.
-                // calctotals adds stockType 4 items this way, but adds other items as quantity
-                // times cost.
+                // The cost total falls by the item's Cost alone for stockType 4 items and by
+                // quantity times cost for other items, as calctotals adds them.
                 float totalsumcost = (float)Convert.ToDecimal(CostTotal.Replace('$', ' ').Replace('£', ' '));
 
                 if (seltodel.Cost != null)
                 {
-                    float totalsumcostitemcost = (float)seltodel.Cost;
+                    float totalsumcostitemcost = (seltodel.StockID != null && seltodel.stockType == 4) ? (float)seltodel.Cost : (float)seltodel.Quantity * (float)seltodel.Cost;
                     CostTotal = (totalsumcost - totalsumcostitemcost).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                     tempCosttotal = (decimal)(totalsumcost - totalsumcostitemcost);
                 }

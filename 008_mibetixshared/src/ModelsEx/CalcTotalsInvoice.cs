@@ -186,15 +186,14 @@ namespace mibetix.shared.ModelsEx
                     }
                     else
                     {
-                        // When the order discount is zero this resets to the raw tax and drops any
-                        // category discount applied above, unlike the non-zero branch, which
-                        // builds on the category figure.
-                        Temp_OrderTTot_DiscApp25 = (float)newtax;
+                        // When the order discount is zero this keeps the category-adjusted tax,
+                        // as the non-zero branch also builds on the category figure.
+                        Temp_OrderTTot_DiscApp25 = Temp_CatTTot_DiscApp22;
                     }
                 }
                 else
                 {
-                    Temp_OrderTTot_DiscApp25 = (float)newtax;
+                    Temp_OrderTTot_DiscApp25 = Temp_CatTTot_DiscApp22;
                 }
 
                 // The category shows only the category-adjusted tax, while the order-adjusted
@@ -268,9 +267,9 @@ namespace mibetix.shared.ModelsEx
                         }
                         else
                         {
-                            // Subtracting the unadjusted tax leaves any category discount that was
-                            // applied to the tax inside the shown amount: 132 - 10 = 122, not 120.
-                            cat.totalAmount = (Math.Round((double)(temp123.Value - Convert.ToSingle(newtax)), 2)).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
+                            // Subtracting the category-adjusted tax leaves only the adjusted
+                            // price in the shown amount: 132 - 12 = 120.
+                            cat.totalAmount = (Math.Round((double)(temp123.Value - Temp_CatTTot_DiscApp22.Value), 2)).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                         }
                     }
                 }
@@ -393,12 +392,12 @@ namespace mibetix.shared.ModelsEx
                     }
                     else
                     {
-                        Temp_OrderTTot_DiscApp25 = (float)newtax;
+                        Temp_OrderTTot_DiscApp25 = Temp_CatTTot_DiscApp22;
                     }
                 }
                 else
                 {
-                    Temp_OrderTTot_DiscApp25 = (float)newtax;
+                    Temp_OrderTTot_DiscApp25 = Temp_CatTTot_DiscApp22;
                 }
 
                 cat.totalTax = Convert.ToDecimal(Temp_CatTTot_DiscApp22).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
@@ -462,7 +461,7 @@ namespace mibetix.shared.ModelsEx
                         }
                         else
                         {
-                            cat.totalAmount = (Math.Round((double)(temp123.Value - Convert.ToSingle(newtax)), 2)).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
+                            cat.totalAmount = (Math.Round((double)(temp123.Value - Temp_CatTTot_DiscApp22.Value), 2)).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                         }
                     }
                 }
@@ -1004,9 +1003,9 @@ namespace mibetix.shared.ModelsEx
             float Temp_CostToDel = (float)Convert.ToDecimal(CostTotal.Replace('$', ' ').Replace('£', ' '));
             if (seltodel.Cost != null)
             {
-                float seltodelCost = (float)seltodel.Cost;
-                // Cost subtracts the line's unit Cost without Quantity, while calctotals
-                // multiplies by Quantity for most lines.
+                float seltodelCost = (seltodel.StockID != null && seltodel.stockType == 4) ? (float)seltodel.Cost : (float)seltodel.Quantity * (float)seltodel.Cost;
+                // Cost subtracts the unit Cost for stock of type 4 and Quantity times Cost for
+                // other lines, as calctotals adds them.
                 CostTotal = (Temp_CostToDel - seltodelCost).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                 TempCTot = (decimal)(Temp_CostToDel - seltodelCost);
             }
