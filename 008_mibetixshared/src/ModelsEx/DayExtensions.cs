@@ -34,9 +34,12 @@ public static class DayExtensions
                     {
                         if (timesheet.DayItemDate.Value.ToDateTime(TimeOnly.Parse("00:00:00")) == mainEndTime.Date)
                         {
-                            // On the period's last date the cut-off is the period end, e.g. end
-                            // 18:00 and start 20:00 gives a negative span of -2:00.
-                            return new TimeSpan(mainEndTime.Hour, mainEndTime.Minute, mainEndTime.Second) - timesheet.StartTime.Value.ToTimeSpan();
+                            // On the period's last date the cut-off is the period end when it is
+                            // not before the start, e.g. period end 23:00 and start 20:00 gives 3:00.
+                            if (new TimeSpan(mainEndTime.Hour, mainEndTime.Minute, mainEndTime.Second) >= timesheet.StartTime.Value.ToTimeSpan())
+                            {
+                                return new TimeSpan(mainEndTime.Hour, mainEndTime.Minute, mainEndTime.Second) - timesheet.StartTime.Value.ToTimeSpan();
+                            }
                         }
                     }
 

@@ -41,11 +41,12 @@ namespace mibetix.shared.ModelsEx
                     else if (timesheet.TimesheetItemDate != null)
                     {
                         // On the main range's last day, the cut uses the main end time instead of
-                        // 23:59:59.
+                        // 23:59:59 when it is not before the start.
                         if (timesheet.TimesheetItemDate.Value.ToDateTime(TimeOnly.Parse("00:00:00")) == mainEndTime.Date)
                         {
                             var MainEndTimeSpan = new TimeSpan(mainEndTime.Hour, mainEndTime.Minute, mainEndTime.Second);
-                            return MainEndTimeSpan - timesheet.StartTime.Value.ToTimeSpan();
+                            if (MainEndTimeSpan >= timesheet.StartTime.Value.ToTimeSpan())
+                                return MainEndTimeSpan - timesheet.StartTime.Value.ToTimeSpan();
                         }
                     }
                     // ST >= ET
