@@ -88,18 +88,20 @@ namespace mibetix.shared.ModelsEx
                         else
                         {
 
-                            // Without a trigger date the row is due only once ScheduledDate itself
-                            // has passed, because the shifted value in dtme is never used in the
-                            // comparison. A null ScheduledDate returns false on the
-                            // non-AppearDaysBefore branch, but the cast on the AppearDaysBefore
-                            // branch throws first.
+                            // Without a trigger date the row appears AppearDaysBefore days ahead of
+                            // ScheduledDate, or on ScheduledDate when no days are set. A null
+                            // ScheduledDate returns false.
                             if (internalCustomerServiceDate.AppearDaysBefore != null)
                             {
-                                var dtme = (DateTime)internalCustomerServiceDate.ScheduledDate;
+                                var dd = internalCustomerServiceDate.ScheduledDate;
+                                if (dd == null)
+                                {
+                                    return false;
+                                }
+                                var dtme = (DateTime)dd;
                                 dtme = dtme.AddDays(-1 * (int)internalCustomerServiceDate.AppearDaysBefore);
 
-                                var dd = internalCustomerServiceDate.ScheduledDate;
-                                return dd == null ? false : DateTimeProvider.Now >= dd;
+                                return DateTimeProvider.Now >= dtme;
                             }
                             else
                             {
@@ -130,7 +132,7 @@ namespace mibetix.shared.ModelsEx
         /// present, the job wins and the request is ignored, and requestID is then left unset.
         /// </summary>
         [JsonConstructor]
-        public JobSDEntity(JobSimplified job, JobRequestSimplified req)
+        public JobSDEntity(JobSimplified job, [JsonProperty("Request")] JobRequestSimplified req)
         {
             if (job != null)
             {
