@@ -54,8 +54,7 @@ namespace mibetix.shared.ModelsEx
             set { id = value; OnPropertyChanged("Id"); }
         }
         /// <summary>
-        /// Defaults to -1 until set; a null here makes AmountFormatted throw because it reads Value
-        /// directly.
+        /// Defaults to -1 until set; a null here makes AmountFormatted return an empty string.
         /// </summary>
         private Single? number = -1;
         [DataMember]
@@ -69,7 +68,7 @@ namespace mibetix.shared.ModelsEx
         {
             // Treats the stored value as hundredths, so 1234 formats as "12.34" and the default -1
             // as "-0.01".
-            get { return String.Format("{0:0.00}", ((decimal)number.Value / 100)); }
+            get { return number.HasValue ? String.Format("{0:0.00}", ((decimal)number.Value / 100)) : ""; }
         }
         public event PropertyChangedEventHandler PropertyChanged;
         protected void OnPropertyChanged(String propertyName)
