@@ -31,9 +31,7 @@ public class CompanyModelValidator : AbstractValidator<ModelsAuthCore.Companies>
         _httpClient = httpClient;
         httpService = _httpService;
 
-        // The shared flag is set before loading starts, so only the first instance created while
-        // it is false calls setRules.
-        if (!AppContext3.loadedPropsCompanies)
+        // The shared flag is set before loading starts; every instance calls setRules.
         {
             AppContext3.loadedPropsCompanies = true;
             try

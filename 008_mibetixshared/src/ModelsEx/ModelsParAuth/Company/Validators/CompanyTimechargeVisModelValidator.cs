@@ -31,9 +31,8 @@ public class CompanyTimechargeVisModelValidator : AbstractValidator<ModelsAuthCo
         httpService = _httpService;
 
         // This type has its own load flag, so it loads separately from the Companies validator.
-        if (!AppContext3.loadedPropsCompanies_TimeChargeVis)
+        AppContext3.loadedPropsCompanies_TimeChargeVis = true;
         {
-            AppContext3.loadedPropsCompanies_TimeChargeVis = true;
             try
             {
                 setRules();

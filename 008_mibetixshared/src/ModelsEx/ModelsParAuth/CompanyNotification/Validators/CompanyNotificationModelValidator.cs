@@ -41,14 +41,13 @@ namespace mibetix.shared.ModelsEx.ModelsParAuth.CompanyNotification.Validators
 		{
 		}
 		/// <summary>
-		/// Unlike the other validators, this one takes no IServiceProvider. The flag still means
-		/// only the first instance runs setRules.
+		/// Unlike the other validators, this one takes no IServiceProvider. Every instance runs
+		/// setRules.
 		/// </summary>
 		public CompanyNotificationModelValidator(mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
-			if (!AppContext3.loadedPropsCompanies_Notifications)
 			{
 				AppContext3.loadedPropsCompanies_Notifications = true;
 				try

@@ -39,14 +39,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		{
 		}
 		/// <summary>
-		/// The static flag is set before fetching, so only the first instance in the process
-		/// registers rules.
+		/// The static flag is set before fetching; every instance registers its own rules.
 		/// </summary>
 		public AssetsLocationModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
-			if (!AppContext3.loadedPropsAssets_LocationHistory)
 			{
 				AppContext3.loadedPropsAssets_LocationHistory = true;
 				try
@@ -119,14 +117,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		{
 		}
 		/// <summary>
-		/// Only the first instance per process runs setRules, because the flag is set before the
-		/// fetch.
+		/// Every instance runs setRules; the flag is set before the fetch.
 		/// </summary>
 		public AssetsModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
-			if (!AppContext3.loadedPropsAssets)
 			{
 				AppContext3.loadedPropsAssets = true;
 				try
@@ -194,14 +190,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		{
 		}
 		/// <summary>
-		/// Only the first instance per process runs setRules, because the flag is set before the
-		/// fetch.
+		/// Every instance runs setRules; the flag is set before the fetch.
 		/// </summary>
 		public AssetsSubTypesModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
-			if (!AppContext3.loadedPropsAssets_SubTypes)
 			{
 				AppContext3.loadedPropsAssets_SubTypes = true;
 				try
@@ -267,14 +261,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 		{
 		}
 		/// <summary>
-		/// Only the first instance per process runs setRules, because the flag is set before the
-		/// fetch.
+		/// Every instance runs setRules; the flag is set before the fetch.
 		/// </summary>
 		public AssetsTypesModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
-			if (!AppContext3.loadedPropsAssets_Types)
 			{
 				AppContext3.loadedPropsAssets_Types = true;
 				try

@@ -35,11 +35,9 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Forms.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
-		if(!AppContext3.loadedPropsCustomFormDetails)
+		// Every instance fetches and adds its own rules; the static flag only records the load.
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried.
+		// The flag is set before the fetch.
 		AppContext3.loadedPropsCustomFormDetails = true;
 		
 		

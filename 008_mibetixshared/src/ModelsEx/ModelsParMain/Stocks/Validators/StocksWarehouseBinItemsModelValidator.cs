@@ -24,9 +24,8 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators
         {
             _httpClient = httpClient;
             httpService = _httpService;
-            // The static flag is set before the rules load, so only the first instance in the
-            // process calls setRules. Later instances add no rules of their own.
-            if (!AppContext3.loadedPropsWarehouse_BinItems)
+            // The static flag is set before the rules load. Every instance calls setRules, so
+            // each one adds rules of its own.
             {
                 AppContext3.loadedPropsWarehouse_BinItems = true;
                 try { setRules(); }
