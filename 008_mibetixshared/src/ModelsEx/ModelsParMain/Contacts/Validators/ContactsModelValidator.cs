@@ -47,6 +47,8 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 		{
 			this._httpClient = httpClient;
 			this.httpService = _httpService;
+			RuleFor(x => x.Firstname).NotEmpty().WithMessage("Please specify a first name");
+			RuleFor(x => x.WorkEmail).EmailAddress(EmailValidationMode.AspNetCoreCompatible).WithMessage("Must be a valid email address");
 			if (!AppContext3.loadedPropsCustomers_Contacts)
 			{
 				AppContext3.loadedPropsCustomers_Contacts = true;
@@ -61,7 +63,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 		}
 		/// <summary>
 		/// Fetches the server's length limits for Customers_Contacts and adds one MaximumLength
-		/// rule for each property that has a limit. Then it adds the first name and email rules.
+		/// rule for each property that has a limit.
 		/// </summary>
 		public async void setRules()
 		{
@@ -107,13 +109,9 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 					}
 				}
 				
-				// These rules come after the awaited fetch. If the request or deserialization
-				// throws, the outer catch skips them too.
-				RuleFor(x => x.Firstname).NotEmpty().WithMessage("Please specify a first name");
-				RuleFor(x => x.WorkEmail).EmailAddress(EmailValidationMode.AspNetCoreCompatible).WithMessage("Must be a valid email address");
 
 			}
-			catch (Exception ex) { }
+			catch (Exception ex) { AppContext3.loadedPropsCustomers_Contacts = false; }
 		}
 	}
 
