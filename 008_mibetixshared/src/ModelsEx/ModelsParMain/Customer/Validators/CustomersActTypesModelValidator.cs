@@ -35,13 +35,14 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
+		// The static flag records that a fetch has been started; every instance adds rules, reusing
+		// the fetched list once it is available.
 		if(!AppContext3.loadedPropsCustomers_Activities_Items_Types_Mapping)
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried and the type stays
-		// without rules.
+		// The flag is set before the fetch; a failed fetch leaves no list, so the next instance
+		// fetches again.
 		AppContext3.loadedPropsCustomers_Activities_Items_Types_Mapping = true;
+		}
 		
 		
 		try{
@@ -49,7 +50,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
-		}
         }
 
 		
@@ -76,6 +76,7 @@ try{
                     };
 					
 			 // The route name drops the underscores that the entity type name keeps.
+			 if(AppContext3.allPropertiesCustomers_Activities_Items_Types_Mapping == null || !AppContext3.allPropertiesCustomers_Activities_Items_Types_Mapping.Any())
 			 AppContext3.allPropertiesCustomers_Activities_Items_Types_Mapping = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsCustomersActivitiesItemsTypesMapping", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
 // A property that does not exist or is not a string throws while the lambda is built, and that
 // entry is skipped.
