@@ -36,18 +36,23 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
+		// The static flag marks that a fetch has been started; every instance adds its own rules,
+		// reusing the fetched list once it exists.
 		if(!AppContext3.loadedPropsCustomers_Addresses)
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried and the type stays
-		// without rules.
+		// The flag is set before the fetch and cleared again if the fetch fails.
 		AppContext3.loadedPropsCustomers_Addresses = true;
 		
 		
 		try{
 		// setRules is async void, so the constructor returns before any rule exists and this catch
 		// only sees synchronous failures.
+		setRules();
+		} catch { }
+		}
+		else
+		{
+		try{
 		setRules();
 		} catch { }
 		}
@@ -76,6 +81,7 @@ try{
                         
                     };
 					
+			 if(AppContext3.allPropertiesCustomers_Addresses == null || !AppContext3.allPropertiesCustomers_Addresses.Any())
 			 AppContext3.allPropertiesCustomers_Addresses = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsCustomersAddresses", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
 // A property that does not exist or is not a string throws while the lambda is built, and that
 // entry is skipped.
@@ -100,7 +106,7 @@ var constant = Expression.Constant("test");
 
 
 }catch(Exception ex)
-{ }
+{ AppContext3.loadedPropsCustomers_Addresses = false; }
 		}
     }
 }
