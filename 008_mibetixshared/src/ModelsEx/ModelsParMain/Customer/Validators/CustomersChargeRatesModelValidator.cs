@@ -34,18 +34,23 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
+		// The static flag records that rules were requested; every instance still fetches and adds
+		// its own rules.
 		if(!AppContext3.loadedPropsCustomer_ChargeRates)
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried and the type stays
-		// without rules.
+		// The flag is set before the fetch; later instances request their own rules below.
 		AppContext3.loadedPropsCustomer_ChargeRates = true;
 		
 		
 		try{
 		// setRules is async void, so the constructor returns before any rule exists and this catch
 		// only sees synchronous failures.
+		setRules();
+		} catch { }
+		}
+		else
+		{
+		try{
 		setRules();
 		} catch { }
 		}
