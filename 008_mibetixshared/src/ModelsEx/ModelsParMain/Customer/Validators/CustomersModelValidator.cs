@@ -35,13 +35,13 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
+		// The static flag records that the rule lengths have been requested in this process; every
+		// instance adds its own rules from the shared list.
 		if(!AppContext3.loadedPropsCustomers)
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried and the type stays
-		// without rules.
+		// The flag is set before the fetch; an instance that finds the shared list empty fetches again.
 		AppContext3.loadedPropsCustomers = true;
+		}
 		
 		
 		try{
@@ -49,7 +49,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
-		}
         }
 
 		
@@ -75,6 +74,7 @@ try{
                         
                     };
 					
+			 if(AppContext3.allPropertiesCustomers == null || !AppContext3.allPropertiesCustomers.Any())
 			 AppContext3.allPropertiesCustomers = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsCustomers", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
 // A property that does not exist or is not a string throws while the lambda is built, and that
 // entry is skipped.
