@@ -24,22 +24,23 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
         {
             _httpClient = httpClient;
             httpService = _httpService;
-            // The static flag is set before the rules load, so only the first instance in the
-            // process calls setRules. Later instances add no rules of their own.
+            // The static flag records that a load was started. Every instance calls setRules,
+            // so each one adds rules of its own.
             if (!AppContext3.loadedPropsActivities_Items_Day)
             {
                 AppContext3.loadedPropsActivities_Items_Day = true;
-                try { setRules(); }
-                catch { }
             }
+            try { setRules(); }
+            catch { }
         }
 
         /// <summary>
-        /// The caller is not awaited, so the constructor returns before any rule is added. Any
-        /// failure is swallowed here, and the validator then has no rules.
+        /// The caller is not awaited, so the constructor returns before the length rules are added. Any
+        /// failure is swallowed here, and the validator then has only the Title rule.
         /// </summary>
         public async void setRules()
         {
+            RuleFor(x => x.Title).NotEmpty().WithMessage("Please specify a title to easily identify this visit.");
             var submitData = new validationEntsData()
             {
                 typess = "mibetix.shared.ModelsCore.Activities_Items_Day",
@@ -56,9 +57,13 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                var _httpResponse0 = await _httpClient.PostAsJsonAsync("/GetEntityLengthPropsActivitiesItemsDay", submitData, options, cancellationToken);
-                AppContext3.allPropertiesActivities_Items_Day = await _httpResponse0.
-                    Content.ReadFromJsonAsync<List<validationEntsRet>>(options);
+                if (AppContext3.allPropertiesActivities_Items_Day is null || !AppContext3.allPropertiesActivities_Items_Day.Any())
+                {
+                    var _httpResponse0 = await _httpClient.PostAsJsonAsync("/GetEntityLengthPropsActivitiesItemsDay", submitData, options, cancellationToken);
+                    _httpResponse0.EnsureSuccessStatusCode();
+                    AppContext3.allPropertiesActivities_Items_Day = await _httpResponse0.
+                        Content.ReadFromJsonAsync<List<validationEntsRet>>(options);
+                }
 
 
                 foreach (validationEntsRet row in AppContext3.allPropertiesActivities_Items_Day.ToList())
@@ -91,10 +96,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
                     catch (Exception) { }
                     //end of try-catch
                 }
-
-                // This rule is added only after the request and the loop succeed. A failed or null
-                // reply jumps to the outer catch, and Title is then not required either.
-                RuleFor(x => x.Title).NotEmpty().WithMessage("Please specify a title to easily identify this visit.");
             }
             catch (Exception) { }
         }
