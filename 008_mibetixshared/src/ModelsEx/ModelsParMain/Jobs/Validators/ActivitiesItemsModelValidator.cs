@@ -35,17 +35,15 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
-		if(!AppContext3.loadedPropsActivities_Items)
+		// Every instance adds the required reference rule and the length rules; the length data is
+		// fetched once per process and fetched again if an earlier fetch failed.
+		RuleFor(x => x.UserDefinedReference).NotEmpty().WithMessage("Job must have a valid reference");
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried.
-		AppContext3.loadedPropsActivities_Items = true;
 		
 		
 		try{
-		// setRules is async void, so the constructor returns before any rule exists and this catch
-		// only sees synchronous failures.
+		// setRules is async void, so the constructor can return before the length rules exist and
+		// this catch only sees synchronous failures.
 		setRules();
 		} catch { }
 		}
@@ -74,7 +72,11 @@ try{
                         
                     };
 					
-			 AppContext3.allPropertiesActivities_Items = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsActivitiesItems", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
+			 if(AppContext3.allPropertiesActivities_Items == null || !AppContext3.allPropertiesActivities_Items.Any())
+			 {
+			 AppContext3.allPropertiesActivities_Items = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsActivitiesItems", entDT, option, cancellationToken)).EnsureSuccessStatusCode().Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
+			 AppContext3.loadedPropsActivities_Items = true;
+			 }
 // A property that does not exist or is not a string throws while the lambda is built, and that
 // entry is skipped.
 foreach(var prop in AppContext3.allPropertiesActivities_Items.ToList()){
@@ -94,10 +96,6 @@ var constant = Expression.Constant("test");
    
 }	
 
-
-        // This rule is only added after the fetch succeeds; if the request or parsing fails, it is
-        // skipped too.
-        RuleFor(x => x.UserDefinedReference).NotEmpty().WithMessage("Job must have a valid reference");
 
 }catch(Exception ex)
 { }
