@@ -35,16 +35,14 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
-		if(!AppContext3.loadedPropsJobRequests)
+		// Every instance adds its own rules; the length properties are fetched until one fetch
+		// succeeds and are then taken from the cached list.
+		RuleFor(x => x.Details).NotEmpty().WithMessage("Job must have details");
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried.
-		AppContext3.loadedPropsJobRequests = true;
 		
 		
 		try{
-		// setRules is async void, so the constructor returns before any rule exists and this catch
+		// setRules is async void, so the constructor returns before the length rules exist and this catch
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
@@ -74,7 +72,10 @@ try{
                         
                     };
 					
-			 AppContext3.allPropertiesJobRequests = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsJobRequests", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
+			 if(!AppContext3.loadedPropsJobRequests)
+			 {
+			 AppContext3.allPropertiesJobRequests = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsJobRequests", entDT, option, cancellationToken)).EnsureSuccessStatusCode().Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
+			 }
 // A property that does not exist or is not a string throws while the lambda is built, and that
 // entry is skipped.
 foreach(var prop in AppContext3.allPropertiesJobRequests.ToList()){
@@ -94,9 +95,8 @@ var constant = Expression.Constant("test");
 }	
 
 
-        // This rule is only added after the fetch succeeds; if the request or parsing fails, it is
-        // skipped too.
-        RuleFor(x => x.Details).NotEmpty().WithMessage("Job must have details");
+        // The flag is only set after the fetch and parsing succeed, so a failed fetch is retried.
+        AppContext3.loadedPropsJobRequests = true;
 
 }catch(Exception ex)
 { }
