@@ -32,18 +32,24 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
 		{        
 		_httpClient = httpClient;
         httpService = _httpService;
-		// The static flag lets only the first instance in the process fetch and add rules; later
-		// instances get no rules at all.
+		// The static flag marks that the property list has been requested; every instance adds
+		// rules from the shared list, fetching it only while it is not yet loaded.
 		if(!AppContext3.loadedPropsToDoListItems)
 		{
-		// The flag is set before the fetch, so a failed fetch is never retried and the type stays
-		// without rules.
+		// The flag is set before the fetch; a failed fetch leaves the shared list unset, so a later
+		// instance fetches it again.
 		AppContext3.loadedPropsToDoListItems = true;
 		
 		
 		try{
 		// setRules is async void, so the constructor returns before any rule exists and this catch
 		// only sees synchronous failures.
+		setRules();
+		} catch { }
+		}
+		else
+		{
+		try{
 		setRules();
 		} catch { }
 		}
@@ -72,6 +78,7 @@ try{
                         
                     };
 					
+			 if(AppContext3.allPropertiesToDoListItems == null || !AppContext3.allPropertiesToDoListItems.Any())
 			 AppContext3.allPropertiesToDoListItems = await (await _httpClient.PostAsJsonAsync($"/GetEntityLengthPropsToDoListItems", entDT, option, cancellationToken)).Content.ReadFromJsonAsync<List<validationEntsRet>>(option); 
 // A property that does not exist or is not a string throws while the lambda is built, and that
 // entry is skipped.
