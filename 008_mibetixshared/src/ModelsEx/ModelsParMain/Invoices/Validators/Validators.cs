@@ -40,14 +40,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
         {
         }
         /// <summary>
-        /// Only the first construction sets loadedPropsOrders and starts setRules; later instances
-        /// add no rules.
+        /// Every construction sets loadedPropsOrders and starts setRules.
         /// </summary>
         public ChangeOrdersModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
         {
             this._httpClient = httpClient;
             this.httpService = _httpService;
-            if (!AppContext3.loadedPropsOrders)
             {
                 AppContext3.loadedPropsOrders = true;
                 try
@@ -126,10 +124,8 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
         {
             this._httpClient = httpClient;
             this.httpService = _httpService;
-            // This checks and sets loadedPropsOrders, the same flag ChangeOrdersModelValidator
-            // uses. Whichever validator is built first in the process is the only one that runs
-            // setRules.
-            if (!AppContext3.loadedPropsOrders)
+            // This sets loadedPropsOrders, the same flag ChangeOrdersModelValidator uses; every
+            // instance runs setRules.
             {
                 AppContext3.loadedPropsOrders = true;
                 try

@@ -26,14 +26,14 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Orders.Validators
         {
             _httpClient = httpClient;
             httpService = _httpService;
-            // The static flag is set before the rules load, so only the first instance in the
-            // process calls setRules. Later instances add no rules of their own.
+            // The static flag is set before the rules load. Every instance calls setRules, so
+            // each one adds rules of its own.
             if (!AppContext3.loadedPropsOrders)
             {
                 AppContext3.loadedPropsOrders = true;
-                try { setRules(); }
-                catch { }
             }
+            try { setRules(); }
+            catch { }
         }
 
         /// <summary>
@@ -58,6 +58,8 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Orders.Validators
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
+                // Fetched on every call: the invoice and change order validators store their own
+                // lengths in the same list.
                 var _httpResponse0 = await _httpClient.PostAsJsonAsync("/GetEntityLengthPropsOrders", submitData, options, cancellationToken);
                 AppContext3.allPropertiesOrders = await _httpResponse0.Content.ReadFromJsonAsync<List<validationEntsRet>>(options);
 
