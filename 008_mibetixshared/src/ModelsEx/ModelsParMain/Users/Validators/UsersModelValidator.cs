@@ -36,15 +36,14 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Users.Validators
         {
             _httpClient = httpClient;
             httpService = _httpService;
-            if (!AppContext3.loadedPropsProfileData)
+            RuleFor(x => x.Firstname).NotEmpty().WithMessage("Please specify a first name");
+            RuleFor(x => x.UserName).EmailAddress().WithMessage("Must be a valid email address");
+            RuleFor(x => x.UserName).NotEmpty().WithMessage("Please specify an Email Address");
+            try
             {
-                AppContext3.loadedPropsProfileData = true;
-                try
-                {
-                    setRules();
-                }
-                catch { }
+                setRules();
             }
+            catch { }
         }
 
         public async void setRules()
@@ -64,10 +63,15 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Users.Validators
                     
                 };
 
+                if (!AppContext3.loadedPropsProfileData)
+                {
+                AppContext3.loadedPropsProfileData = true;
                 System.Net.Http.HttpResponseMessage reply = await _httpClient.PostAsJsonAsync("/GetEntityLengthPropsProfileData", ved, options, cancellationToken);
                 
 
                 AppContext3.allPropertiesProfileData = await reply.Content.ReadFromJsonAsync<List<validationEntsRet>>(options);
+                }
+                if (AppContext3.allPropertiesProfileData != null)
                 foreach (var prop in AppContext3.allPropertiesProfileData.ToList())
                 {
                     try
@@ -88,12 +92,11 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Users.Validators
                 }
 
 
-                RuleFor(x => x.Firstname).NotEmpty().WithMessage("Please specify a first name");
-                RuleFor(x => x.UserName).EmailAddress().WithMessage("Must be a valid email address");
-                RuleFor(x => x.UserName).NotEmpty().WithMessage("Please specify an Email Address");
             }
             catch (Exception ex)
             {
+                if (AppContext3.allPropertiesProfileData == null)
+                    AppContext3.loadedPropsProfileData = false;
             }
         }
     } 
