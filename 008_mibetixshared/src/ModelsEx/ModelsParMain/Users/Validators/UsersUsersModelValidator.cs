@@ -38,12 +38,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Users.Validators
             if (!AppContext3.loadedPropsUsers)
             {
                 AppContext3.loadedPropsUsers = true;
-                try
-                {
-                    setRules();
-                }
-                catch { }
             }
+            try
+            {
+                setRules();
+            }
+            catch { }
         }
 
         /// <summary>
@@ -65,9 +65,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Users.Validators
                     MaxDepth = 128
                 };
 
-                System.Net.Http.HttpResponseMessage reply = await _httpClient.PostAsJsonAsync("/GetEntityLengthPropsUsers", ved, options, cancellationToken);
+                if (AppContext3.allPropertiesUsers == null || !AppContext3.allPropertiesUsers.Any())
+                {
+                    System.Net.Http.HttpResponseMessage reply = await _httpClient.PostAsJsonAsync("/GetEntityLengthPropsUsers", ved, options, cancellationToken);
 
-                AppContext3.allPropertiesUsers = await reply.Content.ReadFromJsonAsync<List<validationEntsRet>>(options);
+                    AppContext3.allPropertiesUsers = await reply.Content.ReadFromJsonAsync<List<validationEntsRet>>(options);
+                }
                 foreach (var prop in AppContext3.allPropertiesUsers.ToList())
                 {
                     try
