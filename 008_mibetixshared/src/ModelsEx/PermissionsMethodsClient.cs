@@ -91,7 +91,7 @@ namespace mibetix.shared.ModelsEx
                 AppContext2.Current!.Session.TryGetValue("IsAdmin", out retVal!);
             }
 
-            return Convert.ToBoolean(System.Text.Encoding.UTF8.GetString(retVal)) ? true : false;
+            return retVal != null && Convert.ToBoolean(System.Text.Encoding.UTF8.GetString(retVal)) ? true : false;
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace mibetix.shared.ModelsEx
             {
                 AppContext2.Current!.Session.TryGetValue("IsAdmin", out retVal!);
             }
-            return Convert.ToBoolean(System.Text.Encoding.UTF8.GetString(retVal)) ? true : false;
+            return retVal != null && Convert.ToBoolean(System.Text.Encoding.UTF8.GetString(retVal)) ? true : false;
         }
 
 
