@@ -73,8 +73,8 @@ namespace mibetix.shared.ModelsEx
                 // no change event.
                 if (value <= this.Remaining)
                 {
-                    // The cast truncates toward zero, so 2.7 is stored as 2, while the loop and
-                    // Take below still use the untruncated value.
+                    // The cast truncates toward zero, so 2.7 is stored as 2, and the loop and
+                    // Take below use that stored count.
                     received = (int)value;
                     // A StockID of zero skips the serial list entirely, so the count changes
                     // without adding or trimming items.
@@ -82,9 +82,9 @@ namespace mibetix.shared.ModelsEx
                     {
                         // Growing adds one item per missing unit; shrinking, or an unchanged
                         // count, keeps the first value items and drops the rest.
-                        if (this.TempTraceableItems.Count < value)
+                        if (this.TempTraceableItems.Count < received)
                         {
-                            var diff = value - this.TempTraceableItems.Count;
+                            var diff = received - this.TempTraceableItems.Count;
                             for (decimal i = 0; i < diff; i++)
                             {
 
@@ -138,7 +138,7 @@ namespace mibetix.shared.ModelsEx
                         {
                             // Copies before clearing, because Take is lazy and would otherwise
                             // read from the list while it is being emptied.
-                            var tempBuffer = new List<TempTraceableItem>(TempTraceableItems.Take(Convert.ToInt32(value)));
+                            var tempBuffer = new List<TempTraceableItem>(TempTraceableItems.Take(Convert.ToInt32(received)));
                             TempTraceableItems.Clear();
                             foreach (var item in tempBuffer)
                                 TempTraceableItems.Add(item);
