@@ -367,9 +367,9 @@ namespace mibetix.shared.ModelsEx
             set
             {
                 invoices = value;
-                // Raises the event under the type name Sales_Invoices rather than "Invoices", so
-                // listeners watching the Invoices name do not see this change.
-                OnPropertyChanged(nameof(Sales_Invoices));
+                // Raises the event under the name "Invoices", so
+                // listeners watching the Invoices name see this change.
+                OnPropertyChanged(nameof(Invoices));
             }
         }
 
