@@ -6,11 +6,11 @@ namespace mibetix.shared.ModelsEx;
 
 /// <summary>
 /// Draft order holding delivery and billing addresses, line items and links to related quotes,
-/// contracts, consolidations and jobs. It declares a PropertyChanged event, but the class does not
-/// list INotifyPropertyChanged, so binding frameworks that look for that interface will not see its
+/// contracts, consolidations and jobs. It declares a PropertyChanged event, and the class does
+/// list INotifyPropertyChanged, so binding frameworks that look for that interface will see its
 /// change events.
 /// </summary>
-public class TempOrder
+public class TempOrder : INotifyPropertyChanged
 {
     /// <summary>
     /// Both tax codes default to null.
