@@ -5,7 +5,7 @@ namespace mibetix.shared.ModelsEx
     /// <summary>
     /// A guide message that raises PropertyChanged when hasCompleted or show really changes.
     /// </summary>
-    public class guideMessageData
+    public class guideMessageData : INotifyPropertyChanged
     {
         public string guideMessage { get; set; }
         public string id { get; set; }
