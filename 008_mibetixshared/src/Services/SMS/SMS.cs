@@ -122,9 +122,8 @@ namespace mibetix.shared.Services.SMS
                     }
                     catch (Exception ex)
                     {
-                        // An exception here ends the loop and escapes the worker thread, so later
-                        // recipients get nothing.
-                        throw new Exception(ex.Message);
+                        // A failure for one recipient is recorded and the loop goes on to the next.
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                     }
         }
     }
