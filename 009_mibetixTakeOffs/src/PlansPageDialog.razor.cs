@@ -136,6 +136,7 @@ public partial class PlansPageDialog<TItem> : ComponentBase, IDisposable, IAsync
             }
             // getDocuments also sets selDoc, either from the remembered document or the first in
             // the list. If no plans come back, selDoc stays unset and no thumbnails are fetched.
+            selDoc = null;
             await getDocuments();
             if (selDoc.HasValue)
             {
@@ -391,8 +392,8 @@ public partial class PlansPageDialog<TItem> : ComponentBase, IDisposable, IAsync
                 else
                 {
                     // A remembered document is used only if it is still in the list, otherwise the
-                    // first document is chosen. If the stored entry has no docID, selDoc keeps its
-                    // previous value.
+                    // first document is chosen. If the stored entry has no docID, selDoc stays
+                    // unset, as openDialog cleared it.
                     if (currentPlanDoc.docID.HasValue)
                     {
                         if (GridData.Any(x => x.DocumentID == currentPlanDoc.docID.Value))
@@ -439,6 +440,10 @@ public partial class PlansPageDialog<TItem> : ComponentBase, IDisposable, IAsync
         foreach (KeyValuePair<int, PlanImage> image in planimages)
         {
             thumbFiles? img = DataSource.FirstOrDefault(x => x.pageN == image.Value.pageN);
+            if (img == null)
+            {
+                continue;
+            }
             if (img.isDeleted)
             {
                 // The item is removed from DataSource before its delete request is sent, so the
