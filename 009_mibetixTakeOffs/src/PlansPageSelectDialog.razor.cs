@@ -323,7 +323,7 @@ public partial class PlansPageSelectDialog<TItem> : ComponentBase, IAsyncDisposa
     private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
     {
         Xvalue = arg.Value.ToString().Split(" ")[0];
-        Yvalue = arg.Value.ToString().Split(" ")[1];
+        Yvalue = arg.Value.ToString().Split(" ").ElementAtOrDefault(1) ?? Yvalue;
         StateHasChanged();
     }
     public static MemoryStream ResizeImage(byte[] imgArray, int width = 0)
