@@ -10,6 +10,7 @@ using Syncfusion.Blazor.Spinner;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using System.Globalization;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Notifications;
@@ -111,7 +112,7 @@ namespace mibetix.TakeOffs
                 }
                 else if (invoice != null)
                 {
-                    if (invoiceItemID != null)
+                    if (invoiceItemID != null || changeOrderItemID == null)
                     {
                         if (invoiceItemID != null)
                         {
@@ -493,9 +494,10 @@ namespace mibetix.TakeOffs
                     {
                         // Inches are folded into the feet value as a fraction, rounded to two
                         // places. For example, 10 ft and 6 in gives 10 + 0.5 = 10.5. The result is
-                        // written back into scale1f, so calling this again without resetting
-                        // scale1finches adds the inches a second time.
+                        // written back into scale1f and scale1finches is cleared, so the inches
+                        // are only counted once.
                         scale1f = scale1f + (float)Math.Round((scale1finches / 12), 2);
+                        scale1finches = 0;
                     }
                 }
 
@@ -632,16 +634,16 @@ namespace mibetix.TakeOffs
                 // For measureType 6 the depth is multiplied by 36, and for measureType 5 the
                 // height is multiplied by 3, each rounded to 2 places. In other types the height
                 // is converted to a whole number.
-                depth = Math.Round(Convert.ToDecimal(_depth) * 36, 2);
+                depth = Math.Round(Convert.ToDecimal(_depth, CultureInfo.InvariantCulture) * 36, 2);
             }
             else
             {
-                depth = Convert.ToDecimal(_depth);
+                depth = Convert.ToDecimal(_depth, CultureInfo.InvariantCulture);
             }
 
             if (measureType == 5)
             {
-                height = Math.Round(Convert.ToDecimal(_height) * 3, 2);
+                height = Math.Round(Convert.ToDecimal(_height, CultureInfo.InvariantCulture) * 3, 2);
             }
             else
             {
@@ -661,8 +663,9 @@ namespace mibetix.TakeOffs
         [JSInvokable("SetMeasure")]
         public void SetMeasureDistance(string measure1)
         {
-            // float.Parse follows the current culture, so the decimal separator must match it.
-            measure1f = float.Parse(measure1);
+            // The script sends the length with a dot as decimal separator, so it is parsed
+            // with the invariant culture.
+            measure1f = float.Parse(measure1, CultureInfo.InvariantCulture);
             showApply = true;
             StateHasChanged();
         }
@@ -695,7 +698,8 @@ namespace mibetix.TakeOffs
             Console.WriteLine("othtotal = " + othtotal);
             try
             {
-                totalCount = float.Parse(totaltoset);
+                // The script sends the total with a dot as decimal separator.
+                totalCount = float.Parse(totaltoset, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
