@@ -132,7 +132,7 @@ public partial class AIComplete : ComponentBase, IDisposable, IAsyncDisposable
     {
 
         Xvalue = arg.Value.ToString().Split(' ')[0];
-        Yvalue = arg.Value.ToString().Split(' ')[1];
+        Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
         StateHasChanged();
     }
     public bool multipleTrades { get; set; } = false;
