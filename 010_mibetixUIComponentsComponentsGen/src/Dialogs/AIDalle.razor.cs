@@ -67,8 +67,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private void OnChangeHandler(ChangeArgs<Boolean> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            if (parts.Length > 1) { Yvalue = parts[1]; }
             this.StateHasChanged();
         }
 
