@@ -142,8 +142,7 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
 
     /// <summary>
     /// Camera capture path for Android and iOS; other platforms only run the limit checks and
-    /// spinner handling. On iOS the captured stream is discarded without being added. On Android, a
-    /// non-empty file name adds the bytes to the list.
+    /// spinner handling. On iOS and Android, a non-empty file name adds the bytes to the list.
     /// </summary>
     public async void PhotoFile(Boolean isvid)
     {
@@ -188,6 +187,11 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
                         else
                         {
                             filename = await scope.ServiceProvider.GetService<ICameraServiceInterface>().startCamera(ms);
+                        }
+
+                        if (filename != "" && filename != null)
+                        {
+                            await AddMaterial(filename, ms.ToArray());
                         }
 
                         ms.Close();
@@ -449,11 +453,11 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
     /// </summary>
     async Task SingleUpload(InputFileChangeEventArgs e)
     {
-        selectedFiletoUpload = e.File;
-        fileName = e.File.Name;
         await Task.Delay(500);
         if (e.FileCount > 0)
         {
+            selectedFiletoUpload = e.File;
+            fileName = e.File.Name;
             isdisab = false;
         }
         else
@@ -465,18 +469,17 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
     }
 
     /// <summary>
-    /// Mobile picker handler. The extension test is case-sensitive and covers only .png, .jpg and
-    /// .jpeg. For example, "IMG.JPG" or a .webp file is cleared and the Add Image button stays
-    /// disabled.
+    /// Mobile picker handler. The extension test ignores case and covers .png, .jpg, .jpeg and
+    /// .webp. Any other file is cleared and the Add Image button stays disabled.
     /// </summary>
     async Task SingleUploadMobile(InputFileChangeEventArgs e)
     {
         selectedFiletoUpload = e.File;
         fileName = e.File.Name;
 
-        var extension = Path.GetExtension(fileName);
+        var extension = Path.GetExtension(fileName).ToLowerInvariant();
 
-        if(extension == ".png" || extension ==".jpg" || extension ==".jpeg")
+        if(extension == ".png" || extension ==".jpg" || extension ==".jpeg" || extension == ".webp")
         {
             await Task.Delay(500);
             if (e.FileCount > 0)
@@ -716,7 +719,7 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
                 // The service may return its strings wrapped in literal quote characters. Only one
                 // quote is stripped from each end, if present.
                 URL = imgpop.desc.TrimEnd('"').TrimStart('"');
-                summary = imgpop.summary.TrimEnd('"').TrimStart('"');
+                summary = imgpop.summary?.TrimEnd('"').TrimStart('"') ?? "";
                 // Deletes each stored copy by the name it was uploaded under. This runs before the
                 // "fail" check, so stored copies are removed whether or not recognition succeeded.
                 foreach (var img in images)
