@@ -341,7 +341,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         /// <summary>
         /// Handler for Continue. disbut disables both footer buttons from here on, so a second
-        /// click cannot start another save. It is set back to false only in openDialog.
+        /// click cannot start another save. It is set back to false in openDialog, or when the
+        /// save fails.
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
@@ -393,7 +394,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 // Each category is settled on its own. If at least one item is still selected, its
                 // items are added, deleted or renamed one by one. If none is selected, the whole
                 // category is deleted. Any exception here ends the loop, so later categories are
-                // left untouched, but dialogClosed below still runs.
+                // left untouched, and the dialog stays open with its buttons enabled again.
                 foreach (var cat in _ordercats)
                 {
                     List<descUpdateOrderItemIndex> descl = new List<descUpdateOrderItemIndex>();
@@ -421,6 +422,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                                       var ct2 = await _httpClient.PostAsJsonAsync("/AddOrderItemToEntityPreCalc",ordi, options);
                                      
                                       Orders_Items ct = await ct2.Content.ReadFromJsonAsync<Orders_Items>(options);
+
+                                      mat.OrderItemID = ct.OrderItemID;
+                                      mat.istempN = false;
                             }
 
 
@@ -497,10 +501,15 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     await aisetupSpinner.HideAsync();
                 }
+
+                disbut = false;
+                StateHasChanged();
+                AlertDialogs?.openDialog("Error", "Something went wrong, please try again.");
+                return;
             }
 
             // The parent is notified before the one-second wait and the hide, so its handler runs
-            // while the spinner is still showing. It also fires after a failed save.
+            // while the spinner is still showing. It does not fire after a failed save.
             dialogClosed(order,buildtype, sizeParams,requiresTakeoffs);
 
             await Task.Delay(1000);
