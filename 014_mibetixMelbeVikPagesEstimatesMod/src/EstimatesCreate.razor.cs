@@ -668,6 +668,8 @@ public partial class EstimatesCreate : EstimatesBase, IDisposable, IAsyncDisposa
         // Empty or null results skip the server call.
         if (_speechtext != "" && _speechtext is not null)
         {
+            try
+            {
             aiSpeechData aiToolData = new aiSpeechData();
             aiToolData.Text = _speechtext;
 
@@ -695,6 +697,11 @@ public partial class EstimatesCreate : EstimatesBase, IDisposable, IAsyncDisposa
             if (materialsSpeech)
             {
                 _materialsText = _materialsText + " " + ret.textret;
+            }
+            }
+            catch (System.Exception)
+            {
+                AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
             }
         }
         if (setupSpinner is not null)

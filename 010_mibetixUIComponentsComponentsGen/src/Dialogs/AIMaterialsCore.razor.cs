@@ -348,9 +348,16 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     MaxDepth = 128
                 };
 
-                aiSpeechDataRet rr1 = await (await _httpClient.PostAsJsonAsync("/RefineSpeechText", dataForSpeechConvert, options)).Content.ReadFromJsonAsync<mibetix.shared.ModelsCore.aiSpeechDataRet>(options);
+                try
+                {
+                    aiSpeechDataRet rr1 = await (await _httpClient.PostAsJsonAsync("/RefineSpeechText", dataForSpeechConvert, options)).Content.ReadFromJsonAsync<mibetix.shared.ModelsCore.aiSpeechDataRet>(options);
 
-                newSpecMat = rr1.textret.TrimEnd('.');
+                    newSpecMat = rr1.textret.TrimEnd('.');
+                }
+                catch (Exception)
+                {
+                    AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
+                }
             }
 
             if (aisetupSpinner != null)
