@@ -269,9 +269,24 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             }
             catch (Exception ex)
             {
-                // Any exception in the dictation path, including a failed HTTP call, ends up here
-                // and is shown as a browser compatibility message.
-                AlertDialogs.openDialog("Browser not compatible", "Your browser isn't compatible with Speech recognition, please try Chrome.");
+                // Any exception in the dictation path, including a failed HTTP call, ends up here.
+                // The mic returns to idle; mobile shows a general error, desktop a browser
+                // compatibility message.
+                talking = false;
+                startedDict = true;
+                if (aisetupSpinner != null)
+                {
+                    await aisetupSpinner.HideAsync();
+                }
+                StateHasChanged();
+                if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS())
+                {
+                    AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
+                }
+                else
+                {
+                    AlertDialogs.openDialog("Browser not compatible", "Your browser isn't compatible with Speech recognition, please try Chrome.");
+                }
 
             }
 
@@ -361,6 +376,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // value.
             if (_speechtext != "" && _speechtext != null)
             {
+                try
+                {
                 aiSpeechData reqSp = new aiSpeechData();
                 reqSp.Text = _speechtext;
 
@@ -374,6 +391,11 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 // Same trailing-dot trim as the mobile path, so typed and dictated entries end up
                 // in one format.
                 newSpecMat = ret.textret.TrimEnd('.');
+                }
+                catch (Exception)
+                {
+                    AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
+                }
             }
 
             if (aisetupSpinner != null)
