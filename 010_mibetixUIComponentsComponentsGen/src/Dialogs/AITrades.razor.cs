@@ -186,7 +186,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // Only non-"Trade" companies can get the automatic Preliminaries entry. It is added
             // only for "Builder" companies, and only when no existing trade name already contains
             // "Preliminary".
-            if (retCompInfo.Industry != "Trade")
+            if (retCompInfo != null && retCompInfo.Industry != "Trade")
             {
                 if (!trades.Any(x => x.trade.Contains("Preliminary")))
                 {
@@ -223,7 +223,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // reference exist before ShowAsync.
             StateHasChanged();
             await Task.Delay(200);
-            await DialogObjLoad.ShowAsync(null);
+            if (DialogObjLoad != null)
+            {
+                await DialogObjLoad.ShowAsync(null);
+            }
 
             // Focus goes to the Add button instead of the dialog itself, because onOpen cancels
             // the dialog's default focus.
@@ -400,7 +403,23 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             }
             catch (Exception e)
             {
-                AlertDialogs.openDialog("Browser not compatible", "Your browser isn't compatible with Speech recognition, please try Chrome.");
+                // The mic returns to idle; mobile shows a general error, desktop a browser
+                // compatibility message.
+                talking = false;
+                startedDict = true;
+                if (aisetupSpinner != null)
+                {
+                    await aisetupSpinner.HideAsync();
+                }
+                StateHasChanged();
+                if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS())
+                {
+                    AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
+                }
+                else
+                {
+                    AlertDialogs.openDialog("Browser not compatible", "Your browser isn't compatible with Speech recognition, please try Chrome.");
+                }
             }
         }
 
@@ -492,9 +511,16 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     MaxDepth = 128
                 };
 
-                var httpResponseGetRet = await _httpClient.PostAsJsonAsync("/RefineSpeechText", sendData, options6756T, ct2);
-                var retSpeechRet = await httpResponseGetRet.Content.ReadFromJsonAsync<aiSpeechDataRet>(options6756T);
-                newTradeName = retSpeechRet.textret.TrimEnd('.');
+                try
+                {
+                    var httpResponseGetRet = await _httpClient.PostAsJsonAsync("/RefineSpeechText", sendData, options6756T, ct2);
+                    var retSpeechRet = await httpResponseGetRet.Content.ReadFromJsonAsync<aiSpeechDataRet>(options6756T);
+                    newTradeName = retSpeechRet.textret.TrimEnd('.');
+                }
+                catch (Exception)
+                {
+                    AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
+                }
             }
 
             if (aisetupSpinner != null)
