@@ -424,10 +424,17 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         // the current file's request.
                         source = new CancellationTokenSource();
                         CancellationToken cs = source.Token;
-                        var response = await _httpClient.PostAsync("/UploadFilesToStorageAPIEstimateDocTemp", formData, cs);
+                        HttpResponseMessage response = null;
+                        try
+                        {
+                            response = await _httpClient.PostAsync("/UploadFilesToStorageAPIEstimateDocTemp", formData, cs);
+                        }
+                        catch (OperationCanceledException)
+                        {
+                        }
                         // The server answers with a JSON bool. Only true records the stored name.
                         // With several files, the last successful one is reported.
-                        if (await response.Content.ReadFromJsonAsync<bool>(serializeOptions))
+                        if (response != null && response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(serializeOptions))
                         {
                             fileNameToProcess = fileName;
                         }
