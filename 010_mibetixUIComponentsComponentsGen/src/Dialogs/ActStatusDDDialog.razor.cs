@@ -177,6 +177,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     AlertDialogs2.openDialog("Cannot Delete", resultIfAny);
 
                 }
+                else
+                {
+                    GridData?.Remove(acttodel);
+                }
                 // Cleared only after a confirmed delete. If the user declines, acttodel keeps the
                 // row until the next DelClicked overwrites it.
                 acttodel = null;

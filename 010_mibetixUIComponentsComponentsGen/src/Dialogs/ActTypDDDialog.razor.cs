@@ -188,6 +188,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     AlertDialogs2.openDialog("Cannot Delete", stringResult);
 
                 }
+                else
+                {
+                    GridData?.Remove(acttodel);
+                }
 
                 acttodel = null;
 

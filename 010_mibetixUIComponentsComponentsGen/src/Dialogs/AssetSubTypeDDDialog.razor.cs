@@ -128,6 +128,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     AlertDialogs2.openDialog("Cannot Delete", outStrings);
                 }
+                else
+                {
+                    GridData.Remove(acttodel);
+                }
                  acttodel = null;
             }
             // Runs whether or not the user confirmed the delete.

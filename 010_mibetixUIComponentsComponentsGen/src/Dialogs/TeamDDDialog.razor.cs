@@ -120,6 +120,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     AlertDialogs2.openDialog("Cannot Delete", result);
                 }
+                else
+                {
+                    GridData.Remove(acttodel);
+                }
                 acttodel = null;
             }
 

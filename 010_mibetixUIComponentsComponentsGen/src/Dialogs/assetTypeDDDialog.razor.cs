@@ -120,6 +120,10 @@ public partial class AssetTypeDDDialog<TItem> : ComponentBase, IDisposable, IAsy
             {
                 AlertDialogs2.openDialog("Cannot Delete", responseVal);
             }
+            else
+            {
+                GridData.Remove(acttodel);
+            }
             acttodel = null;
         }
         // Refreshes whether or not a delete was attempted.
