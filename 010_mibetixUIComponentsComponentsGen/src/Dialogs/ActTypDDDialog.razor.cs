@@ -135,7 +135,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ')[^1];
             StateHasChanged();
         }
 
