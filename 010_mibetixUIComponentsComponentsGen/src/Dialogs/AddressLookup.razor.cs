@@ -387,10 +387,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            // The value's text is split on spaces. The first part becomes X and the second becomes
-            // Y, so the text needs at least two parts.
+            // The value's text is split on spaces. The first part becomes X and the second, when
+            // present, becomes Y; otherwise Y keeps its current value.
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').ElementAtOrDefault(1) ?? Yvalue;
             StateHasChanged();
 
         }
