@@ -86,13 +86,22 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // The same options serialize the request and read the reply, so the server must use
             // the $id/$ref reference metadata that ReferenceHandler.Preserve writes, and property
             // names must match exactly in case.
-            var result = await _httpClient.PostAsJsonAsync("/GetAISuggestedWorkDescriptionPara", entityToSave, jsonOptions);
-            var theResult = await result.Content.ReadFromJsonAsync<aiWorkDesc>(jsonOptions);
-            // Only a non-empty suggestion replaces the text, so an empty reply keeps what the user
-            // typed.
-            if (theResult.desc != null && theResult.desc != "")
+            try
             {
-                _lookupText = theResult.desc;
+                var result = await _httpClient.PostAsJsonAsync("/GetAISuggestedWorkDescriptionPara", entityToSave, jsonOptions);
+                if (result.IsSuccessStatusCode)
+                {
+                    var theResult = await result.Content.ReadFromJsonAsync<aiWorkDesc>(jsonOptions);
+                    // Only a non-empty suggestion replaces the text, so an empty reply keeps what the user
+                    // typed.
+                    if (theResult != null && theResult.desc != null && theResult.desc != "")
+                    {
+                        _lookupText = theResult.desc;
+                    }
+                }
+            }
+            catch (Exception)
+            {
             }
 
 
@@ -133,8 +142,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            if (parts.Length > 1)
+                Yvalue = parts[1];
             StateHasChanged();
         }
 
