@@ -146,6 +146,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     AlertDialogs2.openDialog("Cannot Delete", responseMessageForUploadJSONas);
                 }
+                else
+                {
+                    GridData.Remove(acttodel);
+                }
                 // Cleared after every confirmed attempt, successful or not, so a later
                 // confirmation cannot reuse an old row.
                 acttodel = null;
