@@ -176,8 +176,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         {
             // Runs on the dialog's Opened event. docCont is only assigned once the editor has
             // rendered, that is after notloaded turns false. If the dialog opens during the first
-            // 1.5 seconds, docCont is still null and this throws.
-            docCont.RefreshUI();
+            // 1.5 seconds, docCont is still null and the refresh is skipped.
+            docCont?.RefreshUI();
         }
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
@@ -331,6 +331,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private async void makePhoneCall(string destnumber)
         {
+            try
+            {
             // The token is refreshed before the request, so the GetFromJsonAsync call goes out
             // after setToken completes.
             await httpService.setToken();
@@ -347,6 +349,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // token and fetches company data. Because makePhoneCall is async void, a failed
             // request or bad JSON is not awaited by the click handler.
             var resp = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.Companies>("/GetAllCompany", options, cancellationToken);
+            }
+            catch (Exception ex)
+            {
+                errorText = ex.Message;
+                StateHasChanged();
+            }
 
 
         }
