@@ -296,7 +296,13 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     // The token source is kept in a field so that diagClosedLoad can cancel this
                     // post when the user closes the loading dialog.
                     source = new CancellationTokenSource();
-                    var savedFile = await (await _httpClient.PostAsync("/SetCompanyLogoStr", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+                    try
+                    {
+                        var savedFile = await (await _httpClient.PostAsync("/SetCompanyLogoStr", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+                    }
+                    catch (Exception)
+                    {
+                    }
 
                     if (LoadingDialogs != null)
                     {
@@ -449,8 +455,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         }
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            var parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            if (parts.Length > 1)
+            {
+                Yvalue = parts[1];
+            }
             StateHasChanged();
         }
         /// <summary>
