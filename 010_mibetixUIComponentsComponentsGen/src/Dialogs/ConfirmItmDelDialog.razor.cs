@@ -194,12 +194,19 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             await DialogObjLoad.HideAsync();
         }
         /// <summary>
-        /// Cancel always goes to dialogClosed with false, even in bulk mode. A parent that set only
-        /// dialogClosedMulti gets a null reference here.
+        /// Cancel reports false through dialogClosedMulti in bulk mode and through dialogClosed
+        /// otherwise, matching the Ok button.
         /// </summary>
         public async void CloseCancelAlert(MouseEventArgs args)
         {
-            dialogClosed.Invoke(false);
+            if (isMulti)
+            {
+                dialogClosedMulti.Invoke(false);
+            }
+            else
+            {
+                dialogClosed.Invoke(false);
+            }
 
             await DialogObjLoad.HideAsync();
         }
