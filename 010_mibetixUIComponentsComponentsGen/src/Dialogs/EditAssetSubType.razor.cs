@@ -191,7 +191,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
 
                 var returnBool = await _httpClient.PostAsJsonAsync("/AddAssetSubTypeAndFormsToGCM", selectedContacts, _options, cts);
-                await returnBool.Content.ReadFromJsonAsync<bool>(_options);
+                if (!returnBool.IsSuccessStatusCode || !await returnBool.Content.ReadFromJsonAsync<bool>(_options))
+                {
+                    return;
+                }
             }
             else 
             {
@@ -206,10 +209,13 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
 
                 var returnBool = await _httpClient.PutAsJsonAsync("/UpdateAssetSubTypeAndFormsToGCM", selectedContacts, _options, cts);
-                await returnBool.Content.ReadFromJsonAsync<bool>(_options);
+                if (!returnBool.IsSuccessStatusCode || !await returnBool.Content.ReadFromJsonAsync<bool>(_options))
+                {
+                    return;
+                }
             }
-            // Hides the dialog and then reports true, so the parent can reload after either
-            // request.
+            // Hides the dialog and then reports true after a saved add or update, so the parent
+            // can reload; a refused save leaves the dialog open.
             await DialogObj.HideAsync();
             dialogClosed.Invoke(true);
         }

@@ -149,7 +149,15 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 opt.MaxDepth = 128;
 
                 var response = await _httpClient.PostAsJsonAsync("/AddAssetTypeAndFormsToGCM", selectedContacts,opt);
+                if (!response.IsSuccessStatusCode)
+                {
+                    return;
+                }
                 var CRet = await response.Content.ReadFromJsonAsync<Boolean>(opt);
+                if (!CRet)
+                {
+                    return;
+                }
             }
             else
             {
@@ -159,7 +167,15 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 opt.ReferenceHandler = ReferenceHandler.Preserve;
                 opt.MaxDepth = 128;
                 var response = await _httpClient.PutAsJsonAsync("/UpdateAssetTypeAndFormsToGCM", selectedContacts,opt);
+                if (!response.IsSuccessStatusCode)
+                {
+                    return;
+                }
                 var CRet = await response.Content.ReadFromJsonAsync<Boolean>(opt);
+                if (!CRet)
+                {
+                    return;
+                }
 
             }
             // The parent is told only after the dialog is hidden. It always receives true, whether
