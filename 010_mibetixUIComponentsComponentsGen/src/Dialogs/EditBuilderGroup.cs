@@ -109,38 +109,47 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private async void OnSaveClick()
         {
             DateTime today = DateTimeProvider.Now;
-            // An ID of 0 marks an entry not yet stored, so it goes to AddStockCat. Any other ID
-            // goes to UpdateStockCat.
-            if (selectedContacts.StockCategoryID == 0)
+            bool saved = false;
+            try
             {
+                // An ID of 0 marks an entry not yet stored, so it goes to AddStockCat. Any other ID
+                // goes to UpdateStockCat.
+                if (selectedContacts.StockCategoryID == 0)
+                {
 
 
-                // The token is set again before each post.
-                await httpService.setToken();
-                CancellationToken cancellationToken = new CancellationToken();
-                // Preserve writes $id/$ref metadata into the payload, so the receiving side has to
-                // read it with matching reference handling. Property names are matched
-                // case-sensitively.
-                var jsonSerializerOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
-                var response = await _httpClient.PostAsJsonAsync("/AddStockCat", selectedContacts, jsonSerializerOptions, cancellationToken);
-                // The bool result is read but not used. The dialog closes and reports true
-                // whatever the server answers.
-                _ = await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+                    // The token is set again before each post.
+                    await httpService.setToken();
+                    CancellationToken cancellationToken = new CancellationToken();
+                    // Preserve writes $id/$ref metadata into the payload, so the receiving side has to
+                    // read it with matching reference handling. Property names are matched
+                    // case-sensitively.
+                    var jsonSerializerOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
+                    var response = await _httpClient.PostAsJsonAsync("/AddStockCat", selectedContacts, jsonSerializerOptions, cancellationToken);
+                    // The bool result is read only for a success status, and the dialog reports
+                    // whether the server accepted the entry.
+                    saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+                }
+                else
+                {
+                    await httpService.setToken();
+                    CancellationToken cancellationToken = new CancellationToken();
+                    var jsonSerializerOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
+                    var response = await _httpClient.PostAsJsonAsync("/UpdateStockCat", selectedContacts, jsonSerializerOptions, cancellationToken);
+                    saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+
+                }
             }
-            else
+            catch (Exception)
             {
-                await httpService.setToken();
-                CancellationToken cancellationToken = new CancellationToken();
-                var jsonSerializerOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
-                var response = await _httpClient.PostAsJsonAsync("/UpdateStockCat", selectedContacts, jsonSerializerOptions, cancellationToken);
-                _ = await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
-
+                // A request or read that fails leaves the entry unsaved.
+                saved = false;
             }
 
             await DialogObj.HideAsync();
-            // The caller is told only after the dialog is hidden, and the value passed is always
-            // true.
-            dialogClosed.Invoke(true);
+            // The caller is told only after the dialog is hidden, and the value passed says whether
+            // the save succeeded.
+            dialogClosed?.Invoke(saved);
         }
 
         private void OnCancelClick()
