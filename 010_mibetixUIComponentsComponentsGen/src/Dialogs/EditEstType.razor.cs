@@ -202,17 +202,20 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             var savedTime = DateTimeProvider.Now;
             // EstimateItemTypeID 0 marks a type that has not been saved yet, so it is POSTed as
             // new. Any other ID is PUT as an update. Both paths then close the dialog and report
-            // true.
+            // true once the server has accepted the save.
             if (selectedContacts.EstimateItemTypeID == 0)
             {
                 await httpService.setToken();
                 var tsst = await _httpClient.PostAsJsonAsync("/AddEstTypeToGCM", selectedContacts, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+                if (!tsst.IsSuccessStatusCode) return;
                 bool tcewds = await tsst.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+                if (!tcewds) return;
             }
             else
             {
                 await httpService.setToken();
                 var tsst6 = await _httpClient.PutAsJsonAsync("/UpdateEstTypeCatToGCM", selectedContacts, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+                if (!tsst6.IsSuccessStatusCode) return;
 
             }
 
