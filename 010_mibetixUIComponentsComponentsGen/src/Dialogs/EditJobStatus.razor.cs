@@ -76,7 +76,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         {
 
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
             this.StateHasChanged();
         }
 
@@ -97,17 +97,21 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
             // An ID of 0 marks a status not yet stored on the server, so it is posted as new; any
             // other ID is sent as an update to that record.
+            bool result = false;
             if (selectedContacts.ActivityItemStatusID == 0)
             {
                 await httpService.setToken();
-                var result = await (await _httpClient.PostAsJsonAsync("/AddJobStatusToGCM", this.selectedContacts, options)).Content.ReadFromJsonAsync<bool>(options);
+                var response = await _httpClient.PostAsJsonAsync("/AddJobStatusToGCM", this.selectedContacts, options);
+                result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
             }
             else
             {
                 await httpService.setToken();
-                var result = await (await _httpClient.PutAsJsonAsync("/UpdateJobStatusToGCM", this.selectedContacts, options)).Content.ReadFromJsonAsync<bool>(options);
+                var response = await _httpClient.PutAsJsonAsync("/UpdateJobStatusToGCM", this.selectedContacts, options);
+                result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
             }
 
+            if (!result) return;
 
             await DialogObj.HideAsync();
             // Only a completed save reports back to the caller, and always with true. Cancel
