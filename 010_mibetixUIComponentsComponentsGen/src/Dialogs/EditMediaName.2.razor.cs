@@ -21,7 +21,7 @@ using MatBlazor;
 namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 {
     [Route("/Admin/AdminPages/EditMediaName")]
-    public class EditMediaName : ComponentBase, IAsyncDisposable, IDisposable
+    public partial class EditMediaName : ComponentBase, IAsyncDisposable, IDisposable
     {
         private DotNetObjectReference<EditMediaName>? ObjectReference;
         #region temp 
