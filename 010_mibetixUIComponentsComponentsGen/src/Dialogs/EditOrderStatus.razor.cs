@@ -133,6 +133,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         },
                     default(CancellationToken)
 );
+                if (!res.IsSuccessStatusCode) return;
             }
             else
             {
@@ -145,8 +146,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 },
             default(CancellationToken)
 );
+                if (!res.IsSuccessStatusCode) return;
             }
-            // true is reported only after the add or update request has returned, so the caller
+            // true is reported only after the add or update request has succeeded, so the caller
             // can reload the list.
             await DialogObj.HideAsync();
             dialogClosed.Invoke(true);
