@@ -235,26 +235,41 @@ public class EditReminder : ComponentBase, IDisposable, IAsyncDisposable
 
     /// <summary>
     /// The whole selectedContacts object is sent as it stands, with every edit already applied
-    /// through the bindings. Hiding and the callback run only after the response body is read. The
-    /// returned boolean does not change what follows.
+    /// through the bindings. Hiding and the callback run only after the response body is read. If
+    /// the update is not accepted, a warning is shown and the dialog stays open.
     /// </summary>
     private async void OnSaveClick()
     {
         var now = DateTimeProvider.Now;
 
-        await httpService.setToken();
-        var response = await (await _httpClient
-            .PutAsJsonAsync($"/UpdateReminderBasedOnOtherTemp", selectedContacts, new JsonSerializerOptions
-            {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128 // Set the desired maximum depth
-            })).Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
-            {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128 // Set the desired maximum depth
-            });
+        bool response;
+        try
+        {
+            await httpService.setToken();
+            var httpResponse = await _httpClient
+                .PutAsJsonAsync($"/UpdateReminderBasedOnOtherTemp", selectedContacts, new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128 // Set the desired maximum depth
+                });
+            response = httpResponse.IsSuccessStatusCode && await httpResponse.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128 // Set the desired maximum depth
+                });
+        }
+        catch (Exception)
+        {
+            response = false;
+        }
+
+        if (!response)
+        {
+            AlertDialogs?.openDialog("Warning", "The reminder could not be updated.");
+            return;
+        }
 
         await DialogObj.HideAsync();
         dialogClosed(true);
