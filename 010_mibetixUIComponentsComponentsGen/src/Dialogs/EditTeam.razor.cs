@@ -100,6 +100,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             await httpService.setToken();
             // TeamID 0 marks an unsaved team and goes to POST /AddTeamToGCM; any other value goes
             // to PUT /UpdateTeamToGCM.
+            bool saved = false;
             if (selectedContacts.TeamID == 0)
             {
                 // Preserve writes $id/$ref metadata into the body and expects it in the reply, so
@@ -107,16 +108,22 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 // property names must match exactly.
                 var options = new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                 var response = await _httpClient.PostAsJsonAsync<Users_Teams>("/AddTeamToGCM", selectedContacts, options, CancellationToken.None);
-                var payload = await response.Content.ReadFromJsonAsync<bool>(options);
+                var payload = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+                saved = payload;
             }
             else
             {
                 var options = new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                 var response = await _httpClient.PutAsJsonAsync<Users_Teams>("/UpdateTeamToGCM", selectedContacts, options, CancellationToken.None);
-                var payload = await response.Content.ReadFromJsonAsync<bool>(options);
+                var payload = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+                saved = payload;
             }
             // The dialog is hidden first, then the caller is told, so any refresh it does runs
             // after the dialog has closed.
+            if (!saved)
+            {
+                return;
+            }
             await this.DialogObj.HideAsync();
             dialogClosed(true);
         }
