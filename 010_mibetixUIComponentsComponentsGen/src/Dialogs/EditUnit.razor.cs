@@ -98,21 +98,25 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         {
             // MeasureID 0 marks an unsaved unit and goes to POST /AddUnitToGCM; any other value
             // goes to PUT /UpdateUnitToGCM. Each branch sets the token before its own request.
+            System.Net.Http.HttpResponseMessage response;
             if (selectedContacts.MeasureID == 0)
             {
                 await httpService.setToken();
                 // Preserve writes $id/$ref metadata into the body, so the server must read it with
                 // the same setting.
                 var options = new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-                // The reply is not read, so a non-success status still closes the dialog and
-                // reports true to the caller.
-                await _httpClient.PostAsJsonAsync<UnitOfMeasure>("/AddUnitToGCM", selectedContacts, options, CancellationToken.None);
+                // A non-success status leaves the dialog open and does not report to the caller.
+                response = await _httpClient.PostAsJsonAsync<UnitOfMeasure>("/AddUnitToGCM", selectedContacts, options, CancellationToken.None);
             }
             else
             {
                 await httpService.setToken();
                 var options = new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-                await _httpClient.PutAsJsonAsync<UnitOfMeasure>("/UpdateUnitToGCM", selectedContacts, options, CancellationToken.None);
+                response = await _httpClient.PutAsJsonAsync<UnitOfMeasure>("/UpdateUnitToGCM", selectedContacts, options, CancellationToken.None);
+            }
+            if (!response.IsSuccessStatusCode)
+            {
+                return;
             }
             // The dialog is hidden first, then the caller is told, so any refresh it does runs
             // after the dialog has closed.
