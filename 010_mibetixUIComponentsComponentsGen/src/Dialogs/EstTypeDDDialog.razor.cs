@@ -157,6 +157,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     AlertDialogs2.openDialog("Cannot Delete", jsonResponsea);
                 }
+                else
+                {
+                    GridData.Remove(acttodel);
+                }
                 // The pending item is cleared only after a confirmed delete; if the alert is
                 // cancelled, acttodel keeps the last item clicked.
                 acttodel = null;
