@@ -121,6 +121,8 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
 
         retm = new ObservableCollection<InvoiceEstimateStages>(await _httpClient.GetFromJsonAsync<List<InvoiceEstimateStages>>("/GetInvoiceEstimateStagesForInvoice?invoiceID=" + InvoiceID.ToString(), options, cancellationToken));
         this.GridData = new ObservableCollection<InvoiceEstimateStages>(retm);
+        if (virtc != null)
+            await virtc.RefreshDataAsync();
     }
     public bool CanRender { get; set; }
 
@@ -344,14 +346,14 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
 
     public  int amountrem {get;set;} = 100;
     /// <summary>
-    /// Refuses to save only when the summed percentages exceed 100. The amount total is not
-    /// compared here.
+    /// Refuses to save when the summed percentages exceed 100, or in amount mode when the summed
+    /// amounts exceed the gross.
     /// </summary>
     private async void OnBtnSaveClicked()
     {
 
 
-        if(amountrem < 0)
+        if(amountrem < 0 || (!isperc && amountDolrem < 0))
         {
             AlertDialogs2.openDialog("Error", "Schedule total cannot be greater than the total.");
         }
@@ -381,8 +383,14 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
                     MaxDepth = 128
                 };
 
-                // The server's bool reply is read, but the dialog closes whatever it contains.
-                var test = await (await this._httpClient.PostAsJsonAsync<invstageData>("/SaveInvoiceEstInvStage", ist, options, cancellationToken)).Content.ReadFromJsonAsync<bool>(options);
+                // The dialog closes only when the server reports a successful save.
+                var response = await this._httpClient.PostAsJsonAsync<invstageData>("/SaveInvoiceEstInvStage", ist, options, cancellationToken);
+                var test = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+                if (!test)
+                {
+                    AlertDialogs2.openDialog("Error", "The payment stages could not be saved.");
+                    return;
+                }
                 dialogClosed(true);
                 await this.DialogObjDD.HideAsync();
         }
