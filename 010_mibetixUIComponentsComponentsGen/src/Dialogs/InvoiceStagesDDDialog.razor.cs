@@ -111,6 +111,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // parent's stages never show while the new ones load.
             GridData = new ObservableCollection<InvoiceStages>();
 
+            errorText = "";
+            try
+            {
             // Stages load only if an estimate type is already selected. Otherwise the list stays
             // empty, and because GridData is non-null the body renders without the loader.
             if (DefaultQuoteTypeID.HasValue)
@@ -127,8 +130,13 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 GridData = new ObservableCollection<InvoiceStages>(response);
             }
             // The estimate types are fetched on every open, not cached. If either request throws,
-            // the exception escapes this async void method and the dialog is not shown.
+            // its message is placed in errorText and the dialog still opens.
             await setActItemTypes();
+            }
+            catch (Exception ex)
+            {
+                errorText = ex.Message;
+            }
 
             StateHasChanged();
             // A render is queued, then this waits 200 ms so the dialog content reflects the new
