@@ -292,10 +292,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
         {
-            // The switch value is expected to hold two space-separated words. The first is used as
-            // X and the second as Y.
+            // The switch value may hold one or two space-separated words. The first is used as
+            // X and the last as Y.
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').Last();
             StateHasChanged();
         }
 
@@ -351,9 +351,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private async void OnBtnSaveClicked()
         {
-            // Only the percentage total is checked here, using the value from the last
-            // recalculation.
-            if (amountrem < 0)
+            // The percentage total, and in amount mode the money total, are checked here, using
+            // the values from the last recalculation.
+            if (amountrem < 0 || (!isperc && amountDolrem < 0))
             {
                 AlertDialogs2.openDialog("Error", "Schedule total cannot be greater than the total.");
             }
@@ -380,7 +380,13 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                var response = await (await _httpClient.PostAsJsonAsync("/SaveInvoiceEstStage", design, options, cancellationToken)).Content.ReadFromJsonAsync<bool>(options);
+                var httpResponse = await _httpClient.PostAsJsonAsync("/SaveInvoiceEstStage", design, options, cancellationToken);
+                var response = httpResponse.IsSuccessStatusCode && await httpResponse.Content.ReadFromJsonAsync<bool>(options);
+                if (!response)
+                {
+                    AlertDialogs2.openDialog("Error", "The invoice stages could not be saved.");
+                    return;
+                }
                 // The parent is told the dialog closed before it is hidden. OnClosed raises the
                 // same callback again when the dialog's Closed event fires.
                 dialogClosed.Invoke(true);
