@@ -132,7 +132,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                             countrysearch = "US";
                         }
                     }
-                    if (userLongLat != null)
+                    if (userLongLat != null && userLongLat.longitude != null && userLongLat.latitude != null)
                     {
                         if (userLongLat != null)
                         {

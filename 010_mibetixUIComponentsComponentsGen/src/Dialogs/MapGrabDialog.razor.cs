@@ -175,7 +175,23 @@ public class MapGrabDialog : ComponentBase, IDisposable, IAsyncDisposable
                   MaxDepth = 128
               };
 
-            orderAddressT orderAddress = await _httpClient.GetFromJsonAsync<orderAddressT>("/GetOrderAddress?orderID=" + estID.ToString(), options, cancellationFFcTokenSrsc);
+            orderAddressT? orderAddress = null;
+            try
+            {
+                orderAddress = await _httpClient.GetFromJsonAsync<orderAddressT>("/GetOrderAddress?orderID=" + estID.ToString(), options, cancellationFFcTokenSrsc);
+            }
+            catch (Exception)
+            {
+            }
+
+            if (orderAddress == null)
+            {
+                if (SpinnerObj != null)
+                {
+                    await SpinnerObj.HideAsync();
+                }
+                return;
+            }
 
 
             // Empty parts add nothing, so no separators double up. For example, PostalName "Acme",
@@ -242,7 +258,23 @@ public class MapGrabDialog : ComponentBase, IDisposable, IAsyncDisposable
             };
 
 
-            orderAddressT DeliveryAddress = await _httpClient.GetFromJsonAsync<orderAddressT>("/GetInvoiceAddress?invoiceid=" + invID.ToString(), options, cancellationFFcTokenSrsc);
+            orderAddressT? DeliveryAddress = null;
+            try
+            {
+                DeliveryAddress = await _httpClient.GetFromJsonAsync<orderAddressT>("/GetInvoiceAddress?invoiceid=" + invID.ToString(), options, cancellationFFcTokenSrsc);
+            }
+            catch (Exception)
+            {
+            }
+
+            if (DeliveryAddress == null)
+            {
+                if (SpinnerObj != null)
+                {
+                    await SpinnerObj.HideAsync();
+                }
+                return;
+            }
 
 
             // Same join and trim as the order address above.
@@ -459,7 +491,7 @@ public class MapGrabDialog : ComponentBase, IDisposable, IAsyncDisposable
                 }
                 // With a default position from OnAfterRenderAsync, the search is given longitude
                 // and then latitude. Without one, both are passed as empty strings.
-                if (userLongLat != null && userLongLat != null)
+                if (userLongLat != null && userLongLat.longitude != null && userLongLat.latitude != null)
                 {
                     IEnumerable<AddressData> customerDup = await gmm.AutoComplete(args.Text, countryCode, userLongLat.longitude.Value.ToString(), userLongLat.latitude.Value.ToString(), cantok);
 

@@ -625,7 +625,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     {
                         country = "US";
                     }
-                    if (userLongLat != null)
+                    if (userLongLat != null && userLongLat.longitude != null && userLongLat.latitude != null)
                     {
                         if(userLongLat != null)
                         {
