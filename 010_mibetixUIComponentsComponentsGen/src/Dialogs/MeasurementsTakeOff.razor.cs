@@ -204,9 +204,11 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             docID = _docID;
             PageN = _PageN;
             JSONdata = _JSONdata;
-            // The ids are assigned only when a value is passed, so an id from an earlier opening
-            // stays set. Since order wins over invoice and job below, a later opening for an
-            // invoice or job still goes to the order endpoints.
+            // The ids are reset on every opening, so an id from an earlier opening does not
+            // stay set. Order still wins over invoice and job below.
+            orderid = _orderid;
+            invoiceid = _invoiceid;
+            jobid = _jobid;
             if (_orderid != null)
             {
                 orderid = _orderid.Value;
@@ -868,8 +870,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            if (parts.Length > 1)
+            {
+                Yvalue = parts[1];
+            }
             StateHasChanged();
         }
 
