@@ -66,7 +66,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             this.Xvalue = arg.Value.ToString().Split(' ')[0];
-            this.Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] yParts = arg.Value.ToString().Split(' ');
+            this.Yvalue = yParts.Length > 1 ? yParts[1] : this.Yvalue;
             StateHasChanged();
         }
         public async void CloseAlert(MouseEventArgs args)
