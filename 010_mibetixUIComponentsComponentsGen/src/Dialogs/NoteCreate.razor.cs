@@ -186,11 +186,11 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             var profileData = await _httpClient.GetFromJsonAsync<ProfileData>("/getProfileData",GetOptions());
 
             // Each branch below compares gp.Type exactly, so a derived type matches none of them.
-            // When nothing matches, nothing is posted, yet noteCreated(true) still fires and the
-            // dialog closes.
+            // When nothing matches, nothing is posted and the save is reported as not done.
             GenericPass gp = pObj as GenericPass;
 
             historyNotesPostData hnd = null;
+            bool saved = false;
 
                 // The parentType strings are the keys the back-end stores. They do not always
                 // match the type name. Activities_Items is sent as "Jobs" and Orders as "Order".
@@ -212,8 +212,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
-                            // The boolean reply is read, but it does not change what happens next.
+                            // The boolean reply decides whether the save is reported as done.
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                            saved = text;
                         }
                         else
                         {
@@ -224,6 +225,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
                 else
@@ -244,6 +246,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
                         var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                        saved = text;
                         }
                         else
                         {
@@ -252,6 +255,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
                 else
@@ -272,6 +276,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
                         var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                        saved = text;
                         }
                         else
                         {
@@ -280,6 +285,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
                     else
@@ -300,6 +306,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
                         var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                        saved = text;
                         }
                         else
                         {
@@ -308,6 +315,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
                     else
@@ -330,6 +338,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
                         var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                        saved = text;
                         }
                         else
                         {
@@ -338,6 +347,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
                     else
@@ -359,6 +369,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
                         var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                        saved = text;
                         }
                         else
                         {
@@ -367,6 +378,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
                     else
@@ -387,6 +399,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         var request = await _httpClient.PostAsJsonAsync("/AddCCXNoteHistory",hnd,GetOptions());
 
                         var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());
+                        saved = text;
                         }
                         else
                         {
@@ -395,11 +408,17 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             await httpService.setToken();
                             var request = await _httpClient.PutAsJsonAsync<HistoryNotes>("/updateNote",PageData, GetOptions());
                             var text = await request.Content.ReadFromJsonAsync<bool>(GetOptions());                           
+                            saved = text;
                         }
                     }
 
-            // This runs after any branch, so listeners get true whether or not a request was sent.
+            // Listeners get true only when the server confirmed the save.
             // The parent is told before the dialog hides.
+            if(!saved)
+            {
+                this.AlertDialogs.openDialog("Save Failed","The note could not be saved");
+                return;
+            }
             noteCreated(true);
             await DialogObjNote.HideAsync();
         }
