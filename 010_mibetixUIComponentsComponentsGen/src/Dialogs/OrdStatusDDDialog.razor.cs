@@ -117,8 +117,12 @@ public partial class OrdStatusDDDialog<TItem> : ComponentBase, IDisposable, IAsy
 
     private void OnChangeHandler(ChangeArgs<bool> arg)
     {
-        Xvalue = arg.Value.ToString().Split(' ')[0];
-        Yvalue = arg.Value.ToString().Split(' ')[1];
+        var parts = arg.Value.ToString().Split(' ');
+        if (parts.Length > 1)
+        {
+            Xvalue = parts[0];
+            Yvalue = parts[1];
+        }
 
         StateHasChanged();
     }
