@@ -89,8 +89,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            Yvalue = parts.Length > 1 ? parts[1] : Yvalue;
             StateHasChanged();
         }
 
