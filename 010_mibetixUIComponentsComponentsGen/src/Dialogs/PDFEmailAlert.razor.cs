@@ -95,7 +95,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] yParts = arg.Value.ToString().Split(' ');
+            Yvalue = yParts.Length > 1 ? yParts[1] : Yvalue;
             StateHasChanged();
         }
 
