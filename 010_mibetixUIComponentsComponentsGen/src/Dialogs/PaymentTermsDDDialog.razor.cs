@@ -105,6 +105,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128, // if you have deep object graph
                     };
                     var gotEditedRes = await _httpClient.PutAsJsonAsync("/updatePaymentTermsValues", EditedDataChanges.ToList(), options, cancellationToken);
+                    if (!gotEditedRes.IsSuccessStatusCode)
+                    {
+                        errorText = "Unable to save payment terms.";
+                        StateHasChanged();
+                        return;
+                    }
 
                     var requestedValue = await gotEditedRes.Content.ReadFromJsonAsync<paymentTermsListRetData>(options);
                     // A true value means the server saved the list. Otherwise, data holds the

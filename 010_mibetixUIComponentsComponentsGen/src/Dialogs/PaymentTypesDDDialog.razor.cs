@@ -102,7 +102,25 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     };
 
-                    var result = await (await _httpClient.PutAsJsonAsync("/updatePaymentTypesValues", EditedDataChanges.ToList(), options, cnclToken)).Content.ReadFromJsonAsync<paymentTypesListRetData>(options, cnclToken);
+                    paymentTypesListRetData result = null;
+                    try
+                    {
+                        var response = await _httpClient.PutAsJsonAsync("/updatePaymentTypesValues", EditedDataChanges.ToList(), options, cnclToken);
+                        if (response.IsSuccessStatusCode)
+                        {
+                            result = await response.Content.ReadFromJsonAsync<paymentTypesListRetData>(options, cnclToken);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        result = null;
+                    }
+                    if (result == null)
+                    {
+                        errorText = "Unable to save payment types.";
+                        StateHasChanged();
+                        return;
+                    }
 
                     if (result.value)
                     {

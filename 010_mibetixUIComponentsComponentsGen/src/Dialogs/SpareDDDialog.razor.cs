@@ -88,6 +88,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 options.ReferenceHandler = ReferenceHandler.Preserve;
                 options.MaxDepth = 128;
                 var response = await _httpClient.PutAsJsonAsync("/updateSpareValues", sd, options, cancellationToken);
+                if (!response.IsSuccessStatusCode)
+                {
+                    errorText = "Unable to save values.";
+                    StateHasChanged();
+                    return;
+                }
                 spareDropdownValueDataRet ret = await response.Content.ReadFromJsonAsync<spareDropdownValueDataRet>(options);
                 // On success the dialog closes and the parent is told with true; on failure it
                 // stays open and the server's message shows in the read-only text box bound to

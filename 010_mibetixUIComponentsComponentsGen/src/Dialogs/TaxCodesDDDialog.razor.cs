@@ -202,13 +202,20 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 // The whole list is sent, including new rows and deactivated ones, because rows
                 // are never removed locally. The reply is read as TaxCodesDataRet: value true
                 // means saved, and data carries the server's error text.
-                var response = await (await _httpClient.PutAsJsonAsync("/updateTaxCodesValues", GridData.ToList(), new System.Text.Json.JsonSerializerOptions
+                var httpResponse = await _httpClient.PutAsJsonAsync("/updateTaxCodesValues", GridData.ToList(), new System.Text.Json.JsonSerializerOptions
                 {
                     PropertyNameCaseInsensitive = false,
                     ReferenceHandler = ReferenceHandler.Preserve,
                     MaxDepth = 128
 
-                })).Content.ReadFromJsonAsync<TaxCodesDataRet>(new System.Text.Json.JsonSerializerOptions
+                });
+                if (!httpResponse.IsSuccessStatusCode)
+                {
+                    errorText = "Unable to save tax codes.";
+                    StateHasChanged();
+                    return;
+                }
+                var response = await httpResponse.Content.ReadFromJsonAsync<TaxCodesDataRet>(new System.Text.Json.JsonSerializerOptions
                 {
                     PropertyNameCaseInsensitive = false,
                     ReferenceHandler = ReferenceHandler.Preserve,

@@ -97,6 +97,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                 options.MaxDepth = 128;
                 HttpResponseMessage responseMessage2 = await _httpClient.PutAsJsonAsync("/updateWarehousesBinsValues", whbd, options, stoppingToken);
+                if (!responseMessage2.IsSuccessStatusCode)
+                {
+                    errorText = "Unable to save bins.";
+                    StateHasChanged();
+                    return;
+                }
                 WarehouseBinsDataRet q = await responseMessage2.Content.ReadFromJsonAsync<WarehouseBinsDataRet>(options, default(CancellationToken));
 
                 // On success the dialog closes and the caller gets true. Otherwise the server's

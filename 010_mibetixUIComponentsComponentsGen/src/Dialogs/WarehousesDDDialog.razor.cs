@@ -100,7 +100,14 @@ public partial class WarehousesDDDialog<TItem> : ComponentBase, IAsyncDisposable
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                var result = await (await _httpClient.PostAsJsonAsync("/updateWarehousesValues", EditedDataChanges.ToList(), options, cancellationToken)).Content.ReadFromJsonAsync<warehouseDataRet>(options);
+                var response = await _httpClient.PostAsJsonAsync("/updateWarehousesValues", EditedDataChanges.ToList(), options, cancellationToken);
+                if (!response.IsSuccessStatusCode)
+                {
+                    errorText = "Unable to save warehouses.";
+                    StateHasChanged();
+                    return;
+                }
+                var result = await response.Content.ReadFromJsonAsync<warehouseDataRet>(options);
 
                 if (result.value)
                 {
