@@ -161,10 +161,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         {
                             if (permMethods.Permission.EditStock)
                             {
-                                // EditStock with AddContacts gives the full set, and EditStock
+                                // EditStock with AddStock gives the full set, and EditStock
                                 // alone drops Add. AddStock drops Edit, and with neither only
                                 // Delete, Cancel and Update remain.
-                                if (permMethods.Permission.AddContacts)
+                                if (permMethods.Permission.AddStock)
                                 {
                                     toolBarForSpare = new List<string>() { "Add", "Edit", "Delete", "Cancel", "Update" };
                                 }

@@ -171,7 +171,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     {
                         if (permMethods.Permission.EditStock)
                         {
-                            if (permMethods.Permission.AddContacts)
+                            if (permMethods.Permission.AddStock)
                             {
                                 toolBarForSpare = new List<string> { "Add", "Edit", "Delete", "Cancel", "Update" };
                             }

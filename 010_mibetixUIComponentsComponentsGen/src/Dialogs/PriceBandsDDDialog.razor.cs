@@ -132,18 +132,29 @@ public class PriceBandsDDDialog<TItem> : ComponentBase, IDisposable, IAsyncDispo
 
 
                 var response = await _httpClient.PutAsJsonAsync("/updatePriceBandsValues", EditedDataChanges.ToList(), options, cancellationToken);
-                var data = await response.Content.ReadFromJsonAsync<priceBandData>(options, cancellationToken);
+                priceBandData data = null;
+                if (response.IsSuccessStatusCode)
+                {
+                    try
+                    {
+                        data = await response.Content.ReadFromJsonAsync<priceBandData>(options, cancellationToken);
+                    }
+                    catch (JsonException)
+                    {
+                    }
+                }
 
                 // Only a true value closes the dialog and reports success to the caller. Otherwise
-                // the server's message replaces errorText and stays in the open dialog.
-                if (data.value)
+                // the server's message, or a general one when none came back, replaces errorText
+                // and stays in the open dialog.
+                if (data != null && data.value)
                 {
                     await DialogObjDD.HideAsync();
                     dialogClosed.Invoke(true);
                 }
                 else
                 {
-                    errorText = data.data;
+                    errorText = data?.data ?? "Price bands could not be saved.";
                     StateHasChanged();
                 }
             }
@@ -177,7 +188,7 @@ public class PriceBandsDDDialog<TItem> : ComponentBase, IDisposable, IAsyncDispo
             {
                 if (permMethods.Permission.EditStock)
                 {
-                    if (permMethods.Permission.AddContacts)
+                    if (permMethods.Permission.AddStock)
                     {
                         toolBarForSpare = new List<string>() { "Add", "Edit", "Delete", "Cancel", "Update" };
                     }

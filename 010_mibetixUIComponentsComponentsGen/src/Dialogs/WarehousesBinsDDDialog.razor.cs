@@ -159,7 +159,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         }
         /// <summary>
         /// The toolbar is chosen once, before CanRender lets the grid render. Edit needs EditStock.
-        /// Add needs EditStock with AddContacts, or AddStock without EditStock. If permissions are
+        /// Add needs AddStock. If permissions are
         /// missing, the toolbar stays null.
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
@@ -170,7 +170,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     if (permMethods.Permission.EditStock)
                     {
-                        if (permMethods.Permission.AddContacts)
+                        if (permMethods.Permission.AddStock)
                         {
                             toolBarForSpare = new List<string>()
                         { "Add", "Edit", "Delete", "Cancel", "Update" };
