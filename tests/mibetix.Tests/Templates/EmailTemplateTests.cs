@@ -84,5 +84,17 @@ namespace mibetix.Tests.Templates
             Assert.Contains("Your username is: owner@builder.example", html);
             Assert.Contains("https://localhost:5001/Admin/activate?p=0400111222", html);
         }
+
+        [Fact]
+        public async Task ProductionRegistrationLinksTheActivationPage()
+        {
+            var html = await TemplateRenderer.Render<Registration>(new Dictionary<string, object>
+            {
+                ["signupData"] = new SignupData { email = "owner@builder.example", firstName = "Sam", phone = "+61400111222" },
+                ["dbName"] = "northside", ["domains"] = "quotes.example", ["isProd"] = true,
+                ["emailType"] = EmailerTypesReg.Signup,
+            });
+            Assert.Contains("https://app.quotes.example/Admin/activate?p=%2B61400111222", html);
+        }
     }
 }
