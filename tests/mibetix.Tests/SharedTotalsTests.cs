@@ -90,6 +90,34 @@ namespace mibetix.Tests
         }
 
         [Fact]
+        public async Task InvoiceTotalsApplyACategoryDiscountToTheTaxTotalAndTheCategoryAmountWithoutAnInvoiceDiscount()
+        {
+            var client = Api();
+            var cat = new Invoices_Items_Cats { Discount = -10, QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection>(Lines()) };
+
+            var totals = await new CalcTotalsInvoice(null, Service(client), client).calctotals(new Sales_Invoices { InvoiceID = 9 }, new List<Invoices_Items_Cats> { cat });
+
+            Assert.Equal(18f, totals.TaxTotalf, 3);
+            Assert.Equal(135f, totals.SellingTotalf, 3);
+            Assert.Equal(117f, totals.SellingTotalNoTaxf, 3);
+            Assert.Equal(117.0.ToString("C2", System.Globalization.CultureInfo.CurrentCulture), cat.totalAmount);
+        }
+
+        [Fact]
+        public async Task EstimateTotalsApplyACategoryDiscountToTheTaxTotalAndTheCategoryAmountWithoutAnEstimateDiscount()
+        {
+            var client = Api();
+            var cat = new Orders_Items_Cats { Discount = -10, QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection>(Lines()) };
+
+            var totals = await new CalcTotals(null, Service(client), client).calctotals(new Orders { OrderID = 7 }, new List<Orders_Items_Cats> { cat });
+
+            Assert.Equal(18f, totals.TaxTotalf, 3);
+            Assert.Equal(135f, totals.SellingTotalf, 3);
+            Assert.Equal(117f, totals.SellingTotalNoTaxf, 3);
+            Assert.Equal(117.0.ToString("C2", System.Globalization.CultureInfo.CurrentCulture), cat.totalAmount);
+        }
+
+        [Fact]
         public async Task ChangeOrderTotalsApplyACategoryDiscountToSellingAndToTheTaxTotal()
         {
             var client = Api();
