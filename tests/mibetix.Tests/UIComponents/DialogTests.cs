@@ -27,11 +27,12 @@ namespace mibetix.Tests.UIComponents
         class RecordingApi : HttpMessageHandler
         {
             public readonly List<(string Path, string Body)> Sent = new();
+            public readonly Dictionary<string, string> Replies = new() { ["/testToken"] = "1" };
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 if (request.Content != null)
                     Sent.Add((request.RequestUri.AbsolutePath, await request.Content.ReadAsStringAsync(cancellationToken)));
-                string reply = request.RequestUri.AbsolutePath == "/testToken" ? "1" : "true";
+                string reply = Replies.TryGetValue(request.RequestUri.AbsolutePath, out var r) ? r : "true";
                 return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") };
             }
         }
@@ -108,6 +109,35 @@ namespace mibetix.Tests.UIComponents
             cut.WaitForAssertion(() => Assert.Contains("more than 100%", cut.Markup));
             Assert.False(closed);
             Assert.DoesNotContain(api.Sent, s => s.Path == "/UpdateInvoiceStageToGCM");
+        }
+
+        [Fact]
+        public void InvoiceStagesEstimate_refuses_amounts_that_exceed_the_estimate_total()
+        {
+            var api = new RecordingApi();
+            api.Replies["/GetInvoiceEstimateStagesForOrder"] = "[]";
+            api.Replies["/GetEstItemTypes"] = "[]";
+            Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://127.0.0.1/") });
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+            Services.AddScoped<PermissionsMethodsClient>();
+            var cut = Render<InvoiceStagesEstimateDDDialog<InvoiceEstimateStages>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
+            cut.InvokeAsync(() => cut.Instance.openDialog(5, 1000m, null));
+            cut.WaitForAssertion(() => Assert.Contains("Remaining from original estimate", cut.Markup));
+
+            // Amount mode, two stages of 500.50 each: 1001.00 against an estimate of 1000.00.
+            cut.Find("input.e-switch").Change(false);
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Add").Click();
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Add").Click();
+            cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("input[placeholder='Payment Amount']").Count));
+            for (int i = 0; i < 2; i++)
+                cut.FindAll("input[placeholder='Payment Amount']")[i].Change("500.50");
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains("Schedule total cannot be greater than the total.", cut.Markup));
+            Assert.DoesNotContain(api.Sent, s => s.Path == "/SaveInvoiceEstStage");
         }
 
         [Fact]
