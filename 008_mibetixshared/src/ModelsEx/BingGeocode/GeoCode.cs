@@ -11,13 +11,10 @@ namespace mibetix.shared.ModelsEx.BingGeocode;
 
 
 /// <summary>
-/// Geocoding and address autocomplete against the Bing Maps REST service. The address list field is
-/// reused by both AutoComplete overloads.
+/// Geocoding and address autocomplete against the Bing Maps REST service.
 /// </summary>
 public class GeoCodeMethods
 {
-    private List<AddressData> addressLists = new();
-
     /// <summary>
     /// Returns (null, null) if the key is empty, the status is not 200, no resource reaches Medium
     /// or High confidence, or any exception occurs.
@@ -91,17 +88,11 @@ public class GeoCodeMethods
     /// </summary>
     public async Task<IEnumerable<AddressData>> AutoComplete(string term,string country, string llong, string llat, CancellationToken cantok)
     {
-        // The existing list is cleared before a new one is created. Each call collects its
-        // results in its own list.
-        if (addressLists is not null)
-        {
-            addressLists.Clear();
-        }
-
+        // Each call collects its results in its own list, so a list returned earlier is left as
+        // it is.
         // With both llat and llong empty, this gives "," and the userLocation parameter is left
         // out.
         var location = llat + "," + llong;
-        addressLists = new();
         List<AddressData> results = new();
         try
         {
@@ -276,14 +267,8 @@ public class GeoCodeMethods
     /// </summary>
     public async Task<IEnumerable<AddressData>> AutoComplete(string term,string country, string llong, string llat)
     {
-        if (addressLists is not null)
-        {
-            addressLists.Clear();
-        }
-
         // Empty coordinates give "," and the request is sent without userLocation.
         var location = llat + "," + llong;
-        addressLists = new();
         List<AddressData> results = new();
         try
         {

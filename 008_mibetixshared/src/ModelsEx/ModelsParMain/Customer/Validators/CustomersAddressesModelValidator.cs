@@ -42,6 +42,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		{
 		// The flag is set before the fetch and cleared again if the fetch fails.
 		AppContext3.loadedPropsCustomers_Addresses = true;
+		}
 		
 		
 		try{
@@ -49,13 +50,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
-		}
-		else
-		{
-		try{
-		setRules();
-		} catch { }
-		}
         }
 
 		

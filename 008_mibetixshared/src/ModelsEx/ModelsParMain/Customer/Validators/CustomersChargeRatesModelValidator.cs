@@ -40,6 +40,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		{
 		// The flag is set before the fetch; later instances request their own rules below.
 		AppContext3.loadedPropsCustomer_ChargeRates = true;
+		}
 		
 		
 		try{
@@ -47,13 +48,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Customer.Validators
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
-		}
-		else
-		{
-		try{
-		setRules();
-		} catch { }
-		}
         }
 
 		

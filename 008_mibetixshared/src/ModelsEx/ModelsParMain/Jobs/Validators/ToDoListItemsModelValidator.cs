@@ -39,6 +39,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
 		// The flag is set before the fetch; a failed fetch leaves the shared list unset, so a later
 		// instance fetches it again.
 		AppContext3.loadedPropsToDoListItems = true;
+		}
 		
 		
 		try{
@@ -46,13 +47,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Jobs.Validators
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
-		}
-		else
-		{
-		try{
-		setRules();
-		} catch { }
-		}
         }
 
 		
