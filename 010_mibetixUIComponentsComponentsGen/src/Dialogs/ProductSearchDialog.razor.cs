@@ -423,8 +423,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         {
             if (source != null)
                 source.Cancel();
-            // The search starts before the sub-category list reloads. The sub-category kept from
-            // the previous category is still sent in this search.
+            // The search starts before the sub-category list reloads. The sub-category chosen for
+            // the previous category is cleared first, so it is not sent in this search.
+            selStockListSubCat = null;
             searchEntity();
             await setListSubCategories();
             StateHasChanged();
@@ -550,6 +551,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     // cancel the previous one first. The token is passed only to the POST, so a
                     // cancelled request throws and falls into the catch below. The thumbnail
                     // fetches that follow are not cancelled.
+                    if (source != null)
+                        source.Cancel();
                     source = new CancellationTokenSource();
                     var cliCan = source.Token;
                     getStockSimpleSearch gb = new getStockSimpleSearch()
@@ -575,10 +578,13 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     {
                         await thumbImage(mini);
                     }
+                    cliCan.ThrowIfCancellationRequested();
                 }
                 else
                 {
                     await httpService.setToken();
+                    if (source != null)
+                        source.Cancel();
                     source = new CancellationTokenSource();
                     var cliCan = source.Token;
                     getStockBundleSimpleSearch gb = new getStockBundleSimpleSearch()
@@ -600,6 +606,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     {
                         await thumbImage(mini);
                     }
+                    cliCan.ThrowIfCancellationRequested();
                 }
 
 

@@ -369,6 +369,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         {
             PreventClose = true;
             selStockListCat = args.Value;
+            // The sub-category belongs to the previous category, so it is cleared first.
+            selStockListSubCat = null;
             // Both branches send the same query. A null category clears that filter because the
             // current null values are passed through.
             if (selStockListCat != null)
