@@ -203,7 +203,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
-              dialogClosed.Invoke(true);
+              dialogClosed?.Invoke(true);
             await this.DialogObjLoad.HideAsync();
         }
         #endregion
