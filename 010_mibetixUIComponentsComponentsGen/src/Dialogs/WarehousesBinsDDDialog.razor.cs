@@ -57,7 +57,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
             StateHasChanged();
         }
         public string errorText;
@@ -150,6 +150,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             HttpResponseMessage responseMessage2 = await _httpClient.PostAsJsonAsync("/RefreshAssignedWarehouses", assData, options, stoppingToken);
             var vav= await responseMessage2.Content.ReadFromJsonAsync<List<Warehouses>>(options, default(CancellationToken));
             var warehousesL = new ObservableCollection<Warehouses>(vav);
+            _warehouses.Clear();
 
             foreach (Warehouses _s in warehousesL)
             {
