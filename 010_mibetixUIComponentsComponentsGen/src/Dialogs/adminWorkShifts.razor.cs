@@ -187,6 +187,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private async void OnSaveClick()
         {
             var timezone = DateTimeProvider.Now;
+            HttpResponseMessage response;
 
             // An ID of 0 marks a record not yet stored, so it is posted as new. Any other ID is
             // sent as an update.
@@ -194,16 +195,18 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             {
                 await httpService.setToken();
 
-                await _httpClient.PostAsJsonAsync($"/AddJobTypeToGCM", selectedContacts, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+                response = await _httpClient.PostAsJsonAsync($"/AddJobTypeToGCM", selectedContacts, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
             }
             else
             {
                 await httpService.setToken();
 
-                await _httpClient.PutAsJsonAsync($"/UpdateJobTypeToGCM", selectedContacts, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+                response = await _httpClient.PutAsJsonAsync($"/UpdateJobTypeToGCM", selectedContacts, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
             }
-            // This runs after either request returns, whatever its status code. The parent must
+            // This runs only when the request returns a success status code. The parent must
             // supply dialogClosed, because it is called without a null check.
+            if (!response.IsSuccessStatusCode)
+                return;
             await DialogObj.HideAsync();
 
             dialogClosed(true);
