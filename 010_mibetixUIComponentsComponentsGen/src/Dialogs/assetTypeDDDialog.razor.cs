@@ -82,8 +82,12 @@ public partial class AssetTypeDDDialog<TItem> : ComponentBase, IDisposable, IAsy
 
     private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
     {
-        Xvalue = arg.Value.ToString().Split(" ")[0];
-        Yvalue = arg.Value.ToString().Split(" ")[1];
+        var parts = arg.Value.ToString().Split(" ");
+        Xvalue = parts[0];
+        if (parts.Length > 1)
+        {
+            Yvalue = parts[1];
+        }
         StateHasChanged();
     }
 
