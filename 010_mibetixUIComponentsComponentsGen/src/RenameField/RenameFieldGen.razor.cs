@@ -87,8 +87,9 @@ namespace mibetix.UIComponents.Components.GenericControls.RenameField
         public List<mibetix.shared.ModelsCore.RenameField> renameFieldsPrev { get; set; } = new List<mibetix.shared.ModelsCore.RenameField>();
 
         /// <summary>
-        /// async void, so the Apply click handler cannot await this call, and a failed request is
-        /// never seen by the caller. Both the label and the visibility are saved in one request.
+        /// async void, so the Apply click handler cannot await this call; a failed request is
+        /// reported to the parent through updatedField(false). Both the label and the visibility
+        /// are saved in one request.
         /// </summary>
         public async void SetEditedField(string value, Type _type, List<mibetix.shared.ModelsAuthCore.RegionalVocab> regionalVocab, List<mibetix.shared.ModelsCore.RenameField> renameFields, string fieldName, bool checkBoxValue, string overrideName = null)
         {
@@ -105,6 +106,8 @@ namespace mibetix.UIComponents.Components.GenericControls.RenameField
                 overrideName = overrideName
             };
             
+            try
+            {
             await httpService.setToken();
             // Same serializer settings as the load requests, so the lists are written in the same
             // $id/$ref form.
@@ -115,11 +118,17 @@ namespace mibetix.UIComponents.Components.GenericControls.RenameField
                 MaxDepth = 128
             };
             var TestHttpResult = await _httpClient.PostAsJsonAsync("/SetEditedFieldNA", renameFieldSetDatas, options);
+            TestHttpResult.EnsureSuccessStatusCode();
             var TestOp = await TestHttpResult.Content.ReadFromJsonAsync<bool>(options);
 
-            // The parent is told only after the save reply has been read. It always receives true,
-            // whatever the server answered.
+            // The parent is told only after the save reply has been read. It receives true on a
+            // successful reply, whatever value the server answered, and false if the save fails.
             updatedField(true);
+            }
+            catch (Exception)
+            {
+                updatedField(false);
+            }
 
 
 
@@ -210,6 +219,7 @@ namespace mibetix.UIComponents.Components.GenericControls.RenameField
                 // Blazor renders on the first pass regardless of ShouldRender. This call makes the
                 // controls appear, but only if ShouldRender returns true at that point.
                 controlsVisibile = true;
+                this.shouldRender = true;
                 this.StateHasChanged();
             }
         }
