@@ -525,7 +525,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                 searchText = "";
             }
 
-            await callsDataGrid.ShowSpinnerAsync();
+            if (callsDataGrid != null)
+            {
+                await callsDataGrid.ShowSpinnerAsync();
+            }
 
             // The text is saved before the query, so it persists even if the fetch fails.
             await localStorage.SetItemAsync<string>("searchCallHistoryText", searchText);
