@@ -307,7 +307,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
             {
                 searchText = "";
             }
-            await callsDataGrid.ShowSpinnerAsync();
+            if (callsDataGrid != null) { await callsDataGrid.ShowSpinnerAsync(); }
             // The search text is persisted before the fetch, so the stored value reflects the
             // latest search even if the request then fails.
             await localStorage.SetItemAsync("searchFormText", searchText);
