@@ -298,7 +298,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
             {
                 source.Cancel();
             }
-            imagesDataGrid.Refresh();
+            imagesDataGrid?.Refresh();
         }
 
         public async void diagClosedAlert(bool args)
@@ -1366,12 +1366,15 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                         bool isSuc = await (await _httpClient.PostAsync("/UploadFilesToStorageAPIImage", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
 
                         // upload thumb file now!
-                        thumStr.Seek(0, SeekOrigin.Begin);
+                        thumStr?.Seek(0, SeekOrigin.Begin);
                         using (var formData2 = new MultipartFormDataContent())
                         {
 
-                            StreamContent imageContent = new StreamContent(thumStr);
-                            formData2.Add(imageContent, fn, result.data.ToString() + ext);
+                            if (thumStr != null)
+                            {
+                                StreamContent imageContent = new StreamContent(thumStr);
+                                formData2.Add(imageContent, fn, result.data.ToString() + ext);
+                            }
                             await httpService.setToken();
                             var options2 = new JsonSerializerOptions
                             {
@@ -1382,8 +1385,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
 
                             source = new CancellationTokenSource();
 
-                            var resultth = await (await _httpClient.PostAsync("/UploadFileToStorageThumbAPIImage", formData2, source.Token)).Content.ReadFromJsonAsync<bool>(options2);
-                            thumStr.Close();
+                            var resultth = thumStr != null && await (await _httpClient.PostAsync("/UploadFileToStorageThumbAPIImage", formData2, source.Token)).Content.ReadFromJsonAsync<bool>(options2);
+                            thumStr?.Close();
 
                             if (isSuc == true)
                             {
