@@ -448,7 +448,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
         {
 
             // On Android and iOS, links always open through JS interop in the same view. On
-            // desktop, openInNewTab also goes through JS interop with "_self". Otherwise the
+            // desktop, openInNewTab goes through JS interop with "_blank". Otherwise the
             // Blazor NavigationManager navigates without a forced reload.
             if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS())
             {
@@ -462,7 +462,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                 {
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
 
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
                 }
                 else
                 {

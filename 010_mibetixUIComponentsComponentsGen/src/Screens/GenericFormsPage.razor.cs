@@ -265,7 +265,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
             else if (openInNewTab)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(@url, "_self");
+                await JSscreen.openLink(@url, "_blank");
             }
             else
             {

@@ -376,7 +376,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
 
         /// <summary>
         /// On Android and iOS, and on desktop when openInNewTab is set, the link is opened through
-        /// JS interop in the same tab; otherwise Blazor navigation is used without forcing a
+        /// JS interop (in a new tab on desktop); otherwise Blazor navigation is used without forcing a
         /// reload.
         /// </summary>
         public async Task NavigateToUrlAsync(string url, bool openInNewTab)
@@ -391,7 +391,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                 if (openInNewTab)
                 {
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
                 }
                 else
                 {

@@ -397,8 +397,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
 
         private async void editNoteMob(HistoryNotes args)
         {
-            // Nothing happens while isPressed is true. deleteNote sets that flag, and it is
-            // cleared here only after an edit has been opened.
+            // Nothing happens while isPressed is true. deleteNote sets that flag and clears it
+            // when the delete finishes; it is also cleared here after an edit has been opened.
             if(!isPressed)
             { 
             // NoteCreate is only in the render tree once renderCreate is true. A render must
@@ -407,9 +407,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                await InvokeAsync(this.StateHasChanged);
 
                 // On desktop there is a one-second wait before NoteDialog is used. On Android and
-                // iOS it is used right after the render request.
+                // iOS it waits only until the render has captured NoteDialog.
                 if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
                     await Task.Delay(1000);
+                else
+                    while (NoteDialog == null)
+                        await Task.Yield();
 
                 // The dialog component is rendered even without edit permission, but it is only
                 // opened with EditNotes.
@@ -527,6 +530,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
 
             if (SpinnerObj != null)
                 await SpinnerObj.HideAsync();
+
+            isPressed = false;
         }
 
         /// <summary>
@@ -686,7 +691,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                 {
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
 
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
 
                 }
                 else
