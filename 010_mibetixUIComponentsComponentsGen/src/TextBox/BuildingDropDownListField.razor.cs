@@ -113,6 +113,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
             //Use startup data intitally
             if (value != null)
             {
+                _ = InvokeAsync(async () => {
                 httpService.setTokenNA();
                 CancellationToken cancellationToken = new CancellationToken();
 
@@ -124,7 +125,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
                 options.MaxDepth = 128;
 
                 var task1 = _httpClient.GetFromJsonAsync<MiniBuilding>("/getAddressByIdAsyncAPI?addressID=" + value!.Value.ToString(), options, cancellationToken);
-                var dataFromWork = task1.Result;
+                var dataFromWork = await task1;
 
                 if (DataSourceObs == null)
                 {
@@ -152,6 +153,9 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
                     DataSourceObs.Add(enc);
 
                 }
+                shouldRender = true;
+                StateHasChanged();
+                });
             }
             // The backing field is set before the callbacks run, so a parent reading
             // BuildingDropValue inside them sees the new value.
@@ -162,6 +166,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
             //Use API data secondarily
             if (value != null)
             {
+                _ = InvokeAsync(async () => {
                 httpService.setTokenNA();
                 CancellationToken cancellationToken = new CancellationToken();
 
@@ -171,7 +176,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
                 options.MaxDepth = 128;
 
                 var task1 = _httpClient.GetFromJsonAsync<MiniBuilding>("/getAddressByIdAsyncAPI?addressID=" + value!.Value.ToString(), options, cancellationToken);
-                var dataFromWork = task1.Result;
+                var dataFromWork = await task1;
                 // The tooltip fields change only when the lookup returns a building; otherwise the
                 // previous tooltip text and visibility stay.
                 if (dataFromWork != null)
@@ -183,6 +188,9 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
                     this.TTZip = dataFromWork.ZipCode;
                     this.TTVis = true;
                 }
+                shouldRender = true;
+                StateHasChanged();
+                });
             }
         }
     }
@@ -528,7 +536,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
                 AppContext2.Current.Session.TryGetValue("ProfileDataID", out profileData);
             }
 
-            if (System.Convert.ToString(Encoding.UTF8.GetString(profileData)) != null)
+            if (profileData != null && System.Convert.ToString(Encoding.UTF8.GetString(profileData)) != null)
                 foreach (var vip in regionalVocab)
                 {
                     temp = temp.Replace(vip.MergeName, vip.MergeValue);
@@ -672,6 +680,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
            
             await setValues();
             ObjectReference = DotNetObjectReference.Create(this);
+            shouldRender = true;
             StateHasChanged();
             FirstRender = true;
         }
