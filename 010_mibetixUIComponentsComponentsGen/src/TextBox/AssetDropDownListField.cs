@@ -306,7 +306,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 // The profile id is read from the session store of the Blazor or server host as
                 // UTF-8 bytes; vocabulary is applied only when that id is not null.
-                var profileID = Convert.ToString(System.Text.Encoding.UTF8.GetString(dataVal));
+                var profileID = dataVal == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(dataVal));
                 if (profileID != null)
                 {
                     foreach (var item in regionalVocab)

@@ -168,7 +168,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out profileID);
                 }
-                if (Convert.ToString(Encoding.UTF8.GetString(profileID)) != null)
+                if (profileID != null && Convert.ToString(Encoding.UTF8.GetString(profileID)) != null)
                 {
                     foreach (RegionalVocab erv in regionalVocab)
                     {

@@ -1006,7 +1006,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
 
 
-                var sessionInfoX1 = Convert.ToString(Encoding.UTF8.GetString(data));
+                var sessionInfoX1 = data == null ? null : Convert.ToString(Encoding.UTF8.GetString(data));
 
                 if (sessionInfoX1 != null)
                 {

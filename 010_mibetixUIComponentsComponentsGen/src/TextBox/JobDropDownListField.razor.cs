@@ -376,7 +376,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out egid);
                 }
 
-                if ((System.Text.Encoding.UTF8.GetString(egid)) != null)
+                if (egid != null && (System.Text.Encoding.UTF8.GetString(egid)) != null)
                 {
                     foreach (var item in regionalVocab)
                     {

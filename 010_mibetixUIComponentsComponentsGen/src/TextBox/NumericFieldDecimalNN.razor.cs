@@ -146,8 +146,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 if (AppContext3.isBlazor) AppContext3.Current.TryGetValue("ProfileDataID", out site);
                 else AppContext2.Current.Session.TryGetValue("ProfileDataID", out site);
                 // Encoding.GetString never returns null, so the vocabulary replacement runs
-                // whenever a value is given.
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(site)) != null)
+                // whenever a value is given and the profile bytes are present.
+                if (site != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(site)) != null)
                 {
                     foreach (var item in regionalVocab)
                     {
