@@ -43,6 +43,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         public string filterValOnClose;
         int skipSecondOpen = 0;
         bool isSearching = false;
+        private readonly SemaphoreSlim searchLock = new SemaphoreSlim(1, 1);
 
         [Inject]
         private HttpService httpService { get; set; }
@@ -212,16 +213,22 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         }
         string CustomCustDropValuePrev { get; set; }
         string filterValOnClosePrev { get; set; }
+        bool DisabledPrev { get; set; }
+        bool readOnyPrev { get; set; }
+        bool canCreatePrev { get; set; }
         protected override void OnParametersSet()
         {
             if (FirstRender)
             {
                 // Re-rendering is limited only after the first render has finished; from then on
                 // the component redraws only when the bound value or the leftover filter text
-                // changes.
-                shouldRender = (CustomContactDropValue != CustomCustDropValuePrev || filterValOnClose != filterValOnClosePrev) ? true : false;
+                // changes, or when Disabled, readOny or canCreate change.
+                shouldRender = (CustomContactDropValue != CustomCustDropValuePrev || filterValOnClose != filterValOnClosePrev || Disabled != DisabledPrev || readOny != readOnyPrev || canCreate != canCreatePrev) ? true : false;
                 CustomCustDropValuePrev = CustomContactDropValue;
                 filterValOnClosePrev = filterValOnClose;
+                DisabledPrev = Disabled;
+                readOnyPrev = readOny;
+                canCreatePrev = canCreate;
             }
 
         }
@@ -291,7 +298,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         filterValOnClose = test;
                         getTextValueName(test);
                     }
-                    getTextValueName(null);
+                    getTextValueName(filterValOnClose);
                 }
                 else
                 {
@@ -401,10 +408,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         public async Task<List<MiniContact>> getDComboBoxData(string argst)
         {
+            await searchLock.WaitAsync();
             try
             {
-                // Only one search runs at a time; a call made while another is in flight returns
-                // null, which CCFilter treats as no results.
+                // Only one search runs at a time; a call made while another is in flight waits
+                // for it to finish.
                 if (!isSearching)
                 {
                     isSearching = true;
@@ -451,6 +459,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // search.
                 isSearching = false;
                 return null;
+            }
+            finally
+            {
+                searchLock.Release();
             }
 
             // Reached only when a search is already running.
@@ -605,7 +617,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out val);
                 }
-                string profileData = Convert.ToString(System.Text.Encoding.UTF8.GetString(val));
+                string profileData = val == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(val));
 
                 if (profileData != null)
                 {
