@@ -501,10 +501,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out CustomerID);
                 }
 
-                // This branch runs whenever the profile bytes decode to a string, and the decode
-                // result is never null. regionalVocab must therefore be non-null here, or the loop
+                // This branch runs whenever profile bytes are present, and the decode result is
+                // never null. regionalVocab must therefore be non-null here, or the loop
                 // throws.
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(CustomerID)) != null)
+                if (CustomerID != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(CustomerID)) != null)
                 {
                     foreach (RegionalVocab rv in regionalVocab)
                     {
