@@ -132,11 +132,12 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
                 }
 
                 // The list is always empty at this point, because it was either just created or
-                // cleared, so exactly one entry is added.
-                if (DataSourceObs != null && DataSourceObs.Count == 0)
+                // cleared, so exactly one entry is added when the contract was found.
+                if (DataSourceObs != null && DataSourceObs.Count == 0 && contract != null)
                 {
                     MiniContract contract2 = new MiniContract();
                     contract2.CustomerContractID = contract.CustomerContractID;
+                    contract2.UserDefinedID = contract.UserDefinedID;
                     contract2.ContractTypeID = contract.ContractTypeID;
                     contract2.ContractTypeName = contract.ContractTypeName;
                     contract2.Decsription = contract.Decsription;
@@ -391,10 +392,10 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
         // property has already been updated through the ValueChanged binding.
         if (CustomContractDropValue != null)
         {
-            CValueChanged(CustomContractDropValue.Value);
+            CValueChanged?.Invoke(CustomContractDropValue.Value);
         } else
         {
-            CValueChanged(null);
+            CValueChanged?.Invoke(null);
         }
         await CustomContractDropValueChanged.InvokeAsync(CustomContractDropValue);
 
@@ -449,7 +450,7 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
             {
                 AppContext2.Current.Session.TryGetValue("ProfileDataID", out currentuserID2);
             }
-            if (Convert.ToString(System.Text.Encoding.UTF8.GetString(currentuserID2)) != null)
+            if (currentuserID2 != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(currentuserID2)) != null)
             {
                 foreach (var rv in regionalVocab)
                 {
