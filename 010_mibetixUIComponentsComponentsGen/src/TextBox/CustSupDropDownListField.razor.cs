@@ -108,6 +108,7 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
         // A null pick clears the description and reports -1, the same "nothing selected" value
         // onValueChange uses.
         BrowseDescription = args?.CustomerName;
+        await BrowseDescriptionChanged.InvokeAsync(BrowseDescription);
         if (args != null)
           CValueChanged(args.CustomerID);
         else
@@ -163,21 +164,23 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
             // This guard comes after the TTVis reset, so assigning null hides the contact card
             // even when the value was already null.
             if (EqualityComparer<int?>.Default.Equals(value, _value)) return;
+            _ = InvokeAsync(async () =>
+            {
             if (value.HasValue)
             {
-                // The setter cannot await, so each lookup below blocks on .Result. The id is
-                // fetched twice: once to rebuild the single-item data source and once to fill the
-                // contact card fields.
+                // The setter cannot await, so the lookups below run in a task that is not awaited.
+                // The id is fetched twice: once to rebuild the single-item data source and once to
+                // fill the contact card fields.
                 httpService.setTokenNA();
                 CancellationToken cancellationToken = default(CancellationToken);
-                var tempmini = _httpClient
+                var tempmini = await _httpClient
                     .GetFromJsonAsync<MiniCustomer>(
                         "/GetCustomerByIdMini?id=" + value.Value.ToString(), new JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
-                        }, cancellationToken).Result;
+                        }, cancellationToken);
 
                 //get data...
                 if (DataSourceObs == null)
@@ -211,14 +214,14 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
             {
                 httpService.setTokenNA();
                 CancellationToken cancellationToken = default(CancellationToken);
-                var tempmini = _httpClient
+                var tempmini = await _httpClient
                     .GetFromJsonAsync<MiniCustomer>(
                         "/GetCustomerByIdMini?id=" + value.Value.ToString(), new JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
-                        }, cancellationToken).Result;
+                        }, cancellationToken);
 
                 if (tempmini != null)
                 {
@@ -232,7 +235,10 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
                 }
             }
 
-            // The backing field changes only after both lookups. Both change callbacks then fire
+                StateHasChanged();
+            });
+
+            // The lookups finish after the backing field changes. Both change callbacks fire
             // without being awaited, because a property setter cannot await.
             _value = value;
             CustomCustDropValueChanged.InvokeAsync(value);
@@ -261,7 +267,12 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
 
     private bool shouldRender = true;
 
-    protected override bool ShouldRender() => shouldRender;
+    protected override bool ShouldRender()
+    {
+        var render = shouldRender;
+        shouldRender = true;
+        return render;
+    }
 
     [Parameter] public EventCallback<int?> ValueChanged { get; set; }
 
@@ -791,9 +802,9 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
                 shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out g);
             }
 
-            // GetString throws if the session lookup left g null. The decoded text is never null,
-            // so the vocabulary replacement always runs.
-            var temptype = Convert.ToString(System.Text.Encoding.UTF8.GetString(g));
+            // A null g (nothing stored under the key) skips the vocabulary replacement. The decoded
+            // text is never null, so otherwise the replacement always runs.
+            var temptype = g == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(g));
             if (temptype != null)
             {
                 foreach (var reg in regionalVocab)
@@ -1080,9 +1091,9 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
             builder.AddAttribute(22, "Multiline", false);
             builder.AddAttribute(23, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(24, "Value", BrowseDescription);
-            // Typing updates BrowseDescription here only. BrowseDescriptionChanged is not raised.
+            // Typing updates BrowseDescription and raises BrowseDescriptionChanged.
             builder.AddAttribute(25, "ValueChanged",
-                EventCallback.Factory.Create<string>(this, value => { BrowseDescription = value; }));
+                EventCallback.Factory.Create<string>(this, async value => { BrowseDescription = value; await BrowseDescriptionChanged.InvokeAsync(value); }));
             builder.AddAttribute(26, "ValueExpression", (Expression<Func<string>>)(() => BrowseDescription));
             builder.CloseComponent();
         }
