@@ -336,7 +336,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             if (reg != null)
             {
                 // The 500-byte buffer gets replaced by TryGetValue. If the key is missing, it
-                // becomes null and GetString throws.
+                // becomes null and the vocabulary step is skipped.
                 byte[] profileDataID = new byte[500];
                 if (mibetix.shared.Helpers.AppContext3.isBlazor)
                 {
@@ -346,7 +346,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out profileDataID);
                 }
-                if ((Convert.ToString(Encoding.UTF8.GetString(profileDataID))) !=null)
+                if (profileDataID != null && (Convert.ToString(Encoding.UTF8.GetString(profileDataID))) !=null)
                 {
                     // Replacements run in list order, so a later entry can rewrite text produced
                     // by an earlier one.
@@ -464,10 +464,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     MaxDepth = 128
                 };
 
-                // The count gates the Browse button. If this request throws, FirstRender stays
-                // false and the button never appears, because the call only runs on the first
+                // The count gates the Browse button. If this request throws, the count stays 0
+                // and the button never appears, because the call only runs on the first
                 // render.
-                customerCount = await _httpClient.GetFromJsonAsync<int>("/GetCustomersCount", options);
+                try
+                {
+                    customerCount = await _httpClient.GetFromJsonAsync<int>("/GetCustomersCount", options);
+                }
+                catch (Exception)
+                {
+                    customerCount = 0;
+                }
 
                 // Created once on the first render and released in Dispose, DisposeAsync and
                 // DisposeOld. Disposing it more than once does no harm because each path calls
