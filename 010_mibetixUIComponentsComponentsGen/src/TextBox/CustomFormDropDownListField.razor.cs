@@ -104,24 +104,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128,
                     };
-                    // Blocks on .Result inside a setter, so the UI waits until the form arrives.
-                    // The fetched form becomes the only item in the list, which lets the drop-down
-                    // find and show the selected id even if no search has been run.
-                    CustomFormDetails ele = _httpClient.GetFromJsonAsync<CustomFormDetails>("/GetCustomFormAsync?formID=" + value.Value.ToString(), options, cancellationToken).Result;
-                    if (DataSourceObs == null)
-                    {
-                        this.DataSourceObs = new ObservableCollection<CustomFormDetails>();
-                    }
-                    else
-                    {
-                        // The list is emptied before the fetched form is added. This guarantees
-                        // that the list holds exactly one entry, the selected form.
-                        this.DataSourceObs.Clear();
-                    }
-                    if (this.DataSourceObs != null && this.DataSourceObs.Count == 0)
-                    {
-                        this.DataSourceObs.Add(ele);
-                    }
+                    // The form is fetched without blocking. Once it arrives it becomes the only
+                    // item in the list, which lets the drop-down find and show the selected id
+                    // even if no search has been run.
+                    _ = ShowFetchedFormAsync(_httpClient.GetFromJsonAsync<CustomFormDetails>("/GetCustomFormAsync?formID=" + value.Value.ToString(), options, cancellationToken));
                 }
                 // The value is stored before either callback is raised, so handlers that read
                 // CustomFormDropValue see the new id.
@@ -129,6 +115,27 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 this.CustomFormDropValueChanged.InvokeAsync(value);
                 this.ValueChanged.InvokeAsync(value);
             }
+        }
+
+        private async Task ShowFetchedFormAsync(Task<CustomFormDetails> fetch)
+        {
+            CustomFormDetails ele = await fetch;
+            if (DataSourceObs == null)
+            {
+                this.DataSourceObs = new ObservableCollection<CustomFormDetails>();
+            }
+            else
+            {
+                // The list is emptied before the fetched form is added. This guarantees
+                // that the list holds exactly one entry, the selected form.
+                this.DataSourceObs.Clear();
+            }
+            if (this.DataSourceObs != null && this.DataSourceObs.Count == 0)
+            {
+                this.DataSourceObs.Add(ele);
+            }
+            shouldRender = true;
+            await InvokeAsync(StateHasChanged);
         }
 
         Guid? CustomCustDropValuePrev { get; set; } = null;
@@ -381,7 +388,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out sessioninfo);
                 }
-                var ProfileDataID = Convert.ToString(Encoding.UTF8.GetString(sessioninfo));
+                var ProfileDataID = sessioninfo != null ? Convert.ToString(Encoding.UTF8.GetString(sessioninfo)) : null;
                 if (ProfileDataID != null)
                 {
                     foreach (var rv in regionalVocab)
@@ -594,7 +601,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(7, "FilterBarPlaceholder", "Enter search text here");
             builder.AddAttribute(8, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(9, "Placeholder", genericPickerVal);
-            builder.AddAttribute(10, "AllowFiltering", false);
+            builder.AddAttribute(10, "AllowFiltering", true);
             builder.AddAttribute(11, "PopupHeight", "400px");
             builder.AddAttribute(12, "DataSource", (IEnumerable<CustomFormDetails>)DataSourceObs);
             builder.AddAttribute(13, "Value", CustomFormDropValue);
