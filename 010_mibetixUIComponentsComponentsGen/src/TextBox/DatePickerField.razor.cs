@@ -71,15 +71,23 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         private bool FirstRender { get; set; }
         DateTime? CustomCustDropValuePrev { get; set; }
+        private (Type, List<RenameField>?, List<RegionalVocab>?, string?, string?, string?) labelParamsPrev;
+        private (bool, bool, string) viewParamsPrev;
+        private bool labelsChanged;
         protected override void OnParametersSet()
         {
             // Render gating starts only after the first render has finished. Until then,
             // shouldRender keeps its initial true.
             if (FirstRender)
             {
-                // Re-renders only when the bound date differs from the one seen on the previous
-                // parameter pass.
-                shouldRender = CustomDateValue != CustomCustDropValuePrev;
+                // Re-renders only when the bound date, the label inputs or the view settings differ
+                // from the ones seen on the previous parameter pass.
+                var labelParams = (entityType, renameFields, regionalVocab, entityTypeOverride, nameOfString, defaultNameOfString);
+                var viewParams = (Disabled, isReadOnly, TTContent);
+                labelsChanged = !labelParams.Equals(labelParamsPrev);
+                shouldRender = CustomDateValue != CustomCustDropValuePrev || labelsChanged || !viewParams.Equals(viewParamsPrev);
+                labelParamsPrev = labelParams;
+                viewParamsPrev = viewParams;
 
                 // A null date is stored as the current UTC time. A null that arrives again
                 // therefore still compares unequal and renders.
@@ -134,7 +142,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 byte[] aa = new byte[500];
                 if (AppContext3.isBlazor) { AppContext3.Current.TryGetValue("ProfileDataID", out aa); }
                 else { AppContext2.Current.Session.TryGetValue("ProfileDataID", out aa); }
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(aa)) != null)
+                if (aa != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(aa)) != null)
                 {
                     // Replacements run in list order, so a later entry also sees text produced by
                     // an earlier one.
@@ -255,6 +263,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         }
         protected override async Task OnParametersSetAsync()
         {
+            if (labelsChanged) await setValues();
         }
 
         public string RandomString(int size, bool lowerCase = false)
