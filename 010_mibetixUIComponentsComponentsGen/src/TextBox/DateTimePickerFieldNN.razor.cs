@@ -92,16 +92,19 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         private DateTime CustomCustDropValuePrev { get; set; }
 
+        private bool DisabledPrev { get; set; }
+
         protected override void OnParametersSet()
         {
             if (FirstRender)
             {
                 // Runs only after the first render has finished. Rendering is suppressed when the
-                // bound value equals the one seen on the previous parameter pass, so unrelated
-                // parent re-renders do not redraw the picker. The previous value is then updated
+                // bound value and Disabled equal the ones seen on the previous parameter pass, so unrelated
+                // parent re-renders do not redraw the picker. The previous values are then updated
                 // for the next comparison.
-                shouldRender = CustomDateTimeValue != CustomCustDropValuePrev;
+                shouldRender = CustomDateTimeValue != CustomCustDropValuePrev || Disabled != DisabledPrev;
                 CustomCustDropValuePrev = CustomDateTimeValue;
+                DisabledPrev = Disabled;
             }
         }
 
@@ -136,7 +139,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out d_ProfileDataID);
                 }
-                if (Convert.ToString(Encoding.UTF8.GetString(d_ProfileDataID)) != null)
+                if (d_ProfileDataID != null && Convert.ToString(Encoding.UTF8.GetString(d_ProfileDataID)) != null)
                 {
                     // Replacements run in list order, so text inserted by one entry can be matched
                     // by a later entry.
