@@ -255,8 +255,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         DataSourceObs.Clear();
                     }
                     // After the Clear above, Count is always 0 here, so this branch runs whenever
-                    // value is non-null.
-                    if (DataSourceObs != null && DataSourceObs.Count == 0)
+                    // value is non-null and the lookup returned a record.
+                    if (DataSourceObs != null && DataSourceObs.Count == 0 && dbData != null)
                     {
                         MiniStock db1 = new MiniStock();
                         // Only the four display fields are copied into a new MiniStock. Any other
