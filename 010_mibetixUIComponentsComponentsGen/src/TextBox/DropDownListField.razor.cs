@@ -259,7 +259,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // The profile bytes are decoded only to test for non-null. Regional replacements
                 // are applied in list order, so an earlier replacement can alter text a later
                 // MergeName would match.
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(valueBytes)) != null)
+                if (valueBytes != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(valueBytes)) != null)
                 {
                     foreach (var rm in regionalVocab)
                     {
