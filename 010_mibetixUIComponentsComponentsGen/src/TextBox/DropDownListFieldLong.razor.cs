@@ -252,7 +252,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 // The profile bytes only gate whether the vocab substitution runs. Their content
                 // is never used.
-                string profileSess = Convert.ToString(System.Text.Encoding.UTF8.GetString(outByte));
+                string profileSess = outByte == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(outByte));
 
                 if (profileSess != null)
                 {
