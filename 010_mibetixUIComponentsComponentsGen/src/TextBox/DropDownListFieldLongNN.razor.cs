@@ -198,7 +198,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out value2);
                 }
-                string ProfileDataID = Convert.ToString(Encoding.UTF8.GetString(value2));
+                string ProfileDataID = value2 == null ? null : Convert.ToString(Encoding.UTF8.GetString(value2));
                 if (ProfileDataID != null)
                     foreach (RegionalVocab rV in regionalVocab)
                     {
