@@ -194,7 +194,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         private async void vFocused()
         {
-            focussedPassMS(true);
+            focussedPassMS?.Invoke(true);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
 
 
-                var profileID = Convert.ToString(System.Text.Encoding.UTF8.GetString(bb));
+                var profileID = bb == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(bb));
 
                 if (profileID != null)
                 {
