@@ -301,7 +301,7 @@ public partial class DurationField : ComponentBase, IDisposable, IAsyncDisposabl
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out ProfileDataIDA);
                 }
-                if (Convert.ToString(Encoding.UTF8.GetString(ProfileDataIDA)) != null) //employer
+                if (ProfileDataIDA != null && Convert.ToString(Encoding.UTF8.GetString(ProfileDataIDA)) != null) //employer
                 {
                     foreach (var vocab in regionalVocab)
                     {
