@@ -371,6 +371,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 guideMessageData guide = gm.guides.FirstOrDefault(x => x.id == id);
 
+                dataPass = guide.guideMessage;
 
                 if (!guide.show)
                     visibles = false;
@@ -387,7 +388,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
 
 
-                dataPass = guide.guideMessage;
             }
             catch (Exception e)
             {
@@ -396,24 +396,33 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         // -- tooltip event method
         private async void checkVisX(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            guideMessageData guide = await gm.getNextGuidePopup(id, companyID.ToString());
-
-            if (guide == null)
-                return;
-
-            if (!guide.show)
-                visibles = false;
-
-            if (guide.show)
+            try
             {
-                visibles = true;
+                guideMessageData guide = await gm.getNextGuidePopup(id, companyID.ToString());
 
-                if (toolTipG != null)
-                    await toolTipG.OpenAsync();
-                await InvokeAsync(StateHasChanged);
+                if (guide == null)
+                    return;
+
+                dataPass = guide.guideMessage;
+
+                if (!guide.show)
+                {
+                    visibles = false;
+                    await InvokeAsync(StateHasChanged);
+                }
+
+                if (guide.show)
+                {
+                    visibles = true;
+
+                    if (toolTipG != null)
+                        await toolTipG.OpenAsync();
+                    await InvokeAsync(StateHasChanged);
+                }
             }
-            dataPass = guide.guideMessage;
-
+            catch (Exception)
+            {
+            }
         }
 
 
