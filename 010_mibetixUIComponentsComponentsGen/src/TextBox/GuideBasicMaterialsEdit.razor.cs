@@ -166,9 +166,16 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                 options.MaxDepth = 128;
                 // The response body is taken as-is as the company id. A non-success status makes
-                // GetStringAsync throw outside the try below, so no guide is looked up for this
+                // GetStringAsync throw, and the catch then skips the guide lookup for this
                 // render.
-                companyID = await _httpClient.GetStringAsync("/GetAllCompanyCatId", cancellationToken);
+                try
+                {
+                    companyID = await _httpClient.GetStringAsync("/GetAllCompanyCatId", cancellationToken);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
 
 
                 var next = await gm.getNextGuidePopup(id, companyID.ToString());
@@ -228,6 +235,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 // If no guide with this id exists, guide is null and this line throws. The catch
                 // then leaves visibles and dataPass unchanged.
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -249,10 +257,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
 
 
-                // Here the message is set only after the render request. Every failure is
+                // Every failure is
                 // swallowed, because exceptions from an async void method would otherwise go to
                 // the synchronization context.
-                dataPass = guide.guideMessage;
             }
             catch (Exception)
             {
@@ -275,9 +282,16 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
             var guide = await gm.getNextGuidePopup(id, companyID.ToString());
 
+            if (guide == null)
+            {
+                return;
+            }
+
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
 
 
             }
@@ -296,7 +310,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             }
 
 
-            dataPass = guide.guideMessage;
 
         }
 
