@@ -291,11 +291,11 @@ public class GuideNotificationProductCosting : ComponentBase, IDisposable, IAsyn
                 {
                     await this.toolTipG.OpenAsync();
                 }
-                // This is an async void handler that can resume off the renderer's context, so the
-                // render request goes through InvokeAsync.
-                await InvokeAsync(StateHasChanged);
             }
             this.dataPass = guide.guideMessage;
+            // This is an async void handler that can resume off the renderer's context, so the
+            // render request goes through InvokeAsync.
+            await InvokeAsync(StateHasChanged);
         }
         catch (Exception ex)
         {
@@ -305,29 +305,36 @@ public class GuideNotificationProductCosting : ComponentBase, IDisposable, IAsyn
 
     private async void checkVisX(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
-        // The handler is only attached after companyID has been fetched, so it is set by the time
-        // this runs. It asks the service for the next guide again rather than reading the sender.
-        guideMessageData guide = await gm.getNextGuidePopup(this.id, companyID!.ToString());
-        // With no guide returned, the current visibility and message stay as they are.
-        if (guide == null)
+        try
         {
-            return;
-        }
-        if (guide.show == false)
-        {
-            this.visibles = false;
-        }
-        if (guide.show == true)
-        {
-            this.visibles = true;
-
-            if (this.toolTipG != null)
+            // The handler is only attached after companyID has been fetched, so it is set by the time
+            // this runs. It asks the service for the next guide again rather than reading the sender.
+            guideMessageData guide = await gm.getNextGuidePopup(this.id, companyID!.ToString());
+            // With no guide returned, the current visibility and message stay as they are.
+            if (guide == null)
             {
-                await this.toolTipG.OpenAsync();
+                return;
             }
+            if (guide.show == false)
+            {
+                this.visibles = false;
+            }
+            if (guide.show == true)
+            {
+                this.visibles = true;
+
+                if (this.toolTipG != null)
+                {
+                    await this.toolTipG.OpenAsync();
+                }
+            }
+            this.dataPass = guide.guideMessage;
             await InvokeAsync(StateHasChanged);
         }
-        this.dataPass = guide.guideMessage;
+        catch (Exception ex)
+        {
+
+        }
     }
 
     public async Task<bool> updateWaitFlag()
