@@ -99,6 +99,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // skipped until then. OnAfterRenderAsync handles the first load.
                 if (toolTipG != null)
                 {
+                    try
+                    {
 
                     await httpService.setToken();
                     CancellationToken ct = new CancellationToken();
@@ -147,6 +149,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             }
                             isOpen = false;
                         }
+                    }
+                    }
+                    catch (Exception)
+                    {
                     }
                  
 
@@ -447,7 +453,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 companyID = await _httpClient.GetStringAsync("/GetAllCompanyCatId", ct);
                 mibetix.shared.Helpers.GuideMethods gm = new mibetix.shared.Helpers.GuideMethods();
                 mibetix.shared.ModelsEx.guideMessageData guidedata = await gm.getGuidePopup(id, companyID.ToString());
-                if (guidedata.hasCompleted == "1")
+                if (guidedata != null && guidedata.hasCompleted == "1")
                 {
                     styleCol = true;
                 }
