@@ -260,6 +260,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                // The message is copied whether the guide is shown or hidden, so it is already in
+                // place when the hint opens later.
+                dataPass = guide.guideMessage;
                 if (guide.show == false)
                 {
                     visibles = false;
@@ -275,9 +278,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // outside the renderer's dispatcher.
                     await InvokeAsync(StateHasChanged);
                 }
-            // The message is copied whether the guide is shown or hidden, so it is already in
-            // place when the hint opens later.
-            dataPass = guide.guideMessage;
         }
             catch (Exception)
             {
@@ -291,25 +291,35 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// </summary>
         private async void checkVisX(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            var guide = await gm.getNextGuidePopup(id, companyID.ToString());
-            if (guide == null)
+            try
             {
-                return;
-            }
-            if (guide.show == false)
-            {
-                visibles = false;
-            }
-            if (guide.show == true)
-            {
-                visibles = true;
-                if (toolTipG != null)
+                var guide = await gm.getNextGuidePopup(id, companyID.ToString());
+                if (guide == null)
                 {
-                    await toolTipG.OpenAsync();
+                    return;
                 }
-                await InvokeAsync(StateHasChanged);
+                await InvokeAsync(async () =>
+                {
+                    dataPass = guide.guideMessage;
+                    if (guide.show == false)
+                    {
+                        visibles = false;
+                        StateHasChanged();
+                    }
+                    if (guide.show == true)
+                    {
+                        visibles = true;
+                        if (toolTipG != null)
+                        {
+                            await toolTipG.OpenAsync();
+                        }
+                        StateHasChanged();
+                    }
+                });
             }
-            dataPass = guide.guideMessage;
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>

@@ -243,6 +243,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // Runs after the first render, so toolTipG has already been captured. A missing
                 // guide throws on g.show; the catch swallows it and leaves visibles and dataPass
                 // unchanged.
+                dataPass = g.guideMessage;
                 if (g.show == false)
                 {
                     visibles = false;
@@ -258,7 +259,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                     await InvokeAsync(StateHasChanged);
                 }
-                dataPass = g.guideMessage;
             }
             catch (Exception)
             {
@@ -279,9 +279,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 return;
             }
 
+            dataPass = g.guideMessage;
             if (g.show == false)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
 
             if (g.show == true)
@@ -297,7 +299,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
             }
 
-            dataPass = g.guideMessage;
 
         }
         public async Task<bool> updateWaitFlag()

@@ -263,6 +263,9 @@ public partial class GuideNotificationLogQR : ComponentBase, IDisposable, IAsync
             guide = gm.guides.FirstOrDefault(x => x.id == id);
 
 
+            // This overwrites the dataPass parameter, so the server message replaces any text the
+            // parent passed.
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
@@ -282,9 +285,6 @@ public partial class GuideNotificationLogQR : ComponentBase, IDisposable, IAsync
                 await InvokeAsync(StateHasChanged);
             }
 
-            // This overwrites the dataPass parameter, so the server message replaces any text the
-            // parent passed.
-            dataPass = guide.guideMessage;
 
         }
         catch (Exception ex)
@@ -298,10 +298,14 @@ public partial class GuideNotificationLogQR : ComponentBase, IDisposable, IAsync
         guideMessageData guide;
 
         guide = await gm.getNextGuidePopup(id, companyID.ToString());
+        if (guide == null)
+            return;
 
+        dataPass = guide.guideMessage;
         if (!guide.show)
         {
             visibles = false;
+            await InvokeAsync(StateHasChanged);
         }
 
         if (guide.show)
@@ -316,7 +320,6 @@ public partial class GuideNotificationLogQR : ComponentBase, IDisposable, IAsync
             await InvokeAsync(StateHasChanged);
         }
 
-        dataPass = guide.guideMessage;
 
     }
 

@@ -237,6 +237,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 guideMessageData? guide = gm.guides.FirstOrDefault(x => x.id == id);
                 // Hiding sets the flag without requesting a render. It takes effect on the next
                 // render.
+                dataPass = guide.guideMessage;
                 if (guide.show == false)
                 {
                     visibles = false;
@@ -253,7 +254,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     await InvokeAsync(StateHasChanged);
                 }
 
-                dataPass = guide.guideMessage;
             }
             catch (Exception x)
             { }
@@ -271,9 +271,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             if (guide == null)
                 return;
 
+            dataPass = guide.guideMessage;
             if (guide.show == false)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
 
             }
 
@@ -286,7 +288,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
             }
 
-            dataPass = guide.guideMessage;
 
         }
         /// <summary>

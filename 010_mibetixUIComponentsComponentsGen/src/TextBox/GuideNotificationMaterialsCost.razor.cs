@@ -205,6 +205,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 var guide = gm.guides.FirstOrDefault(x => x.id == this.id);
                 // If no guide matches, the NullReferenceException is caught and visibles and
                 // dataPass keep their values. Only the show path requests a render.
+                dataPass = guide.guideMessage;
                 if (!guide.show) { visibles = false; }
                 if (guide.show)
                 {
@@ -212,7 +213,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     if (toolTipG != null) { await toolTipG.OpenAsync(); }
                     await InvokeAsync(StateHasChanged);
                 }
-                dataPass = guide.guideMessage;
             }
             catch (Exception e)
             {
@@ -228,7 +228,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         {
             var guide = await gm.getNextGuidePopup(this.id, companyID.ToString());
             if (guide == null) { return; }
-            if (!guide.show) { visibles = false; }
+            dataPass = guide.guideMessage;
+            if (!guide.show) { visibles = false; await InvokeAsync(StateHasChanged); }
             if (guide.show)
             {
                 visibles = true;
@@ -237,7 +238,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // context.
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage;
         }
 
         /// <summary>

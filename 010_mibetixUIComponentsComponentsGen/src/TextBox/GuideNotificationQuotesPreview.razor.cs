@@ -318,6 +318,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
              
 
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -336,7 +337,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // outside the renderer's context.
                     await InvokeAsync(StateHasChanged);
                 }
-                dataPass = guide.guideMessage;
             }
             catch (Exception)
             {
@@ -360,9 +360,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 return;
             }
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles= false;
+                await InvokeAsync(StateHasChanged);
 
             }
             if (guide.show)
@@ -374,7 +376,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
                 
             }
-            dataPass = guide.guideMessage;
         }
         /// <summary>
         /// Stores the "0" wait flag and closes the tooltip. Returns false when companyID is empty

@@ -267,6 +267,7 @@ public class GuideNotificationSupplierCreate : ComponentBase, IDisposable, IAsyn
             var guide = this.gm.guides.FirstOrDefault(x => x.id == this.id);
             // Hiding sets only the field. A render is requested only on the show path, so hiding
             // takes effect at the next render from elsewhere.
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
@@ -282,7 +283,6 @@ public class GuideNotificationSupplierCreate : ComponentBase, IDisposable, IAsyn
 
                 await this.InvokeAsync(this.StateHasChanged);
             }
-            dataPass = guide.guideMessage;
         }
         catch (Exception ex)
         {
@@ -303,9 +303,11 @@ public class GuideNotificationSupplierCreate : ComponentBase, IDisposable, IAsyn
         {
             return;
         }
+        dataPass = guide.guideMessage;
         if (!guide.show)
         {
             visibles = false;
+            await InvokeAsync(StateHasChanged);
         }
         if (guide.show)
         {
@@ -318,7 +320,6 @@ public class GuideNotificationSupplierCreate : ComponentBase, IDisposable, IAsyn
 
             await this.InvokeAsync(this.StateHasChanged);
         }
-        dataPass = guide.guideMessage;
     }
 
     public async Task<bool> updateWaitFlag()
