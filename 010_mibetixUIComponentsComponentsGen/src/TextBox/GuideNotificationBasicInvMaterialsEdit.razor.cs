@@ -275,9 +275,11 @@ public class GuideNotificationBasicInvMaterialsEdit : ComponentBase, IDisposable
         try
         {
             var guide = (gm.guides.FirstOrDefault(x => x.id == id));
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show)
             {
@@ -290,7 +292,6 @@ public class GuideNotificationBasicInvMaterialsEdit : ComponentBase, IDisposable
 
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage;
 
         }
         catch (Exception e)
@@ -314,9 +315,11 @@ public class GuideNotificationBasicInvMaterialsEdit : ComponentBase, IDisposable
         {
             return;
         }
+        dataPass = guide.guideMessage;
         if (!guide.show)
         {
             visibles = false;
+            await InvokeAsync(StateHasChanged);
         }
         if (guide.show)
         {
@@ -328,7 +331,6 @@ public class GuideNotificationBasicInvMaterialsEdit : ComponentBase, IDisposable
 
             await InvokeAsync(StateHasChanged);
         }
-        dataPass = guide.guideMessage;
     }
 
     /// <summary>
