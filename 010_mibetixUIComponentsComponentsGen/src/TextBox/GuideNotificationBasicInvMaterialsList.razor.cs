@@ -309,6 +309,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
               var  guide = gm.guides.FirstOrDefault(x => x.id == this.id);
 
+                this.dataPass = guide.guideMessage;
                 if (guide.show == false)
                 {
                     visibles = false;
@@ -326,9 +327,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     });
                 }
 
-                // The message is set after the open and re-render above. It appears in the tooltip
-                // on the next render.
-                this.dataPass = guide.guideMessage;
             }
             catch (Exception ex)
             {
@@ -349,9 +347,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
               var  guide = await gm.getNextGuidePopup(this.id, companyID.ToString());
 
+            if (guide == null)
+            {
+                return;
+            }
+
+            this.dataPass = guide.guideMessage;
+
             if (guide.show == false)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show == true)
             {
@@ -369,7 +375,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 });
             }
 
-            this.dataPass = guide.guideMessage;
 
         }
         /// <summary>
@@ -389,6 +394,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         await toolTipG.CloseAsync();
                     }
                     isOpen = false;
+                    visibles = false;
+                    await InvokeAsync(StateHasChanged);
                     return true;
                 }
                 catch (Exception ex)
