@@ -195,7 +195,14 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     ReferenceHandler = ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                companyID = await _httpClient.GetStringAsync("/GetAllCompanyCatId", cancellationToken);
+                try
+                {
+                    companyID = await _httpClient.GetStringAsync("/GetAllCompanyCatId", cancellationToken);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
                 var result2 = await gm.getNextGuidePopup(id, companyID.ToString());
                 if (result2 != null)
                 {
@@ -234,9 +241,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var preGm = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = preGm.guideMessage;
                 if (!preGm.show)
                 {
                     visibles = false;
+                    await InvokeAsync(StateHasChanged);
                 }
                 if (preGm.show)
                 {
@@ -249,7 +258,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     await InvokeAsync(StateHasChanged);
 
                 }
-                dataPass = preGm.guideMessage;
             }
             catch (Exception ex)
             {
@@ -264,9 +272,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         private async void checkVisX(object sender, PropertyChangedEventArgs e)
         {
             var guide = await gm.getNextGuidePopup(id, companyID.ToString());
+            if (guide == null)
+            {
+                return;
+            }
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show)
             {
@@ -279,7 +293,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
                 
             }
-            dataPass = guide.guideMessage;
         }
 
         /// <summary>
