@@ -252,6 +252,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 guideMessageData guide = gm.guides.FirstOrDefault(x => x.id == id);
 
+                // The message is taken whether the guide is shown or hidden.
+                dataPass = guide.guideMessage;
                 if (guide.show == false)
                 {
                     visibles = false;
@@ -277,8 +279,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
 
 
-                 // The message is taken whether the guide is shown or hidden.
-                 dataPass = guide.guideMessage;
 
 
             }
@@ -294,10 +294,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // so any property change on the tracked guide can swap in a different message.
             guideMessageData guide = await gm.getNextGuidePopup(id, companyID.ToString());
 
+            if (guide == null)
+            {
+                return;
+            }
+
+            dataPass = guide.guideMessage;
 
             if (guide.show == false)
             {
                 visibles = false;
+
+                await InvokeAsync(StateHasChanged);
 
             }
             else if (guide.show == true)
@@ -313,10 +321,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
 
             }
-
-
-
-            dataPass = guide.guideMessage;
 
         
         }
