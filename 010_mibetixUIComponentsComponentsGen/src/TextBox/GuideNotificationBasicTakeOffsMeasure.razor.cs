@@ -195,6 +195,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -213,7 +214,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // call can come from a PropertyChanged handler.
                     await InvokeAsync(() => StateHasChanged());
                 }
-                dataPass = guide.guideMessage;
             }
             catch(Exception e)
             {
@@ -231,9 +231,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 return;
             }
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(() => StateHasChanged());
             }
             if (guide.show)
             {
@@ -245,7 +247,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 await InvokeAsync(() => StateHasChanged());
             }
-            dataPass = guide.guideMessage;
         }
 
 
