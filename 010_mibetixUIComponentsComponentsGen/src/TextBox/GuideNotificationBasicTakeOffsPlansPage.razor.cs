@@ -311,6 +311,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 if (guide != null)
                 {
+                    dataPass = guide.guideMessage;
+
                     if (guide.show == false)
                     {
                         visibles = false;
@@ -333,7 +335,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         await InvokeAsync(StateHasChanged);
                     }
 
-                    dataPass = guide.guideMessage;
 
                 }
             }
@@ -358,9 +359,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 return;
             }
 
+            dataPass = guide.guideMessage;
+
             if (guide.show == false)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show == true)
             {
@@ -375,7 +379,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
             }
 
-            dataPass = guide.guideMessage;
         }
 
 
