@@ -189,6 +189,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide =  gm.guides.FirstOrDefault(x => x.id == this.id);
+                dataPass =  guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -202,7 +203,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     await InvokeAsync(StateHasChanged);
                 }
 
-                dataPass =  guide.guideMessage;
             }
             catch (Exception) { }
         }
@@ -218,9 +218,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 return;
             }
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show)
             {
@@ -231,7 +233,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 await InvokeAsync(StateHasChanged);
             }
 
-            dataPass = guide.guideMessage;
         }
         
         /// <summary>
