@@ -223,6 +223,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -241,7 +242,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // async void method is not guaranteed to run on.
                     await InvokeAsync(() => StateHasChanged());
                 }
-                dataPass = guide.guideMessage;
             }
             catch (Exception fex) { }
         }
@@ -251,22 +251,31 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// </summary>
         private async void checkVisX(object? sender, System.ComponentModel.PropertyChangedEventArgs? e)
         {
-            guideMessageData guide = await gm.getNextGuidePopup(id, companyID.ToString());
-            if (!guide.show)
+            try
             {
-                visibles = false;
-            }
-            if (guide.show)
-            {
-                visibles = true;
-                if (toolTipG != null)
+                guideMessageData guide = await gm.getNextGuidePopup(id, companyID.ToString());
+                dataPass = guide.guideMessage;
+                if (!guide.show)
                 {
-                    await toolTipG.OpenAsync(null, null);
-
+                    visibles = false;
+                    if (toolTipG != null)
+                    {
+                        await toolTipG.CloseAsync(null);
+                    }
+                    await InvokeAsync(() => StateHasChanged());
                 }
-                await InvokeAsync(() => StateHasChanged());
+                if (guide.show)
+                {
+                    visibles = true;
+                    if (toolTipG != null)
+                    {
+                        await toolTipG.OpenAsync(null, null);
+
+                    }
+                    await InvokeAsync(() => StateHasChanged());
+                }
             }
-            dataPass = guide.guideMessage;
+            catch (Exception fex) { }
         }
 
 
