@@ -225,6 +225,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == this.id);
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -237,7 +238,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     await InvokeAsync(StateHasChanged);
                 }
 
-                dataPass = guide.guideMessage;
             }
             catch (Exception)
             {
@@ -255,9 +255,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             if (guide == null)
                 return;
 
+            dataPass = guide.guideMessage;
+
             if (!guide.show)
                 {
                     visibles = false;
+                    await InvokeAsync(StateHasChanged);
                 }
             if (guide.show == true)
                 {
@@ -268,8 +271,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // re-render is marshalled through InvokeAsync.
                     await InvokeAsync(StateHasChanged);
                 }
-
-            dataPass = guide.guideMessage;
 
         }
         public async Task<bool> updateWaitFlag()
