@@ -201,6 +201,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
 
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -215,7 +216,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         await toolTipG.OpenAsync();
                     await InvokeAsync(StateHasChanged);
                 }
-                dataPass = guide.guideMessage;
             }
             catch (System.Exception Ex)
             {
@@ -230,11 +230,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             var guide = await gm.getNextGuidePopup(id, companyID.ToString());
             if (guide == null)
                 return;
+            dataPass = guide.guideMessage;
 
             if (!guide.show)
             {
                 visibles = false;
-
+                await InvokeAsync(StateHasChanged);
             }
            
             if (guide.show)
@@ -247,7 +248,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // through InvokeAsync.
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage;
         }
 
         public async Task<bool> updateWaitFlag()
