@@ -263,6 +263,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 // When no guide in gm.guides matches id, the dereference throws. The catch then
                 // leaves visibles and dataPass unchanged.
+                // The message is copied for both show values, so dataPass stays current even while
+                // the bubble is hidden.
+                dataPass = guide!.guideMessage!;
+
                 if (guide!.show == false)
                 {
                     // The hide branch does not request a render, so the hide shows up on whatever
@@ -289,9 +293,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
 
 
-                // The message is copied for both show values, so dataPass stays current even while
-                // the bubble is hidden.
-                dataPass = guide.guideMessage!;
             }
             catch (Exception Ex)
             {
@@ -317,10 +318,13 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 return;
             }
 
+            dataPass = guide.guideMessage!;
+
             if (guide.show == false)
             {
                 visibles = false;
 
+                await InvokeAsync(StateHasChanged);
             }
 
             if (guide.show == true)
@@ -334,7 +338,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage!;
         }
 
         //update guide flag, and update FrontEnd flag 
