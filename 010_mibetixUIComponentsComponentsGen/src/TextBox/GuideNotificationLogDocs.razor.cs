@@ -211,6 +211,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -229,9 +230,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // awaits above.
                     await InvokeAsync(StateHasChanged);
                 }
-                // The message is assigned after the open call. It appears on the next render, not
-                // in the one just requested.
-                dataPass = guide.guideMessage;
+                // The message is assigned before the open call, so the render just requested
+                // already shows it.
             }
             catch (Exception)
             {
@@ -246,9 +246,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         private async void checkVisX(object sender, PropertyChangedEventArgs e)
         {
             var guide = await gm.getNextGuidePopup(id, companyID.ToString());
+            if (guide == null)
+            {
+                return;
+            }
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
 
             if (guide.show)
@@ -260,7 +266,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage;
             
         }
 
@@ -281,9 +286,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     {
                         await toolTipG.CloseAsync();
                     }
-                    // Only isOpen is cleared. visibles is left as it was, so the overlay rendering
-                    // does not change here.
+                    // visibles is cleared too, so the overlay goes away with the tooltip.
                     isOpen = false;
+                    visibles = false;
+                    await InvokeAsync(StateHasChanged);
 
                     return true;
                 }
