@@ -199,6 +199,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
 
                 if (guide.show == false)
                 {
@@ -216,7 +217,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // renderer's context, and StateHasChanged has to run on it.
                     await InvokeAsync(StateHasChanged);
                 }
-                dataPass = guide.guideMessage;
             }
             catch (Exception)
             {
@@ -235,10 +235,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 return;
             }
+            dataPass = guide.guideMessage;
 
             if (guide.show == false)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
 
             if (guide.show == true)
@@ -250,7 +252,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage;
         }
 
         /// <summary>
