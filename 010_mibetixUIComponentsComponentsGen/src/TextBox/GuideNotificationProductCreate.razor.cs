@@ -292,6 +292,7 @@ public class GuideNotificationProductCreate : ComponentBase, IAsyncDisposable, I
         try
         {
             var guide = gm.guides.FirstOrDefault(x => x.id == id);
+            dataPass = guide.guideMessage;
             if (guide.show == false)
             {
                 visibles = false;
@@ -310,8 +311,6 @@ public class GuideNotificationProductCreate : ComponentBase, IAsyncDisposable, I
                 // off the renderer's context.
                 await InvokeAsync(StateHasChanged);
             }
-
-            dataPass = guide.guideMessage;
         }
         catch (Exception)
         {
@@ -327,28 +326,34 @@ public class GuideNotificationProductCreate : ComponentBase, IAsyncDisposable, I
     /// </summary>
     private async void checkVisX(object? sender, PropertyChangedEventArgs e)
     {
-        var guide = await gm.getNextGuidePopup(id, companyID.ToString());
-        if (guide == null)
+        try
         {
-            return;
-        }
-        if (guide.show == false)
-        {
-            visibles = false;
-        }
-        if (guide.show == true)
-        {
-            visibles = true;
-
-            if (toolTipG != null)
+            var guide = await gm.getNextGuidePopup(id, companyID.ToString());
+            if (guide == null)
             {
-                await toolTipG.OpenAsync();
+                return;
             }
+            dataPass = guide.guideMessage;
+            if (guide.show == false)
+            {
+                visibles = false;
+                await InvokeAsync(StateHasChanged);
+            }
+            if (guide.show == true)
+            {
+                visibles = true;
 
-            await InvokeAsync(StateHasChanged);
+                if (toolTipG != null)
+                {
+                    await toolTipG.OpenAsync();
+                }
+
+                await InvokeAsync(StateHasChanged);
+            }
         }
-
-        dataPass = guide.guideMessage;
+        catch (Exception)
+        {
+        }
 
 
 
