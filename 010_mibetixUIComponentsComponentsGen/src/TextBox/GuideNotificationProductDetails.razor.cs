@@ -237,6 +237,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
                 // If no guide matches this id, the exception is caught and visibles and dataPass
                 // keep their previous values.
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -254,7 +255,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
 
 
-                dataPass = guide.guideMessage;
             }
             catch (Exception ex)
             {
@@ -264,28 +264,33 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         async void checkVisX(object s, PropertyChangedEventArgs e)
         {
-            // The sender is not read. Each property change asks the service again for the next
-            // guide for this id and company.
-            var guide = await gm.getNextGuidePopup(id, companyID.ToString());
-            // A null answer leaves the current visibility and message unchanged.
-            if (guide == null)
-                return;
-            if (!guide.show)
+            try
             {
-                visibles = false;
-            }
-            if (guide.show)
-            {
-                visibles = true;
+                // The sender is not read. Each property change asks the service again for the next
+                // guide for this id and company.
+                var guide = await gm.getNextGuidePopup(id, companyID.ToString());
+                // A null answer leaves the current visibility and message unchanged.
+                if (guide == null)
+                    return;
+                dataPass = guide.guideMessage;
+                if (!guide.show)
+                {
+                    visibles = false;
+                }
+                if (guide.show)
+                {
+                    visibles = true;
 
-                if (toolTipG != null)
-                    await toolTipG.OpenAsync();
+                    if (toolTipG != null)
+                        await toolTipG.OpenAsync();
+                }
 
                 await InvokeAsync(StateHasChanged);
             }
+            catch (Exception ex)
+            {
 
-
-            dataPass = guide.guideMessage;
+            }
         }
 
         public async Task<bool> updateWaitFlag()
