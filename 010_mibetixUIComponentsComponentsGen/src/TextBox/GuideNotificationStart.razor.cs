@@ -248,6 +248,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // then leaves visibles and dataPass unchanged.
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
 
+                dataPass = guide.guideMessage;
                 if (guide.show == false)
                 {
                     visibles = false;
@@ -266,7 +267,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 
                 }
 
-                dataPass = guide.guideMessage;
             }
             catch (Exception ex)
             {
@@ -308,6 +308,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             }
 
             dataPass = guide.guideMessage;
+            await InvokeAsync(StateHasChanged);
         }
 
         /// <summary>
