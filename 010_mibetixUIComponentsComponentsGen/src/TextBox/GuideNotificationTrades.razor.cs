@@ -248,6 +248,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
 
                 var guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
                 if (!guide.show)
                 {
                     visibles = false;
@@ -261,7 +262,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     }
                     await InvokeAsync(() => StateHasChanged());
                 }
-                dataPass = guide.guideMessage;
             }
             catch (Exception ex)
             {
@@ -272,15 +272,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         }
         private async void checkVisX(object sender, PropertyChangedEventArgs e)
         {
-
+            try
+            {
             var guide = await gm.getNextGuidePopup(id, companyID.ToString());
             if (guide == null)
             {
                 return;
             }
+            dataPass = guide.guideMessage;
             if (!guide.show)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show)
             {
@@ -291,9 +294,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 await InvokeAsync(() => StateHasChanged());
             }
-            dataPass = guide.guideMessage;
+            }
+            catch (Exception ex)
+            {
 
-
+            }
         }
         public async Task<bool> updateWaitFlag()
         {
