@@ -134,8 +134,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 var obj12 = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
                 JS = new Global.GoogleMapImage(JsRuntime);
                 // Here the country is checked first and the company location second, the reverse
-                // of the order in OnAfterRenderAsync. The fixed coordinates are the same for both
-                // variants.
+                // of the order in OnAfterRenderAsync. The fixed coordinates match the country start
+                // points used in OnAfterRenderAsync.
                 if (obj12.CountryID == 3)
                 {
                     if (obj12.Latitude != null && obj12.Longitude != null)
@@ -143,7 +143,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         await JS.saveAndCloseFeet(ObjectReference, obj12.Latitude.Value, obj12.Longitude.Value);
                     }
                     else
-                        await JS.saveAndCloseFeet(ObjectReference, -26.80554, 153.13216);
+                        await JS.saveAndCloseFeet(ObjectReference, 40.7485380070916, -73.9856858598721);
                 }
                 else
                 {
@@ -151,8 +151,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     {
                         await JS.saveAndClose(ObjectReference, obj12.Latitude.Value, obj12.Longitude.Value);
                     }
+                    else if (obj12.CountryID == 2)
+                        await JS.saveAndClose(ObjectReference, 47.620523998924725, -122.34928537189843);
+                    else if (obj12.CountryID == 4)
+                        await JS.saveAndClose(ObjectReference, 51.50075545457407, -0.1246407512119716);
                     else
-                        await JS.saveAndClose(ObjectReference, -26.80554, 153.13216);
+                        await JS.saveAndClose(ObjectReference, -33.85643858142936, 151.21479698714046);
                 }
             }
             
