@@ -99,17 +99,25 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         private bool FirstRender { get; set; }
         private long? CustomCustDropValuePrev { get; set; }
+        private bool isReadOnlyPrev;
+        private bool DisabledPrev;
+        private string TTContentPrev;
 
         protected override void OnParametersSet()
         {
             // Filtering starts only once OnAfterRenderAsync has set FirstRender. After that, a
-            // parameter update re-renders only when the value differs from the last one seen. Null
-            // is stored as 0, so a null value compared with that stored 0 still re-renders.
+            // parameter update re-renders only when the value, isReadOnly, Disabled or TTContent
+            // differs from the last one seen. Null is stored as 0, so a null value compared with
+            // that stored 0 still re-renders.
             if (FirstRender)
             {
-                shouldRender = !Equals(CustomNumericValue, CustomCustDropValuePrev);
+                shouldRender = !Equals(CustomNumericValue, CustomCustDropValuePrev)
+                    || isReadOnly != isReadOnlyPrev || Disabled != DisabledPrev || TTContent != TTContentPrev;
 
                 CustomCustDropValuePrev = CustomNumericValue.GetValueOrDefault();
+                isReadOnlyPrev = isReadOnly;
+                DisabledPrev = Disabled;
+                TTContentPrev = TTContent;
             }
         }
 
@@ -158,7 +166,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 AppContext2.Current.Session.TryGetValue("ProfileDataID", out profileData);
             }
 
-            if (Convert.ToString(Encoding.UTF8.GetString(profileData)) != null)
+            if (profileData != null && Convert.ToString(Encoding.UTF8.GetString(profileData)) != null)
             {
                 foreach (RegionalVocab vocab in regionalVocab)
                 {
