@@ -169,7 +169,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 else
                     Stuf_ = mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out PrimaryProfileID_);
 
-                if (Convert.ToString(Encoding.UTF8.GetString(PrimaryProfileID_)) != null)
+                if (PrimaryProfileID_ != null && Convert.ToString(Encoding.UTF8.GetString(PrimaryProfileID_)) != null)
                 {
                     foreach (var onerv in regionalVocab)
                     {
