@@ -178,7 +178,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out x);
             }
 
-                if(Convert.ToString(System.Text.Encoding.UTF8.GetString(x))!=null)
+                if(x != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(x))!=null)
                 {
                     // Each vocabulary entry is applied in list order, and later entries see the
                     // output of earlier ones. For example, MergeName "{Site}" with MergeValue
