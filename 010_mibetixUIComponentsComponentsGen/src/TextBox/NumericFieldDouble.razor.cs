@@ -142,7 +142,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out id);
                 }
-                var strProfileDataID = Convert.ToString(System.Text.Encoding.UTF8.GetString(id));
+                var strProfileDataID = Convert.ToString(System.Text.Encoding.UTF8.GetString(id ?? new byte[500]));
                 if (strProfileDataID != null)
                 {
                     // Replacements run in list order, so text inserted by one entry can be matched
