@@ -171,7 +171,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out currentProfileDataID);
                 }
-                string? ID = Convert.ToString(System.Text.Encoding.UTF8.GetString(currentProfileDataID));
+                string? ID = currentProfileDataID == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(currentProfileDataID));
                 // The vocabulary is applied only when a profile ID string was obtained.
                 if (ID != null)
                 {
