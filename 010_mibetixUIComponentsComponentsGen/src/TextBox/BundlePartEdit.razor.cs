@@ -575,7 +575,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 builder.OpenComponent<SfNumericTextBox<decimal>>(22);
                 builder.AddAttribute(23, "CssClass", "mr-1");
-                builder.AddAttribute(24, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "numeric" } });
+                builder.AddAttribute(24, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "decimal" } });
                 // Quantity cannot go below one; price, cost and coverage below allow zero.
                 builder.AddAttribute(25, "Min", 1m);
                 builder.AddAttribute(26, "Decimals", (int?)2);
@@ -615,7 +615,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 builder.OpenComponent<SfNumericTextBox<decimal?>>(52);
                 builder.AddAttribute(53, "CssClass", "mr-1");
-                builder.AddAttribute(54, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "numeric" } });
+                builder.AddAttribute(54, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "decimal" } });
                 builder.AddAttribute(55, "Min", (decimal?)0m);
                 builder.AddAttribute(56, "Decimals", (int?)2);
                 builder.AddAttribute(57, "Format", "c2");
@@ -657,7 +657,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
                 builder.OpenComponent<SfNumericTextBox<decimal?>>(82);
                 builder.AddAttribute(83, "Min", (decimal?)0m);
-                builder.AddAttribute(84, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "numeric" } });
+                builder.AddAttribute(84, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "decimal" } });
                 builder.AddAttribute(85, "Decimals", (int?)2);
                 builder.AddAttribute(86, "Format", "c2");
                 builder.AddAttribute(87, "Width", "70px");
@@ -697,7 +697,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     builder.OpenComponent<SfNumericTextBox<decimal?>>(112);
                     builder.AddAttribute(113, "CssClass", "mr-1");
-                    builder.AddAttribute(114, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "numeric" } });
+                    builder.AddAttribute(114, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "decimal" } });
                     builder.AddAttribute(115, "Min", (decimal?)0m);
                     builder.AddAttribute(116, "Decimals", (int?)2);
                     builder.AddAttribute(117, "Width", "95px");

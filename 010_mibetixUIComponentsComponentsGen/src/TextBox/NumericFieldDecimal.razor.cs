@@ -390,11 +390,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
 #pragma warning restore BL0005
                     __builder.AddContent(5, "            ");
-                    // On Android or iOS, inputmode "numeric" asks the browser for a digit keypad.
+                    // On Android or iOS, inputmode "decimal" asks the browser for a digit keypad with a decimal point.
                     // The range, decimals, read-only state and label are otherwise the same as in
                     // the desktop branch.
                     __Blazor.mibetix.UIComponents.Components.GenericControls.TextBox.NumericFieldDecimal.TypeInference.CreateSfNumericTextBox_0<decimal?>(__builder, 6, 7, ids, 8, new Dictionary<string, object>{
-                { "inputmode", "numeric" }
+                { "inputmode", "decimal" }
             }, 9, DDMax, 10, DDMin, 11, DDDec, 12, isReadOnly, 13, Disabled, 14, FloatLabelType.Auto, 15, genericDateTimePickerVal, 16, CustomNumericValue, 17, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 18, () => CustomNumericValue, 19, (RenderFragment)((__builder2) => {
                 __builder2.AddMarkupContent(20, "\n                ");
                 __builder2.OpenComponent<NumericTextBoxEvents<decimal?>>(21);
@@ -441,7 +441,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // The input id is fixed to "numdeccontd" so the tooltip's Target selector
                     // "#numdeccontd" finds it. It does not use the ids parameter here.
                     __Blazor.mibetix.UIComponents.Components.GenericControls.TextBox.NumericFieldDecimal.TypeInference.CreateSfNumericTextBox_2<decimal?>(__builder2, 55, 56, "numdeccontd", 57, new Dictionary<string, object>{
-                { "inputmode", "numeric" }
+                { "inputmode", "decimal" }
             }, 58, DDDec, 59, DDMax, 60, isReadOnly, 61, Disabled, 62, FloatLabelType.Auto, 63, genericDateTimePickerVal, 64, CustomNumericValue, 65, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 66, () => CustomNumericValue, 67, (RenderFragment)((__builder3) => {
                 __builder3.AddMarkupContent(68, "\n                    ");
                 __builder3.OpenComponent<NumericTextBoxEvents<decimal?>>(69);

@@ -350,7 +350,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // The numeric keyboard hint is added only when the code runs on Android or iOS.
             if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS())
             {
-                builder.AddAttribute(2, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "numeric" } });
+                builder.AddAttribute(2, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "decimal" } });
             }
             builder.AddAttribute(3, "Max", DDMax);
             builder.AddAttribute(4, "ShowSpinButton", showSpin);

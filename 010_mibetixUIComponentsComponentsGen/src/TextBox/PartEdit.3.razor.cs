@@ -896,11 +896,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
               && quoteitemdataValue.IsQuoteRequest != true);
 
         /// <summary>
-        /// inputmode numeric asks touch browsers for a number keypad. Only the mobile layouts add
+        /// inputmode decimal asks touch browsers for a number keypad with a decimal point. Only the mobile layouts add
         /// it, and they hide the spin buttons in favour of the step rows.
         /// </summary>
         private static Dictionary<string, object> NumericInputAttributes() =>
-            new Dictionary<string, object> { { "inputmode", "numeric" } };
+            new Dictionary<string, object> { { "inputmode", "decimal" } };
 
         /// <summary>
         /// Each helper claims a fixed block of sequence numbers counted up from its start value.

@@ -33,7 +33,7 @@ public partial class PartEdit : IDisposable, IAsyncDisposable
         builder.AddAttribute(3, "id", "priceTB");
         builder.OpenComponent<SfNumericTextBox<decimal?>>(4);
         // Asks mobile browsers to show a numeric keypad for this box.
-        builder.AddAttribute(5, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "numeric" } });
+        builder.AddAttribute(5, "HtmlAttributes", new Dictionary<string, object> { { "inputmode", "decimal" } });
         builder.AddAttribute(6, "CssClass", "boxTLeft");
         // A minimum of zero rejects negative prices. Two decimals with the c2 format show the
         // value as currency, so 12.5 displays as 12.50 in the current culture's currency.

@@ -153,9 +153,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder.AddAttribute(774, "class", "col  mr-1  miniBoxmob");
                         __builder.AddMarkupContent(775, "\n                                        ");
                         __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfNumericTextBox<decimal>>(776);
-                        // inputmode=numeric asks mobile keyboards for a number pad. Desktop gets
+                        // inputmode=decimal asks mobile keyboards for a number pad. Desktop gets
                         // no such attribute.
-                        __builder.AddAttribute(777, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "numeric" } });
+                        __builder.AddAttribute(777, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "decimal" } });
                         // Three decimals allow fractional quantities such as 2.125. The read-only
                         // display further down rounds to the same three places.
                         __builder.AddAttribute(778, "Decimals", 3);
@@ -276,7 +276,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             __builder.AddAttribute(847, "class", "col  mr-1  miniBoxmob");
                             __builder.AddMarkupContent(848, "\n                                            ");
                             __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfNumericTextBox<decimal?>>(849);
-                            __builder.AddAttribute(850, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "numeric" } });
+                            __builder.AddAttribute(850, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "decimal" } });
                             // Min 0 makes the box clamp negative prices to zero.
                             __builder.AddAttribute(851, "Min", (decimal?)0);
                             __builder.AddAttribute(852, "CssClass", "boxTLeft");
@@ -353,7 +353,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 __builder.AddAttribute(888, "class", "col  mr-1  miniBoxmob");
                                 __builder.AddMarkupContent(889, "\n                                        ");
                                 __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfNumericTextBox<decimal?>>(890);
-                                __builder.AddAttribute(891, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "numeric" } });
+                                __builder.AddAttribute(891, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "decimal" } });
                                 __builder.AddAttribute(892, "Min", (decimal?)0);
                                 __builder.AddAttribute(893, "Decimals", 2);
                                 __builder.AddAttribute(894, "Format", "c2");
@@ -452,7 +452,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 __builder.AddAttribute(947, "class", "col  mr-1  miniBoxmob");
                                 __builder.AddMarkupContent(948, "\n                                            ");
                                 __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfNumericTextBox<decimal?>>(949);
-                                __builder.AddAttribute(950, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "numeric" } });
+                                __builder.AddAttribute(950, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "decimal" } });
                                 __builder.AddAttribute(951, "Min", (decimal?)0);
                                 __builder.AddAttribute(952, "Decimals", 2);
                                 __builder.AddAttribute(953, "Format", "c2");
@@ -551,7 +551,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                     __builder.AddAttribute(1000, "class", "col  mr-1  miniBoxmob");
                                     __builder.AddMarkupContent(1001, "\n                                        ");
                                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfNumericTextBox<decimal?>>(1002);
-                                    __builder.AddAttribute(1003, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "numeric" } });
+                                    __builder.AddAttribute(1003, "HtmlAttributes", new Dictionary<string, object>() { { "inputmode", "decimal" } });
                                     // Markup may go far below zero but not below markupMin. There
                                     // is no upper bound.
                                     __builder.AddAttribute(1004, "Min", (decimal?)markupMin);
