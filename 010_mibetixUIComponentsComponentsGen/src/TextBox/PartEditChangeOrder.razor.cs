@@ -1480,7 +1480,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     __builder.CloseElement();
                     __builder.AddMarkupContent(1533, "\n");
                 }
-
+            }
+            else
+            {
                 // Trace parents show only a delete button. It appears when the category has no
                 // jobs and curSisRequest is false, and it uses the same disabled rule as the row
                 // delete.
