@@ -168,7 +168,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     theItem = results.FirstOrDefault();
 
-                    if (theItem.errorMess == null || theItem.errorMess == "")
+                    if (theItem != null && (theItem.errorMess == null || theItem.errorMess == ""))
                     {
 
 
@@ -176,7 +176,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
 
                     }
-                    else
+                    else if (theItem != null)
                     {
                         AlertDialogs.openDialog("Error Opening", theItem.errorMess);
                     }
