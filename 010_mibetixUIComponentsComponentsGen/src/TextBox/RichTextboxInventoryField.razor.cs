@@ -197,9 +197,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out cell);
                 }
 
-                // GetString never returns null, so the vocabulary loop always runs. A null
-                // regionalVocab list throws here.
-                var profileID = Convert.ToString(System.Text.Encoding.UTF8.GetString(cell));
+                // GetString never returns null, so the vocabulary loop runs whenever the bytes are
+                // present. A null regionalVocab list throws here.
+                var profileID = cell == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(cell));
                 if (profileID != null)
                 {
                     foreach (var rename in regionalVocab)
