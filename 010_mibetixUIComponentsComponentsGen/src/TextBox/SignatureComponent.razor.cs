@@ -105,6 +105,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 // Waits one second before re-rendering after new data is set.
                 await System.Threading.Tasks.Task.Delay(1000);
+                shouldRender = true;
                 StateHasChanged();
 
 
