@@ -198,20 +198,36 @@ public class StockAssetTraceDropDownListField : ComponentBase, IDisposable, IAsy
             httpService.setTokenNA();
             CancellationToken cancellationToken = default;
             var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
-            // This blocks on the request until it completes, because a property setter cannot
-            // await.
-            MiniAllStock? fetchedItem = _httpClient.GetFromJsonAsync<MiniAllStock>("/GetTraceableByIDAddAsync?traceID=" + value, options, cancellationToken).Result;
-            // The list is emptied before the new value is stored, so the drop-down holds no items
-            // until the next search or popup open fills it.
-            if (DataSourceObs == null) { DataSourceObs = new ObservableCollection<MiniAllStock>(); } else { DataSourceObs.Clear(); }
+            // A property setter cannot await, so the item is fetched in the background once the
+            // new value is stored; the list then holds that item until the next search fills it.
             if (DataSourceObs != null) { var w = DataSourceObs.Count; }
 
             _value = value;
+            _ = LoadSelectedItemAsync(value, options, cancellationToken);
             // Both callbacks receive the new ID, so a parent can bind through either
             // CustomStockDropValue or Value.
             CustomStockDropValueChanged.InvokeAsync(value);
             ValueChanged.InvokeAsync(value);
 
+        }
+    }
+
+    private async Task LoadSelectedItemAsync(long value, JsonSerializerOptions options, CancellationToken cancellationToken)
+    {
+        try
+        {
+            MiniAllStock? fetchedItem = await _httpClient.GetFromJsonAsync<MiniAllStock>("/GetTraceableByIDAddAsync?traceID=" + value, options, cancellationToken);
+            if (_value != value)
+            {
+                return;
+            }
+            if (DataSourceObs == null) { DataSourceObs = new ObservableCollection<MiniAllStock>(); } else { DataSourceObs.Clear(); }
+            if (fetchedItem != null) { DataSourceObs.Add(fetchedItem); }
+            shouldRender = true;
+            StateHasChanged();
+        }
+        catch (System.Exception)
+        {
         }
     }
 
@@ -471,7 +487,7 @@ public class StockAssetTraceDropDownListField : ComponentBase, IDisposable, IAsy
             var id = new byte[500];
 
             if (AppContext3.isBlazor) { _ = AppContext3.Current.TryGetValue("ProfileDataID", out id); } else { _ = AppContext2.Current.Session.TryGetValue("ProfileDataID", out id); }
-            var IDStr = Convert.ToString(System.Text.Encoding.UTF8.GetString(id));
+            var IDStr = id == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(id));
             if (IDStr != null)
             {
                 // Each MergeName is replaced in list order, so a later entry can rewrite text
@@ -656,7 +672,7 @@ public class StockAssetTraceDropDownListField : ComponentBase, IDisposable, IAsy
         builder.AddAttribute(17, "FilterBarPlaceholder", "Enter search text here");
         builder.AddAttribute(18, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
         builder.AddAttribute(19, "Placeholder", genericPickerVal);
-        builder.AddAttribute(20, "AllowFiltering", false);
+        builder.AddAttribute(20, "AllowFiltering", true);
         builder.AddAttribute(21, "PopupHeight", "400px");
         builder.AddAttribute(22, "DataSource", DataSourceObs);
         builder.AddAttribute(23, "Value", CustomStockDropValue);
