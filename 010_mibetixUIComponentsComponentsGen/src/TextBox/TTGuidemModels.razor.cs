@@ -262,6 +262,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             try
             {
                 guideMessageData? guide = gm.guides.FirstOrDefault(x => x.id == id);
+                dataPass = guide.guideMessage;
                 if (guide.show == false)
                 {
                     visibles = false;
@@ -281,7 +282,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // handler, which may be outside the renderer's synchronization context.
                     await InvokeAsync(StateHasChanged);
                 }
-                dataPass = guide.guideMessage;
             }
             catch (Exception ex)
             {
@@ -296,9 +296,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         private async void checkVisX(object? sender, PropertyChangedEventArgs e)
         {
             guideMessageData? guide = await gm.getNextGuidePopup(id, companyID.ToString());
+            if (guide == null)
+            {
+                return;
+            }
+            dataPass = guide.guideMessage;
             if (guide.show == false)
             {
                 visibles = false;
+                await InvokeAsync(StateHasChanged);
             }
             if (guide.show == true)
             {
@@ -310,7 +316,6 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 await InvokeAsync(StateHasChanged);
             }
-            dataPass = guide.guideMessage;
         }
 
         /// <summary>
@@ -330,6 +335,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         await toolTipG.CloseAsync();
                     }
                     isOpen = false;
+                    visibles = false;
+                    await InvokeAsync(StateHasChanged);
 
 
                     return true;
