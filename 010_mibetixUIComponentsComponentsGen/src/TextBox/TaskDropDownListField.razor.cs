@@ -83,35 +83,48 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     httpService.setTokenNA();
 
-                    // The setter waits for the task to arrive before storing the value, so the
-                    // list already holds the picked task when the picker renders it.
-                    ToDoListItems singleTask = _httpClient.GetFromJsonAsync<ToDoListItems>("/getSingleTask?id=" + value.Value.ToString(), new System.Text.Json.JsonSerializerOptions
-                    {
-                        PropertyNameCaseInsensitive = false,
-                        ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                        MaxDepth = 128
-                    }).Result;
-                    // The list is cut down to exactly the picked task. This lets the picker show
-                    // the task's name even when the task was not among the last search results.
-                    if (DataSourceObs == null)
-                    {
-                        DataSourceObs = new ObservableCollection<ToDoListItems>();
-                    }
-                    else
-                    {
-                        DataSourceObs.Clear();
-                    }
-                    if (DataSourceObs != null && DataSourceObs.Count == 0)
-                        DataSourceObs.Add(singleTask);
+                    // The task is loaded in the background and the list is rebuilt when it
+                    // arrives, after which the picker renders again.
+                    _ = LoadSingleTaskAsync(value.Value);
                 }
 
-                // The value is stored only after the list has been rebuilt, so the value and the
-                // list change together.
+                // The value is stored at once; the list follows when the task has arrived.
                 _value = value;
 
                 // Both callbacks get the same value. Neither call is awaited.
                 CustomJobDropValueChanged.InvokeAsync(value);
                 ValueChanged.InvokeAsync(value);
+            }
+        }
+        private async Task LoadSingleTaskAsync(int id)
+        {
+            try
+            {
+                ToDoListItems singleTask = await _httpClient.GetFromJsonAsync<ToDoListItems>("/getSingleTask?id=" + id.ToString(), new System.Text.Json.JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                    MaxDepth = 128
+                });
+                if (_value != id)
+                    return;
+                // The list is cut down to exactly the picked task. This lets the picker show
+                // the task's name even when the task was not among the last search results.
+                if (DataSourceObs == null)
+                {
+                    DataSourceObs = new ObservableCollection<ToDoListItems>();
+                }
+                else
+                {
+                    DataSourceObs.Clear();
+                }
+                if (DataSourceObs != null && DataSourceObs.Count == 0)
+                    DataSourceObs.Add(singleTask);
+                shouldRender = true;
+                StateHasChanged();
+            }
+            catch (Exception)
+            {
             }
         }
         private bool FirstRender
@@ -331,7 +344,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out isBlazor);
                 }
 
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(isBlazor)) != null)
+                if (isBlazor != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(isBlazor)) != null)
                 {
                     foreach (RegionalVocab rv in regionalVocab)
                     {
@@ -554,7 +567,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(28, "FilterBarPlaceholder", "Enter search text here");
             builder.AddAttribute(29, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(30, "Placeholder", genericPickerVal);
-            builder.AddAttribute(31, "AllowFiltering", false);
+            builder.AddAttribute(31, "AllowFiltering", true);
             builder.AddAttribute(32, "PopupHeight", "400px");
             builder.AddAttribute(33, "DataSource", DataSourceObs);
             builder.AddAttribute(34, "Value", CustomJobDropValue);
