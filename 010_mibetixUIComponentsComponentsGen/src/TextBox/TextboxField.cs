@@ -127,6 +127,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
 
         readonly Random _random = new();
+        private readonly string ttTargetId = "textfielcontd" + Guid.NewGuid().ToString("N");
         public async void vfocus()
         {
             // genericTextBox is assigned only by the render's reference capture. Calling this
@@ -152,7 +153,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out pdid);
                 }
 
-                string profileDataID = Convert.ToString(System.Text.Encoding.UTF8.GetString(pdid));
+                string profileDataID = pdid == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(pdid));
                 if (profileDataID != null)
                 {
                     // Replacements run in list order, so text put in by an earlier entry can be
@@ -367,7 +368,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 builder.AddAttribute(17, "ID", RandomString(5, true));
                 // Must match the inner textbox ID set below. In this branch the ids parameter is
                 // not applied.
-                builder.AddAttribute(18, "Target", "#textfielcontd");
+                builder.AddAttribute(18, "Target", "#" + ttTargetId);
                 builder.AddAttribute(19, "Content", TTContent);
                 builder.AddAttribute(20, "OpensOn", "Focus");
                 builder.AddAttribute(21, "ChildContent", (RenderFragment)(child =>
@@ -375,7 +376,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // Sequence numbers continue past those of the plain branch, so the diff never
                     // pairs the two layouts.
                     child.OpenComponent<SfTextBox>(22);
-                    child.AddAttribute(23, "ID", "textfielcontd");
+                    child.AddAttribute(23, "ID", ttTargetId);
                     child.AddAttribute(24, "ValueChange", EventCallback.Factory.Create<ChangedEventArgs>(this, onValueChange));
                     child.AddAttribute(25, "Multiline", isMultiLine);
                     child.AddAttribute(26, "Readonly", isReadOnly);
