@@ -180,7 +180,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out c);
                 }
 
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(c)) != null)
+                if (c != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(c)) != null)
                 {
                     // Replacements run in list order on the running result, so a later MergeName
                     // can match text inserted by an earlier MergeValue. Example: "{Employee} name"
