@@ -161,7 +161,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out ProfileID);
                 }
-                var profileid = Convert.ToString(System.Text.Encoding.UTF8.GetString(ProfileID));
+                var profileid = ProfileID == null ? null : Convert.ToString(System.Text.Encoding.UTF8.GetString(ProfileID));
                 if (profileid != null)
                 {
                     foreach (var item in regionalVocab)
