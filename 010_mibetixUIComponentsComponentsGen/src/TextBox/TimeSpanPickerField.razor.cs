@@ -157,7 +157,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     AppContext2.Current.Session.TryGetValue("ProfileDataID", out TenantIDBuff);
                 }
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(TenantIDBuff)) != null)
+                if (TenantIDBuff != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(TenantIDBuff)) != null)
                 {
                     foreach (MAT.RegionalVocab item in regionalVocab)
                     {
@@ -347,7 +347,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 builder.OpenComponent<SfTimePicker<TimeOnly?>>(3);
                 // The backslashes escape the colons in the format string, so the picker shows
                 // hours, minutes and seconds.
-                builder.AddAttribute(4, "Format", "hh\\:mm\\:ss");
+                builder.AddAttribute(4, "Format", "HH\\:mm\\:ss");
                 builder.AddAttribute(5, "Enabled", Disabled);
                 builder.AddAttribute(6, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                 builder.AddAttribute(7, "Placeholder", genericDateTimePickerVal);
@@ -377,7 +377,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     tooltipBuilder.OpenComponent<SfTimePicker<TimeOnly?>>(0);
                     tooltipBuilder.AddAttribute(1, "ID", "timepickercontd");
-                    tooltipBuilder.AddAttribute(2, "Format", "hh\\:mm\\:ss");
+                    tooltipBuilder.AddAttribute(2, "Format", "HH\\:mm\\:ss");
                     tooltipBuilder.AddAttribute(3, "Enabled", Disabled);
                     tooltipBuilder.AddAttribute(4, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                     tooltipBuilder.AddAttribute(5, "Placeholder", genericDateTimePickerVal);
