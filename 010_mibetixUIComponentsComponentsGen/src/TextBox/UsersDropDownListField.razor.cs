@@ -125,36 +125,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 // null id leaves the current list untouched.
                 if (value.HasValue)
                 {
-                    httpService.setTokenNA();
-                    CancellationToken cancellationToken = new CancellationToken();
-                    System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions();
-                    options.PropertyNameCaseInsensitive = false;
-                    options.ReferenceHandler = ReferenceHandler.Preserve;
-                    options.MaxDepth = 128;
-                    var response = _httpClient.GetFromJsonAsync<MiniUser>("/GetUserByIDMini?id=" + value.Value.ToString(), options, cancellationToken).Result;
-                    if (DataSourceObs == null)
-                    {
-                        DataSourceObs = new ObservableCollection<MiniUser> { };
-                    }
-                    else
-                    {
-                        DataSourceObs.Clear();
-                    }
-                    if (DataSourceObs != null)
-                    {
-                        // The clear above always leaves the collection empty, so the fetched user
-                        // always ends up as its only item.
-                        if(DataSourceObs.Count() == 0)
-                        {
-                        MiniUser tlv2 = new MiniUser();
-                        tlv2.UserID = response.UserID;
-                        tlv2.ProfileDataID = response.ProfileDataID;
-                        tlv2.Fullname = response.Fullname;
-                        tlv2.WorkPhone = response.WorkPhone;
-                        DataSourceObs.Add(tlv2);
-                        }
-                    }
-
+                    _ = LoadSingleUserAsync(value.Value);
                 }
 
                 // The backing field is assigned before the callbacks are raised, so a parent that
@@ -166,6 +137,45 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             }
         }
 
+
+        private async Task LoadSingleUserAsync(int id)
+        {
+            httpService.setTokenNA();
+            CancellationToken cancellationToken = new CancellationToken();
+            System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions();
+            options.PropertyNameCaseInsensitive = false;
+            options.ReferenceHandler = ReferenceHandler.Preserve;
+            options.MaxDepth = 128;
+            var response = await _httpClient.GetFromJsonAsync<MiniUser>("/GetUserByIDMini?id=" + id.ToString(), options, cancellationToken);
+            if (_value != id)
+            {
+                return;
+            }
+            if (DataSourceObs == null)
+            {
+                DataSourceObs = new ObservableCollection<MiniUser> { };
+            }
+            else
+            {
+                DataSourceObs.Clear();
+            }
+            if (DataSourceObs != null)
+            {
+                // The clear above always leaves the collection empty, so the fetched user
+                // always ends up as its only item.
+                if (DataSourceObs.Count() == 0)
+                {
+                    MiniUser tlv2 = new MiniUser();
+                    tlv2.UserID = response.UserID;
+                    tlv2.ProfileDataID = response.ProfileDataID;
+                    tlv2.Fullname = response.Fullname;
+                    tlv2.WorkPhone = response.WorkPhone;
+                    DataSourceObs.Add(tlv2);
+                }
+            }
+            shouldRender = true;
+            await InvokeAsync(StateHasChanged);
+        }
 
         private bool FirstRender { get; set; } = false;
 
@@ -547,7 +557,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     {
                         AppContext2.Current.Session.TryGetValue("ProfileDataID", out currentUserRole);
                     }
-                    string ProfileDataID = System.Convert.ToString(Encoding.UTF8.GetString(currentUserRole));
+                    string ProfileDataID = currentUserRole == null ? null : System.Convert.ToString(Encoding.UTF8.GetString(currentUserRole));
                     if (ProfileDataID != null)
                     {
                         foreach (var item in regionalVocab)
