@@ -135,7 +135,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     mibetix.shared.Helpers.AppContext2.Current.Session.TryGetValue("ProfileDataID", out profileData);
                 }
 
-                if (Convert.ToString(System.Text.Encoding.UTF8.GetString(profileData)) != null)
+                if (profileData != null && Convert.ToString(System.Text.Encoding.UTF8.GetString(profileData)) != null)
                 {
                     foreach (RegionalVocab item in regionalVocab)
                     {
