@@ -741,7 +741,7 @@ namespace mibetix.MelbeVik.Pages.Admin
              ReferenceHandler = ReferenceHandler.Preserve,
              MaxDepth = 128
          };
-         return await _httpClient.GetFromJsonAsync<bool>("/IsSubTempemail?email=" + email, options);
+         return await _httpClient.GetFromJsonAsync<bool>("/IsSubTempemail?email=" + Uri.EscapeDataString(email), options);
 
     }
     public async Task<bool> BeUniqueEmail(string email)
@@ -752,7 +752,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             ReferenceHandler = ReferenceHandler.Preserve,
             MaxDepth = 128
         };
-        return await _httpClient.GetFromJsonAsync<bool>("/testUniqueProfileD?email=" + email, options);
+        return await _httpClient.GetFromJsonAsync<bool>("/testUniqueProfileD?email=" + Uri.EscapeDataString(email), options);
     }
    
 
@@ -826,8 +826,13 @@ namespace mibetix.MelbeVik.Pages.Admin
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    var result = await _httpClient.PostAsJsonAsync<changePass>("/changePassword", cp, options);
-                    var apiResponse = await result.Content.ReadFromJsonAsync<bool>(options);
+                    bool apiResponse = false;
+                    try
+                    {
+                        var result = await _httpClient.PostAsJsonAsync<changePass>("/changePassword", cp, options);
+                        apiResponse = await result.Content.ReadFromJsonAsync<bool>(options);
+                    }
+                    catch (Exception) { }
                     if (apiResponse == true)
                     {
                         try
