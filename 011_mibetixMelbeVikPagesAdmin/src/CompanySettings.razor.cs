@@ -55,7 +55,8 @@ namespace mibetix.MelbeVik.Pages.Admin
           // get the same company.
           pageDataEntity = cc;
 
-           await companyDetailsPage.setDataForPage(pageDataEntity);
+           if (companyDetailsPage != null)
+               await companyDetailsPage.setDataForPage(pageDataEntity);
            CanRenderDetails = true;
         }
 
