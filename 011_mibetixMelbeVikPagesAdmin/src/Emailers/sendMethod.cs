@@ -103,9 +103,8 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                         var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                         var response = await SC.SendEmailAsync(m);
 
-                        // Only a 400 response raises the support alert. Other error statuses leave
-                        // no trace.
-                        if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                        // Any error status raises the support alert.
+                        if ((int)response.StatusCode >= 400)
                         {
                             var EmailAddress = new List<EmailAddress>();
 
@@ -119,7 +118,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                                     MailHelper.CreateSingleEmailToMultipleRecipients(
                                         fromEmail,
                                         EmailAddress,
-                                        subject: $"Error when sending email :Bad Request",
+                                        subject: $"Error when sending email :{response.StatusCode}",
                                         plainTextContent: null,
                                         htmlContent: $"Error when sending email at : {DateTime.UtcNow}"
                                         ));
@@ -127,6 +126,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                     }
                     catch (Exception ex)
                     {
+                        Console.WriteLine($"Error when sending email at : {DateTime.UtcNow}: {ex}");
                     }
                 }
             }
@@ -181,7 +181,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                         var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                         var response = await SC.SendEmailAsync(m);
 
-                        if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                        if ((int)response.StatusCode >= 400)
                         {
                             var EmailAddress = new List<EmailAddress>();
 
@@ -192,7 +192,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                                     MailHelper.CreateSingleEmailToMultipleRecipients(
                                         fromEmail,
                                         EmailAddress,
-                                        subject: $"Error when sending email :Bad Request",
+                                        subject: $"Error when sending email :{response.StatusCode}",
                                         plainTextContent: null,
                                         htmlContent: $"Error when sending email at : {DateTime.UtcNow}"
                                         ));
@@ -200,14 +200,15 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                     }
                     catch (Exception ex)
                     {
+                        Console.WriteLine($"Error when sending email at : {DateTime.UtcNow}: {ex}");
                     }
                 }
             }
         }
         /// <summary>
-        /// Returns true only when SendGrid answers with a status other than 400. It returns false
-        /// after a 400 (once the support alert is sent), after any exception, or if message
-        /// creation returns null.
+        /// Returns true only when SendGrid answers with a 2xx status. It returns false
+        /// after a 400 (once the support alert is sent), after any other status, after any
+        /// exception, or if message creation returns null.
         /// </summary>
         public async Task<bool> SendSignEmailThread(object obj)
         {
@@ -274,9 +275,8 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                             return false;
                         }
 
-                        // Any non-400 status, including other 4xx and 5xx codes, is reported as
-                        // success.
-                        return true;
+                        // Only a 2xx status is reported as success.
+                        return (int)response.StatusCode >= 200 && (int)response.StatusCode < 300;
 
                     }
                     catch (Exception ex)
@@ -361,8 +361,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                             var SC = new SendGridClient(apiKey, configuration?["SendGridHost"]);
                             var response = await SC.SendEmailAsync(m);
 
-                            // After a 400 and its support alert, execution falls through to the
-                            // final return, so the method reports true.
+                            // After a 400 and its support alert, the method reports false.
                             if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
                             {
                                 var EmailAddress = new List<EmailAddress>();
@@ -378,8 +377,9 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
                                             plainTextContent: null,
                                             htmlContent: $"Error when sending email at : {DateTime.UtcNow}"
                                             ));
+                                return false;
                             }
-                            else { return true; }
+                            else { return (int)response.StatusCode >= 200 && (int)response.StatusCode < 300; }
 
                         }
 
@@ -396,7 +396,7 @@ namespace mibetix.MelbeVik.Pages.Admin.Emailers
 
 
             }
-            // Reached only when the 400 path runs or m is null.
+            // Reached only when m is null.
             return true;
         }
 
