@@ -34,7 +34,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             // "/x/invoiceslist/7" is allowed. On Android and iOS nothing is blocked. The lock is
             // rendered whether or not the dialog is visible, so this rule holds while the
             // component is on the page.
-            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && context.TargetLocation != "/" && !context.TargetLocation.Contains("blob.core.windows.net"))
+            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && context.TargetLocation != Navigation.ToAbsoluteUri("/").AbsoluteUri && !context.TargetLocation.Contains("blob.core.windows.net"))
             {
 
                 context.PreventNavigation();

@@ -33,7 +33,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             // "invoiceslist" or "blob.core.windows.net" passes, as does exactly "/". On Android
             // and iOS nothing is blocked. The lock is rendered whether or not the dialog is
             // visible, so the rule holds while the component is on the page.
-            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && context.TargetLocation != "/" && !context.TargetLocation.Contains("blob.core.windows.net"))
+            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && context.TargetLocation != Navigation.ToAbsoluteUri("/").AbsoluteUri && !context.TargetLocation.Contains("blob.core.windows.net"))
             {
 
                 context.PreventNavigation();

@@ -45,9 +45,9 @@ namespace mibetix.MelbeVik.Pages.Admin
         {
             // Phones never block navigation. On other platforms navigation is cancelled unless the
             // target contains "estimateslist", "invoiceslist" or "blob.core.windows.net", or is
-            // exactly "/".
+            // exactly the site root "/".
             if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() &&
-                !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals("/") && !context.TargetLocation.Contains("blob.core.windows.net")
+                !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals(Navigation.ToAbsoluteUri("/").AbsoluteUri) && !context.TargetLocation.Contains("blob.core.windows.net")
                 )
             {
                 context.PreventNavigation();

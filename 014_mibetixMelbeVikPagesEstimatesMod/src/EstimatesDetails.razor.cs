@@ -1263,7 +1263,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             {
                 // The checks are plain substring and equality tests on the target, so any URL
                 // containing "estimateslist" or "invoiceslist" anywhere passes.
-                if (!context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals("/") && !context.TargetLocation.Contains("blob.core.windows.net"))
+                if (!context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals(Navigation.BaseUri) && !context.TargetLocation.Contains("blob.core.windows.net"))
                 {
                     context.PreventNavigation();
                 }

@@ -636,7 +636,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             {
                 if (context.TargetLocation.Contains("estimateslist") == false
                     && context.TargetLocation.Contains("invoiceslist") == false
-                    && context.TargetLocation.Equals("/") == false
+                    && context.TargetLocation.Equals(Navigation.BaseUri) == false
                     && context.TargetLocation.Contains("blob.core.windows.net") == false)
                 {
                     context.PreventNavigation();

@@ -702,14 +702,14 @@ private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
 /// <summary>
 /// On desktop, every in-app navigation is cancelled while this component is rendered. The
 /// exceptions are targets containing "estimateslist", "invoiceslist" or "blob.core.windows.net", or
-/// exactly "/". On Android and iOS nothing is blocked.
+/// exactly the site root. On Android and iOS nothing is blocked.
 /// </summary>
 private async Task OnBeforeInternalNavigation(LocationChangingContext context)
 {
     if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS()
         && !context.TargetLocation.Contains("estimateslist")
         && !context.TargetLocation.Contains("invoiceslist")
-        && !context.TargetLocation.Equals("/")
+        && !context.TargetLocation.Equals(Navigation.BaseUri)
         && !context.TargetLocation.Contains("blob.core.windows.net"))
     {
         context.PreventNavigation();

@@ -276,7 +276,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             // prevent the internal navigation
             if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
             {
-                if (!context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals("/") && !context.TargetLocation.Contains("blob.core.windows.net"))
+                if (!context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals(Navigation.BaseUri) && !context.TargetLocation.Contains("blob.core.windows.net"))
                 {
                     context.PreventNavigation();
                 }

@@ -359,7 +359,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages
             // On desktop this blocks every internal navigation except to the root path, to targets
             // whose address contains the two list names, and to blob storage links. On iOS and
             // Android it never blocks.
-            if (!OperatingSystem.IsIOS() && !OperatingSystem.IsAndroid() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals("/") && !context.TargetLocation.Contains("blob.core.windows.net"))
+            if (!OperatingSystem.IsIOS() && !OperatingSystem.IsAndroid() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals(Navigation.BaseUri) && !context.TargetLocation.Contains("blob.core.windows.net"))
 
                 context.PreventNavigation();
         }
