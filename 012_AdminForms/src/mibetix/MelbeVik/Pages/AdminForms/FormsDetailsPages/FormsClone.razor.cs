@@ -77,7 +77,10 @@ public class FormsClone : ComponentBase, IDisposable, IAsyncDisposable
     {
         var val = DateTimeProvider.Now;
         ObservableCollection<MiniForm> Mflist = new ObservableCollection<MiniForm>();
+        bool succeeded = true;
 
+        try
+        {
         foreach (var form in selectedContacts)
         {
             // Called before each request so every call in a long loop carries a current token.
@@ -100,14 +103,19 @@ public class FormsClone : ComponentBase, IDisposable, IAsyncDisposable
                 MaxDepth = 128
             };
             var cloneFormResult = await _httpClient.PostAsJsonAsync("/CloneCustomForm", formList, cloneOptions);
-            // The clone result is read but never checked, so a false or failed clone still ends
+            // The clone result is read but never checked, so a false clone result still ends
             // with dialogClosed(true).
             var result = await cloneFormResult.Content.ReadFromJsonAsync<bool>(cloneOptions);
         }
+        }
+        catch (Exception)
+        {
+            succeeded = false;
+        }
 
-        // Reached only if no request threw; an exception skips both the hide and the callback.
+        // Reached whether or not a request threw; the callback reports whether every form was processed.
         await DialogObj.HideAsync();
-        dialogClosed.Invoke(true);
+        dialogClosed.Invoke(succeeded);
     }
 
     private void OnCancelClick()
