@@ -92,6 +92,8 @@ namespace mibetix.MelbeVik.Pages.AdminForms.FormsDetailsPages
             // Posts the whole bound model with the same Preserve options used for reading, so
             // reference metadata makes the round trip intact.
             var resp = await _httpClient.PostAsJsonAsync("/CreateForm", PageData, optionsy);
+            if (!resp.IsSuccessStatusCode)
+                return;
 
             var d = await resp.Content.ReadFromJsonAsync<CustomFormDetails>(optionsy);
 
