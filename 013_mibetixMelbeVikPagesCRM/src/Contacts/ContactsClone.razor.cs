@@ -70,7 +70,7 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
     private void OnChangeHandler(ChangeArgs<bool> arg)
     {
         this.Xvalue = arg.Value.ToString().Split(' ')[0];
-        this.Yvalue = arg.Value.ToString().Split(' ')[1];
+        this.Yvalue = arg.Value.ToString().Split(' ')[^1];
         StateHasChanged();
     }
 
@@ -83,6 +83,8 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
             isCloning = true;
             if (SpinnerObj != null) { await SpinnerObj.ShowAsync(); }
 
+            try
+            {
             // A single timestamp is taken once, so every clone made in this pass carries the same
             // time.
             var now = DateTimeProvider.Now;
@@ -122,6 +124,16 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
                             , new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 })).Content.ReadFromJsonAsync<Customers_Contacts>(
                                 new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
                 }
+            }
+
+            }
+            catch (Exception)
+            {
+                // A failed pass leaves the dialog open and idle, so Yes can start a new pass.
+                isCloning = false;
+                if (SpinnerObj != null) { await SpinnerObj.HideAsync(); }
+                StateHasChanged();
+                return;
             }
 
             // The spinner is hidden and the flag is cleared before dialogClosed runs, so the
@@ -165,7 +177,7 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
                     Customers_Contacts c = await _httpClient.GetFromJsonAsync<Customers_Contacts>("/GetContactByIdAsync?id=" + ContactID.ToString(), new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
                     args2 = new cloneContactsData { c = c, now = now };
                     await httpService.setToken();
-                    var cloneResult = await (await _httpClient.PutAsJsonAsync("/CloneContact", args2
+                    var cloneResult = await (await _httpClient.PostAsJsonAsync("/CloneContact", args2
                             , new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 })).Content.ReadFromJsonAsync<Customers_Contacts>(
                                 new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
                 }
