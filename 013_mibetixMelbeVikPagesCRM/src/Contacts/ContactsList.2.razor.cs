@@ -889,7 +889,7 @@ public async void onComplete(ActionEventArgs<MiniCustomerContactSearch> Args)
                     await SpinnerObj.HideAsync();
                 }
 
-                newDisabled = false; isDisQB = false;
+                newDisabled = false; isDisQB = false; isOpening = false;
                 AlertDialogs.openDialog("Error", "Please try to open again.");
 
             }
