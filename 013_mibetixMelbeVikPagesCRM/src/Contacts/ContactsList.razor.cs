@@ -259,8 +259,8 @@ public partial class ContactsList : IDisposable, IAsyncDisposable
     {
         await SpinnerObj.ShowAsync();
 
-        // Only a contact already present in the grid is refreshed. For an unknown ID, nothing
-        // happens and the spinner shown above stays visible.
+        // Only a contact already present in the grid is refreshed. For an unknown ID, the
+        // spinner shown above is hidden again.
         MiniCustomerContactSearch? checkitem = GridData.FirstOrDefault(x => x.ContactID == refresht);
 
         if (checkitem != null)
@@ -286,6 +286,8 @@ public partial class ContactsList : IDisposable, IAsyncDisposable
                 // Without a grid, the search is saved and the quick view reloaded instead.
                 await localStorage.SetItemAsync("searchTextCont", searchText);
                 String temp = await localStorage.GetItemAsync<String>("QuickView");
+                if (temp == "null")
+                    temp = null;
                 if (temp != null)
                 {
                     await quickViewUpdateAsync(Convert.ToInt32(temp));
@@ -313,6 +315,10 @@ public partial class ContactsList : IDisposable, IAsyncDisposable
             // later open creates a fresh instance.
             DetailsDialog = null;
 
+        }
+        else
+        {
+            await SpinnerObj.HideAsync();
         }
 
     }

@@ -402,6 +402,8 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
                     // and the whole list is reloaded from the quick view stored in local storage.
                     await localStorage.SetItemAsync("searchTextCust", searchText);
                     string? quickView = await localStorage.GetItemAsync<string>("QuickViewCust");
+                    if (quickView == "null")
+                        quickView = null;
                     if (quickView != null)
                     {
                         await quickViewUpdateAsync(Convert.ToInt32(quickView));

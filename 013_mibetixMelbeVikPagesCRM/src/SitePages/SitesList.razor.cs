@@ -543,9 +543,13 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         public async void detailsDialogClosed(int refresht)
         {
             await SpinnerObj.ShowAsync();
-            // If the ID is not in GridData, est is null and the first assignment below fails
-            // before the spinner is hidden.
+            // If the ID is not in GridData, est is null and the spinner is hidden again.
             MiniCustomerSearch est = GridData.FirstOrDefault(x => x.CustomerID == refresht);
+            if (est == null)
+            {
+                await SpinnerObj.HideAsync();
+                return;
+            }
             await httpService.setToken();
             MiniCustomerSearch cont = await _httpClient.GetFromJsonAsync<MiniCustomerSearch>("/GetCustomerForListByIdMinis?id=" + refresht.ToString(), new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
             est.CustomerID = cont.CustomerID;
@@ -633,6 +637,8 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                 // Reads the quick view last stored under the "QuickViewSite" key. Its string value
                 // is converted to an int for quickViewUpdateAsync.
                 var checkQuick = await localStorage.GetItemAsync<string>("QuickViewSite");
+                if (checkQuick == "null")
+                    checkQuick = null;
                 if (checkQuick != null)
                     await quickViewUpdateAsync(Convert.ToInt32(checkQuick));
                 else
