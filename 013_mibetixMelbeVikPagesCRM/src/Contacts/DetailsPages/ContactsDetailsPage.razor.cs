@@ -261,9 +261,9 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts.DetailsPages
 			// HierarchyCompanyLookup, is sent whole.
 			var response = await _httpClient.PutAsJsonAsync<Customers_Contacts>("/UpdateContact", PageData, options, CancellationToken);
 			// The server answers with a bare JSON boolean. false shows the error toast; the
-			// spinner is hidden on both paths. A non-success status whose body is not a boolean
-			// makes this read throw.
-			if (!await response.Content.ReadFromJsonAsync<bool>(options))
+			// spinner is hidden on both paths. A non-success status shows the error toast without
+			// reading the body.
+			if (!response.IsSuccessStatusCode || !await response.Content.ReadFromJsonAsync<bool>(options))
 			{
 				await ToastObjE.ShowAsync();
 				if (SpinnerObj != null) { await SpinnerObj.HideAsync(); }
@@ -631,8 +631,8 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts.DetailsPages
 			}
 			// This compares references, so a freshly deserialized contact always differs and the
 			// dropdown sources are refetched on every load. If the server returns null, PageData
-			// becomes null and later reads of PageData members will throw.
-			if (PageData != selectedContactsData)
+			// keeps its current value.
+			if (selectedContactsData != null && PageData != selectedContactsData)
 			{
 				// setDataSources loads all five dropdown lists before it assigns PageData, so the
 				// form never renders a contact whose list sources are still empty.

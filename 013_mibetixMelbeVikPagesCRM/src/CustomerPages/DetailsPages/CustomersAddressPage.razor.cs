@@ -54,7 +54,7 @@ public partial class CustomersAddressPage : ComponentBase
     {
         await httpService.setToken();
         var response = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, options);
-        saveFailed = !await response.Content.ReadFromJsonAsync<bool>(options);
+        saveFailed = !response.IsSuccessStatusCode || !await response.Content.ReadFromJsonAsync<bool>(options);
     }
 
     private void exvisCheckChanged(ChangeEventArgs args)

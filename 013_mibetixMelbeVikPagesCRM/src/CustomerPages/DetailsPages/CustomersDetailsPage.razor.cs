@@ -95,7 +95,7 @@ public partial class CustomersDetailsPage : ComponentBase
     {
         await httpService.setToken();
         var response = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, options);
-        saveFailed = !await response.Content.ReadFromJsonAsync<bool>(options);
+        saveFailed = !response.IsSuccessStatusCode || !await response.Content.ReadFromJsonAsync<bool>(options);
     }
 
     private void exvisCheckChanged(ChangeEventArgs args)
