@@ -447,7 +447,7 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts
         private async Task OnBeforeInternalNavigation(LocationChangingContext context)
         {
             if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist")
-                && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals("/")
+                && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals(Navigation.BaseUri)
                 && !context.TargetLocation.Contains("blob.core.windows.net"))
             {
                 context.PreventNavigation();

@@ -154,6 +154,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
                 if (!context.TargetLocation.Contains("estimateslist") &&
                 !context.TargetLocation.Contains("invoiceslist") &&
                 !context.TargetLocation.Equals("/") &&
+                !context.TargetLocation.Equals(Navigation.BaseUri) &&
                 !context.TargetLocation.Contains("blob.core.windows.net"))
                 {
                     context.PreventNavigation();

@@ -811,7 +811,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             // On desktop every internal navigation away from this page is blocked except to the
             // estimate list, the invoice list, the root, or Azure blob storage links. On Android
             // and iOS nothing is blocked.
-            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals("/") && !context.TargetLocation.Contains("blob.core.windows.net"))
+            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS() && !context.TargetLocation.Contains("estimateslist") && !context.TargetLocation.Contains("invoiceslist") && !context.TargetLocation.Equals(Navigation.BaseUri) && !context.TargetLocation.Contains("blob.core.windows.net"))
             {
                 context.PreventNavigation();
             }
