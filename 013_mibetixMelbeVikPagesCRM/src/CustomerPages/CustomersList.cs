@@ -193,7 +193,7 @@ public partial class CustomersList
     }
     /// <summary>
     /// Builds the same filters as SearchCurrent but always sends searchMode 1 with isRecents set.
-    /// The page list is not cleared here before it is filled.
+    /// The page list is cleared here before it is filled.
     /// </summary>
     private async Task SearchRecents()
     {
@@ -303,12 +303,13 @@ public partial class CustomersList
             pageNumber = currentPage,
         };
         await httpService.setToken();
-        // Unlike SearchCurrent, the customers list is used as returned, with no null replacement
-        // and no drop-down names resolved.
+        // Unlike SearchCurrent, no drop-down names are resolved; a null customers list is
+        // replaced with an empty one.
         setCustomerMiniSearchDataRet retData = await (await _httpClient.PostAsJsonAsync<setCustomerSearchData>("/GetCustSiteSuppSimpleModelsMini", args, options)).Content
             .ReadFromJsonAsync<setCustomerMiniSearchDataRet>(options);
-        entityData = retData.customers;
+        entityData = retData.customers ?? new List<MiniCustomerSearch>();
         totalCount = retData.pagen;
+        pages = new List<int>();
         decimal totalPages = totalCount / maxResults;
         noPages = Math.Round(totalPages, 0, System.MidpointRounding.ToPositiveInfinity);
         for (int mi = 1; mi <= noPages; mi++)
@@ -651,6 +652,11 @@ public partial class CustomersList
             catch (Exception ex)
             {
                 _ = ex;
+                isOpening = false;
+                if (mainDataGrid != null)
+                {
+                    await mainDataGrid.HideSpinnerAsync();
+                }
                 if (SpinnerObj != null)
                 {
                     await SpinnerObj.HideAsync();
