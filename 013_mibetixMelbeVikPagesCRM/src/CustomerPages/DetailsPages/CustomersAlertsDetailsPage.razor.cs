@@ -413,8 +413,8 @@ public class CustomersAlertsDetailsPage : ComponentBase, IDisposable, IAsyncDisp
         };
 
         var result = await _httpClient.PutAsJsonAsync<mibetix.shared.ModelsCore.Customers>($"/UpdateCustomer", PageData, optionsy, ttt);
-        // The server answers with a bare bool. Only an explicit false shows the error toast.
-        if (await result.Content.ReadFromJsonAsync<bool>(optionsy) == false)
+        // The server answers with a bare bool. An error status or an explicit false shows the error toast.
+        if (!result.IsSuccessStatusCode || await result.Content.ReadFromJsonAsync<bool>(optionsy) == false)
         {
             await this.ToastObjE.ShowAsync();
         }
