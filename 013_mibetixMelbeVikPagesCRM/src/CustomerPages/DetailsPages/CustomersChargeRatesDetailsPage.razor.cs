@@ -252,7 +252,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                 {
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
 
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
                 }
                 else
                 {
@@ -302,9 +302,9 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
             var responseMsg = await _httpClient.PutAsJsonAsync("/UpdateCustomerChargeRates", PageData.CustomerChargeRate, options: optionsy, cancellationToken: cancellationToken);
 
 
-            // A false body shows the orange error toast. A body that is not a bool throws here
-            // instead.
-            if (!await responseMsg.Content.ReadFromJsonAsync<bool>(optionsy))
+            // An error status or a false body shows the orange error toast. A success body that
+            // is not a bool throws here instead.
+            if (!responseMsg.IsSuccessStatusCode || !await responseMsg.Content.ReadFromJsonAsync<bool>(optionsy))
             {
                 await ToastObjE.ShowAsync();
             }
