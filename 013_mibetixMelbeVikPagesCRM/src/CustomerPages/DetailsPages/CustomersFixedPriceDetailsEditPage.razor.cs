@@ -392,7 +392,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                          // would match itself and always be rejected.
                          if ( PageData.ActivityItemTypeID != roT)
                     {
-                        if (curS.Customers_Activities_Items_Types_Mapping.Any(sp => sp.ActivityItemTypeID == PageData.ActivityItemTypeID))
+                        if (curS.Customers_Activities_Items_Types_Mapping.Any(sp => !ReferenceEquals(sp, PageData) && sp.ActivityItemTypeID == PageData.ActivityItemTypeID))
                         {
                             AlertDialogs.openDialog("Error", "Only one Job Type per Customer fixed price is allowed.");
                             return;
