@@ -422,7 +422,7 @@ public partial class CustomersFixedPriceDetailsPage : ComponentBase, IDisposable
             if (openInNewTab == true)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
             }
             else
             {
