@@ -1877,7 +1877,39 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
         /// </summary>
         private string GetGridHeader<TItem>(SfGrid<TItem> grid, string value, string fieldName)
         {
-            return GetRenamedField(value, Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(grid.DataSource, true), regionalVocab, renameFields, fieldName);
+            var itemType = Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(grid.DataSource, true);
+            var key = itemType.Name + "|" + fieldName + "|" + value;
+            if (renamedHeaders.TryGetValue(key, out var header))
+            {
+                return header;
+            }
+            renamedHeaders[key] = value;
+            _ = LoadGridHeaderAsync(key, value, itemType, fieldName);
+            return value;
+        }
+
+        private readonly Dictionary<string, string> renamedHeaders = new Dictionary<string, string>();
+
+        private async Task LoadGridHeaderAsync(string key, string value, Type itemType, string fieldName)
+        {
+            httpService.setTokenNA();
+            var responseF = new renameFieldDatas
+            {
+                value = value,
+                renameFields = renameFields,
+                regionalVocab = regionalVocab,
+                fieldName = fieldName,
+                typeName = itemType.Name
+            };
+            var options = new JsonSerializerOptions
+            {
+                PropertyNameCaseInsensitive = false,
+                ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                MaxDepth = 128
+            };
+            var response = await _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", responseF, options);
+            renamedHeaders[key] = await response.Content.ReadFromJsonAsync<string>(options);
+            await InvokeAsync(StateHasChanged);
         }
 
         private void BuildAssetsGrid(RenderTreeBuilder builder)

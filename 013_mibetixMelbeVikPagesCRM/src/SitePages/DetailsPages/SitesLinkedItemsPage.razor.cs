@@ -624,13 +624,21 @@ public partial class SitesLinkedItemsPage : ComponentBase, IAsyncDisposable,IDis
         HttpResponseMessage responseJ = _httpClient.PostAsJsonAsync($"/GetRenamedFieldVisAPINA", sig, options).Result;
         return responseJ.Content.ReadFromJsonAsync<bool>(options).Result;
     }
+    private readonly Dictionary<string, string> renamedHeaders = new Dictionary<string, string>();
+
     /// <summary>
-    /// Same blocking pattern as GetRenamedFieldVis. Grid headers in the markup call this with the
-    /// grid's item type, so it runs on every grid render.
+    /// Grid headers in the markup call this with the grid's item type on every grid render. The
+    /// first call for a label returns value, loads the label in the background and re-renders;
+    /// later renders read the stored label without another request.
     /// </summary>
     public string GetRenamedField(string value, Type _type, List<RegionalVocab> regionalVocab, List<RenameField> renameFields, string fieldName)
     {
-        httpService.setTokenNA();
+        string key = _type.Name + "|" + value + "|" + fieldName;
+        if (renamedHeaders.TryGetValue(key, out string header))
+        {
+            return header;
+        }
+        renamedHeaders[key] = value;
         renameFieldDatas sig = new renameFieldDatas()
         {
             value = value,
@@ -639,9 +647,17 @@ public partial class SitesLinkedItemsPage : ComponentBase, IAsyncDisposable,IDis
             fieldName = fieldName,
             typeName = _type.Name
         };
+        _ = LoadRenamedFieldAsync(key, sig);
+        return value;
+    }
+
+    private async Task LoadRenamedFieldAsync(string key, renameFieldDatas sig)
+    {
+        httpService.setTokenNA();
         var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
-        HttpResponseMessage responseJ = _httpClient.PostAsJsonAsync($"/GetRenamedFieldNA", sig, options).Result;
-        return responseJ.Content.ReadFromJsonAsync<string>(options).Result;
+        HttpResponseMessage responseJ = await _httpClient.PostAsJsonAsync($"/GetRenamedFieldNA", sig, options);
+        renamedHeaders[key] = await responseJ.Content.ReadFromJsonAsync<string>(options);
+        await InvokeAsync(StateHasChanged);
     }
 
     public async void Down(MouseEventArgs args)
