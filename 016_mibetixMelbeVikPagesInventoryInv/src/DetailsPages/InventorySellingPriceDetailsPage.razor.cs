@@ -951,7 +951,7 @@ public class InventorySellingPriceDetailsPage : ComponentBase, IDisposable, IAsy
             {
                 builder.OpenComponent<CheckBoxField>(50);
                 builder.AddComponentParameter(51, "entityType", PageData.GetType());
-                builder.AddComponentParameter(52, "Disabled", !permMethods.Permission.EditStock);
+                builder.AddComponentParameter(52, "Disabled", permMethods.Permission.EditStock);
                 builder.AddComponentParameter(53, "regionalVocab", regionalVocab);
                 builder.AddComponentParameter(54, "renameFields", renameFields);
                 builder.AddComponentParameter(55, "nameOfString", "UseMarkup");
@@ -974,7 +974,7 @@ public class InventorySellingPriceDetailsPage : ComponentBase, IDisposable, IAsy
         {
             builder.OpenComponent<CheckBoxField>(63);
             builder.AddComponentParameter(64, "entityType", PageData.GetType());
-            builder.AddComponentParameter(65, "Disabled", !permMethods.Permission.EditStock);
+            builder.AddComponentParameter(65, "Disabled", permMethods.Permission.EditStock);
             builder.AddComponentParameter(66, "regionalVocab", regionalVocab);
             builder.AddComponentParameter(67, "renameFields", renameFields);
             builder.AddComponentParameter(68, "nameOfString", "IsDefaultStockPrice");

@@ -112,9 +112,8 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                 {
                     formBuilder.OpenComponent<DropDownListFieldLong<Payment_Types>>(75);
                     formBuilder.AddComponentParameter(76, "entityType", PageData.GetType());
-                    // Passes EditCustomers as it stands, while the checkbox below passes the
-                    // negated value, so these fields are disabled in the opposite case to the
-                    // checkbox.
+                    // Passes EditCustomers as it stands, as the checkbox below does: these field
+                    // components hand Disabled on as Enabled.
                     formBuilder.AddComponentParameter(77, "Disabled", permMethods.Permission.EditCustomers);
                     formBuilder.AddComponentParameter(78, "regionalVocab", regionalVocab);
                     formBuilder.AddComponentParameter(79, "showClear", true);
@@ -202,7 +201,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                 {
                     formBuilder.OpenComponent<CheckBoxField>(132);
                     formBuilder.AddComponentParameter(133, "entityType", PageData.GetType());
-                    formBuilder.AddComponentParameter(134, "Disabled", !permMethods.Permission.EditCustomers);
+                    formBuilder.AddComponentParameter(134, "Disabled", permMethods.Permission.EditCustomers);
                     formBuilder.AddComponentParameter(135, "regionalVocab", regionalVocab);
                     formBuilder.AddComponentParameter(136, "renameFields", renameFields);
                     formBuilder.AddComponentParameter(137, "nameOfString", "OnHold");
