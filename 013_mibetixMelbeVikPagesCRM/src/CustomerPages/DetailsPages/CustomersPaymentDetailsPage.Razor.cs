@@ -284,7 +284,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
 
             // The response body is expected to be a JSON boolean that reports whether the save
             // succeeded.
-            if (await result.Content.ReadFromJsonAsync<bool>(options) == false)
+            if (!result.IsSuccessStatusCode || await result.Content.ReadFromJsonAsync<bool>(options) == false)
             {
                 await ToastObjE.ShowAsync();
             }
