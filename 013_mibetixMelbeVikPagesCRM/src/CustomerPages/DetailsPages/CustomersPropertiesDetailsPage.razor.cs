@@ -504,14 +504,30 @@ public class CustomersPropertiesDetailsPage : ComponentBase, IDisposable, IAsync
     }
 
 
+    private readonly Dictionary<string, string> _renamedFieldCache = new Dictionary<string, string>();
+
+    private async Task LoadRenamedFieldAsync(string key, renameFieldDatas rFD, System.Text.Json.JsonSerializerOptions options, CancellationToken cancco)
+    {
+        var result = await _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", rFD, options, cancco);
+        string ret = await result.Content.ReadFromJsonAsync<string>(options);
+        _renamedFieldCache[key] = ret;
+        await InvokeAsync(StateHasChanged);
+    }
+
     /// <summary>
     /// Asks the server for the display label of a field, using the cascaded renameFields and
-    /// regionalVocab and the type's short name. BuildRenderTree is synchronous, so the call waits
-    /// on .Result to return a plain string. Each asset column header that uses it sends one request
-    /// on every render of that column set.
+    /// regionalVocab and the type's short name. BuildRenderTree is synchronous, so the first call
+    /// for a label returns value, loads the label in the background and then re-renders. Later
+    /// renders read the stored label without sending another request.
     /// </summary>
     public string GetRenamedField(string value, Type _type, List<RegionalVocab> regionalVocab, List<RenameField> renameFields, string? fieldName)
     {
+        string key = _type.Name + "|" + value + "|" + fieldName + "|" + RuntimeHelpers.GetHashCode(regionalVocab) + "|" + RuntimeHelpers.GetHashCode(renameFields);
+        if (_renamedFieldCache.TryGetValue(key, out string cached))
+        {
+            return cached;
+        }
+        _renamedFieldCache[key] = value;
         httpService.setTokenNA();
         CancellationToken cancco = new CancellationToken();
         renameFieldDatas rFD = new renameFieldDatas
@@ -528,9 +544,8 @@ public class CustomersPropertiesDetailsPage : ComponentBase, IDisposable, IAsync
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
             MaxDepth = 128
         };
-        var result = _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", rFD, options, cancco).Result;
-        string ret = result.Content.ReadFromJsonAsync<string>(options).Result;
-        return ret;
+        _ = LoadRenamedFieldAsync(key, rFD, options, cancco);
+        return value;
 
 
     }
