@@ -176,9 +176,9 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
 
       Stream stream = await responseS.Content.ReadAsStreamAsync();
 
-      // The API replies with a bare JSON boolean. Only a false body brings up the error toast, and
-      // a successful save shows nothing.
-      bool returned = await JsonSerializer.DeserializeAsync<bool>(stream, optionsy);
+      // The API replies with a bare JSON boolean. A false body or a non-success status brings up
+      // the error toast, and a successful save shows nothing.
+      bool returned = responseS.IsSuccessStatusCode && await JsonSerializer.DeserializeAsync<bool>(stream, optionsy);
 
       if (returned == false)
       {
@@ -241,7 +241,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
         if (openInNewTab)
         {
           JSscreen = new ScreenSizeJSInterop(JsRuntime);
-          await JSscreen.openLink(url, "_self");
+          await JSscreen.openLink(url, "_blank");
         }
         else
         {
