@@ -164,7 +164,15 @@ public class CustomersSpareFieldsPage : ComponentBase, IDisposable, IAsyncDispos
         optionsy.MaxDepth = 128;
         // The PUT body uses the same reference-preserving options, and the response body is read
         // as a JSON bool. Only a false result shows the error toast; nothing is shown on success.
-        bool resultUpload = await (await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, optionsy, cancellationToken)).Content.ReadFromJsonAsync<bool>(optionsy);
+        bool resultUpload;
+        try
+        {
+            resultUpload = await (await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, optionsy, cancellationToken)).Content.ReadFromJsonAsync<bool>(optionsy);
+        }
+        catch
+        {
+            resultUpload = false;
+        }
         if (resultUpload != true)
         {
             await ToastObjE.ShowAsync();
@@ -223,7 +231,7 @@ public class CustomersSpareFieldsPage : ComponentBase, IDisposable, IAsyncDispos
             if (openInNewTab)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
             }
             else
             {
