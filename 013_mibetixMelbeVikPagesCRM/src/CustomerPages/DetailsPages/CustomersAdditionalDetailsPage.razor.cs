@@ -307,8 +307,8 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
             // Sends the whole PageData graph. ReferenceHandler.Preserve writes $id/$ref metadata,
             // so the server must read with the same setting.
             var resultyy = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, optionsy, cancellationToken);
-            // The endpoint is expected to reply with a bare JSON boolean.
-            var resultEy = await resultyy.Content.ReadFromJsonAsync<bool>(optionsy);
+            // The endpoint is expected to reply with a bare JSON boolean on a success status.
+            var resultEy = resultyy.IsSuccessStatusCode && await resultyy.Content.ReadFromJsonAsync<bool>(optionsy);
             if (!resultEy)
             {
                 await ToastObjE.ShowAsync();

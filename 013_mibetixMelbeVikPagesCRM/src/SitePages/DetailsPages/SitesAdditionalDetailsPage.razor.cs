@@ -434,7 +434,8 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 
             // The same Preserve options serialize PageData, so reference metadata is included in
             // the PUT body.
-            bool _l = await (await _httpClient.PutAsJsonAsync<Customers>("/UpdateCustomer", PageData, optionsy, cancellationToken)).Content.ReadFromJsonAsync<bool>(optionsy);
+            var saveResponse = await _httpClient.PutAsJsonAsync<Customers>("/UpdateCustomer", PageData, optionsy, cancellationToken);
+            bool _l = saveResponse.IsSuccessStatusCode && await saveResponse.Content.ReadFromJsonAsync<bool>(optionsy);
 
 
 
