@@ -307,11 +307,11 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
             if (!responseMsg.IsSuccessStatusCode || !await responseMsg.Content.ReadFromJsonAsync<bool>(optionsy))
             {
                 await ToastObjE.ShowAsync();
+                return;
             }
 
 
-            // This callback and the dialog close run whether the save succeeded or not. The parent
-            // is always told that details were created.
+            // This callback and the dialog close run only after a successful save.
             chargeDetailsCreated(true);
 
             await DialogObj.HideAsync();

@@ -241,9 +241,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
             };
 
             var contObject = await _httpClient.PutAsJsonAsync("/UpdateCustomerChargeRates", PageData.CustomerChargeRate, optionsy, CancellationToken);
-            if (!await contObject.Content.ReadFromJsonAsync<bool>(optionsy))
+            if (!contObject.IsSuccessStatusCode || !await contObject.Content.ReadFromJsonAsync<bool>(optionsy))
             {
                  await ToastObjE.ShowAsync();
+                 return;
             }
 
             chargeDetailsCreated(true);
