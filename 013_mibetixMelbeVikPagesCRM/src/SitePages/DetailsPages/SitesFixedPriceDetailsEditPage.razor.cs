@@ -281,6 +281,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 				if (PageData != null && curS.Customers_Activities_Items_Types_Mapping.Any(sp => sp.ActivityItemTypeID == PageData.ActivityItemTypeID))
 				{
 					AlertDialogs.openDialog("Error", "Only one Job Type per Customer fixed price is allowed.");
+					if (SpinnerObj != null)
+					{
+						await SpinnerObj.HideAsync();
+					}
 					return;
 				}
 			}
@@ -290,9 +294,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 				// opened with. Keeping the same job type would always match its own entry.
 				if (PageData.ActivityItemTypeID != roT)
 				{
-					if (PageData != null && curS.Customers_Activities_Items_Types_Mapping.Any(sp => sp.ActivityItemTypeID == PageData.ActivityItemTypeID))
+					if (PageData != null && curS.Customers_Activities_Items_Types_Mapping.Any(sp => !ReferenceEquals(sp, PageData) && sp.ActivityItemTypeID == PageData.ActivityItemTypeID))
 					{
 						AlertDialogs.openDialog("Error", "Only one Job Type per Customer fixed price is allowed.");
+						if (SpinnerObj != null) { await SpinnerObj.HideAsync(); }
 						return;
 					}
 				}
@@ -318,6 +323,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 				if (res0 == -1)
 				{
 					await ToastObjE.ShowAsync();
+					if (SpinnerObj != null)
+					{
+						await SpinnerObj.HideAsync();
+					}
 					return;
 				}
 				await httpService.setToken();
@@ -329,6 +338,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 				if (res1 == null || res1 == false)
 				{
 					await ToastObjE.ShowAsync();
+					if (SpinnerObj != null) { await SpinnerObj.HideAsync(); }
 					return;
 				}
 
@@ -344,6 +354,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
 				if (res == null || res == false)
 				{
 					await ToastObjE.ShowAsync();
+					if (SpinnerObj != null) { await SpinnerObj.HideAsync(); }
 					return;
 				}
 				if (res == null || res == false)
