@@ -343,10 +343,14 @@ public partial class CustomersFixedPriceDetailsPage : ComponentBase, IDisposable
         };
 
 
-        // All selected rows go in one POST. The boolean reply is read but not checked, and the
-        // grid is reloaded for selCustomer whatever the result.
+        // All selected rows go in one POST. A failed or false reply is reported in a toast, and
+        // the grid is reloaded for selCustomer whatever the result.
         HttpResponseMessage httpCSE = await _httpClient.PostAsJsonAsync<List<Customers_Activities_Items_Types_Mapping>>("/DeleteCustomerJobTypesMapping", args, options, cts);
-      await httpCSE.Content.ReadFromJsonAsync<bool>(options);
+      bool p = httpCSE.IsSuccessStatusCode && await httpCSE.Content.ReadFromJsonAsync<bool>(options);
+      if (!p && ToastObjE != null)
+      {
+          await ToastObjE.ShowAsync(new ToastModel { Content = "The price could not be deleted." });
+      }
 
         await setDataSources(selCustomer);
     }

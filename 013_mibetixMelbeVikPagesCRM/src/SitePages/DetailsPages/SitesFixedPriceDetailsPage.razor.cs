@@ -310,7 +310,7 @@ public partial class SitesFixedPriceDetailsPage : ComponentBase, IDisposable, IA
     }
 
     /// <summary>
-    /// The selected rows are posted as they are and the returned bool is read but not acted on. The
+    /// The selected rows are posted as they are and a failed or false result is reported in a toast. The
     /// grid is then reloaded from selCustomer whatever the outcome.
     /// </summary>
     private async void deletePrice(List<Customers_Activities_Items_Types_Mapping> args)
@@ -330,8 +330,16 @@ public partial class SitesFixedPriceDetailsPage : ComponentBase, IDisposable, IA
 
         var result = await _httpClient.PostAsJsonAsync(
            "/DeleteCustomerJobTypesMapping", args, options, cancellationToken);
-        var p = await result.Content.ReadFromJsonAsync<bool>(
+        bool p = false;
+        if (result.IsSuccessStatusCode)
+        {
+            p = await result.Content.ReadFromJsonAsync<bool>(
                       options, cancellationToken);
+        }
+        if (!p && ToastObjE != null)
+        {
+            await ToastObjE.ShowAsync(new ToastModel { Content = "The price could not be deleted." });
+        }
 
         await setDataSources(selCustomer);
 
@@ -453,14 +461,14 @@ public partial class SitesFixedPriceDetailsPage : ComponentBase, IDisposable, IA
     }
 
     /// <summary>
-    /// Static, so every instance of this page shares one list. loadJobTypeList only appends, never
-    /// clears, so each load adds another copy of every job type.
+    /// Static, so every instance of this page shares one list. loadJobTypeList clears it before
+    /// each load, so it holds one copy of every job type.
     /// </summary>
     static List<JobTypeL> _acttypes = new List<JobTypeL>();
 
     /// <summary>
     /// Called at the start of every setDataSources, including after each create and delete, so the
-    /// shared job-type list grows on every refresh.
+    /// shared job-type list is rebuilt on every refresh.
     /// </summary>
     private async Task loadJobTypeList()
     {
@@ -481,6 +489,7 @@ public partial class SitesFixedPriceDetailsPage : ComponentBase, IDisposable, IA
     "/GetActivityItemTypes",
                         options, cancellationToken);
 
+        _acttypes.Clear();
         // A null response from the endpoint makes this loop throw before any grid data is fetched.
         foreach (var c in custD)
         {
