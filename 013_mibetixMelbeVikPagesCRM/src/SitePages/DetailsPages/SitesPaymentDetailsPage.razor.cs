@@ -489,9 +489,10 @@ protected override async Task OnParametersSetAsync()
 
     var responseN2 = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData,optionsy, token);
 
-    // The response body is read as a bool. A false value only shows the error toast. The parent
+    // The response body is read as a bool only on a success status. A failed status or a false
+    // value only shows the error toast. The parent
     // callback, the spinner hide and the dialog close below run whatever the result.
-    var isAuthorizedObj = await responseN2.Content.ReadFromJsonAsync<bool>(optionsy);
+    var isAuthorizedObj = responseN2.IsSuccessStatusCode && await responseN2.Content.ReadFromJsonAsync<bool>(optionsy);
 
 
     if (isAuthorizedObj == false)
@@ -899,7 +900,7 @@ ExpanderChangedd = false;
                 builder.AddComponentParameter(14, "entityType", PageData.GetType());
                 builder.AddComponentParameter(15, "entityTypeOverride", "Sites");
                 builder.AddComponentParameter(16, "regionalVocab", regionalVocab);
-                builder.AddComponentParameter(17, "Disabled", !permMethods.Permission.EditSites);
+                builder.AddComponentParameter(17, "Disabled", permMethods.Permission.EditSites);
                 builder.AddComponentParameter(18, "renameFields", renameFields);
                 builder.AddComponentParameter(19, "nameOfString", "OnHold");
                 builder.AddComponentParameter(20, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
