@@ -456,6 +456,8 @@ public class CustomersPropertiesDetailsPage : ComponentBase, IDisposable, IAsync
         if (!isOpening)
         {
             isOpening = true;
+            try
+            {
             await assetsDataGrid.ShowSpinnerAsync();
             await httpService.setToken();
 
@@ -486,9 +488,14 @@ public class CustomersPropertiesDetailsPage : ComponentBase, IDisposable, IAsync
             {
                 AlertDialogs.openDialog("No Permission", "You do not have permission to edit an asset.");
             }
+            }
+            catch (Exception)
+            {
+                AlertDialogs.openDialog("Error", "Please try to open again.");
+            }
 
-            // Reached on both the permission and no-permission paths, so the spinner is always
-            // hidden and isOpening always reset.
+            // Reached on both the permission and no-permission paths, and after a failed fetch, so
+            // the spinner is always hidden and isOpening always reset.
             await assetsDataGrid.HideSpinnerAsync();
             isOpening = false;
         }

@@ -414,6 +414,8 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
             if (!isOpening)
             {
                 isOpening = true;
+                try
+                {
                 await assetsDataGrid.ShowSpinnerAsync();
                 await httpService.setToken();
                 // The asset is fetched fresh by ID rather than reusing the grid row, so the dialog
@@ -436,21 +438,44 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
                 {
                     AlertDialogs.openDialog("No Permission", "You do not have permission to edit an asset.");
                 }
+                }
+                catch (Exception)
+                {
+                    AlertDialogs.openDialog("Error", "Please try to open again.");
+                }
+                finally
+                {
                 await assetsDataGrid.HideSpinnerAsync();
                 isOpening = false;
+                }
             }
 
         }
 
+        private readonly Dictionary<string, string> renamedHeaders = new Dictionary<string, string>();
+
         public string GetRenamedField(string value, System.Type _type, List<RegionalVocab> regionalVocab, List<RenameField> renameFields, string fieldName)
+        {
+            // The asset grid's column headers call this from markup, which needs a plain string,
+            // so the first call for a label returns value, loads the label in the background and
+            // re-renders. Later renders read the stored label without another request.
+            string key = _type.Name + "|" + value + "|" + fieldName;
+            if (renamedHeaders.TryGetValue(key, out string header))
+            {
+                return header;
+            }
+            renamedHeaders[key] = value;
+            _ = LoadRenamedFieldAsync(key, new renameFieldDatas { value = value, renameFields = renameFields, regionalVocab = regionalVocab, fieldName = fieldName, typeName = _type.Name });
+            return value;
+        }
+
+        private async Task LoadRenamedFieldAsync(string key, renameFieldDatas rFD)
         {
             httpService.setTokenNA();
             JsonSerializerOptions options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-            // The asset grid's column headers call this from markup, which needs a plain string,
-            // so it waits on the request synchronously. Each header costs one request every time
-            // the grid renders.
-            var response = _httpClient.PostAsJsonAsync<renameFieldDatas>($"/GetRenamedFieldNA", new renameFieldDatas { value = value, renameFields = renameFields, regionalVocab = regionalVocab, fieldName = fieldName, typeName = _type.Name }, options).Result;
-            return response.Content.ReadFromJsonAsync<string>(options).Result;
+            var response = await _httpClient.PostAsJsonAsync<renameFieldDatas>($"/GetRenamedFieldNA", rFD, options);
+            renamedHeaders[key] = await response.Content.ReadFromJsonAsync<string>(options);
+            await InvokeAsync(StateHasChanged);
         }
 
         #region closeproperty
@@ -671,6 +696,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
                 CanRender = true;
                 // Because this runs only on the first render, "Delete Property" is added once.
                 await loadActionList();
+                StateHasChanged();
 
             }
         }
