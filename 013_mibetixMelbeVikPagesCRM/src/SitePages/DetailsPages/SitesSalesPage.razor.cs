@@ -146,8 +146,8 @@ public class SitesSalesPage : ComponentBase, IDisposable, IAsyncDisposable
         optionsy.MaxDepth = 128;
 
         var responseContent = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, optionsy, cancellationTokeny);
-        // Only a false reply body shows the error toast.
-        if (!await responseContent.Content.ReadFromJsonAsync<bool>(optionsy))
+        // An error status or a false reply body shows the error toast.
+        if (!responseContent.IsSuccessStatusCode || !await responseContent.Content.ReadFromJsonAsync<bool>(optionsy))
             await ToastObjE.ShowAsync();
         Console.WriteLine("OnValidSubmit");
 
