@@ -186,9 +186,9 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
                 MaxDepth = 128,
             };
             var httpResponse = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, optionsy, cts);
-            // The response body must be a JSON boolean. Only false raises the error toast; success
-            // shows nothing.
-            bool ss2 = await httpResponse.Content.ReadFromJsonAsync<bool>(optionsy);
+            // On a success status the response body must be a JSON boolean. An error status or
+            // false raises the error toast; success shows nothing.
+            bool ss2 = httpResponse.IsSuccessStatusCode && await httpResponse.Content.ReadFromJsonAsync<bool>(optionsy);
             if (!ss2)
             {
                 await ToastObjE.ShowAsync();
