@@ -55,14 +55,11 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
     private bool isCloning = false;
 
     /// <summary>
-    /// A null id leaves any earlier ContactID unchanged.
+    /// ContactID is replaced on every call, so a null id clears an earlier one.
     /// </summary>
     public async void openDialog(int? contactID = null)
     {
-        if (contactID != null)
-        {
-            ContactID = contactID;
-        }
+        ContactID = contactID;
         await this.DialogObj.ShowAsync();
     }
 
@@ -93,8 +90,8 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
 
             cloneContactsData args;
 
-            // A single contact id takes precedence over the grid selection. Because openDialog
-            // only writes non-null ids, a previously passed id stays in effect for later openings.
+            // A single contact id takes precedence over the grid selection. openDialog replaces
+            // the id on every call, so an opening without one clones the selected contacts.
             if (ContactID != null)
             {
                 await httpService.setToken();

@@ -57,15 +57,12 @@ public partial class SitesClone : ComponentBase, IAsyncDisposable, IDisposable
 
     #region codes
     /// <summary>
-    /// CustomerID is set only when an id is passed, so a call without one keeps an earlier id;
+    /// CustomerID is replaced on every call, so a call without an id clears an earlier id;
     /// while it is null, OK clones the selected contacts.
     /// </summary>
     public async void openDialog(int? customerID = null)
     {
-        if (customerID != null)
-        {
-            CustomerID = customerID;
-        }
+        CustomerID = customerID;
         await DialogObj.ShowAsync();
     }
     private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
