@@ -77,7 +77,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
         private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').ElementAtOrDefault(1) ?? Yvalue;
             StateHasChanged();
         }
         private async void OnOKClick()

@@ -70,7 +70,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').ElementAtOrDefault(1) ?? Yvalue;
             StateHasChanged();
         }
         private async void OnOKClick()
