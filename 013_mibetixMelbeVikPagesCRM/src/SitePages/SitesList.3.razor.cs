@@ -274,11 +274,12 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
 
         /// <summary>
         /// Same filter building as SearchCurrent, but it always sends searchMode 1 with isRecents
-        /// true. It does not clear pages, and it does not replace a null customer list before
+        /// true. Like SearchCurrent, it rebuilds pages and replaces a null customer list before
         /// building the grid data.
         /// </summary>
         private async System.Threading.Tasks.Task SearchRecents()
         {
+            pages = new List<int>() { };
             arefiltersOn = false;
             ProfileData rowUser = null;
             if (rowUserVal is not null)
@@ -427,8 +428,11 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             setCustomerMiniSearchDataRet retData = await (await _httpClient.PostAsJsonAsync("/GetCustSiteSuppSimpleModelsMini", @args, searchOptions))
                 .Content.ReadFromJsonAsync<setCustomerMiniSearchDataRet>(searchOptions);
 
-            // Here retData.customers is used without a null check, so a reply without a customer
-            // list reaches the ObservableCollection constructor as null.
+            // A reply without a customer list is replaced by an empty list, as in SearchCurrent.
+            if (retData.customers == null)
+            {
+                retData.customers = new List<MiniCustomerSearch>();
+            }
             entityData = retData.customers;
 
             totalCount = retData.pagen;
