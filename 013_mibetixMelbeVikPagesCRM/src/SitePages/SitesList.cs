@@ -141,6 +141,10 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                     {
                         await SpinnerObj.HideAsync();
                     }
+                    if (mainDataGrid != null)
+                    {
+                        await mainDataGrid.HideSpinnerAsync();
+                    }
                     newDisabled = false;
                     isDisQB = false;
                     isOpening = false;
