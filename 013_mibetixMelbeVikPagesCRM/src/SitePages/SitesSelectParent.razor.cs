@@ -124,10 +124,14 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                 // object graphs.
                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                 var response = await _httpClient.PutAsJsonAsync("/SetParentCustomer", setpc, options);
+                if (!response.IsSuccessStatusCode)
+                    return;
 
                 // The boolean result is read here, and the dialog is then hidden and the callback
-                // raised whatever that result is.
+                // raised only when that result is true.
                 var cc = await response.Content.ReadFromJsonAsync<bool>(options);
+                if (!cc)
+                    return;
             }
 
             await this.DialogObj.HideAsync();
@@ -165,6 +169,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
 
                 var cc = await response.Content.ReadFromJsonAsync<List<RegionalVocab>>(options);
                 regionalVocab = cc;
+                StateHasChanged();
 
                 // The .NET object reference is created only after the lookups have loaded. It is
                 // released in Dispose, DisposeAsync and DisposeOld.
