@@ -369,7 +369,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ChartsPages
             else if (openInNewTab == true)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
             }
             else
             {

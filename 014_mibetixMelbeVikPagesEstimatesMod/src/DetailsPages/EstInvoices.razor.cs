@@ -223,7 +223,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 {
 
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
                 }
                 else
                 {

@@ -161,8 +161,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         public ScreenSizeJSInterop JSscreen { get; set; }
 
         /// <summary>
-        /// On Android and iOS, and also when a new tab is requested, the link opens through JS with
-        /// "_self". Otherwise it uses in-app navigation without a forced reload.
+        /// On Android and iOS the link opens through JS with "_self", and a requested new tab
+        /// through JS with "_blank". Otherwise it uses in-app navigation without a forced reload.
         /// </summary>
         public async Task NavigateToUrlAsync(string url, bool openInNewTab)
         {
@@ -175,7 +175,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             else if (openInNewTab)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
 
             }
             else
