@@ -528,10 +528,17 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // dialog may still hold open.
                 var memberst = await _httpClient.GetFromJsonAsync<List<InvoiceEstimateStages>>($"/GetInvoiceEstimateStagesForOrder?orderID={PageData.OrderID}", js1);
                 var InvEstStagesli = new ObservableCollection<InvoiceEstimateStages>(memberst);
-                // The cast gives null if minCalc is not a miniCalcRetData, and the next line then
-                // reads it without a check. Unlike the payment schedule branch, nothing here
-                // checks _calcTotals or minCalc first.
-                var calcmin = _calcTotals.minCalc as miniCalcRetData;
+                // The cast gives null if minCalc is not a miniCalcRetData. As in the payment
+                // schedule branch, nothing goes on without calculator totals.
+                var calcmin = _calcTotals?.minCalc as miniCalcRetData;
+                if (calcmin == null)
+                {
+                    if (SpinnerObj2 != null)
+                    {
+                        await SpinnerObj2.HideAsync();
+                    }
+                    return;
+                }
                 decimal gross = Convert.ToDecimal(calcmin.SellingTotalf);
                 decimal ycent = 0;
                 decimal ydoll = 0;
