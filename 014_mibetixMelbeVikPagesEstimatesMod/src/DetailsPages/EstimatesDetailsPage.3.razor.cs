@@ -87,7 +87,7 @@ public partial class EstimatesDetailsPage: EstimatesBase
             if (openInNewTab)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
 
             }
             else
