@@ -927,14 +927,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                     // The placeholder text is replaced by the type's default text. Other text gets
                     // it appended, unless it already contains it. Example: "Leak. " + "Check
                     // valve" gives "Leak. Check valve".
-                    if (PageData.ActivityItemName == "Enter details here" && args != null)
+                    if (PageData.ActivityItemName == "Enter details here" && args != null && jobType != null)
                     {
                         if (!string.IsNullOrEmpty(jobType.DefaultJobText) && (PageData.ActivityItemName == null || (PageData.ActivityItemName != null && !PageData.ActivityItemName.Contains(jobType.DefaultJobText))))
                         {
                             PageData.ActivityItemName = jobType.DefaultJobText;
                         }
                     }
-                    else if (args != null)
+                    else if (args != null && jobType != null)
                     {
                         if (!string.IsNullOrEmpty(jobType.DefaultJobText))
                         {

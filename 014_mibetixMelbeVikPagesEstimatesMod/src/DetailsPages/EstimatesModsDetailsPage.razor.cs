@@ -459,11 +459,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 if (Company.Job_CopyJobTypeDetails == true)
                 {
                     // "Enter details here" is treated as an unedited name, so the type's default
-                    // text replaces it outright. jobType is dereferenced in this branch without
-                    // the null check used in the else branch.
+                    // text replaces it outright. jobType is checked for null here, as in the
+                    // else branch.
                     if (PageData.OrderName == "Enter details here")
                     {
-                        if (!String.IsNullOrEmpty(jobType.DefaultJobText))
+                        if (jobType != null && !String.IsNullOrEmpty(jobType.DefaultJobText))
                         {
                             // This check skips the text if it is already present. Without it,
                             // choosing the same type twice would append the default text again.

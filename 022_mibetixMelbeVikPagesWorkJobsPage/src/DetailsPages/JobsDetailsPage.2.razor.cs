@@ -748,7 +748,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 {
                     // "Enter details here" is treated as an untouched name, so the job type's
                     // default text replaces it instead of being appended.
-                    if (PageData.ActivityItemName == "Enter details here" && args != null)
+                    if (PageData.ActivityItemName == "Enter details here" && args != null && jobType != null)
                     {
                         if (string.IsNullOrEmpty(jobType.DefaultJobText) == false)
                         {
@@ -758,7 +758,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                             }
                         }
                     }
-                    else if (args != null)
+                    else if (args != null && jobType != null)
                     {
                         if (string.IsNullOrEmpty(jobType.DefaultJobText) == false)
                         {
