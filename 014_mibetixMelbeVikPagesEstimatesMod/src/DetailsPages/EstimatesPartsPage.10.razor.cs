@@ -142,8 +142,12 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
         }
 
         await progressIndexes(QuoteItemsGridData);
-        // Throws ArgumentOutOfRangeException when the list is empty, which can happen when
-        // isEditingItem was already true. A null list is replaced only locally, so the caller's
+        if (QuoteItemsGridData.Count == 0)
+        {
+            return true;
+        }
+        // An empty list, which can happen when isEditingItem was already true, skips the
+        // scroll. A null list is replaced only locally, so the caller's
         // category never receives the new row.
         if (QuoteItemsGridData[0].isEdit == false)
         {
