@@ -79,6 +79,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (!isOpening)
             {
                 isOpening = true;
+                try
+                {
 
                 await httpService!.setToken();
                 CancellationToken cancellationToken = new CancellationToken();
@@ -105,7 +107,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 {
                     AlertDialogs!.openDialog("No Permission", "You do not have permission to edit a job.");
                 }
-                isOpening = false;
+                }
+                finally
+                {
+                    isOpening = false;
+                }
             }
             return true;
         }
@@ -377,7 +383,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             }
             catch (Exception)
             {
-
+                if (SpinnerObjai != null) await SpinnerObjai.HideAsync();
+                AlertDialogs!.openDialog("Markup Failed", "The suggested markup could not be generated for all lines.");
+                this.StateHasChanged();
             }
         }
 
