@@ -38,9 +38,10 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
         // allowed at a time.
         if ((from x in _ordercats where x.OrderCatID == 0 select x).Count() > 0)
         {
-            // isEditingItem stays true on this path, so later calls to this method return early
-            // until something else resets the flag.
+            // isEditingItem is released on this path, so a later call can add a category once
+            // the unsaved one has been saved.
             AlertDialogs.openDialog("Please Save Changes", "Please save changes before adding another category.");
+            isEditingItem = false;
 
         }
         else
@@ -109,6 +110,7 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
         if ((from x in _ordercats where x.OrderCatID == 0 select x).Count() > 0)
         {
             AlertDialogs.openDialog("Please Save Changes", "Please save changes before adding another category.");
+            isEditingItem = false;
 
         }
         else
