@@ -631,9 +631,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                 var res4 = await _httpClient.PostAsJsonAsync("/ProcessOrderToInvoices", invpost, jss);
 
-                // The server answers with the new invoice id, and -1 means it made no invoice.
-                // Only then is the error alert shown and the invoice dialog skipped.
-                long invoiceID = await res4.Content.ReadFromJsonAsync<long>(jss);
+                // The server answers with the new invoice id, and -1 means it made no invoice, as
+                // does an error status. Only then is the error alert shown and the invoice dialog
+                // skipped.
+                long invoiceID = res4.IsSuccessStatusCode ? await res4.Content.ReadFromJsonAsync<long>(jss) : -1;
                 if (invoiceID != -1)
                 {
                     await httpService.setToken();

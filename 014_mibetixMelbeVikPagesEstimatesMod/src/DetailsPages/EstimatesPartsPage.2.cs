@@ -134,7 +134,7 @@ public partial class EstimatesPartsPage : ComponentBase
             // The server answers with the new invoice id, or -1 when no invoice was created.
             var postresponse = await _httpClient.PostAsJsonAsync("/ProcessOrderToInvoices",invpost, postOptions);
             
-            var invoiceID = await postresponse.Content.ReadFromJsonAsync<long>(postOptions);
+            var invoiceID = postresponse.IsSuccessStatusCode ? await postresponse.Content.ReadFromJsonAsync<long>(postOptions) : -1;
 
             // The spinner is hidden before the result is checked, so it also goes away on the
             // failure path.
@@ -514,6 +514,7 @@ public async Task<bool> SaveAs(string filename, byte[] data)
         {
             if (cats.cathasJobs)
             {
+                cats.catVarTotal = null;
                 foreach (var item in cats.QuoteItemsGridData)
                 {
                     if (item.QuoteItemID != null)
@@ -532,11 +533,9 @@ public async Task<bool> SaveAs(string filename, byte[] data)
                         {
                             item.Variance = quoteitm.SellingTotal - (item.Quantity * item.Price);
 
-                            // catVarTotal starts from null; it is only set to zero by the first
-                            // positive variance. A negative or zero variance arriving while it is
-                            // null leaves it null, because adding to null stays null. catVarTotal
-                            // is not reset here, so each run adds to the previous total.
-                            if (cats.catVarTotal == null && item.Variance > 0)
+                            // catVarTotal is reset to null for each run; the first variance of the
+                            // category starts it from zero, and later variances are added to it.
+                            if (cats.catVarTotal == null)
                             {
                                 cats.catVarTotal = 0;
                                 cats.catVarTotal += item.Variance.Value;
