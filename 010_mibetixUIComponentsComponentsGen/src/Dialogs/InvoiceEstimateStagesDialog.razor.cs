@@ -127,14 +127,13 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
     public bool CanRender { get; set; }
 
     /// <summary>
-    /// Hands the whole GridData collection to Virtualize on every request, whatever start index and
-    /// count are asked for. Any change to GridData shows only after RefreshDataAsync is called on
-    /// virtc.
+    /// Hands Virtualize the slice of GridData that it asks for. Any change to GridData shows only
+    /// after RefreshDataAsync is called on virtc.
     /// </summary>
     private async ValueTask<ItemsProviderResult<InvoiceEstimateStages>> LoadPayments(ItemsProviderRequest request)
     {
 
-        return new ItemsProviderResult<InvoiceEstimateStages>(GridData, GridData.Count);
+        return new ItemsProviderResult<InvoiceEstimateStages>(GridData.Skip(request.StartIndex).Take(request.Count), GridData.Count);
     }
     public async void valchangeP()
     {

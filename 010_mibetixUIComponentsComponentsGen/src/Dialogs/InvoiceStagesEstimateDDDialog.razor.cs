@@ -144,12 +144,11 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             GridData = new ObservableCollection<InvoiceEstimateStages>(stages);
         }
         /// <summary>
-        /// The request's start index and count are ignored. The whole list is returned each time,
-        /// with its full count as the total.
+        /// Returns the slice that the request asks for, with the list's full count as the total.
         /// </summary>
         private async ValueTask<ItemsProviderResult<mibetix.shared.ModelsCore.InvoiceEstimateStages>> LoadPayments(ItemsProviderRequest request)
         {
-            return new ItemsProviderResult<mibetix.shared.ModelsCore.InvoiceEstimateStages>(GridData, GridData.Count);
+            return new ItemsProviderResult<mibetix.shared.ModelsCore.InvoiceEstimateStages>(GridData.Skip(request.StartIndex).Take(request.Count), GridData.Count);
         }
 
         public async void valchangeP()

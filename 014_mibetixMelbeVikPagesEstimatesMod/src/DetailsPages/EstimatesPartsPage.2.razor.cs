@@ -209,6 +209,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             };
 
             List<PageGen> prePageGenlist = await _httpClient.GetFromJsonAsync<List<PageGen>>($"/GetTemplates",options, token);
+            prePageGen = null;
             if (prePageGenlist != null && prePageGenlist.Count > 0)
             {
                 if (PageData.TemplateIDRef != null)
@@ -277,7 +278,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
                 await Task.Delay(2000);
             if (prePageGen != null)
-                estimatesDesignPage.openDialog(PageData.TemplateQuoteIDRef, false, false, false, null, PageData.OrderID,true, false, false,true, null, false, null, null, true);
+                estimatesDesignPage.openDialog(prePageGen.TemplateID, false, false, false, null, PageData.OrderID,true, false, false,true, null, false, null, null, true);
             else
                 AlertDialogs.openDialog("Nothing selected", "There is currently no proposal template selected.");
             isDisQB = false;
@@ -499,7 +500,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 }
                 first = !first;
             }
-            return new ItemsProviderResult<mibetix.shared.ModelsCore.QuickEstimateItemSelection>(ordercat.QuoteItemsGridData, ordercat.QuoteItemsGridData.Count());
+            return new ItemsProviderResult<mibetix.shared.ModelsCore.QuickEstimateItemSelection>(ordercat.QuoteItemsGridData.Skip(request.StartIndex).Take(request.Count), ordercat.QuoteItemsGridData.Count());
 
             
         }
@@ -520,7 +521,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     }
                     first = !first;
                 }
-                return new ItemsProviderResult<mibetix.shared.ModelsCore.QuickEstimateItemSelection>(_ordercats.FirstOrDefault(x => x.OrderCatID == ordercatid).QuoteItemsGridData, _ordercats.FirstOrDefault(x => x.OrderCatID == ordercatid).QuoteItemsGridData.Count());
+                return new ItemsProviderResult<mibetix.shared.ModelsCore.QuickEstimateItemSelection>(_ordercats.FirstOrDefault(x => x.OrderCatID == ordercatid).QuoteItemsGridData.Skip(request.StartIndex).Take(request.Count), _ordercats.FirstOrDefault(x => x.OrderCatID == ordercatid).QuoteItemsGridData.Count());
             }
             else
                 return new ItemsProviderResult<mibetix.shared.ModelsCore.QuickEstimateItemSelection>(null, 0);

@@ -711,8 +711,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             bool toggle = true;
 
             // Row shading is set again on every provider call, so it stays correct after inserts,
-            // deletes and moves. The whole list is always returned as one page, whatever the
-            // request asks for.
+            // deletes and moves. Only the slice the request asks for is returned.
             foreach (var item in bundata)
             {
                 if (toggle)
@@ -727,7 +726,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 toggle = !toggle; // Toggle between true and false
             }
 
-            return new ItemsProviderResult<Stock_Bundle>(bundata, bundata.Count());
+            return new ItemsProviderResult<Stock_Bundle>(bundata.Skip(request.StartIndex).Take(request.Count), bundata.Count());
         }
         public async Task calctotals()
         {
