@@ -154,7 +154,16 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                             .Content.ReadFromJsonAsync<bool>(partsJsonOptions(), CancellationToken.None);
                        
 
-                    sendEmailOutResponseLost(tt.Email, tt.CompanyName, orderbackact.OrderID);
+                    await httpService.setToken();
+
+                    var lostComp = await
+                                _httpClient
+                                .GetFromJsonAsync<Companies>("/GetCompanyFromProfileDataCompGUID?companyID="
+                                + otReq.QRIdentifiter.ToString().Replace("-", ""),
+                                partsJsonOptions(),
+                                CancellationToken.None);
+
+                    sendEmailOutResponseLost(lostComp.Email, lostComp.CompanyName, orderbackact.OrderID);
 
                 }
 
