@@ -226,7 +226,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         options2.MaxDepth = 128;
                         var response2 = await this._httpClient.PostAsJsonAsync<string>("/GetAISuggestedMarkup", s.StockName, options2, ctoken2);
                         var results2 = await response2.Content.ReadFromJsonAsync<int>(options2);
-                        // A markup of zero or less leaves Price and Discount untouched.
+                        // A markup of zero or less leaves Discount untouched and sets Price to Cost.
                         if (results2 > 0)
                         {
                             if (s.Cost != null)
@@ -238,8 +238,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 s.Discount = results2;
                             }
                         }
-
-                        s.Price = s.Cost;
+                        else
+                        {
+                            s.Price = s.Cost;
+                        }
                     }
                     StateHasChanged();
                     if (SpinnerObj != null)
