@@ -32,9 +32,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             /// </summary>
             internal void hlb(RenderTreeBuilder __builder4)
             {
-                // Reads selectedCat.OrderCatID before anything is emitted, so a null selectedCat
-                // throws here even though a null check appears further down.
-                _ = selectedCat.OrderCatID;
+                // Reads selectedCat.OrderCatID before anything is emitted, tolerating a null
+                // selectedCat, which the null check further down handles.
+                _ = selectedCat?.OrderCatID;
                 __builder4.OpenElement(969, "div");
                 __builder4.AddAttribute(970, "class", "row ml-2 mt-2 mb-3");
                 __builder4.AddAttribute(971, "style", "background: #383838; padding-left: 10px;border-radius: 5px;");
