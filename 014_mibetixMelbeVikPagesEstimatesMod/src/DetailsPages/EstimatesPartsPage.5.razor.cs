@@ -130,7 +130,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
             if (SpinnerObj2 != null)
             {
-                await SpinnerObj2.ShowAsync();
+                await SpinnerObj2.HideAsync(); // Complete the hide operation
             }
 
 
@@ -195,12 +195,22 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
             if (SpinnerObj2 != null)
             {
-                await SpinnerObj2.ShowAsync();
+                await SpinnerObj2.HideAsync(); // Complete the hide operation
             }
 
             canRenderQR = true;
 
             await InvokeAsync(StateHasChanged);
+
+            if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
+            {
+                await Task.Delay(2000);
+            }
+
+            if (quoteRequestPage == null)
+            {
+                return true;
+            }
 
 
             List<QuickEstimateItemSelection> _partsOrig = new();
