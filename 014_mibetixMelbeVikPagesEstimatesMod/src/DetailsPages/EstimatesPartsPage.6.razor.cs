@@ -592,6 +592,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             }
             catch (Exception ex)
             {
+                AlertDialogs.openDialog("Submit failed", "The request could not be fully submitted: " + ex.Message);
             }
             finally
             {
