@@ -91,7 +91,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     }
                 }
 
-                savePartsOrig(false, null, true);
+                await savePartsOrig(false, null, true);
               
 
                 jobReq.Won = true;

@@ -104,9 +104,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // already decided.
                 PageData.AcceptDeclineRequest = true;
 
-                // Not awaited, so the company lookup and the email proceed while the parts save is
-                // still running.
-                savePartsOrig(false, null, true);
+                // Awaited, so the company lookup and the email proceed only after the parts save
+                // has finished.
+                await savePartsOrig(false, null, true);
 
                 await httpService.setToken();
 
@@ -170,9 +170,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // a decline from an accept.
                 PageData.DeclinedRequest = true;
 
-                // Also not awaited, so the grid clearing below can run before this save reads the
+                // Also awaited, so the grid clearing below runs only after this save has read the
                 // category data.
-                savePartsOrig(false, null, true);
+                await savePartsOrig(false, null, true);
 
 
                 await httpService.setToken();
@@ -192,7 +192,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
             }
 
-            // Runs whether or not a request was found, and throws if _ordercats is null.
+            // Runs whether or not a request was found, and skips clearing if _ordercats is null.
+            if (_ordercats != null)
             foreach (var v in _ordercats)
             {
                 v.QuoteItemsGridData.Clear();
