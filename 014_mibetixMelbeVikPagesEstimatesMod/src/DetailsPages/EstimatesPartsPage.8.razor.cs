@@ -375,7 +375,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 if (quoteitemF.Description != quoteitemd.Description) { quoteitemF.Description = quoteitemd.Description; scan = true; }
                                 if (quoteitemF.SupplierID != quoteitemd.SupplierID) { quoteitemF.SupplierID = quoteitemd.SupplierID; scan = true; }
                                 if (quoteitemF.TraceableItemId != quoteitemd.WhBinTraceableItemId) { quoteitemF.TraceableItemId = quoteitemd.WhBinTraceableItemId; scan = true; }
-                                if (quoteitemF.BinID != quoteitemd.TraceBinID) { quoteitemF.BinID = quoteitemd.TraceBinID; scan = true; }
+                                if (quoteitemF.TraceGroup != null && quoteitemF.BinID != quoteitemd.TraceBinID) { quoteitemF.BinID = quoteitemd.TraceBinID; scan = true; }
                                 if (quoteitemF.Barcode != quoteitemd.Barcode) { quoteitemF.Barcode = quoteitemd.Barcode; scan = true; }
                                 if (quoteitemF.BunItemDiscount != quoteitemd.Discount) { quoteitemF.BunItemDiscount = quoteitemd.Discount; scan = true; }
                                 if (quoteitemF.SerialNumber != quoteitemd.SerialNumber) { quoteitemF.SerialNumber = quoteitemd.SerialNumber; scan = true; }
@@ -387,7 +387,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 if (quoteitemF.ProvisionalSum != quoteitemd.ProvisionalSum) { quoteitemF.ProvisionalSum = quoteitemd.ProvisionalSum; scan = true; }
 
                                 if (quoteitemF.StockID != quoteitemd.StockID) { quoteitemF.StockID = quoteitemd.StockID; scan = true; }
-                                if (quoteitemF.BinID != quoteitemd.BinItemID) { quoteitemF.BinID = quoteitemd.BinItemID; scan = true; }
+                                if (quoteitemF.TraceGroup == null && quoteitemF.BinID != quoteitemd.BinItemID) { quoteitemF.BinID = quoteitemd.BinItemID; scan = true; }
                                 if (quoteitemF.TaxCodesID != quoteitemd.TaxCodeID) { quoteitemF.TaxCodesID = quoteitemd.TaxCodeID; scan = true; }
                                 if (quoteitemF.IsTask != quoteitemd.IsTask) { quoteitemF.IsTask = quoteitemd.IsTask; scan = true; }
                                 if (quoteitemF.AppearOnForm != quoteitemd.AppearOnForm) { quoteitemF.AppearOnForm = quoteitemd.AppearOnForm; scan = true; }
@@ -527,7 +527,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                         if (quoteitemF.ProvisionalSum != quoteitemd.ProvisionalSum) { quoteitemF.ProvisionalSum = quoteitemd.ProvisionalSum; scan = true; }
 
                                         if (quoteitemF.coverage != quoteitemd.coverage) { quoteitemF.coverage = quoteitemd.coverage; scan = true; }
-                                        if (quoteitemF.perItemCost != quoteitemd.peritemCost) { quoteitemF.perItemCost = quoteitemd.peritemCost; scan = true; }
+                                        if (quoteitemF.perItemCost != chid.peritemCost) { quoteitemF.perItemCost = chid.peritemCost; scan = true; }
 
 
                                         if (quoteitemF.StockID != chid.StockID) { quoteitemF.StockID = chid.StockID; scan = true; }
@@ -537,7 +537,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                         if (quoteitemF.PrimeCost != chid.PrimeCost) { quoteitemF.PrimeCost = chid.PrimeCost; scan = true; }
                                         if (quoteitemF.ProvisionalSum != chid.ProvisionalSum) { quoteitemF.ProvisionalSum = chid.ProvisionalSum; scan = true; }
                                         if (quoteitemF.coverage != chid.coverage) { quoteitemF.coverage = chid.coverage; scan = true; }
-                                        if (quoteitemF.perItemCost != quoteitemd.peritemCost) { quoteitemF.perItemCost = quoteitemd.peritemCost; scan = true; }
+                                        if (quoteitemF.perItemCost != chid.peritemCost) { quoteitemF.perItemCost = chid.peritemCost; scan = true; }
                                         if (chid.Price != null)
                                         {
                                             if (quoteitemF.ItemPrice != chid.Price.Value) { quoteitemF.ItemPrice = chid.Price.Value; scan = true; }
