@@ -909,9 +909,9 @@ public partial class EstimatesPartsPage
     public async Task<QuickEstimateItemSelection> createTraceableItem(long WhBinTraceableItemId, Guid newTemp, int index, ObservableCollection<QuickEstimateItemSelection> QuoteItemsGridData, Orders_Items_Cats ordercats)
     {
 
-        // An empty or null list is replaced by a new local one, so the inserted item is not seen
-        // by the caller's collection.
-        if (QuoteItemsGridData == null || QuoteItemsGridData.Count == 0)
+        // A null list is replaced by a new local one, so the inserted item is not seen by the
+        // caller in that case.
+        if (QuoteItemsGridData == null)
         {
             QuoteItemsGridData = new();
         }
