@@ -336,6 +336,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
 
                         aICalcDialog.closeDialog();
+                        costdis = false;
 
                         if (SpinnerObj2 != null)
                         {
@@ -383,6 +384,24 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                     costdis = false;
                 }
+                finally
+                {
+                    try
+                    {
+                        if (OperatingSystem.IsIOS() || OperatingSystem.IsAndroid())
+                        {
+                            using (var scope = ServiceProvider.CreateScope())
+                            {
+                                var foregroundServiceEnd = scope.ServiceProvider.GetService<IForegroundServiceCost>();
+                                foregroundServiceEnd.StopCostForegroundServiceCompat();
+                            }
+                        }
+                    }
+                    catch(Exception ex22)
+                    {
+                        var kkks2 = ex22.Message;
+                    }
+                }
             }
 
             // Spinners are hidden on every path that reaches the end, including the case where
@@ -411,9 +430,12 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             
             try
             {
-                // Throws if there are no trades or the first trade has no items; that exception
-                // only hides the AI spinner.
-                _ordercats.FirstOrDefault().QuoteItemsGridData.FirstOrDefault().isEdited = true;
+                // Marks the first item of the trade being priced as edited when it has one.
+                var firstItemQ = QuoteItemsGridData?.FirstOrDefault();
+                if (firstItemQ != null)
+                {
+                    firstItemQ.isEdited = true;
+                }
     
                 if(SpinnerObjai != null)
                 {
@@ -518,10 +540,14 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             }
             catch (Exception ex)
             {
+                ordercats.isUpdated = true;
                 if(SpinnerObjai != null)
                 {
                     await SpinnerObjai.HideAsync();
                 }
+
+                AlertDialogs.openDialog("Error", "Something went wrong, please try again.");
+                StateHasChanged();
             }
         }
 

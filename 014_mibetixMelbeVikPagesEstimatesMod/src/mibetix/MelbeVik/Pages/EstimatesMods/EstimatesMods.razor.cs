@@ -284,6 +284,24 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                         aICalcDialog.closeDialog();
                         markdis = false;
                     }
+                    finally
+                    {
+                        // A cancelled run returns from the loop above, so the service is stopped
+                        // here on every path.
+                        try
+                        {
+                            if (OperatingSystem.IsIOS() || OperatingSystem.IsAndroid())
+                            {
+                                using var scope = ServiceProvider.CreateScope();
+                                var contextAccessor = scope.ServiceProvider.GetService<mibetix.shared.IForegroundServiceCost>();
+                                contextAccessor.StopMarkForegroundServiceCompat();
+                            }
+                        }
+                        catch (Exception ex3)
+                        {
+                            var errr = ex3.Message;
+                        }
+                    }
                 }
             }
 
