@@ -608,7 +608,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 await Task.Delay(1000);
             }
 
-            wrapSub.openDialog("", true, false);
+            if (wrapSub != null)
+                wrapSub.openDialog("", true, false);
             await Task.Delay(300);
 
             if (SpinnerObj != null)

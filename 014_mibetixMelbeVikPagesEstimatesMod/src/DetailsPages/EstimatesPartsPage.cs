@@ -355,7 +355,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 await Task.Delay(1000);
             }
 
-            wrapSub.openDialog("", true, false);
+            if (wrapSub != null)
+                wrapSub.openDialog("", true, false);
         }
 
         public async void dismiss()
