@@ -344,9 +344,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             // Sends the whole order. The server endpoint name suggests forms and categories are
             // not updated, but that is judged only by the name.
             using var res2 = await _httpClient.PutAsJsonAsync<Orders>($"/UpdateOrderNoFormsNoCats", PageData, options);
-            // The server answers with a bare bool. Only an explicit false shows the error toast,
-            // and success shows nothing.
-            if (await res2.Content.ReadFromJsonAsync<bool>(options) == false)
+            // The server answers with a bare bool. An error status or an explicit false shows the
+            // error toast, and success shows nothing.
+            if (!res2.IsSuccessStatusCode || await res2.Content.ReadFromJsonAsync<bool>(options) == false)
             {
                 //if fail
                 await ToastObjE.ShowAsync();
@@ -437,7 +437,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         public ObservableCollection<SpareDropdownValuesT> TSpareDropdownListItems4 { get; set; } = new ObservableCollection<SpareDropdownValuesT>();
         /// <summary>
         /// Runs after the dropdown edit dialog closes. It reloads the items from the server and
-        /// rebuilds each T list. The order matters: setDropDowns has already appended to the T
+        /// rebuilds each T list. The order matters: setDropDowns has already filled the T
         /// lists, so each Clear must run before the loop refills it.
         /// </summary>
         public async void diagClosed(bool args)
@@ -529,12 +529,12 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (_spareDropDownValues != null)
             {
                 SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 41).ToList());
+                TSpareDropdownListItems1.Clear();
 
                 foreach (SpareDropdownValues v in SpareDropdownListItems1)
                 {
-                    // The T lists are appended to, not cleared, here. Only diagClosed clears them.
-                    // Each call from setDataSources adds the items again on top of what is already
-                    // there.
+                    // Each T list is cleared just before its loop, so a reload replaces its items
+                    // rather than adding to them.
                     TSpareDropdownListItems1.Add(new SpareDropdownValuesT()
                     {
                         Name = v.Name,
@@ -545,6 +545,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 }
 
                 SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 42).ToList());
+                TSpareDropdownListItems2.Clear();
 
                 foreach (SpareDropdownValues v in SpareDropdownListItems2)
                 {
@@ -557,6 +558,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     });
                 }
                 SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 43).ToList());
+                TSpareDropdownListItems3.Clear();
 
                 foreach (SpareDropdownValues v in SpareDropdownListItems3)
                 {
@@ -569,6 +571,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     });
                 }
                 SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 44).ToList());
+                TSpareDropdownListItems4.Clear();
                 foreach (SpareDropdownValues v in SpareDropdownListItems4)
                 {
                     TSpareDropdownListItems4.Add(new SpareDropdownValuesT()
@@ -855,8 +858,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             {
                 builder.OpenComponent<TField>(0);
                 builder.AddComponentParameter(1, "entityType", PageData.GetType());
-                // This passes the EditQuotes flag itself, while the form fieldset gets "disabled"
-                // only when EditQuotes is false. Change both places together.
+                // The field passes Disabled on as Enabled, so the EditQuotes flag itself goes in:
+                // like the form fieldset, the field is locked only when EditQuotes is false.
                 builder.AddComponentParameter(2, "Disabled", permMethods.Permission.EditQuotes);
                 builder.AddComponentParameter(3, "regionalVocab", regionalVocab);
                 builder.AddComponentParameter(4, "renameFields", renameFields);

@@ -187,9 +187,9 @@ public partial class InventorySpareFieldsPage : ComponentBase, IDisposable, IAsy
         optionsy.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
         optionsy.MaxDepth = 128;
         var respy = await _httpClient.PutAsJsonAsync<Stock>("/UpdateStock",PageData, optionsy,cT);
-        // The server's answer is read as a bool. Only false shows the error toast; a successful
-        // save shows nothing.
-        var content = await respy.Content.ReadFromJsonAsync<bool>(options: optionsy); 
+        // The server's answer is read as a bool on a success status. An error status or false
+        // shows the error toast; a successful save shows nothing.
+        var content = respy.IsSuccessStatusCode && await respy.Content.ReadFromJsonAsync<bool>(options: optionsy); 
         if (content == false)
         {
             await this.ToastObjE.ShowAsync();
@@ -400,7 +400,7 @@ public partial class InventorySpareFieldsPage : ComponentBase, IDisposable, IAsy
     public async void diagClosed(bool args)
     {
         await setDropDowns(PageData);
-        // setDropDowns has already added entries to this list, so clearing it here drops those
+        // setDropDowns has already filled this list, so clearing it here drops those entries
         // before the copy is rebuilt from the fresh source list.
         TSpareDropdownListItems1.Clear();
         foreach(var spv in SpareDropdownListItems1)
@@ -468,6 +468,7 @@ public partial class InventorySpareFieldsPage : ComponentBase, IDisposable, IAsy
             // Only entries whose ParentID equals this list's ItemTypeHolder value are kept. An
             // empty result gives an empty list, and the matching drop-down then shows no choices.
             SpareDropdownListItems1 = new System.Collections.ObjectModel.ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)ItemTypeHolder.SpareDropdownListItems1).ToList());
+            TSpareDropdownListItems1.Clear();
             
             foreach (var s in SpareDropdownListItems1)
             {
@@ -477,6 +478,7 @@ public partial class InventorySpareFieldsPage : ComponentBase, IDisposable, IAsy
                 TSpareDropdownListItems1.Add(new SpareDropdownValuesT { Name = s.Name, ParentID = s.ParentID, SpareDropdownValueID = Convert.ToInt32(s.SpareDropdownValueID), Value = s.Value } );
             }
             SpareDropdownListItems2 = new System.Collections.ObjectModel.ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)ItemTypeHolder.SpareDropdownListItems2).ToList());
+            TSpareDropdownListItems2.Clear();
             
             foreach (var s in SpareDropdownListItems2)
             {
@@ -484,6 +486,7 @@ public partial class InventorySpareFieldsPage : ComponentBase, IDisposable, IAsy
             }
 
             SpareDropdownListItems3 = new System.Collections.ObjectModel.ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)ItemTypeHolder.SpareDropdownListItems3).ToList());
+            TSpareDropdownListItems3.Clear();
 
             foreach (var s in SpareDropdownListItems3)
             {
@@ -491,6 +494,7 @@ public partial class InventorySpareFieldsPage : ComponentBase, IDisposable, IAsy
             }
 
             SpareDropdownListItems4 = new System.Collections.ObjectModel.ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)ItemTypeHolder.SpareDropdownListItems4).ToList());
+            TSpareDropdownListItems4.Clear();
 
             foreach (var s in SpareDropdownListItems4)
             {

@@ -176,11 +176,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 cfdetails = null
             };
             // A default CancellationToken never cancels, so the request runs until the HttpClient
-            // times out. No status check happens before the body is read as a bool.
+            // times out. The body is read as a bool only on a success status.
             var newTask = await _httpClient.PutAsJsonAsync<updatejobData>("/UpdateJob", ct, optionsy, ctk);
-            var photographData = await newTask.Content.ReadFromJsonAsync<bool>(options: optionsy).ConfigureAwait(true);
-            // The server's boolean reply decides the outcome. Only false shows the error toast; a
-            // true reply shows nothing.
+            var photographData = newTask.IsSuccessStatusCode && await newTask.Content.ReadFromJsonAsync<bool>(options: optionsy).ConfigureAwait(true);
+            // The server's boolean reply decides the outcome. An error status or false shows the
+            // error toast; a true reply shows nothing.
             if (photographData== false)
             {
                 await ToastObjE.ShowAsync();
@@ -191,7 +191,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         {
             
             await setDropDowns(PageData);
-            // setDropDowns has already appended fresh items to each T list. Clearing here and
+            // setDropDowns has already filled each T list with fresh items. Clearing here and
             // rebuilding from the reloaded SpareDropdownListItems leaves each T list holding
             // exactly one copy of the current options before the dropdown rebinds.
             TSpareDropdownListItems1.Clear();
@@ -440,10 +440,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             if (_spareDropDownValues != null)
             {
                 SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 1).ToList<SpareDropdownValues>());
+                TSpareDropdownListItems1.Clear();
                 foreach (var item in SpareDropdownListItems1)
                 {
-                    // Items are appended here without clearing, so the T lists grow on every call.
-                    // diagClosed clears and rebuilds them afterwards.
+                    // Each T list is cleared just before its loop, so a reload replaces its items
+                    // rather than adding to them.
                     TSpareDropdownListItems1.Add(new SpareDropdownValuesT
                     {
                         Name = item.Name,
@@ -453,6 +454,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     });
                 }
                 SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 2).ToList<SpareDropdownValues>());
+                TSpareDropdownListItems2.Clear();
                 foreach (var item in SpareDropdownListItems2)
                 {
                     TSpareDropdownListItems2.Add(new SpareDropdownValuesT
@@ -464,6 +466,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     });
                 }
                 SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 3).ToList<SpareDropdownValues>());
+                TSpareDropdownListItems3.Clear();
                 foreach (var item in SpareDropdownListItems3)
                 {
                     TSpareDropdownListItems3.Add(new SpareDropdownValuesT
@@ -475,6 +478,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     });
                 }
                 SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 4).ToList<SpareDropdownValues>());
+                TSpareDropdownListItems4.Clear();
                 foreach (var item in SpareDropdownListItems4)
                 {
                     TSpareDropdownListItems4.Add(new SpareDropdownValuesT
