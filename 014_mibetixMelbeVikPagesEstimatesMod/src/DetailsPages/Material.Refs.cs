@@ -688,10 +688,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         {
             foreach (Orders_Items_Cats cat in _ordercats.ToList())
             {
-                // Only the first category is inspected; the loop returns on its first pass, and an
-                // empty list gives false.
+                // Categories are inspected in turn; the first with a job returns true, and none
+                // with a job (or an empty list) gives false.
                 hasJobs = cat.QuoteItemsGridData.Any(x => x.QuoteItemID != null);
-                return hasJobs;
+                if (hasJobs)
+                {
+                    return hasJobs;
+                }
             }
             return false;
         }
