@@ -277,11 +277,10 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
 
             // The stored entry is only used when it points at the order now loaded, so a category
             // remembered from another order is ignored.
-            if (trackedItem != null && trackedItem.catID != 0 && trackedItem.orderID != 0 && PageData.OrderID == trackedItem.orderID)
+            if (trackedItem != null && trackedItem.catID != 0 && trackedItem.orderID != 0 && PageData.OrderID == trackedItem.orderID && _ordercats.Any(x => x.OrderCatID == trackedItem.catID && x.OrderID == trackedItem.orderID))
             {
-                // The saved catID is assumed to still exist in _ordercats. If it was deleted,
-                // FirstOrDefault returns null and the property access throws
-                // NullReferenceException.
+                // The saved catID is only used while it still exists in _ordercats. If it was
+                // deleted, the first category is opened instead.
                 _ordercats.FirstOrDefault(x => x.OrderCatID == trackedItem.catID && x.OrderID == trackedItem.orderID).isExpanded = true;
                 await calLineT(_ordercats.FirstOrDefault(x => x.OrderCatID == trackedItem.catID && x.OrderID == trackedItem.orderID), _ordercats.FirstOrDefault(x => x.OrderCatID == trackedItem.catID && x.OrderID == trackedItem.orderID).isExpanded);
             }
