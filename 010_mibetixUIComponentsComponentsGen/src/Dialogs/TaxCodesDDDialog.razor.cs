@@ -64,6 +64,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         public string errorText = "";
         private EditTaxCode editTaxCodes;
+        private TaxCodes editingTaxCode;
         public bool isPressed = false;
         private bool butdis = true;
 
@@ -215,13 +216,26 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     StateHasChanged();
                     return;
                 }
-                var response = await httpResponse.Content.ReadFromJsonAsync<TaxCodesDataRet>(new System.Text.Json.JsonSerializerOptions
+                TaxCodesDataRet response = null;
+                try
                 {
-                    PropertyNameCaseInsensitive = false,
-                    ReferenceHandler = ReferenceHandler.Preserve,
-                    MaxDepth = 128
+                    response = await httpResponse.Content.ReadFromJsonAsync<TaxCodesDataRet>(new System.Text.Json.JsonSerializerOptions
+                    {
+                        PropertyNameCaseInsensitive = false,
+                        ReferenceHandler = ReferenceHandler.Preserve,
+                        MaxDepth = 128
 
-                });
+                    });
+                }
+                catch (System.Text.Json.JsonException)
+                {
+                }
+                if (response == null)
+                {
+                    errorText = "Unable to save tax codes.";
+                    StateHasChanged();
+                    return;
+                }
                 if (response.value)
                 {
                     // The dialog hides before the parent is told, with true, that the codes were
@@ -327,6 +341,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
             // The edit dialog gets the row itself and reports back through taxCodeClosed, which is
             // wired up in BuildRenderTree.
+            editingTaxCode = args;
             editTaxCodes.openDialog("", args);
 
 
@@ -335,9 +350,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         private async void taxCodeClosed(string arg, TaxCodes TC)
         {
-            // The edited copy is matched back by TaxCodeID. Only value, valueText and reference
-            // are copied, so active and IsSaleTaxCode2 keep their list values.
-            var doc = GridData.FirstOrDefault(x => x.TaxCodeID == TC.TaxCodeID);
+            // The edited copy is matched back to the row that was opened for editing, since new
+            // rows all share the default TaxCodeID. Only value, valueText and reference are copied,
+            // so active and IsSaleTaxCode2 keep their list values.
+            var doc = editingTaxCode ?? GridData.FirstOrDefault(x => x.TaxCodeID == TC.TaxCodeID);
             doc.value = TC.value;
             doc.valueText = TC.valueText;
             doc.reference = TC.reference;
