@@ -66,7 +66,7 @@ public partial class WarehousesDDDialog<TItem> : ComponentBase, IAsyncDisposable
     private void OnChangeHandler(ChangeArgs<bool> arg)
     {
         Xvalue = arg.Value.ToString()!.Split(' ')[0];
-        Yvalue = arg.Value.ToString().Split(' ')[1];
+        Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
         StateHasChanged();
     }
     #endregion
@@ -107,7 +107,20 @@ public partial class WarehousesDDDialog<TItem> : ComponentBase, IAsyncDisposable
                     StateHasChanged();
                     return;
                 }
-                var result = await response.Content.ReadFromJsonAsync<warehouseDataRet>(options);
+                warehouseDataRet result = null;
+                try
+                {
+                    result = await response.Content.ReadFromJsonAsync<warehouseDataRet>(options);
+                }
+                catch (System.Text.Json.JsonException)
+                {
+                }
+                if (result == null)
+                {
+                    errorText = "Unable to save warehouses.";
+                    StateHasChanged();
+                    return;
+                }
 
                 if (result.value)
                 {
@@ -143,7 +156,7 @@ public partial class WarehousesDDDialog<TItem> : ComponentBase, IAsyncDisposable
             {
                 if (permMethods.Permission!.EditStock == true)
                 {
-                    if (permMethods.Permission!.AddContacts == true)
+                    if (permMethods.Permission!.AddStock == true)
                     {
                         toolBarForSpare = new List<string>() { "Add", "Edit", "Delete", "Cancel", "Update" };
                     }
