@@ -80,6 +80,38 @@ namespace mibetix.Tests.UIComponents
         }
 
         [Fact]
+        public void TaxCodesDDDialog_writes_an_edit_to_the_new_row_that_was_edited()
+        {
+            var api = new RecordingApi();
+            api.Replies["/GetTaxCodes"] = "[]";
+            api.Replies["/updateTaxCodesValues"] = "{\"value\":true,\"data\":\"\"}";
+            Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://127.0.0.1/") });
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+            Services.AddScoped<PermissionsMethodsClient>();
+            var cut = Render<TaxCodesDDDialog<TaxCodes>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
+            cut.InvokeAsync(() => cut.Instance.openDialog(0, null));
+            cut.WaitForAssertion(() => Assert.Contains("Add New", cut.Markup));
+
+            // Two new codes, then the second one is given its reference through the edit dialog.
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Add New").Click();
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Add New").Click();
+            cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("button i.fa-edit").Count));
+            cut.FindAll("button i.fa-edit")[1].ParentElement.MouseUp();
+            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("input[placeholder='Reference']")));
+            cut.Find("input[placeholder='Reference']").Change("VAT2");
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save" && b.ClassList.Contains("e-primary") && !b.ClassList.Contains("e-flat")).Click();
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save" && b.ClassList.Contains("e-flat")).Click();
+
+            cut.WaitForAssertion(() => Assert.Contains(api.Sent, s => s.Path == "/updateTaxCodesValues"));
+            var rows = System.Text.Json.JsonDocument.Parse(api.Sent.Single(s => s.Path == "/updateTaxCodesValues").Body).RootElement; // ReferenceHandler.Preserve wraps the list in $values
+            var refs = rows.GetProperty("$values").EnumerateArray().Select(r => r.GetProperty("reference").ValueKind == System.Text.Json.JsonValueKind.Null ? null : r.GetProperty("reference").GetString()).ToList();
+            Assert.Equal(new string[] { null, "VAT2" }, refs);
+        }
+
+        [Fact]
         public void EditInvoiceStage_keeps_a_type_within_100_percent_and_saves_new_stages()
         {
             var api = new RecordingApi();
