@@ -266,5 +266,30 @@ namespace mibetix.Tests.EstimatesMods
                 AppContext3.Current["CompanyCatalog"] = null;
             }
         }
+
+        [Fact]
+        public void AddLineInAnEmptyTradeWhileALineIsOpenLeavesTheOpenLine()
+        {
+            using var ctx = PartsPageContext();
+            try
+            {
+                ctx.Api.On("/GetUserNameAsync", "estimator");
+                var cut = RenderWithLine(ctx, new QuickEstimateItemSelection { OrderItemID = 11, Description = "Skirting board", Quantity = 10, Price = 4.50m, editState = "Edit" });
+                cut.InvokeAsync(() => cut.Instance._ordercats.Add(new Orders_Items_Cats { Name = "Plumbing", QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection>() }));
+                cut.Render();
+
+                // A new line added to Joinery stays open; Add line in the empty Plumbing trade then adds nothing.
+                cut.FindAll("button.addLine")[0].Click();
+                cut.WaitForAssertion(() => Assert.Equal(2, cut.Instance._ordercats[0].QuoteItemsGridData.Count), CrmTestContext.Wait);
+                cut.InvokeAsync(() => cut.Instance.CreatQuoteItemDetails(null, cut.Instance._ordercats[1].QuoteItemsGridData, cut.Instance._ordercats[1])).Wait();
+
+                Assert.Empty(cut.Instance._ordercats[1].QuoteItemsGridData);
+                Assert.True(cut.Instance._ordercats[0].QuoteItemsGridData[0].isEdit);
+            }
+            finally
+            {
+                AppContext3.Current["CompanyCatalog"] = null;
+            }
+        }
     }
 }
