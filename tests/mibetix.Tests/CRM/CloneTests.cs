@@ -44,6 +44,24 @@ namespace mibetix.Tests.CRM
         }
 
         [Fact]
+        public void SitesCloneOpenedWithoutAnIdClonesTheSelectionNotAnEarlierSite()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetCustomerById", new Customers { CustomerID = 5, CustomerName = "Old Mill" })
+                   .On("/CloneCustSuppSite", new Customers { CustomerID = 30 });
+            bool closed = false;
+            var cut = RenderWithSelection<SitesClone, MiniCustomerSearch, bool>(ctx,
+                new List<MiniCustomerSearch> { new() { CustomerID = 22, CustomerName = "Pier Kiosk" } }, r => closed = r);
+            var dialog = cut.FindComponent<SitesClone>();
+            cut.InvokeAsync(() => dialog.Instance.openDialog(5));
+            cut.InvokeAsync(() => dialog.Instance.openDialog());
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.True(closed), CrmTestContext.Wait);
+            Assert.Contains("Pier Kiosk", ctx.Api.Calls("/CloneCustSuppSite").Single().Body);
+        }
+
+        [Fact]
         public void ContactsCloneSendsEachSelectedContact()
         {
             using var ctx = new CrmTestContext();
