@@ -142,6 +142,21 @@ namespace mibetix.Tests.CRM
         }
 
         [Fact]
+        public void PaymentPanelLetsAnEditorTickOnHold()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/GetPaymentTerms", new List<Payment_Terms> { new Payment_Terms { TermID = 2, TextValue = "30 days net" } })
+                   .On("/GetPaymentTypes", new List<Payment_Types>());
+            var cafe = Cafe();
+            cafe.PaymentTermID = 2;
+            var cut = ctx.Render<CustomersPaymentDetailsPage>();
+            cut.InvokeAsync(() => cut.Instance.openDialog(cafe));
+            ctx.WaitForValue(cut, "30 days net");
+            // The panel's one check box is On Hold.
+            Assert.DoesNotContain("e-disabled", cut.Find("label.e-checkbox-wrapper").ClassName);
+        }
+
+        [Fact]
         public void SpareFieldsTabShowsTheCustomersSpareValues()
         {
             using var ctx = new CrmTestContext();
