@@ -37,6 +37,17 @@ namespace mibetix.Tests.UIComponents
             }
         }
 
+        /// <summary>Registers what the editable list dialogs inject, with <paramref name="api"/> behind the HttpClient.</summary>
+        void UseApi(RecordingApi api)
+        {
+            Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://127.0.0.1/") });
+            Services.AddBlazoredLocalStorage();
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            Services.AddSingleton(new TokenProvider());
+            Services.AddScoped<HttpService>();
+            Services.AddScoped<PermissionsMethodsClient>();
+        }
+
         public DialogTests()
         {
             JSInterop.Mode = JSRuntimeMode.Loose;
@@ -85,12 +96,7 @@ namespace mibetix.Tests.UIComponents
             var api = new RecordingApi();
             api.Replies["/GetTaxCodes"] = "[]";
             api.Replies["/updateTaxCodesValues"] = "{\"value\":true,\"data\":\"\"}";
-            Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://127.0.0.1/") });
-            Services.AddBlazoredLocalStorage();
-            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-            Services.AddSingleton(new TokenProvider());
-            Services.AddScoped<HttpService>();
-            Services.AddScoped<PermissionsMethodsClient>();
+            UseApi(api);
             var cut = Render<TaxCodesDDDialog<TaxCodes>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
             cut.InvokeAsync(() => cut.Instance.openDialog(0, null));
             cut.WaitForAssertion(() => Assert.Contains("Add New", cut.Markup));
@@ -149,12 +155,7 @@ namespace mibetix.Tests.UIComponents
             var api = new RecordingApi();
             api.Replies["/GetInvoiceEstimateStagesForOrder"] = "[]";
             api.Replies["/GetEstItemTypes"] = "[]";
-            Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://127.0.0.1/") });
-            Services.AddBlazoredLocalStorage();
-            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-            Services.AddSingleton(new TokenProvider());
-            Services.AddScoped<HttpService>();
-            Services.AddScoped<PermissionsMethodsClient>();
+            UseApi(api);
             var cut = Render<InvoiceStagesEstimateDDDialog<InvoiceEstimateStages>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
             cut.InvokeAsync(() => cut.Instance.openDialog(5, 1000m, null));
             cut.WaitForAssertion(() => Assert.Contains("Remaining from original estimate", cut.Markup));
