@@ -131,8 +131,9 @@ public partial class AIComplete : ComponentBase, IDisposable, IAsyncDisposable
     private void OnChangeHandler(ChangeArgs<bool> arg)
     {
 
-        Xvalue = arg.Value.ToString().Split(' ')[0];
-        Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
+        var parts = arg.Value.ToString().Split(' ');
+        Xvalue = parts[0];
+        Yvalue = parts.Length > 1 ? parts[1] : Yvalue;
         StateHasChanged();
     }
     public bool multipleTrades { get; set; } = false;

@@ -75,8 +75,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
         {
 
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
+            var parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            Yvalue = parts.Length > 1 ? parts[1] : Yvalue;
             this.StateHasChanged();
         }
 
