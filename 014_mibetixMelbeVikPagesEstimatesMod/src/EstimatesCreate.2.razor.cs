@@ -264,7 +264,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 PageData.Contact = contact;
             }
 
-            if (PageData.Contact.PostalName != null || PageData.Contact.PostalName != "" || PageData.Contact.ZipCode != null || PageData.Contact.ZipCode != "")
+            if (PageData.Contact != null && (!string.IsNullOrEmpty(PageData.Contact.PostalName) || !string.IsNullOrEmpty(PageData.Contact.ZipCode)))
             {
                 SetActivityBilling(PageData, PageData.Contact.PostalName, PageData.Contact.City, PageData.Contact.State, PageData.Contact.ZipCode, PageData.Contact.Country, PageData.Contact.Address1, PageData.Contact.Address2, PageData.Contact.Address3, PageData.Contact.Address4);
             }
@@ -284,6 +284,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         {
             if (_tradeNameT != null && _tradeNameT != "")
             {
+                try
+                {
                 if (setupSpinner != null)
                     await setupSpinner.ShowAsync();
 
@@ -324,9 +326,16 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 _tradeName = _tradeNameT;
 
                 StateHasChanged();
-
+                }
+                catch (Exception)
+                {
+                    AlertDialogs.openDialog("Error has occured", "Unfortunately an error has occured please try again.");
+                }
+                finally
+                {
                 if (setupSpinner != null)
                     await setupSpinner.HideAsync();
+                }
 
             }
             else
