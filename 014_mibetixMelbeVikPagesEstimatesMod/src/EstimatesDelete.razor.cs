@@ -47,8 +47,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         public Action<List<EstimateSimplified>> dialogClosed { get; set; }
 
         /// <summary>
-        /// When set, this chooses the single-order path. openDialog only ever overwrites it, so
-        /// after one call with an id, later calls without one still delete that order.
+        /// When set, this chooses the single-order path. openDialog sets it on every call, so a
+        /// call without an id clears it and chooses the bulk path.
         /// </summary>
         public long? OrderID;
         private SfDialog DialogObj;
@@ -121,7 +121,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         /// </summary>
         public async void openDialog(long? orderID = null)
         {
-            if (orderID is not null) { OrderID = orderID; }
+            OrderID = orderID;
             await DialogObj.ShowAsync();
         }
 
@@ -144,6 +144,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 // Sends the bare id. The reply is read as the removed estimate and wrapped in a
                 // list, so dialogClosed gets the same shape as on the bulk path.
                 var response = await _httpClient.PutAsJsonAsync<long>($"/DeleteOrder", OrderID.Value, options);
+                if (!response.IsSuccessStatusCode)
+                {
+                    await DialogObj.HideAsync();
+                    return;
+                }
                 var done = await response.Content.ReadFromJsonAsync<EstimateSimplified>(options);
                 // On both paths the dialog is hidden before the owner is notified.
                 await DialogObj.HideAsync();
@@ -157,9 +162,17 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 await httpService.setToken();
                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                 var response = await _httpClient.PutAsJsonAsync($"/DeleteOrders", selectedContacts, options);
+                if (!response.IsSuccessStatusCode)
+                {
+                    await DialogObj.HideAsync();
+                    return;
+                }
                 var done = await response.Content.ReadFromJsonAsync<bool>(options);
                 await DialogObj.HideAsync();
-                dialogClosed(selectedContacts);
+                if (done)
+                {
+                    dialogClosed(selectedContacts);
+                }
 
             }
 

@@ -122,6 +122,35 @@ namespace mibetix.Tests.EstimatesMods
         }
 
         [Fact]
+        public void EstimatesDeleteAfterASingleDeleteDeletesTheSelectedEstimates()
+        {
+            using var ctx = new CrmTestContext();
+            ctx.Api.On("/DeleteOrder", new EstimateSimplified { OrderID = 40 }).On("/DeleteOrders", true);
+            var reported = new List<List<EstimateSimplified>>();
+            var rows = new List<EstimateSimplified> { new() { OrderID = 41 }, new() { OrderID = 42 } };
+            var cut = ctx.Render<CascadingValue<List<EstimateSimplified>>>((ComponentParameterCollectionBuilder<CascadingValue<List<EstimateSimplified>>> p) => p
+                .Add(x => x.Name, "selectedConts").Add(x => x.Value, rows)
+                .AddChildContent(b =>
+                {
+                    b.OpenComponent<EstimatesDelete>(0);
+                    b.AddAttribute(1, "dialogClosed", (System.Action<List<EstimateSimplified>>)(r => reported.Add(r)));
+                    b.CloseComponent();
+                }));
+            var dialog = cut.FindComponent<EstimatesDelete>();
+            // Estimate 40 deleted from its row, then the two selected ones from the batch menu.
+            cut.InvokeAsync(() => dialog.Instance.openDialog(40));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+            cut.WaitForAssertion(() => Assert.Single(reported), CrmTestContext.Wait);
+            cut.InvokeAsync(() => dialog.Instance.openDialog());
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.Equal(2, reported.Count), CrmTestContext.Wait);
+            Assert.Same(rows, reported[1]);
+            Assert.Single(ctx.Api.Calls("/DeleteOrder"));
+            Assert.Single(ctx.Api.Calls("/DeleteOrders"));
+        }
+
+        [Fact]
         public void InvoicesListShowsTheBackEndsInvoicesAndOpensOne()
         {
             using var ctx = new CrmTestContext();
