@@ -532,7 +532,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         /// the switch to show a save warning, and continueToChangeTab later finishes the switch to
         /// the requested index.
         /// </summary>
-        public async void Select(SelectingEventArgs args)
+        public async Task Select(SelectingEventArgs args)
         {
             if (args.IsSwiped == true)
             {
@@ -661,7 +661,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         /// Before the dialog closes, the parts page may cancel the close to show its save warning.
         /// The index -1 marks the close path for continueToChangeTab.
         /// </summary>
-        public async void diaOnClose(Syncfusion.Blazor.Popups.BeforeCloseEventArgs args)
+        public async Task diaOnClose(Syncfusion.Blazor.Popups.BeforeCloseEventArgs args)
         {
             if (estimatesPartsPage != null)
             {
