@@ -474,9 +474,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    // On this branch the fetched permissions are only cached.
-                    // setInitialPermissions is called only on the cached branch below.
-                    await localStorage.SetItemAsync("perms", await _httpClient.GetFromJsonAsync<PermissionsMini>("/getInitialPermissions", options));
+                    // On this branch the fetched permissions are cached and then applied.
+                    perms = await _httpClient.GetFromJsonAsync<PermissionsMini>("/getInitialPermissions", options);
+                    await localStorage.SetItemAsync("perms", perms);
+                    await permissionsMethods.setInitialPermissions(perms);
                 }
                 else //otherwise set them based on the current cached data
                 {
