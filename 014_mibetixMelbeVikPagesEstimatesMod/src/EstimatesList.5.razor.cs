@@ -1741,9 +1741,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             builder.OpenElement(1282, "div");
             builder.AddAttribute(1283, "class", "col");
             builder.AddAttribute(1284, "style", "justify-content: right;text-align: right;overflow: hidden;text-overflow: ellipsis; white-space: nowrap;");
-            // The price is shown whenever Gross has a value; the price-view permission used for
-            // the grid's money columns is not checked here.
-            if (quotedata.Gross.HasValue)
+            // The price is shown whenever Gross has a value and the user holds the price-view
+            // permission used for the grid's money columns.
+            if (quotedata.Gross.HasValue && permissionsMethods.GetEstimatePriceV())
             {
                 builder.OpenElement(1285, "span");
                 builder.AddContent(1286, quotedata.Gross.Value.ToString("C2", CultureInfo.CurrentCulture));
