@@ -290,8 +290,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 
         /// <summary>
         /// This overload lets the caller suppress the spinner (showSpin other than 1) and pass
-        /// useAI and useMulti on to the dialog. It has no try/catch, so an exception leaves
-        /// isOpening set to true and blocks later opens from both overloads.
+        /// useAI and useMulti on to the dialog. isOpening and its own spinner are reset in a
+        /// finally block, while an exception still propagates to the caller.
         /// </summary>
         protected async Task EditClicked(long orderid, bool isCreate = false, int showSpin = 1,bool useAI=false, bool useMulti =false)
         {
@@ -310,6 +310,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 // expanded row is not restored.
                 await localStorage.SetItemAsync<trackExp>("currentExpanded", null);
             isOpening = true;
+            try
+            {
 
                 await httpService.setToken();
                 var ct = new CancellationToken();
@@ -363,6 +365,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                     AlertDialogs!.openDialog("Failed to open", "Please try again.");
             }
 
+            }
+            finally
+            {
             // The spinner is hidden only if this call showed it, so a caller-managed spinner is
             // left to the caller.
             if (showSpin == 1)
@@ -374,6 +379,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 }
             }
             isOpening = false;
+            }
 
             }
         }
