@@ -83,6 +83,7 @@ namespace mibetix.MelbeVik.Pages.Importer
                     var initialPerm = await _httpClient.GetFromJsonAsync<PermissionsMini>("/getInitialPermissions", jsonSerializerSettings, cancellationToken);
 
                     await localStorage.SetItemAsync<PermissionsMini>("perms", initialPerm);
+                    await permissionsMethods.setInitialPermissions(initialPerm);
                 }
                 else
                 {

@@ -314,6 +314,7 @@ namespace mibetix.MelbeVik.Pages.Importer
                     await httpService.setToken();
                     var dt = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsAuthCore.PermissionsMini>("/getInitialPermissions", jsonOptions());
                     await localStorage.SetItemAsync<mibetix.shared.ModelsAuthCore.PermissionsMini>("perms", dt);
+                    await permMethods.setInitialPermissions(dt);
                 }
                 else
                 {

@@ -176,8 +176,8 @@ public class InvListsImport : ComponentBase, IDisposable, IAsyncDisposable
                 MaxDepth = 128
             }, cancellationToken);
             // Cached permissions are refetched when absent or when the server's last-update time
-            // differs from the cached one. Only the unchanged cache is pushed through
-            // setInitialPermissions.
+            // differs from the cached one. Either the fresh or the cached permissions are pushed
+            // through setInitialPermissions.
             if (perms == null || LastUpdated != perms.LastUpdated)
             {
                 await httpService.setToken();
@@ -190,6 +190,7 @@ public class InvListsImport : ComponentBase, IDisposable, IAsyncDisposable
                 }, cancellationToken2);
 
                 await localStorage.SetItemAsync<PermissionsMini>("perms", newperms);
+                await permissionsMethods.setInitialPermissions(newperms!);
             }
             else
             {
@@ -311,7 +312,7 @@ public class InvListsImport : ComponentBase, IDisposable, IAsyncDisposable
         // drop-down.
         await setTypes();
 
-        assTypeDD.triggerBinding2(_Types);
+        assTypeDD?.triggerBinding2(_Types);
     }
     public async Task setTypes()
     {

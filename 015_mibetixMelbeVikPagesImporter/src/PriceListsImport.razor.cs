@@ -493,7 +493,7 @@ public class PriceListsImport : ComponentBase, IDisposable, IAsyncDisposable
         // After the type dialog closes, the types are fetched again and pushed into the dropdown
         // so new or edited types show up there.
         await setTypes();
-		assTypeDD.triggerBinding2(_Types);
+		assTypeDD?.triggerBinding2(_Types);
     }
 
     public async Task setTypes()
