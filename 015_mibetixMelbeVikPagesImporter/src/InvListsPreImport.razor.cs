@@ -403,7 +403,7 @@ namespace mibetix.MelbeVik.Pages.Importer
         public async void actitemTypeDialogClosed(bool args)
         {
             await setTypes();
-            assTypeDD.triggerBinding2(_Types);
+            assTypeDD?.triggerBinding2(_Types);
         }
 
         public async Task setTypes()
