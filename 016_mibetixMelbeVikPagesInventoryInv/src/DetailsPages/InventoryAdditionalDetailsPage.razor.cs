@@ -348,13 +348,17 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 
               
                 
-                // The server answers with a JSON bool. False shows the error toast, but the flow
-                // continues, so the parent is still told the save happened and the dialog still
-                // closes.
+                // The server answers with a JSON bool. False shows the error toast and stops, so
+                // the parent is not told of a save and the dialog stays open with the edits.
                 if (!await res.Content.ReadFromJsonAsync<bool>(options))
                  {
                 
                     await ToastObjE.ShowAsync();
+                    if (SpinnerObj != null)
+                    {
+                        await this.SpinnerObj.HideAsync();
+                    }
+                    return;
                 }
 
 

@@ -61,6 +61,21 @@ namespace mibetix.Tests.Inventory
         }
 
         [Fact]
+        public void InventoryAdditionalDetailsPage_keeps_the_dialog_open_when_the_save_is_refused()
+        {
+            Api.On("/GetStockCategory", new List<StockCategory>()).On("/GetStockListCategory", new List<StockListCategory>())
+               .On("/GetStockListSubCategoryS", new List<StockListSubCategory>()).On("/UpdateStock", false);
+            bool? saved = null;
+            var cut = Render<InventoryAdditionalDetailsPage>(p => p.Add(c => c.additionalDetailsCreated, (Action<bool>)(b => saved = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Stock { StockID = 3 }));
+            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("form")));
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/UpdateStock")));
+            System.Threading.Thread.Sleep(300);
+            Assert.Null(saved);
+        }
+
+        [Fact]
         public void InventoryBarCodeDetailsPage_saves_the_barcode_and_sku()
         {
             Api.On("/UpdateStock", true);
