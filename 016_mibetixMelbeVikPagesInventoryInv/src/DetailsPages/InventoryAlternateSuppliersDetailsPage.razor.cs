@@ -208,7 +208,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             // roT keeps the ID the row had on opening, so a submit can tell whether it changed.
             if (ro != null)
             {
-                roT = ro.AlternateSupplierID;
+                roT = ro.SupplierID;
             }
             if (ro is not null)
             {
@@ -261,7 +261,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                     // A new row is rejected when any existing row of the current stock already
                     // carries the chosen ID. The check runs before the null-supplier check, so an
                     // empty choice is only tested for duplicates first.
-                    if (curS.Stock_Supplier.Any(sp => sp.SupplierID == PageData.AlternateSupplierID))
+                    if (curS.Stock_Supplier.Any(sp => sp.SupplierID == PageData.SupplierID))
                     {
                         AlertDialogs.openDialog("Alert", "Suppliers must be unique.");
                         return;
@@ -274,9 +274,9 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 // In edit mode the duplicate check runs only when the ID differs from the one
                 // captured in roT when the dialog opened. Without this, saving an unchanged row
                 // would match itself and be rejected.
-                if ((PageData.AlternateSupplierID != roT) && (PageData != null))
+                if ((PageData.SupplierID != roT) && (PageData != null))
                 {
-                    if (curS.Stock_Supplier.Any(sp => sp.SupplierID == PageData.AlternateSupplierID))
+                    if (curS.Stock_Supplier.Any(sp => sp != PageData && sp.SupplierID == PageData.SupplierID))
                     {
                         AlertDialogs.openDialog("Alert", "Suppliers must be unique.");
                         return;

@@ -76,6 +76,21 @@ namespace mibetix.Tests.Inventory
         }
 
         [Fact]
+        public void InventoryAlternateSuppliersDetailsPage_refuses_a_supplier_already_listed()
+        {
+            Api.On("/CreateAlternateSupplier", true).On("/getProfileData", new ProfileData());
+            var stock = new Stock { StockID = 3 };
+            stock.Stock_Supplier.Add(new Stock_Supplier { AlternateSupplierID = 1, SupplierID = 7, StockID = 3 });
+            var cut = Render<InventoryAlternateSuppliersDetailsPage>();
+            cut.InvokeAsync(() => cut.Instance.openDialog(stock, null, true));
+            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("form")));
+            cut.Instance.PageData.SupplierID = 7;
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains("Suppliers must be unique.", cut.Markup));
+            Assert.Empty(Api.Calls("/CreateAlternateSupplier"));
+        }
+
+        [Fact]
         public void InventoryBarCodeDetailsPage_saves_the_barcode_and_sku()
         {
             Api.On("/UpdateStock", true);
