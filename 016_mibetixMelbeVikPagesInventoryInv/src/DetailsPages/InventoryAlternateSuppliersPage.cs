@@ -438,9 +438,13 @@ public NavigationManager NavigationManager { get; set; }
         if(!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
         {
             // Waits for the re-render that creates the details dialog before it is used; on
-            // Android and iOS the wait is skipped, so AltsDialog may still be null there on the
-            // first click.
+            // Android and iOS the fixed wait is skipped, and the loop below waits for the render
+            // instead.
             await Task.Delay(1000);
+        }
+        while (AltsDialog == null)
+        {
+            await Task.Yield();
         }
         // AltsDialog is only set once canshowalts has rendered the details component, so this call
         // depends on the render and delay above having happened first.
@@ -478,6 +482,10 @@ public async void InventorySalesPricingDetailsPageDialogClosedAlert(bool args)
         if(!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
         {
             await Task.Delay(1000);
+        }
+        while (AltsDialog == null)
+        {
+            await Task.Yield();
         }
         // The same render-then-open order as CreatePrice applies; passing the row opens the dialog
         // in edit mode (false), where CreatePrice passes null and true for a new entry.
