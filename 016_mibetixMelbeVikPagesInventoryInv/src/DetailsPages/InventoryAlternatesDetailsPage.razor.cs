@@ -184,8 +184,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                     MaxDepth = 128
                 };
                 var response = await _httpClient.PostAsJsonAsync("/SimpleStocksSearchMini", gmmSM, options, cancellationToken);
-                // _stocks is static, so every instance of this page shares one list, and disposing
-                // any instance clears it for all of them.
+                // _stocks belongs to this instance, so each page keeps and clears its own list.
                 _stocks = await response.Content.ReadFromJsonAsync<List<MiniStock>>(options);
             }
         }
@@ -583,13 +582,13 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         public string nameOfString = "";
 
         public List<Syncfusion.Blazor.SplitButtons.DropDownMenuItem> ActionItems = new List<Syncfusion.Blazor.SplitButtons.DropDownMenuItem>();
-        private static List<MiniStock> _stocks = new List<MiniStock>();
+        private List<MiniStock> _stocks = new List<MiniStock>();
         public bool notloaded { get; set; } = true;
         bool selDD = false;
         int?[] selectVals;
         /// <summary>
         /// Async and sync disposal do the same work, so either path releases the JS reference and
-        /// empties the shared lists.
+        /// empties this instance's lists.
         /// </summary>
         public async ValueTask DisposeAsync()
         {
