@@ -566,13 +566,6 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 
                 CanRenderDetails = true;
                 Console.WriteLine("initcontdetails");
-                // ExpanderChangedd gates the data load to the first render. It is cleared first so
-                // the load is not repeated.
-                if (ExpanderChangedd)
-                {
-                    ExpanderChangedd = false;
-                    await setDataForPage(selContact);
-                }
 
                 await loadActionList();
 
@@ -614,6 +607,16 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 {
                     EndValue = searchHistoryEndValue;
                 }
+
+                // ExpanderChangedd gates the data load to the first render. It is cleared first so
+                // the load is not repeated.
+                if (ExpanderChangedd)
+                {
+                    ExpanderChangedd = false;
+                    await setDataForPage(selContact);
+                }
+
+                StateHasChanged();
             }
         }
 
