@@ -347,8 +347,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         #endregion
 
         /// <summary>
-        /// async void: callers cannot await the save or see its errors. Responses from the add and
-        /// update calls are not checked.
+        /// async void: callers cannot await the save or see its errors. A failed add or update of a
+        /// bundle row stops the save and keeps the dialog open.
         /// </summary>
         public async void saveBundle(bool args)
         {
@@ -395,19 +395,26 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             {
 
                 Stock_Bundle bundleD = bund;
+                HttpResponseMessage saveRes;
                 // StockBundleID 0 marks a row created in this dialog, so it is posted as a new
                 // row. Rows loaded from the server carry their ID and are sent as updates.
                 if (bundleD.StockBundleID == 0)
                 {
                     await httpService.setToken();
-                    await _httpClient.PostAsJsonAsync("/addStockBundle", bundleD, options);
+                    saveRes = await _httpClient.PostAsJsonAsync("/addStockBundle", bundleD, options);
 
                 }
                 else
                 {
                     await httpService.setToken();
 
-                    await _httpClient.PutAsJsonAsync("/updateStockBundle", bundleD, options);
+                    saveRes = await _httpClient.PutAsJsonAsync("/updateStockBundle", bundleD, options);
+                }
+                if (!saveRes.IsSuccessStatusCode)
+                {
+                    await SpinnerObj.HideAsync();
+                    AlertDialogs.openDialog("Error", "The bundle could not be saved.");
+                    return;
                 }
             }
             // Only the "Save and apply price" button passes true. That hands the rounded bundle
@@ -843,6 +850,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                     // Parsing uses the current culture and allows currency symbols, signs and
                     // thousands separators. Text that cannot be parsed throws, and because the
                     // method is async void the error is not seen by the caller.
+                    if (s.Cost == 0 || s.Cost == null) { s.Discount = 0; }
                     s.Cost = Decimal.Parse(ministock.CostPrice, System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowTrailingWhite | System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingSign | System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowCurrencySymbol | System.Globalization.NumberStyles.AllowThousands);
                     s.Price = 0;
                     s.Description = ministock.Name;
@@ -912,6 +920,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         public async Task<bool> processPartChange(Stock_Bundle s, Stock stocki, ObservableCollection<Stock_Bundle> QuoteItemsGridData)
         {
             int noworsemul = 100;
+            if (s.Cost == 0 || s.Cost == null) { s.Discount = 0; }
             // we got the part from the db.
             await httpService.setToken();
             JsonSerializerOptions options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
