@@ -788,14 +788,14 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         }
 
         /// <summary>
-        /// Order matters. _stockTypes is taken from the PageData still in place, before the new
-        /// stock replaces it. Without the AI status, stock type 4 is removed from the list. The
+        /// Order matters. _stockTypes is taken from the incoming stock, before it replaces
+        /// PageData. Without the AI status, stock type 4 is removed from the list. The
         /// dropdown sources are loaded before PageData changes, so the units list exists when the
         /// form binds to the new record.
         /// </summary>
         public async Task<bool> setDataSources(Stock selectedContacts)
         {
-            _stockTypes = PageData.StockTypesCollection;
+            _stockTypes = selectedContacts.StockTypesCollection;
             if (!aistatus)
             {
                 _stockTypes.Remove(_stockTypes.FirstOrDefault(x => x.ID == 4));
