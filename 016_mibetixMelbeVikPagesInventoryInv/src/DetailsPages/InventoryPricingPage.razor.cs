@@ -209,10 +209,18 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             // These serializer options are case-sensitive and use ReferenceHandler.Preserve, so
             // the body carries $id/$ref metadata. Every request in this page uses the same
             // settings, and the server has to read and write that same shape.
-            var newPostResult = await _httpClient.PutAsJsonAsync("/UpdateStock", PageData, serializeOptions).ConfigureAwait(true);
-            // The server answers with a bare bool. False shows the error toast and leaves the form
-            // as it is. True asks the parent through recalculateMain to reload.
-            var newPostJsonResult = await newPostResult.Content.ReadFromJsonAsync<bool>(serializeOptions);
+            bool newPostJsonResult = false;
+            try
+            {
+                var newPostResult = await _httpClient.PutAsJsonAsync("/UpdateStock", PageData, serializeOptions).ConfigureAwait(true);
+                // The server answers with a bare bool. False shows the error toast and leaves the form
+                // as it is. True asks the parent through recalculateMain to reload.
+                newPostJsonResult = newPostResult.IsSuccessStatusCode && await newPostResult.Content.ReadFromJsonAsync<bool>(serializeOptions);
+            }
+            catch (Exception)
+            {
+                newPostJsonResult = false;
+            }
 
 
             if (!newPostJsonResult)
