@@ -288,7 +288,7 @@ public class InventorySellingPriceDetailsPage : ComponentBase, IDisposable, IAsy
             // entry in curS.Stock_Prices, where present, would match itself.
             if(PageData.PriceBandIDRef != roT)
             {
-                if (PageData != null && curS.Stock_Prices.Any(sp => sp.PriceBandIDRef == PageData.PriceBandIDRef))
+                if (PageData != null && curS.Stock_Prices.Any(sp => !ReferenceEquals(sp, PageData) && sp.PriceBandIDRef == PageData.PriceBandIDRef))
                 {
                     AlertDialogs.openDialog("Error", "Only one price per price band is allowed.");
                     return;
@@ -849,7 +849,7 @@ public class InventorySellingPriceDetailsPage : ComponentBase, IDisposable, IAsy
         // treated as selected.
         bool bandSelected = PageData.PriceBandIDRef.HasValue && _bands.Count > 0;
         // UseMarkup counts as off unless it is exactly true. Null on the band means no markup.
-        bool bandWithoutMarkup = bandSelected && _bands.FirstOrDefault(x => x.PriceBandID == PageData.PriceBandIDRef).UseMarkup != true;
+        bool bandWithoutMarkup = bandSelected && _bands.Any(x => x.PriceBandID == PageData.PriceBandIDRef && x.UseMarkup != true);
 
         builder.OpenElement(0, "fieldset");
         // One attribute on the fieldset disables every input below for users without EditStock.
