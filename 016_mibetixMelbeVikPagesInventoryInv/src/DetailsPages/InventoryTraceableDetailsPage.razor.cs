@@ -740,7 +740,8 @@ public async void refreshTab(bool args)
 		_warehousesBins = new ObservableCollection<WarehouseBins>(listY);
         _warehousesBinsToDisplay = new ObservableCollection<WarehouseBins>(_warehousesBins.Where(c => !c.InActive.GetValueOrDefault() == true || !c.InActive.HasValue));
         // After this loop, BinID holds the id of the last bin in the display list. For example,
-        // bins 4, 7 and 9 leave BinID at 9. If the list is empty, BinID keeps its previous value.
+        // bins 4, 7 and 9 leave BinID at 9. If the list is empty, BinID is 0.
+        BinID = 0;
         foreach (var w in _warehousesBinsToDisplay)
         {
             w.BinName = w.BinName;
