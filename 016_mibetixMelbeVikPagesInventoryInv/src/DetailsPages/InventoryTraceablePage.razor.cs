@@ -423,6 +423,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 // Only items checked in the list view are deleted, one request each.
                 SelectedItems<Warehouse_Bin_TraceableItems> items2 = await traceGrid.GetCheckedItems();
                 int countRemoved = 0;
+                int countRefused = 0;
                 foreach (Warehouse_Bin_TraceableItems selectedConts in items2.Data)
                 {
                     delWHBinTraceData whbd = new delWHBinTraceData();
@@ -442,11 +443,18 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                     var done = await (await _httpClient.PostAsJsonAsync("/DeleteWarehouseBinTraceableItems", whbd, _options, cancellationToken: cts.Token)).Content.ReadFromJsonAsync<bool>(_options);
 
 
-                    // This counts requests sent, whatever each one returned. So the error below
-                    // appears only when no item was checked.
-                    countRemoved += 1;
+                    // Confirmed deletes and refused deletes are counted apart, so the error below
+                    // appears when any checked item was refused.
+                    if (done)
+                    {
+                        countRemoved += 1;
+                    }
+                    else
+                    {
+                        countRefused += 1;
+                    }
                 }
-                if (countRemoved == 0)
+                if (countRefused > 0)
                 {
                     AlertDialogs.openDialog("Error", "You can't delete a traceable item which is utilized.");
                 }
@@ -548,13 +556,6 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 isVisEx = isVisExp;
                 CanRenderDetails = true;
                 Console.WriteLine("initcontdetails");
-                // A parent can ask for data to load on first render. The flag is cleared first so
-                // the load runs once.
-                if (ExpanderChangedd)
-                {
-                    ExpanderChangedd = false;
-                    await setDataForPage(selContact);
-                }
                 await loadActionList();
                 toolBarForSpare = new List<string>() { "Search" };
                
@@ -583,6 +584,13 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 if (searchHistoryEndValue.HasValue)
                 {
                     this.EndValue = searchHistoryEndValue;
+                }
+                // A parent can ask for data to load on first render. The flag is cleared first so
+                // the load runs once.
+                if (ExpanderChangedd)
+                {
+                    ExpanderChangedd = false;
+                    await setDataForPage(selContact);
                 }
                 StateHasChanged();
             }
