@@ -302,15 +302,15 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 isNew = true;
                 await setDropdownSources();
 
-                // A new location starts with warehouse and bin IDs of 1, quantity 1, max level
-                // 10000 and min level 0. The save path rejects only ID 0, so these starting IDs
-                // pass that check unchanged.
+                // A new location starts with warehouse and bin IDs of 0, quantity 1, max level
+                // 10000 and min level 0. The save path rejects ID 0, so a warehouse and bin
+                // must be chosen before saving.
                 PageData = new Warehouse_BinItems()
                 {
                     Stock = cur,
                     StockID = cur.StockID,
-                    WarehouseID = 1,
-                    BinID = 1,
+                    WarehouseID = 0,
+                    BinID = 0,
                     Quantity = initialQuantity,
                     MaxLevel = maxVal,
                     MinLevel  = 0
