@@ -228,10 +228,8 @@ public class InventoryWarehousePage : ComponentBase, IDisposable, IAsyncDisposab
     {
         if (args.Count > 0)
         {
-            // The whole delete is refused if any quote line points at one of the selected bins. It
-            // is also refused if any quote line has a negative quantity, even one unrelated to the
-            // selection.
-            if (PageData?.Quotes_Items?.Any(q => args.Any(w => w.WarehouseBinItemID == q.BinID)) == true || PageData?.Quotes_Items?.Any(q => q.Quantity < 0) == true)
+            // The whole delete is refused if any quote line points at one of the selected bins.
+            if (PageData?.Quotes_Items?.Any(q => args.Any(w => w.WarehouseBinItemID == q.BinID)) == true)
             {
                 AlertDialogs.openDialog("Error", "You can't delete warehouse location which is utilized.");
                 return;
