@@ -467,7 +467,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                     towh = result2,
                     towhBins = result3,
                     whbintrace = item,
-                    cost = cost.Value
+                    cost = cost.GetValueOrDefault()
                 };
                 await httpService.setToken();
                 var dataBack = await _httpClient.PutAsJsonAsync<processTransTrace>("/ProcessTransferTraceable", ptranstra, options);
@@ -540,7 +540,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
         {
             await setWarehouses();
             await setTransactions();
-            warehousesDD.triggerBinding2(_warehouses);
+            warehousesDDTo?.triggerBinding2(_warehouses);
             StateHasChanged();
         }
         /// <summary>
@@ -758,13 +758,13 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
 
         public async Task<bool> setDataSources(Stock selectedContacts)
         {
+            // PageData is assigned before transactions, bins and warehouses are loaded.
+            PageData = selectedContacts;
+
             await setTransactions();
             await setWarehousesBins();
 
             await setDropdownSources();
-
-            // PageData is assigned only after transactions, bins and warehouses have loaded.
-            PageData = selectedContacts;
 
             StateHasChanged();
 
