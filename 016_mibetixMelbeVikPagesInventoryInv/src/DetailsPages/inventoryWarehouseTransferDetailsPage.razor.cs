@@ -469,8 +469,9 @@ public class InventoryWarehouseTransferDetailsPage : ComponentBase, IDisposable,
         await httpService.setToken();
 
         // Both bins are fetched fresh by id so that the stock check below uses current quantities
-        // rather than the ones shown in the dropdown.
-        var fromBin = await _httpClient.GetFromJsonAsync<WarehouseBins>("/GetBinsByID?binID=" + fromBinID.ToString(), new System.Text.Json.JsonSerializerOptions
+        // rather than the ones shown in the dropdown. A bin not picked (id 0) is not fetched and
+        // stays null.
+        var fromBin = fromBinID == 0 ? null : await _httpClient.GetFromJsonAsync<WarehouseBins>("/GetBinsByID?binID=" + fromBinID.ToString(), new System.Text.Json.JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -478,7 +479,7 @@ public class InventoryWarehouseTransferDetailsPage : ComponentBase, IDisposable,
         });
         await httpService.setToken();
 
-        var toBin = await _httpClient.GetFromJsonAsync<WarehouseBins>("/GetBinsByID?binID=" + toBinID.ToString(), new System.Text.Json.JsonSerializerOptions
+        var toBin = toBinID == 0 ? null : await _httpClient.GetFromJsonAsync<WarehouseBins>("/GetBinsByID?binID=" + toBinID.ToString(), new System.Text.Json.JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -490,7 +491,7 @@ public class InventoryWarehouseTransferDetailsPage : ComponentBase, IDisposable,
         if (transferMode == 2)
         {
             // Looks for this stock item in the source bin. No row means the bin holds none of it.
-            var ww = fromBin.Warehouse_BinItems.FirstOrDefault(x => x.BinID == fromBinID && x.StockID == selectedItem.StockID);
+            var ww = fromBin?.Warehouse_BinItems.FirstOrDefault(x => x.BinID == fromBinID && x.StockID == selectedItem.StockID);
             if (ww == null)
             {
                 AlertDialogs.openDialog("Unable to Create Movement", "Cannot Move from the selected bin as there is no quantity in that bin");
@@ -505,9 +506,9 @@ public class InventoryWarehouseTransferDetailsPage : ComponentBase, IDisposable,
             }
            
         }
-        // Every action needs a destination bin. A null result from the lookup stops the movement
-        // before anything is sent.
-        if(toBin == null)
+        // Every action except a removal needs a destination bin. A null result from the lookup
+        // stops the movement before anything is sent.
+        if(toBin == null && transferMode != 1)
         {
             AlertDialogs.openDialog("Unable to Create Movement", "Please specify a Tranfer to bin.");
             return false;
