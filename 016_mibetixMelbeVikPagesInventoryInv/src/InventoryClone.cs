@@ -208,27 +208,37 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             {
                 await SpinnerObj.ShowAsync();
             }
-            if (StockID.HasValue)
+            bool succeeded = true;
+            try
             {
-                // setToken is awaited before every request, not once per click.
-                await httpService.setToken();
-                Stock c = await _httpClient.GetFromJsonAsync<Stock>("/GetStockByIDAsync?stockID=" + StockID.ToString(), options);
-                var args = new cloneStockData() { c = c, now = now };
-                await httpService.setToken();
-                var Clone = await _httpClient.PostAsJsonAsync<cloneStockData>("/CloneStock", args, options);
-                Stock clonedStock = await Clone.Content.ReadFromJsonAsync<Stock>(options);
-            }
-            else
-            {
-                // Items are posted one after another, never in parallel. An empty list posts
-                // nothing but still hides the dialog and reports true.
-                foreach (Stock cc in selectedContacts)
+                if (StockID.HasValue)
                 {
-                    var args = new cloneStockData() { c = cc, now = now };
+                    // setToken is awaited before every request, not once per click.
+                    await httpService.setToken();
+                    Stock c = await _httpClient.GetFromJsonAsync<Stock>("/GetStockByIDAsync?stockID=" + StockID.ToString(), options);
+                    var args = new cloneStockData() { c = c, now = now };
                     await httpService.setToken();
                     var Clone = await _httpClient.PostAsJsonAsync<cloneStockData>("/CloneStock", args, options);
+                    Clone.EnsureSuccessStatusCode();
                     Stock clonedStock = await Clone.Content.ReadFromJsonAsync<Stock>(options);
                 }
+                else
+                {
+                    // Items are posted one after another, never in parallel. An empty list posts
+                    // nothing but still hides the dialog and reports true.
+                    foreach (Stock cc in selectedContacts)
+                    {
+                        var args = new cloneStockData() { c = cc, now = now };
+                        await httpService.setToken();
+                        var Clone = await _httpClient.PostAsJsonAsync<cloneStockData>("/CloneStock", args, options);
+                        Clone.EnsureSuccessStatusCode();
+                        Stock clonedStock = await Clone.Content.ReadFromJsonAsync<Stock>(options);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                succeeded = false;
             }
             // Spinner is hidden first, then the dialog, and only then is the caller notified, so
             // the caller's reaction runs with both closed.
@@ -239,7 +249,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             await DialogObj.HideAsync();
             // Only this path invokes dialogClosed; choosing No hides the dialog without notifying
             // the caller.
-            dialogClosed(true);
+            dialogClosed(succeeded);
         }
         private void OnCancelClick()
         {
