@@ -67,34 +67,46 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         /// </summary>
         private async void OnOKClick()
         {
-            if (StockID != null)
+            try
             {
-                await httpService.setToken();
-                // The same options serialize the request and read the response. With
-                // ReferenceHandler.Preserve the payloads carry $id/$ref metadata, so the backend
-                // has to read and write that format too.
-                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-                // The Stock returned by the backend is what goes back to the caller, wrapped in a
-                // one-element list so both modes hand over the same type.
-                var done = await (await _httpClient.PostAsJsonAsync<long>("/DeleteStockbyID", StockID.Value, options)).Content.ReadFromJsonAsync<Stock>(options);
-                // The dialog is hidden before dialogClosed runs, so the calling page sees it
-                // closed when it handles the removed items.
-                await DialogObj.HideAsync();
-                List<Stock> list = new List<Stock>();
-                list.Add(done);
-                dialogClosed(list);
+                if (StockID != null)
+                {
+                    await httpService.setToken();
+                    // The same options serialize the request and read the response. With
+                    // ReferenceHandler.Preserve the payloads carry $id/$ref metadata, so the backend
+                    // has to read and write that format too.
+                    var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
+                    // The Stock returned by the backend is what goes back to the caller, wrapped in a
+                    // one-element list so both modes hand over the same type.
+                    var response = await _httpClient.PostAsJsonAsync<long>("/DeleteStockbyID", StockID.Value, options);
+                    response.EnsureSuccessStatusCode();
+                    var done = await response.Content.ReadFromJsonAsync<Stock>(options);
+                    // The dialog is hidden before dialogClosed runs, so the calling page sees it
+                    // closed when it handles the removed items.
+                    await DialogObj.HideAsync();
+                    List<Stock> list = new List<Stock>();
+                    list.Add(done);
+                    dialogClosed(list);
+                }
+                else
+                {
+                    await httpService.setToken();
+                    var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
+                    // The response is read but not passed on. The caller gets the same list that was
+                    // sent.
+                    var response = await _httpClient.PostAsJsonAsync<List<Stock>>("/DeleteStocks", selectedContacts, options);
+                    response.EnsureSuccessStatusCode();
+                    var done = await response.Content.ReadFromJsonAsync<List<Stock>>(options);
+                    await DialogObj.HideAsync();
+                    // This is the cascaded list owned by the calling page, so the caller receives its
+                    // own selection object back.
+                    dialogClosed(selectedContacts);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                await httpService.setToken();
-                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-                // The response is read but not passed on. The caller gets the same list that was
-                // sent.
-                var done = await (await _httpClient.PostAsJsonAsync<List<Stock>>("/DeleteStocks", selectedContacts, options)).Content.ReadFromJsonAsync<List<Stock>>(options);
+                Console.Error.WriteLine(ex);
                 await DialogObj.HideAsync();
-                // This is the cascaded list owned by the calling page, so the caller receives its
-                // own selection object back.
-                dialogClosed(selectedContacts);
             }
         }
 
