@@ -857,6 +857,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 StateHasChanged();
             }
 
+            await runCheckVisOnAll();
+
             await DialogObj.ShowAsync();
 
 
