@@ -751,8 +751,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 value => InventoryListCategoryVal = value, () => InventoryListCategoryVal, onRowFilterStockListCategoryChange, rowsSelectSC,
                 "StockCategoryID", "Name", dropDown => inventoryListCategoryFilterDD = dropDown);
 
-            // Sub Category is only offered while InventoryListSubCategoryVal is non-null.
-            if (InventoryListSubCategoryVal != null)
+            // Sub Category is only offered while a Category is chosen.
+            if (InventoryListCategoryVal != null)
             {
                 AddFilterDropDown<string, StockListSubCategory>(panel, 6, "Sub Category", _StockListSubCategory, InventoryListSubCategoryVal,
                     value => InventoryListSubCategoryVal = value, () => InventoryListSubCategoryVal, onRowFilterStockListSubCategoryChange, rowsSelectSC,
