@@ -108,9 +108,13 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             // Expects a value with a space between its two parts, for example "center top": Xvalue
-            // becomes "center" and Yvalue "top". Without a space, index 1 throws.
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            // becomes "center" and Yvalue "top". Without a space, both are left as they are.
+            var parts = arg.Value.ToString().Split(' ');
+            if (parts.Length > 1)
+            {
+                Xvalue = parts[0];
+                Yvalue = parts[1];
+            }
             this.StateHasChanged();
         }
 
