@@ -35,8 +35,8 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         private SfSpinner SpinnerObj;
 
         /// <summary>
-        /// When set, OK clones just this asset; when null, every selected asset is cloned. Once set
-        /// it is never reset here, so a later open without an id still clones the earlier asset.
+        /// When set, OK clones just this asset; when null, every selected asset is cloned. It is
+        /// reset on each open, so a later open without an id clones the selected assets.
         /// </summary>
         public Guid? AssetID;
 
@@ -52,7 +52,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         public DialogButton CancelBtn = new DialogButton { Content = "No" };
 
         /// <summary>
-        /// A null id leaves any earlier AssetID as it was before the dialog is shown.
+        /// A null id clears any earlier AssetID before the dialog is shown.
         /// </summary>
         public async void openDialog(Guid? assetID = null)
         {
@@ -61,6 +61,10 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
                 AssetID = assetID;
                 
             }
+            else
+            {
+                AssetID = null;
+            }
             await DialogObj.ShowAsync();
         }
 
@@ -68,13 +72,15 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         public string Xvalue = "center";
         public string Yvalue = "center";
         /// <summary>
-        /// Expects a value of the form "X Y" split by one space; a value with no space makes index
-        /// [1] throw.
+        /// Expects a value of the form "X Y" split by one space; a value with no space sets only
+        /// Xvalue.
         /// </summary>
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            if (parts.Length > 1)
+                Yvalue = parts[1];
             StateHasChanged();
         }
 

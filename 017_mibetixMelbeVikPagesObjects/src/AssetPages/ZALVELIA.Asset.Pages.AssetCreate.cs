@@ -147,8 +147,10 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
         /// </summary>
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            string[] parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            if (parts.Length > 1)
+                Yvalue = parts[1];
 
             StateHasChanged();
         }

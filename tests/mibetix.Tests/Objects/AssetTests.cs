@@ -62,6 +62,22 @@ namespace mibetix.Tests.Objects
         }
 
         [Fact]
+        public void AssetsClone_opened_without_an_id_after_a_row_clone_clones_the_selected_assets()
+        {
+            Api.On("/GetAssetById", new Assets { AssetID = PumpID, Name = "Pump 7" }).On("/CloneAsset", new Assets());
+            int closed = 0;
+            var cut = Render<AssetsClone>(p => p.AddCascadingValue("selectedConts", new List<Assets> { new Assets { AssetID = Guid.NewGuid(), Name = "Valve 3" } })
+                .Add(c => c.dialogClosed, (Action<bool>)(b => closed++)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(PumpID));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Equal(1, closed));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Equal(2, closed));
+            Assert.Contains("Valve 3", Api.Calls("/CloneAsset").Last().Body);
+        }
+
+        [Fact]
         public void AssetsDelete_deletes_the_selected_assets()
         {
             Api.On("/DeleteAssets", true);
