@@ -153,9 +153,9 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
                         MaxDepth = 128
                     });
 
-                    // The field-name list comes from the Projects type, and the same list is later
+                    // The field-name list comes from the Asset type, and the same list is later
                     // sent with the Asset type name for label renaming.
-                    var properties = typeof(Projects).GetProperties();
+                    var properties = typeof(Asset).GetProperties();
                     List<string> propertiesToPass = new List<string>();
                     foreach (var prop in properties)
                     {
@@ -163,7 +163,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
                     }
                     // Visibility renames must load before getColumnVisInit and before the page
                     // uses GetRenamedFieldVis, which reads allRenameFieldsVis.
-                    await GetRenamedFieldsVis(false, typeof(Projects), renameFields, propertiesToPass);
+                    await GetRenamedFieldsVis(false, typeof(Asset), renameFields, propertiesToPass);
 
                     if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
                     {
