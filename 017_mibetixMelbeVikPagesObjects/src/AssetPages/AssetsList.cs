@@ -231,6 +231,10 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
                 catch (Exception)
                 {
                     isOpening = false;
+                    if (this.mainDataGrid != null)
+                    {
+                        await this.mainDataGrid.HideSpinnerAsync();
+                    }
                     if (this.SpinnerObj != null)
                     {
                         await this.SpinnerObj.HideAsync();
