@@ -250,19 +250,28 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
 
             await httpService.setToken();
             JsonSerializerOptions options = new() { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
-            // The asset id is posted as the JSON body. If the server returns an empty body, cont
-            // is null and the next use throws.
-            cont = await (await _httpClient.PostAsJsonAsync("/GetAssetForListById", refresht, options)).Content.ReadFromJsonAsync<Assets>(options);
+            // The asset id is posted as the JSON body. If the request fails or the server returns
+            // an empty body, cont is null and the list is reloaded instead.
+            try
+            {
+                var response = await _httpClient.PostAsJsonAsync("/GetAssetForListById", refresht, options);
+                response.EnsureSuccessStatusCode();
+                cont = await response.Content.ReadFromJsonAsync<Assets>(options);
+            }
+            catch (Exception)
+            {
+                cont = null;
+            }
 
 
-            if (mainDataGrid != null)
+            if (mainDataGrid != null && cont != null)
             {
                 // SetRowData matches on AssetID, so the row keeps its position and selection.
                 await mainDataGrid.SetRowData(cont.AssetID, cont);
             }
             else
             {
-                // Without a grid, the search text is saved and the stored quick view is reloaded.
+                // Without a grid or a refreshed row, the search text is saved and the stored quick view is reloaded.
                 await localStorage.SetItemAsync("searchTextAss", searchText);
                 string QNull = await localStorage.GetItemAsync<string>("QuickViewAss");
                 if (QNull != null)
