@@ -765,9 +765,9 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                 fieldBuilder.OpenComponent<TextboxField>(sequence);
                 fieldBuilder.AddComponentParameter(sequence + 1, "entityType", PageData.GetType());
                 fieldBuilder.AddComponentParameter(sequence + 2, "isReadOnly", false);
-                // Disabled takes the EditSites flag as given, while the fieldset disable in
-                // DisableFormFunction uses EditAssets; the two checks are independent.
-                fieldBuilder.AddComponentParameter(sequence + 3, "Disabled", permMethods.Permission.EditSites);
+                // Disabled takes the EditAssets flag as given (the field hands it on as Enabled), the
+                // same permission as the fieldset disable in DisableFormFunction.
+                fieldBuilder.AddComponentParameter(sequence + 3, "Disabled", permMethods.Permission.EditAssets);
                 fieldBuilder.AddComponentParameter(sequence + 4, "regionalVocab", regionalVocab);
                 fieldBuilder.AddComponentParameter(sequence + 5, "renameFields", renameFields);
                 fieldBuilder.AddComponentParameter(sequence + 6, "nameOfString", fieldName);
