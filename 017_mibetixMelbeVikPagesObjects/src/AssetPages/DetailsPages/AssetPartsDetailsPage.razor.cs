@@ -226,7 +226,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
         {
             await result.Content.CopyToAsync(ms);
             var fileName = result.Content.Headers.Where(x => x.Key == "Content-Disposition");
-            if (fileName != null && result.StatusCode != HttpStatusCode.NoContent)
+            if (fileName.Any() && result.Content.Headers.ContentDisposition != null && result.StatusCode != HttpStatusCode.NoContent)
             {
                 var fullFileName = result.Content.Headers.ContentDisposition.FileName;
             }
@@ -337,9 +337,8 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                 };
                 deleteAssetTraceItemsData ast1 = new() { asset = PageData, whitems=stocki };
                 HttpResponseMessage asset1 = await _httpClient.PostAsJsonAsync<deleteAssetTraceItemsData>("/DeleteAssetTraceableItems", ast1, opts, asteH);
-                // done is overwritten by each response, so it holds the result of the most recent
-                // request.
-                done = await asset1.Content.ReadFromJsonAsync<bool>(opts);
+                // done stays false once any response reports a failure.
+                done &= await asset1.Content.ReadFromJsonAsync<bool>(opts);
             }
             // Every remaining row is sent whether or not it was edited; this includes new rows
             // whose id was set through the dropdown.
@@ -358,7 +357,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                 };
                 updateAssetTraceItemsData ast1 = new() { asset = PageData, whitems=stockiTD };
                 HttpResponseMessage asset1 = await _httpClient.PutAsJsonAsync<updateAssetTraceItemsData>("/UpdateTraceableAssetItem", ast1, opts, asteH);
-                done = await asset1.Content.ReadFromJsonAsync<bool>(opts);
+                done &= await asset1.Content.ReadFromJsonAsync<bool>(opts);
             }
 
             await loadStocksList();
@@ -390,7 +389,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
         {
             await result.Content.CopyToAsync(ms);
             var fileName = result.Content.Headers.Where(x => x.Key == "Content-Disposition");
-            if (fileName != null && result.StatusCode != HttpStatusCode.NoContent)
+            if (fileName.Any() && result.Content.Headers.ContentDisposition != null && result.StatusCode != HttpStatusCode.NoContent)
             {
                 var fullFileName = result.Content.Headers.ContentDisposition.FileName;
             }
@@ -648,7 +647,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
         {
             await result.Content.CopyToAsync(ms);
             var fileName = result.Content.Headers.Where(x => x.Key == "Content-Disposition");
-            if (fileName != null && result.StatusCode != System.Net.HttpStatusCode.NoContent)
+            if (fileName.Any() && result.Content.Headers.ContentDisposition != null && result.StatusCode != System.Net.HttpStatusCode.NoContent)
             {
                 var fullFileName = result.Content.Headers.ContentDisposition.FileName;
             }
@@ -1003,7 +1002,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                                 renameScope.AddAttribute(123, "ChildContent", (RenderFragment)(vocabScope =>
                                 {
                                     vocabScope.OpenComponent<StockAssetTraceDropDownListField>(124);
-                                    vocabScope.AddAttribute(125, "Disabled", permMethods.Permission.EditSites);
+                                    vocabScope.AddAttribute(125, "Disabled", permMethods.Permission.EditAssets);
                                     vocabScope.AddAttribute(126, "CValueChanged", new Action<long>(onRowFilterInvChange));
                                     vocabScope.AddAttribute(127, "pageData", (object)PageData);
                                     vocabScope.AddAttribute(128, "defaultNameOfString", "");
