@@ -285,9 +285,9 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                                                                      PageData,
                                                                      options,
                                                                      cancellationToken);
-            // The endpoint answers with a bool; false means the update was refused, and only then
-            // is the error toast shown.
-            var newlyCreatedItemId = await response.Content.ReadFromJsonAsync<bool>(options);
+            // The endpoint answers with a bool; false or an error status means the update was
+            // refused, and only then is the error toast shown.
+            var newlyCreatedItemId = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
 
             if (newlyCreatedItemId == false)
             {

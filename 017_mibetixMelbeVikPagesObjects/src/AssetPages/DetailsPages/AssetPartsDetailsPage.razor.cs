@@ -312,7 +312,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                 // id. The delete request therefore carries the server's copy of the item, not the
                 // local row.
                 HttpResponseMessage asset = await _httpClient.PutAsJsonAsync<Assets>("/UpdateAsset", PageData, opts, stH);
-                var asc = await asset.Content.ReadFromJsonAsync<bool>(opts);
+                var asc = asset.IsSuccessStatusCode && await asset.Content.ReadFromJsonAsync<bool>(opts);
 
 
                 await httpService.setToken();
@@ -338,7 +338,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                 deleteAssetTraceItemsData ast1 = new() { asset = PageData, whitems=stocki };
                 HttpResponseMessage asset1 = await _httpClient.PostAsJsonAsync<deleteAssetTraceItemsData>("/DeleteAssetTraceableItems", ast1, opts, asteH);
                 // done stays false once any response reports a failure.
-                done &= await asset1.Content.ReadFromJsonAsync<bool>(opts);
+                done &= asset1.IsSuccessStatusCode && await asset1.Content.ReadFromJsonAsync<bool>(opts);
             }
             // Every remaining row is sent whether or not it was edited; this includes new rows
             // whose id was set through the dropdown.
@@ -357,7 +357,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                 };
                 updateAssetTraceItemsData ast1 = new() { asset = PageData, whitems=stockiTD };
                 HttpResponseMessage asset1 = await _httpClient.PutAsJsonAsync<updateAssetTraceItemsData>("/UpdateTraceableAssetItem", ast1, opts, asteH);
-                done &= await asset1.Content.ReadFromJsonAsync<bool>(opts);
+                done &= asset1.IsSuccessStatusCode && await asset1.Content.ReadFromJsonAsync<bool>(opts);
             }
 
             await loadStocksList();

@@ -258,10 +258,10 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                 MaxDepth = 128,
             };
             var res = await _httpClient.PutAsJsonAsync("/UpdateAsset", PageData, options, cs);
-            // The toast shows only when the server body parses to false. The details callback and
-            // the dialog hide below run in either case, so the dialog closes after every save
-            // whose response body could be read as a bool.
-            if (await res.Content.ReadFromJsonAsync<bool>(options) == false)
+            // The toast shows when the server answers with an error status or the body parses to
+            // false. The details callback and the dialog hide below run in either case, so the
+            // dialog closes after every save that gets an error status or a bool body.
+            if (!res.IsSuccessStatusCode || await res.Content.ReadFromJsonAsync<bool>(options) == false)
                 await ToastObjE.ShowAsync();
             // Lets the parent refresh its view of the asset before the dialog disappears.
             additionalDetailsCreated.Invoke(true);

@@ -345,10 +345,11 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                 // refreshes it just before use, and the uniqueness check may have taken long
                 // enough to matter.
                 await httpService.setToken();
-                // The update endpoint answers with a bool. Only a false result shows the error
-                // toast; a true result shows nothing, because the success toast content is never
+                // The update endpoint answers with a bool. An error status or a false result shows
+                // the error toast; a true result shows nothing, because the success toast content is never
                 // displayed here.
-                if (!await (await _httpClient.PutAsJsonAsync("/UpdateAsset", PageData, options)).Content.ReadFromJsonAsync<bool>(options))
+                var resUpd = await _httpClient.PutAsJsonAsync("/UpdateAsset", PageData, options);
+                if (!resUpd.IsSuccessStatusCode || !await resUpd.Content.ReadFromJsonAsync<bool>(options))
                 {
                     await ToastObjE.ShowAsync();
                 }
