@@ -745,13 +745,6 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
             isVisEx = isVisExp;
             CanRenderDetails = true;
             Console.WriteLine("initcontdetails");
-            if (ExpanderChangedd)
-            {
-                ExpanderChangedd = false;
-                if (deletedData != null) { deletedData.Clear(); }
-                if (GridData != null && GridData!=null) { GridData.Clear(); }
-                await setDataForPage(selContact);
-            }
             await loadActionList(); 
             toolBarForSpare = new List<string>() { "Search" };
             var storeSearch = await localStorage.GetItemAsync<string>("searchTraceIText");
@@ -775,6 +768,13 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
             if (searchHistoryEndValue.HasValue)
             {
                 EndValue = searchHistoryEndValue;
+            }
+            if (ExpanderChangedd)
+            {
+                ExpanderChangedd = false;
+                if (deletedData != null) { deletedData.Clear(); }
+                if (GridData != null && GridData!=null) { GridData.Clear(); }
+                await setDataForPage(selContact);
             }
             // The stock list is loaded after the search and dates are restored; rows are only
             // fetched once data is set for the page.

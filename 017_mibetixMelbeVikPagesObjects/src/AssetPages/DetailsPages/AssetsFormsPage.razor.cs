@@ -569,13 +569,6 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                 isVisEx = isVisExp;
                 CanRenderDetails = true;
                 Console.WriteLine("initcontdetails");
-                // The flag is reset before loading, so the asset is loaded only once even if the
-                // parameter is set again.
-                if (ExpanderChangedd == true)
-                {
-                    ExpanderChangedd = false;
-                    await setDataForPage(selContact);
-                }
                 await loadActionList();
                 toolBarForSpare = new List<string> { "Search" };
                 // Restores the last search text. The literal "null" and a missing value both
@@ -606,6 +599,13 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                 if (searchTaskEndValue != null)
                 {
                     EndValue = searchTaskEndValue;
+                }
+                // The flag is reset before loading, so the asset is loaded only once even if the
+                // parameter is set again.
+                if (ExpanderChangedd == true)
+                {
+                    ExpanderChangedd = false;
+                    await setDataForPage(selContact);
                 }
                 // The skeleton stays up for a fixed pause after the stored values are read, and
                 // only then is the real content rendered.
