@@ -504,10 +504,10 @@ public partial class AssetsMovementDetailsPage : IDisposable, IAsyncDisposable
 
 
     /// <summary>
-    /// This list is static, so it is shared by every instance of the page. loadJobTypeList only
-    /// ever appends, so each reload adds the full set of types again.
+    /// This list belongs to this instance of the page. loadJobTypeList clears it before adding,
+    /// so each reload holds a single set of types.
     /// </summary>
-    private static List<JobTypeL> _acttypes = new List<JobTypeL>();
+    private List<JobTypeL> _acttypes = new List<JobTypeL>();
     private async Task loadJobTypeList()
     {
         await httpService.setToken();
@@ -522,6 +522,7 @@ public partial class AssetsMovementDetailsPage : IDisposable, IAsyncDisposable
 
         var responseContent =
        await this._httpClient.GetFromJsonAsync<List<mibetix.shared.ModelsCore.Activities_Items_Types>>("/GetActivityItemTypes",  options, cancellationToken);
+               _acttypes.Clear();
                // Throws if GetFromJsonAsync returns null for a JSON null body.
                foreach (var jt in responseContent)
         {
@@ -671,7 +672,7 @@ public partial class AssetsMovementDetailsPage : IDisposable, IAsyncDisposable
 
                 // The IDs are copied only when the runtime type of PageData matches this type;
                 // otherwise the entry is added with its IDs unset.
-                if (this.PageData.GetType() == typeof(mibetix.shared.ModelsCore.Customers))
+                if (this.PageData.GetType() == typeof(mibetix.shared.ModelsCore.Assets))
                 {
                     HCL.AssetID = this.PageData.AssetID;
                     HCL.CompanyHierarchyDefinitionsID = responseContent.HierarchyDefinitionID;
