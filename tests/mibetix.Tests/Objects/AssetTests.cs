@@ -78,6 +78,24 @@ namespace mibetix.Tests.Objects
         }
 
         [Fact]
+        public void AssetsSpareFieldsPage_lets_a_user_who_may_edit_assets_edit_the_spare_fields()
+        {
+            using var ctx = new CrmTestContext();
+            // This user may edit assets but not sites.
+            ctx.Services.AddSingleton(sp =>
+            {
+                var perms = new PermissionsMethodsClient(sp, sp.GetRequiredService<HttpService>(), sp.GetRequiredService<HttpClient>());
+                perms.setInitialPermissions(new mibetix.shared.ModelsAuthCore.PermissionsMini { ViewAssets = true, EditAssets = true }).Wait();
+                return perms;
+            });
+            ctx.Api.On("/GetAssetWithDetails", new Assets { AssetID = PumpID, Name = "Pump 7", SpareText1 = "Blue casing" })
+                   .On("/GetAllSpareDropDownItemsTask", new List<SpareDropdownValues>());
+            var cut = ctx.Render<AssetsSpareFieldsPage>(p => p.Add(x => x.selContact, PumpID).Add(x => x.ExpanderChangedd, true));
+            ctx.WaitForValue(cut, "Blue casing");
+            Assert.False(cut.FindAll("input").First(i => i.GetAttribute("value") == "Blue casing").HasAttribute("disabled"));
+        }
+
+        [Fact]
         public void AssetsDelete_deletes_the_selected_assets()
         {
             Api.On("/DeleteAssets", true);

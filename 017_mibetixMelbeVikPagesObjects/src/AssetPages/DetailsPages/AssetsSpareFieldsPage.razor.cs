@@ -189,7 +189,7 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
         var envelopeStringA = httpResponse.Content;
         // The server answers with a single boolean. False shows the error toast, and true shows
         // nothing.
-        bool val = await envelopeStringA.ReadFromJsonAsync<bool>(optionsA, new CancellationToken());
+        bool val = httpResponse.IsSuccessStatusCode && await envelopeStringA.ReadFromJsonAsync<bool>(optionsA, new CancellationToken());
 
         if (!val)
         {
@@ -726,7 +726,7 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
             builder.OpenComponent<TField>(0);
             builder.AddAttribute(1, "entityType", PageData.GetType());
             builder.AddAttribute(2, "regionalVocab", regionalVocab);
-            builder.AddAttribute(3, "Disabled", permMethods.Permission.EditSites);
+            builder.AddAttribute(3, "Disabled", permMethods.Permission.EditAssets);
             builder.AddAttribute(4, "renameFields", renameFields);
             builder.AddAttribute(5, "nameOfString", fieldName);
             builder.AddAttribute(6, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
