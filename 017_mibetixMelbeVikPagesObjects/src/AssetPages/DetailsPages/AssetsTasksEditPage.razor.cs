@@ -265,8 +265,12 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 
                         // The request body is only the ID of the first ProfileData of the first
                         // profile of the user just fetched.
-                        var dd = await (await _httpClient.PostAsJsonAsync("/GetProfileDataByIdAsync", ff.Profiles.FirstOrDefault().ProfileData.FirstOrDefault().ProfileDataID, Deserializeoptions00, ct))
-                                                                      .Content.ReadFromJsonAsync<ProfileData>(Deserializeoptions00);
+                        var firstProfileData = ff.Profiles?.FirstOrDefault()?.ProfileData?.FirstOrDefault();
+                        if (firstProfileData != null)
+                        {
+                            var dd = await (await _httpClient.PostAsJsonAsync("/GetProfileDataByIdAsync", firstProfileData.ProfileDataID, Deserializeoptions00, ct))
+                                                                          .Content.ReadFromJsonAsync<ProfileData>(Deserializeoptions00);
+                        }
                     }
                 }
             }
@@ -677,7 +681,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
         private void AddFieldParameters(RenderTreeBuilder builder, string fieldName, string label)
         {
             builder.AddAttribute(11, "entityType", PageData.GetType());
-            builder.AddAttribute(12, "Disabled", permMethods.Permission.EditSites);
+            builder.AddAttribute(12, "Disabled", permMethods.Permission.EditAssets);
             builder.AddAttribute(13, "regionalVocab", regionalVocab);
             builder.AddAttribute(14, "renameFields", renameFields);
             builder.AddAttribute(15, "nameOfString", fieldName);
