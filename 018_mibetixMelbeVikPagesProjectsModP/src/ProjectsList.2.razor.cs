@@ -852,7 +852,7 @@ public partial class ProjectsList : ComponentBase, IDisposable, IAsyncDisposable
                 await mainDataGrid.ShowSpinnerAsync();
             }
             if (mainDataGrid != null) {
-                await mainDataGrid.ShowSpinnerAsync();
+                await mainDataGrid.HideSpinnerAsync();
             }
             if (SpinnerObj != null)
             {
