@@ -81,7 +81,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
             StateHasChanged();
         }
 
@@ -95,6 +95,8 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
                 // Set before the first await so that a second confirmation arriving while requests
                 // are still running does nothing.
                 isCloning = true;
+                try
+                {
                 await SpinnerObj.ShowAsync();
                 // The choices are read at copy time, so the latest checkbox values apply.
                 clonePurchaseOrderSettings.CloneDates = clonePurchaseOrdersDates;
@@ -172,6 +174,16 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
                 isCloning = false;
                 // The caller must set dialogClosed. It is always called with true.
                 dialogClosed(true);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                }
+                finally
+                {
+                    isCloning = false;
+                    await SpinnerObj.HideAsync();
+                }
             }
             StateHasChanged();
         }

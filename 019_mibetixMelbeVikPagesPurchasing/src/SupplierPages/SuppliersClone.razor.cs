@@ -174,7 +174,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<Boolean> arg)
         {
             this.Xvalue = arg.Value.ToString().Split(' ')[0];
-            this.Yvalue = arg.Value.ToString().Split(' ')[1];
+            this.Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : this.Yvalue;
             StateHasChanged();
         }
 
