@@ -245,10 +245,10 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
             // quickViewUpdateAsync receives them through Convert.ToInt32, so each must stay a
             // numeric string.
             data.Add(new Filter { ID = "0", Text = "All Purchase Orders - " + CC.ToString() });
-            data.Add(new Filter { ID = "2", Text = "Posted to ERP - " + PCC.ToString() });
-            data.Add(new Filter { ID = "3", Text = "Not Posted to ERP - " + NCC.ToString() });
-            data.Add(new Filter { ID = "4", Text = "Recevied - " + CCcomp.ToString() });
-            data.Add(new Filter { ID = "5", Text = "Not received - " + NNCC.ToString() });
+            data.Add(new Filter { ID = "2", Text = "Posted to ERP - " + CCcomp.ToString() });
+            data.Add(new Filter { ID = "3", Text = "Not Posted to ERP - " + NNCC.ToString() });
+            data.Add(new Filter { ID = "4", Text = "Recevied - " + PCC.ToString() });
+            data.Add(new Filter { ID = "5", Text = "Not received - " + NCC.ToString() });
             // do admin only strip if admin
             if (permissionsMethods.isAdmin())
             {
