@@ -317,14 +317,14 @@ public ScreenSizeJSInterop JSscreen {get; set;}
 public async Task NavigateToUrlAsync(string url, bool openInNewTab)
         {
             // Mobile builds always open the link through JS interop in the same tab. On other
-            // platforms, openInNewTab also goes through interop with "_self", and the rest use
+            // platforms, openInNewTab also goes through interop with "_blank", and the rest use
             // Blazor navigation with no forced reload.
             if (OperatingSystem.IsAndroid() || OperatingSystem.IsIOS()){
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
                 await JSscreen.openLink(url,"_self");
             }else if (openInNewTab){
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url,"_self");
+                await JSscreen.openLink(url,"_blank");
             }else{
             NavigationManager.NavigateTo(url, false, false);
             }

@@ -337,7 +337,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
         public ScreenSizeJSInterop JSscreen { get; set; }
         /// <summary>
         /// On Android and iOS the link always opens through JS interop in the current tab. On
-        /// desktop, openInNewTab also goes through JS interop with "_self". Otherwise
+        /// desktop, openInNewTab also goes through JS interop with "_blank". Otherwise
         /// NavigationManager does an in-app navigation without a forced reload.
         /// </summary>
         public async Task NavigateToUrlAsync(string url, bool openInNewTab)
@@ -352,7 +352,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                 if (openInNewTab)
                 {
                     JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                    await JSscreen.openLink(url, "_self");
+                    await JSscreen.openLink(url, "_blank");
                 }
                 else
                     NavigationManager.NavigateTo(url, false);

@@ -343,7 +343,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
             else if (openInNewTab)
             {
                 JSscreen = new ScreenSizeJSInterop(JsRuntime);
-                await JSscreen.openLink(url, "_self");
+                await JSscreen.openLink(url, "_blank");
             }
             else
             {

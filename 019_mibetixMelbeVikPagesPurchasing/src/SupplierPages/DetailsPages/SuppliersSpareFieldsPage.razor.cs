@@ -220,7 +220,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
 		        if (openInNewTab)
 		        {
 			        JSscreen = new(JsRuntime);
-			        await JSscreen.openLink(url, "_self");
+			        await JSscreen.openLink(url, "_blank");
 		        }
 		        else
 		        {
