@@ -392,6 +392,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
         {
             canrenderprop = true;
             await InvokeAsync(StateHasChanged);
+            await Task.Yield();
 
             if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
             {
@@ -607,6 +608,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                 // ActionItems stays empty until here, so the Actions menu has no entries before
                 // the first render completes.
                 await loadActionList();
+                StateHasChanged();
             }
         }
 
