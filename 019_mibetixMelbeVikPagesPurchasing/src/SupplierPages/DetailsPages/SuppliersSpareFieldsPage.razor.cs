@@ -167,7 +167,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                 MaxDepth = 128
             };
             var response = await _httpClient.PutAsJsonAsync("/UpdateCustomer", PageData, optionsy, cancellationToken);
-            var result = await response.Content.ReadFromJsonAsync<bool>(optionsy);
+            var result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
 	        if (!result)
 	        {
 		        await ToastObjE.ShowAsync();
