@@ -68,12 +68,11 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 
 
         /// <summary>
-        /// A null argument keeps any POrderID already set, so the single-order path stays chosen.
+        /// A null argument clears any POrderID already set, so the selected orders are copied.
         /// </summary>
         public async void openDialog(long? porderID = null)
         {
-            if (porderID != null)
-                POrderID = porderID;
+            POrderID = porderID;
 
             await DialogObj.ShowAsync();
         }

@@ -155,8 +155,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         public bool Checked { get; set; } = true;
 
         /// <summary>
-        /// Null selects the batch path. A later openDialog call with null leaves an earlier id in
-        /// place.
+        /// Null selects the batch path. A later openDialog call with null clears an earlier id.
         /// </summary>
         public int? CustomerID = null;
 
@@ -165,6 +164,10 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             if (customerID!=null)
             {
                 CustomerID = customerID;
+            }
+            else
+            {
+                CustomerID = null;
             }
 
             await DialogObj.ShowAsync();
@@ -195,6 +198,8 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                 await SpinnerObj.ShowAsync();
 
             cloneCustomerData args;
+            try
+            {
             if (CustomerID!=null)
             {
                 // setToken is awaited before every request made through the shared HttpClient.
@@ -269,6 +274,15 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                         MaxDepth = 128
                     });
                 }
+            }
+            }
+            catch (Exception)
+            {
+                if (SpinnerObj != null)
+                    await SpinnerObj.HideAsync();
+                await DialogObj.HideAsync();
+                dialogClosed(false);
+                return;
             }
 
             // Order: hide the spinner, hide the dialog, then tell the caller.

@@ -62,6 +62,42 @@ namespace mibetix.Tests.Purchasing
         }
 
         [Fact]
+        public void SuppliersClone_reopened_without_an_id_clones_the_selected_suppliers()
+        {
+            Api.On("/GetCustomerById", new Customers { CustomerID = 3, CustomerName = "Bolt Ltd" });
+            Api.On("/CloneCustSuppSite", (_, body) => new Customers { CustomerID = 4 });
+            var selected = new List<MiniCustomerSearch> { new MiniCustomerSearch { CustomerID = 7, CustomerName = "Nut Co" } };
+            int closed = 0;
+            var cut = Render<SuppliersClone>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => closed++)).AddCascadingValue("selectedConts", selected));
+            cut.InvokeAsync(() => cut.Instance.openDialog(3));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Equal(1, closed));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.Equal(2, closed));
+            Assert.Single(Api.Calls("/GetCustomerById"));
+            Assert.Contains("Nut Co", Api.Calls("/CloneCustSuppSite").Last().Body);
+        }
+
+        [Fact]
+        public void PurchaseOrdersClone_reopened_without_an_id_clones_the_selected_orders()
+        {
+            Api.On("/GetSpecificPOrder", new PurchaseOrdersSimplified { PurchaseOrderID = 4 });
+            Api.On("/clonePurchaseOrders", new List<PurchaseOrdersSimplified>());
+            var selected = new List<PurchaseOrdersSimplified> { new PurchaseOrdersSimplified { PurchaseOrderID = 8, UserDefinedID = "PO-8" } };
+            int closed = 0;
+            var cut = Render<PurchaseOrdersClone>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => closed++)).AddCascadingValue("selectedConts", selected));
+            cut.InvokeAsync(() => cut.Instance.openDialog(4));
+            cut.InvokeAsync(() => cut.Instance.diagClosedAlert(true));
+            cut.WaitForAssertion(() => Assert.Equal(1, closed));
+            cut.InvokeAsync(() => cut.Instance.openDialog(null));
+            cut.InvokeAsync(() => cut.Instance.diagClosedAlert(true));
+            cut.WaitForAssertion(() => Assert.Equal(2, closed));
+            Assert.Single(Api.Calls("/GetSpecificPOrder"));
+            Assert.Contains("PO-8", Api.Calls("/clonePurchaseOrders").Last().Body);
+        }
+
+        [Fact]
         public void PurchaseOrdersDelete_deletes_the_order_it_was_opened_for()
         {
             Api.On("/DeletePurchaseOrders", true);
