@@ -205,12 +205,11 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             entityData = retData.customers;
             totalCount = retData.pagen;
 
-            // totalCount / maxResults is evaluated in integer arithmetic before the decimal
-            // conversion, so the fraction is already gone when Math.Round runs; 45 results at 20
-            // per page gives 2, not 3.
-            decimal pages2 = totalCount / maxResults;
-            // Rounding with ToPositiveInfinity only affects values with a fractional part, so on
-            // the integer quotient from the previous line it leaves the value unchanged.
+            // totalCount is converted to decimal before the division, so the fraction is kept
+            // when Math.Round runs; 45 results at 20 per page gives 3.
+            decimal pages2 = (decimal)totalCount / maxResults;
+            // Rounding with ToPositiveInfinity rounds any fractional part up, so a last partial
+            // page is counted.
             noPages = Math.Round(pages2, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // Pages are appended to the existing pages collection, so the page list only matches
@@ -388,9 +387,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             entityData = returndata.customers ?? new List<MiniCustomerSearch>();
             totalCount = returndata.pagen;
 
-            // totalCount / maxResults is evaluated in integer arithmetic before the decimal
-            // conversion, so 45 results at 20 per page gives 2 pages.
-            decimal pages2 = totalCount / maxResults;
+            // totalCount is converted to decimal before the division, so 45 results at 20 per
+            // page gives 3 pages.
+            decimal pages2 = (decimal)totalCount / maxResults;
             noPages = Math.Round(pages2, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // Appends to pages without clearing it first, as SearchCurrent does.
