@@ -118,9 +118,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         }
 #endif
         /// <summary>
-        /// The export and print buttons are re-enabled only when tbarItem is 0, which is the
-        /// DataBound path. Selection events pass 1, so they fetch the count but leave the buttons
-        /// as they were. Both buttons are enabled only while at least one row is selected, for
+        /// The export and print buttons are updated when tbarItem is 0, which is the DataBound
+        /// path, and when it is 1, which selection events pass. Both buttons are enabled only
+        /// while at least one row is selected, for
         /// example 3 selected rows enables them and 0 disables them.
         /// </summary>
         private async Task ManageToolbarItems(int tbarItem)
@@ -132,7 +132,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                 int selected = await mainDataGrid.GetSelectedRecordsCountAsync();
                 if (IsExcelVisible)
                 {
-                    if (tbarItem == 0)
+                    if (tbarItem == 0 || tbarItem == 1)
                     {
                         // "ExcelExport" must match the Id given to the export toolbar item in
                         // BuildToolbarItems, or this call finds no item to enable.
@@ -142,7 +142,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
                 if (IsPrintVisible)
                 {
-                    if (tbarItem == 0)
+                    if (tbarItem == 0 || tbarItem == 1)
                     {
                         // "PrintButton" must match the Id given to the print toolbar item in
                         // BuildToolbarItems.
@@ -658,13 +658,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         /// </summary>
         public async Task<List<OD>> GetDates()
         {
-            // The null-ID "-- Clear Filter --" entry is added only when GlobalCountry is 0. In any
-            // other case no entry has a null ID, and oDV comes back null from the lookup at the
-            // end.
-            if (GlobalCountry == 0)
-            {
-                colCSDV.Add(new OD { ID = null, Text = "-- Clear Filter --" });
-            }
+            // The null-ID "-- Clear Filter --" entry is always added, so the lookup at the end
+            // finds it for oDV.
+            colCSDV.Add(new OD { ID = null, Text = "-- Clear Filter --" });
 
             // Today and Yesterday are UTC calendar dates, so near midnight they can differ from
             // the user's local day.
