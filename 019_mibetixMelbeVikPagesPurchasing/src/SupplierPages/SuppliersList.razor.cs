@@ -316,7 +316,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         /// <summary>
         /// Rebuilds one supplier row after its details dialog closes; refresht is the CustomerID of
         /// that row. If the row is no longer in GridData nothing is fetched, and the spinner shown
-        /// on entry stays visible because the hide call is inside the if-block.
+        /// on entry is hidden and the details dialog released.
         /// </summary>
         public async void detailsDialogClosed(int refresht)
         {
@@ -444,6 +444,13 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                 // The reference is cleared after the re-render so the next open creates a fresh
                 // details dialog, and the later null checks in the delete and clone handlers skip
                 // closing it.
+                DetailsDialog = null;
+            }
+            else
+            {
+                CanRenderDetails = false;
+                await SpinnerObj.HideAsync();
+                await InvokeAsync(StateHasChanged);
                 DetailsDialog = null;
             }
         }
