@@ -134,10 +134,10 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable
                                     {
                                         await sendEmailOut();
                                         // The counter is reset after the email goes out, and the
-                                        // increment below still runs in this same pass.
+                                        // increment below is skipped in this same pass.
                                         counti2 = 0;
                                     }
-                                    if (percentage == 100)
+                                    else if (percentage == 100)
                                     {
                                         counti2++;
                                     }
@@ -199,7 +199,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable
                                         await sendEmailOut();
                                         counti2 = 0;
                                     }
-                                    if (percentage == 100)
+                                    else if (percentage == 100)
                                     {
                                         counti2++;
                                     }
@@ -226,10 +226,19 @@ public partial class EstimatesQuoteRequest : RequestsBase, IDisposable
                         }
                     }
                 }
+
+                if (!Upload)
+                {
+                    AlertDialogs.openDialog("Upload Problem", "Failed to upload the file.");
+                    LoadingDialogs.closeDialog();
+                    return false;
+                }
             }
             else
             {
                 AlertDialogs.openDialog("Upload Problem", "Failed to upload the file.");
+                LoadingDialogs.closeDialog();
+                return false;
             }
 
         }
