@@ -362,7 +362,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
                             {
                                 List<ContractorLeads_GroupsCat> leadsGroups = new List<ContractorLeads_GroupsCat>();
                                 await httpService.setToken();
-                                var cLeads = await _httpClient.GetFromJsonAsync<Customers_Contacts>("/GetContractorLeadsGroups?leadID=" + (long)em.leadID, jsonOptions);
+                                leadsGroups = await _httpClient.GetFromJsonAsync<List<ContractorLeads_GroupsCat>>("/GetContractorLeadsGroups?leadID=" + (long)em.leadID, jsonOptions);
                                 if(leadsGroups != null)
                                 {
                                     if(leadsGroups.Count > 0)
@@ -738,9 +738,6 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
                                 await readFileFullInputFile(curFile, resultjr, counti + 1, selectedFiletoUpload.Count(),currentQRguid,result);
                                 counti += 1;
                             }
-                            // The file list is cleared after the first recipient that has files,
-                            // so later recipients in the same run receive no attachments.
-                            selectedFiletoUpload.Clear();
                         }
 
                     }
@@ -749,6 +746,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
                     }
 
                 }
+                selectedFiletoUpload.Clear();
                 // The invitation emails are sent once, after every recipient has been processed.
                 await sendEmailOut();
                 await SpinnerObj.HideAsync();
@@ -763,8 +761,9 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
             }
             catch (Exception ar)
             {
-                // Any exception ends the run without hiding the spinner or telling the user, and
-                // returns null.
+                // Any exception ends the run, hides the spinner, tells the user, and returns null.
+                await SpinnerObj.HideAsync();
+                AlertDialogs.openDialog("Saving Failed", "Please try to create the request again.");
                 return null;
             }
         }
