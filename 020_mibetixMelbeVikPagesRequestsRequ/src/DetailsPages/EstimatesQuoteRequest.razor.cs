@@ -331,9 +331,8 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
         /// </summary>
         public async Task<bool> setDocs()
         {
-            // ChangeType to Activities_Items needs PageData to be that type or convertible to it.
-            // The result is then cast back to JobRequests.
-            object cd = Convert.ChangeType(PageData, typeof(Activities_Items));
+            // PageData is used as is and then cast back to JobRequests.
+            object cd = PageData;
             jobRequestDocsData args = new jobRequestDocsData();
             args.ParentID = ((JobRequests)cd).RequestID;
             args.isImage = false;
@@ -519,12 +518,10 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
             {
                 await sendEmailOut();
 
-                // Resetting here and then incrementing below leaves counti2 at 1 after a send, not
-                // 0.
+                // Resetting here leaves counti2 at 0 after a send, ready for the next batch.
                 counti2 = 0;
             }
-
-            if (percentageLoaded == 100)
+            else if (percentageLoaded == 100)
             {
                 counti2 = counti2 + 1;
 
