@@ -238,8 +238,9 @@ if(SpinnerObj2 !=null)
 
     void OnChangeHandler(ChangeArgs<bool> arg)
     {
-        Xvalue = arg.Value.ToString().Split(' ')[0];
-        Yvalue = arg.Value.ToString().Split(' ')[1];
+        var parts = arg.Value.ToString().Split(' ');
+        Xvalue = parts[0];
+        Yvalue = parts.Length > 1 ? parts[1] : Yvalue;
         StateHasChanged();
     }
 
