@@ -97,6 +97,8 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 
         public async void openDialog(mibetix.shared.ModelsCore.JobRequests_Rec _jobRequests = null, Orders currentEst = null,Orders_Items_Cats _cat=null)
         {
+            try
+            {
             cat = _cat;
             jobRequests = _jobRequests;
             await httpService.setToken();
@@ -111,6 +113,11 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
             StateHasChanged();
             await Task.Delay(200);
             await DialogObj.ShowAsync();
+            }
+            catch (Exception)
+            {
+                AlertDialogs.openDialog("Failed to load", "Something went wrong, please try again or contact support.");
+            }
         }
         public void setMessageStore(Microsoft.AspNetCore.Components.Forms.EditContext args, string fieldN)
         {
