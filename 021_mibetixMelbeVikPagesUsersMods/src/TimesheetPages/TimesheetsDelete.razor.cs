@@ -65,33 +65,41 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
         }
 
         /// <summary>
-        /// Runs as async void from the Yes button, so an exception from the token call or the post
-        /// is not observed by the event callback and the dialog stays open.
+        /// Runs as async void from the Yes button; if the token call or the post fails, the
+        /// exception is caught here and the dialog stays open.
         /// </summary>
         private async void OnOKClick()
         {
-            // Must finish before the post so the request carries the current token.
-            await httpService.setToken();
-            // Preserve adds $id and $ref metadata to the posted list, so the server must read the
-            // body with matching settings; the same options are used to read the bool reply.
-            var options = new JsonSerializerOptions
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                MaxDepth = 128
-            };
-            
-            // The reply is read and its bool result is discarded, so the dialog closes and reports
-            // success whether the server answers true or false; a non-success status is not
-            // checked before reading.
-            await (
-                await _httpClient.PostAsJsonAsync($"/DeleteTimesheets", selectedContacts, options)
-                    ).Content.ReadFromJsonAsync<bool>(options);
+                // Must finish before the post so the request carries the current token.
+                await httpService.setToken();
+                // Preserve adds $id and $ref metadata to the posted list, so the server must read the
+                // body with matching settings; the same options are used to read the bool reply.
+                var options = new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                    MaxDepth = 128
+                };
 
-            await DialogObj!.HideAsync();
-            // Invoked after the dialog is hidden; dialogClosed must be set by the caller or this
-            // throws, and it always passes true.
-            dialogClosed.Invoke(true);
+                // The dialog closes and reports success only when the server answers with a
+                // success status and a true reply; otherwise it stays open.
+                var response = await _httpClient.PostAsJsonAsync($"/DeleteTimesheets", selectedContacts, options);
+                if (!response.IsSuccessStatusCode || !await response.Content.ReadFromJsonAsync<bool>(options))
+                {
+                    return;
+                }
+
+                await DialogObj!.HideAsync();
+                // Invoked after the dialog is hidden; dialogClosed must be set by the caller or this
+                // throws, and it always passes true.
+                dialogClosed.Invoke(true);
+            }
+            catch (Exception)
+            {
+                return;
+            }
         }
         private void OnCancelClick()
         {

@@ -32,6 +32,24 @@ namespace mibetix.Tests.UsersMods
             Assert.Contains("\"TimesheetItemId\":42", body);
         }
 
+        [Fact]
+        public void TimesheetsDelete_stays_open_when_the_server_refuses()
+        {
+            Api.On("/DeleteTimesheets", false);
+            bool? closed = null;
+            var cut = Render<TimesheetsDelete>(p => p
+                .AddCascadingValue("selectedConts", new List<Activities_Items_Timesheet> { new Activities_Items_Timesheet { TimesheetItemId = 41 } })
+                .Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.Contains("Are you sure you want to delete the selected Timesheets?", cut.Markup));
+
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/DeleteTimesheets")));
+            System.Threading.Thread.Sleep(300);
+            Assert.Null(closed);
+        }
+
         /// <summary>
         /// The routes a timesheet grid (the timesheets list, a job's timesheets tab) reads besides its search: every charge
         /// column shown, a paid company that is not an enterprise, and empty look-ups.
