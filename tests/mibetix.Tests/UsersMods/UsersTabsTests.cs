@@ -93,6 +93,23 @@ namespace mibetix.Tests.UsersMods
         }
 
         [Fact]
+        public void UsersAddressPage_opens_the_lookup_again_after_it_was_cancelled()
+        {
+            Api.On("/GetCompanyCountry", new Countries { CountryID = 4 })
+               .On("/GetUserForDefaultPosition", new longLatRet())
+               .On("/GetUserByID", new ProfileData { ProfileDataID = 9, Address1 = "12 Harbour Road" });
+            var cut = RenderTab<UsersAddressPage>(p => p.Add(c => c.selContact, 9).Add(c => c.ExpanderChangedd, true));
+            cut.WaitForAssertion(() => Assert.Contains("12 Harbour Road", cut.Markup));
+            for (var i = 0; i < 2; i++)
+            {
+                cut.FindAll("button").Single(b => b.TextContent.Trim() == "Lookup Address").Click();
+                cut.WaitForAssertion(() => Assert.Contains("Address Search", cut.Markup), TimeSpan.FromSeconds(5));
+                cut.FindAll("button").Single(b => b.TextContent.Trim() == "Cancel").Click();
+                cut.WaitForAssertion(() => Assert.DoesNotContain("Address Search", cut.Markup));
+            }
+        }
+
+        [Fact]
         public void UsersTeamsDetailsPage_lists_the_teams_and_saves_the_user()
         {
             Api.On("/GetUsersTeams", new List<Users_Teams> { new Users_Teams { TeamID = 2, TeamName = "Night shift" } })

@@ -182,7 +182,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         #endregion        
         /// <summary>
         /// Geocodes the current address, writes the coordinates into the record, then PUTs the
-        /// whole record. An error toast appears only when the server replies false.
+        /// whole record. An error toast appears when the server replies false or with an error status.
         /// </summary>
         private async void HandleValidSubmit()
         {
@@ -190,14 +190,17 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             {
                 await SpinnerObj.ShowAsync();
             }
-            // GetCustGeocode returns null on any exception, so d.Item1 throws here. The spinner
-            // then stays visible, because async void lets the exception escape this handler.
+            // GetCustGeocode returns null on any exception, in which case the stored coordinates
+            // are kept.
             Tuple<float?, float?> d = await GetCustGeocode();
 
-            // Coordinates are always refreshed from the address text on save, so any earlier
-            // values are overwritten.
-            PageData.Latitude = d.Item1;
-            PageData.Longitude = d.Item2;
+            // Coordinates are refreshed from the address text on save when geocoding succeeds,
+            // so any earlier values are overwritten.
+            if (d != null)
+            {
+                PageData.Latitude = d.Item1;
+                PageData.Longitude = d.Item2;
+            }
             await httpService.setToken();
             CancellationToken ct = new CancellationToken();
             var optionsy = new JsonSerializerOptions();
@@ -208,7 +211,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             optionsy.MaxDepth = 128;
             var response = await _httpClient.PutAsJsonAsync($"/UpdateUser", PageData, optionsy, ct);
 
-            bool isSuccessStatusCode = await response.Content.ReadFromJsonAsync<bool>(optionsy);
+            bool isSuccessStatusCode = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
             if (!isSuccessStatusCode)
             {
                 await this.ToastObjE.ShowAsync();
@@ -335,6 +338,11 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            if (openLookupPending && addressLookup != null)
+            {
+                openLookupPending = false;
+                addressLookup.openDialog("", "");
+            }
             if (firstRender)
             {
                 ObjectReference = DotNetObjectReference.Create(this);
@@ -698,12 +706,20 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             StateHasChanged();
         }
         public bool showAddress = false;
+        private bool openLookupPending;
         /// <summary>
         /// The dialog must be rendered before its reference exists. On desktop, the 1 s delay gives
         /// the render time to capture addressLookup before openDialog is called.
         /// </summary>
         protected async void GetCustAddressListMob(MouseEventArgs args)
         {
+            // Only a dialog removed from the tree leaves a stale reference; one still shown keeps
+            // its reference, which is not captured again.
+            if (!showAddress)
+            {
+                addressLookup = null;
+            }
+            openLookupPending = true;
             showAddress = true;
 
             await InvokeAsync(() =>
@@ -714,10 +730,11 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             {
                 await Task.Delay(1000);
             }
-            // If the reference has still not been captured, the dialog is shown without being
-            // opened.
-            if (addressLookup != null)
+            // If the reference has still not been captured, the dialog is opened after the next
+            // render.
+            if (addressLookup != null && openLookupPending)
             {
+                openLookupPending = false;
                 addressLookup.openDialog("", "");
             }
 
