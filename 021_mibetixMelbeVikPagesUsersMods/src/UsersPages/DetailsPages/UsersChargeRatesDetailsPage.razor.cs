@@ -255,11 +255,26 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                 MaxDepth = 128,
             };
-            HttpResponseMessage responseMessage = await _httpClient.PutAsJsonAsync("/UpdateUser", PageData, optionsy, cancellationToken);
+            bool responseString = false;
+            try
+            {
+                HttpResponseMessage responseMessage = await _httpClient.PutAsJsonAsync("/UpdateUser", PageData, optionsy, cancellationToken);
 
-            // The response body must be a bare JSON boolean. false shows the red error toast
-            // (ToastObjE), and true shows the green success toast.
-            bool responseString = await responseMessage.Content.ReadFromJsonAsync<bool>(options: optionsy);
+                // The response body must be a bare JSON boolean. false shows the red error toast
+                // (ToastObjE), and true shows the green success toast.
+                if (responseMessage.IsSuccessStatusCode)
+                {
+                    responseString = await responseMessage.Content.ReadFromJsonAsync<bool>(options: optionsy);
+                }
+            }
+            catch (JsonException)
+            {
+                responseString = false;
+            }
+            catch (HttpRequestException)
+            {
+                responseString = false;
+            }
 
             if (responseString == false)
             {
@@ -616,10 +631,10 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         public string nameOfString = "";
 
         /// <summary>
-        /// Static, so every instance of this page shares one list. buildTimeSheetPivot clears and
-        /// refills it, and Dispose or DisposeAsync on any instance empties it for all of them.
+        /// Each instance of this page has its own list. buildTimeSheetPivot clears and
+        /// refills it, and Dispose or DisposeAsync empties it.
         /// </summary>
-        public static List<MiniTimesheetRef> timeSheetRefs = new List<MiniTimesheetRef>();
+        public List<MiniTimesheetRef> timeSheetRefs = new List<MiniTimesheetRef>();
 
 
 

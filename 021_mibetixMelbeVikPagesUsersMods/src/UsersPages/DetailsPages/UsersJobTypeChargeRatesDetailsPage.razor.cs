@@ -92,10 +92,10 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         public Users_Activities_Items_Types_Mapping PageData { get; set; } = new Users_Activities_Items_Types_Mapping();
         public List<MiniHierarchyDefinitions> HierarchyDefs { get; set; } = new List<MiniHierarchyDefinitions>();
         /// <summary>
-        /// Static, so every instance of this page in the process shares one list; the Clear in
-        /// buildTimeSheetPivot or in any instance's Dispose empties what all of them bind to.
+        /// Each instance of this page has its own list; buildTimeSheetPivot clears and refills it,
+        /// and Dispose empties it.
         /// </summary>
-        public static List<MiniTimesheetRef> timeSheetRefs = new List<MiniTimesheetRef>();
+        public List<MiniTimesheetRef> timeSheetRefs = new List<MiniTimesheetRef>();
         public bool isVisEx { get; set; } = false;
 
         private void OnChangeHandler(ChangeArgs<bool> arg)
