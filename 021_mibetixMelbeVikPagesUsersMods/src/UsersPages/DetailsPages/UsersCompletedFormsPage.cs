@@ -382,6 +382,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                    }
                 }
             }
+            FormDefs = mxam;
         }
         /// <summary>
         /// Only the "Print Forms" item is handled. Any other menu text is ignored.
