@@ -310,5 +310,20 @@ namespace mibetix.Tests.UsersMods
             cut.WaitForAssertion(() => Assert.Single(Api.Calls("/UpdateUser")));
             Assert.Contains("\"Surname\":\"Okafor\"", Api.Calls("/UpdateUser").Single().Body);
         }
+
+        [Fact]
+        public void UsersDetailsPage_keeps_the_users_hierarchy_links_when_saved_untouched()
+        {
+            DetailsRoutes();
+            Api.On("/GetHierarchyUser", new List<HierarchyDefinitions_UserAssociations> { new HierarchyDefinitions_UserAssociations { HierarchyDefinitionsID = 5 } })
+               .On("/GetHierarchyDefinitionByIdNT", new HierarchyDefinitions { HierarchyDefinitionID = 5, Name = "North" });
+            var cut = RenderTab<UsersDetailsPage>(p => p.Add(c => c.selContact, 21).Add(c => c.fieldUpdatedCasc, _ => { }).Add(c => c.startSpinner, _ => { }));
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "Okafor"), TimeSpan.FromSeconds(5));
+
+            cut.Find("form").Submit();
+
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/CreateHierarchyUserDefinition")));
+            Assert.Contains("\"HierarchyDefinitionsID\":5", Api.Calls("/CreateHierarchyUserDefinition").Single().Body);
+        }
     }
 }

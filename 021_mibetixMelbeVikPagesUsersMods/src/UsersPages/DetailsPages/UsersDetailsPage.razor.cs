@@ -303,7 +303,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
     await httpService.setToken();
     CancellationToken cancellationToken = new CancellationToken();
     // Sends whatever list hierarchySet last built. If the hierarchy field was never changed, this
-    // is the list as it was when the page was created.
+    // is the list of the user's links loaded by setDataForPage.
     var thisdata = new createUserHierData()
     {
       c = HierarchyCompanyLookupToSave,
@@ -684,6 +684,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         await Task.Delay(1000);
       }
 
+      await Task.Yield();
       usersTeamsDetailsPage.openDialog(PageData);
       StateHasChanged();
     }
@@ -697,6 +698,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         await Task.Delay(1000);
       }
 
+      await Task.Yield();
       usersOfflineMobilePage.openDialog(PageData);
       StateHasChanged();
     }
@@ -710,6 +712,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         await Task.Delay(1000);
       }
 
+      await Task.Yield();
       usersEmploymentPage.openDialog(PageData);
       StateHasChanged();
     }
@@ -723,6 +726,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         await Task.Delay(1000);
       }
 
+      await Task.Yield();
       usersWorkingHoursPage.openDialog(PageData);
       StateHasChanged();
     }
@@ -736,6 +740,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         await Task.Delay(1000);
       }
 
+      await Task.Yield();
       usersChargeRatesDetailsPage.openDialog(PageData);
       StateHasChanged();
     }
@@ -749,6 +754,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         await Task.Delay(1000);
       }
 
+      await Task.Yield();
       usersGPSPage.openDialog(PageData);
       StateHasChanged();
     }
@@ -924,6 +930,7 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
     // The bare UserID is posted as the JSON body, not inside a wrapper object.
     hcul = await (await _httpClient.PostAsJsonAsync("/GetHierarchyUser", selectedContacts.Profile.UserID, serializerOptions60, cancellationToken11))
       .Content.ReadFromJsonAsync<List<HierarchyDefinitions_UserAssociations>>(serializerOptions60);
+    HierarchyCompanyLookupToSave = new List<HierarchyDefinitions_UserAssociations>();
     
 
     // selectVals becomes null when the user has no associations, which leaves the multi-select
@@ -950,6 +957,12 @@ public class UsersDetailsPage : ComponentBase, IDisposable, IAsyncDisposable
         int? l = HUCL.HierarchyDefinitions.HierarchyDefinitionID;
 
         selectValsTS.Add(l);
+        HierarchyCompanyLookupToSave.Add(new HierarchyDefinitions_UserAssociations
+        {
+          UserName = selectedContacts.Profile.UserName,
+          UserId = selectedContacts.Profile.UserID,
+          HierarchyDefinitionsID = HUCL.HierarchyDefinitionsID
+        });
       }
 
       selectVals = selectValsTS.ToArray();
