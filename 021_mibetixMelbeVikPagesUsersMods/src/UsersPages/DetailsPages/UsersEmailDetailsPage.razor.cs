@@ -310,9 +310,9 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             // quoted value.
             var response = await _httpClient.PostAsJsonAsync("/testUnique", PageData.NewEmail, options, ct);
 
-            // The response is read as a JSON bool with no status check; an error status with a
-            // non-bool body makes this read throw inside an async void caller.
-            bool activeStripeAccount123 = await response.Content.ReadFromJsonAsync<bool>(options);
+            // The response is read as a JSON bool only on a success status; an error status is
+            // treated as false.
+            bool activeStripeAccount123 = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
             return activeStripeAccount123;
             
         }
@@ -346,7 +346,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     // The server's answer is read as a bare JSON bool; false shows the error
                     // toast. In both cases the caller is still notified and the dialog is hidden,
                     // so a failed change also closes the form.
-                    bool activeStripeAccount123 = await response.Content.ReadFromJsonAsync<bool>(optionsy);
+                    bool activeStripeAccount123 = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
                     if (activeStripeAccount123 == false)
                     {
                         await ToastObjE!.ShowAsync();
