@@ -252,12 +252,21 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                 MaxDepth = 128
             };
 
-            var responseMessTran = await _httpClient.PutAsJsonAsync("/UpdateUser", PageData, options, ctsNKN);
+            bool savedSuccess;
+            try
+            {
+                var responseMessTran = await _httpClient.PutAsJsonAsync("/UpdateUser", PageData, options, ctsNKN);
 
-            var savedSuccess = await responseMessTran.Content.ReadFromJsonAsync<bool>(options);
+                savedSuccess = await responseMessTran.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                savedSuccess = false;
+            }
 
-            // Only an explicit false from the server shows the error toast. A success shows
-            // nothing here, because the success toast text is never rendered.
+            // An explicit false from the server, or a failed request or unreadable reply, shows
+            // the error toast. A success shows nothing here, because the success toast text is
+            // never rendered.
             if (!savedSuccess)
             {
                 await ToastObjE.ShowAsync();
