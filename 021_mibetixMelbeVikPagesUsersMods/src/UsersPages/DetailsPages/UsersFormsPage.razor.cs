@@ -363,8 +363,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
         /// <summary>
         /// Fills the dropdown with forms the user can still be given. Any form whose FormID already
-        /// appears in GridData is removed, so duplicates in the result are dropped too. GridData
-        /// must be non-null before this runs.
+        /// appears in GridData is removed, so duplicates in the result are dropped too. A null
+        /// GridData removes nothing.
         /// </summary>
         public async Task setForms()
         {
@@ -374,7 +374,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
             // Both loops walk ToList copies, so removing from results during the inner loop does
             // not invalidate the enumeration.
-            foreach (var item in GridData.ToList())
+            foreach (var item in GridData?.ToList() ?? new List<CustomFormUserAssociation>())
             {
                 foreach (var item2 in results.ToList())
                 {
