@@ -174,7 +174,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             var response4 = await _httpClient.PutAsJsonAsync("/UpdateUserJobTypeCharge", PageData, options);
             // The response body must be a JSON bool. False shows the error toast, and a body that
             // is not a bool throws instead of showing either toast.
-            if (!await response4.Content.ReadFromJsonAsync<bool>(options))
+            if (!response4.IsSuccessStatusCode || !await response4.Content.ReadFromJsonAsync<bool>(options))
             {
                 await this.ToastObjE.ShowAsync();
             }
@@ -202,7 +202,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
             var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
             var response4 = await _httpClient.PutAsJsonAsync("/UpdateUserJobTypeCharge", PageData, options);
-            if (!await response4.Content.ReadFromJsonAsync<bool>(options))
+            if (!response4.IsSuccessStatusCode || !await response4.Content.ReadFromJsonAsync<bool>(options))
             {
                 await this.ToastObjE.ShowAsync();
             }
