@@ -365,9 +365,11 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             {
                 await Task.Delay(1000);
             }
+            // Lets the render that captures the dialog reference run first.
+            await Task.Yield();
 
             // Uses the reference captured when the dialog component rendered.
-            usersJobTypeChargeRatesDetailsPage.openDialog(args);
+            usersJobTypeChargeRatesDetailsPage?.openDialog(args);
 
         }
 
