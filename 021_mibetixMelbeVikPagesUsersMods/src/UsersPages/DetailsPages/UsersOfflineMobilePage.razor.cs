@@ -205,9 +205,18 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             // The request PUTs the whole PageData to /UpdateUser and reads the response body as a
             // bool. Both directions use the same options: ReferenceHandler.Preserve writes and
             // expects $id/$ref metadata, and case-sensitive property names mean the server's JSON
-            // names must match exactly. A body that is not a JSON bool makes ReadFromJsonAsync
-            // throw inside this async void method.
-            bool result = await(await _httpClient.PutAsJsonAsync("/UpdateUser", PageData, optionsy, cancellationToken)).Content.ReadFromJsonAsync<bool>(optionsy);
+            // names must match exactly. An error status, a failed request or a body that is not a
+            // JSON bool counts as a false result.
+            bool result;
+            try
+            {
+                var response = await _httpClient.PutAsJsonAsync("/UpdateUser", PageData, optionsy, cancellationToken);
+                result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
             // A false result only shows the error toast. The code below still runs, so the parent
             // is told details were created and the dialog hides whether or not the save succeeded.
             if (!(result))
