@@ -319,8 +319,9 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     // ReadFromJsonAsync throw, and since this is an async void handler that
                     // exception escapes onto the synchronization context rather than to a caller.
                     var response = await _httpClient.PostAsJsonAsync("/ResetUserPassword", resetUserPassword, options, cancellationToken);
-                    var responseData = await response.Content.ReadFromJsonAsync<bool>(options);
-                    // false means the server rejected the current password. The error toast is
+                    var responseData = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+                    // false means the server rejected the current password or the request did not
+                    // succeed. The error toast is
                     // shown, but the flow below still notifies the parent and hides the dialog, so
                     // the user sees the toast after the dialog closes.
                     if (responseData == false)
