@@ -185,9 +185,9 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             localJsonSerializerOptions.PropertyNameCaseInsensitive = false;
             localJsonSerializerOptions.ReferenceHandler = ReferenceHandler.Preserve; localJsonSerializerOptions.MaxDepth = 128;
             var response = await _httpClient.PutAsJsonAsync("/UpdateUserAndPerms", PageData, localJsonSerializerOptions, cancellationToken);
-            // The server answers with a bool. Only a false answer shows the error toast; a true
-            // answer shows nothing here.
-            if (!await response.Content.ReadFromJsonAsync<bool>(localJsonSerializerOptions))
+            // The server answers with a bool. Only an error status or a false answer shows the
+            // error toast; a true answer shows nothing here.
+            if (!response.IsSuccessStatusCode || !await response.Content.ReadFromJsonAsync<bool>(localJsonSerializerOptions))
             {
                 await ToastObjE.ShowAsync();
             }
