@@ -206,8 +206,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         {
             // Data sources and PageData must be set before ShowAsync so the form renders against
             // the chosen user and a loaded team list.
-            await setDataForPage(ro);
-            await DialogObj.ShowAsync();
+            try
+            {
+                await setDataForPage(ro);
+                await DialogObj.ShowAsync();
+            }
+            catch (Exception)
+            {
+                await ToastObjE.ShowAsync();
+            }
         }
 
         /// <summary>
@@ -254,7 +261,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
             // The server answers with a JSON boolean; false means the update was not applied and
             // triggers the error toast.
-            bool created = await response.Content.ReadFromJsonAsync<bool>(optionsy);
+            bool created = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
             if (created == false)
             {
                 await ToastObjE.ShowAsync();
