@@ -216,7 +216,7 @@ public class UsersWorkingHoursPage : ComponentBase, IAsyncDisposable, IDisposabl
     }
 
     /// <summary>
-    /// Sends the whole PageData and expects a bool back. Only a false reply shows the error toast.
+    /// Sends the whole PageData and expects a bool back. A false reply or an error status shows the error toast.
     /// The dialog is hidden and additionalDetailsCreated is raised on both outcomes, so the caller
     /// is notified even after a failed save.
     /// </summary>
@@ -243,7 +243,7 @@ public class UsersWorkingHoursPage : ComponentBase, IAsyncDisposable, IDisposabl
         // until the HttpClient itself gives up.
         var res = await _httpClient.PutAsJsonAsync<ProfileData>("/UpdateUser", this.PageData,optionsy,tokenValue1);
 
-        var response2 = await res.Content.ReadFromJsonAsync<bool>(optionsy, tokenValue1);
+        var response2 = res.IsSuccessStatusCode && await res.Content.ReadFromJsonAsync<bool>(optionsy, tokenValue1);
         
 
         if (!response2)
