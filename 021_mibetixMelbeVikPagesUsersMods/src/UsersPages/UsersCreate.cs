@@ -86,8 +86,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages {
                      ReferenceHandler = ReferenceHandler.Preserve,
                      MaxDepth = 128
                  });
-            await setDropDowns(PageData);
             PageData = pageDataEntity;
+            await setDropDowns(PageData);
             StateHasChanged();
         }
         /// <summary>
@@ -149,7 +149,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages {
         private SfTextBox TextBoxObj2;
         private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg) {
             Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            Yvalue = arg.Value.ToString().Split(' ').ElementAtOrDefault(1);
             StateHasChanged();
         }
         private bool PasswordAuth(string newPass) {
@@ -237,6 +237,10 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages {
                                         MaxDepth = 128
                                     });
                             ProfileData newu = await CreateNewUser();
+                            if (newu == null) {
+                                AlertDialogs.openDialog("User", "The user could not be created");
+                                return;
+                            }
                             contactCreated(newu);
                             await DialogObj.HideAsync();
                             Console.WriteLine("OnValidSubmit");

@@ -49,6 +49,32 @@ namespace mibetix.Tests.UsersMods
             Assert.Contains("\"IsEngineer\":true", Api.Calls("/SetupNewUser").Single().Body);
         }
 
+        [Fact]
+        public void UsersCreate_hands_back_no_user_when_a_paid_company_has_no_subscription()
+        {
+            AnswerCreate(new Companies { SubscriptionStatus = 1, TrialEndDate = DateTime.Now.AddDays(-30) });
+            Api.On("/GetSubscriptionForCompanyNoInv", (object)null);
+
+            var handed = false;
+            var cut = Render<UsersCreate>(p => p
+                .AddCascadingValue("renameFields", new List<RenameField>()).AddCascadingValue("regionalVocab", new List<RegionalVocab>())
+                .Add(c => c.profileData, new ProfileData { ProfileDataID = 1 })
+                .Add(c => c.contactCreated, (Action<ProfileData>)(_ => handed = true))
+                .Add(c => c.dialogClosed, _ => { }).Add(c => c.dialogDisposed, _ => { }));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("form input")), TimeSpan.FromSeconds(5));
+            var names = cut.FindAll("form input[type=text]");
+            names[0].Change("Paid");
+            names[1].Change("Hire");
+            names[2].Change("paid.hire@harbour.com");
+            cut.Find("input[placeholder='Password']").Change("Harbour7x");
+            cut.Find("input[placeholder='Confirm Password']").Change("Harbour7x");
+            cut.Find("form").Submit();
+
+            cut.WaitForAssertion(() => Assert.Contains("The user could not be created", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.False(handed);
+        }
+
         /// <summary>The routes the create dialog calls for a company in the given state.</summary>
         private void AnswerCreate(Companies company)
         {
