@@ -1000,6 +1000,8 @@ using Syncfusion.Blazor.Inputs;
 
                 isDisQB = false;
 
+                isOpening = false;
+
                 if (AlertDialogs != null)
                 {
                     AlertDialogs.openDialog("Error", "Please try to open again.");
