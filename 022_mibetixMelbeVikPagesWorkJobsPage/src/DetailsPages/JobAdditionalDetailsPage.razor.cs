@@ -810,10 +810,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         public async Task<bool> setDataSources(Activities_Items selectedContacts)
         {
             await setDropdownSources();
-            _billTypes = PageData.BillTypesCollection;
             // PageData becomes the caller's own object, not a copy. Every form edit and mapping
             // rebuild writes straight into the instance passed to openDialog.
             PageData = selectedContacts;
+            _billTypes = new ObservableCollection<TypeOfBillL>(PageData?.BillTypesCollection ?? Enumerable.Empty<TypeOfBillL>());
             StateHasChanged();
             return true;
         }
