@@ -519,6 +519,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     
                     // The same inactive rule as for warehouses applies: only InActive == true is
                     // dropped.
+                    _warehousesBins = warehouseBins;
                     _warehousesBinsToDisplay = new ObservableCollection<WarehouseBins>(warehouseBins.Where(c => c.InActive != true || c.InActive == null));
                 }
             }
@@ -719,6 +720,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             // This uses the same link-row-to-AssetID mapping as SaveItemDetails, but it sends the
             // update as soon as a selection is made.
             var jobAssetSelected = _jobAssets.FirstOrDefault(x => x.ActivitiesItemsAssetID == args);
+            if (jobAssetSelected == null)
+            {
+                return;
+            }
             updateTracedata updt = new updateTracedata
             {
                 assetID = jobAssetSelected.AssetID,
