@@ -199,7 +199,7 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
       var bnAllocatedFromT2 = await bnAllocatedFromT1.Content.ReadFromJsonAsync<Warehouse_BinItems>(options);
 
       // This ID goes back to the caller with PageData on save.
-      PageData.BinItemID = bnAllocatedFromT2.WarehouseBinItemID;
+      PageData.BinItemID = bnAllocatedFromT2?.WarehouseBinItemID;
     }
     else
     {
@@ -389,6 +389,7 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
           new ObservableCollection<WarehouseBins>(
             new ObservableCollection<WarehouseBins>(bnAllocatedFromT2).Where(c =>
               c.InActive == false || c.InActive == null));
+        _warehousesBins = new ObservableCollection<WarehouseBins>(_warehousesBinsToDisplay);
       }
     }
   }
@@ -631,6 +632,11 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
       WarehouseID = PageData.BinItem.WarehouseID;
       BinID = PageData.BinItem.BinID;
     }
+    else
+    {
+      WarehouseID = null;
+      BinID = null;
+    }
 
     StateHasChanged();
     return true;
@@ -639,6 +645,7 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
   public async Task<bool> setDropdownSources()
   {
     await setWarehouses();
+    await setWarehousesBins();
     await setJobsAssets();
     return true;
   }
