@@ -286,8 +286,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             if (ro != null)
 			{
 				// Only the team leader with a value is looked up. The lookup uses the first
-				// profile and its first ProfileData entry, so a user with no profiles fails at
-				// FirstOrDefault().ProfileData. The profile response is read but not stored.
+				// profile and its first ProfileData entry, and is skipped when the user has no
+				// such entry. The profile response is read but not stored.
 				if (ro.AssignedUser.HasValue)
 				{
 					await httpService.setToken();
@@ -307,7 +307,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 						ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
 						MaxDepth = 128
 					});
-					if (currentUserT != null)
+					if (currentUserT != null && currentUserT.Profiles?.FirstOrDefault()?.ProfileData?.FirstOrDefault() != null)
 					{
 						await httpService.setToken();
 						var rsp = await _httpClient.PostAsJsonAsync($"/GetProfileDataByIdAsync", currentUserT.Profiles.FirstOrDefault().ProfileData.FirstOrDefault().ProfileDataID, new System.Text.Json.JsonSerializerOptions
