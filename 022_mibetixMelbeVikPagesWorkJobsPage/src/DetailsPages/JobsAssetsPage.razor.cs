@@ -318,6 +318,14 @@ public class JobsAssetsPage : ComponentBase, IDisposable, IAsyncDisposable
         {
             await Task.Delay(1000);
         }
+        else
+        {
+            await Task.Yield();
+        }
+        if (jobsAssetsSelectionPage == null || GridData == null)
+        {
+            return;
+        }
         // Passes the current rows so the dialog knows what is already attached. GridData must
         // already be loaded here.
         jobsAssetsSelectionPage.openDialog(PageData, GridData.ToList());
@@ -338,9 +346,9 @@ public class JobsAssetsPage : ComponentBase, IDisposable, IAsyncDisposable
         optionsy.MaxDepth = 128;
 
         var response = await _httpClient.PutAsJsonAsync<updateAssetJobItemData>("/UpdateAssetJobItem", newItem, optionsy, token);
-        var respY = await response.Content.ReadFromJsonAsync<bool>(optionsy);
+        bool respY = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
 
-        // Only an explicit false reply shows the error toast. The list reloads in every case.
+        // A false reply or an error status shows the error toast. The list reloads in every case.
         if(respY == false)
         {
             await ToastObjE.ShowAsync();
