@@ -981,10 +981,9 @@ public class JobsAssetsSelectionPage : ComponentBase, IDisposable, IAsyncDisposa
                             cols.CloseComponent();
 
                             cols.OpenComponent<GridColumn>(140);
-                            // Activities_Items_ID is the primary key, and every row from one
-                            // search shares the same job item id, so the grid cannot tell rows
-                            // apart by key.
-                            cols.AddAttribute(141, "Field", "Activities_Items_ID");
+                            // AssetID is the primary key, so each row from one search is told
+                            // apart by its own asset even though they share the same job item id.
+                            cols.AddAttribute(141, "Field", "AssetID");
                             cols.AddAttribute(142, "HeaderText", "ReminderItemID");
                             cols.AddAttribute(143, "IsPrimaryKey", true);
                             cols.AddAttribute(144, "Visible", false);
