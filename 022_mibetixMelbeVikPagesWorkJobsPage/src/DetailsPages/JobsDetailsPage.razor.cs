@@ -680,10 +680,9 @@ public partial class JobsDetailsPage : JobsBase, IDisposable,IAsyncDisposable
     {
         if (contact != null)
         {
-            // This assigns the contact's CustomerID to ContactCref, while contCustCreated assigns
-            // ContactID to the same field; the same difference exists between sitecontCreated and
-            // contSiteCreated.
-            PageData.Activity.ContactCref = contact.CustomerID;
+            // This assigns the contact's ContactID to ContactCref, as contCustCreated does; the
+            // same holds for sitecontCreated and contSiteCreated with SiteContactCref.
+            PageData.Activity.ContactCref = contact.ContactID;
             PageData.Activity.ContactCrefNavigation = contact;
         }
         // Every create callback saves the whole job first and only then reloads page data, so the
@@ -696,7 +695,7 @@ public partial class JobsDetailsPage : JobsBase, IDisposable,IAsyncDisposable
     {
         if (contact != null)
         {
-            PageData.Activity.SiteContactCref = contact.CustomerID;
+            PageData.Activity.SiteContactCref = contact.ContactID;
             PageData.Activity.SiteContactCrefNavigation = contact;
         }
         await saveSubmit();
