@@ -173,8 +173,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 MaxDepth = 128,
             };
             var result = await _httpClient.PutAsJsonAsync($"/UpdateJobAndFormsToGCM", PageData, optionsy, cancellation);
-            // Only a false body shows the error toast. A true body gives no feedback.
-            if (!(await result.Content.ReadFromJsonAsync<bool>(optionsy)))
+            // An error status or a false body shows the error toast. A true body gives no feedback.
+            if (!result.IsSuccessStatusCode || !(await result.Content.ReadFromJsonAsync<bool>(optionsy)))
             {
                 await ToastObjE.ShowAsync();
             }
