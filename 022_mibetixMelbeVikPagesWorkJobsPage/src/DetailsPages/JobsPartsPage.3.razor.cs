@@ -135,10 +135,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                             }
                         }
                     }
+                    // Taken off the list once handled, so a later save does not run it again.
+                    deletedData.Remove(qss);
                 }
-                // Cleared only after every removal has run; if an exception is thrown part way,
-                // the list keeps all entries and a later save runs the reversals again, including
-                // ones already done.
+                // Each entry leaves the list as soon as its removal has run; if an exception is
+                // thrown part way, only the entries not yet handled remain for a later save.
                 deletedData.Clear();
 
                 // re index grid
