@@ -42,10 +42,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         private static bool aistatus = false;
         private static bool assstatus = false;
         /// <summary>
-        /// Static, so this list is shared by every instance of the page; clearing it on dispose
-        /// empties it for all open instances too.
+        /// Held per instance of the page; clearing it on dispose
+        /// empties it for this instance only.
         /// </summary>
-        private static List<MiniAllStock> _stocksTrace = new List<MiniAllStock>();
+        private List<MiniAllStock> _stocksTrace = new List<MiniAllStock>();
 
         private async Task downloadTraceImage(QuickStockSelection bun, Documents args)
         {
@@ -169,8 +169,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             // The grid data may be null, so it is the only list cleared conditionally; the others
             // are assumed to exist.
             QuoteItemsGridData?.Clear();
-            // This clears the static trace list, which other live instances of the page still
-            // share.
+            // This clears the trace list held by this instance of the page.
             _stocksTrace.Clear();
             _taxCodes.Clear();
             _Measures.Clear();
