@@ -512,6 +512,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             if (args != null)
             {
                 await SpinnerObj.ShowAsync();
+                try
+                {
                 await httpService.setToken();
                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
                 var data = await _httpClient.GetFromJsonAsync<Stock>($"/GetStockByIDAddPartAsync?stockID={args.Value}", options);
@@ -611,9 +613,15 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     await calctotals();
                 }
                 this.StateHasChanged();
-                // The spinner is hidden only on the normal path, so an exception thrown above
-                // leaves it showing.
-                await SpinnerObj.HideAsync();
+                }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    // The spinner is hidden whether or not the steps above complete.
+                    await SpinnerObj.HideAsync();
+                }
             }
         }
         public async void taxcodesDialogClosed(bool args)
