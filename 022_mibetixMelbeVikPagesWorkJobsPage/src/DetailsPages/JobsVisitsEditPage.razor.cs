@@ -416,7 +416,7 @@ public class JobsVisitsEditPage : ComponentBase, IDisposable, IAsyncDisposable
             if (curS.ActivityItemType is not null)
             {
                 if (curS.ActivityItemType.ProposedDuration is not null)
-                    SelectedDuration = new TimeSpan(0, Convert.ToInt32(curS.ActivityItemType.ProposedDurationTS2.Value.TotalHours), Convert.ToInt32(curS.ActivityItemType.ProposedDurationTS2.Value.TotalMinutes), 0);
+                    SelectedDuration = new TimeSpan(0, 0, Convert.ToInt32(curS.ActivityItemType.ProposedDurationTS2.Value.TotalMinutes), 0);
                 else
                     SelectedDuration = new TimeSpan(0, 1, 0, 0);
             }
@@ -642,6 +642,8 @@ public class JobsVisitsEditPage : ComponentBase, IDisposable, IAsyncDisposable
         // currentVal holds milliseconds since midnight. For example, 37800000 becomes 10:30.
         PageData.StartTime = TimeOnly.FromTimeSpan(TimeSpan.FromMilliseconds(gap.currentVal[0]));
         PageData.EndTime = TimeOnly.FromTimeSpan(TimeSpan.FromMilliseconds(gap.currentVal[1]));
+        if (currentDay.HasValue)
+            PageData.DayItemDate = DateOnly.FromDateTime(currentDay.Value);
 
 
         await httpService.setToken();

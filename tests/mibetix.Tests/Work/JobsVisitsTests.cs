@@ -61,6 +61,16 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
+        public void A_new_visit_takes_the_job_types_proposed_duration_of_ninety_minutes()
+        {
+            Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemType = new { ProposedDuration = "2026-12-14T01:30:00", ProposedDurationTS = TimeSpan.FromMinutes(90).Ticks } });
+            Api.On("/SearchTasksForJobVisit", Array.Empty<object>());
+            var cut = Render<JobsVisitsEditPage>(p => p.Add(c => c.contactCreated, _ => { }).Add(c => c.dialogClosed, _ => { }).Add(c => c.dialogSaved, _ => { }));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }));
+            cut.WaitForAssertion(() => Assert.Equal(TimeSpan.FromMinutes(90), cut.Instance.SelectedDuration), TimeSpan.FromSeconds(5));
+        }
+
+        [Fact]
         public void A_stored_visit_opens_with_its_user_among_the_company_users_and_saves_another()
         {
             var ada = Guid.Parse("7e1f3c2a-0000-4000-8000-000000000002");
