@@ -1229,12 +1229,12 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                             await httpService.setToken();
                             var cust = await _httpClient.GetFromJsonAsync<Customers>("/GetCustomerById?id=" + PageData.Activity.CustomerCref.ToString(), new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
 
-                            // site is null when args is 0 and no customer has ID 0, so this branch
-                            // normally does not run. cust is not null-checked before use.
-                            if (site != null && cust.Customers_AddressesCustomer != null)
+                            // The customer's default address is reloaded when the customer has
+                            // addresses.
+                            if (cust != null && cust.Customers_AddressesCustomer != null)
                             {
                                 await httpService.setToken();
-                                var addressj = await _httpClient.GetFromJsonAsync<Customers_Addresses>("/getDefaultAddressById?customerID=" + site.CustomerID.ToString(), new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
+                                var addressj = await _httpClient.GetFromJsonAsync<Customers_Addresses>("/getDefaultAddressById?customerID=" + cust.CustomerID.ToString(), new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });
                                 Buildings.Clear();
                                 if (addressj != null)
                                 {
