@@ -58,8 +58,12 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         public bool Checked { get; set; } = true;
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ')[1];
+            var position = arg.Value.ToString().Split(' ');
+            Xvalue = position[0];
+            if (position.Length > 1)
+            {
+                Yvalue = position[1];
+            }
             StateHasChanged();
         }
 
@@ -155,8 +159,20 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
                         };
-                        var response = await _httpClient.PostAsJsonAsync("/CreateJobClone", argsss, serializeOptions, cancellationToken);
-                        var _newItem = await response.Content.ReadFromJsonAsync<Activities_Items>(serializeOptions);
+                        try
+                        {
+                            var response = await _httpClient.PostAsJsonAsync("/CreateJobClone", argsss, serializeOptions, cancellationToken);
+                            response.EnsureSuccessStatusCode();
+                            var _newItem = await response.Content.ReadFromJsonAsync<Activities_Items>(serializeOptions);
+                        }
+                        catch (Exception)
+                        {
+                            // A failed request stops the run and leaves the dialog open.
+                            await SpinnerObj.HideAsync();
+                            isCloning = false;
+                            StateHasChanged();
+                            return;
+                        }
                     }
                 }
                 // This runs only after every job has been posted. Then the spinner and dialog
