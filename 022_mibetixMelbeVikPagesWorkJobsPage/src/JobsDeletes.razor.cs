@@ -174,10 +174,16 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                     MaxDepth = 128 // Set the maximum depth as per your requirements
                 };
 
-                // The response status is not checked. The body is parsed regardless, so an error
-                // body can yield null or throw here.
-                Activities_Items? done = await (await _httpClient.PutAsJsonAsync<Activities_Items>("/DeleteJob", JobID,
-                options, cancellationToken)).Content.ReadFromJsonAsync<Activities_Items>(options);
+                // On an error status the dialog closes without calling dialogClosed; a successful
+                // body is parsed and can still yield null here.
+                HttpResponseMessage response = await _httpClient.PutAsJsonAsync<Activities_Items>("/DeleteJob", JobID,
+                options, cancellationToken);
+                if (!response.IsSuccessStatusCode)
+                {
+                    await DialogObj.HideAsync();
+                    return;
+                }
+                Activities_Items? done = await response.Content.ReadFromJsonAsync<Activities_Items>(options);
                 await DialogObj.HideAsync();
 
                 List<Activities_Items> activities_Items = new List<Activities_Items>();
@@ -199,8 +205,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                     MaxDepth = 128 // Set the maximum depth as per your requirements
                 };
 
-                List<Activities_Items>? done = await (await _httpClient.PutAsJsonAsync<List<JobSDEntity>>("/DeleteJobs", selectedContacts,
-                options, cancellationToken)).Content.ReadFromJsonAsync<List<Activities_Items>>(options);
+                HttpResponseMessage response = await _httpClient.PutAsJsonAsync<List<JobSDEntity>>("/DeleteJobs", selectedContacts,
+                options, cancellationToken);
+                if (!response.IsSuccessStatusCode)
+                {
+                    await DialogObj.HideAsync();
+                    return;
+                }
+                List<Activities_Items>? done = await response.Content.ReadFromJsonAsync<List<Activities_Items>>(options);
                 await DialogObj.HideAsync();
 
                 // The null-forgiving operator only silences the warning; if the API returns null,
