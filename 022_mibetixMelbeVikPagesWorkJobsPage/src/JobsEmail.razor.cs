@@ -52,7 +52,7 @@ public partial class JobsEmail : ComponentBase, IDisposable, IAsyncDisposable
     private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
     {
         Xvalue = arg.Value.ToString().Split(' ')[0];
-        Yvalue = arg.Value.ToString().Split(' ')[1];
+        Yvalue = arg.Value.ToString().Split(' ')[^1];
         StateHasChanged();
     }
 
@@ -106,7 +106,7 @@ public partial class JobsEmail : ComponentBase, IDisposable, IAsyncDisposable
 
             var request10 = await _httpClient.PutAsJsonAsync("/ProcessJobsheetEmail", arr, optionsy);
 
-            var results10 = await request10.Content.ReadFromJsonAsync<bool>(optionsy);
+            var results10 = request10.IsSuccessStatusCode && await request10.Content.ReadFromJsonAsync<bool>(optionsy);
         }
         // The dialog closes whether or not an email request was made.
         await DialogObj.HideAsync();
