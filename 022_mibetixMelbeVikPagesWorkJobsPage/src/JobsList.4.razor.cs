@@ -676,11 +676,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                             MaxDepth = 128
                         };
 
-                        // This call reads job.Job without the null check used above. It runs for
-                        // every row when totals are on, including rows where IsJob is false.
-                        var profit2 = Convert.ToDecimal(await _httpClient.GetFromJsonAsync<float>("/GetJobForProfit?jobid=" + job.Job.QuoteID.ToString(), options, ctp));
-                        job.JobProfitText
-                            = profit2;
+                        // This call reads job.Job, so it runs only for rows that have a Job object,
+                        // including rows where IsJob is false.
+                        if (job.Job != null)
+                        {
+                            var profit2 = Convert.ToDecimal(await _httpClient.GetFromJsonAsync<float>("/GetJobForProfit?jobid=" + job.Job.QuoteID.ToString(), options, ctp));
+                            job.JobProfitText
+                                = profit2;
+                        }
                     }
                     countprog++;
                     // The short delay per row, plus the StateHasChanged below, lets the progress
