@@ -142,10 +142,18 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             };
-            // The status code is not checked. If the body is not a JSON boolean, the read below
-            // throws, the dialog stays open and dialogClosed is never called.
+            // An unsuccessful status or a false result leaves the dialog open and dialogClosed is
+            // never called. If the body is not a JSON boolean, the read below throws.
             var data = await _httpClient.PutAsJsonAsync("/changeStatus", arg, options);
+            if (!data.IsSuccessStatusCode)
+            {
+                return;
+            }
             var result = await data.Content.ReadFromJsonAsync<bool>(options);
+            if (!result)
+            {
+                return;
+            }
             await this.DialogObj.HideAsync();
 
             // The same list instance goes back to the parent, not a reloaded one.
