@@ -82,9 +82,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 datarow.Job.SpareBool3 = sDE.SpareBool3;
                 datarow.Job.SpareBool4 = sDE.SpareBool4;
                 datarow.Job.SpareDropDown1 = sDE.SpareDropDown1;
-                datarow.Job.SpareDropDown2 = sDE.SpareDropDown1;
-                datarow.Job.SpareDropDown3 = sDE.SpareDropDown1;
-                datarow.Job.SpareDropDown4 = sDE.SpareDropDown1;
+                datarow.Job.SpareDropDown2 = sDE.SpareDropDown2;
+                datarow.Job.SpareDropDown3 = sDE.SpareDropDown3;
+                datarow.Job.SpareDropDown4 = sDE.SpareDropDown4;
                 datarow.Job.SpareNum3 = sDE.SpareNum3;
                 datarow.Job.SpareNum4 = sDE.SpareNum4;
                 datarow.Job.JobSite_CustomerId = sDE.Job.JobSite_CustomerId;
@@ -209,9 +209,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 at.Job.SpareBool3 = sDE.SpareBool3;
                 at.Job.SpareBool4 = sDE.SpareBool4;
                 at.Job.SpareDropDown1 = sDE.SpareDropDown1;
-                at.Job.SpareDropDown2 = sDE.SpareDropDown1;
-                at.Job.SpareDropDown3 = sDE.SpareDropDown1;
-                at.Job.SpareDropDown4 = sDE.SpareDropDown1;
+                at.Job.SpareDropDown2 = sDE.SpareDropDown2;
+                at.Job.SpareDropDown3 = sDE.SpareDropDown3;
+                at.Job.SpareDropDown4 = sDE.SpareDropDown4;
                 at.Job.SpareNum3 = sDE.SpareNum3;
                 at.Job.SpareNum4 = sDE.SpareNum4;
                 at.Job.JobSite_CustomerId = sDE.Job.JobSite_CustomerId;
