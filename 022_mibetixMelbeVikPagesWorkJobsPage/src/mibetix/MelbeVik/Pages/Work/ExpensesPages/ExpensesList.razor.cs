@@ -624,8 +624,8 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
             }
 
             // Each MergeName found in the header is replaced by its MergeValue, applied in list
-            // order. This loop needs regionalVocab to be non-null.
-            foreach (var vocab in regionalVocab)
+            // order. A null regionalVocab means no replacements.
+            foreach (var vocab in regionalVocab ?? new List<RegionalVocab>())
             {
                 valueF = valueF.Replace(vocab.MergeName, vocab.MergeValue);
             }
