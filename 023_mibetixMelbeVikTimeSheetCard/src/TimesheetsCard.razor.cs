@@ -119,6 +119,8 @@ namespace mibetix.MelbeVik.TimeSheetCard
         /// </summary>
         public async void openDialog(long? _selJob = null, int? _selTask = null)
         {
+            try
+            {
             IsVisible = true;
             await httpService.setToken();
             // Reloaded on every open, so a change to the company charge settings shows up without
@@ -192,6 +194,10 @@ namespace mibetix.MelbeVik.TimeSheetCard
                 {
                     await DialogObj.ShowAsync();
                 }
+            }
+            }
+            catch (Exception)
+            {
             }
         }
         /// <summary>
@@ -287,8 +293,8 @@ namespace mibetix.MelbeVik.TimeSheetCard
         }
         /// <summary>
         /// Runs when the dialog opens and refreshes the daily and weekly totals from the server.
-        /// The format "hh" shows only the hours part of a TimeSpan, so 1 day 2 h 5 min displays as
-        /// 02:05.
+        /// Totals show whole hours including full days, so 1 day 2 h 5 min displays as
+        /// 26:05.
         /// </summary>
         private async void tsNoteOpen(Syncfusion.Blazor.Popups.OpenEventArgs args)
         {
@@ -296,8 +302,8 @@ namespace mibetix.MelbeVik.TimeSheetCard
             var DayTime = await _httpClient.GetFromJsonAsync<TimeSpan>("/GetTimesheetTimeDay", jsonOptions);
             await httpService.setToken();
             var WeekTime = await _httpClient.GetFromJsonAsync<TimeSpan>("/GetTimesheetTimeWeek", jsonOptions);
-            dayValS = string.Format("{0:hh\\:mm}", DayTime);
-            weekValS = string.Format("{0:hh\\:mm}", WeekTime);
+            dayValS = string.Format("{0:00}:{1:mm}", (int)DayTime.TotalHours, DayTime);
+            weekValS = string.Format("{0:00}:{1:mm}", (int)WeekTime.TotalHours, WeekTime);
             StateHasChanged();
         }
         private async Task onclickInButClick()
@@ -605,8 +611,8 @@ namespace mibetix.MelbeVik.TimeSheetCard
                var DayTime = await _httpClient.GetFromJsonAsync<TimeSpan>("/GetTimesheetTimeDay", jsonOptions);
                 await httpService.setToken();
                 var WeekTime = await _httpClient.GetFromJsonAsync<TimeSpan>("/GetTimesheetTimeWeek", jsonOptions);
-                dayValS = string.Format("{0:hh\\:mm}", DayTime);
-                weekValS = string.Format("{0:hh\\:mm}", WeekTime);
+                dayValS = string.Format("{0:00}:{1:mm}", (int)DayTime.TotalHours, DayTime);
+                weekValS = string.Format("{0:00}:{1:mm}", (int)WeekTime.TotalHours, WeekTime);
                 // Clocking out resets the running timer display to 00:00:00.
                 timerValS = string.Format("{0:hh\\:mm\\:ss}", new TimeSpan(0));
                 StateHasChanged();
@@ -1124,7 +1130,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
         SfDropDownList<int?, Assets> assetSelectDD;
       
         /// <summary>
-        /// Clears the lists and disposes the object reference.
+        /// Clears the lists and disposes the object reference and the tick timer.
         /// </summary>
         public async ValueTask DisposeAsync()
         {
@@ -1138,6 +1144,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
             _jobs.Clear();
             _assets.Clear();
             if (ObjectReference != null) { ObjectReference?.Dispose();  }
+            _updateTimer?.Dispose();
         }
         /// <summary>
         /// Same as DisposeAsync.
@@ -1154,6 +1161,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
             _jobs.Clear();
             _assets.Clear();
             if (ObjectReference != null) { ObjectReference?.Dispose(); }
+            _updateTimer?.Dispose();
         }
 
         #endregion

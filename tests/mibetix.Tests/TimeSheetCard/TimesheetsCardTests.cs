@@ -56,6 +56,21 @@ namespace mibetix.Tests.TimeSheetCard
         }
 
         [Fact]
+        public async Task AWeekOfFortyHoursShowsAsFortyHours()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = CardServices(ctx);
+            api.Routes["/GetTimesheetTimeDay"] = _ => TimeSpan.FromHours(8);
+            api.Routes["/GetTimesheetTimeWeek"] = _ => TimeSpan.FromHours(40.5);
+
+            var cut = ctx.Render<TimesheetsCard>();
+            await cut.InvokeAsync(() => cut.Instance.openDialog());
+
+            cut.WaitForAssertion(() => Assert.Contains("40:30", cut.Markup));
+            Assert.Contains("08:00", cut.Markup);
+        }
+
+        [Fact]
         public async Task TheJobPickerListsTheJobsFoundForTheTypedText()
         {
             using var ctx = new BunitContext();
