@@ -176,10 +176,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                     decimal? t1v = (t1 / t2);
                                     decimal? t2v = (itemQ.TaxCodeValue / kjl);
                                     decimal? t3v = t1v * t2v;
-                                    // This branch subtracts rate% of the gross cost itself: cost
-                                    // 120 at rate 20 gives 120 − 24 = 96. The t1..t3v values just
-                                    // above are not used here.
-                                    itemQ.Cost = itemQ.Cost - Convert.ToDecimal(itemQ.Cost * itemQ.TaxCodeValue / kjl);
+                                    // Takes out the tax included in the cost: cost 120 at rate 20
+                                    // gives 120 − 20 = 100.
+                                    itemQ.Cost = itemQ.Cost - Convert.ToDecimal(t3v);
                                 }
 
                                 itemQ.isEdited = true;
