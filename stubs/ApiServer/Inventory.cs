@@ -439,6 +439,8 @@ namespace ApiServer
                 if (Find(r, list, key, s[field]?.ToString()) is JsonObject linked) { s[name] = linked[nameField]?.DeepClone(); }
             }
             s["SupplierLeadTimeDays"] = s["DefaultSupplier"]?["SupplierLeadTimeDays"]?.DeepClone();
+            // The alternate suppliers, which the details page checks a new one against.
+            s["Stock_Supplier"] = new JsonArray(r.List("stocksupplier").OfType<JsonObject>().Where(a => Same(a["StockID"], id)).Select(a => a.DeepClone()).ToArray());
             return s;
         }
 
