@@ -682,7 +682,7 @@ namespace ApiServer
             return true;
         }
 
-        /// <summary>transferMode 0 adds to the "to" bin, 1 takes from it, 2 moves from the "from" bin to the "to" bin.</summary>
+        /// <summary>transferMode 0 adds to the "to" bin, 1 takes from the "from" bin, 2 moves from the "from" bin to the "to" bin.</summary>
         private static bool Transfer(Request r, JsonObject body)
         {
             var stock = Find(r, "stock", "StockID", body?["stk"]?["StockID"]?.ToString());
@@ -690,7 +690,7 @@ namespace ApiServer
             var from = Find(r, "bin", "BinID", body?["whbinsFrom"]?["BinID"]?.ToString());
             decimal q = Store.Number(body?["quantity"]);
             int mode = (int)Store.Number(body?["transferMode"]);
-            if (stock == null || to == null || q <= 0) { return false; }
+            if (stock == null || (mode == 1 ? from : to) == null || q <= 0) { return false; }
             if (mode == 2)
             {
                 if (from == null || Held(r, stock, from) < q) { return false; }
@@ -698,8 +698,8 @@ namespace ApiServer
             }
             else if (mode == 1)
             {
-                if (Held(r, stock, to) < q) { return false; }
-                Move(r, stock, to, null, q, Store.Number(body["cost"]), "Inventory Out", 2);
+                if (Held(r, stock, from) < q) { return false; }
+                Move(r, stock, from, null, q, Store.Number(body["cost"]), "Inventory Out", 2);
             }
             else { Move(r, stock, null, to, q, Store.Number(body["cost"]), "Inventory In", 1); }
             r.Store.Save();
