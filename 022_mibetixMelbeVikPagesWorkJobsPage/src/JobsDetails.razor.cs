@@ -1056,7 +1056,7 @@ public void Dispose()
             tab => JobTasksPageTabRef = tab);
 
         AddTabItem(items, 5, _isEditing || JobTimesheetsPageTabRefVis, "Timesheets", null,
-            PageContent<JobsTimesheetsPage>("076CFEF2-EDAE-4CBB-8AD2-41CB713C7D79", pageDataEntity, JobAssetsPageTabRefVisO, page => jobsTimeSheetsPage = page),
+            PageContent<JobsTimesheetsPage>("076CFEF2-EDAE-4CBB-8AD2-41CB713C7D79", pageDataEntity, JobTimesheetsPageTabRefVisO, page => jobsTimeSheetsPage = page),
             tab => JobTimesheetsPageTabRef = tab);
 
         AddTabItem(items, 6, _isEditing || JobAssetsPageTabRefVis, "Equipment", null,
