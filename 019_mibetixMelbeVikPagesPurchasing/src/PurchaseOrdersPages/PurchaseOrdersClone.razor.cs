@@ -79,8 +79,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 
         private void OnChangeHandler(ChangeArgs<bool> arg)
         {
-            Xvalue = arg.Value.ToString().Split(' ')[0];
-            Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : Yvalue;
+            var parts = arg.Value.ToString().Split(' ');
+            Xvalue = parts[0];
+            Yvalue = parts.Length > 1 ? parts[1] : Yvalue;
             StateHasChanged();
         }
 

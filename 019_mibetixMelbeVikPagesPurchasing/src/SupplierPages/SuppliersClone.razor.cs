@@ -176,8 +176,9 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
         private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<Boolean> arg)
         {
-            this.Xvalue = arg.Value.ToString().Split(' ')[0];
-            this.Yvalue = arg.Value.ToString().Split(' ').Length > 1 ? arg.Value.ToString().Split(' ')[1] : this.Yvalue;
+            var parts = arg.Value.ToString().Split(' ');
+            this.Xvalue = parts[0];
+            this.Yvalue = parts.Length > 1 ? parts[1] : this.Yvalue;
             StateHasChanged();
         }
 
