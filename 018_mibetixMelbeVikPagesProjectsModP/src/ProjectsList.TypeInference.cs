@@ -3,7 +3,7 @@ namespace __Blazor.mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages.ProjectsList
     #pragma warning disable 1591
 
     /// <summary>
-    /// The render-tree helpers that ProjectsList.3.razor.cs calls so that the type argument of
+    /// The render-tree helpers that ProjectsList.Render.razor.cs calls so that the type argument of
     /// CascadingValue, SfGrid and SfCheckBox is inferred from the value passed in. Each helper writes
     /// its attributes in the order of its parameters: __seqN pairs with __argN.
     /// </summary>
