@@ -84,7 +84,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             public int? UserID { get; set; }
         }
 
-#if false // built once: SuppliersList.5 (RowSel, RowDeSel) and .4 (DataBoundHandler) have the fuller handlers
+#if false // built once: SuppliersList.RowsAndBatch (RowSel, RowDeSel) and .Search (DataBoundHandler) have the fuller handlers
         /// <summary>
         /// The selection state is read back from the grid only after _actionCompleted is set, so
         /// selection events raised while the grid is still loading or refreshing do not touch the
@@ -634,7 +634,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
         }
 #endif
 
-#if false // built once: SuppliersList.2.razor.cs has the fuller onComplete
+#if false // built once: SuppliersList.StartAndColumns.razor.cs has the fuller onComplete
         /// <summary>
         /// After every grid action completes, the selection state is read again and passed to the
         /// toolbar, without the _actionCompleted gate that the row events use.
