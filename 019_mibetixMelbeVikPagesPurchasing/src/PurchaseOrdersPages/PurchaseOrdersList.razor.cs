@@ -46,7 +46,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         [CascadingParameter(Name = "MenuState")]
         protected bool menuState { get; set; }
 
-#if false // built once: List.razor.cs declares JSscreen (the interop has no parameterless constructor)
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares JSscreen (the interop has no parameterless constructor)
         private ScreenSizeJSInterop JSscreen { get; set; } = new ScreenSizeJSInterop();
 #endif
 
@@ -65,21 +65,21 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
 
         public Countries companyCountry { get; set; }
 
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         public List<RegionalVocab> regionalVocab { get; set; } = new List<RegionalVocab>();
 #endif
 
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         public List<RenameField> renameFields { get; set; } = new List<RenameField>();
 #endif
 
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         public List<PurchaseOrdersSimplified> selectedConts { get; set; } = new List<PurchaseOrdersSimplified>() { };
 #endif
 
         public long selectedCont { get; set; } = 0;        
 
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         private DotNetObjectReference<PurchaseOrdersList> ObjectReference;
 #endif
         private SfListBox<string[], PurchaseOrdersSimplified> gridList;
@@ -114,11 +114,11 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         [Inject]
         public ILocalStorageService localStorage { get; set; }
 
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         public List<PurchaseOrdersSimplified> entityData { get; set; }
 #endif
 
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         public ObservableCollection<PurchaseOrdersSimplified> GridData { get; set; }
 #endif
         SfDropDownButton ExportOperationsDDInv;
@@ -231,7 +231,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.PurchaseOrdersPages
         int countRecentsuppliers = 0;
 
         public bool canRenderDropdowns;
-#if false // built once: List.razor.cs declares these, with initial values
+#if false // built once: PurchaseOrdersList.FieldsAndDisposal.razor.cs declares these, with initial values
         public List<Companies_LayoutInfo> currentCompanyLayoutInfo { get; set; }
 #endif
 
