@@ -275,7 +275,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         // On the last page, meaning currentPage is greater than or equal to
                         // noPages, the next and last buttons render without handlers. Otherwise
                         // they call MoveNext and MoveLast.
-                        if (!((decimal)currentPage >= noPages))
+                        if (!(currentPage >= noPages))
                         {
                             __builder.OpenComponent<SfButton>(116);
                             __builder.AddComponentParameter(117, "Disabled", (object)butdis);
@@ -392,7 +392,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         __builder.AddContent(185, " / ");
                         __builder.AddContent(186, noPages);
                         __builder.CloseElement();
-                        if (!((decimal)currentPage >= noPages))
+                        if (!(currentPage >= noPages))
                         {
                             __builder.OpenComponent<SfButton>(187);
                             __builder.AddComponentParameter(188, "Disabled", (object)butdis);
@@ -1089,7 +1089,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         __builder.AddContent(607, " of ");
                         __builder.AddContent(608, noPages);
                         __builder.CloseElement();
-                        if (!((decimal)currentPage >= noPages))
+                        if (!(currentPage >= noPages))
                         {
                             __builder.OpenComponent<SfButton>(609);
                             __builder.AddComponentParameter(610, "Disabled", (object)butdis);

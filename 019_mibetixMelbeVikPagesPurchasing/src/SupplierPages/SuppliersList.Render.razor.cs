@@ -1087,7 +1087,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                     // noPages is a decimal, so currentPage is cast before the comparison. The
                     // forward arrow is active only while currentPage is below noPages, for example
                     // page 2 of 2.5 still moves on.
-                    if (!((decimal)currentPage >= noPages))
+                    if (!(currentPage >= noPages))
                     {
                         AddPagerButton(builder, 231, "e-round e-outline", "fas fa-chevron-right custIconSize", MoveNext);
                     }
@@ -1884,7 +1884,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
                 builder.AddContent(10, " of ");
                 builder.AddContent(11, noPages);
                 builder.CloseElement();
-                if (!((decimal)currentPage >= noPages))
+                if (!(currentPage >= noPages))
                 {
                     AddPagerButton(builder, 12, "e-round e-outline", "fas fa-chevron-right custIconSize", MoveNext);
                     AddPagerButton(builder, 13, "e-round e-flat", "fas fa-chevron-double-right custIconSize", MoveLast);
