@@ -312,8 +312,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
 
             // The response is read as a JSON bool only on a success status; an error status is
             // treated as false.
-            bool activeStripeAccount123 = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
-            return activeStripeAccount123;
+            return response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
             
         }
         private async void HandleValidSubmit()
