@@ -31,7 +31,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 {
   public partial class PartEdit :ComponentBase, IDisposable, IAsyncDisposable {
     // guideNot9, theme, theme2, quoteitemdataValue, ordercat, isEditingItem, permMethods, tkoflash and
-    // RenderMeasureButton are declared in PartEdit.razor.cs, PartEdit.4 and PartEdit.7; built once there.
+    // RenderMeasureButton are declared in PartEdit.razor.cs, PartEdit.FieldsAndDisposal and PartEdit.PriceAndMeasureControls; built once there.
     private void RenderItemDetailsButton(RenderTreeBuilder builder) {
       builder.AddMarkupContent(2376, "\r\n                                                ");
       builder.OpenComponent<MatButton>(2377);
