@@ -13,7 +13,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         StockDropDownListField stockDropDownListField { get; set; }
 
         /// <summary>
-        /// The header of one estimate line, in the same form as PartEditChangeOrder's frn, which
+        /// The header of one estimate line, in the same form as PartEditChangeOrder's RenderLineHeader, which
         /// renders the header of a change-order line. Renders one estimate line. The branch taken depends on four things in order: whether
         /// the line has a stock or trace link, whether OrderItemID is zero, whether BundleGroup or
         /// TraceGroup is set, and whether the line is the group parent. Each branch shows plain
@@ -21,7 +21,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// keeps its own fixed sequence number, so the diff can match nodes across renders; reusing
         /// a number in two branches would let it reuse the wrong node.
         /// </summary>
-        private void fgw(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder4)
+        private void RenderLineHeader(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder4)
         {
             __builder4.AddMarkupContent(42, "\n\n                                                                                    \n                                                                               \n");
             // The reorder arrows appear only on lines that are not being edited and whose reOrd

@@ -95,7 +95,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
             builder.OpenElement(25, "div");
             builder.AddAttribute(26, "class", "row  ml-1");
-            // Cascades entityType, renameFields and regionalVocab to fgw's content by name.
+            // Cascades entityType, renameFields and regionalVocab to RenderLineHeader's content by name.
             // Receivers must use these exact names.
             builder.OpenComponent<CascadingValue<System.Type>>(28);
             builder.AddAttribute(29, "Value", typeof(QuickEstimateItemSelection));
@@ -110,7 +110,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     renameBuilder.OpenComponent<CascadingValue<List<RegionalVocab>>>(38);
                     renameBuilder.AddAttribute(39, "Value", regionalVocab);
                     renameBuilder.AddAttribute(40, "Name", "regionalVocab");
-                    renameBuilder.AddAttribute(41, "ChildContent", new RenderFragment(fgw));
+                    renameBuilder.AddAttribute(41, "ChildContent", new RenderFragment(RenderLineHeader));
                     renameBuilder.CloseComponent();
                 }));
                 entityBuilder.CloseComponent();

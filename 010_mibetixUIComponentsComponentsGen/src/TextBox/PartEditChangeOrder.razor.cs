@@ -91,7 +91,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             __builder.OpenElement(25, "div");
             __builder.AddAttribute(26, "class", "row  ml-1");
             __builder.AddMarkupContent(27, "\n                                                                    ");
-            // Three nested cascading values give the field components inside frn the entity type,
+            // Three nested cascading values give the field components inside RenderLineHeader the entity type,
             // the rename list and the regional vocabulary by name. The Name strings must match the
             // names the receivers declare, or they receive null.
             __builder.OpenComponent<CascadingValue<System.Type>>(28);
@@ -107,9 +107,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     __builder3.OpenComponent<CascadingValue<List<RegionalVocab>>>(38);
                     __builder3.AddAttribute(39, "Value", regionalVocab);
                     __builder3.AddAttribute(40, "Name", "regionalVocab");
-                    // frn renders the field area of the row. It runs inside all three cascades so
+                    // RenderLineHeader renders the field area of the row. It runs inside all three cascades so
                     // it sees each of them.
-                    __builder3.AddAttribute(41, "ChildContent", new Microsoft.AspNetCore.Components.RenderFragment(frn));
+                    __builder3.AddAttribute(41, "ChildContent", new Microsoft.AspNetCore.Components.RenderFragment(RenderLineHeader));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(761, "\n                                                                        ");
                 }

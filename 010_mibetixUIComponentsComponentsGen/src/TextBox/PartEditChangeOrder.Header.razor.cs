@@ -17,7 +17,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// keeps its own fixed sequence number, so the diff can match nodes across renders; reusing
         /// a number in two branches would let it reuse the wrong node.
         /// </summary>
-        private void frn(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder4)
+        private void RenderLineHeader(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder4)
         {
             __builder4.AddMarkupContent(42, "\n\n                                                                                    \n                                                                               \n");
             // The reorder arrows appear only on lines that are not being edited and whose reOrd
