@@ -165,10 +165,10 @@ namespace mibetix.UIComponents.Components.GenericControls.RenameField
                 
                 // The reply body is the label to show for nameOfString. defaultValue is sent for
                 // the server to use.
-                var qq = await _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", q, options);
-                var qqResult = await qq.Content.ReadFromJsonAsync<string>(options);
+                var response = await _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", q, options);
+                var label = await response.Content.ReadFromJsonAsync<string>(options);
 
-                this.genericTextBoxVal = qqResult;
+                this.genericTextBoxVal = label;
 
 
 

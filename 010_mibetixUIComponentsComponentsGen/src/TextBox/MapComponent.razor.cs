@@ -110,11 +110,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                var obj12 = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
+                var company = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
                 JS = new Global.GoogleMapImage(JsRuntime);
                 // Country 3 uses the feet variant of the save; every other country uses
                 // saveAndClose.
-                if (obj12.CountryID == 3)
+                if (company.CountryID == 3)
                 {
                     await JS.saveAndCloseFeet(ObjectReference, latip.Value, longip.Value);
                 }
@@ -131,29 +131,29 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                var obj12 = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
+                var company = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
                 JS = new Global.GoogleMapImage(JsRuntime);
                 // Here the country is checked first and the company location second, the reverse
                 // of the order in OnAfterRenderAsync. The fixed coordinates match the country start
                 // points used in OnAfterRenderAsync.
-                if (obj12.CountryID == 3)
+                if (company.CountryID == 3)
                 {
-                    if (obj12.Latitude != null && obj12.Longitude != null)
+                    if (company.Latitude != null && company.Longitude != null)
                     {
-                        await JS.saveAndCloseFeet(ObjectReference, obj12.Latitude.Value, obj12.Longitude.Value);
+                        await JS.saveAndCloseFeet(ObjectReference, company.Latitude.Value, company.Longitude.Value);
                     }
                     else
                         await JS.saveAndCloseFeet(ObjectReference, 40.7485380070916, -73.9856858598721);
                 }
                 else
                 {
-                    if (obj12.Latitude != null && obj12.Longitude != null)
+                    if (company.Latitude != null && company.Longitude != null)
                     {
-                        await JS.saveAndClose(ObjectReference, obj12.Latitude.Value, obj12.Longitude.Value);
+                        await JS.saveAndClose(ObjectReference, company.Latitude.Value, company.Longitude.Value);
                     }
-                    else if (obj12.CountryID == 2)
+                    else if (company.CountryID == 2)
                         await JS.saveAndClose(ObjectReference, 47.620523998924725, -122.34928537189843);
-                    else if (obj12.CountryID == 4)
+                    else if (company.CountryID == 4)
                         await JS.saveAndClose(ObjectReference, 51.50075545457407, -0.1246407512119716);
                     else
                         await JS.saveAndClose(ObjectReference, -33.85643858142936, 151.21479698714046);
@@ -320,24 +320,24 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    var obj12 = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
+                    var company = await _httpClient.GetFromJsonAsync<Companies>("/GetAllCompany", options, cancellationToken);
                     JS = new Global.GoogleMapImage(JsRuntime);
                     // A stored company location beats the country defaults. Countries 3, 2 and 4
                     // have their own start points, and any other CountryID, including an unset
                     // one, uses the last one.
-                    if (obj12.Latitude != null && obj12.Longitude != null)
+                    if (company.Latitude != null && company.Longitude != null)
                     {
-                        mapscale = await JS.startMap(obj12.Latitude.Value, obj12.Longitude.Value);
+                        mapscale = await JS.startMap(company.Latitude.Value, company.Longitude.Value);
                     }
-                    else if (obj12.CountryID == 3)
+                    else if (company.CountryID == 3)
                     {
                         mapscale = await JS.startMap(40.7485380070916, -73.9856858598721);
                     }
-                    else if (obj12.CountryID == 2)
+                    else if (company.CountryID == 2)
                     {
                         mapscale = await JS.startMap(47.620523998924725, -122.34928537189843);
                     }
-                    else if (obj12.CountryID == 4)
+                    else if (company.CountryID == 4)
                     {
                         mapscale =await JS.startMap(51.50075545457407, -0.1246407512119716);
                     }
