@@ -81,12 +81,12 @@ namespace mibetix.shared.ModelsEx.ModelsParAuth.CompanyNotification.Validators
 				{
 					try
 					{
-						var xx = x.name;
-						var uP = "x => x." + xx;
+						var propertyName = x.name;
+						var uP = "x => x." + propertyName;
 						var param = Expression.Parameter(typeof(mibetix.shared.ModelsAuthCore.Companies_Notifications), "x");
 						// A name the type does not have throws here, and that entry is skipped by
 						// the catch below.
-						var prop = Expression.Property(param, xx);
+						var prop = Expression.Property(param, propertyName);
 						var cnX = Expression.Constant("test");
 						// The lambda returns string, so non-string properties throw and get no
 						// rule.

@@ -76,12 +76,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 				{
 					try
 					{
-						var xx = x.name;
-						var uP = "x => x." + xx;
+						var propertyName = x.name;
+						var uP = "x => x." + propertyName;
 						var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Assets_LocationHistory), "x");
 						// A name the type does not have throws here, and that entry is skipped by
 						// the catch below.
-						var prop = Expression.Property(param, xx);
+						var prop = Expression.Property(param, propertyName);
 						var cnX = Expression.Constant("test");
 						// Non-string properties throw when bound to Func<..., string> and get no
 						// rule.
@@ -151,11 +151,11 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 				{
 					try
 					{
-						var xx = x.name;
-						var uP = "x => x." + xx;
+						var propertyName = x.name;
+						var uP = "x => x." + propertyName;
 						var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Assets), "x");
 						// An unknown property name throws here, and only that entry is skipped.
-						var prop = Expression.Property(param, xx);
+						var prop = Expression.Property(param, propertyName);
 						var cnX = Expression.Constant("test");
 						// The Func is typed to return string, so other property types get no rule.
 						var lambda = Expression.Lambda<Func<mibetix.shared.ModelsCore.Assets, string>>(prop, param);
@@ -223,11 +223,11 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 				{
 					try
 					{
-						var xx = x.name;
-						var uP = "x => x." + xx;
+						var propertyName = x.name;
+						var uP = "x => x." + propertyName;
 						var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Assets_SubTypes), "x");
 						// An unknown property name throws here, and only that entry is skipped.
-						var prop = Expression.Property(param, xx);
+						var prop = Expression.Property(param, propertyName);
 						var cnX = Expression.Constant("test");
 						// Only string properties can become rules here.
 						var lambda = Expression.Lambda<Func<mibetix.shared.ModelsCore.Assets_SubTypes, string>>(prop, param);
@@ -294,11 +294,11 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Asset.Validators
 				{
 					try
 					{
-						var xx = x.name;
-						var uP = "x => x." + xx;
+						var propertyName = x.name;
+						var uP = "x => x." + propertyName;
 						var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Assets_Types), "x");
 						// An unknown property name throws here, and only that entry is skipped.
-						var prop = Expression.Property(param, xx);
+						var prop = Expression.Property(param, propertyName);
 						var cnX = Expression.Constant("test");
 						// Only string properties can become rules here.
 						var lambda = Expression.Lambda<Func<mibetix.shared.ModelsCore.Assets_Types, string>>(prop, param);

@@ -86,12 +86,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 				{
 					try
 					{
-						var xx = x.name;
-						var uP = "x => x." + xx;
+						var propertyName = x.name;
+						var uP = "x => x." + propertyName;
 						var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Customers_Contacts), "x");
 						// Expression.Property throws if no such property exists. The inner catch
 						// then skips only that entry.
-						var prop = Expression.Property(param, xx);
+						var prop = Expression.Property(param, propertyName);
 						var cnX = Expression.Constant("test");
 						// The lambda is typed to return string, so a non-string property throws
 						// here and gets no rule.

@@ -75,12 +75,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
                 {
                     try
                     {
-                        var xx = x.name;
-                        var uP = "x => x." + xx;
+                        var propertyName = x.name;
+                        var uP = "x => x." + propertyName;
                         var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Change_Orders), "x");
                         // An unknown property name throws here, and that entry is skipped by the
                         // catch below.
-                        var prop = Expression.Property(param, xx);
+                        var prop = Expression.Property(param, propertyName);
                         var cnX = Expression.Constant("test");
                         // Only string properties can be bound to this Func type; any other type
                         // throws and gets no rule.
@@ -156,12 +156,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Invoices.Validators
                 {
                     try
                     {
-                        var xx = x.name;
-                        var uP = "x => x." + xx;
+                        var propertyName = x.name;
+                        var uP = "x => x." + propertyName;
                         var param = Expression.Parameter(typeof(mibetix.shared.ModelsCore.Sales_Invoices), "x");
                         // An unknown property name throws here, and that entry is skipped by the
                         // catch below.
-                        var prop = Expression.Property(param, xx);
+                        var prop = Expression.Property(param, propertyName);
                         var cnX = Expression.Constant("test");
                         // Only string properties can be bound to this Func type; any other type
                         // throws and gets no rule.
