@@ -12,7 +12,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Moves this line up among the order category's estimate items. It passes the category ID
         /// and this line's edit ID so startup can locate the line inside that category.
         /// </summary>
-        private void fgx(Microsoft.AspNetCore.Components.Web.MouseEventArgs args)
+        private void OnStartUpClick(Microsoft.AspNetCore.Components.Web.MouseEventArgs args)
         {
             startup(args, ordercat.OrderCatID, quoteitemdataValue.TQuoteItemsEditId);
         }
@@ -21,7 +21,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Moves this line down. It takes the same category and line IDs as the up handler, so both
         /// directions act on the same row.
         /// </summary>
-        private void fgy(Microsoft.AspNetCore.Components.Web.MouseEventArgs args)
+        private void OnStartDownClick(Microsoft.AspNetCore.Components.Web.MouseEventArgs args)
         {
             startdown(args, ordercat.OrderCatID, quoteitemdataValue.TQuoteItemsEditId);
         }
@@ -30,7 +30,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Keeps a reference to guide notification 2. The cast throws if the bound component is not
         /// a GuideNotificationBasicMaterialsEdit.
         /// </summary>
-        private void fgz(object __value)
+        private void SetGuideNot2Ref1(object __value)
         {
             guideNot2 = (GuideNotificationBasicMaterialsEdit)__value;
         }
@@ -38,7 +38,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Keeps a reference to guide notification 1. It uses the same cast rule as notification 2.
         /// </summary>
-        private void fha(object __value)
+        private void SetGuideNot1Ref1(object __value)
         {
             guideNot1 = (GuideNotificationBasicMaterialsEdit)__value;
         }
@@ -47,7 +47,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Keeps a reference to guide notification 7. It uses the same cast rule as the other
         /// notifications.
         /// </summary>
-        private void fhb(object __value)
+        private void SetGuideNot7Ref1(object __value)
         {
             guideNot7 = (GuideNotificationBasicMaterialsEdit)__value;
         }
@@ -55,7 +55,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Closes the stock browser for this line.
         /// </summary>
-        private void fhc()
+        private void OnCloseBrowse1()
         {
             closeBrowse();
         }
@@ -63,17 +63,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Opens the stock browser for this line.
         /// </summary>
-        private void fhd()
+        private void OnOpenBrowse1()
         {
             openBrowse();
         }
 
-        private void fhe(ReturnNewItem args)
+        private void OnCreateCalledMan1(ReturnNewItem args)
         {
             createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData);
         }
 
-        private void fhf(ReturnNewItem args)
+        private void OnCreateCalledManAdd1(ReturnNewItem args)
         {
             createCalledManAdd(
                 args,
@@ -86,7 +86,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// OrderItemID, the category's grid data and the category itself, so onRowFilterInvChange
         /// can update this line and the grid it sits in.
         /// </summary>
-        private void fhg(
+        private void OnRowFilterInvChanged1(
                             long? args,
                             MiniBrowseStock ministock)
         {
@@ -101,7 +101,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Stores the description as typed. It may be null or empty.
         /// </summary>
-        private void fhh(string __value)
+        private void SetDescription1(string __value)
         {
             quoteitemdataValue.Description = __value;
         }
@@ -109,7 +109,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Stores the line's total price. Null means no price has been entered.
         /// </summary>
-        private void fhi(decimal? __value)
+        private void SetTotalPrice1(decimal? __value)
         {
             quoteitemdataValue.totalPrice = __value;
         }
@@ -118,7 +118,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Stores the stock ID directly. Unlike the row picker, it does not call
         /// onRowFilterInvChange.
         /// </summary>
-        private void fhj(long? __value)
+        private void SetStockId1(long? __value)
         {
             quoteitemdataValue.StockID = __value;
         }
@@ -129,7 +129,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// stay unique and in ascending order within this fragment. Keep them fixed when you edit
         /// these lines, or the button may be rebuilt on every render instead of patched.
         /// </summary>
-        private void fhk(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditBundleButtonC1(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(135, "\r\n                                                            ");
             __builder5.OpenComponent<MatBlazor.MatButton>(136);
@@ -158,7 +158,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Renders the same "Edit Bundle" button in its B sizing. It uses a separate sequence range
         /// from the C variant, so both can appear in one render tree without colliding.
         /// </summary>
-        private void fhl(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditBundleButtonB1(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(154, "\r\n                                                                ");
             // This button's sequence numbers follow on from the trailing whitespace markup above,
@@ -179,27 +179,27 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             __builder5.AddMarkupContent(164, "\r\n                                                            ");
         }
 
-        private void fhm(object __value)
+        private void SetGuideNot2Ref2(object __value)
         {
             guideNot2 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fhn(object __value)
+        private void SetGuideNot1Ref2(object __value)
         {
             guideNot1 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fho(object __value)
+        private void SetGuideNot7Ref2(object __value)
         {
             guideNot7 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fhp()
+        private void OnCloseBrowse2()
         {
             closeBrowse();
         }
 
-        private void fhq()
+        private void OnOpenBrowse2()
         {
             openBrowse();
         }
@@ -208,7 +208,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Handles a newly created item by passing it to createCalledMan together with this line
         /// and the category's grid data.
         /// </summary>
-        private void fhr(ReturnNewItem args)
+        private void OnCreateCalledMan2(ReturnNewItem args)
         {
             createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData);
         }
@@ -217,7 +217,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Handles a newly created item by passing it to createCalledManAdd instead, using the same
         /// three arguments as createCalledMan.
         /// </summary>
-        private void fhs(ReturnNewItem args)
+        private void OnCreateCalledManAdd2(ReturnNewItem args)
         {
             createCalledManAdd(
                 args,
@@ -225,7 +225,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat.QuoteItemsGridData);
         }
 
-        private void fht(
+        private void OnRowFilterInvChanged2(
                                 long? args,
                     MiniBrowseStock ministock)
         {
@@ -235,17 +235,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat);
         }
 
-        private void fhu(string __value)
+        private void SetDescription2(string __value)
         {
             quoteitemdataValue.Description = __value;
         }
 
-        private void fhv(decimal? __value)
+        private void SetTotalPrice2(decimal? __value)
         {
             quoteitemdataValue.totalPrice = __value;
         }
 
-        private void fhw(long? __value)
+        private void SetStockId2(long? __value)
         {
             quoteitemdataValue.StockID = __value;
         }
@@ -254,7 +254,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Renders the plain "Edit" button in its C sizing. It has the same attributes as the
         /// bundle buttons, and only the label and the sequence range differ.
         /// </summary>
-        private void fhx(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditButtonC1(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(240, "\r\n                                                            ");
             __builder5.OpenComponent<MatBlazor.MatButton>(241);
@@ -276,7 +276,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Renders the plain "Edit" button in its B sizing, in its own sequence range.
         /// </summary>
-        private void fhy(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditButtonB1(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(259, "\r\n                                                                                                                        ");
             __builder5.OpenComponent<MatBlazor.MatButton>(260);
@@ -299,7 +299,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Keeps a reference to guide notification 3. Only the variants that have a unit field bind
         /// this notification.
         /// </summary>
-        private void fhz(object __value)
+        private void SetGuideNot3Ref1(object __value)
         {
             guideNot3 = (GuideNotificationBasicMaterialsEdit)__value;
         }
@@ -308,7 +308,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Handles a change of unit of measure. The new unit ID may be null, and unitChanged
         /// receives it together with the whole line so that it can adjust the line's other values.
         /// </summary>
-        private void fia(int? args)
+        private void OnUnitChanged1(int? args)
         {
             unitChanged(args, quoteitemdataValue);
         }
@@ -316,7 +316,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Stores only the unit ID. Anything derived from the unit is left to unitChanged.
         /// </summary>
-        private void fib(int? __value)
+        private void SetUnitOfMeasureId1(int? __value)
         {
             quoteitemdataValue.UnitofMeasureID = __value;
         }
@@ -325,42 +325,42 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Keeps a reference to the unit dropdown so the component can call it later. The cast
         /// fails if a component of another type is bound here.
         /// </summary>
-        private void fic(object __value)
+        private void SetInvUnitsRef1(object __value)
         {
             invUnits = (DropDownListField<MiniUOM>)__value;
         }
 
-        private void fid(object __value)
+        private void SetGuideNot2Ref3(object __value)
         {
             guideNot2 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fie(object __value)
+        private void SetGuideNot1Ref3(object __value)
         {
             guideNot1 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fif(object __value)
+        private void SetGuideNot7Ref3(object __value)
         {
             guideNot7 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fig()
+        private void OnCloseBrowse3()
         {
             closeBrowse();
         }
 
-        private void fih()
+        private void OnOpenBrowse3()
         {
             openBrowse();
         }
 
-        private void fii(ReturnNewItem args)
+        private void OnCreateCalledMan3(ReturnNewItem args)
         {
             createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData);
         }
 
-        private void fij(ReturnNewItem args)
+        private void OnCreateCalledManAdd3(ReturnNewItem args)
         {
             createCalledManAdd(
                 args,
@@ -368,7 +368,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat.QuoteItemsGridData);
         }
 
-        private void fik(
+        private void OnRowFilterInvChanged3(
                             long? args,
                     MiniBrowseStock ministock)
         {
@@ -378,17 +378,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat);
         }
 
-        private void fil(string __value)
+        private void SetDescription3(string __value)
         {
             quoteitemdataValue.Description = __value;
         }
 
-        private void fim(decimal? __value)
+        private void SetTotalPrice3(decimal? __value)
         {
             quoteitemdataValue.totalPrice = __value;
         }
 
-        private void fin(long? __value)
+        private void SetStockId3(long? __value)
         {
             quoteitemdataValue.StockID = __value;
         }
@@ -398,7 +398,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// non-nullable long, so a value is always passed. The call passes the same line,
         /// OrderItemID, grid data and category as the stock handlers.
         /// </summary>
-        private void fio(long args)
+        private void OnRowFilterTraceChanged1(long args)
         {
             onRowFilterTraceChange(quoteitemdataValue,
                                     args,
@@ -411,7 +411,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Stores the traceable asset ID on the line. Because the type is long, it is never cleared
         /// to null here.
         /// </summary>
-        private void fip(long __value)
+        private void SetTraceableItemId1(long __value)
         {
             quoteitemdataValue.WhBinTraceableItemId = __value;
         }
@@ -420,7 +420,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Keeps a reference to the asset trace dropdown. The cast requires that exact component
         /// type.
         /// </summary>
-        private void fiq(object __value)
+        private void SetStockAssetTraceDropDownRef1(object __value)
         {
             stockAssetTraceDropDownListField = (StockAssetTraceDropDownListField)__value;
         }
@@ -428,7 +428,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Renders the "Edit Trace" button in its C sizing, in its own sequence range.
         /// </summary>
-        private void fir(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditTraceButtonC1(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(416, "\r\n                                                        ");
             __builder5.OpenComponent<MatBlazor.MatButton>(417);
@@ -450,7 +450,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Renders the "Edit Trace" button in its B sizing, in its own sequence range.
         /// </summary>
-        private void fis(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditTraceButtonB1(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(435, "\r\n                                                            ");
             __builder5.OpenComponent<MatBlazor.MatButton>(436);
@@ -469,57 +469,57 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             __builder5.AddMarkupContent(445, "\r\n                                                        ");
         }
 
-        private void fit(object __value)
+        private void SetGuideNot3Ref2(object __value)
         {
             guideNot3 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fiu(int? args)
+        private void OnUnitChanged2(int? args)
         {
             unitChanged(args, quoteitemdataValue);
         }
 
-        private void fiv(int? __value)
+        private void SetUnitOfMeasureId2(int? __value)
         {
             quoteitemdataValue.UnitofMeasureID = __value;
         }
 
-        private void fiw(object __value)
+        private void SetInvUnitsRef2(object __value)
         {
             invUnits = (DropDownListField<MiniUOM>)__value;
         }
 
-        private void fix(object __value)
+        private void SetGuideNot2Ref4(object __value)
         {
             guideNot2 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fiy(object __value)
+        private void SetGuideNot1Ref4(object __value)
         {
             guideNot1 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fiz(object __value)
+        private void SetGuideNot7Ref4(object __value)
         {
             guideNot7 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fja()
+        private void OnCloseBrowse4()
         {
             closeBrowse();
         }
 
-        private void fjb()
+        private void OnOpenBrowse4()
         {
             openBrowse();
         }
 
-        private void fjc(ReturnNewItem args)
+        private void OnCreateCalledMan4(ReturnNewItem args)
         {
             createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData);
         }
 
-        private void fjd(ReturnNewItem args)
+        private void OnCreateCalledManAdd4(ReturnNewItem args)
         {
             createCalledManAdd(
                 args,
@@ -527,7 +527,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat.QuoteItemsGridData);
         }
 
-        private void fje(
+        private void OnRowFilterInvChanged4(
                             long? args,
                                 MiniBrowseStock ministock)
         {
@@ -537,17 +537,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat);
         }
 
-        private void fjf(string __value)
+        private void SetDescription4(string __value)
         {
             quoteitemdataValue.Description = __value;
         }
 
-        private void fjg(decimal? __value)
+        private void SetTotalPrice4(decimal? __value)
         {
             quoteitemdataValue.totalPrice = __value;
         }
 
-        private void fjh(long? __value)
+        private void SetStockId4(long? __value)
         {
             quoteitemdataValue.StockID = __value;
         }
@@ -556,7 +556,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Renders the plain "Edit" button in its C sizing for this variant, in its own sequence
         /// range.
         /// </summary>
-        private void fji(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditButtonC2(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(595, "\r\n                                                                                                                    ");
             __builder5.OpenComponent<MatBlazor.MatButton>(596);
@@ -579,7 +579,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Renders the plain "Edit" button in its B sizing for this variant, in its own sequence
         /// range.
         /// </summary>
-        private void fjj(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditButtonB2(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(614, "\r\n                                                                                                                        ");
             __builder5.OpenComponent<MatBlazor.MatButton>(615);
@@ -598,47 +598,47 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             __builder5.AddMarkupContent(624, "\r\n                                                                                                                    ");
         }
 
-        private void fjk(object __value)
+        private void SetGuideNot3Ref3(object __value)
         {
             guideNot3 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fjl(int? args)
+        private void OnUnitChanged3(int? args)
         {
             unitChanged(args, quoteitemdataValue);
         }
 
-        private void fjm(int? __value)
+        private void SetUnitOfMeasureId3(int? __value)
         {
             quoteitemdataValue.UnitofMeasureID = __value;
         }
 
-        private void fjn(object __value)
+        private void SetInvUnitsRef3(object __value)
         {
             invUnits = (DropDownListField<MiniUOM>)__value;
         }
 
-        private void fjo(object __value)
+        private void SetGuideNot2Ref5(object __value)
         {
             guideNot2 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fjp(object __value)
+        private void SetGuideNot1Ref5(object __value)
         {
             guideNot1 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fjq(object __value)
+        private void SetGuideNot7Ref5(object __value)
         {
             guideNot7 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fjr()
+        private void OnCloseBrowse5()
         {
             closeBrowse();
         }
 
-        private void fjs()
+        private void OnOpenBrowse5()
         {
             openBrowse();
         }
@@ -647,7 +647,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Passes a newly created item to createCalledManAdd. In this variant this handler comes
         /// before the one that calls createCalledMan.
         /// </summary>
-        private void fjt(ReturnNewItem args)
+        private void OnCreateCalledManAdd5(ReturnNewItem args)
         {
             createCalledManAdd(
                 args,
@@ -658,12 +658,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Passes a newly created item to createCalledMan.
         /// </summary>
-        private void fju(ReturnNewItem args)
+        private void OnCreateCalledMan5(ReturnNewItem args)
         {
             createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData);
         }
 
-        private void fjv(
+        private void OnRowFilterInvChanged5(
                             long? args,
                     MiniBrowseStock ministock)
         {
@@ -673,12 +673,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 ordercat);
         }
 
-        private void fjw(string __value)
+        private void SetDescription5(string __value)
         {
             quoteitemdataValue.Description = __value;
         }
 
-        private void fjx(decimal? __value)
+        private void SetTotalPrice5(decimal? __value)
         {
             quoteitemdataValue.totalPrice = __value;
         }
@@ -687,12 +687,12 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Stores the line's cost. Of all the variants in this file, only this one binds totalCost.
         /// The others bind totalPrice alone.
         /// </summary>
-        private void fjy(decimal? __value)
+        private void SetTotalCost1(decimal? __value)
         {
             quoteitemdataValue.totalCost = __value;
         }
 
-        private void fjz(long? __value)
+        private void SetStockId5(long? __value)
         {
             quoteitemdataValue.StockID = __value;
         }
@@ -701,7 +701,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Renders the "Edit Bundle" button in its C sizing for this variant, in its own sequence
         /// range.
         /// </summary>
-        private void fka(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditBundleButtonC2(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(760, "\r\n                                                        ");
             __builder5.OpenComponent<MatBlazor.MatButton>(761);
@@ -724,7 +724,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// Renders the "Edit Bundle" button in its B sizing for this variant, in its own sequence
         /// range.
         /// </summary>
-        private void fkb(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
+        private void RenderEditBundleButtonB2(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5)
         {
             __builder5.AddMarkupContent(779, "\r\n                                                                                                                        ");
             __builder5.OpenComponent<MatBlazor.MatButton>(780);
@@ -743,27 +743,27 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             __builder5.AddMarkupContent(789, "\r\n                                                                                                                    ");
         }
 
-        private void fkc(object __value)
+        private void SetGuideNot2Ref6(object __value)
         {
             guideNot2 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fkd(object __value)
+        private void SetGuideNot1Ref6(object __value)
         {
             guideNot1 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fke(object __value)
+        private void SetGuideNot7Ref6(object __value)
         {
             guideNot7 = (GuideNotificationBasicMaterialsEdit)__value;
         }
 
-        private void fkf()
+        private void OnCloseBrowse6()
         {
             closeBrowse();
         }
 
-        private void fkg()
+        private void OnOpenBrowse6()
         {
             openBrowse();
         }
