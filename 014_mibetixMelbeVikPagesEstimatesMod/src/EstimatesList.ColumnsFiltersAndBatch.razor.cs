@@ -802,7 +802,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 args.Cancel = true;
                 return;
             }
-            // The list's filter pop-up (EstimatesList.5) draws no users list, so userDDList may be unset.
+            // The list's filter pop-up (EstimatesList.RenderTree) draws no users list, so userDDList may be unset.
             userDDList?.closeMan();
             shouldClose = false;
 
