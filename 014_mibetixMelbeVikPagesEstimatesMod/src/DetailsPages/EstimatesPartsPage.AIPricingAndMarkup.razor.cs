@@ -141,18 +141,18 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             {
                 if (SpinnerObjai != null) await SpinnerObjai.ShowAsync();
                 CancellationToken cancellationToken = new CancellationToken();
-                JsonSerializerOptions options6756 = new JsonSerializerOptions
+                JsonSerializerOptions costJsonOptions = new JsonSerializerOptions
                 {
                     PropertyNameCaseInsensitive = false,
                     ReferenceHandler = ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
 
-                aiMatCost csord3 = new aiMatCost { matName = itemQ.Description, units = itemQ.UnitofMeasureID };
+                aiMatCost costRequest = new aiMatCost { matName = itemQ.Description, units = itemQ.UnitofMeasureID };
                 await httpService!.setToken();
                 cancellationToken = new CancellationToken();
-                HttpResponseMessage response = await _httpClient!.PostAsJsonAsync<aiMatCost>("/GetAISuggestedCostPara2", csord3, options6756, cancellationToken);
-                aiMatCostRet success = await response.Content.ReadFromJsonAsync<aiMatCostRet>(options6756, cancellationToken);
+                HttpResponseMessage response = await _httpClient!.PostAsJsonAsync<aiMatCost>("/GetAISuggestedCostPara2", costRequest, costJsonOptions, cancellationToken);
+                aiMatCostRet success = await response.Content.ReadFromJsonAsync<aiMatCostRet>(costJsonOptions, cancellationToken);
                 if (success != null)
                 {
                     if (success.cost != null)
@@ -210,18 +210,18 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         {
             if (SpinnerObjai != null) await SpinnerObjai.ShowAsync();
             CancellationToken cancellationToken = new CancellationToken();
-            JsonSerializerOptions options6756 = new JsonSerializerOptions
+            JsonSerializerOptions markupJsonOptions = new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             };
 
-            aiMatMarkup csord3 = new aiMatMarkup { matName = itemQ.Description, units = itemQ.UnitofMeasureID };
+            aiMatMarkup markupRequest = new aiMatMarkup { matName = itemQ.Description, units = itemQ.UnitofMeasureID };
             await httpService!.setToken();
             cancellationToken = new CancellationToken();
-            HttpResponseMessage response = await _httpClient!.PostAsJsonAsync<aiMatMarkup>("/GetAISuggestedMarkupPara2", csord3, options6756, cancellationToken);
-            aiMatMarkupRet success = await response.Content.ReadFromJsonAsync<aiMatMarkupRet>(options6756, cancellationToken);
+            HttpResponseMessage response = await _httpClient!.PostAsJsonAsync<aiMatMarkup>("/GetAISuggestedMarkupPara2", markupRequest, markupJsonOptions, cancellationToken);
+            aiMatMarkupRet success = await response.Content.ReadFromJsonAsync<aiMatMarkupRet>(markupJsonOptions, cancellationToken);
             if (success != null)
             {
                 if (success.markup != null)
@@ -307,18 +307,18 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 foreach (QuickEstimateItemSelection itemQ in QuoteItemsGridData)
                 {
                     CancellationToken cancellationToken = new CancellationToken();
-                    JsonSerializerOptions options6756 = new JsonSerializerOptions
+                    JsonSerializerOptions markupJsonOptions = new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
 
-                    aiMatMarkup csord3 = new aiMatMarkup { matName = itemQ.Description, units = itemQ.UnitofMeasureID };
+                    aiMatMarkup markupRequest = new aiMatMarkup { matName = itemQ.Description, units = itemQ.UnitofMeasureID };
                     await httpService!.setToken();
                     cancellationToken = new CancellationToken();
-                    HttpResponseMessage response = await _httpClient!.PostAsJsonAsync<aiMatMarkup>("/GetAISuggestedMarkupPara2", csord3, options6756, cancellationToken);
-                    aiMatMarkupRet success = await response.Content.ReadFromJsonAsync<aiMatMarkupRet>(options6756, cancellationToken);
+                    HttpResponseMessage response = await _httpClient!.PostAsJsonAsync<aiMatMarkup>("/GetAISuggestedMarkupPara2", markupRequest, markupJsonOptions, cancellationToken);
+                    aiMatMarkupRet success = await response.Content.ReadFromJsonAsync<aiMatMarkupRet>(markupJsonOptions, cancellationToken);
                     if (success != null)
                     {
                         if (success.markup != null)

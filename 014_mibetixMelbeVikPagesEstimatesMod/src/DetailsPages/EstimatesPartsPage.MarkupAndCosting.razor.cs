@@ -33,7 +33,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
             /// </summary>
             public async void GenerateMarkupAll(MouseEventArgs args)
             {
-                int kjl = 100;
+                int percentBase = 100;
                 if (_ordercats != null)
                 {
                     try
@@ -95,7 +95,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                     StateHasChanged();
                                     return;
                                 }
-                                aiMatMarkup csord3m = new aiMatMarkup()
+                                aiMatMarkup markupRequest = new aiMatMarkup()
                                     {
                                         matName = itemQ.Description,
                                         units = itemQ.UnitofMeasureID,
@@ -112,11 +112,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                         MaxDepth = 128,
                                     };
 
-                                var response3m = await _httpClient.PostAsJsonAsync("/GetAISuggestedMarkupPara2",
-                                    csord3m, optionsm);
+                                var markupResponse = await _httpClient.PostAsJsonAsync("/GetAISuggestedMarkupPara2",
+                                    markupRequest, optionsm);
 
                                 aiMatMarkupRet coordsm =
-                                    await response3m.Content.ReadFromJsonAsync<aiMatMarkupRet>(optionsm);
+                                    await markupResponse.Content.ReadFromJsonAsync<aiMatMarkupRet>(optionsm);
 
                                 if (coordsm != null)
                                 {
@@ -152,10 +152,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                     // Takes out sales tax already included in the cost: tax =
                                     // cost·100/(100+rate) × rate/100. With cost 115 and rate 15:
                                     // 11500/115 = 100, ×0.15 = 15, so the cost becomes 100.
-                                    decimal? t1 = (itemQ.Cost * kjl);
-                                    decimal? t2 = (kjl + itemQ.TaxCodeValue);
+                                    decimal? t1 = (itemQ.Cost * percentBase);
+                                    decimal? t2 = (percentBase + itemQ.TaxCodeValue);
                                     decimal? t1v = (t1 / t2);
-                                    decimal? t2v = (itemQ.TaxCodeValue / kjl);
+                                    decimal? t2v = (itemQ.TaxCodeValue / percentBase);
                                     decimal? t3v = t1v * t2v;
                                     // If Cost or TaxCodeValue is null, t3v is null and
                                     // Convert.ToDecimal gives 0, so the cost is left as it was (or
@@ -171,10 +171,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                         await taxChanged(itemQ.TaxCodeID, itemQ);
                                     }
 
-                                    decimal? t1 = (itemQ.Cost * kjl);
-                                    decimal? t2 = (kjl + itemQ.TaxCodeValue);
+                                    decimal? t1 = (itemQ.Cost * percentBase);
+                                    decimal? t2 = (percentBase + itemQ.TaxCodeValue);
                                     decimal? t1v = (t1 / t2);
-                                    decimal? t2v = (itemQ.TaxCodeValue / kjl);
+                                    decimal? t2v = (itemQ.TaxCodeValue / percentBase);
                                     decimal? t3v = t1v * t2v;
                                     // Takes out the tax included in the cost: cost 120 at rate 20
                                     // gives 120 − 20 = 100.
@@ -360,7 +360,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
             /// </summary>
             public async void calcCostClosed(Orders ord, aiTypeDataRet type, string arg, bool arg2, List<CostEstSimplified> costitems, List<Orders_Items_Cats> tempcats)
             {
-                int kjl = 100;
+                int percentBase = 100;
                 if (SpinnerObj2 != null)
                 {
                     await SpinnerObj2.ShowAsync();
@@ -417,10 +417,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                     await taxChanged(itemQ.TaxCodeID, itemQ);
                                 }
 
-                                decimal? t1 = (itemQ.Cost * kjl);
-                                decimal? t2 = (kjl + itemQ.TaxCodeValue);
+                                decimal? t1 = (itemQ.Cost * percentBase);
+                                decimal? t2 = (percentBase + itemQ.TaxCodeValue);
                                 decimal? t1v = (t1 / t2);
-                                decimal? t2v = (itemQ.TaxCodeValue / kjl);
+                                decimal? t2v = (itemQ.TaxCodeValue / percentBase);
                                 decimal? t3v = (t1v * t2v);
                             }
 
@@ -432,10 +432,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                     await taxChanged(itemQ.TaxCodeID, itemQ);
                                 }
 
-                                decimal? t1 = (itemQ.Cost * kjl);
-                                decimal? t2 = (kjl + itemQ.TaxCodeValue);
+                                decimal? t1 = (itemQ.Cost * percentBase);
+                                decimal? t2 = (percentBase + itemQ.TaxCodeValue);
                                 decimal? t1v = (t1 / t2);
-                                decimal? t2v = (itemQ.TaxCodeValue / kjl);
+                                decimal? t2v = (itemQ.TaxCodeValue / percentBase);
                                 decimal? t3v = (t1v * t2v);
                             }
 

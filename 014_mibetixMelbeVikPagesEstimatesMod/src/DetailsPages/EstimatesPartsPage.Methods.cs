@@ -227,7 +227,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                     return;
                                 }
 
-                                var csord3 = new aiMatCost
+                                var costRequest = new aiMatCost
                                 {
                                     matName = item.Description,
                                     units = item.UnitofMeasureID,
@@ -235,7 +235,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                                 await httpService.setToken();
                                 CancellationToken cancellationToken = new CancellationToken();
-                                var options6756 = new JsonSerializerOptions
+                                var costJsonOptions = new JsonSerializerOptions
                                 {
                                     PropertyNameCaseInsensitive = false,
                                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -246,8 +246,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 // other; a trade of 10 items makes 20 round trips. A failed
                                 // request or unreadable body throws into the handler that shows
                                 // the error dialog.
-                                aiMatCostRet retMes = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedCostPara2", csord3, options6756, cancellationToken)).Content.ReadFromJsonAsync<aiMatCostRet>(options6756, new CancellationToken());
-                                var csord3m = new aiMatMarkup
+                                aiMatCostRet retMes = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedCostPara2", costRequest, costJsonOptions, cancellationToken)).Content.ReadFromJsonAsync<aiMatCostRet>(costJsonOptions, new CancellationToken());
+                                var markupRequest = new aiMatMarkup
                                 {
                                     matName = itemQ.Description,
                                     units = itemQ.UnitofMeasureID,
@@ -255,14 +255,14 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                                 await httpService.setToken();
                                 CancellationToken cancellationToken2 = new CancellationToken();
-                                var options6756m = new JsonSerializerOptions
+                                var markupJsonOptions = new JsonSerializerOptions
                                 {
                                     PropertyNameCaseInsensitive = false,
                                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                                     MaxDepth = 128
                                 };
 
-                                aiMatMarkupRet cc = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedMarkupPara2", csord3m, options6756m, cancellationToken2)).Content.ReadFromJsonAsync<aiMatMarkupRet>(options6756m, new CancellationToken());
+                                aiMatMarkupRet cc = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedMarkupPara2", markupRequest, markupJsonOptions, cancellationToken2)).Content.ReadFromJsonAsync<aiMatMarkupRet>(markupJsonOptions, new CancellationToken());
 
                                 // The suggested markup is stored in Discount and read as a
                                 // percentage. cc is dereferenced without a null check.
@@ -443,7 +443,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 }
                     foreach (var itemQ in QuoteItemsGridData)
                     {
-                        var csord3 = new aiMatCost
+                        var costRequest = new aiMatCost
                         {
                             matName = itemQ.Description,
                             units = itemQ.UnitofMeasureID,
@@ -451,14 +451,14 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                         await httpService.setToken();
                         CancellationToken cancellationToken = new CancellationToken();
-                        var options6756 = new JsonSerializerOptions
+                        var costJsonOptions = new JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
                         };
 
-                        aiMatCostRet retMes = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedCostPara2", csord3, options6756, cancellationToken)).Content.ReadFromJsonAsync<aiMatCostRet>(options6756, new CancellationToken());
+                        aiMatCostRet retMes = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedCostPara2", costRequest, costJsonOptions, cancellationToken)).Content.ReadFromJsonAsync<aiMatCostRet>(costJsonOptions, new CancellationToken());
                    
                         if (retMes != null && retMes.cost != null)
                         {
@@ -684,7 +684,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         public async void getProducts()
         {
-            var csord = new aiProductssData
+            var productsRequest = new aiProductssData
             {
                 lookupText = PageData.OrderName,
                 orderID = PageData.OrderID,
@@ -699,7 +699,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 MaxDepth = 128
             };
             // The boolean reply is read but not used.
-            bool Linesdata = await (await _httpClient.PostAsJsonAsync("/GetAIProductsPara", csord, options, cancellationToken)).Content.ReadFromJsonAsync<bool>(options, new CancellationToken());
+            bool Linesdata = await (await _httpClient.PostAsJsonAsync("/GetAIProductsPara", productsRequest, options, cancellationToken)).Content.ReadFromJsonAsync<bool>(options, new CancellationToken());
         }
 
         /// <summary>

@@ -623,21 +623,21 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     // minus sign. For example, "$(12.50)" becomes "-12.50". Convert.ToDecimal
                     // parses with the current culture, and a string it cannot read throws into the
                     // catch below after the earlier server writes have already happened.
-                    String news555 = TaxTotal.Replace("$", "").Replace("£", "").Replace("AUD", "").Replace("GBP", "").Replace("USD", "").Replace("CAD", "");
-                    news555 = news555.Replace("(", "-"); news555 = news555.Replace(")", "");
-                    PageData.VAT = Convert.ToDecimal(news555);
+                    String amountText = TaxTotal.Replace("$", "").Replace("£", "").Replace("AUD", "").Replace("GBP", "").Replace("USD", "").Replace("CAD", "");
+                    amountText = amountText.Replace("(", "-"); amountText = amountText.Replace(")", "");
+                    PageData.VAT = Convert.ToDecimal(amountText);
                 }
                 if (SellingTotal != "" && SellingTotal != null)
                 {
-                    String news555 = SellingTotal.Replace("$", "").Replace("£", "").Replace("AUD", "").Replace("GBP", "").Replace("USD", "").Replace("CAD", "");
-                    news555 = news555.Replace("(", "-"); news555 = news555.Replace(")", "");
-                    PageData.Gross = Convert.ToDecimal(news555);
+                    String amountText = SellingTotal.Replace("$", "").Replace("£", "").Replace("AUD", "").Replace("GBP", "").Replace("USD", "").Replace("CAD", "");
+                    amountText = amountText.Replace("(", "-"); amountText = amountText.Replace(")", "");
+                    PageData.Gross = Convert.ToDecimal(amountText);
                 }
                 if (CostTotal != "" && CostTotal != null)
                 {
-                    String news555 = CostTotal.Replace("$", "").Replace("£", "").Replace("AUD", "").Replace("GBP", "").Replace("USD", "").Replace("CAD", "");
-                    news555 = news555.Replace("(", "-"); news555 = news555.Replace(")", "");
-                    PageData.Net = Convert.ToDecimal(news555);
+                    String amountText = CostTotal.Replace("$", "").Replace("£", "").Replace("AUD", "").Replace("GBP", "").Replace("USD", "").Replace("CAD", "");
+                    amountText = amountText.Replace("(", "-"); amountText = amountText.Replace(")", "");
+                    PageData.Net = Convert.ToDecimal(amountText);
                 }
 
                 await httpService.setToken();
