@@ -53,8 +53,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         {
             await httpService.setToken();
             var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-            var taxResult = await _httpClient.GetFromJsonAsync<bool>("/isEstimateTypeTaxApplied?orderID=" + PageData.OrderID.ToString(), options);
-            return taxResult;
+            return await _httpClient.GetFromJsonAsync<bool>("/isEstimateTypeTaxApplied?orderID=" + PageData.OrderID.ToString(), options);
         }
 
 
@@ -99,8 +98,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     comCountryCode = "US";
                 }
 
-                var data = await gmm.GetGeocodefromAddress(bingKey, comCountryCode, PageData.OrderFormatedSiteAddressGeo, PageData.ZipCode);
-                return data;
+                return await gmm.GetGeocodefromAddress(bingKey, comCountryCode, PageData.OrderFormatedSiteAddressGeo, PageData.ZipCode);
             }
             catch (Exception ex)
             {

@@ -554,8 +554,7 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
                 ccode = "US";
             }
 
-            var r = await gmm.GetGeocodefromAddress(bingKey, ccode, PageData.OrderFormatedSiteAddressGeo, PageData.ZipCode);
-            return r;
+            return await gmm.GetGeocodefromAddress(bingKey, ccode, PageData.OrderFormatedSiteAddressGeo, PageData.ZipCode);
         }
         catch (Exception)
         {
