@@ -1077,8 +1077,8 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages
             builder.CloseRegion();
         }
 
-#if false // Repeats: these handlers and rename helpers stand in AssetsList.2/.3 (the filter handlers there keep the
-          // choices in local storage, which AssetsList.cs clears and AssetsList.2 reloads); they are built once, there.
+#if false // Repeats: these handlers and rename helpers stand in AssetsList.Setup/.FiltersAndSearch (the filter handlers there keep the
+          // choices in local storage, which AssetsList.cs clears and AssetsList.Setup reloads); they are built once, there.
         void onRowFilterAssetTypesChange(ChangeEventArgs<string, mibetix.shared.ModelsCore.Assets_Types> args)
         {
 
