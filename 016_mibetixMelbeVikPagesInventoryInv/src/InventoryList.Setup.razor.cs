@@ -64,9 +64,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 					MaxDepth = 128
 				};
 
-				bool ret2res = await _httpClient.GetFromJsonAsync<bool>("/GetIsEnterprise", osres, ctres);
-
-				_isEnterprise = ret2res;
+				_isEnterprise = await _httpClient.GetFromJsonAsync<bool>("/GetIsEnterprise", osres, ctres);
 
 				await httpService.setToken();
 
@@ -95,9 +93,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 						MaxDepth = 128
 					};
 
-					bool ret2rh = await _httpClient.GetFromJsonAsync<bool>("/GetIsHierarchy", osrh3, ctrh);
-
-					_isHierarchy = ret2rh;
+					_isHierarchy = await _httpClient.GetFromJsonAsync<bool>("/GetIsHierarchy", osrh3, ctrh);
 
 				}
 
@@ -235,16 +231,16 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 
 					await httpService.setToken();
 
-					CancellationToken ct3btpd = new CancellationToken();
+					CancellationToken profileToken = new CancellationToken();
 
-					JsonSerializerOptions os3btpd = new()
+					JsonSerializerOptions profileOptions = new()
 					{
 						PropertyNameCaseInsensitive = false,
 						ReferenceHandler = ReferenceHandler.Preserve,
 						MaxDepth = 128
 					};
 
-					profileData = await _httpClient.GetFromJsonAsync<ProfileData>("/getProfileData", os3btpd, ct3btpd);
+					profileData = await _httpClient.GetFromJsonAsync<ProfileData>("/getProfileData", profileOptions, profileToken);
 
 					// Regional vocabulary depends on the company's country; with no country,
 					// regionalVocab stays as it was and GetRenamedFields receives that.
@@ -252,16 +248,16 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
 					{
 						await httpService.setToken();
 
-						CancellationToken ct1nv = new CancellationToken();
+						CancellationToken vocabToken = new CancellationToken();
 
-						JsonSerializerOptions os1nv = new()
+						JsonSerializerOptions vocabOptions = new()
 						{
 							PropertyNameCaseInsensitive = false,
 							ReferenceHandler = ReferenceHandler.Preserve,
 							MaxDepth = 128
 						};
 
-						regionalVocab = await (await _httpClient.PostAsJsonAsync("/GetRegionalVocabsByID", company.countryID.Value, os1nv, ct1nv)).Content.ReadFromJsonAsync<List<RegionalVocab>>(os1nv);
+						regionalVocab = await (await _httpClient.PostAsJsonAsync("/GetRegionalVocabsByID", company.countryID.Value, vocabOptions, vocabToken)).Content.ReadFromJsonAsync<List<RegionalVocab>>(vocabOptions);
 
 					}		
 					
