@@ -759,7 +759,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 // Markup is stored as a percentage of cost: (price - cost) / cost * 100. With cost
                 // 40 and price 50 that gives 25. The ratio is rounded to 28 places, so nearly the
                 // full decimal precision is kept.
-                s.Discount = (decimal)Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
+                s.Discount = Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
             }
             else
             {
@@ -781,7 +781,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             if (s.Cost != 0 && s.Cost != null)
             {
                 if (s.Price == null) { s.Price = 0; }
-                s.Discount = (decimal)Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
+                s.Discount = Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
             }
             else
             {
@@ -802,7 +802,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             if (s.Cost != 0 && s.Cost != null)
             {
                 if (s.Price == null) { s.Price = 0; }
-                s.Discount = (decimal)Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
+                s.Discount = Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
             }
             else
             {
@@ -822,7 +822,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             if (s.Cost != 0 && s.Cost != null)
             {
                 if (s.Price == null) { s.Price = 0; }
-                s.Discount = (decimal)Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
+                s.Discount = Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost), 28) * mul;
             }
             else
             {
@@ -982,7 +982,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             if (s.Cost != 0 && s.Cost != null)
             {
                 if (s.Price == null) { s.Price = 0m; }
-                s.Discount = (decimal)Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost),28)*100;
+                s.Discount = Math.Round((((decimal)s.Price - (decimal)s.Cost) / (decimal)s.Cost),28)*100;
             }
             else
             {
