@@ -281,14 +281,14 @@ namespace mibetix.TakeOffs
                         PageN = PageN
                     };
                     await httpService.setToken();
-                    var CT634pd = new CancellationToken();
-                    var options34pd = new JsonSerializerOptions
+                    var otherPagesToken = new CancellationToken();
+                    var jsonOptions = new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, options34pd, CT634pd)).Content.ReadFromJsonAsync<float>(options34pd, CT634pd);
+                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, jsonOptions, otherPagesToken)).Content.ReadFromJsonAsync<float>(jsonOptions, otherPagesToken);
                 }
                 else if(invoiceItemID != null)
                 {
@@ -299,14 +299,14 @@ namespace mibetix.TakeOffs
                         PageN = PageN
                     };
                     await httpService.setToken();
-                    var CT634pd = new CancellationToken();
-                    var options34pd = new JsonSerializerOptions
+                    var otherPagesToken = new CancellationToken();
+                    var jsonOptions = new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, options34pd, CT634pd)).Content.ReadFromJsonAsync<float>(options34pd, CT634pd);
+                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, jsonOptions, otherPagesToken)).Content.ReadFromJsonAsync<float>(jsonOptions, otherPagesToken);
                 }
                 else if (changeOrderItemID != null)
                 {
@@ -317,14 +317,14 @@ namespace mibetix.TakeOffs
                         PageN = PageN
                     };
                     await httpService.setToken();
-                    var CT634pd = new CancellationToken();
-                    var options34pd = new JsonSerializerOptions
+                    var otherPagesToken = new CancellationToken();
+                    var jsonOptions = new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, options34pd, CT634pd)).Content.ReadFromJsonAsync<float>(options34pd, CT634pd);
+                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, jsonOptions, otherPagesToken)).Content.ReadFromJsonAsync<float>(jsonOptions, otherPagesToken);
                 }
                 else if (jobItemID != null)
                 {
@@ -335,14 +335,14 @@ namespace mibetix.TakeOffs
                         PageN = PageN
                     };
                     await httpService.setToken();
-                    var CT634pd = new CancellationToken();
-                    var options34pd = new JsonSerializerOptions
+                    var otherPagesToken = new CancellationToken();
+                    var jsonOptions = new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, options34pd, CT634pd)).Content.ReadFromJsonAsync<float>(options34pd, CT634pd);
+                    othtotal = await (await _httpClient.PostAsJsonAsync("/totalOtherPages", plandata, jsonOptions, otherPagesToken)).Content.ReadFromJsonAsync<float>(jsonOptions, otherPagesToken);
                 }
             }
             // This page's own total is reset to 0, so the displayed total starts at the sum of the
@@ -583,14 +583,14 @@ namespace mibetix.TakeOffs
                         pageN = (int)currentPage
                     };
                     await httpService.setToken();
-                    var CT634pd = new CancellationToken();
-                    var options34pd = new JsonSerializerOptions
+                    var cancellationToken = new CancellationToken();
+                    var jsonOptions = new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve,
                         MaxDepth = 128
                     };
-                    await (await _httpClient.PostAsJsonAsync("/setPageImageScale", plandata, options34pd, CT634pd)).Content.ReadFromJsonAsync<bool>(options34pd, CT634pd);
+                    await (await _httpClient.PostAsJsonAsync("/setPageImageScale", plandata, jsonOptions, cancellationToken)).Content.ReadFromJsonAsync<bool>(jsonOptions, cancellationToken);
                 }
                 showApplymeasure = true;
                 enableButtons();

@@ -680,10 +680,10 @@ namespace mibetix.TakeOffs
                 try
                 {
                     await httpService.setToken();
-                    CancellationToken CT634pd;
-                    CT634pd = new System.Threading.CancellationToken();
+                    CancellationToken cancellationToken;
+                    cancellationToken = new System.Threading.CancellationToken();
                     JsonSerializerOptions jsonOptions = new() { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 };
-                    UnitOfMeasure uom = await _httpClient.GetFromJsonAsync<UnitOfMeasure>("/GetUnitsofMeasureByID?Mid=" + unitofMeasureDD.Value.ToString(), jsonOptions, CT634pd);
+                    UnitOfMeasure uom = await _httpClient.GetFromJsonAsync<UnitOfMeasure>("/GetUnitsofMeasureByID?Mid=" + unitofMeasureDD.Value.ToString(), jsonOptions, cancellationToken);
                     var uName = uom.Name;
                     unitofMeasureType = uom.measureType;
                     unitofMeasureUnit = uom.measureUnit;
