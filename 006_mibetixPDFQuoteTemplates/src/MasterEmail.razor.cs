@@ -1795,8 +1795,7 @@ namespace mibetix.PDFQuoteTemplates
             };
 
             // The job id goes into the query string as its decimal text.
-            var x = await _httpClient.GetFromJsonAsync<float?>("/calculateJobFixedPrice?jobid=" + ActivityItemID, options, ct);
-            return x;
+            return await _httpClient.GetFromJsonAsync<float?>("/calculateJobFixedPrice?jobid=" + ActivityItemID, options, ct);
 
             
         }

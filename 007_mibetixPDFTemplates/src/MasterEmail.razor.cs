@@ -898,8 +898,7 @@ namespace mibetix.PDFTemplates
             await httpService.setToken();
             var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
             // The job id is passed in the query string. The result can be null.
-            var result = await _httpClient.GetFromJsonAsync<float?>("/calculateJobFixedPrice?jobid=" + ActivityItemID, options);
-            return result;
+            return await _httpClient.GetFromJsonAsync<float?>("/calculateJobFixedPrice?jobid=" + ActivityItemID, options);
         }
 
 

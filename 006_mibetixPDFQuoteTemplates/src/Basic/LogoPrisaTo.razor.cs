@@ -138,7 +138,7 @@ namespace mibetix.PDFQuoteTemplates.Basic
             // Perceived brightness uses the Rec. 709 luma weights on a scale of 0 to 255. For
             // example, #34495e (52, 73, 94) gives 11.06 + 52.21 + 6.79 = 70.06, which is below
             // 127, so it counts as dark.
-            if (!string.IsNullOrEmpty(tps.colourStyle) && ((double)darkC.R * 0.2126 + (double)darkC.G * 0.7152 + (double)darkC.B * 0.0722) < 127)
+            if (!string.IsNullOrEmpty(tps.colourStyle) && (darkC.R * 0.2126 + darkC.G * 0.7152 + darkC.B * 0.0722) < 127)
             {
 
 

@@ -85,7 +85,7 @@ namespace mibetix.PDFTemplates.Basic
 
 			System.Drawing.Color col = System.Drawing.ColorTranslator.FromHtml(tps.colourStyle);
 
-			double brightness = (double)col.R * .2126 + (double)col.G * .7152 + (double)col.B * .0722;
+			double brightness = col.R * .2126 + col.G * .7152 + col.B * .0722;
 			ColorChange ch = new ColorChange();
 
 			if (!string.IsNullOrEmpty(tps.colourStyle) && brightness < 127) // Dark colors
