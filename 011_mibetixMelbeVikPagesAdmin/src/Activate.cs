@@ -996,14 +996,14 @@ namespace mibetix.MelbeVik.Pages.Admin
                             var result2 = await _httpClient.PostAsJsonAsync<string>("/createNewAccountfoldersComp", dbNameProc.ToString(), options2);
                             var apiResponse2 = await result2.Content.ReadFromJsonAsync<bool>(options2);
 
-                            var options23 = new JsonSerializerOptions
+                            var jsonOptions = new JsonSerializerOptions
                             {
                                 PropertyNameCaseInsensitive = false,
                                 ReferenceHandler = ReferenceHandler.Preserve,
                                 MaxDepth = 128
                             };
-                            var result3 = await _httpClient.PutAsJsonAsync<string>("/setStaging", dbName, options23);
-                            var apiResponse3 = await result3.Content.ReadFromJsonAsync<bool>(options23);
+                            var result3 = await _httpClient.PutAsJsonAsync<string>("/setStaging", dbName, jsonOptions);
+                            var apiResponse3 = await result3.Content.ReadFromJsonAsync<bool>(jsonOptions);
                             if (apiResponse)
                             {
                                 if (apiResponse2)
@@ -1176,7 +1176,7 @@ namespace mibetix.MelbeVik.Pages.Admin
 
     public async Task<bool> CreateTaxCode(int? purch = null, string refs = "", int? value = 0, string valtext = "", string dnManeGuid = "")
     {
-        var options23 = new JsonSerializerOptions
+        var jsonOptions = new JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = ReferenceHandler.Preserve,
@@ -1190,8 +1190,8 @@ namespace mibetix.MelbeVik.Pages.Admin
             value = value,
             compID= dnManeGuid.Replace("{", "").Replace("}", "").Replace("-", "")
         };
-        var result = await _httpClient.PostAsJsonAsync<createTaxCodesDataRet>("/CreateTaxCodeInit", ctx, options23);
-        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(options23);
+        var result = await _httpClient.PostAsJsonAsync<createTaxCodesDataRet>("/CreateTaxCodeInit", ctx, jsonOptions);
+        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(jsonOptions);
         return apiResponse;
     }
 
@@ -1278,57 +1278,57 @@ namespace mibetix.MelbeVik.Pages.Admin
 
     public async Task<bool> ChangeUnitUSA(string dnManeGuid = "")
     {
-        var options23x = new JsonSerializerOptions
+        var jsonOptions = new JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = ReferenceHandler.Preserve,
             MaxDepth = 128
         };
         string didit = dnManeGuid.Replace("{", "").Replace("}", "").Replace("-", "");
-        var result23x = await _httpClient.PostAsJsonAsync<string>("/USADefaultUnitsOfMeasure", didit, options23x);
-        var apiResponse23x = await result23x.Content.ReadFromJsonAsync<bool>(options23x);
+        var result = await _httpClient.PostAsJsonAsync<string>("/USADefaultUnitsOfMeasure", didit, jsonOptions);
+        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(jsonOptions);
         return true;
 
     }
     public async Task<bool> AddYardsAll(string dnManeGuid = "")
     {
-        var options23x = new JsonSerializerOptions
+        var jsonOptions = new JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = ReferenceHandler.Preserve,
             MaxDepth = 128
         };
         string didit = dnManeGuid.Replace("{", "").Replace("}", "").Replace("-", "");
-        var result23x = await _httpClient.PostAsJsonAsync<string>("/AllAddDefaultUnitsOfMeasure", didit, options23x);
-        var apiResponse23x = await result23x.Content.ReadFromJsonAsync<bool>(options23x);
+        var result = await _httpClient.PostAsJsonAsync<string>("/AllAddDefaultUnitsOfMeasure", didit, jsonOptions);
+        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(jsonOptions);
         return true;
     }
 
     public async Task<bool> clearTemplateStockTaxcodes(string dnManeGuid = "")
     {
-        var options23 = new JsonSerializerOptions
+        var jsonOptions = new JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = ReferenceHandler.Preserve,
             MaxDepth = 128
         };
         string dp = dnManeGuid.Replace("{", "").Replace("}", "").Replace("-", "");
-        var result = await _httpClient.PostAsJsonAsync<string>("/clearTemplateStockTaxcodes", dp, options23);
-        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(options23);
+        var result = await _httpClient.PostAsJsonAsync<string>("/clearTemplateStockTaxcodes", dp, jsonOptions);
+        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(jsonOptions);
         return apiResponse;
     }
 
     public async Task<bool> setTemplateStockTaxcodes(string dnManeGuid = "")
     {
-        var options23 = new JsonSerializerOptions
+        var jsonOptions = new JsonSerializerOptions
         {
             PropertyNameCaseInsensitive = false,
             ReferenceHandler = ReferenceHandler.Preserve,
             MaxDepth = 128
         };
         string dp = dnManeGuid.Replace("{", "").Replace("}", "").Replace("-", "");
-        var result = await _httpClient.PostAsJsonAsync<string>("/setTemplateStockTaxcodes", dp, options23);
-        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(options23);
+        var result = await _httpClient.PostAsJsonAsync<string>("/setTemplateStockTaxcodes", dp, jsonOptions);
+        var apiResponse = await result.Content.ReadFromJsonAsync<bool>(jsonOptions);
         return apiResponse;
     }
 
