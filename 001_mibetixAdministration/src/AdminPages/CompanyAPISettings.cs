@@ -743,19 +743,19 @@ namespace mibetix.Administration.AdminPages
         {
             var countryitem = new Countries();
 
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 countryitem.CountryCurrencyCharacter = "£";
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 countryitem.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 countryitem.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 countryitem.CountryCurrencyCharacter = "$";
             }

@@ -768,10 +768,10 @@ namespace mibetix.Administration.AdminPages
 
             var c = new Countries();
 
-            if (args.Value == 4) { c.CountryCurrencyCharacter = "£"; }
-            if (args.Value == 1) { c.CountryCurrencyCharacter = "$"; }
-            if (args.Value == 2) { c.CountryCurrencyCharacter = "$"; }
-            if (args.Value == 3) { c.CountryCurrencyCharacter = "$"; }
+            if (args.Value == (long)CountriesEnum.UK) { c.CountryCurrencyCharacter = "£"; }
+            if (args.Value == (long)CountriesEnum.Australia) { c.CountryCurrencyCharacter = "$"; }
+            if (args.Value == (long)CountriesEnum.Canada) { c.CountryCurrencyCharacter = "$"; }
+            if (args.Value == (long)CountriesEnum.US) { c.CountryCurrencyCharacter = "$"; }
 
 
             c.CountryID = args.Value.Value;

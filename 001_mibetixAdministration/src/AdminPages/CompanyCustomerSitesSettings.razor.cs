@@ -391,19 +391,19 @@ namespace mibetix.Administration.AdminPages
             Countries count = new Countries();
             // Values 1, 2 and 3 all map to "$" and 4 maps to "£". Any other value leaves the
             // symbol unset.
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 count.CountryCurrencyCharacter = "£";
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 count.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 count.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 count.CountryCurrencyCharacter = "$";
             }

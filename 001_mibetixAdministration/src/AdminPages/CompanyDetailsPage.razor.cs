@@ -571,20 +571,20 @@ namespace mibetix.Administration.AdminPages
         {
 
             Countries cnx = new Countries();
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 cnx.CountryCurrencyCharacter = "£";
             }
 
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 cnx.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 cnx.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 cnx.CountryCurrencyCharacter = "$";
 

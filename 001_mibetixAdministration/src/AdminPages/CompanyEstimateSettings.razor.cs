@@ -371,21 +371,21 @@ namespace mibetix.Administration.AdminPages
 
             Countries nn = new Countries();
 
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 nn.CountryCurrencyCharacter = "£";
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 nn.CountryCurrencyCharacter = "$";
 
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 nn.CountryCurrencyCharacter = "$";
 
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 nn.CountryCurrencyCharacter = "$";
 

@@ -404,7 +404,7 @@ namespace mibetix.Administration.AdminPages
         {
             Countries cont = new Countries();
 
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 cont.CountryCurrencyCharacter = "£";
 
@@ -412,20 +412,20 @@ namespace mibetix.Administration.AdminPages
 
 
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
 
                 cont.CountryCurrencyCharacter = "$";
 
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 cont.CountryCurrencyCharacter = "$";
 
 
 
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 cont.CountryCurrencyCharacter = "$";
 

@@ -437,19 +437,19 @@ namespace mibetix.Administration.AdminPages
         public async void countryValChange(Syncfusion.Blazor.DropDowns.ChangeEventArgs<long?, mibetix.shared.ModelsAuthCore.Countries> args)
         {
             mibetix.shared.ModelsAuthCore.Countries country = new mibetix.shared.ModelsAuthCore.Countries();
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 country.CountryCurrencyCharacter = "£";
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 country.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 country.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 country.CountryCurrencyCharacter = "$";
             }

@@ -539,19 +539,19 @@ namespace mibetix.Administration.AdminPages
 
         {
             Countries con = new Countries();
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 con.CountryCurrencyCharacter = "£";
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 con.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 con.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 con.CountryCurrencyCharacter = "$";
             }

@@ -434,22 +434,22 @@ public class CompanyMobileSettings : ComponentBase, IDisposable, IAsyncDisposabl
     {
         Countries ctr = new Countries();
 
-        if (args.Value == 4)
+        if (args.Value == (long)CountriesEnum.UK)
         {
             ctr.CountryCurrencyCharacter = "£";
         }
 
-        if (args.Value == 1)
+        if (args.Value == (long)CountriesEnum.Australia)
         {
             ctr.CountryCurrencyCharacter = "$";
         }
 
-        if (args.Value == 2)
+        if (args.Value == (long)CountriesEnum.Canada)
         {
             ctr.CountryCurrencyCharacter = "$";
         }
 
-        if (args.Value == 3)
+        if (args.Value == (long)CountriesEnum.US)
         {
             ctr.CountryCurrencyCharacter = "$";
         }

@@ -299,19 +299,19 @@ public partial class CompanyPortalSettings : IDisposable, IAsyncDisposable
     public async void countryValChange(ChangeEventArgs<long?, Countries> args)
     {
         var country = new Countries();
-        if (args.Value == 4)
+        if (args.Value == (long)CountriesEnum.UK)
         {
             country.CountryCurrencyCharacter = "£";
         }
-        if (args.Value == 1)
+        if (args.Value == (long)CountriesEnum.Australia)
         {
             country.CountryCurrencyCharacter = "$";
         }
-        if (args.Value == 2)
+        if (args.Value == (long)CountriesEnum.Canada)
         {
             country.CountryCurrencyCharacter = "$";
         }
-        if (args.Value == 3)
+        if (args.Value == (long)CountriesEnum.US)
         {
             country.CountryCurrencyCharacter = "$";
         }

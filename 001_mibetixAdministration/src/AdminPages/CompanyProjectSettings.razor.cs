@@ -336,22 +336,22 @@ namespace mibetix.Administration.AdminPages
         public async void countryValChange(Syncfusion.Blazor.DropDowns.ChangeEventArgs<long?, Countries> args)
         {
             Countries c = new Countries();
-            if (args.Value == 4) //UK
+            if (args.Value == (long)CountriesEnum.UK) //UK
             {
                 c.CountryCurrencyCharacter = "£";
 
             }
-            if (args.Value == 1) //Australia
+            if (args.Value == (long)CountriesEnum.Australia) //Australia
             {
                 c.CountryCurrencyCharacter = "$";
 
             }
-            if (args.Value == 2) //Canada
+            if (args.Value == (long)CountriesEnum.Canada) //Canada
             {
                 c.CountryCurrencyCharacter = "$";
 
             }
-            if (args.Value == 3) //USA
+            if (args.Value == (long)CountriesEnum.US) //USA
             {
                 c.CountryCurrencyCharacter = "$";
 

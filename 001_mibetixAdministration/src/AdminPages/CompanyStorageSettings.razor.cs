@@ -398,19 +398,19 @@ namespace mibetix.Administration.AdminPages
         public async void countryValChange(Syncfusion.Blazor.DropDowns.ChangeEventArgs<long?, Countries> args)
         {
             Countries co = new Countries();
-            if (args.Value == 4)
+            if (args.Value == (long)CountriesEnum.UK)
             {
                 co.CountryCurrencyCharacter = "£";
             }
-            if (args.Value == 1)
+            if (args.Value == (long)CountriesEnum.Australia)
             {
                 co.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 2)
+            if (args.Value == (long)CountriesEnum.Canada)
             {
                 co.CountryCurrencyCharacter = "$";
             }
-            if (args.Value == 3)
+            if (args.Value == (long)CountriesEnum.US)
             {
                 co.CountryCurrencyCharacter = "$";
             }
