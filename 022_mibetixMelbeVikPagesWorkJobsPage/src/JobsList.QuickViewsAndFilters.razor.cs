@@ -29,7 +29,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages;
 
 public partial class JobsList : ComponentBase, IDisposable, IAsyncDisposable
 {
-    // A repeat of JobsList.Filter, built from JobsList.7.razor.cs.
+    // A repeat of JobsList.Filter, built from JobsList.FieldsAndDisposal.razor.cs.
 #if false
     public class Filter
     {
