@@ -9,7 +9,7 @@ using mibetix.shared.ModelsCore;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages
 {
-    // The create page's handlers that its markup (JobsCreate.razor) and dialog pieces (JobsCreate.4) name; they do for a new
+    // The create page's handlers that its markup (JobsCreate.razor) and dialog pieces (JobsCreate.DialogRendering) name; they do for a new
     // job what JobsDetailsPage's handlers of the same names do for an open one.
     public partial class JobsCreate : JobsBase, IDisposable, IAsyncDisposable
     {
