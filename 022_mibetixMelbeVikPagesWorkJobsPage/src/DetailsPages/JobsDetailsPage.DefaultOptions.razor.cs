@@ -37,7 +37,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         //Sites Properties Dialog Start
 
         // A repeat: sitepropdetailsvisible is declared in JobsDetailsPage.razor.cs, and the expander handlers are built from
-        // JobsDetailsPage.2.razor.cs (this older pair calls a FinancialsDetails that exists nowhere).
+        // JobsDetailsPage.PageDataAndDialogs.razor.cs (this older pair calls a FinancialsDetails that exists nowhere).
 #if false
         bool sitepropdetailsvisible { get; set; } = false;
       
