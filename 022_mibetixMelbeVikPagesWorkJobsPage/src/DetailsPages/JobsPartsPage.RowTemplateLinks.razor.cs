@@ -5,8 +5,8 @@ using mibetix.shared.ModelsAuthCore;
 
 namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 
-// The links of the parts list's row template (JobsPartsPage.8): the page and the row it draws, and the row's fragments,
-// which are the page's row buttons (JobsPartsPage.10, whose sequence numbers follow the template's) and its handlers.
+// The links of the parts list's row template (JobsPartsPage.RowTemplate): the page and the row it draws, and the row's fragments,
+// which are the page's row buttons (JobsPartsPage.RowButtons, whose sequence numbers follow the template's) and its handlers.
 public partial class JobsPartsPage
 {
     private sealed partial class QuickStockItemTemplate

@@ -24,7 +24,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages;
 
 public partial class JobsPartsPage
 {
-    // The fields below repeat the declarations of JobsPartsPage.razor.cs/.3/.4; they are built there, once.
+    // The fields below repeat the declarations of JobsPartsPage.razor.cs/.SaveAndLoad/.TotalsAndNewLines; they are built there, once.
 #if false
     [Parameter] public ProfileData? profileData { get; set; }
 
