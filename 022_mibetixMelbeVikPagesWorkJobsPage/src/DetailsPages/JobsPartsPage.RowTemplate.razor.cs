@@ -126,9 +126,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(927, "Value", quoteitemdata.Quantity);
                                 // Two-way binding: ValueChanged writes straight into
                                 // quoteitemdata, and ValueExpression supplies the field identifier
-                                // for form validation. The callback is created on hja, the page
+                                // for form validation. The callback is created on page, the parts page
                                 // component, so the page re-renders after a change.
-                                __builder3.AddComponentParameter(928, "ValueChanged", EventCallback.Factory.Create<decimal>(hja, (decimal value) => quoteitemdata.Quantity = value));
+                                __builder3.AddComponentParameter(928, "ValueChanged", EventCallback.Factory.Create<decimal>(page, (decimal value) => quoteitemdata.Quantity = value));
                                 __builder3.AddComponentParameter(929, "ValueExpression", (Expression<Func<decimal>>)(() => quoteitemdata.Quantity));
                                 __builder3.CloseComponent();
                             }
@@ -143,7 +143,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(936, "FloatLabelType", FloatLabelType.Auto);
                                 __builder3.AddComponentParameter(937, "Placeholder", "Quantity");
                                 __builder3.AddComponentParameter(938, "Value", quoteitemdata.Quantity);
-                                __builder3.AddComponentParameter(939, "ValueChanged", EventCallback.Factory.Create<decimal>(hja, (decimal value) => quoteitemdata.Quantity = value));
+                                __builder3.AddComponentParameter(939, "ValueChanged", EventCallback.Factory.Create<decimal>(page, (decimal value) => quoteitemdata.Quantity = value));
                                 __builder3.AddComponentParameter(940, "ValueExpression", (Expression<Func<decimal>>)(() => quoteitemdata.Quantity));
                                 __builder3.CloseComponent();
                             }
@@ -177,7 +177,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(955, "Enabled", fragments.currentData.isEdit);
                                 __builder3.AddComponentParameter(956, "Placeholder", "Quantity");
                                 __builder3.AddComponentParameter(957, "Value", quoteitemdata.Quantity);
-                                __builder3.AddComponentParameter(958, "ValueChanged", EventCallback.Factory.Create<decimal>(hja, (decimal value) => quoteitemdata.Quantity = value));
+                                __builder3.AddComponentParameter(958, "ValueChanged", EventCallback.Factory.Create<decimal>(page, (decimal value) => quoteitemdata.Quantity = value));
                                 __builder3.AddComponentParameter(959, "ValueExpression", (Expression<Func<decimal>>)(() => quoteitemdata.Quantity));
                                 __builder3.CloseComponent();
                             }
@@ -192,7 +192,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(966, "Enabled", fragments.currentData.isEdit);
                                 __builder3.AddComponentParameter(967, "Placeholder", "Quantity");
                                 __builder3.AddComponentParameter(968, "Value", quoteitemdata.Quantity);
-                                __builder3.AddComponentParameter(969, "ValueChanged", EventCallback.Factory.Create<decimal>(hja, (decimal value) => quoteitemdata.Quantity = value));
+                                __builder3.AddComponentParameter(969, "ValueChanged", EventCallback.Factory.Create<decimal>(page, (decimal value) => quoteitemdata.Quantity = value));
                                 __builder3.AddComponentParameter(970, "ValueExpression", (Expression<Func<decimal>>)(() => quoteitemdata.Quantity));
                                 __builder3.CloseComponent();
                             }
@@ -230,10 +230,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                             // Mobile and desktop route OnChange to different handlers on this
                             // template, OnMobileDiscountChange and OnDiscountChange. Either
                             // handler runs after ValueChanged has already stored the new Discount.
-                            __builder3.AddComponentParameter(987, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(hja, new Action(OnMobileDiscountChange)));
+                            __builder3.AddComponentParameter(987, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(page, new Action(OnMobileDiscountChange)));
                             __builder3.AddComponentParameter(988, "Placeholder", "Discount");
                             __builder3.AddComponentParameter(989, "Value", quoteitemdata.Discount);
-                            __builder3.AddComponentParameter(990, "ValueChanged", EventCallback.Factory.Create<decimal?>(hja, (decimal? value) => quoteitemdata.Discount = value));
+                            __builder3.AddComponentParameter(990, "ValueChanged", EventCallback.Factory.Create<decimal?>(page, (decimal? value) => quoteitemdata.Discount = value));
                             __builder3.AddComponentParameter(991, "ValueExpression", (Expression<Func<decimal?>>)(() => quoteitemdata.Discount));
                             __builder3.CloseComponent();
                         }
@@ -247,10 +247,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                             __builder3.AddComponentParameter(997, "Width", "90px");
                             __builder3.AddComponentParameter(998, "Enabled", fragments.currentData.isEdit);
                             __builder3.AddComponentParameter(999, "FloatLabelType", FloatLabelType.Auto);
-                            __builder3.AddComponentParameter(1000, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(hja, new Action(OnDiscountChange)));
+                            __builder3.AddComponentParameter(1000, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(page, new Action(OnDiscountChange)));
                             __builder3.AddComponentParameter(1001, "Placeholder", "Discount");
                             __builder3.AddComponentParameter(1002, "Value", quoteitemdata.Discount);
-                            __builder3.AddComponentParameter(1003, "ValueChanged", EventCallback.Factory.Create<decimal?>(hja, (decimal? value) => quoteitemdata.Discount = value));
+                            __builder3.AddComponentParameter(1003, "ValueChanged", EventCallback.Factory.Create<decimal?>(page, (decimal? value) => quoteitemdata.Discount = value));
                             __builder3.AddComponentParameter(1004, "ValueExpression", (Expression<Func<decimal?>>)(() => quoteitemdata.Discount));
                             __builder3.CloseComponent();
                         }
@@ -283,7 +283,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     // Price is shown only to users who pass GetJobPriceV. Without that permission
                     // the wrapper div still renders, but it is empty, which keeps the column
                     // layout in place.
-                    if (hja.permMethods.GetJobPriceV())
+                    if (page.permMethods.GetJobPriceV())
                     {
                         if (fragments.currentData.isEdit)
                         {
@@ -300,11 +300,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 // The price change handlers live on the fragments object, unlike
                                 // the discount handlers, which live on the template. The mobile
                                 // and desktop versions are separate handlers.
-                                __builder3.AddComponentParameter(1022, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(hja, new Action(fragments.OnMobilePriceChange)));
+                                __builder3.AddComponentParameter(1022, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(page, new Action(fragments.OnMobilePriceChange)));
                                 __builder3.AddComponentParameter(1023, "ShowSpinButton", false);
                                 __builder3.AddComponentParameter(1024, "FloatLabelType", FloatLabelType.Auto);
                                 __builder3.AddComponentParameter(1025, "Value", quoteitemdata.Price);
-                                __builder3.AddComponentParameter(1026, "ValueChanged", EventCallback.Factory.Create<decimal?>(hja, (decimal? value) => quoteitemdata.Price = value));
+                                __builder3.AddComponentParameter(1026, "ValueChanged", EventCallback.Factory.Create<decimal?>(page, (decimal? value) => quoteitemdata.Price = value));
                                 __builder3.AddComponentParameter(1027, "ValueExpression", (Expression<Func<decimal?>>)(() => quoteitemdata.Price));
                                 __builder3.CloseComponent();
                             }
@@ -317,11 +317,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(1032, "Width", "70px");
                                 __builder3.AddComponentParameter(1033, "Placeholder", "Price");
                                 __builder3.AddComponentParameter(1034, "Enabled", fragments.currentData.isEdit);
-                                __builder3.AddComponentParameter(1035, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(hja, new Action(fragments.OnPriceChange)));
+                                __builder3.AddComponentParameter(1035, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(page, new Action(fragments.OnPriceChange)));
                                 __builder3.AddComponentParameter(1036, "ShowSpinButton", true);
                                 __builder3.AddComponentParameter(1037, "FloatLabelType", FloatLabelType.Auto);
                                 __builder3.AddComponentParameter(1038, "Value", quoteitemdata.Price);
-                                __builder3.AddComponentParameter(1039, "ValueChanged", EventCallback.Factory.Create<decimal?>(hja, (decimal? value) => quoteitemdata.Price = value));
+                                __builder3.AddComponentParameter(1039, "ValueChanged", EventCallback.Factory.Create<decimal?>(page, (decimal? value) => quoteitemdata.Price = value));
                                 __builder3.AddComponentParameter(1040, "ValueExpression", (Expression<Func<decimal?>>)(() => quoteitemdata.Price));
                                 __builder3.CloseComponent();
                             }
@@ -347,7 +347,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     __builder3.AddAttribute(1048, "class", "mr-3");
                     // Cost is visible only with the GetJobCostV permission. As with price, the
                     // empty div is kept for layout.
-                    if (hja.permMethods.GetJobCostV())
+                    if (page.permMethods.GetJobCostV())
                     {
                         if (fragments.currentData.isEdit)
                         {
@@ -366,7 +366,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(1057, "ShowSpinButton", false);
                                 __builder3.AddComponentParameter(1058, "FloatLabelType", FloatLabelType.Auto);
                                 __builder3.AddComponentParameter(1059, "Value", quoteitemdata.Cost);
-                                __builder3.AddComponentParameter(1060, "ValueChanged", EventCallback.Factory.Create<decimal?>(hja, (decimal? value) => quoteitemdata.Cost = value));
+                                __builder3.AddComponentParameter(1060, "ValueChanged", EventCallback.Factory.Create<decimal?>(page, (decimal? value) => quoteitemdata.Cost = value));
                                 __builder3.AddComponentParameter(1061, "ValueExpression", (Expression<Func<decimal?>>)(() => quoteitemdata.Cost));
                                 __builder3.CloseComponent();
                             }
@@ -382,7 +382,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                                 __builder3.AddComponentParameter(1069, "ShowSpinButton", true);
                                 __builder3.AddComponentParameter(1070, "FloatLabelType", FloatLabelType.Auto);
                                 __builder3.AddComponentParameter(1071, "Value", quoteitemdata.Cost);
-                                __builder3.AddComponentParameter(1072, "ValueChanged", EventCallback.Factory.Create<decimal?>(hja, (decimal? value) => quoteitemdata.Cost = value));
+                                __builder3.AddComponentParameter(1072, "ValueChanged", EventCallback.Factory.Create<decimal?>(page, (decimal? value) => quoteitemdata.Cost = value));
                                 __builder3.AddComponentParameter(1073, "ValueExpression", (Expression<Func<decimal?>>)(() => quoteitemdata.Cost));
                                 __builder3.CloseComponent();
                             }
@@ -401,7 +401,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
                     // The total is gated by the price permission, not the cost permission. In edit
                     // mode a 100px spacer takes its place, so the action buttons do not shift.
-                    if (hja.permMethods.GetJobPriceV())
+                    if (page.permMethods.GetJobPriceV())
                     {
                         __builder3.OpenElement(1079, "div");
                         if (!fragments.currentData.isEdit)
@@ -434,17 +434,17 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     if (fragments.currentData.isEdit)
                     {
                         __builder3.OpenComponent<MatThemeProvider>(1094);
-                        __builder3.AddComponentParameter(1095, "Theme", hja.theme);
+                        __builder3.AddComponentParameter(1095, "Theme", page.theme);
                         __builder3.AddComponentParameter(1096, "ChildContent", new RenderFragment(fragments.EditActions));
                         __builder3.CloseComponent();
                     }
                     __builder3.OpenComponent<MatThemeProvider>(1103);
-                    __builder3.AddComponentParameter(1104, "Theme", hja.theme);
+                    __builder3.AddComponentParameter(1104, "Theme", page.theme);
                     __builder3.AddComponentParameter(1105, "ChildContent", new RenderFragment(fragments.RowActions));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(1114, "\n\n\n\n                                                                ");
                     __builder3.OpenComponent<MatThemeProvider>(1115);
-                    __builder3.AddComponentParameter(1116, "Theme", hja.theme);
+                    __builder3.AddComponentParameter(1116, "Theme", page.theme);
                     __builder3.AddComponentParameter(1117, "ChildContent", new RenderFragment(fragments.MoreActions));
                     __builder3.CloseComponent();
                     __builder3.CloseElement();
@@ -469,7 +469,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     __builder3.OpenElement(1129, "div");
                     __builder3.AddAttribute(1130, "class", "ml-2 mt-3");
                     __builder3.OpenComponent<MatThemeProvider>(1131);
-                    __builder3.AddComponentParameter(1132, "Theme", hja.theme);
+                    __builder3.AddComponentParameter(1132, "Theme", page.theme);
                     __builder3.AddComponentParameter(1133, "ChildContent", new RenderFragment(fragments.BundleActions));
                     __builder3.CloseComponent();
                     __builder3.CloseElement();
@@ -488,7 +488,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     __builder3.OpenElement(1146, "div");
                     __builder3.AddAttribute(1147, "class", "ml-2 mt-3");
                     __builder3.OpenComponent<MatThemeProvider>(1148);
-                    __builder3.AddComponentParameter(1149, "Theme", hja.theme);
+                    __builder3.AddComponentParameter(1149, "Theme", page.theme);
                     __builder3.AddComponentParameter(1150, "ChildContent", new RenderFragment(fragments.TraceActions));
                     __builder3.CloseComponent();
                     __builder3.CloseElement();
@@ -507,7 +507,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 {
                     __builder3.OpenElement(1158, "img");
                     __builder3.AddAttribute(1159, "class", "e-avatar");
-                    __builder3.AddAttribute(1160, "onmousedown", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(hja, new Action(fragments.OnImageMouseDown)));
+                    __builder3.AddAttribute(1160, "onmousedown", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(page, new Action(fragments.OnImageMouseDown)));
                     __builder3.AddAttribute(1161, "src", quoteitemdata.tempImage);
                     __builder3.AddAttribute(1162, "style", "background:#BCBCBC");
                     __builder3.CloseElement();

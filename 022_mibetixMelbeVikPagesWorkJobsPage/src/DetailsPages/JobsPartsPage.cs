@@ -23,14 +23,14 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             {
                 // Hands a newly created item back to the page together with this row, so the page
                 // can attach it to this line rather than to the page's current selection.
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hms(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
                 // The row's own QuoteItemID is read at call time and passed alongside the row.
                 // This lets the page tell which line the stock pick belongs to even when several
                 // lines share the same stock.
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hmt(global::System.String 
 #nullable restore
@@ -60,11 +60,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hmw(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hmx(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hmy(global::System.String 
 #nullable restore
@@ -94,7 +94,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             {
                 // Tax code changes go through the page so it can recalculate the line. The plain
                 // setter on its own only stores the id and recalculates nothing.
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hnc(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -108,7 +108,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             {
                 // Unit changes are routed to the page with the row for the same reason as tax:
                 // storing the id alone would leave derived totals stale.
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hne(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -120,11 +120,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hnf(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hng(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hnh(global::System.String 
 #nullable restore
@@ -155,7 +155,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 // Traceable bin items use a separate handler from stock items and carry no
                 // MiniBrowseStock. The id is a non-nullable long, so there is no "cleared" value
                 // here, unlike the stock pickers.
-                hja.onRowFilterTraceChange(quoteitemdata, args, quoteitemdata.QuoteItemID);
+                page.onRowFilterTraceChange(quoteitemdata, args, quoteitemdata.QuoteItemID);
             }
             internal void hnl(long 
 #nullable restore
@@ -169,7 +169,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hnm(global::System.Nullable<int> args)
             {
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hnn(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -181,7 +181,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hno(global::System.Nullable<int> args)
             {
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hnp(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -193,11 +193,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hnq(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hnr(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hns(global::System.String 
 #nullable restore
@@ -225,7 +225,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hnv(global::System.Nullable<int> args)
             {
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hnw(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -237,7 +237,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hnx(global::System.Nullable<int> args)
             {
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hny(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -249,11 +249,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hnz(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hoa(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hob(global::System.String 
 #nullable restore
@@ -310,11 +310,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hoh(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hoi(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hoj(global::System.String 
 #nullable restore
@@ -366,7 +366,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hop(global::System.Nullable<int> args)
             {
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hoq(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -378,7 +378,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hor(global::System.Nullable<int> args)
             {
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hos(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -390,11 +390,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hot(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hou(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hov(global::System.String 
 #nullable restore
@@ -446,7 +446,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hpb(long args)
             {
-                hja.onRowFilterTraceChange(quoteitemdata, args, quoteitemdata.QuoteItemID);
+                page.onRowFilterTraceChange(quoteitemdata, args, quoteitemdata.QuoteItemID);
             }
             internal void hpc(long 
 #nullable restore
@@ -458,7 +458,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hpd(global::System.Nullable<int> args)
             {
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hpe(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -470,7 +470,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hpf(global::System.Nullable<int> args)
             {
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hpg(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -482,11 +482,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hph(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hpi(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hpj(global::System.String 
 #nullable restore
@@ -538,7 +538,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hpp(global::System.Nullable<int> args)
             {
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hpq(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -550,7 +550,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hpr(global::System.Nullable<int> args)
             {
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hps(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -562,11 +562,11 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hpt(global::mibetix.shared.ModelsEx.ReturnNewItem args)
             {
-                hja.createCalledMan(args, quoteitemdata);
+                page.createCalledMan(args, quoteitemdata);
             }
             internal void hpu(global::System.Nullable<long> args, global::mibetix.shared.ModelsEx.MiniBrowseStock ministock)
             {
-                hja.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
+                page.onRowFilterInvChange(quoteitemdata, args, ministock, quoteitemdata.QuoteItemID);
             }
             internal void hpv(global::System.String 
 #nullable restore
@@ -628,7 +628,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hqc(global::System.Nullable<int> args)
             {
-                hja.taxChanged(args, quoteitemdata);
+                page.taxChanged(args, quoteitemdata);
             }
             internal void hqd(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -640,7 +640,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hqe(global::System.Nullable<int> args)
             {
-                hja.unitChanged(args, quoteitemdata);
+                page.unitChanged(args, quoteitemdata);
             }
             internal void hqf(global::System.Nullable<global::System.Int32> 
 #nullable restore
@@ -689,7 +689,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 // Takes only the row and no value, so the page must read the already-bound
                 // Discount from quoteitemdata. This must run after the Discount setter has stored
                 // the new value.
-                hja.discasmin(quoteitemdata);
+                page.discasmin(quoteitemdata);
             }
             internal void hql(global::System.Nullable<global::System.Decimal> 
 #nullable restore
@@ -703,7 +703,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
             internal void hqm()
             {
-                hja.discasmin(quoteitemdata);
+                page.discasmin(quoteitemdata);
             }
             internal void hqn(global::System.Nullable<global::System.Decimal> 
 #nullable restore
@@ -757,7 +757,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             /// </summary>
             public global::mibetix.shared.ModelsCore.QuickStockSelection currentData;
             /// <summary>
-            /// Link to the per-item closure. Its hja gives access to the page-level renameFields
+            /// Link to the per-item closure. Its page gives access to the page-level renameFields
             /// and regionalVocab values cascaded below.
             /// </summary>
             public mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages.JobsPartsPage.aez hqs;
@@ -783,7 +783,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             {
                 __Blazor.mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages.JobsPartsPage.TypeInference.CreateCascadingValue_11(__builder4, 211, 212, 
 #nullable restore
-hqs.hja.renameFields
+hqs.page.renameFields
 
 #line default
 #line hidden
@@ -807,7 +807,7 @@ hre
             {
                 __Blazor.mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages.JobsPartsPage.TypeInference.CreateCascadingValue_12(__builder5, 215, 216, 
 #nullable restore
-hqs.hja.regionalVocab
+hqs.page.regionalVocab
 
 #line default
 #line hidden
