@@ -335,8 +335,8 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
 
 
 
-        int CurYear = (int)selectedDate.Year;
-        int CurMonth = (int)selectedDate.Month;
+        int CurYear = selectedDate.Year;
+        int CurMonth = selectedDate.Month;
 
         SelectedDuration = durationMins;
         var Date = new DateTime(CurYear, CurMonth, 1);
