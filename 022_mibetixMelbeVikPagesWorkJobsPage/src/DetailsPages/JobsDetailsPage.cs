@@ -119,10 +119,8 @@ using Tewr.Blazor.FileReader;
                     countryToSearch = "US";
                 }
 
-                var obj1 = await gm.GetGeocodefromAddress(bKey,countryToSearch, this.PageData.JobFormatedSiteAddress,
+                return await gm.GetGeocodefromAddress(bKey,countryToSearch, this.PageData.JobFormatedSiteAddress,
                                          this.PageData.JobActivityPostcode);
-                   
-                return obj1; 
                 
             }
             catch (System.Exception)

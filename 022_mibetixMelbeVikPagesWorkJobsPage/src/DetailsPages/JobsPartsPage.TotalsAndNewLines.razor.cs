@@ -271,8 +271,7 @@ public partial class JobsPartsPage : ComponentBase, IDisposable, IAsyncDisposabl
             }
             else
             {
-                 var cost = 0;
-                 return cost;
+                 return 0;
             }
         }
     }

@@ -867,10 +867,8 @@ $"/GetAllCompanyDetails", JsonOptions);
             typeName = _type.Name,
         };
 
-        bool p1 = (_httpClient.PostAsJsonAsync<renameFieldData>(
+        return (_httpClient.PostAsJsonAsync<renameFieldData>(
                                        $"/GetRenamedFieldVisAPINA", renameFieldDataD, JsonOptions).Result.Content.ReadFromJsonAsync<bool>(JsonOptions).Result);
-
-        return p1;
 
     }
 
@@ -891,9 +889,8 @@ $"/GetAllCompanyDetails", JsonOptions);
             typeName = _type.Name,
         };
 
-        string p1 = _httpClient.PostAsJsonAsync<renameFieldDatas>(
+        return _httpClient.PostAsJsonAsync<renameFieldDatas>(
                                        $"/GetRenamedFieldNA", renameFieldDataD, JsonOptions).Result.Content.ReadFromJsonAsync<string>(JsonOptions).Result;
-        return p1;
     }
 
     public async Task OnDropDownButtonOpen(BeforeOpenCloseMenuEventArgs args)

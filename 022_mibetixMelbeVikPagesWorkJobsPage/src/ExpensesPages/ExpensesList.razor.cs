@@ -305,9 +305,7 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
             await httpService.setToken();
             try
             {
-                string response = await _httpClient.GetStringAsync("/GetDropDownName?value=" + value);
-
-                return response;
+                return await _httpClient.GetStringAsync("/GetDropDownName?value=" + value);
             }
             catch (System.Exception ex)
             {
