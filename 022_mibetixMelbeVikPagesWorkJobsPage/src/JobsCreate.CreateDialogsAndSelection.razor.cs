@@ -624,7 +624,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 PageData.OtherAddress = null;
                 await checkCustomersChange(customer.CustomerID);
                 await httpService.setToken();
-                var atinslead = await _httpClient.GetFromJsonAsync<bool>("/GetAllowSearchAllCustomerSites", new JsonSerializerOptions()
+                var allowSearchAllCustomerSites = await _httpClient.GetFromJsonAsync<bool>("/GetAllowSearchAllCustomerSites", new JsonSerializerOptions()
                 {
                     PropertyNameCaseInsensitive = false,
                     ReferenceHandler = ReferenceHandler.Preserve,
@@ -632,7 +632,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                 });
                 // For CustomerID 0, site search is limited to CustomerCref, unless the server
                 // allows searching all customer sites. Auto-populate is turned off in that case.
-                if (customer.CustomerID == 0 && !atinslead)
+                if (customer.CustomerID == 0 && !allowSearchAllCustomerSites)
                 {
                     autositeSelection.AutoPopulateSearch = false;
 

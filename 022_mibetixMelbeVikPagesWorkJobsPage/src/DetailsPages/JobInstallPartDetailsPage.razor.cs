@@ -474,12 +474,12 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                     MaxDepth = 128
                 };
-                var doo = await _httpClient.GetFromJsonAsync<List<Warehouse_BinItems>>("/GetAllowedWarehousesForStockItem?stockID=" + PageData.StockID.Value.ToString(),
+                var allowedBinItems = await _httpClient.GetFromJsonAsync<List<Warehouse_BinItems>>("/GetAllowedWarehousesForStockItem?stockID=" + PageData.StockID.Value.ToString(),
                     serializerOptions, cancellation);
-                List<WarehouseBins> whbwhb = new List<WarehouseBins>();
-                foreach (var i in doo)
+                List<WarehouseBins> allowedBins = new List<WarehouseBins>();
+                foreach (var i in allowedBinItems)
                 {
-                    whbwhb.Add(i.Bin);
+                    allowedBins.Add(i.Bin);
                 }
 
 
@@ -496,13 +496,13 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         MaxDepth = 128
                     };
 
-                    var dos = await _httpClient.GetFromJsonAsync<Stock>("/GetStockByIDAsync?stockID="+ curS.StockID.Value.ToString(),
+                    var stockRecord = await _httpClient.GetFromJsonAsync<Stock>("/GetStockByIDAsync?stockID="+ curS.StockID.Value.ToString(),
                     serializerOptions2, cancellation2);
                     getBinsForWHBINITNOTASS  argu = new getBinsForWHBINITNOTASS
                     {
                         warehouseID = WarehouseID,
-                        s = dos,
-                        a = whbwhb
+                        s = stockRecord,
+                        a = allowedBins
                     };
                     await httpService.setToken();
 

@@ -344,10 +344,10 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
 
       var bnAllocatedTo = await _httpClient.GetFromJsonAsync<List<Warehouse_BinItems>>(
         "/GetAllowedWarehousesForStockItem?stockID=" + PageData.StockID.Value, options, cancellationToken1);
-      var whbwhb = new List<WarehouseBins>();
+      var allowedBins = new List<WarehouseBins>();
       foreach (var w in bnAllocatedTo)
       {
-        whbwhb.Add(w.Bin);
+        allowedBins.Add(w.Bin);
       }
 
       // curS and PageData are the same object once openDialog has run, because setDataSources
@@ -370,7 +370,7 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
         {
           warehouseID = WarehouseID,
           s = sAction,
-          a = whbwhb
+          a = allowedBins
         };
         await httpService.setToken();
         var cancellationToken3 = new CancellationToken();

@@ -585,8 +585,8 @@ public class JobsAssetsSelectionPage : ComponentBase, IDisposable, IAsyncDisposa
     /// </summary>
     public async void AddAssets(MouseEventArgs args)
     {
-        var thirgs = await tasksDataGrid.GetSelectedRecordsAsync();
-        dialogClosed.Invoke(thirgs);
+        var selectedRecords = await tasksDataGrid.GetSelectedRecordsAsync();
+        dialogClosed.Invoke(selectedRecords);
         DialogObj.HideAsync();
     }
 

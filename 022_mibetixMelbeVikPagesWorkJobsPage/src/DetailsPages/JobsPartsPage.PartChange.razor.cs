@@ -102,7 +102,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 {
 
                     await httpService.setToken();
-                    getItemCostforCust vustitc = new getItemCostforCust
+                    getItemCostforCust itemCostRequest = new getItemCostforCust
                     {
                         customerID = PageData.Activity.CustomerCref,
                         s = parentStock.StockID,
@@ -111,7 +111,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         oi = null
                     };
                     var cancellationToken2 = new CancellationToken();
-                    var priceres = await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", vustitc, new JsonSerializerOptions
+                    var priceres = await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", itemCostRequest, new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve
@@ -138,7 +138,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 {
 
                     await httpService.setToken();
-                    getItemCostforCust vustitc = new getItemCostforCust
+                    getItemCostforCust itemCostRequest = new getItemCostforCust
                     {
                         customerID = PageData.Activity.ClientCref,
                         s = parentStock.StockID,
@@ -147,7 +147,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         oi = null
                     };
                     var cancellationToken2 = new CancellationToken();
-                    var priceres = await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", vustitc, new JsonSerializerOptions
+                    var priceres = await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", itemCostRequest, new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve
@@ -312,7 +312,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 // client. A null reply leaves the current price in place.
                 if (PageData.Activity.ChargeCustomer == true)
                 {
-                    var vustitc = new getItemCostforCust
+                    var itemCostRequest = new getItemCostforCust
                     {
                         customerID = PageData.Activity.CustomerCref,
                         s = stocki.StockID,
@@ -322,7 +322,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     };
                     await httpService.setToken();
                     var cancellationToken2 = new CancellationToken();
-                    var priceres = await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", vustitc, new JsonSerializerOptions
+                    var priceres = await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", itemCostRequest, new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = ReferenceHandler.Preserve
