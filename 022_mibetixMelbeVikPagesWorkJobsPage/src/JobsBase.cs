@@ -453,16 +453,16 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                             // MobilePhone into ActivityContactTel.
                             switch (item.DefaultPhone ?? 0)
                             {
-                                case 0:
+                                case (int)Global.Phones.Work:
                                     currentactivity.Activity.ActivityContactTel = item.WorkPhone;
                                     break;
-                                case 1:
+                                case (int)Global.Phones.Home:
                                     currentactivity.Activity.ActivityContactTel = item.HomePhone;
                                     break;
-                                case 2:
+                                case (int)Global.Phones.Mobile:
                                     currentactivity.Activity.ActivityContactTel = item.MobilePhone;
                                     break;
-                                case 3:
+                                case (int)Global.Phones.HomeMobile:
                                     currentactivity.Activity.ActivityContactTel = item.HomeMobilePhone;
                                     break;
                                 default:
@@ -476,10 +476,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                             // picks the work email.
                             switch (item.DefaultEmail ?? 0)
                             {
-                                case 0:
+                                case (int)Global.Email.Work:
                                     currentactivity.Activity.ActivityContactEmail = item.WorkEmail;
                                     break;
-                                case 1:
+                                case (int)Global.Email.Personal:
                                     currentactivity.Activity.ActivityContactEmail = item.PersonalEmail;
                                     break;
                                 default:
@@ -801,16 +801,16 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                             // mobile, 3 home mobile, else work.
                             switch (item.DefaultPhone ?? 0)
                             {
-                                case 0:
+                                case (int)Global.Phones.Work:
                                     currentactivity.Activity.CustomerContactTel = item.WorkPhone;
                                     break;
-                                case 1:
+                                case (int)Global.Phones.Home:
                                     currentactivity.Activity.CustomerContactTel = item.HomePhone;
                                     break;
-                                case 2:
+                                case (int)Global.Phones.Mobile:
                                     currentactivity.Activity.CustomerContactTel = item.MobilePhone;
                                     break;
-                                case 3:
+                                case (int)Global.Phones.HomeMobile:
                                     currentactivity.Activity.CustomerContactTel = item.HomeMobilePhone;
                                     break;
                                 default:
@@ -822,10 +822,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
 
                             switch (item.DefaultEmail ?? 0)
                             {
-                                case 0:
+                                case (int)Global.Email.Work:
                                     currentactivity.Activity.CustomerContactEmail = item.WorkEmail;
                                     break;
-                                case 1:
+                                case (int)Global.Email.Personal:
                                     currentactivity.Activity.CustomerContactEmail = item.PersonalEmail;
                                     break;
                                 default:

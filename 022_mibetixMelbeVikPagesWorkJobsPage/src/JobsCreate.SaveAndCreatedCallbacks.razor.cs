@@ -493,17 +493,17 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                                 // other value, or none, falls back to WorkPhone.
                                 switch (selectedItem.DefaultPhone.Value)
                                 {
-                                    case 0:
+                                    case (int)Global.Phones.Work:
                                         PageData.Activity.CustomerContactTel = selectedItem.WorkPhone;
 
                                         break;
-                                    case 1:
+                                    case (int)Global.Phones.Home:
                                         PageData.Activity.CustomerContactTel = selectedItem.HomePhone;
                                         break;
-                                    case 2:
+                                    case (int)Global.Phones.Mobile:
                                         PageData.Activity.CustomerContactTel = selectedItem.MobilePhone;
                                         break;
-                                    case 3:
+                                    case (int)Global.Phones.HomeMobile:
                                         PageData.Activity.CustomerContactTel = selectedItem.HomeMobilePhone;
                                         break;
                                     default:
@@ -521,10 +521,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                                 // falls back to WorkEmail.
                                 switch (selectedItem.DefaultEmail.Value)
                                 {
-                                    case 0:
+                                    case (int)Global.Email.Work:
                                         PageData.Activity.CustomerContactEmail = selectedItem.WorkEmail;
                                         break;
-                                    case 1:
+                                    case (int)Global.Email.Personal:
                                         PageData.Activity.CustomerContactEmail = selectedItem.PersonalEmail;
                                         break;
                                     default:
