@@ -163,7 +163,7 @@ namespace ApiServer
                 ["Barcode"] = q["Barcode"]?.DeepClone(), ["SerialNumber"] = q["SerialNumber"]?.DeepClone(), ["AutoConvertToAsset"] = q["AutoConvertToAsset"]?.DeepClone(),
                 ["BundleGroup"] = q["BundleGroup"]?.DeepClone(), ["BundleParent"] = q["BundleParent"]?.DeepClone(),
                 ["OnOrder"] = q["OnOrder"]?.DeepClone(), ["GoodsFullyReceived"] = q["GoodsFullyReceived"]?.DeepClone(),
-                // A stored line is not being edited (isEdit false): its button, labelled by editState (JobsPartsPage.10), reads Edit.
+                // A stored line is not being edited (isEdit false): its button, labelled by editState (JobsPartsPage.RowButtons), reads Edit.
                 ["editState"] = "Edit",
             };
         }
