@@ -28,7 +28,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
     public partial class SuppliersList : ComponentBase, IDisposable, IAsyncDisposable
     {
 
-#if false // built once: Suppliers.razor.cs has the fuller DisposeAsync and Filter
+#if false // built once: SuppliersList.DisposalAndFields.razor.cs has the fuller DisposeAsync and Filter
         /// <summary>
         /// Nothing is awaited or released here. The page implements both IDisposable and
         /// IAsyncDisposable, so any cleanup added later needs to go in both paths or be shared
@@ -66,7 +66,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
             public string Text { get; set; }
         }
 
-#if false // built once: Suppliers.razor.cs has the same Filter
+#if false // built once: SuppliersList.DisposalAndFields.razor.cs has the same Filter
         public class Filter
         {
             public string ID { get; set; }
