@@ -45,7 +45,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
             if (canshowSub == true)
             {
                 __builder.OpenComponent<WrapperSubscriptionDialog>(0);
-                __builder.AddComponentParameter(1, "dialogClosed", (object)new System.Action<bool>(wrapClose));
+                __builder.AddComponentParameter(1, "dialogClosed", new System.Action<bool>(wrapClose));
                 __builder.AddComponentReferenceCapture(2, (object __value) => { wrapSub = (WrapperSubscriptionDialog)__value; return; } );
                 __builder.CloseComponent();
             }
@@ -86,7 +86,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
             // The alert dialog always renders, which keeps AlertDialogs captured regardless of
             // whether GridData has loaded.
             __builder.OpenComponent<AlertDialog>(21);
-            __builder.AddComponentParameter(22, "dialogClosed", (object)new System.Action<bool>(diagClosedAlert));
+            __builder.AddComponentParameter(22, "dialogClosed", new System.Action<bool>(diagClosedAlert));
             __builder.AddComponentReferenceCapture(23, (object __value) => { AlertDialogs = (AlertDialog)__value; return; } );
             __builder.CloseComponent();
             __builder.AddMarkupContent(24, "\n\n");
@@ -158,7 +158,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                     __Blazor.mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages.ProjectsList.TypeInference.CreateCascadingValue_0(__builder, 48, 49, selectedConts, 50, "selectedConts", 51, (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2) =>
                     {
                         __builder2.OpenComponent<ProjectsDelete>(52);
-                        __builder2.AddComponentParameter(53, "dialogClosed", (object)new System.Action<System.Collections.Generic.List<mibetix.shared.ModelsCore.Projects>>(deleteDialogClosed));
+                        __builder2.AddComponentParameter(53, "dialogClosed", new System.Action<System.Collections.Generic.List<mibetix.shared.ModelsCore.Projects>>(deleteDialogClosed));
                         __builder2.AddComponentReferenceCapture(54, (object __value) => { DeleteDialog = (ProjectsDelete)__value; return; } );
                         __builder2.CloseComponent();
                     }
@@ -177,10 +177,10 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                 {
                     __builder.OpenComponent<SfButton>(61);
                     __builder.AddComponentParameter(62, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(newEntity)));
-                    __builder.AddComponentParameter(63, "Disabled", (object)newDisabled);
+                    __builder.AddComponentParameter(63, "Disabled", newDisabled);
                     __builder.AddComponentParameter(64, "Content", "New");
                     __builder.AddComponentParameter(65, "CssClass", "e-success e-large mr-2");
-                    __builder.AddComponentParameter(66, "IsPrimary", (object)true);
+                    __builder.AddComponentParameter(66, "IsPrimary", true);
                     __builder.AddComponentReferenceCapture(67, (object __value) => { newButton = (SfButton)__value; return; } );
                     __builder.CloseComponent();
                 }
@@ -189,20 +189,20 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                 if (CCg != 0)
                 {
                     __builder.OpenComponent<SfDropDownList<string, Filter>>(68);
-                    __builder.AddComponentParameter(69, "EnableVirtualization", (object)false);
+                    __builder.AddComponentParameter(69, "EnableVirtualization", false);
                     // The element id differs by platform so the page stylesheet can colour the
                     // text white on mobile (#QuickView) and dark on desktop (#QuickView2).
-                    __builder.AddComponentParameter(70, "ID", (object)(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS() ? "QuickView" : "QuickView2"));
+                    __builder.AddComponentParameter(70, "ID", OperatingSystem.IsAndroid() || OperatingSystem.IsIOS() ? "QuickView" : "QuickView2");
                     __builder.AddComponentParameter(71, "Width", "150px");
                     __builder.AddComponentParameter(72, "Placeholder", "Quick View");
-                    __builder.AddComponentParameter(73, "DataSource", (object)quickViewData);
-                    __builder.AddComponentParameter(74, "Value", (object)QuickViewVal);
-                    __builder.AddComponentParameter(75, "ValueChanged", (object)EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => QuickViewVal = __value, QuickViewVal)));
+                    __builder.AddComponentParameter(73, "DataSource", quickViewData);
+                    __builder.AddComponentParameter(74, "Value", QuickViewVal);
+                    __builder.AddComponentParameter(75, "ValueChanged", EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => QuickViewVal = __value, QuickViewVal)));
                     __builder.AddComponentParameter(76, "ValueExpression", (object)(System.Linq.Expressions.Expression<System.Func<System.String>>)(() => QuickViewVal));
                     __builder.AddAttribute(77, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2) =>
                     {
                         __builder2.OpenComponent<DropDownListEvents<string, Filter>>(78);
-                        __builder2.AddComponentParameter(79, "ValueChange", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, Filter>>(this, quickViewChange));
+                        __builder2.AddComponentParameter(79, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, Filter>>(this, quickViewChange));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(80, "\n                                    ");
                         __builder2.OpenComponent<DropDownListFieldSettings>(81);
@@ -238,12 +238,12 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         if (currentPage == 1)
                         {
                             __builder.OpenComponent<SfButton>(90);
-                            __builder.AddComponentParameter(91, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(91, "Disabled", butdis);
                             __builder.AddComponentParameter(92, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(93, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.CloseComponent();
                             __builder.OpenComponent<SfButton>(94);
-                            __builder.AddComponentParameter(95, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(95, "Disabled", butdis);
                             __builder.AddComponentParameter(96, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(97, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.CloseComponent();
@@ -251,15 +251,15 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         else
                         {
                             __builder.OpenComponent<SfButton>(98);
-                            __builder.AddComponentParameter(99, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(100, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(99, "Disabled", butdis);
+                            __builder.AddComponentParameter(100, "IsPrimary", true);
                             __builder.AddComponentParameter(101, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(102, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.AddComponentParameter(103, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveFirst)));
                             __builder.CloseComponent();
                             __builder.OpenComponent<SfButton>(104);
-                            __builder.AddComponentParameter(105, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(106, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(105, "Disabled", butdis);
+                            __builder.AddComponentParameter(106, "IsPrimary", true);
                             __builder.AddComponentParameter(107, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(108, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.AddComponentParameter(109, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveBack)));
@@ -278,15 +278,15 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         if (!(currentPage >= noPages))
                         {
                             __builder.OpenComponent<SfButton>(116);
-                            __builder.AddComponentParameter(117, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(118, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(117, "Disabled", butdis);
+                            __builder.AddComponentParameter(118, "IsPrimary", true);
                             __builder.AddComponentParameter(119, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(120, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.AddComponentParameter(121, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveNext)));
                             __builder.CloseComponent();
                             __builder.OpenComponent<SfButton>(122);
-                            __builder.AddComponentParameter(123, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(124, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(123, "Disabled", butdis);
+                            __builder.AddComponentParameter(124, "IsPrimary", true);
                             __builder.AddComponentParameter(125, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(126, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.AddComponentParameter(127, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveLast)));
@@ -295,12 +295,12 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         else
                         {
                             __builder.OpenComponent<SfButton>(128);
-                            __builder.AddComponentParameter(129, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(129, "Disabled", butdis);
                             __builder.AddComponentParameter(130, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(131, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.CloseComponent();
                             __builder.OpenComponent<SfButton>(132);
-                            __builder.AddComponentParameter(133, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(133, "Disabled", butdis);
                             __builder.AddComponentParameter(134, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(135, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.CloseComponent();
@@ -337,10 +337,10 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         __builder.AddComponentParameter(151, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
                         __builder.AddComponentParameter(152, "Created", EventCallback.Factory.Create<object>(this, searchBoxCreated));
                         __builder.AddComponentParameter(153, "CssClass", "SearchOperationsDDDCsm");
-                        __builder.AddComponentParameter(154, "ShowClearButton", (object)true);
+                        __builder.AddComponentParameter(154, "ShowClearButton", true);
                         __builder.AddComponentParameter(155, "Input", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
-                        __builder.AddComponentParameter(156, "Value", (object)searchName);
-                        __builder.AddComponentParameter(157, "ValueChanged", (object)EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => searchName = __value, searchName)));
+                        __builder.AddComponentParameter(156, "Value", searchName);
+                        __builder.AddComponentParameter(157, "ValueChanged", EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => searchName = __value, searchName)));
                         __builder.AddComponentParameter(158, "ValueExpression", (object)(System.Linq.Expressions.Expression<System.Func<System.String>>)(() => searchName));
                         __builder.AddComponentReferenceCapture(159, (object __value) => { searchBox = (SfTextBox)__value; return; } );
                         __builder.CloseComponent();
@@ -351,7 +351,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         __builder.OpenComponent<SfButton>(163);
                         __builder.AddComponentParameter(164, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(searchEntity)));
                         __builder.AddComponentParameter(165, "CssClass", "mb-1 mt-1 e-flat");
-                        __builder.AddComponentParameter(166, "IsPrimary", (object)true);
+                        __builder.AddComponentParameter(166, "IsPrimary", true);
                         __builder.AddAttribute(167, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2) =>
                         {
                             __builder2.AddMarkupContent(168, "<i class=\"fa fa-search fa-sm\" aria-hidden=\"true\"></i>");
@@ -370,7 +370,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         if (currentPage == 1)
                         {
                             __builder.OpenComponent<SfButton>(171);
-                            __builder.AddComponentParameter(172, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(172, "Disabled", butdis);
                             __builder.AddComponentParameter(173, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(174, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.CloseComponent();
@@ -378,8 +378,8 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         else
                         {
                             __builder.OpenComponent<SfButton>(175);
-                            __builder.AddComponentParameter(176, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(177, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(176, "Disabled", butdis);
+                            __builder.AddComponentParameter(177, "IsPrimary", true);
                             __builder.AddComponentParameter(178, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(179, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.AddComponentParameter(180, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveBack)));
@@ -395,8 +395,8 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         if (!(currentPage >= noPages))
                         {
                             __builder.OpenComponent<SfButton>(187);
-                            __builder.AddComponentParameter(188, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(189, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(188, "Disabled", butdis);
+                            __builder.AddComponentParameter(189, "IsPrimary", true);
                             __builder.AddComponentParameter(190, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(191, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.AddComponentParameter(192, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveNext)));
@@ -405,7 +405,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         else
                         {
                             __builder.OpenComponent<SfButton>(193);
-                            __builder.AddComponentParameter(194, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(194, "Disabled", butdis);
                             __builder.AddComponentParameter(195, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(196, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.CloseComponent();
@@ -467,10 +467,10 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                             __builder2.CloseComponent();
                             __builder2.AddMarkupContent(237, "\n                            ");
                             __builder2.OpenComponent<GridSelectionSettings>(238);
-                            __builder2.AddComponentParameter(239, "CheckboxOnly", (object)true);
-                            __builder2.AddComponentParameter(240, "CheckboxMode", (object)Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick);
-                            __builder2.AddComponentParameter(241, "Type", (object)Syncfusion.Blazor.Grids.SelectionType.Multiple);
-                            __builder2.AddComponentParameter(242, "PersistSelection", (object)true);
+                            __builder2.AddComponentParameter(239, "CheckboxOnly", true);
+                            __builder2.AddComponentParameter(240, "CheckboxMode", Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick);
+                            __builder2.AddComponentParameter(241, "Type", Syncfusion.Blazor.Grids.SelectionType.Multiple);
+                            __builder2.AddComponentParameter(242, "PersistSelection", true);
                             __builder2.CloseComponent();
                             __builder2.AddMarkupContent(243, "\n\n                            ");
                             __builder2.OpenComponent<SfToolbar>(244);
@@ -480,7 +480,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddAttribute(247, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder4) =>
                                 {
                                     __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(248);
-                                    __builder4.AddComponentParameter(249, "Type", (object)Syncfusion.Blazor.Navigations.ItemType.Button);
+                                    __builder4.AddComponentParameter(249, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
                                     __builder4.AddComponentParameter(250, "TooltipText", "Filter the current grid");
                                     __builder4.AddAttribute(251, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5) =>
                                     {
@@ -490,7 +490,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                         __builder5.AddComponentParameter(255, "TooltipText", "Filter the current grid");
                                         __builder5.AddComponentParameter(256, "CssClass", "e-caret-hide");
                                         __builder5.AddComponentParameter(257, "IconCss", arefiltersOn ? "e-Filter_B_on fas fa-filter" : "e-Filter_B fas fa-filter");
-                                        __builder5.AddComponentParameter(258, "IconPosition", (object)Syncfusion.Blazor.SplitButtons.SplitButtonIconPosition.Left);
+                                        __builder5.AddComponentParameter(258, "IconPosition", Syncfusion.Blazor.SplitButtons.SplitButtonIconPosition.Left);
                                         __builder5.AddAttribute(259, "PopupContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder6) =>
                                         {
                                             // The filter popup content is built only while
@@ -504,18 +504,18 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
 
                                                 __builder6.OpenComponent<SfDropDownList<string, Filter>>(262);
 
-                                                __builder6.AddComponentParameter(263, "EnableVirtualization", (object)false);
+                                                __builder6.AddComponentParameter(263, "EnableVirtualization", false);
 
                                                 __builder6.AddComponentParameter(264, "Placeholder", "Page Size");
-                                                __builder6.AddComponentParameter(265, "DataSource", (object)rowFilterData);
-                                                __builder6.AddComponentParameter(266, "Value", (object)rowVal);
-                                                __builder6.AddComponentParameter(267, "ValueChanged", (object)EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => rowVal = __value, rowVal)));
+                                                __builder6.AddComponentParameter(265, "DataSource", rowFilterData);
+                                                __builder6.AddComponentParameter(266, "Value", rowVal);
+                                                __builder6.AddComponentParameter(267, "ValueChanged", EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => rowVal = __value, rowVal)));
                                                 __builder6.AddComponentParameter(268, "ValueExpression", (object)(System.Linq.Expressions.Expression<System.Func<System.String>>)(() => rowVal));
                                                 __builder6.AddAttribute(269, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder7) =>
                                                 {
                                                     __builder7.OpenComponent<DropDownListEvents<string, Filter>>(270);
-                                                    __builder7.AddComponentParameter(271, "ValueChange", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, Filter>>(this, onRowFilterChange));
-                                                    __builder7.AddComponentParameter(272, "OnValueSelect", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<Filter>>(this, rowsSelect));
+                                                    __builder7.AddComponentParameter(271, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, Filter>>(this, onRowFilterChange));
+                                                    __builder7.AddComponentParameter(272, "OnValueSelect", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<Filter>>(this, rowsSelect));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(273, "\n                                                                    ");
                                                     __builder7.OpenComponent<DropDownListFieldSettings>(274);
@@ -529,18 +529,18 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                                 __builder6.CloseComponent();
                                                 __builder6.AddMarkupContent(278, "\n\n\n\n\n                                                                ");
                                                 __builder6.OpenComponent<SfDropDownList<string, mibetix.shared.ModelsCore.Statuses>>(279);
-                                                __builder6.AddComponentParameter(280, "EnableVirtualization", (object)false);
-                                                __builder6.AddComponentParameter(281, "ShowClearButton", (object)true);
+                                                __builder6.AddComponentParameter(280, "EnableVirtualization", false);
+                                                __builder6.AddComponentParameter(281, "ShowClearButton", true);
                                                 __builder6.AddComponentParameter(282, "Placeholder", "Statuses");
-                                                __builder6.AddComponentParameter(283, "DataSource", (object)_projectStatus);
-                                                __builder6.AddComponentParameter(284, "Value", (object)ProjectStatusVal);
-                                                __builder6.AddComponentParameter(285, "ValueChanged", (object)EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => ProjectStatusVal = __value, ProjectStatusVal)));
+                                                __builder6.AddComponentParameter(283, "DataSource", _projectStatus);
+                                                __builder6.AddComponentParameter(284, "Value", ProjectStatusVal);
+                                                __builder6.AddComponentParameter(285, "ValueChanged", EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => ProjectStatusVal = __value, ProjectStatusVal)));
                                                 __builder6.AddComponentParameter(286, "ValueExpression", (object)(System.Linq.Expressions.Expression<System.Func<System.String>>)(() => ProjectStatusVal));
                                                 __builder6.AddAttribute(287, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder7) =>
                                                 {
                                                     __builder7.OpenComponent<DropDownListEvents<string, mibetix.shared.ModelsCore.Statuses>>(288);
-                                                    __builder7.AddComponentParameter(289, "ValueChange", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, mibetix.shared.ModelsCore.Statuses>>(this, onRowFilterProjectStatusChange));
-                                                    __builder7.AddComponentParameter(290, "OnValueSelect", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.Statuses>>(this, rowsSelectST));
+                                                    __builder7.AddComponentParameter(289, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, mibetix.shared.ModelsCore.Statuses>>(this, onRowFilterProjectStatusChange));
+                                                    __builder7.AddComponentParameter(290, "OnValueSelect", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.Statuses>>(this, rowsSelectST));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(291, "\n                                                                    ");
                                                     __builder7.OpenComponent<DropDownListFieldSettings>(292);
@@ -559,12 +559,12 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                                 if (_isEnterprise && _isHierarchy == true)
                                                 {
                                                     __builder6.OpenComponent<SfDropDownList<Nullable<int>, HierarchyDefinitions>>(296);
-                                                    __builder6.AddComponentParameter(297, "EnableVirtualization", (object)false);
-                                                    __builder6.AddComponentParameter(298, "ShowClearButton", (object)true);
+                                                    __builder6.AddComponentParameter(297, "EnableVirtualization", false);
+                                                    __builder6.AddComponentParameter(298, "ShowClearButton", true);
                                                     __builder6.AddComponentParameter(299, "Placeholder", "Hierarchy");
-                                                    __builder6.AddComponentParameter(300, "DataSource", (object)_hierarchyDefs);
-                                                    __builder6.AddComponentParameter(301, "Value", (object)HierarchyVal);
-                                                    __builder6.AddComponentParameter(302, "ValueChanged", (object)EventCallback.Factory.Create<Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => HierarchyVal = __value, HierarchyVal)));
+                                                    __builder6.AddComponentParameter(300, "DataSource", _hierarchyDefs);
+                                                    __builder6.AddComponentParameter(301, "Value", HierarchyVal);
+                                                    __builder6.AddComponentParameter(302, "ValueChanged", EventCallback.Factory.Create<Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => HierarchyVal = __value, HierarchyVal)));
                                                     __builder6.AddComponentParameter(303, "ValueExpression", (object)(System.Linq.Expressions.Expression<System.Func<Nullable<int>>>)(() => HierarchyVal));
                                                     __builder6.AddAttribute(304, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder7) =>
                                                     {
@@ -578,8 +578,8 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                                         __builder7.CloseComponent();
                                                         __builder7.AddMarkupContent(308, "\n                                                                        ");
                                                         __builder7.OpenComponent<DropDownListEvents<Nullable<int>, HierarchyDefinitions>>(309);
-                                                        __builder7.AddComponentParameter(310, "ValueChange", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int32>, mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, onRowFilterHierarchyChange));
-                                                        __builder7.AddComponentParameter(311, "OnValueSelect", (object)EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, rowsSelectH));
+                                                        __builder7.AddComponentParameter(310, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int32>, mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, onRowFilterHierarchyChange));
+                                                        __builder7.AddComponentParameter(311, "OnValueSelect", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, rowsSelectH));
                                                         __builder7.CloseComponent();
                                                         __builder7.AddMarkupContent(312, "\n                                                                        ");
                                                         __builder7.OpenComponent<DropDownListFieldSettings>(313);
@@ -595,26 +595,26 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
 
                                                 __builder6.OpenComponent<SfDateRangePicker<Nullable<System.DateTime>>>(317);
                                                 __builder6.AddComponentParameter(318, "Placeholder", "Updated Date");
-                                                __builder6.AddComponentParameter(319, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Always);
-                                                __builder6.AddComponentParameter(320, "ShowClearButton", (object)true);
+                                                __builder6.AddComponentParameter(319, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
+                                                __builder6.AddComponentParameter(320, "ShowClearButton", true);
                                                 // In StrictMode the picker rejects typed dates that
                                                 // are invalid or out of range instead of keeping
                                                 // them.
-                                                __builder6.AddComponentParameter(321, "StrictMode", (object)true);
-                                                __builder6.AddComponentParameter(322, "StartDate", (object)StartValue);
-                                                __builder6.AddComponentParameter(323, "StartDateChanged", (object)EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => StartValue = __value, StartValue)));
+                                                __builder6.AddComponentParameter(321, "StrictMode", true);
+                                                __builder6.AddComponentParameter(322, "StartDate", StartValue);
+                                                __builder6.AddComponentParameter(323, "StartDateChanged", EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => StartValue = __value, StartValue)));
                                                 __builder6.AddComponentParameter(324, "StartDateExpression", (object)(System.Linq.Expressions.Expression<System.Func<Nullable<System.DateTime>>>)(() => StartValue));
-                                                __builder6.AddComponentParameter(325, "EndDate", (object)EndValue);
-                                                __builder6.AddComponentParameter(326, "EndDateChanged", (object)EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndValue = __value, EndValue)));
+                                                __builder6.AddComponentParameter(325, "EndDate", EndValue);
+                                                __builder6.AddComponentParameter(326, "EndDateChanged", EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndValue = __value, EndValue)));
                                                 __builder6.AddComponentParameter(327, "EndDateExpression", (object)(System.Linq.Expressions.Expression<System.Func<Nullable<System.DateTime>>>)(() => EndValue));
                                                 __builder6.AddAttribute(328, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder7) =>
                                                 {
                                                     __builder7.OpenComponent<DateRangePickerEvents<Nullable<System.DateTime>>>(329);
-                                                    __builder7.AddComponentParameter(330, "ValueChange", (object)EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, onChange));
+                                                    __builder7.AddComponentParameter(330, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, onChange));
                                                     // Both date range pickers share DatePickerSel for
                                                     // RangeSelected but have their own ValueChange
                                                     // handlers, onChange and onChangeEnd.
-                                                    __builder7.AddComponentParameter(331, "RangeSelected", (object)EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, DatePickerSel));
+                                                    __builder7.AddComponentParameter(331, "RangeSelected", EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, DatePickerSel));
                                                     __builder7.CloseComponent();
                                                 }
                                                 )
@@ -629,19 +629,19 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                                 __builder6.AddMarkupContent(340, "\n\n                                                                ");
                                                 __builder6.OpenComponent<SfDateRangePicker<Nullable<System.DateTime>>>(341);
                                                 __builder6.AddComponentParameter(342, "Placeholder", "End Date Range");
-                                                __builder6.AddComponentParameter(343, "ShowClearButton", (object)true);
-                                                __builder6.AddComponentParameter(344, "StrictMode", (object)true);
-                                                __builder6.AddComponentParameter(345, "StartDate", (object)EndStartValue);
-                                                __builder6.AddComponentParameter(346, "StartDateChanged", (object)EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndStartValue = __value, EndStartValue)));
+                                                __builder6.AddComponentParameter(343, "ShowClearButton", true);
+                                                __builder6.AddComponentParameter(344, "StrictMode", true);
+                                                __builder6.AddComponentParameter(345, "StartDate", EndStartValue);
+                                                __builder6.AddComponentParameter(346, "StartDateChanged", EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndStartValue = __value, EndStartValue)));
                                                 __builder6.AddComponentParameter(347, "StartDateExpression", (object)(System.Linq.Expressions.Expression<System.Func<Nullable<System.DateTime>>>)(() => EndStartValue));
-                                                __builder6.AddComponentParameter(348, "EndDate", (object)EndEndValue);
-                                                __builder6.AddComponentParameter(349, "EndDateChanged", (object)EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndEndValue = __value, EndEndValue)));
+                                                __builder6.AddComponentParameter(348, "EndDate", EndEndValue);
+                                                __builder6.AddComponentParameter(349, "EndDateChanged", EventCallback.Factory.Create<Nullable<System.DateTime>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndEndValue = __value, EndEndValue)));
                                                 __builder6.AddComponentParameter(350, "EndDateExpression", (object)(System.Linq.Expressions.Expression<System.Func<Nullable<System.DateTime>>>)(() => EndEndValue));
                                                 __builder6.AddAttribute(351, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder7) =>
                                                 {
                                                     __builder7.OpenComponent<DateRangePickerEvents<Nullable<System.DateTime>>>(352);
-                                                    __builder7.AddComponentParameter(353, "ValueChange", (object)EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, onChangeEnd));
-                                                    __builder7.AddComponentParameter(354, "RangeSelected", (object)EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, DatePickerSel));
+                                                    __builder7.AddComponentParameter(353, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, onChangeEnd));
+                                                    __builder7.AddComponentParameter(354, "RangeSelected", EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, DatePickerSel));
                                                     __builder7.CloseComponent();
                                                 }
                                                 )
@@ -697,7 +697,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                     __builder4.AddMarkupContent(375, "\n\n\n\n\n                                    ");
                                     __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(376);
                                     __builder4.AddComponentParameter(377, "TooltipText", "Select the columns to view");
-                                    __builder4.AddComponentParameter(378, "Type", (object)Syncfusion.Blazor.Navigations.ItemType.Button);
+                                    __builder4.AddComponentParameter(378, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
                                     __builder4.AddComponentParameter(379, "Id", "C");
                                     __builder4.AddComponentParameter(380, "OnClick", EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.ClickEventArgs>(this, columnSelection));
                                     __builder4.AddComponentParameter(381, "PrefixIcon", "e-Column_chooser fas fa-columns e-fontover");
@@ -710,9 +710,9 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                     if (permissionsMethods.GetProjectsExportP())
                                     {
                                         __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(384);
-                                        __builder4.AddComponentParameter(385, "Visible", (object)IsExcelVisible);
+                                        __builder4.AddComponentParameter(385, "Visible", IsExcelVisible);
                                         __builder4.AddComponentParameter(386, "TooltipText", "Export current view to Excel");
-                                        __builder4.AddComponentParameter(387, "Type", (object)Syncfusion.Blazor.Navigations.ItemType.Button);
+                                        __builder4.AddComponentParameter(387, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
                                         __builder4.AddComponentParameter(388, "Id", "ExcelExport");
                                         __builder4.AddComponentParameter(389, "OnClick", EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.ClickEventArgs>(this, excelEx));
                                         __builder4.AddComponentParameter(390, "PrefixIcon", "e-Excel_Export fas fa-file-export e-fontover");
@@ -720,9 +720,9 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                         __builder4.AddComponentReferenceCapture(392, (object __value) => { ExcelExport = (Syncfusion.Blazor.Navigations.ToolbarItem)__value; return; } );
                                         __builder4.CloseComponent();
                                         __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(393);
-                                        __builder4.AddComponentParameter(394, "Visible", (object)IsPrintVisible);
+                                        __builder4.AddComponentParameter(394, "Visible", IsPrintVisible);
                                         __builder4.AddComponentParameter(395, "TooltipText", "Print current view");
-                                        __builder4.AddComponentParameter(396, "Type", (object)Syncfusion.Blazor.Navigations.ItemType.Button);
+                                        __builder4.AddComponentParameter(396, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
                                         __builder4.AddComponentParameter(397, "Id", "PrintButton");
                                         __builder4.AddComponentParameter(398, "OnClick", EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.ClickEventArgs>(this, printEx));
                                         __builder4.AddComponentParameter(399, "PrefixIcon", "e-printer-01 fas fa-print e-fontover");
@@ -731,20 +731,20 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                         __builder4.CloseComponent();
                                     }
                                     __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(402);
-                                    __builder4.AddComponentParameter(403, "Type", (object)Syncfusion.Blazor.Navigations.ItemType.Button);
-                                    __builder4.AddComponentParameter(404, "Visible", (object)IsBatchVisible);
+                                    __builder4.AddComponentParameter(403, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
+                                    __builder4.AddComponentParameter(404, "Visible", IsBatchVisible);
                                     __builder4.AddAttribute(405, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5) =>
                                     {
                                         __builder5.OpenComponent<SfDropDownButton>(406);
                                         __builder5.AddComponentParameter(407, "ID", "BatchOperationsDDD");
                                         __builder5.AddComponentParameter(408, "Content", "Batch");
                                         __builder5.AddComponentParameter(409, "CssClass", "BatchOperationsDDDC");
-                                        __builder5.AddComponentParameter(410, "Items", (object)batchItems);
+                                        __builder5.AddComponentParameter(410, "Items", batchItems);
                                         __builder5.AddAttribute(411, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder6) =>
                                         {
                                             __builder6.OpenComponent<DropDownButtonEvents>(412);
-                                            __builder6.AddComponentParameter(413, "ItemSelected", (object)EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, batchClick));
-                                            __builder6.AddComponentParameter(414, "Created", (object)EventCallback.Factory.Create<object>(this, batchCreated));
+                                            __builder6.AddComponentParameter(413, "ItemSelected", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, batchClick));
+                                            __builder6.AddComponentParameter(414, "Created", EventCallback.Factory.Create<object>(this, batchCreated));
                                             __builder6.CloseComponent();
                                         }
                                         )
@@ -760,7 +760,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                     {
                                         __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(417);
                                         __builder4.AddComponentParameter(418, "Width", "120");
-                                        __builder4.AddComponentParameter(419, "Type", (object)Syncfusion.Blazor.Navigations.ItemType.Input);
+                                        __builder4.AddComponentParameter(419, "Type", Syncfusion.Blazor.Navigations.ItemType.Input);
                                         __builder4.AddComponentParameter(420, "TooltipText", "Search using entered text");
                                         __builder4.AddAttribute(421, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5) =>
                                         {
@@ -769,10 +769,10 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                             __builder5.AddComponentParameter(424, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
                                             __builder5.AddComponentParameter(425, "Created", EventCallback.Factory.Create<object>(this, searchBoxCreated));
                                             __builder5.AddComponentParameter(426, "CssClass", "SearchOperationsDDDC");
-                                            __builder5.AddComponentParameter(427, "ShowClearButton", (object)true);
+                                            __builder5.AddComponentParameter(427, "ShowClearButton", true);
                                             __builder5.AddComponentParameter(428, "Input", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
-                                            __builder5.AddComponentParameter(429, "Value", (object)searchName);
-                                            __builder5.AddComponentParameter(430, "ValueChanged", (object)EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => searchName = __value, searchName)));
+                                            __builder5.AddComponentParameter(429, "Value", searchName);
+                                            __builder5.AddComponentParameter(430, "ValueChanged", EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => searchName = __value, searchName)));
                                             __builder5.AddComponentParameter(431, "ValueExpression", (object)(System.Linq.Expressions.Expression<System.Func<System.String>>)(() => searchName));
                                             __builder5.AddComponentReferenceCapture(432, (object __value) => { searchBox = (SfTextBox)__value; return; } );
                                             __builder5.CloseComponent();
@@ -780,7 +780,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                             __builder5.OpenComponent<SfButton>(434);
                                             __builder5.AddComponentParameter(435, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(searchEntity)));
                                             __builder5.AddComponentParameter(436, "CssClass", "mb-1 mt-1 e-flat");
-                                            __builder5.AddComponentParameter(437, "IsPrimary", (object)true);
+                                            __builder5.AddComponentParameter(437, "IsPrimary", true);
                                             __builder5.AddAttribute(438, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder6) =>
                                             {
                                                 __builder6.AddMarkupContent(439, "<i class=\"fa fa-search fa-sm\" aria-hidden=\"true\"></i>");
@@ -809,25 +809,25 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 // ProjectID is the hidden primary key, and grid selection
                                 // persistence depends on it.
                                 __builder3.AddComponentParameter(444, "Field", "ProjectID");
-                                __builder3.AddComponentParameter(445, "IsPrimaryKey", (object)true);
-                                __builder3.AddComponentParameter(446, "AutoFit", (object)true);
+                                __builder3.AddComponentParameter(445, "IsPrimaryKey", true);
+                                __builder3.AddComponentParameter(446, "AutoFit", true);
                                 __builder3.AddComponentParameter(447, "HeaderText", "ID");
-                                __builder3.AddComponentParameter(448, "Visible", (object)false);
+                                __builder3.AddComponentParameter(448, "Visible", false);
                                 __builder3.AddComponentParameter(449, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(450, "\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(451);
-                                __builder3.AddComponentParameter(452, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.CheckBox);
-                                __builder3.AddComponentParameter(453, "TextAlign", (object)TextAlign.Center);
-                                __builder3.AddComponentParameter(454, "AutoFit", (object)false);
-                                __builder3.AddComponentParameter(455, "AllowResizing", (object)false);
+                                __builder3.AddComponentParameter(452, "Type", Syncfusion.Blazor.Grids.ColumnType.CheckBox);
+                                __builder3.AddComponentParameter(453, "TextAlign", TextAlign.Center);
+                                __builder3.AddComponentParameter(454, "AutoFit", false);
+                                __builder3.AddComponentParameter(455, "AllowResizing", false);
                                 __builder3.AddComponentParameter(456, "MinWidth", "50");
                                 __builder3.AddComponentParameter(457, "Width", "50");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(458, "\n                                ");
                                 __builder3.OpenComponent<GridColumn>(459);
-                                __builder3.AddComponentParameter(460, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
-                                __builder3.AddComponentParameter(461, "AutoFit", (object)true);
+                                __builder3.AddComponentParameter(460, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(461, "AutoFit", true);
                                 __builder3.AddComponentParameter(462, "HeaderText", "Edit Project");
                                 __builder3.AddComponentParameter(463, "Width", "100");
                                 __builder3.AddComponentParameter(464, "MinWidth", "100");
@@ -855,8 +855,8 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(472, "\n\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(473);
                                 __builder3.AddComponentParameter(474, "Field", "StartDate");
-                                __builder3.AddComponentParameter(475, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
-                                __builder3.AddComponentParameter(476, "AutoFit", (object)true);
+                                __builder3.AddComponentParameter(475, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(476, "AutoFit", true);
                                 __builder3.AddComponentParameter(477, "Uid", "StartDateColumn");
                                 __builder3.AddComponentParameter(478, "HeaderText", "StartDate");
                                 __builder3.AddComponentParameter(479, "Width", "150");
@@ -864,8 +864,8 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(480, "\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(481);
                                 __builder3.AddComponentParameter(482, "Field", "EndDate");
-                                __builder3.AddComponentParameter(483, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
-                                __builder3.AddComponentParameter(484, "AutoFit", (object)true);
+                                __builder3.AddComponentParameter(483, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(484, "AutoFit", true);
                                 __builder3.AddComponentParameter(485, "Uid", "EndDateColumn");
                                 __builder3.AddComponentParameter(486, "HeaderText", "EndDate");
                                 __builder3.AddComponentParameter(487, "Width", "150");
@@ -873,7 +873,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(488, "\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(489);
                                 __builder3.AddComponentParameter(490, "Field", "Name");
-                                __builder3.AddComponentParameter(491, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(491, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(492, "Uid", "NameColumn");
                                 __builder3.AddComponentParameter(493, "HeaderText", "Name");
                                 __builder3.AddComponentParameter(494, "Width", "400");
@@ -881,7 +881,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(495, "\n\n\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(496);
                                 __builder3.AddComponentParameter(497, "Field", "Priority");
-                                __builder3.AddComponentParameter(498, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(498, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(499, "Uid", "PriorityColumn");
                                 __builder3.AddComponentParameter(500, "HeaderText", "Priority");
                                 __builder3.AddComponentParameter(501, "Width", "50");
@@ -889,7 +889,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(502, "\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(503);
                                 __builder3.AddComponentParameter(504, "Field", "Status");
-                                __builder3.AddComponentParameter(505, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(505, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(506, "Uid", "StatusColumn");
                                 __builder3.AddComponentParameter(507, "HeaderText", "Status");
                                 __builder3.AddComponentParameter(508, "Width", "200");
@@ -897,7 +897,7 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(509, "\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(510);
                                 __builder3.AddComponentParameter(511, "HeaderText", "Parent Customer");
-                                __builder3.AddComponentParameter(512, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(512, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(513, "Uid", "CustomerColumn");
                                 __builder3.AddComponentParameter(514, "Width", "300");
                                 __builder3.AddAttribute(515, "Template", (Microsoft.AspNetCore.Components.RenderFragment<System.Object>)((Object context) => (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder4) =>
@@ -918,8 +918,8 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                                 __builder3.AddMarkupContent(518, "\n\n\n                                ");
                                 __builder3.OpenComponent<GridColumn>(519);
                                 __builder3.AddComponentParameter(520, "Field", "ReadyToPost");
-                                __builder3.AddComponentParameter(521, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
-                                __builder3.AddComponentParameter(522, "AutoFit", (object)true);
+                                __builder3.AddComponentParameter(521, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
+                                __builder3.AddComponentParameter(522, "AutoFit", true);
                                 __builder3.AddComponentParameter(523, "Uid", "PostColumn");
                                 __builder3.AddComponentParameter(524, "HeaderText", "REady to Post");
                                 __builder3.AddComponentParameter(525, "Width", "100");
@@ -937,12 +937,12 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         // of cards instead of the grid. gridList is captured here, and
                         // mainDataGrid is not assigned in this branch.
                         __builder.OpenComponent<SfListBox<string[], mibetix.shared.ModelsCore.Projects>>(527);
-                        __builder.AddComponentParameter(528, "AllowDragAndDrop", (object)false);
+                        __builder.AddComponentParameter(528, "AllowDragAndDrop", false);
 
-                        __builder.AddComponentParameter(529, "DataSource", (object)GridData);
-                        __builder.AddComponentParameter(530, "AllowFiltering", (object)false);
+                        __builder.AddComponentParameter(529, "DataSource", GridData);
+                        __builder.AddComponentParameter(530, "AllowFiltering", false);
                         __builder.AddComponentParameter(531, "CssClass", "e-list-template");
-                        __builder.AddComponentParameter(532, "SortOrder", (object)Syncfusion.Blazor.DropDowns.SortOrder.None);
+                        __builder.AddComponentParameter(532, "SortOrder", Syncfusion.Blazor.DropDowns.SortOrder.None);
                         __builder.AddComponentParameter(533, "Height", "100%");
                         __builder.AddAttribute(534, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2) =>
                         {
@@ -1053,13 +1053,13 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         if (currentPage == 1)
                         {
                             __builder.OpenComponent<SfButton>(581);
-                            __builder.AddComponentParameter(582, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(582, "Disabled", butdis);
                             __builder.AddComponentParameter(583, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(584, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(585, "\n                                            ");
                             __builder.OpenComponent<SfButton>(586);
-                            __builder.AddComponentParameter(587, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(587, "Disabled", butdis);
                             __builder.AddComponentParameter(588, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(589, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.CloseComponent();
@@ -1067,16 +1067,16 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         else
                         {
                             __builder.OpenComponent<SfButton>(590);
-                            __builder.AddComponentParameter(591, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(592, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(591, "Disabled", butdis);
+                            __builder.AddComponentParameter(592, "IsPrimary", true);
                             __builder.AddComponentParameter(593, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(594, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.AddComponentParameter(595, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveFirst)));
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(596, "\n                                            ");
                             __builder.OpenComponent<SfButton>(597);
-                            __builder.AddComponentParameter(598, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(599, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(598, "Disabled", butdis);
+                            __builder.AddComponentParameter(599, "IsPrimary", true);
                             __builder.AddComponentParameter(600, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(601, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.AddComponentParameter(602, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveBack)));
@@ -1092,16 +1092,16 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         if (!(currentPage >= noPages))
                         {
                             __builder.OpenComponent<SfButton>(609);
-                            __builder.AddComponentParameter(610, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(611, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(610, "Disabled", butdis);
+                            __builder.AddComponentParameter(611, "IsPrimary", true);
                             __builder.AddComponentParameter(612, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(613, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.AddComponentParameter(614, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveNext)));
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(615, "\n                                            ");
                             __builder.OpenComponent<SfButton>(616);
-                            __builder.AddComponentParameter(617, "Disabled", (object)butdis);
-                            __builder.AddComponentParameter(618, "IsPrimary", (object)true);
+                            __builder.AddComponentParameter(617, "Disabled", butdis);
+                            __builder.AddComponentParameter(618, "IsPrimary", true);
                             __builder.AddComponentParameter(619, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(620, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.AddComponentParameter(621, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(MoveLast)));
@@ -1110,13 +1110,13 @@ namespace mibetix.MelbeVik.Pages.ProjectsMod.ProjectPages
                         else
                         {
                             __builder.OpenComponent<SfButton>(622);
-                            __builder.AddComponentParameter(623, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(623, "Disabled", butdis);
                             __builder.AddComponentParameter(624, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(625, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(626, "\n                                            ");
                             __builder.OpenComponent<SfButton>(627);
-                            __builder.AddComponentParameter(628, "Disabled", (object)butdis);
+                            __builder.AddComponentParameter(628, "Disabled", butdis);
                             __builder.AddComponentParameter(629, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(630, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.CloseComponent();
