@@ -207,7 +207,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
             // totalCount is converted to decimal before the division, so the fraction is kept
             // when Math.Round runs; 45 results at 20 per page gives 3.
-            decimal pages2 = (decimal)totalCount / maxResults;
+            decimal pages2 = totalCount / maxResults;
             // Rounding with ToPositiveInfinity rounds any fractional part up, so a last partial
             // page is counted.
             noPages = Math.Round(pages2, 0, System.MidpointRounding.ToPositiveInfinity);
@@ -389,7 +389,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages
 
             // totalCount is converted to decimal before the division, so 45 results at 20 per
             // page gives 3 pages.
-            decimal pages2 = (decimal)totalCount / maxResults;
+            decimal pages2 = totalCount / maxResults;
             noPages = Math.Round(pages2, 0, System.MidpointRounding.ToPositiveInfinity);
 
             // Appends to pages without clearing it first, as SearchCurrent does.

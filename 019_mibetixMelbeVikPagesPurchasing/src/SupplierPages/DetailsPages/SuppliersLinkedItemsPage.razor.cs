@@ -518,7 +518,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                 // grid spinner is hidden on both paths.
                 if (permMethods.Permission.EditSites)
                 {
-                 await SitesDetailsDialog.openDialog((int)selectedCont.CustomerID, selectedCont.CustomerNameFull);
+                 await SitesDetailsDialog.openDialog(selectedCont.CustomerID, selectedCont.CustomerNameFull);
                 }
                 else
                     AlertDialogs.openDialog("No Permission", "You do not have permission to edit a customer.");
@@ -590,7 +590,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                     // initialising before it is opened. Mobile skips the wait.
                     if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
                         await Task.Delay(1000);
-                    await ContactsDetailsDialog.openDialog((int)customer.ContactID, customer.Fullname);
+                    await ContactsDetailsDialog.openDialog(customer.ContactID, customer.Fullname);
                 }
                 else
                     AlertDialogs.openDialog("No Permission", "You do not have permission to edit a contact.");
