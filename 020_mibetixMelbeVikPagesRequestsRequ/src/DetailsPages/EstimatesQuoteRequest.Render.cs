@@ -22,7 +22,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
         __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog>(2);
         // The alert reports its result through diagClosedAlert as a bool. The page learns whether
         // the user confirmed only through this callback.
-        __builder.AddComponentParameter(3, "dialogClosed", (object)new System.Action<bool>(diagClosedAlert));
+        __builder.AddComponentParameter(3, "dialogClosed", new System.Action<bool>(diagClosedAlert));
         // The reference is assigned when the component is created and after each render.
         // AlertDialogs is null until the first render has finished, so nothing may call it during
         // initialisation.
@@ -496,7 +496,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                     // EditForm build a new EditContext on the next render, which drops any
                     // validation messages already shown.
                     __builder3.OpenComponent<Microsoft.AspNetCore.Components.Forms.EditForm>(228);
-                    __builder3.AddComponentParameter(229, "Model", (object)PageData);
+                    __builder3.AddComponentParameter(229, "Model", PageData);
                     // HandleValidSubmit runs only when FluentValidator finds no errors. The Send
                     // Request button is the only submit button, so this is reached only from the
                     // Send tab.
@@ -560,7 +560,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                         // The field type is passed as PageData's runtime type.
                                         // TextboxField needs this together with nameOfString to
                                         // find the property and its display name.
-                                        __builder8.AddComponentParameter(267, "entityType", ((object)PageData).GetType());
+                                        __builder8.AddComponentParameter(267, "entityType", PageData.GetType());
                                         __builder8.AddComponentParameter(268, "regionalVocab", regionalVocab);
                                         // UserRefChanged is called on every change of the subject
                                         // text, alongside the two-way binding to PageData.Details.
@@ -707,7 +707,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                         // Blazor throw away the old InputFile and build a new one,
                                         // which clears the browser's chosen files; keeping the
                                         // same key would leave the old selection in place.
-                                        __builder8.SetKey((object)(inputFileId));
+                                        __builder8.SetKey(inputFileId);
                                         __builder8.AddComponentReferenceCapture(342, (__value) => {
                                             inpFile = (Microsoft.AspNetCore.Components.Forms.InputFile)__value;
                                         }
@@ -740,7 +740,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                     // loadedFiles. Files picked but not yet added with Add don't
                                     // show in this list.
                                     __builder7.OpenComponent<Syncfusion.Blazor.Lists.SfListView<Microsoft.AspNetCore.Components.Forms.IBrowserFile>>(351);
-                                    __builder7.AddComponentParameter(352, "DataSource", (System.Collections.Generic.IEnumerable<Microsoft.AspNetCore.Components.Forms.IBrowserFile>)selectedFiletoUpload);
+                                    __builder7.AddComponentParameter(352, "DataSource", selectedFiletoUpload);
                                     __builder7.AddComponentParameter(353, "CssClass", "mt-3");
                                     __builder7.AddAttribute(354, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                         __builder8.OpenComponent<Syncfusion.Blazor.Lists.ListViewEvents<Microsoft.AspNetCore.Components.Forms.IBrowserFile>>(355);
@@ -910,7 +910,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                         // Drag and drop is off, so the order of QuoteItemsGridData
                                         // is also the order shown.
                                         __builder7.AddComponentParameter(442, "AllowDragAndDrop", false);
-                                        __builder7.AddComponentParameter(443, "DataSource", (System.Collections.Generic.IEnumerable<mibetix.shared.ModelsCore.QuickEstimateItemSelection>)QuoteItemsGridData);
+                                        __builder7.AddComponentParameter(443, "DataSource", QuoteItemsGridData);
                                         __builder7.AddComponentParameter(444, "CssClass", "e-list-template");
                                         __builder7.AddComponentParameter(445, "Height", "400px");
                                         __builder7.AddAttribute(446, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
@@ -1048,7 +1048,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                     // nullable DateTime. Clearing the picker stores null, not a
                                     // default date.
                                     __builder7.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.DateTimePickerField>(511);
-                                    __builder7.AddComponentParameter(512, "entityType", ((object)PageData).GetType());
+                                    __builder7.AddComponentParameter(512, "entityType", PageData.GetType());
                                     __builder7.AddComponentParameter(513, "regionalVocab", regionalVocab);
                                     __builder7.AddComponentParameter(514, "renameFields", renameFields);
                                     __builder7.AddComponentParameter(515, "nameOfString", "RequestedJobDate".ToString());
@@ -1207,7 +1207,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                             // PageData.Customer is null, so the field doesn't
                                             // throw before a customer is loaded.
                                             __builder8.AddComponentParameter(601, "BrowseDescription", PageData.Customer != null ? PageData.Customer.CustomerName : "");
-                                            __builder8.AddComponentParameter(602, "entityType", ((object)PageData).GetType());
+                                            __builder8.AddComponentParameter(602, "entityType", PageData.GetType());
                                             __builder8.AddComponentParameter(603, "popupLinkClick", new System.Action<int>(EditCustomerClicked));
                                             // Whether the user may create a new contractor from
                                             // the dropdown is decided by permMethods at each
@@ -1223,7 +1223,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                             __builder8.AddComponentParameter(612, "blurredPassMS", new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(setMessageStore));
                                             __builder8.AddComponentParameter(613, "createdControl", new System.Action<string>(createdCustomer));
                                             __builder8.AddComponentParameter(614, "defaultNameOfString", "Contractor");
-                                            __builder8.AddComponentParameter(615, "pageData", (object)PageData);
+                                            __builder8.AddComponentParameter(615, "pageData", PageData);
                                             __builder8.AddComponentParameter(616, "CustomCustDropValue", PageData.CustomerID);
                                             // Selecting a contractor writes PageData.CustomerID,
                                             // and onRowCustomersChange also runs through
@@ -1248,9 +1248,9 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                         if (PageData.CustomerID.HasValue)
                                         {
                                             __builder7.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.ContactDropDownListField>(620);
-                                            __builder7.AddComponentParameter(621, "entityType", ((object)PageData).GetType());
+                                            __builder7.AddComponentParameter(621, "entityType", PageData.GetType());
                                             __builder7.AddComponentParameter(622, "popupLinkClick", new System.Action<int>(EditContactClicked));
-                                            __builder7.AddComponentParameter(623, "RelatedObject", (object)PageData.CustomerID);
+                                            __builder7.AddComponentParameter(623, "RelatedObject", PageData.CustomerID);
                                             __builder7.AddComponentParameter(624, "canCreate", permMethods.GetContactNewP());
                                             __builder7.AddComponentParameter(625, "regionalVocab", regionalVocab);
                                             __builder7.AddComponentParameter(626, "createPressed", new System.Action<int>(createContactCalled));
@@ -1262,8 +1262,8 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                             // Inside this branch CustomerID always has a value, so
                                             // the label always resolves to "Supplier Contact". The
                                             // "Contact" choice is never reached here.
-                                            __builder7.AddComponentParameter(632, "defaultNameOfString", (string)(!PageData.CustomerID.HasValue ? "Contact" : "Supplier Contact"));
-                                            __builder7.AddComponentParameter(633, "pageData", (object)PageData);
+                                            __builder7.AddComponentParameter(632, "defaultNameOfString", !PageData.CustomerID.HasValue ? "Contact" : "Supplier Contact");
+                                            __builder7.AddComponentParameter(633, "pageData", PageData);
                                             __builder7.AddComponentParameter(634, "CustomContactDropValue", currentContactID);
                                             // The chosen contact is held in currentContactID on
                                             // the page, not on PageData, so it isn't part of the
@@ -1347,7 +1347,7 @@ public partial class EstimatesQuoteRequest : RequestsBase, System.IDisposable, S
                                     else
                                     {
                                         __builder7.OpenComponent<Syncfusion.Blazor.Lists.SfListView<EstimatesQuoteRequest.EmailData>>(677);
-                                        __builder7.AddComponentParameter(678, "DataSource", (System.Collections.Generic.IEnumerable<EstimatesQuoteRequest.EmailData>)EmailsData);
+                                        __builder7.AddComponentParameter(678, "DataSource", EmailsData);
                                         __builder7.AddComponentParameter(679, "CssClass", "mt-3 mb-3 listBord");
                                         __builder7.AddAttribute(680, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                             __builder8.OpenComponent<Syncfusion.Blazor.Lists.ListViewEvents<EstimatesQuoteRequest.EmailData>>(681);

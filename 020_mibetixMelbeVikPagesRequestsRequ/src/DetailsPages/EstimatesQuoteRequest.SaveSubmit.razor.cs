@@ -434,8 +434,8 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
                     // depend on the recipient.
                     var geo = await GetCustGeocode();
 
-                    custn.BillingLatitude = (double?)geo.Item1;
-                    custn.BillingLongitude = (double?)geo.Item2;
+                    custn.BillingLatitude = geo.Item1;
+                    custn.BillingLongitude = geo.Item2;
 
                     custn.BillingEmail = curComp.Email;
                     custn.CreatedBy = "System";
@@ -707,7 +707,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
                                                 data = planObjectsJSON,
                                                 docID = documentID,
                                                 PageN = selPlan.pageN,
-                                                quan = (float)selPlan.quantity,
+                                                quan = selPlan.quantity,
                                                 orderItemID = jobpart.OriginatingOrderID,
                                                 folderGuid = currentQRguid.ToString().Replace("-", "")
                                             };
