@@ -275,57 +275,57 @@ public partial class TimesheetsList
             // TimeOnly.FromTimeSpan accepts only spans from zero up to, but not including, 24
             // hours. A negative or day-long duration throws here and ends the whole save in the
             // catch below.
-            add.ActualDuration = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.ActualDuration = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Overtime")
         {
             add = await voidallTimeSheets(add);
-            add.Overtime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Overtime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "DoubleTime")
         {
             add = await voidallTimeSheets(add);
-            add.DoubleTime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.DoubleTime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "TravelTime")
         {
             add = await voidallTimeSheets(add);
-            add.TravelTime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.TravelTime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "BreakTime")
         {
             add = await voidallTimeSheets(add);
-            add.BreakTime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.BreakTime = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Time1_25")
         {
             add = await voidallTimeSheets(add);
-            add.Time1_25 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Time1_25 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Time1_5")
         {
             add = await voidallTimeSheets(add);
-            add.Time1_5 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Time1_5 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Time1_75")
         {
             add = await voidallTimeSheets(add);
-            add.Time1_75 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Time1_75 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Time2_0")
         {
             add = await voidallTimeSheets(add);
-            add.Time2_0 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Time2_0 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Time2_25")
         {
             add = await voidallTimeSheets(add);
-            add.Time2_25 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Time2_25 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else if (add.TSTempItem == "Time2_5")
         {
             add = await voidallTimeSheets(add);
-            add.Time2_5 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : (TimeOnly?)null;
+            add.Time2_5 = add.TSTempTimeItem.HasValue ? TimeOnly.FromTimeSpan(add.TSTempTimeItem.Value) : null;
         }
         else
         {

@@ -32,7 +32,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
             if (canshowSub)
             {
                 __builder.OpenComponent<WrapperSubscriptionDialog>(0);
-                __builder.AddComponentParameter(1, "dialogClosed", (object)new Action<bool>(wrapClose));
+                __builder.AddComponentParameter(1, "dialogClosed", new Action<bool>(wrapClose));
                 __builder.AddComponentReferenceCapture(2, __value =>
                 {
                     {
@@ -42,7 +42,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                 __builder.CloseComponent();
             }
             __builder.OpenComponent<AlertDialog>(3);
-            __builder.AddComponentParameter(4, "dialogClosed", (object)new global::System.Action<bool>(diagClosedAlert));
+            __builder.AddComponentParameter(4, "dialogClosed", new global::System.Action<bool>(diagClosedAlert));
             __builder.AddComponentReferenceCapture(5, __value =>
             {
                 {
@@ -54,34 +54,34 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
             // number. Removing it means renumbering what follows.
             __builder.AddMarkupContent(6, "\n\n\n\n");
             __builder.OpenComponent<SfToast>(7);
-            __builder.AddComponentParameter(8, "Title", (object)"Info");
-            __builder.AddComponentParameter(9, "CssClass", (object)"ToastTopE");
+            __builder.AddComponentParameter(8, "Title", "Info");
+            __builder.AddComponentParameter(9, "CssClass", "ToastTopE");
             // 1500 is in milliseconds, so the toast closes itself after 1.5 seconds unless the
             // close button is used first.
-            __builder.AddComponentParameter(10, "Timeout", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(1500));
-            __builder.AddComponentParameter(11, "ShowCloseButton", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-            __builder.AddComponentParameter(12, "ShowProgressBar", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-            __builder.AddComponentParameter(13, "Icon", (object)"e-meeting");
+            __builder.AddComponentParameter(10, "Timeout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(1500));
+            __builder.AddComponentParameter(11, "ShowCloseButton", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder.AddComponentParameter(12, "ShowProgressBar", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder.AddComponentParameter(13, "Icon", "e-meeting");
             // The toast takes its text from ToastContentE at render time. That field must be set
             // before the toast is shown for the message to appear.
-            __builder.AddComponentParameter(14, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContentE));
+            __builder.AddComponentParameter(14, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContentE));
             __builder.AddAttribute(15, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
             {
                 __builder2.OpenComponent<ToastAnimationSettings>(16);
                 __builder2.AddAttribute(17, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
                 {
                     __builder3.OpenComponent<ToastShowAnimationSettings>(18);
-                    __builder3.AddComponentParameter(19, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(global::Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                    __builder3.AddComponentParameter(19, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(global::Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(20, "\n        ");
                     __builder3.OpenComponent<ToastHideAnimationSettings>(21);
-                    __builder3.AddComponentParameter(22, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.Notifications.ToastEffect>(global::Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                    __builder3.AddComponentParameter(22, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.Notifications.ToastEffect>(global::Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
                     __builder3.CloseComponent();
                 }));
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(23, "\n    ");
                 __builder2.OpenComponent<ToastPosition>(24);
-                __builder2.AddComponentParameter(25, "X", (object)"Right");
+                __builder2.AddComponentParameter(25, "X", "Right");
                 __builder2.CloseComponent();
             }));
             __builder.AddComponentReferenceCapture(26, __value =>
@@ -98,8 +98,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
             __builder.OpenComponent<SfSpinner>(30);
             // "80" is the spinner size, passed as a string because the component takes a string
             // size.
-            __builder.AddComponentParameter(31, "Size", (object)"80");
-            __builder.AddComponentParameter(32, "CssClass", (object)"e-spin-overlay");
+            __builder.AddComponentParameter(31, "Size", "80");
+            __builder.AddComponentParameter(32, "CssClass", "e-spin-overlay");
             __builder.AddAttribute(33, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
             {
                 __builder2.OpenComponent<SpinnerTemplates>(34);
@@ -157,7 +157,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     #pragma warning disable 0618
                     __Blazor.mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.TimesheetsList.TypeInference.CreateCascadingValue_0(__builder, 50, 51, selectedConts, 52, "selectedConts", 53, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<TimesheetsDelete>(54);
-                        __builder2.AddComponentParameter(55, "dialogClosed", (object)new Action<bool>(deleteDialogClosed));
+                        __builder2.AddComponentParameter(55, "dialogClosed", new Action<bool>(deleteDialogClosed));
                         __builder2.AddComponentReferenceCapture(56, __value => {
                             {
                                 DeleteDialog = (TimesheetsDelete)__value;
@@ -182,11 +182,11 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                 {
 
                     __builder.OpenComponent<SfButton>(63);
-                    __builder.AddComponentParameter(64, "ID", (object)"SaveOperationsBBB");
-                    __builder.AddComponentParameter(65, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(saveDisabled));
-                    __builder.AddComponentParameter(66, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Func<Task>(onSaveClick)));
-                    __builder.AddComponentParameter(67, "CssClass", (object)"e-success e-large mr-2");
-                    __builder.AddComponentParameter(68, "Content", (object)"Save");
+                    __builder.AddComponentParameter(64, "ID", "SaveOperationsBBB");
+                    __builder.AddComponentParameter(65, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(saveDisabled));
+                    __builder.AddComponentParameter(66, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Func<Task>(onSaveClick)));
+                    __builder.AddComponentParameter(67, "CssClass", "e-success e-large mr-2");
+                    __builder.AddComponentParameter(68, "Content", "Save");
                     __builder.AddComponentReferenceCapture(69, __value =>
                     {
                         {
@@ -201,27 +201,27 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                 {
 
                     __builder.OpenComponent<SfDropDownList<string, Filter>>(70);
-                    __builder.AddComponentParameter(71, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                    __builder.AddComponentParameter(71, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
                     // The element ID differs by platform so the page style can colour the text
                     // white on mobile (#QuickView) and dark elsewhere (#QuickView2).
-                    __builder.AddComponentParameter(72, "ID", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS() ? "QuickView" : "QuickView2"));
-                    __builder.AddComponentParameter(73, "Width", (object)"150px");
-                    __builder.AddComponentParameter(74, "Placeholder", (object)"Quick View");
-                    __builder.AddComponentParameter(75, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<TimesheetsList.Filter>>(quickViewData));
-                    __builder.AddComponentParameter(76, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(QuickViewVal));
+                    __builder.AddComponentParameter(72, "ID", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS() ? "QuickView" : "QuickView2"));
+                    __builder.AddComponentParameter(73, "Width", "150px");
+                    __builder.AddComponentParameter(74, "Placeholder", "Quick View");
+                    __builder.AddComponentParameter(75, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<TimesheetsList.Filter>>(quickViewData));
+                    __builder.AddComponentParameter(76, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(QuickViewVal));
                     // The two-way binding writes QuickViewVal before quickViewChange runs. The
                     // handler therefore already sees the new value.
-                    __builder.AddComponentParameter(77, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<string>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.String>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => QuickViewVal = __value, QuickViewVal))));
-                    __builder.AddComponentParameter(78, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<string>>>(() => QuickViewVal));
+                    __builder.AddComponentParameter(77, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<string>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => QuickViewVal = __value, QuickViewVal))));
+                    __builder.AddComponentParameter(78, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<string>>>(() => QuickViewVal));
                     __builder.AddAttribute(79, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
                     {
                         __builder2.OpenComponent<DropDownListEvents<string, Filter>>(80);
-                        __builder2.AddComponentParameter(81, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>(quickViewChange))));
+                        __builder2.AddComponentParameter(81, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>(quickViewChange))));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(82, "\n                                    ");
                         __builder2.OpenComponent<DropDownListFieldSettings>(83);
-                        __builder2.AddComponentParameter(84, "Value", (object)"ID");
-                        __builder2.AddComponentParameter(85, "Text", (object)"Text");
+                        __builder2.AddComponentParameter(84, "Value", "ID");
+                        __builder2.AddComponentParameter(85, "Text", "Text");
                         __builder2.CloseComponent();
                     }));
                     __builder.AddComponentReferenceCapture(86, __value =>
@@ -251,15 +251,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     {
 
                         __builder.OpenComponent<SfButton>(93);
-                        __builder.AddComponentParameter(94, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(95, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(96, "IconCss", (object)"fas fa-chevron-double-left custIconSize");
+                        __builder.AddComponentParameter(94, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(95, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(96, "IconCss", "fas fa-chevron-double-left custIconSize");
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(97, "\n                                    ");
                         __builder.OpenComponent<SfButton>(98);
-                        __builder.AddComponentParameter(99, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(100, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(101, "IconCss", (object)"fas fa-chevron-left custIconSize");
+                        __builder.AddComponentParameter(99, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(100, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(101, "IconCss", "fas fa-chevron-left custIconSize");
                         __builder.CloseComponent();
                     }
                     else
@@ -267,19 +267,19 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                        
 
                         __builder.OpenComponent<SfButton>(102);
-                        __builder.AddComponentParameter(103, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(104, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(105, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(106, "IconCss", (object)"fas fa-chevron-double-left custIconSize");
-                        __builder.AddComponentParameter(107, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveFirst)));
+                        __builder.AddComponentParameter(103, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(104, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(105, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(106, "IconCss", "fas fa-chevron-double-left custIconSize");
+                        __builder.AddComponentParameter(107, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveFirst)));
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(108, "\n                                    ");
                         __builder.OpenComponent<SfButton>(109);
-                        __builder.AddComponentParameter(110, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(111, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(112, "CssClass", (object)"e-round e-outline");
-                        __builder.AddComponentParameter(113, "IconCss", (object)"fas fa-chevron-left custIconSize");
-                        __builder.AddComponentParameter(114, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveBack)));
+                        __builder.AddComponentParameter(110, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(111, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(112, "CssClass", "e-round e-outline");
+                        __builder.AddComponentParameter(113, "IconCss", "fas fa-chevron-left custIconSize");
+                        __builder.AddComponentParameter(114, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveBack)));
                         __builder.CloseComponent();
                     }
 
@@ -297,19 +297,19 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     {
 
                         __builder.OpenComponent<SfButton>(121);
-                        __builder.AddComponentParameter(122, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(123, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(124, "CssClass", (object)"e-round e-outline");
-                        __builder.AddComponentParameter(125, "IconCss", (object)"fas fa-chevron-right custIconSize");
-                        __builder.AddComponentParameter(126, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveNext)));
+                        __builder.AddComponentParameter(122, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(123, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(124, "CssClass", "e-round e-outline");
+                        __builder.AddComponentParameter(125, "IconCss", "fas fa-chevron-right custIconSize");
+                        __builder.AddComponentParameter(126, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveNext)));
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(127, "\n                                    ");
                         __builder.OpenComponent<SfButton>(128);
-                        __builder.AddComponentParameter(129, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(130, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(131, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(132, "IconCss", (object)"fas fa-chevron-double-right custIconSize");
-                        __builder.AddComponentParameter(133, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveLast)));
+                        __builder.AddComponentParameter(129, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(130, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(131, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(132, "IconCss", "fas fa-chevron-double-right custIconSize");
+                        __builder.AddComponentParameter(133, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveLast)));
                         __builder.CloseComponent();
                     }
                     else
@@ -317,15 +317,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                        
 
                         __builder.OpenComponent<SfButton>(134);
-                        __builder.AddComponentParameter(135, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(136, "CssClass", (object)"e-round e-outline");
-                        __builder.AddComponentParameter(137, "IconCss", (object)"fas fa-chevron-right custIconSize");
+                        __builder.AddComponentParameter(135, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(136, "CssClass", "e-round e-outline");
+                        __builder.AddComponentParameter(137, "IconCss", "fas fa-chevron-right custIconSize");
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(138, "\n                                    ");
                         __builder.OpenComponent<SfButton>(139);
-                        __builder.AddComponentParameter(140, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(141, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(142, "IconCss", (object)"fas fa-chevron-double-right custIconSize");
+                        __builder.AddComponentParameter(140, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(141, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(142, "IconCss", "fas fa-chevron-double-right custIconSize");
                         __builder.CloseComponent();
                     }
                     __builder.CloseElement();
@@ -370,16 +370,16 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                 __builder3.AddMarkupContent(171, "<div id=\"nodata\"><h2 style=\"color:white;text-align: center;font-weight: 400;\">Keep track of time!</h2></div> \n                                                            ");
                                 __builder3.AddMarkupContent(172, "<div id=\"nodata\" style=\"text-align: left; font-size: medium;\" class=\"mb-3\">Track your teams time and ensure accurate billing.</div> \n                                                            ");
                                 __builder3.OpenComponent<SfButton>(173);
-                                __builder3.AddComponentParameter(174, "ID", (object)"NewEstLi");
-                                __builder3.AddComponentParameter(175, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(() =>
+                                __builder3.AddComponentParameter(174, "ID", "NewEstLi");
+                                __builder3.AddComponentParameter(175, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(() =>
 {
     // The Track Time button hands off to ClockClicked. Its Disabled state follows newDisabled.
     ClockClicked();
 })));
-                                __builder3.AddComponentParameter(176, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(newDisabled));
-                                __builder3.AddComponentParameter(177, "Content", (object)"Track Time");
-                                __builder3.AddComponentParameter(178, "CssClass", (object)"e-success e-large mr-2");
-                                __builder3.AddComponentParameter(179, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                                __builder3.AddComponentParameter(176, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(newDisabled));
+                                __builder3.AddComponentParameter(177, "Content", "Track Time");
+                                __builder3.AddComponentParameter(178, "CssClass", "e-success e-large mr-2");
+                                __builder3.AddComponentParameter(179, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
                                 __builder3.AddComponentReferenceCapture(180, __value =>
                                 {
                                     {
@@ -401,45 +401,45 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     __builder2.OpenComponent<GridEditSettings>(183);
                     // Both confirm dialogs are off, so batch edits and deletes apply without a
                     // prompt. Deleting is disabled here anyway.
-                    __builder2.AddComponentParameter(184, "ShowConfirmDialog", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                    __builder2.AddComponentParameter(185, "ShowDeleteConfirmDialog", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                    __builder2.AddComponentParameter(186, "AllowAdding", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                    __builder2.AddComponentParameter(187, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                    __builder2.AddComponentParameter(188, "AllowDeleting", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                    __builder2.AddComponentParameter(184, "ShowConfirmDialog", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                    __builder2.AddComponentParameter(185, "ShowDeleteConfirmDialog", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                    __builder2.AddComponentParameter(186, "AllowAdding", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                    __builder2.AddComponentParameter(187, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                    __builder2.AddComponentParameter(188, "AllowDeleting", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
                     // In batch mode, edits stay on the client, marked as updated cells, until they
                     // are saved. The Save button drives that step.
-                    __builder2.AddComponentParameter(189, "Mode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.EditMode>(global::Syncfusion.Blazor.Grids.EditMode.Batch));
+                    __builder2.AddComponentParameter(189, "Mode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.EditMode>(global::Syncfusion.Blazor.Grids.EditMode.Batch));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(190, "\n\n                            ");
                     __builder2.OpenComponent<GridEvents<Activities_Items_Timesheet>>(191);
-                    __builder2.AddComponentParameter(192, "OnActionComplete", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.ActionEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.ActionEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>((object)this, new global::System.Action<global::Syncfusion.Blazor.Grids.ActionEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(onComplete))));
+                    __builder2.AddComponentParameter(192, "OnActionComplete", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.ActionEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.ActionEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(this, new global::System.Action<global::Syncfusion.Blazor.Grids.ActionEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(onComplete))));
                     // TriggerOpenB runs before a row is selected and can act on or cancel the
                     // selection.
-                    __builder2.AddComponentParameter(193, "RowSelecting", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.RowSelectingEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.RowSelectingEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>((object)this, new global::System.Action<global::Syncfusion.Blazor.Grids.RowSelectingEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(TriggerOpenB))));
-                    __builder2.AddComponentParameter(194, "CellSaved", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.CellSaveArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.CellSaveArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>((object)this, new global::System.Action<global::Syncfusion.Blazor.Grids.CellSaveArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(CellSaved))));
-                    __builder2.AddComponentParameter(195, "DataBound", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::System.Object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>((object)this, new global::System.Action(DataBoundHandler))));
-                    __builder2.AddComponentParameter(196, "Created", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::System.Object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>((object)this, new global::System.Action(Created))));
+                    __builder2.AddComponentParameter(193, "RowSelecting", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.RowSelectingEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.RowSelectingEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(this, new global::System.Action<global::Syncfusion.Blazor.Grids.RowSelectingEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(TriggerOpenB))));
+                    __builder2.AddComponentParameter(194, "CellSaved", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.CellSaveArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.CellSaveArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(this, new global::System.Action<global::Syncfusion.Blazor.Grids.CellSaveArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(CellSaved))));
+                    __builder2.AddComponentParameter(195, "DataBound", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::System.Object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>(this, new global::System.Action(DataBoundHandler))));
+                    __builder2.AddComponentParameter(196, "Created", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::System.Object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>(this, new global::System.Action(Created))));
                     // setColumnOrder runs on grid load, before the data is bound, so column order
                     // is restored before the first draw.
-                    __builder2.AddComponentParameter(197, "OnLoad", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::System.Object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>((object)this, new global::System.Func<global::System.Threading.Tasks.Task>(setColumnOrder))));
-                    __builder2.AddComponentParameter(198, "RowSelected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.RowSelectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.RowSelectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>((object)this, new global::System.Action<global::Syncfusion.Blazor.Grids.RowSelectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(RowSel))));
-                    __builder2.AddComponentParameter(199, "RowDeselected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.RowDeselectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.RowDeselectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>((object)this, new global::System.Action<global::Syncfusion.Blazor.Grids.RowDeselectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(RowDeSel))));
+                    __builder2.AddComponentParameter(197, "OnLoad", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::System.Object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>(this, new global::System.Func<global::System.Threading.Tasks.Task>(setColumnOrder))));
+                    __builder2.AddComponentParameter(198, "RowSelected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.RowSelectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.RowSelectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(this, new global::System.Action<global::Syncfusion.Blazor.Grids.RowSelectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(RowSel))));
+                    __builder2.AddComponentParameter(199, "RowDeselected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.Grids.RowDeselectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.Grids.RowDeselectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(this, new global::System.Action<global::Syncfusion.Blazor.Grids.RowDeselectEventArgs<global::mibetix.shared.ModelsCore.Activities_Items_Timesheet>>(RowDeSel))));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(200, "\n\n                            ");
                     __builder2.OpenComponent<GridFilterSettings>(201);
-                    __builder2.AddComponentParameter(202, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterType>(global::Syncfusion.Blazor.Grids.FilterType.Menu));
+                    __builder2.AddComponentParameter(202, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterType>(global::Syncfusion.Blazor.Grids.FilterType.Menu));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(203, "\n                            ");
                     __builder2.OpenComponent<GridSelectionSettings>(204);
                     // Selection is by checkbox only. A row click resets the checkboxes to that
                     // row, and multiple rows can be selected.
-                    __builder2.AddComponentParameter(205, "CheckboxOnly", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                    __builder2.AddComponentParameter(206, "CheckboxMode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.CheckboxSelectionType>(global::Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick));
-                    __builder2.AddComponentParameter(207, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.SelectionType>(global::Syncfusion.Blazor.Grids.SelectionType.Multiple));
+                    __builder2.AddComponentParameter(205, "CheckboxOnly", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                    __builder2.AddComponentParameter(206, "CheckboxMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.CheckboxSelectionType>(global::Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick));
+                    __builder2.AddComponentParameter(207, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.SelectionType>(global::Syncfusion.Blazor.Grids.SelectionType.Multiple));
                     // PersistSelection keeps checked rows across paging and refreshes, and
                     // requires a primary-key column. That key is TimesheetItemId, which is why
                     // that hidden column must stay.
-                    __builder2.AddComponentParameter(208, "PersistSelection", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                    __builder2.AddComponentParameter(208, "PersistSelection", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(209, "\n\n                            ");
                     __builder2.OpenComponent<SfToolbar>(210);
@@ -449,20 +449,20 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                         __builder3.AddAttribute(213, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                         {
                             __builder4.OpenComponent<ToolbarItem>(214);
-                            __builder4.AddComponentParameter(215, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Button));
-                            __builder4.AddComponentParameter(216, "TooltipText", (object)"Filter the current grid");
+                            __builder4.AddComponentParameter(215, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Button));
+                            __builder4.AddComponentParameter(216, "TooltipText", "Filter the current grid");
                             __builder4.AddAttribute(217, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) =>
                             {
                                 __builder5.OpenElement(218, "div");
                                 __builder5.AddAttribute(219, "id", "menuFTimesheet");
                                 __builder5.OpenComponent<SfDropDownButton>(220);
-                                __builder5.AddComponentParameter(221, "TooltipText", (object)"Filter the current grid");
-                                __builder5.AddComponentParameter(222, "CssClass", (object)"e-caret-hide");
+                                __builder5.AddComponentParameter(221, "TooltipText", "Filter the current grid");
+                                __builder5.AddComponentParameter(222, "CssClass", "e-caret-hide");
                                 // The filter icon turns gold through the e-Filter_B_on style while
                                 // arefiltersOn is true. This shows that filters apply even when
                                 // the popup is closed.
-                                __builder5.AddComponentParameter(223, "IconCss", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(arefiltersOn ? "e-Filter_B_on fas fa-filter" : "e-Filter_B fas fa-filter"));
-                                __builder5.AddComponentParameter(224, "IconPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.SplitButtons.SplitButtonIconPosition>(global::Syncfusion.Blazor.SplitButtons.SplitButtonIconPosition.Left));
+                                __builder5.AddComponentParameter(223, "IconCss", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(arefiltersOn ? "e-Filter_B_on fas fa-filter" : "e-Filter_B fas fa-filter"));
+                                __builder5.AddComponentParameter(224, "IconPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.SplitButtons.SplitButtonIconPosition>(global::Syncfusion.Blazor.SplitButtons.SplitButtonIconPosition.Left));
                                 __builder5.AddAttribute(225, "PopupContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                                 {
                                     // The popup body renders only when canRenderDropdowns is true.
@@ -473,22 +473,22 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                         __builder6.OpenElement(226, "div");
                                         __builder6.AddAttribute(227, "id", "dropDownFilterTimesheet");
                                         __builder6.OpenComponent<SfDropDownList<string, Filter>>(228);
-                                        __builder6.AddComponentParameter(229, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                                        __builder6.AddComponentParameter(230, "Placeholder", (object)"Page Size");
-                                        __builder6.AddComponentParameter(231, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<TimesheetsList.Filter>>(rowFilterData));
-                                        __builder6.AddComponentParameter(232, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(rowVal));
-                                        __builder6.AddComponentParameter(233, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<string>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.String>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => rowVal = __value, rowVal))));
-                                        __builder6.AddComponentParameter(234, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<string>>>(() => rowVal));
+                                        __builder6.AddComponentParameter(229, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                                        __builder6.AddComponentParameter(230, "Placeholder", "Page Size");
+                                        __builder6.AddComponentParameter(231, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<TimesheetsList.Filter>>(rowFilterData));
+                                        __builder6.AddComponentParameter(232, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(rowVal));
+                                        __builder6.AddComponentParameter(233, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<string>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => rowVal = __value, rowVal))));
+                                        __builder6.AddComponentParameter(234, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<string>>>(() => rowVal));
                                         __builder6.AddAttribute(235, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) =>
                                         {
                                             __builder7.OpenComponent<DropDownListEvents<string, Filter>>(236);
-                                            __builder7.AddComponentParameter(237, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>(onRowFilterChange))));
-                                            __builder7.AddComponentParameter(238, "OnValueSelect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<TimesheetsList.Filter>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<TimesheetsList.Filter>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<TimesheetsList.Filter>>(rowsSelect))));
+                                            __builder7.AddComponentParameter(237, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.String, TimesheetsList.Filter>>(onRowFilterChange))));
+                                            __builder7.AddComponentParameter(238, "OnValueSelect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<TimesheetsList.Filter>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<TimesheetsList.Filter>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<TimesheetsList.Filter>>(rowsSelect))));
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(239, "\n                                                                    ");
                                             __builder7.OpenComponent<DropDownListFieldSettings>(240);
-                                            __builder7.AddComponentParameter(241, "Value", (object)"ID");
-                                            __builder7.AddComponentParameter(242, "Text", (object)"Text");
+                                            __builder7.AddComponentParameter(241, "Value", "ID");
+                                            __builder7.AddComponentParameter(242, "Text", "Text");
                                             __builder7.CloseComponent();
                                         }));
                                         __builder6.AddComponentReferenceCapture(243, __value =>
@@ -505,15 +505,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                         if (_isEnterprise && _isHierarchy)
                                         {
                                             __builder6.OpenComponent<SfDropDownList<int?, HierarchyDefinitions>>(244);
-                                            __builder6.AddComponentParameter(245, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                                            __builder6.AddComponentParameter(246, "ShowClearButton", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                                            __builder6.AddComponentParameter(247, "Placeholder", (object)"Hierarchy");
-                                            __builder6.AddComponentParameter(248, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(_hierarchyDefs));
+                                            __builder6.AddComponentParameter(245, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                                            __builder6.AddComponentParameter(246, "ShowClearButton", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                                            __builder6.AddComponentParameter(247, "Placeholder", "Hierarchy");
+                                            __builder6.AddComponentParameter(248, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(_hierarchyDefs));
                                             // HierarchyVal is nullable. The clear button sets it
                                             // back to null, meaning no hierarchy filter.
-                                            __builder6.AddComponentParameter(249, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int?>(HierarchyVal));
-                                            __builder6.AddComponentParameter(250, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<int?>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<global::System.Int32>>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => HierarchyVal = __value, HierarchyVal))));
-                                            __builder6.AddComponentParameter(251, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<global::System.Nullable<global::System.Int32>>>>(() => HierarchyVal));
+                                            __builder6.AddComponentParameter(249, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int?>(HierarchyVal));
+                                            __builder6.AddComponentParameter(250, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<int?>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<global::System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => HierarchyVal = __value, HierarchyVal))));
+                                            __builder6.AddComponentParameter(251, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<global::System.Nullable<global::System.Int32>>>>(() => HierarchyVal));
                                             __builder6.AddAttribute(252, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) =>
                                             {
                                                 __builder7.OpenComponent<DropDownListTemplates<HierarchyDefinitions>>(253);
@@ -524,13 +524,13 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                                 __builder7.CloseComponent();
                                                 __builder7.AddMarkupContent(256, "\n                                                                        ");
                                                 __builder7.OpenComponent<DropDownListEvents<System.Nullable<int>, HierarchyDefinitions>>(257);
-                                                __builder7.AddComponentParameter(258, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsCore.HierarchyDefinitions>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsCore.HierarchyDefinitions>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(onRowFilterHierarchyChange))));
-                                                __builder7.AddComponentParameter(259, "OnValueSelect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(rowsSelectH))));
+                                                __builder7.AddComponentParameter(258, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsCore.HierarchyDefinitions>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(onRowFilterHierarchyChange))));
+                                                __builder7.AddComponentParameter(259, "OnValueSelect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsCore.HierarchyDefinitions>>(rowsSelectH))));
                                                 __builder7.CloseComponent();
                                                 __builder7.AddMarkupContent(260, "\n                                                                        ");
                                                 __builder7.OpenComponent<DropDownListFieldSettings>(261);
-                                                __builder7.AddComponentParameter(262, "Value", (object)"HierarchyDefinitionID");
-                                                __builder7.AddComponentParameter(263, "Text", (object)"Name");
+                                                __builder7.AddComponentParameter(262, "Value", "HierarchyDefinitionID");
+                                                __builder7.AddComponentParameter(263, "Text", "Name");
                                                 __builder7.CloseComponent();
                                             }));
                                             __builder6.AddComponentReferenceCapture(264, __value =>
@@ -547,35 +547,35 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                         // and either can be null when the range is cleared.
                                         __Blazor.mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.TimesheetsList.TypeInference.CreateSfDateRangePicker_2(__builder6, 265, 266, "Time Entry Date", 267, FloatLabelType.Always, 268, true, 269, true, 270, StartValue, 271, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.DateTime>>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => StartValue = __value, StartValue)), 272, (global::System.Linq.Expressions.Expression<global::System.Func<global::System.Nullable<global::System.DateTime>>>)(() => StartValue), 273, EndValue, 274, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.DateTime>>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => EndValue = __value, EndValue)), 275, (global::System.Linq.Expressions.Expression<global::System.Func<global::System.Nullable<global::System.DateTime>>>)(() => EndValue), 276, (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenComponent<DateRangePickerEvents<System.Nullable<System.DateTime>>>(277);
-                                            __builder7.AddComponentParameter(278, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>((object)this, new global::System.Action<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>(onChange))));
-                                            __builder7.AddComponentParameter(279, "RangeSelected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>((object)this, new global::System.Action<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>(DatePickerSel))));
+                                            __builder7.AddComponentParameter(278, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>(this, new global::System.Action<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>(onChange))));
+                                            __builder7.AddComponentParameter(279, "RangeSelected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>(this, new global::System.Action<Syncfusion.Blazor.Calendars.RangePickerEventArgs<global::System.Nullable<global::System.DateTime>>>(DatePickerSel))));
                                             __builder7.CloseComponent();
                                         }));
                                         __builder6.AddMarkupContent(280, "\n\n\n                                                                \n                                                                \n                                                                \n\n\n                                                                ");
                                         __builder6.OpenComponent<SfDropDownList<int?, MiniUser>>(281);
-                                        __builder6.AddComponentParameter(282, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                                        __builder6.AddComponentParameter(282, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
                                         // Typing to filter is off in the user list, so users are
                                         // picked only by scrolling. The clear button resets
                                         // rowUserVal to null.
-                                        __builder6.AddComponentParameter(283, "AllowFiltering", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                                        __builder6.AddComponentParameter(284, "ShowClearButton", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                                        __builder6.AddComponentParameter(285, "Placeholder", (object)"Users");
-                                        __builder6.AddComponentParameter(286, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<global::mibetix.shared.ModelsEx.MiniUser>>(UsersL));
-                                        __builder6.AddComponentParameter(287, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int?>(rowUserVal));
-                                        __builder6.AddComponentParameter(288, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<int?>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Int32>>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => rowUserVal = __value, rowUserVal))));
-                                        __builder6.AddComponentParameter(289, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<global::System.Nullable<global::System.Int32>>>>(() => rowUserVal));
+                                        __builder6.AddComponentParameter(283, "AllowFiltering", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                                        __builder6.AddComponentParameter(284, "ShowClearButton", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                                        __builder6.AddComponentParameter(285, "Placeholder", "Users");
+                                        __builder6.AddComponentParameter(286, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.IEnumerable<global::mibetix.shared.ModelsEx.MiniUser>>(UsersL));
+                                        __builder6.AddComponentParameter(287, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int?>(rowUserVal));
+                                        __builder6.AddComponentParameter(288, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<int?>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => rowUserVal = __value, rowUserVal))));
+                                        __builder6.AddComponentParameter(289, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Linq.Expressions.Expression<global::System.Func<global::System.Nullable<global::System.Int32>>>>(() => rowUserVal));
                                         __builder6.AddAttribute(290, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) =>
                                         {
                                             __builder7.OpenComponent<DropDownListEvents<int?, MiniUser>>(291);
-                                            __builder7.AddComponentParameter(292, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsEx.MiniUser>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsEx.MiniUser>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsEx.MiniUser>>(onRowUsersChange))));
-                                            __builder7.AddComponentParameter(293, "OnValueSelect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsEx.MiniUser>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsEx.MiniUser>>((object)this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsEx.MiniUser>>(rowsSelectT))));
+                                            __builder7.AddComponentParameter(292, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsEx.MiniUser>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsEx.MiniUser>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.ChangeEventArgs<global::System.Nullable<global::System.Int32>, global::mibetix.shared.ModelsEx.MiniUser>>(onRowUsersChange))));
+                                            __builder7.AddComponentParameter(293, "OnValueSelect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsEx.MiniUser>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsEx.MiniUser>>(this, new global::System.Action<global::Syncfusion.Blazor.DropDowns.SelectEventArgs<global::mibetix.shared.ModelsEx.MiniUser>>(rowsSelectT))));
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(294, "\n                                                                    ");
                                             __builder7.OpenComponent<DropDownListFieldSettings>(295);
                                             // The user dropdown stores ProfileDataID as the value
                                             // and shows Fullname.
-                                            __builder7.AddComponentParameter(296, "Value", (object)"ProfileDataID");
-                                            __builder7.AddComponentParameter(297, "Text", (object)"Fullname");
+                                            __builder7.AddComponentParameter(296, "Value", "ProfileDataID");
+                                            __builder7.AddComponentParameter(297, "Text", "Fullname");
                                             __builder7.CloseComponent();
                                         }));
                                         __builder6.AddComponentReferenceCapture(298, __value =>
@@ -589,23 +589,23 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                         __builder6.OpenElement(300, "div");
                                         __builder6.AddAttribute(301, "class", "row mt-2 ml-1");
                                         __builder6.OpenComponent<SfButton>(302);
-                                        __builder6.AddComponentParameter(303, "Content", (object)"Apply");
-                                        __builder6.AddComponentParameter(304, "CssClass", (object)"e-success");
+                                        __builder6.AddComponentParameter(303, "Content", "Apply");
+                                        __builder6.AddComponentParameter(304, "CssClass", "e-success");
                                         // Changing the dropdowns only updates the bound fields.
                                         // The list is re-queried when Apply calls applyFilters.
-                                        __builder6.AddComponentParameter(305, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(applyFilters)));
+                                        __builder6.AddComponentParameter(305, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(applyFilters)));
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(306, "\n\n\n\n\n                                                                    ");
                                         __builder6.OpenComponent<SfButton>(307);
-                                        __builder6.AddComponentParameter(308, "Content", (object)"Clear");
-                                        __builder6.AddComponentParameter(309, "CssClass", (object)"e-warning e-outline ml-2");
-                                        __builder6.AddComponentParameter(310, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(clearFilters)));
+                                        __builder6.AddComponentParameter(308, "Content", "Clear");
+                                        __builder6.AddComponentParameter(309, "CssClass", "e-warning e-outline ml-2");
+                                        __builder6.AddComponentParameter(310, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(clearFilters)));
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(311, "\n\n\n                                                                    ");
                                         __builder6.OpenComponent<SfButton>(312);
-                                        __builder6.AddComponentParameter(313, "Content", (object)"Close");
-                                        __builder6.AddComponentParameter(314, "CssClass", (object)"e-flat ml-2");
-                                        __builder6.AddComponentParameter(315, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(closeFilters)));
+                                        __builder6.AddComponentParameter(313, "Content", "Close");
+                                        __builder6.AddComponentParameter(314, "CssClass", "e-flat ml-2");
+                                        __builder6.AddComponentParameter(315, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(closeFilters)));
                                         __builder6.CloseComponent();
                                         __builder6.CloseElement();
                                         __builder6.CloseElement();
@@ -615,8 +615,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                     __builder6.OpenComponent<DropDownButtonEvents>(317);
                                     // OnOpen is asynchronous, so the popup may wait on it before
                                     // opening. OnClose is synchronous.
-                                    __builder6.AddComponentParameter(318, "OnOpen", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<BeforeOpenCloseMenuEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>((object)this, new global::System.Func<BeforeOpenCloseMenuEventArgs, Task>(OnDropDownButtonOpen))));
-                                    __builder6.AddComponentParameter(319, "OnClose", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<BeforeOpenCloseMenuEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>((object)this, new global::System.Action<BeforeOpenCloseMenuEventArgs>(OnDropDownButtonClose))));
+                                    __builder6.AddComponentParameter(318, "OnOpen", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<BeforeOpenCloseMenuEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, new global::System.Func<BeforeOpenCloseMenuEventArgs, Task>(OnDropDownButtonOpen))));
+                                    __builder6.AddComponentParameter(319, "OnClose", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<BeforeOpenCloseMenuEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, new global::System.Action<BeforeOpenCloseMenuEventArgs>(OnDropDownButtonClose))));
                                     __builder6.CloseComponent();
                                 }));
                                 __builder5.AddComponentReferenceCapture(320, __value =>
@@ -650,11 +650,11 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                     });
                                     __builder4.CloseComponent();
                                     __builder4.OpenComponent<ToolbarItem>(329);
-                                    __builder4.AddComponentParameter(330, "Visible", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsPrintVisible));
+                                    __builder4.AddComponentParameter(330, "Visible", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsPrintVisible));
                                     __builder4.AddComponentParameter(331, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Button));
                                     __builder4.AddComponentParameter(332, "Id", (object)"PrintButton");
                                     __builder4.AddComponentParameter(333, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<Syncfusion.Blazor.Navigations.ClickEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.ClickEventArgs>((object)this, new global::System.Action<Syncfusion.Blazor.Navigations.ClickEventArgs>(printEx))));
-                                    __builder4.AddComponentParameter(334, "PrefixIcon", (object)"e-printer-01 fas fa-print e-fontover");
+                                    __builder4.AddComponentParameter(334, "PrefixIcon", "e-printer-01 fas fa-print e-fontover");
                                     __builder4.AddComponentParameter(335, "Text", (object)"");
                                     __builder4.AddComponentReferenceCapture(336, __value =>
                                     {
@@ -665,25 +665,25 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                     __builder4.CloseComponent();
                                 }    
                             __builder4.OpenComponent<ToolbarItem>(337);
-                            __builder4.AddComponentParameter(338, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Button));
+                            __builder4.AddComponentParameter(338, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Button));
                             // The Batch menu is always added to the toolbar and shown or hidden
                             // only through IsBatchVisible. BatchOperations is therefore captured
                             // in every case.
-                            __builder4.AddComponentParameter(339, "Visible", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsBatchVisible));
+                            __builder4.AddComponentParameter(339, "Visible", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsBatchVisible));
                             __builder4.AddAttribute(340, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) =>
                             {
                                 __builder5.OpenComponent<SfDropDownButton>(341);
-                                __builder5.AddComponentParameter(342, "ID", (object)"BatchOperationsDDD");
-                                __builder5.AddComponentParameter(343, "Content", (object)"Batch");
-                                __builder5.AddComponentParameter(344, "CssClass", (object)"BatchOperationsDDDC");
+                                __builder5.AddComponentParameter(342, "ID", "BatchOperationsDDD");
+                                __builder5.AddComponentParameter(343, "Content", "Batch");
+                                __builder5.AddComponentParameter(344, "CssClass", "BatchOperationsDDDC");
                                 // The menu entries come from batchItems. batchClick receives the
                                 // chosen item.
-                                __builder5.AddComponentParameter(345, "Items", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.List<DropDownMenuItem>>(batchItems));
+                                __builder5.AddComponentParameter(345, "Items", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.Generic.List<DropDownMenuItem>>(batchItems));
                                 __builder5.AddAttribute(346, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                                 {
                                     __builder6.OpenComponent<DropDownButtonEvents>(347);
-                                    __builder6.AddComponentParameter(348, "ItemSelected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<MenuEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>((object)this, new global::System.Action< MenuEventArgs>(batchClick))));
-                                    __builder6.AddComponentParameter(349, "Created", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>((object)this, new global::System.Action(batchCreated))));
+                                    __builder6.AddComponentParameter(348, "ItemSelected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<MenuEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, new global::System.Action< MenuEventArgs>(batchClick))));
+                                    __builder6.AddComponentParameter(349, "Created", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<object>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Object>(this, new global::System.Action(batchCreated))));
                                     __builder6.CloseComponent();
                                 }));
                                 __builder5.AddComponentReferenceCapture(350, __value =>
@@ -708,8 +708,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                 {
                                     __builder4.OpenComponent<ToolbarItem>(352);
                                     __builder4.AddComponentParameter(353, "Width", (object)"120");
-                                    __builder4.AddComponentParameter(354, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Input));
-                                    __builder4.AddComponentParameter(355, "TooltipText", (object)"Search using entered text");
+                                    __builder4.AddComponentParameter(354, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Navigations.ItemType>(global::Syncfusion.Blazor.Navigations.ItemType.Input));
+                                    __builder4.AddComponentParameter(355, "TooltipText", "Search using entered text");
                                     __builder4.AddAttribute(356, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) =>
                                     {
                                         __builder5.OpenComponent<SfTextBox>(357);
@@ -734,9 +734,9 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                         __builder5.CloseComponent();
                                         __builder5.AddMarkupContent(368, "\n                                                    ");
                                         __builder5.OpenComponent<SfButton>(369);
-                                        __builder5.AddComponentParameter(370, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(searchEntity)));
-                                        __builder5.AddComponentParameter(371, "CssClass", (object)"mb-1 mt-1 e-flat");
-                                        __builder5.AddComponentParameter(372, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                                        __builder5.AddComponentParameter(370, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(searchEntity)));
+                                        __builder5.AddComponentParameter(371, "CssClass", "mb-1 mt-1 e-flat");
+                                        __builder5.AddComponentParameter(372, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
                                         __builder5.AddAttribute(373, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                                         {
                                             __builder6.AddMarkupContent(374, "<i class=\"fa fa-search fa-sm\" aria-hidden=\"true\"></i>");
@@ -755,28 +755,28 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     __builder2.AddAttribute(377, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
                     {
                         __builder3.OpenComponent<GridColumn>(378);
-                        __builder3.AddComponentParameter(379, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TimesheetItemId"));
+                        __builder3.AddComponentParameter(379, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TimesheetItemId"));
                         // TimesheetItemId is the primary key used for batch updates and persisted
                         // selection. It must stay in the column set even though it is hidden and
                         // read-only.
-                        __builder3.AddComponentParameter(380, "IsPrimaryKey", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(381, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(382, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                        __builder3.AddComponentParameter(383, "HeaderText", (object)"ID");
+                        __builder3.AddComponentParameter(380, "IsPrimaryKey", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(381, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(382, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                        __builder3.AddComponentParameter(383, "HeaderText", "ID");
 
-                        __builder3.AddComponentParameter(384, "Visible", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                        __builder3.AddComponentParameter(385, "Width", (object)"95");
+                        __builder3.AddComponentParameter(384, "Visible", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                        __builder3.AddComponentParameter(385, "Width", "95");
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(386, "\n\n\n                                ");
                         __builder3.OpenComponent<GridColumn>(387);
-                        __builder3.AddComponentParameter(388, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.CheckBox));
-                        __builder3.AddComponentParameter(389, "TextAlign", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.TextAlign>(global::Syncfusion.Blazor.Grids.TextAlign.Center));
+                        __builder3.AddComponentParameter(388, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.CheckBox));
+                        __builder3.AddComponentParameter(389, "TextAlign", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.TextAlign>(global::Syncfusion.Blazor.Grids.TextAlign.Center));
                                 // The checkbox column has a fixed 50px width and cannot be resized
                                 // or auto-fitted, so the selection boxes stay aligned.
-                                __builder3.AddComponentParameter(390, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                        __builder3.AddComponentParameter(391, "AllowResizing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                        __builder3.AddComponentParameter(392, "MinWidth", (object)"50");
-                        __builder3.AddComponentParameter(393, "Width", (object)"50");
+                                __builder3.AddComponentParameter(390, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                        __builder3.AddComponentParameter(391, "AllowResizing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                        __builder3.AddComponentParameter(392, "MinWidth", "50");
+                        __builder3.AddComponentParameter(393, "Width", "50");
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(394, "\n\n\n\n\n\n\n\n\n\n\n                                ");
                             #pragma warning disable 0618
@@ -786,14 +786,14 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                             #pragma warning restore 0618
                         __builder3.AddMarkupContent(406, "\n\n\n\n\n\n\n                                ");
                         __builder3.OpenComponent<GridColumn>(407);
-                        __builder3.AddComponentParameter(408, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("IsReviewed"));
-                        __builder3.AddComponentParameter(409, "HeaderText", (object)"Reviewed");
-                        __builder3.AddComponentParameter(410, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(411, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Boolean));
-                        __builder3.AddComponentParameter(412, "EditType", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.EditType>(global::Syncfusion.Blazor.Grids.EditType.BooleanEdit));
-                        __builder3.AddComponentParameter(413, "DisplayAsCheckBox", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(414, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(415, "Width", (object)"150");
+                        __builder3.AddComponentParameter(408, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("IsReviewed"));
+                        __builder3.AddComponentParameter(409, "HeaderText", "Reviewed");
+                        __builder3.AddComponentParameter(410, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(411, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Boolean));
+                        __builder3.AddComponentParameter(412, "EditType", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.EditType>(global::Syncfusion.Blazor.Grids.EditType.BooleanEdit));
+                        __builder3.AddComponentParameter(413, "DisplayAsCheckBox", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(414, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(415, "Width", "150");
                         __builder3.CloseComponent();
 
                         // The Supplier and Asset columns exist only with the matching view
@@ -813,15 +813,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                         }
 
                         __builder3.OpenComponent<GridColumn>(438);
-                        __builder3.AddComponentParameter(439, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("ArrivalTime"));
-                        __builder3.AddComponentParameter(440, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
-                        __builder3.AddComponentParameter(441, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(442, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(439, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("ArrivalTime"));
+                        __builder3.AddComponentParameter(440, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
+                        __builder3.AddComponentParameter(441, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(442, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
                         // Headers go through GetRenamedField with the row type taken from
                         // mainDataGrid.DataSource, so regional vocabulary or renames can replace
                         // the default text, for example "Arrival Time".
-                        __builder3.AddComponentParameter(443, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Arrival Time", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "ArrivalTime".ToString())));
-                        __builder3.AddComponentParameter(444, "Width", (object)"160");
+                        __builder3.AddComponentParameter(443, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Arrival Time", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "ArrivalTime".ToString())));
+                        __builder3.AddComponentParameter(444, "Width", "160");
                         __builder3.AddAttribute(445, "EditTemplate", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) =>
                         {
                             // The edit template casts the row context to
@@ -834,12 +834,12 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(452, "\n                                ");
                         __builder3.OpenComponent<GridColumn>(453);
-                        __builder3.AddComponentParameter(454, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("DepartureTime"));
-                        __builder3.AddComponentParameter(455, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
-                        __builder3.AddComponentParameter(456, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(457, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(458, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Departure Time", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "DepartureTime".ToString())));
-                        __builder3.AddComponentParameter(459, "Width", (object)"160");
+                        __builder3.AddComponentParameter(454, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("DepartureTime"));
+                        __builder3.AddComponentParameter(455, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
+                        __builder3.AddComponentParameter(456, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(457, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(458, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Departure Time", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "DepartureTime".ToString())));
+                        __builder3.AddComponentParameter(459, "Width", "160");
                         __builder3.AddAttribute(460, "EditTemplate", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) =>
                         {
                             var search = (Activities_Items_Timesheet)context;
@@ -853,23 +853,23 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                         if (permissionsMethods.GetCountry() == 4)
                         {
                             __builder3.OpenComponent<GridColumn>(467);
-                            __builder3.AddComponentParameter(468, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Miles"));
-                            __builder3.AddComponentParameter(469, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Number));
-                            __builder3.AddComponentParameter(470, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                            __builder3.AddComponentParameter(471, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                            __builder3.AddComponentParameter(472, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Miles", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "Miles".ToString())));
-                            __builder3.AddComponentParameter(473, "Width", (object)"120");
+                            __builder3.AddComponentParameter(468, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Miles"));
+                            __builder3.AddComponentParameter(469, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Number));
+                            __builder3.AddComponentParameter(470, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                            __builder3.AddComponentParameter(471, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                            __builder3.AddComponentParameter(472, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Miles", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "Miles".ToString())));
+                            __builder3.AddComponentParameter(473, "Width", "120");
                             __builder3.CloseComponent();
                         }
                         if (permissionsMethods.GetCountry() == 1 || permissionsMethods.GetCountry() == 2 || permissionsMethods.GetCountry() == 3)
                         {
                             __builder3.OpenComponent<GridColumn>(474);
-                            __builder3.AddComponentParameter(475, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("KM"));
-                            __builder3.AddComponentParameter(476, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Number));
-                            __builder3.AddComponentParameter(477, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                            __builder3.AddComponentParameter(478, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                            __builder3.AddComponentParameter(479, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("KMs", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "KM".ToString())));
-                            __builder3.AddComponentParameter(480, "Width", (object)"120");
+                            __builder3.AddComponentParameter(475, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("KM"));
+                            __builder3.AddComponentParameter(476, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Number));
+                            __builder3.AddComponentParameter(477, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                            __builder3.AddComponentParameter(478, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                            __builder3.AddComponentParameter(479, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("KMs", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "KM".ToString())));
+                            __builder3.AddComponentParameter(480, "Width", "120");
                             __builder3.CloseComponent();
                         }
                                  // The Type column looks up TSTempItem against the Ref field of
@@ -877,12 +877,12 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                                  __Blazor.mibetix.MelbeVik.Pages.UsersMods.TimesheetPages.TimesheetsList.TypeInference.CreateGridForeignColumn_6(__builder3, 481, 482, "TSTempItem", 483, "Type", 484, true, 485, false, 486, false, 487, global::Syncfusion.Blazor.Grids.EditType.DropDownEdit, 488, timeSheetRefs, 489, true, 490, "Ref", 491, "Text", 492, "200");
                         __builder3.AddMarkupContent(493, "\n\n\n\n\n                                ");
                         __builder3.OpenComponent<GridColumn>(494);
-                        __builder3.AddComponentParameter(495, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TSTempTimeItem"));
-                        __builder3.AddComponentParameter(496, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
-                        __builder3.AddComponentParameter(497, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(498, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(499, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Duration", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "TSTempTimeItem".ToString())));
-                        __builder3.AddComponentParameter(500, "Width", (object)"120");
+                        __builder3.AddComponentParameter(495, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TSTempTimeItem"));
+                        __builder3.AddComponentParameter(496, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
+                        __builder3.AddComponentParameter(497, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(498, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(499, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Duration", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "TSTempTimeItem".ToString())));
+                        __builder3.AddComponentParameter(500, "Width", "120");
                         __builder3.AddAttribute(501, "EditTemplate", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) =>
                         {
                             var search = (Activities_Items_Timesheet)context;
@@ -894,37 +894,37 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(508, "\n\n\n\n\n\n\n\n\n                                ");
                         __builder3.OpenComponent<GridColumn>(509);
-                        __builder3.AddComponentParameter(510, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TSTempCostItem"));
-                        __builder3.AddComponentParameter(511, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
-                        __builder3.AddComponentParameter(512, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(510, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TSTempCostItem"));
+                        __builder3.AddComponentParameter(511, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
+                        __builder3.AddComponentParameter(512, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
                         // With format C2, values show as currency with two decimals, for example
                         // 12.5 becomes 12.50 with the culture's currency symbol. Cost and Selling
                         // Price are read-only here.
-                        __builder3.AddComponentParameter(513, "Format", (object)"C2");
-                        __builder3.AddComponentParameter(514, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                        __builder3.AddComponentParameter(515, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Cost", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "TSTempCostItem".ToString())));
-                        __builder3.AddComponentParameter(516, "Width", (object)"120");
+                        __builder3.AddComponentParameter(513, "Format", "C2");
+                        __builder3.AddComponentParameter(514, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                        __builder3.AddComponentParameter(515, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Cost", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "TSTempCostItem".ToString())));
+                        __builder3.AddComponentParameter(516, "Width", "120");
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(517, "\n\n                                ");
                         __builder3.OpenComponent<GridColumn>(518);
-                        __builder3.AddComponentParameter(519, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TSTempPriceItem"));
-                        __builder3.AddComponentParameter(520, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
-                        __builder3.AddComponentParameter(521, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(522, "Format", (object)"C2");
-                        __builder3.AddComponentParameter(523, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-                        __builder3.AddComponentParameter(524, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Selling Price", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((System.Collections.IEnumerable)mainDataGrid.DataSource, true), regionalVocab, renameFields, "TSTempPriceItem".ToString())));
-                        __builder3.AddComponentParameter(525, "Width", (object)"120");
+                        __builder3.AddComponentParameter(519, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("TSTempPriceItem"));
+                        __builder3.AddComponentParameter(520, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.None));
+                        __builder3.AddComponentParameter(521, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(522, "Format", "C2");
+                        __builder3.AddComponentParameter(523, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+                        __builder3.AddComponentParameter(524, "HeaderText", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(GetRenamedField("Selling Price", Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true), regionalVocab, renameFields, "TSTempPriceItem".ToString())));
+                        __builder3.AddComponentParameter(525, "Width", "120");
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(526, "\n\n                                ");
                         __builder3.OpenComponent<GridColumn>(527);
-                        __builder3.AddComponentParameter(528, "Field", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Billable"));
-                        __builder3.AddComponentParameter(529, "HeaderText", (object)"Billable");
-                        __builder3.AddComponentParameter(530, "AutoFit", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(531, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Boolean));
-                        __builder3.AddComponentParameter(532, "EditType", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.EditType>(global::Syncfusion.Blazor.Grids.EditType.BooleanEdit));
-                        __builder3.AddComponentParameter(533, "DisplayAsCheckBox", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(534, "AllowEditing", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder3.AddComponentParameter(535, "Width", (object)"95");
+                        __builder3.AddComponentParameter(528, "Field", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Billable"));
+                        __builder3.AddComponentParameter(529, "HeaderText", "Billable");
+                        __builder3.AddComponentParameter(530, "AutoFit", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(531, "Type", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.ColumnType>(global::Syncfusion.Blazor.Grids.ColumnType.Boolean));
+                        __builder3.AddComponentParameter(532, "EditType", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.EditType>(global::Syncfusion.Blazor.Grids.EditType.BooleanEdit));
+                        __builder3.AddComponentParameter(533, "DisplayAsCheckBox", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(534, "AllowEditing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder3.AddComponentParameter(535, "Width", "95");
                         __builder3.CloseComponent();
                     }));
                     __builder2.CloseComponent();
@@ -955,15 +955,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     {
 
                         __builder.OpenComponent<SfButton>(546);
-                        __builder.AddComponentParameter(547, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(548, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(549, "IconCss", (object)"fas fa-chevron-double-left custIconSize");
+                        __builder.AddComponentParameter(547, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(548, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(549, "IconCss", "fas fa-chevron-double-left custIconSize");
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(550, "\n                                    ");
                         __builder.OpenComponent<SfButton>(551);
-                        __builder.AddComponentParameter(552, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(553, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(554, "IconCss", (object)"fas fa-chevron-left custIconSize");
+                        __builder.AddComponentParameter(552, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(553, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(554, "IconCss", "fas fa-chevron-left custIconSize");
                         __builder.CloseComponent();
                     }
                     else
@@ -971,19 +971,19 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                         
 
                         __builder.OpenComponent<SfButton>(555);
-                        __builder.AddComponentParameter(556, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(557, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(558, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(559, "IconCss", (object)"fas fa-chevron-double-left custIconSize");
-                        __builder.AddComponentParameter(560, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveFirst)));
+                        __builder.AddComponentParameter(556, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(557, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(558, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(559, "IconCss", "fas fa-chevron-double-left custIconSize");
+                        __builder.AddComponentParameter(560, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveFirst)));
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(561, "\n                                    ");
                         __builder.OpenComponent<SfButton>(562);
-                        __builder.AddComponentParameter(563, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(564, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(565, "CssClass", (object)"e-round e-outline");
-                        __builder.AddComponentParameter(566, "IconCss", (object)"fas fa-chevron-left custIconSize");
-                        __builder.AddComponentParameter(567, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveBack)));
+                        __builder.AddComponentParameter(563, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(564, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(565, "CssClass", "e-round e-outline");
+                        __builder.AddComponentParameter(566, "IconCss", "fas fa-chevron-left custIconSize");
+                        __builder.AddComponentParameter(567, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveBack)));
                         __builder.CloseComponent();
                     }
 
@@ -998,19 +998,19 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                     {
 
                         __builder.OpenComponent<SfButton>(574);
-                        __builder.AddComponentParameter(575, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(576, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(577, "CssClass", (object)"e-round e-outline");
-                        __builder.AddComponentParameter(578, "IconCss", (object)"fas fa-chevron-right custIconSize");
-                        __builder.AddComponentParameter(579, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveNext)));
+                        __builder.AddComponentParameter(575, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(576, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(577, "CssClass", "e-round e-outline");
+                        __builder.AddComponentParameter(578, "IconCss", "fas fa-chevron-right custIconSize");
+                        __builder.AddComponentParameter(579, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveNext)));
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(580, "\n                                    ");
                         __builder.OpenComponent<SfButton>(581);
-                        __builder.AddComponentParameter(582, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(583, "IsPrimary", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                        __builder.AddComponentParameter(584, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(585, "IconCss", (object)"fas fa-chevron-double-right custIconSize");
-                        __builder.AddComponentParameter(586, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new global::System.Action(MoveLast)));
+                        __builder.AddComponentParameter(582, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(583, "IsPrimary", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                        __builder.AddComponentParameter(584, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(585, "IconCss", "fas fa-chevron-double-right custIconSize");
+                        __builder.AddComponentParameter(586, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new global::System.Action(MoveLast)));
                         __builder.CloseComponent();
                     }
                     else
@@ -1018,15 +1018,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.TimesheetPages
                        
 
                         __builder.OpenComponent<SfButton>(587);
-                        __builder.AddComponentParameter(588, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(589, "CssClass", (object)"e-round e-outline");
-                        __builder.AddComponentParameter(590, "IconCss", (object)"fas fa-chevron-right custIconSize");
+                        __builder.AddComponentParameter(588, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(589, "CssClass", "e-round e-outline");
+                        __builder.AddComponentParameter(590, "IconCss", "fas fa-chevron-right custIconSize");
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(591, "\n                                    ");
                         __builder.OpenComponent<SfButton>(592);
-                        __builder.AddComponentParameter(593, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
-                        __builder.AddComponentParameter(594, "CssClass", (object)"e-round e-flat");
-                        __builder.AddComponentParameter(595, "IconCss", (object)"fas fa-chevron-double-right custIconSize");
+                        __builder.AddComponentParameter(593, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(butdis));
+                        __builder.AddComponentParameter(594, "CssClass", "e-round e-flat");
+                        __builder.AddComponentParameter(595, "IconCss", "fas fa-chevron-double-right custIconSize");
                         __builder.CloseComponent();
                     }
                     __builder.CloseElement();

@@ -115,8 +115,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         /// PageData.PayType.
         /// </summary>
         public List<PayT> payTypes = new List<PayT> {
-            new PayT(){ ID = (byte)0, Name = "Hourly"},
-            new PayT(){ ID = (byte)1, Name = "Monthly"},
+            new PayT(){ ID = 0, Name = "Hourly"},
+            new PayT(){ ID = 1, Name = "Monthly"},
         };
 
         public List<shared.ModelsEx.MiniHierarchyDefinitions> HierarchyDefs { get; set; } = new List<shared.ModelsEx.MiniHierarchyDefinitions>();
@@ -535,7 +535,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     // Invalid submit only logs, and the dialog stays open with the validation
                     // summary.
                     contentBuilder.OpenComponent<EditForm>(52);
-                    contentBuilder.AddAttribute(53, "Model", (object)PageData);
+                    contentBuilder.AddAttribute(53, "Model", PageData);
                     contentBuilder.AddAttribute(54, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));
                     contentBuilder.AddAttribute(55, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleInValidSubmit)));
                     contentBuilder.AddAttribute(56, "onkeypress", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action<KeyboardEventArgs>(keypressH)));
@@ -622,7 +622,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                             formBuilder.AddAttribute(98, "EnableVirtualization", false);
                             formBuilder.AddAttribute(99, "Width", "100%");
                             formBuilder.AddAttribute(100, "Enabled", true);
-                            formBuilder.AddAttribute(101, "DataSource", (IEnumerable<PayT>)payTypes);
+                            formBuilder.AddAttribute(101, "DataSource", payTypes);
                             formBuilder.AddAttribute(102, "Placeholder", "Pay Type");
                             formBuilder.AddAttribute(103, "Value", PageData.PayType);
                             formBuilder.AddAttribute(104, "ValueChanged", EventCallback.Factory.Create<byte?>(this, value => { PageData.PayType = value; }));

@@ -198,8 +198,8 @@ public partial class UsersGPSPage
         // Fetches the latest position first; the pin is then set from PageData.Latitude and
         // Longitude, not from the fetched record.
         await GetUserGeoInfo();
-        ThePin[0].Latitude = (double?)Convert.ToDouble(PageData.Latitude);
-        ThePin[0].Longitude = (double?)Convert.ToDouble(PageData.Longitude);
+        ThePin[0].Latitude = Convert.ToDouble(PageData.Latitude);
+        ThePin[0].Longitude = Convert.ToDouble(PageData.Longitude);
         StateHasChanged();
     }
 
@@ -208,8 +208,8 @@ public partial class UsersGPSPage
     /// </summary>
     public async Task<bool> updateMaps()
     {
-        ThePin[0].Latitude = (double?)Convert.ToDouble(PageData.Latitude);
-        ThePin[0].Longitude = (double?)Convert.ToDouble(PageData.Longitude);
+        ThePin[0].Latitude = Convert.ToDouble(PageData.Latitude);
+        ThePin[0].Longitude = Convert.ToDouble(PageData.Longitude);
         StateHasChanged();
         return true;
     }
