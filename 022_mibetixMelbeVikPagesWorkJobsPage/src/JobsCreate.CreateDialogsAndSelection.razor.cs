@@ -612,7 +612,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         if (company.SalesPersonFrom != null)
                         {
 
-                            if (((int?)company.SalesPersonFrom) == 0)
+                            if (company.SalesPersonFrom == 0)
                             {
                                 await SetSalesPerson(PageData);
                             }

@@ -286,7 +286,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             }
 
             builder.OpenComponent<EditForm>(205);
-            builder.AddComponentParameter(206, "Model", (object)PageData);
+            builder.AddComponentParameter(206, "Model", PageData);
             // Both submit paths ignore the EditContext and run the plain handlers through an
             // Action wrapper.
             builder.AddComponentParameter(207, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));

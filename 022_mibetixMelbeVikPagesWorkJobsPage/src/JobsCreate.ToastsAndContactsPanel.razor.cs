@@ -155,7 +155,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         details.AddAttribute(344, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
                         details.AddAttribute(345, "createdControl", new Action<string>(createdCustomer));
                         details.AddAttribute(346, "defaultNameOfString", "Customer Contact");
-                        details.AddAttribute(347, "pageData", (object)PageData);
+                        details.AddAttribute(347, "pageData", PageData);
                         // Two-way binding: the current ContactCref goes in, and the callback below
                         // writes the picked id back. A null choice clears the contact.
                         details.AddAttribute(348, "CustomContactDropValue", PageData.Activity.ContactCref);
@@ -181,7 +181,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
                         details.AddAttribute(360, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
                         details.AddAttribute(361, "createdControl", new Action<string>(createdCustomer));
                         details.AddAttribute(362, "defaultNameOfString", "Site Contact");
-                        details.AddAttribute(363, "pageData", (object)PageData);
+                        details.AddAttribute(363, "pageData", PageData);
                         details.AddAttribute(364, "CustomContactDropValue", PageData.Activity.SiteContactCref);
                         details.AddAttribute(365, "CustomContactDropValueChanged",
                             EventCallback.Factory.Create<int?>(this, (int? value) => PageData.Activity.SiteContactCref = value));

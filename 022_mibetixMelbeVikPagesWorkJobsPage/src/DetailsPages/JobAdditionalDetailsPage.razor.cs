@@ -576,7 +576,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     if (tempuserGetC != null)
                     {
                         MiniContract temp = new MiniContract();
-                        temp.CustomerContractID = (long)tempuserGetC.CustomerContractID;
+                        temp.CustomerContractID = tempuserGetC.CustomerContractID;
                         temp.ContractTypeID = tempuserGetC.ContractTypeID;
                         if (tempuserGetC.ContractType != null)
                         {

@@ -867,7 +867,7 @@ public class JobPartsDetailsPage : ComponentBase, IAsyncDisposable, IDisposable
       content.AddAttribute(65, "nameOfString", "SupplierID");
       content.AddAttribute(66, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
       content.AddAttribute(67, "defaultNameOfString", "Supplier");
-      content.AddAttribute(68, "pageData", (object)PageData);
+      content.AddAttribute(68, "pageData", PageData);
       content.AddAttribute(69, "CustomCustDropValue", PageData.SupplierID);
       // Writes the chosen supplier straight into PageData, which is the caller's selection.
       content.AddAttribute(70, "CustomCustDropValueChanged",

@@ -899,7 +899,7 @@ public class JobsAssetsSelectionPage : ComponentBase, IDisposable, IAsyncDisposa
                                     filterTmpl.AddAttribute(88, "EnableVirtualization", false);
                                     filterTmpl.AddAttribute(89, "ShowClearButton", true);
                                     filterTmpl.AddAttribute(90, "Placeholder", "Statuses");
-                                    filterTmpl.AddAttribute(91, "DataSource", (IEnumerable<custsiteAss>)_custsiteAssets);
+                                    filterTmpl.AddAttribute(91, "DataSource", _custsiteAssets);
                                     filterTmpl.AddAttribute(92, "Value", custsiteAssSel);
                                     filterTmpl.AddAttribute(93, "ValueChanged", EventCallback.Factory.Create<int>(this, value => custsiteAssSel = value));
                                     filterTmpl.AddAttribute(94, "ValueExpression", (Expression<Func<int>>)(() => custsiteAssSel));

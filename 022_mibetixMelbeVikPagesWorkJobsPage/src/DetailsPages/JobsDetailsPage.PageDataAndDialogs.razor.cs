@@ -36,9 +36,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         {
             // Channels are cast to int before subtracting so a difference such as 10 - 200 becomes
             // -190 instead of wrapping as a byte.
-            int r = (int)a.R - z.R,
-                g = (int)a.G - z.G,
-                b = (int)a.B - z.B;
+            int r = a.R - z.R,
+                g = a.G - z.G,
+                b = a.B - z.B;
             // Squared Euclidean distance in RGB space, compared against distance squared so no
             // square root is needed. With the default 40, the limit is 1600, so a difference of
             // (20, 20, 20) gives 1200 and counts as close, while (30, 30, 0) gives 1800 and does

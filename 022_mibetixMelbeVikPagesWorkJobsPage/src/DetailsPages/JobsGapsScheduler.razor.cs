@@ -1255,7 +1255,7 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
 
 
                 typeVal = e.ActivityItemTypeID;
-                skillMatchB = CalcJobSkillsets((Activities_Items)e, skillMapB);
+                skillMatchB = CalcJobSkillsets(e, skillMapB);
 
             }
 
@@ -1687,7 +1687,7 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
         {
             SliderValues = Convert.ToInt32(SelectedDuration.Value.TotalMinutes);
         }
-        await setDataForPage((Activities_Items)cur);
+        await setDataForPage(cur);
 
         DataSource = new List<ListDataModel>(DataSourceOG);
         selyear = DateTime.Today.Year;
@@ -1783,7 +1783,7 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
     public string nameOfString = "";
     public async Task<bool> setDataSources(Activities_Items selectedContacts)
     {
-        PageData = (Activities_Items)selectedContacts;
+        PageData = selectedContacts;
 
         return true;
 

@@ -397,8 +397,8 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
                         // Total is quantity times price plus the tax from taxtotalsingle. For
                         // example, 2 × 40 = 80, plus that tax. Cost has no tax added.
-                        itemS.totalPrice = (Decimal?)(itemS.Quantity * itemS.Price) + taxtotal.Item1;
-                        itemS.totalCost = (Decimal?)itemS.Quantity * itemS.Cost;
+                        itemS.totalPrice = itemS.Quantity * itemS.Price + taxtotal.Item1;
+                        itemS.totalCost = itemS.Quantity * itemS.Cost;
 
                         // do for amount left to receive
 

@@ -175,7 +175,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             // Same percentage discount as for stock lines: 60 at 10% gives 54.
             if (s.Discount != null && s.Discount > 0)
             {
-                s.Price = s.Price - ((s.Price * (s.Discount.Value / (decimal)100)));
+                s.Price = s.Price - ((s.Price * (s.Discount.Value / 100)));
             }
             s.OriginalPrice = s.Price;
             var tax = await taxtotalsingle(s);
@@ -292,7 +292,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                 // Takes tax back out of a tax-inclusive price. At a tax value of 15, a price of
                 // 115 becomes 115 / 1.15 = 100. If there is no tax code or no tax value, 100 is
                 // used, so the price is halved.
-                s.Price = s.Price / ((100 + (s.TaxCodeID == null ? 100 : s.TaxCodeValue == null ? 100 : s.TaxCodeValue.Value)) / (decimal)100);
+                s.Price = s.Price / ((100 + (s.TaxCodeID == null ? 100 : s.TaxCodeValue == null ? 100 : s.TaxCodeValue.Value)) / 100);
             }
             s.UnitofMeasureID = (int?)stocki.DimensionMeasure;
             // When the stock has any prices, this overwrites the price from above with the default
@@ -387,7 +387,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             // a 10% discount becomes 54. A null or zero discount leaves the price as it is.
             if (s.Discount != null && s.Discount > 0)
             {
-                s.Price = s.Price - ((s.Price * (s.Discount.Value / (decimal)100)));
+                s.Price = s.Price - ((s.Price * (s.Discount.Value / 100)));
             }
 
             // OriginalPrice keeps the price after the discount, before any tax.

@@ -131,7 +131,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         {
             if (fieldN != null)
             {
-                var fieldIdentifier = new FieldIdentifier((Object)PageData, fieldN);
+                var fieldIdentifier = new FieldIdentifier(PageData, fieldN);
                 if (fieldIdentifier.FieldName != null)
                 {
                     if (fieldIdentifier.Model != null)

@@ -2112,7 +2112,7 @@ $"/GetAllCompanyDetails", JsonOptions);
         var postResult =
         await _httpClient.GetFromJsonAsync<List<HierarchyDefinitions>>(
             $"/GetHierarchyDefs", JsonOptions);
-        _hierarchyDefs = new ObservableCollection<HierarchyDefinitions>((List<HierarchyDefinitions>)postResult);
+        _hierarchyDefs = new ObservableCollection<HierarchyDefinitions>(postResult);
     }
 
     public void OnDropDownListOpen(BeforeOpenEventArgs args)

@@ -380,7 +380,7 @@ public class JobsVisitsEditPage : ComponentBase, IDisposable, IAsyncDisposable
         {
             roT = ro.DayItemId;
             // An existing visit's date becomes the slot-search day at midnight.
-            currentDay = ro.DayItemDate.HasValue ? ro.DayItemDate.Value.ToDateTime(TimeOnly.Parse("00:00:00")) : (DateTime?)null;
+            currentDay = ro.DayItemDate.HasValue ? ro.DayItemDate.Value.ToDateTime(TimeOnly.Parse("00:00:00")) : null;
         }
         if (_currentDay is not null)
         {
@@ -405,7 +405,7 @@ public class JobsVisitsEditPage : ComponentBase, IDisposable, IAsyncDisposable
             {
                 // The visit date is pre-filled only when a duration was passed in. Otherwise a new
                 // visit starts with no date.
-                PageData.DayItemDate = currentDay.HasValue ? DateOnly.FromDateTime(currentDay.Value) : (DateOnly?)null;
+                PageData.DayItemDate = currentDay.HasValue ? DateOnly.FromDateTime(currentDay.Value) : null;
             }
 
         }
@@ -859,7 +859,7 @@ public class JobsVisitsEditPage : ComponentBase, IDisposable, IAsyncDisposable
 
             await httpService.setToken();
             // The date is sent as midnight of the visit date, or null when no date is set.
-            var createUrl = await _httpClient.PostAsJsonAsync<createVisitItemforJob>("/CreateVisitItemForCurrentJob", new createVisitItemforJob { neededDate = PageData.DayItemDate.HasValue ? PageData.DayItemDate.Value.ToDateTime(TimeOnly.Parse("00:00:00")) : (DateTime?)null, ai = curS, pd = currentPerson, visitday = PageData }, options);
+            var createUrl = await _httpClient.PostAsJsonAsync<createVisitItemforJob>("/CreateVisitItemForCurrentJob", new createVisitItemforJob { neededDate = PageData.DayItemDate.HasValue ? PageData.DayItemDate.Value.ToDateTime(TimeOnly.Parse("00:00:00")) : null, ai = curS, pd = currentPerson, visitday = PageData }, options);
             var createContact = await createUrl.Content.ReadFromJsonAsync<bool>(options);
             // A false reply shows the error toast. The dialog still closes and the parent
             // callbacks below still run.

@@ -872,7 +872,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             {
                 builder.OpenComponent<SfKanban<TasksModel>>(62);
                 builder.AddAttribute(63, "KeyField", "Status");
-                builder.AddAttribute(64, "DataSource", (IEnumerable<TasksModel>)GridVisits);
+                builder.AddAttribute(64, "DataSource", GridVisits);
                 builder.AddAttribute(65, "EnableTooltip", true);
                 builder.AddAttribute(66, "ChildContent", (RenderFragment)(kanbanBuilder =>
                 {

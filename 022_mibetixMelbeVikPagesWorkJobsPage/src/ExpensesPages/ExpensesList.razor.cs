@@ -2304,7 +2304,7 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
         {
             // The column helpers ask the grid for its item type. This relies on mainDataGrid
             // already being captured.
-            return Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType((IEnumerable)mainDataGrid.DataSource, true);
+            return Syncfusion.Blazor.Data.EnumerableExtensions.GetItemType(mainDataGrid.DataSource, true);
         }
 
         private void AddRenamedColumn(RenderTreeBuilder builder, int sequence, string field, string header, Syncfusion.Blazor.Grids.ColumnType type, bool autoFit, string format, bool allowEditing, Syncfusion.Blazor.Grids.EditType? editType, string uid, bool visible, string width)
