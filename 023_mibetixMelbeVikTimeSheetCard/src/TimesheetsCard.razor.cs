@@ -993,7 +993,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
             builder.AddComponentParameter(18, "EnableVirtualization", false);
             builder.AddComponentParameter(19, "FloatLabelType", FloatLabelType.Auto);
             builder.AddComponentParameter(20, "Placeholder", "Type");
-            builder.AddComponentParameter(21, "DataSource", (IEnumerable<MiniTimesheetRef>)timeSheetRefs);
+            builder.AddComponentParameter(21, "DataSource", timeSheetRefs);
             builder.AddComponentParameter(22, "Value", PageData.sfTypeVal);
             builder.AddComponentParameter(23, "ValueChanged", EventCallback.Factory.Create<string>(this, value => PageData.sfTypeVal = value));
             builder.AddComponentParameter(24, "ValueExpression", (Expression<Func<string>>)(() => PageData.sfTypeVal));
@@ -1019,7 +1019,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
                 builder.AddComponentParameter(29, "nameOfString", "ActivityItemID");
                 builder.AddComponentParameter(30, "genericPickerVal", "Job");
                 builder.AddComponentParameter(31, "defaultNameOfString", "Job");
-                builder.AddComponentParameter(32, "pageData", (object)PageData);
+                builder.AddComponentParameter(32, "pageData", PageData);
                 builder.AddComponentParameter(33, "CustomJobDropValue", PageData.selAIID);
                 builder.AddComponentParameter(34, "CustomJobDropValueChanged", EventCallback.Factory.Create<long?>(this, value => PageData.selAIID = value));
                 builder.AddComponentReferenceCapture(35, value => jobDropDown = (JobDropDownListField)value);
@@ -1035,7 +1035,7 @@ namespace mibetix.MelbeVik.TimeSheetCard
                 builder.AddComponentParameter(41, "genericPickerVal", "Task");
                 builder.AddComponentParameter(42, "DataSource", _tasksMini);
                 builder.AddComponentParameter(43, "defaultNameOfString", "Task");
-                builder.AddComponentParameter(44, "pageData", (object)PageData);
+                builder.AddComponentParameter(44, "pageData", PageData);
                 builder.AddComponentParameter(45, "CustomJobDropValue", PageData.selTaskID);
                 builder.AddComponentParameter(46, "CustomJobDropValueChanged", EventCallback.Factory.Create<int?>(this, value => PageData.selTaskID = value));
                 builder.AddComponentReferenceCapture(47, value => taskDropDown = (TaskDropDownListField)value);
