@@ -181,9 +181,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 
             var taxReturn = await _httpClient.PostAsJsonAsync<string>("/testUniqueProfileSD", email, HttpUtilsJSONOptions);
 
-            bool returnSF = await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
-
-            return returnSF;
+            return await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
         }
 
         /// <summary>
@@ -200,9 +198,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 
             var taxReturn = await _httpClient.PostAsJsonAsync<string>("/precreateStaged", "test", HttpUtilsJSONOptions);
 
-            string returnSF = await taxReturn.Content.ReadFromJsonAsync<string>(HttpUtilsJSONOptions);
-
-            return returnSF;
+            return await taxReturn.Content.ReadFromJsonAsync<string>(HttpUtilsJSONOptions);
         }
 
 
@@ -233,9 +229,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 
             var taxReturn = await _httpClient.PostAsJsonAsync<createTaxCodesDataRet>("/CreateTaxCodeInit", calDAta, HttpUtilsJSONOptions);
 
-            bool returnSF = await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
-
-            return returnSF;
+            return await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
         }
         public async Task<bool> clearTemplateStockTaxcodes(string dnManeGuid = "")
         {
@@ -253,9 +247,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 
             var taxReturn = await _httpClient.PostAsJsonAsync<string>("/clearTemplateStockTaxcodes", idGuiid, HttpUtilsJSONOptions);
 
-            bool returnSF = await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
-
-            return returnSF;
+            return await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
         }
         public async Task<bool> setTemplateStockTaxcodes(string dnManeGuid = "")
         {
@@ -273,9 +265,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
 
             var taxReturn = await _httpClient.PostAsJsonAsync<string>("/setTemplateStockTaxcodes", idGuiid, HttpUtilsJSONOptions);
 
-            bool returnSF = await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
-
-            return returnSF;
+            return await taxReturn.Content.ReadFromJsonAsync<bool>(HttpUtilsJSONOptions);
         }
 
         /// <summary>
