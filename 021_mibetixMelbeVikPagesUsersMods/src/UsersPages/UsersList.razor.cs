@@ -548,9 +548,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages
             try
             {
                 // The response body is returned as raw text. It is not parsed as JSON.
-                var test = await _httpClient.GetStringAsync("/GetDropDownName?value=" + value.ToString());
-
-                return test;
+                return await _httpClient.GetStringAsync("/GetDropDownName?value=" + value.ToString());
             }
             catch (Exception ex)
             {
