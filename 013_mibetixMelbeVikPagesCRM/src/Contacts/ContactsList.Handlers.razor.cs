@@ -137,7 +137,7 @@ public partial class ContactsList
 
         // Copies every property of the saved visibility settings onto the public property of this
         // component with the same name; settings with no matching property are skipped.
-        foreach (var property in ((object)columnsVisSettings).GetType().GetProperties())
+        foreach (var property in columnsVisSettings.GetType().GetProperties())
         {
             var value = property.GetValue(columnsVisSettings);
             string pName = property.Name;
@@ -179,7 +179,7 @@ public partial class ContactsList
             List<GridColumn> visGC = await mainDataGrid.GetVisibleColumnsAsync();
             List<GridColumn> GC = await mainDataGrid.GetColumnsAsync();
             var AddressC = AddressColumn;
-            foreach (var property in ((object)columnsVisSettings).GetType().GetProperties())
+            foreach (var property in columnsVisSettings.GetType().GetProperties())
             {
                 var value1 = property.GetValue(columnsVisSettings);
                 string pName = property.Name;
@@ -233,7 +233,7 @@ public async void onComplete(ActionEventArgs<MiniCustomerContactSearch> Args)
     async Task setColumnVisInitOLD()
     {
         var AddressC = AddressColumn;
-        foreach (var property in ((object)columnsVisSettings).GetType().GetProperties())
+        foreach (var property in columnsVisSettings.GetType().GetProperties())
         {
             var value1 = property.GetValue(columnsVisSettings);
             string pName = property.Name;

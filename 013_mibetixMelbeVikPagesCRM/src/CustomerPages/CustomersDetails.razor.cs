@@ -123,7 +123,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
         /// Id of the customer currently shown. It is passed back to the parent when the dialog
         /// closes.
         /// </summary>
-        public int pageDataEntity = (int)0;
+        public int pageDataEntity = 0;
         public GenericPass genericPageData;
         public string pageDataName;
         private SfTab? mainTab;

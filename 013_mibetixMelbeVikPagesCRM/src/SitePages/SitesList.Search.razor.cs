@@ -256,7 +256,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             // gives 2.25, which rounds up to 3, so pages becomes 1, 2, 3. An exact 40 gives 2.0
             // and stays 2. A total of 0 leaves pages empty. maxResults must not be 0, or the
             // decimal division throws.
-            var pagenew = (((decimal)totalCount) / ((decimal)maxResults));
+            var pagenew = (totalCount / maxResults);
             // System.MidpointRounding.ToPositiveInfinity with zero decimals rounds any fractional part
             // upward, so a partly filled last page still gets its own page number.
             noPages = Math.Round(pagenew, 0, System.MidpointRounding.ToPositiveInfinity);
@@ -438,7 +438,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             totalCount = retData.pagen;
 
             // Same page arithmetic as SearchCurrent: ceiling of totalCount / maxResults.
-            var pagenew = (((decimal)totalCount) / ((decimal)maxResults));
+            var pagenew = (totalCount / maxResults);
             noPages = Math.Round(pagenew, 0, System.MidpointRounding.ToPositiveInfinity);
             for (var ii = 1; ii <= noPages; ii++)
             {
@@ -757,7 +757,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
             // subscription dialog instead.
             if (company.SubscriptionStatus != 0)
             {
-                if ((object)mainDataGrid != null)
+                if (mainDataGrid != null)
                 {
                     // The arguments 50 and 100 are the position at which the column chooser opens.
                     await mainDataGrid.OpenColumnChooserAsync(50, 100);
@@ -781,7 +781,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         }
         public async void excelEx(ClickEventArgs args)
         {
-            if ((object)mainDataGrid != null)
+            if (mainDataGrid != null)
             {
                 await mainDataGrid.ShowSpinnerAsync();
                 
@@ -794,7 +794,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
 
         public async void printEx(ClickEventArgs args)
         {
-            if ((object)mainDataGrid != null)
+            if (mainDataGrid != null)
             {
                 await mainDataGrid.ShowSpinnerAsync();
                await  mainDataGrid.Print();

@@ -558,7 +558,7 @@ public class CustomersAlertsDetailsPage : ComponentBase, IDisposable, IAsyncDisp
         builder.CloseComponent();
 
         builder.OpenComponent<AlertDialog>(10);
-        builder.AddAttribute(11, "dialogClosed", (Action<bool>)diagClosedAlert);
+        builder.AddAttribute(11, "dialogClosed", diagClosedAlert);
         builder.AddComponentReferenceCapture(12, value => AlertDialogs = (AlertDialog)value);
         builder.CloseComponent();
 
@@ -707,7 +707,7 @@ public class CustomersAlertsDetailsPage : ComponentBase, IDisposable, IAsyncDisp
             // is looked up by, and setMessageStore builds a FieldIdentifier from the same string.
             builder.AddAttribute(7, "nameOfString", fieldName);
             builder.AddAttribute(8, "defaultNameOfString", label);
-            builder.AddAttribute(9, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
+            builder.AddAttribute(9, "blurredPassMS", setMessageStore);
             builder.AddAttribute(10, "CustomNumericValue", value);
             // The setter lambda writes straight into PageData, so edits land on the object that
             // the submit later sends.
@@ -719,7 +719,7 @@ public class CustomersAlertsDetailsPage : ComponentBase, IDisposable, IAsyncDisp
             builder.OpenElement(12, "div");
             builder.AddAttribute(13, "class", "col-md");
             builder.OpenComponent<RenameFieldGen>(14);
-            builder.AddAttribute(15, "updatedField", (Action<bool>)fieldUpdated);
+            builder.AddAttribute(15, "updatedField", fieldUpdated);
             builder.AddAttribute(16, "entityType", PageData.GetType());
             builder.AddAttribute(17, "regionalVocab", regionalVocab);
             builder.AddAttribute(18, "renameFields", renameFields);

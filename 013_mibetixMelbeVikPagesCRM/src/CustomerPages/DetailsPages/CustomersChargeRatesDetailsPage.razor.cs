@@ -356,7 +356,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
         {
             if (fieldN != null)
             {
-                FieldIdentifier field1 = new FieldIdentifier((object)PageData, fieldN);
+                FieldIdentifier field1 = new FieldIdentifier(PageData, fieldN);
 
                 if (field1.FieldName != null && field1.Model != null)
                 {
@@ -390,7 +390,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
         /// </summary>
         public async Task<bool> setDataForPage(Customers selectedCustomer)
         {
-            if ((object)PageData != (object)selectedCustomer)
+            if (PageData != selectedCustomer)
             {
                 await setDataSources(selectedCustomer);
             }
@@ -821,7 +821,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
             }
 
             builder.OpenComponent<EditForm>(1);
-            builder.AddComponentParameter(2, "Model", (object)PageData);
+            builder.AddComponentParameter(2, "Model", PageData);
             builder.AddComponentParameter(3, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));
             builder.AddComponentParameter(4, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleInValidSubmit)));
             builder.AddComponentParameter(5, "onkeypress", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action<KeyboardEventArgs>(keypressH)));
@@ -851,7 +851,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
             builder.AddComponentParameter(10, "Enabled", permMethods.Permission.EditCustomers);
             builder.AddComponentParameter(11, "FloatLabelType", FloatLabelType.Auto);
             builder.AddComponentParameter(12, "Placeholder", "Type");
-            builder.AddComponentParameter(13, "DataSource", (IEnumerable<MiniTimesheetRef>)timeSheetRefs);
+            builder.AddComponentParameter(13, "DataSource", timeSheetRefs);
             builder.AddComponentParameter(14, "Value", sfTypeVal);
             builder.AddComponentParameter(15, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => sfTypeVal = value)));
             builder.AddComponentParameter(16, "ValueExpression", (Expression<Func<string>>)(() => sfTypeVal));

@@ -192,7 +192,7 @@ public partial class CustomersFixedPriceDetailsPage : ComponentBase, IDisposable
 
             // The field name must be a property of PageData. Otherwise the validation messages
             // attach to a field that does not exist.
-            FieldIdentifier f = new FieldIdentifier((object)PageData, fieldN);
+            FieldIdentifier f = new FieldIdentifier(PageData, fieldN);
 
             if (f.FieldName != null)
             {
@@ -531,9 +531,9 @@ public partial class CustomersFixedPriceDetailsPage : ComponentBase, IDisposable
         _acttypes.Clear();
         foreach (Activities_Items_Types c in activityItems)
         {
-            // The cast to long matches JobTypeL.ID to the grid's ForeignKeyField="ID". Each row's
+            // The ID, widened to long, matches JobTypeL.ID to the grid's ForeignKeyField="ID". Each row's
             // ActivityItemTypeID is matched against it to show the job type name.
-            _acttypes.Add(new JobTypeL() { ID = (long)c.ActivityItemTypeID, Text = c.Name});
+            _acttypes.Add(new JobTypeL() { ID = c.ActivityItemTypeID, Text = c.Name});
 
         }
 

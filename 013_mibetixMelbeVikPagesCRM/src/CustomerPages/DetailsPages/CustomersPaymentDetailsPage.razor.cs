@@ -545,9 +545,8 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                     HierarchyCompanyLookup HCL = new HierarchyCompanyLookup();
                     if (PageData.GetType() == typeof(Customers))
                     {
-                        // The customer ID is stored in the StockID column. An explicit cast is
-                        // used here, so a null CustomerID would throw.
-                        HCL.StockID = (long)PageData.CustomerID;
+                        // The customer ID is stored in the StockID column.
+                        HCL.StockID = PageData.CustomerID;
                         HCL.CompanyHierarchyDefinitionsID = defineHColls.HierarchyDefinitionID;
                     }
 

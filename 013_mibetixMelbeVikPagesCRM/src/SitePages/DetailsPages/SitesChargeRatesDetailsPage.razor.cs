@@ -767,7 +767,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
             formBuilder.AddComponentParameter(9, "EnableVirtualization", false);
             formBuilder.AddComponentParameter(10, "FloatLabelType", FloatLabelType.Auto);
             formBuilder.AddComponentParameter(11, "Placeholder", "Type");
-            formBuilder.AddComponentParameter(12, "DataSource", (IEnumerable<MiniTimesheetRef>)timeSheetRefs);
+            formBuilder.AddComponentParameter(12, "DataSource", timeSheetRefs);
             formBuilder.AddComponentParameter(13, "Value", sfTypeVal);
             formBuilder.AddComponentParameter(14, "ValueChanged", EventCallback.Factory.Create<string>(this, value => sfTypeVal = value));
             formBuilder.AddComponentParameter(15, "ValueExpression", (Expression<Func<string>>)(() => sfTypeVal));

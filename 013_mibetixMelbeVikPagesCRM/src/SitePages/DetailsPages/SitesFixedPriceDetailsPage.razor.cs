@@ -495,7 +495,7 @@ public partial class SitesFixedPriceDetailsPage : ComponentBase, IDisposable, IA
         {
             _acttypes.Add(new JobTypeL()
             {
-                ID = (long)c.ActivityItemTypeID,
+                ID = c.ActivityItemTypeID,
                 Text = c.Name
             });
         }

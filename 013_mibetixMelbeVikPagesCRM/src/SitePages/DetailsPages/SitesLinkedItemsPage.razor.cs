@@ -999,7 +999,7 @@ public partial class SitesLinkedItemsPage : ComponentBase, IAsyncDisposable,IDis
                 // Customers, not a subtype. Otherwise a blank lookup is added once.
                 if (PageData.GetType() == typeof(Customers))
                 {
-                    HCL.StockID = (long?)PageData.CustomerID;
+                    HCL.StockID = PageData.CustomerID;
                     HCL.CompanyHierarchyDefinitionsID = hd.HierarchyDefinitionID;
                 }
                 // Duplicate definitions are skipped, so repeated IDs in args produce one link.

@@ -226,7 +226,7 @@ public class SitesSalesPage : ComponentBase, IDisposable, IAsyncDisposable
         optionsy.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
         optionsy.MaxDepth = 128;
 
-        var customerValue = (System.Collections.Generic.List<Stage>)await _httpClient.GetFromJsonAsync<System.Collections.Generic.List<Stage>>("/GetStages", optionsy, cancellationToken);
+        var customerValue = await _httpClient.GetFromJsonAsync<System.Collections.Generic.List<Stage>>("/GetStages", optionsy, cancellationToken);
         _stages = new System.Collections.ObjectModel.ObservableCollection<Stage>(customerValue);
 
 
@@ -288,7 +288,7 @@ public class SitesSalesPage : ComponentBase, IDisposable, IAsyncDisposable
         optionsy.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
         optionsy.MaxDepth = 128;
         // The customer ID is appended to the query string as its integer text.
-        var customerValue = (mibetix.shared.ModelsCore.Customers)await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsCore.Customers>("/GetAllCustomerData?c=" + selectedContactsid, optionsy, cancellationToken);
+        var customerValue = await _httpClient.GetFromJsonAsync<mibetix.shared.ModelsCore.Customers>("/GetAllCustomerData?c=" + selectedContactsid, optionsy, cancellationToken);
         PageData = customerValue;
         StateHasChanged();
         return true;
