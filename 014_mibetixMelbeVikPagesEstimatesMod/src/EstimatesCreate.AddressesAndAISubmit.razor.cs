@@ -718,7 +718,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                     if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
                         await Task.Delay(1000);
 
-                    AIAITradesDialog.openDialog("", "", tradesst, (aiTypeDataRet)buildtype, sizeParams, requiresTakeoffs);
+                    AIAITradesDialog.openDialog("", "", tradesst, buildtype, sizeParams, requiresTakeoffs);
 
                 }
                 else
@@ -729,13 +729,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                     if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
                         await Task.Delay(1000);
 
-                    AIAITradesDialog.openDialog("", "", tradesst, (aiTypeDataRet)buildtype, sizeParams, requiresTakeoffs);
+                    AIAITradesDialog.openDialog("", "", tradesst, buildtype, sizeParams, requiresTakeoffs);
 
                 }
             }
             else
             {
-                diagAITradesClosedAlert(tradesst, (aiTypeDataRet)buildtype, sizeParams, requiresTakeoffs);
+                diagAITradesClosedAlert(tradesst, buildtype, sizeParams, requiresTakeoffs);
             }
 
                 // Keeps the spinner up briefly after handing off, so the dialog appears before it

@@ -586,7 +586,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
 
         public async void scrollOpen(string args)
         {
-            var id = args as string;
+            var id = args;
             JSscreen = new ScreenSizeJSInterop(JsRuntime);
             await JSscreen.scrollTop(id);
         }

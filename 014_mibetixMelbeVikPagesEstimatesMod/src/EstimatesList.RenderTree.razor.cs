@@ -624,7 +624,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 builder.AddComponentParameter(323, "Placeholder", "Quick View");
                 // Quick View item values are strings. The empty-record templates treat the value
                 // "0" as the default view.
-                builder.AddComponentParameter(324, "DataSource", (IEnumerable<Filter>)quickViewData);
+                builder.AddComponentParameter(324, "DataSource", quickViewData);
                 builder.AddComponentParameter(325, "Value", QuickViewVal);
                 builder.AddComponentParameter(326, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { QuickViewVal = value; }));
                 builder.AddComponentParameter(327, "ValueExpression", (Expression<Func<string>>)(() => QuickViewVal));
@@ -1105,7 +1105,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             builder.OpenComponent<SfDropDownList<string, Filter>>(559);
             builder.AddComponentParameter(560, "EnableVirtualization", false);
             builder.AddComponentParameter(561, "Placeholder", "Page Size");
-            builder.AddComponentParameter(562, "DataSource", (IEnumerable<Filter>)rowFilterData);
+            builder.AddComponentParameter(562, "DataSource", rowFilterData);
             builder.AddComponentParameter(563, "Value", rowVal);
             builder.AddComponentParameter(564, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { rowVal = value; }));
             builder.AddComponentParameter(565, "ValueExpression", (Expression<Func<string>>)(() => rowVal));
@@ -1132,7 +1132,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             builder.AddComponentParameter(580, "ShowClearButton", true);
             builder.AddComponentParameter(581, "AllowFiltering", false);
             builder.AddComponentParameter(582, "FloatLabelType", SfInputs.FloatLabelType.Never);
-            builder.AddComponentParameter(583, "DataSource", (IEnumerable<MiniRegion>)_regions);
+            builder.AddComponentParameter(583, "DataSource", _regions);
             builder.AddComponentParameter(584, "Value", rowRegionVal);
             builder.AddComponentParameter(585, "ValueChanged", EventCallback.Factory.Create<int?[]>(this, value => { rowRegionVal = value; }));
             builder.AddComponentParameter(586, "ValueExpression", (Expression<Func<int?[]>>)(() => rowRegionVal));
@@ -1157,7 +1157,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             builder.AddComponentParameter(601, "ShowClearButton", true);
             builder.AddComponentParameter(602, "AllowFiltering", false);
             builder.AddComponentParameter(603, "FloatLabelType", SfInputs.FloatLabelType.Never);
-            builder.AddComponentParameter(604, "DataSource", (IEnumerable<QType>)_types);
+            builder.AddComponentParameter(604, "DataSource", _types);
             builder.AddComponentParameter(605, "Value", rowTypeVal);
             builder.AddComponentParameter(606, "ValueChanged", EventCallback.Factory.Create<int?[]>(this, value => { rowTypeVal = value; }));
             builder.AddComponentParameter(607, "ValueExpression", (Expression<Func<int?[]>>)(() => rowTypeVal));
@@ -1183,7 +1183,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
                 builder.AddComponentParameter(618, "EnableVirtualization", false);
                 builder.AddComponentParameter(619, "ShowClearButton", true);
                 builder.AddComponentParameter(620, "Placeholder", "Hierarchy");
-                builder.AddComponentParameter(621, "DataSource", (IEnumerable<HierarchyDefinitions>)_hierarchyDefs);
+                builder.AddComponentParameter(621, "DataSource", _hierarchyDefs);
                 builder.AddComponentParameter(622, "Value", HierarchyVal);
                 builder.AddComponentParameter(623, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => { HierarchyVal = value; }));
                 builder.AddComponentParameter(624, "ValueExpression", (Expression<Func<int?>>)(() => HierarchyVal));
@@ -1610,7 +1610,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
         {
             builder.OpenComponent<SfListBox<string[], EstimateSimplified>>(1193);
             builder.AddComponentParameter(1194, "AllowDragAndDrop", false);
-            builder.AddComponentParameter(1195, "DataSource", (IEnumerable<EstimateSimplified>)GridData);
+            builder.AddComponentParameter(1195, "DataSource", GridData);
             builder.AddComponentParameter(1196, "AllowFiltering", false);
             builder.AddComponentParameter(1197, "CssClass", "e-list-template");
             builder.AddComponentParameter(1198, "SortOrder", SfDropDowns.SortOrder.None);

@@ -543,7 +543,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages
             // The task is started and not awaited, so this method returns true before the email is
             // sent, and errors inside the thread never reach the caller. The array order username,
             // password, emailObject, replyTo, fromEmail, toEmail is what the receiver gets.
-            Task.Run(() => sendMeth.SendSignupEmailThread((object)new object[] { username,
+            Task.Run(() => sendMeth.SendSignupEmailThread(new object[] { username,
                 password,
                 emailObject, replyTo, fromEmail, toEmail
             }));

@@ -503,9 +503,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ChartsPages
             // The list is appended to, not cleared, so each call adds another three points. Amount
             // sizes the slice and Total becomes the tooltip text; for example, 12 won gives
             // "Approved-12".
-            FunnelChartPoints.Add(new FunnelData() { Status = "Approved", Amount = (decimal)totals.estimatesWon, Total = "Approved-" + totals.estimatesWon });
-            FunnelChartPoints.Add(new FunnelData() { Status = "Pending", Amount = (decimal)totals.estimatesPending, Total = "Pending-" + totals.estimatesPending });
-            FunnelChartPoints.Add(new FunnelData() { Status = "Draft", Amount = (decimal)totals.estimatesDraft, Total = "Draft-" + totals.estimatesDraft });
+            FunnelChartPoints.Add(new FunnelData() { Status = "Approved", Amount = totals.estimatesWon, Total = "Approved-" + totals.estimatesWon });
+            FunnelChartPoints.Add(new FunnelData() { Status = "Pending", Amount = totals.estimatesPending, Total = "Pending-" + totals.estimatesPending });
+            FunnelChartPoints.Add(new FunnelData() { Status = "Draft", Amount = totals.estimatesDraft, Total = "Draft-" + totals.estimatesDraft });
             canchartRender = true;
             StateHasChanged();
 
@@ -514,8 +514,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.ChartsPages
             // The slice size comes from the count (profitable), while the tooltip shows the money
             // amount (profitableA) in the current culture. For example, 1234.5 becomes
             // "Profitable-$1,234.50" under en-US.
-            StatisticsDetails.Add(new Statistics() { Status = "Profitable", Amount = (decimal)profit.profitable, Total = "Profitable-" + profit.profitableA.ToString("C2", System.Globalization.CultureInfo.CurrentCulture) });
-            StatisticsDetails.Add(new Statistics() { Status = "Non Profitable", Amount = (decimal)profit.nonprofitable, Total = "Non Profitable-" + profit.nonprofitableA.ToString("C2", System.Globalization.CultureInfo.CurrentCulture) });
+            StatisticsDetails.Add(new Statistics() { Status = "Profitable", Amount = profit.profitable, Total = "Profitable-" + profit.profitableA.ToString("C2", System.Globalization.CultureInfo.CurrentCulture) });
+            StatisticsDetails.Add(new Statistics() { Status = "Non Profitable", Amount = profit.nonprofitable, Total = "Non Profitable-" + profit.nonprofitableA.ToString("C2", System.Globalization.CultureInfo.CurrentCulture) });
             canchartRender2 = true;
             StateHasChanged();
 

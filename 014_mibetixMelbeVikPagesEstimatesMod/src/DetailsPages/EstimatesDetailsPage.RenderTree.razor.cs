@@ -52,31 +52,31 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (rendertoastandspin)
             {
                 __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(0);
-                __builder.AddComponentParameter(1, "Title", (object)("Email"));
-                __builder.AddComponentParameter(2, "CssClass", (object)("ToastTop"));
-                __builder.AddComponentParameter(3, "Timeout", (object)(2000));
-                __builder.AddComponentParameter(4, "ShowCloseButton", (object)(true));
-                __builder.AddComponentParameter(5, "ShowProgressBar", (object)(true));
-                __builder.AddComponentParameter(6, "Icon", (object)("e-meeting"));
+                __builder.AddComponentParameter(1, "Title", "Email");
+                __builder.AddComponentParameter(2, "CssClass", "ToastTop");
+                __builder.AddComponentParameter(3, "Timeout", 2000);
+                __builder.AddComponentParameter(4, "ShowCloseButton", true);
+                __builder.AddComponentParameter(5, "ShowProgressBar", true);
+                __builder.AddComponentParameter(6, "Icon", "e-meeting");
                 // Bound to ToastContent, so the message shown is whatever that field holds when
                 // the toast is rendered or shown.
-                __builder.AddComponentParameter(7, "Content", (object)((ToastContent)));
+                __builder.AddComponentParameter(7, "Content", (ToastContent));
                 __builder.AddAttribute(8, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(9);
                     __builder2.AddAttribute(10, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastShowAnimationSettings>(11);
-                        __builder3.AddComponentParameter(12, "Effect", (object)(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                        __builder3.AddComponentParameter(12, "Effect", Syncfusion.Blazor.Notifications.ToastEffect.FadeIn);
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(13, "\r\n            ");
                         __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastHideAnimationSettings>(14);
-                        __builder3.AddComponentParameter(15, "Effect", (object)(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                        __builder3.AddComponentParameter(15, "Effect", Syncfusion.Blazor.Notifications.ToastEffect.FadeOut);
                         __builder3.CloseComponent();
                     }
                     ));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(16, "\r\n        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastPosition>(17);
-                    __builder2.AddComponentParameter(18, "X", (object)("Right"));
+                    __builder2.AddComponentParameter(18, "X", "Right");
                     __builder2.CloseComponent();
                 }));
                 // The reference is captured only after the first render that includes this toast,
@@ -88,31 +88,31 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 );
                 __builder.CloseComponent();
                 __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(20);
-                __builder.AddComponentParameter(21, "Title", (object)("Info"));
-                __builder.AddComponentParameter(22, "CssClass", (object)("ToastTopE"));
-                __builder.AddComponentParameter(23, "Timeout", (object)(1500));
-                __builder.AddComponentParameter(24, "ShowCloseButton", (object)(true));
-                __builder.AddComponentParameter(25, "ShowProgressBar", (object)(true));
-                __builder.AddComponentParameter(26, "Icon", (object)("e-meeting"));
+                __builder.AddComponentParameter(21, "Title", "Info");
+                __builder.AddComponentParameter(22, "CssClass", "ToastTopE");
+                __builder.AddComponentParameter(23, "Timeout", 1500);
+                __builder.AddComponentParameter(24, "ShowCloseButton", true);
+                __builder.AddComponentParameter(25, "ShowProgressBar", true);
+                __builder.AddComponentParameter(26, "Icon", "e-meeting");
                 // This warning toast binds ToastContentE, separate from the first toast, so each
                 // can carry its own text.
-                __builder.AddComponentParameter(27, "Content", (object)((ToastContentE)));
+                __builder.AddComponentParameter(27, "Content", (ToastContentE));
                 __builder.AddAttribute(28, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(29);
                     __builder2.AddAttribute(30, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastShowAnimationSettings>(31);
-                        __builder3.AddComponentParameter(32, "Effect", (object)(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                        __builder3.AddComponentParameter(32, "Effect", Syncfusion.Blazor.Notifications.ToastEffect.FadeIn);
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(33, "\r\n            ");
                         __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastHideAnimationSettings>(34);
-                        __builder3.AddComponentParameter(35, "Effect", (object)(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                        __builder3.AddComponentParameter(35, "Effect", Syncfusion.Blazor.Notifications.ToastEffect.FadeOut);
                         __builder3.CloseComponent();
                     }
                     ));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(36, "\r\n        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastPosition>(37);
-                    __builder2.AddComponentParameter(38, "X", (object)("Right"));
+                    __builder2.AddComponentParameter(38, "X", "Right");
                     __builder2.CloseComponent();
                 }));
                 __builder.AddComponentReferenceCapture(39, (__value) => {
@@ -121,30 +121,30 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 );
                 __builder.CloseComponent();
                 __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(40);
-                __builder.AddComponentParameter(41, "Title", (object)("Info"));
-                __builder.AddComponentParameter(42, "CssClass", (object)("ToastTopEA"));
-                __builder.AddComponentParameter(43, "Timeout", (object)(2000));
-                __builder.AddComponentParameter(44, "ShowCloseButton", (object)(true));
-                __builder.AddComponentParameter(45, "ShowProgressBar", (object)(true));
-                __builder.AddComponentParameter(46, "Icon", (object)("e-meeting"));
+                __builder.AddComponentParameter(41, "Title", "Info");
+                __builder.AddComponentParameter(42, "CssClass", "ToastTopEA");
+                __builder.AddComponentParameter(43, "Timeout", 2000);
+                __builder.AddComponentParameter(44, "ShowCloseButton", true);
+                __builder.AddComponentParameter(45, "ShowProgressBar", true);
+                __builder.AddComponentParameter(46, "Icon", "e-meeting");
                 // This toast has no Content parameter; its text comes entirely from the fixed
                 // template below, so its message cannot be changed at run time.
                 __builder.AddAttribute(47, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(48);
                     __builder2.AddAttribute(49, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastShowAnimationSettings>(50);
-                        __builder3.AddComponentParameter(51, "Effect", (object)(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                        __builder3.AddComponentParameter(51, "Effect", Syncfusion.Blazor.Notifications.ToastEffect.FadeIn);
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(52, "\r\n            ");
                         __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastHideAnimationSettings>(53);
-                        __builder3.AddComponentParameter(54, "Effect", (object)(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                        __builder3.AddComponentParameter(54, "Effect", Syncfusion.Blazor.Notifications.ToastEffect.FadeOut);
                         __builder3.CloseComponent();
                     }
                     ));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(55, "\r\n        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastPosition>(56);
-                    __builder2.AddComponentParameter(57, "X", (object)("Center"));
+                    __builder2.AddComponentParameter(57, "X", "Center");
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(58, "\r\n        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastTemplates>(59);
@@ -170,7 +170,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // The three bools are passed to diagConfirmClosedCloneAlert in the order the
                 // dialog raises them. Reordering the handler's parameters silently swaps their
                 // meaning.
-                __builder.AddComponentParameter(66, "dialogClosed", (object)(new System.Action<bool, bool, bool>(this.diagConfirmClosedCloneAlert)));
+                __builder.AddComponentParameter(66, "dialogClosed", new System.Action<bool, bool, bool>(this.diagConfirmClosedCloneAlert));
                 __builder.AddComponentReferenceCapture(67, (__value) => {
                     ConfirmDialogs = (mibetix.UIComponents.Components.GenericControls.Dialogs.ConfirmTypeChangDialog)__value;
                 }
@@ -179,14 +179,14 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 __builder.OpenComponent<mibetix.DocDesigner.DocDesignerPages.DetailsPages.EstimatesConfirmEmailSend>(68);
                 // Callback arguments arrive positionally as (bool, string, bool, bool) from the
                 // email-send confirmation.
-                __builder.AddComponentParameter(69, "dialogClosed", (object)(new System.Action<bool, string, bool, bool>(this.diagConfirmClosedSaveSendAlert)));
+                __builder.AddComponentParameter(69, "dialogClosed", new System.Action<bool, string, bool, bool>(this.diagConfirmClosedSaveSendAlert));
                 __builder.AddComponentReferenceCapture(70, (__value) => {
                     estimatesConfirmEmailSend = (mibetix.DocDesigner.DocDesignerPages.DetailsPages.EstimatesConfirmEmailSend)__value;
                 }
                 );
                 __builder.CloseComponent();
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.ConfirmInvoiceDialog>(71);
-                __builder.AddComponentParameter(72, "dialogClosed", (object)(new System.Action<bool, bool>(this.diagConfClosedAlert)));
+                __builder.AddComponentParameter(72, "dialogClosed", new System.Action<bool, bool>(this.diagConfClosedAlert));
                 __builder.AddComponentReferenceCapture(73, (__value) => {
                     confirmDialog = (mibetix.UIComponents.Components.GenericControls.Dialogs.ConfirmInvoiceDialog)__value;
                 }
@@ -198,11 +198,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 __builder.AddMarkupContent(74, "<div id=\"containerSpin2\"></div>\r\n    "
                 );
                 __builder.OpenComponent<Syncfusion.Blazor.Spinner.SfSpinner>(75);
-                __builder.AddComponentParameter(76, "Size", (object)("80"));
-                __builder.AddComponentParameter(77, "ZIndex", (object)("2001"));
+                __builder.AddComponentParameter(76, "Size", "80");
+                __builder.AddComponentParameter(77, "ZIndex", "2001");
                 // The overlaybginvcreate class, styled below, makes the overlay fixed and 110%
                 // high so it covers the page even when scrolled.
-                __builder.AddComponentParameter(78, "CssClass", (object)("e-spin-overlay overlaybginvcreate"));
+                __builder.AddComponentParameter(78, "CssClass", "e-spin-overlay overlaybginvcreate");
                 __builder.AddAttribute(79, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.Spinner.SpinnerTemplates>(80);
                     __builder2.AddAttribute(81, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
@@ -231,7 +231,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     // Same handler name as the proposal review callback but with a long argument.
                     // The invoice dialog reports a numeric id, while the proposal review reports a
                     // bool.
-                    __builder.AddComponentParameter(87, "dialogClosed", (object)(new System.Action<long>(this.estpropDialogClosed)));
+                    __builder.AddComponentParameter(87, "dialogClosed", new System.Action<long>(this.estpropDialogClosed));
                     __builder.AddComponentReferenceCapture(88, (__value) => {
                         estimatesInvoices = (EstimatesPages.DetailsPages.EstimatesInvoices)__value;
                     }
@@ -242,8 +242,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 __builder.AddMarkupContent(89, "<div id=\"containerSpin\"></div>\r\n    "
                 );
                 __builder.OpenComponent<Syncfusion.Blazor.Spinner.SfSpinner>(90);
-                __builder.AddComponentParameter(91, "Size", (object)("80"));
-                __builder.AddComponentParameter(92, "CssClass", (object)("e-spin-overlay"));
+                __builder.AddComponentParameter(91, "Size", "80");
+                __builder.AddComponentParameter(92, "CssClass", "e-spin-overlay");
                 __builder.AddAttribute(93, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.Spinner.SpinnerTemplates>(94);
                     __builder2.AddAttribute(95, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
@@ -261,14 +261,14 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // Two AlertDialog instances are kept apart so each close routes to its own
                 // handler: diagClosedAlert versus diagClosedAlertNT.
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog>(98);
-                __builder.AddComponentParameter(99, "dialogClosed", (object)(new System.Action<bool>(this.diagClosedAlert)));
+                __builder.AddComponentParameter(99, "dialogClosed", new System.Action<bool>(this.diagClosedAlert));
                 __builder.AddComponentReferenceCapture(100, (__value) => {
                     AlertDialogs = (mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog)__value;
                 }
                 );
                 __builder.CloseComponent();
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog>(101);
-                __builder.AddComponentParameter(102, "dialogClosed", (object)(new System.Action<bool>(this.diagClosedAlertNT)));
+                __builder.AddComponentParameter(102, "dialogClosed", new System.Action<bool>(this.diagClosedAlertNT));
                 __builder.AddComponentReferenceCapture(103, (__value) => {
                     AlertDialogsNoTemplate = (mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog)__value;
                 }
@@ -281,7 +281,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (canshowSub)
             {
                 __builder.OpenComponent<mibetix.Administration.AdminPages.WrapperSubscriptionDialog>(104);
-                __builder.AddComponentParameter(105, "dialogClosed", (object)(new System.Action<bool>(this.wrapClose)));
+                __builder.AddComponentParameter(105, "dialogClosed", new System.Action<bool>(this.wrapClose));
                 __builder.AddComponentReferenceCapture(106, (__value) => {
                     wrapSub = (mibetix.Administration.AdminPages.WrapperSubscriptionDialog)__value;
                 }
@@ -294,7 +294,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (renderacttype)
             {
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.EstTypeDDDialog<mibetix.shared.ModelsCore.Orders_Item_Types>>(107);
-                __builder.AddComponentParameter(108, "dialogClosed", (object)(new System.Action<bool>(this.actitemTypeDialogClosed)));
+                __builder.AddComponentParameter(108, "dialogClosed", new System.Action<bool>(this.actitemTypeDialogClosed));
                 __builder.AddComponentReferenceCapture(109, (__value) => {
                     estTypeDDDialog = (mibetix.UIComponents.Components.GenericControls.Dialogs.EstTypeDDDialog<mibetix.shared.ModelsCore.Orders_Item_Types>)__value;
                 }
@@ -304,7 +304,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (renderpropret)
             {
                 __builder.OpenComponent<EstimatesPages.DetailsPages.EstimatesProposalReview>(110);
-                __builder.AddComponentParameter(111, "dialogClosed", (object)(new System.Action<bool>(this.estpropDialogClosed)));
+                __builder.AddComponentParameter(111, "dialogClosed", new System.Action<bool>(this.estpropDialogClosed));
                 __builder.AddComponentReferenceCapture(112, (__value) => {
                     estimatesProposalReview = (EstimatesPages.DetailsPages.EstimatesProposalReview)__value;
                 }
@@ -314,7 +314,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             if (renderinvstage)
             {
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.InvoiceStagesEstimateDDDialog<mibetix.shared.ModelsCore.InvoiceEstimateStages>>(113);
-                __builder.AddComponentParameter(114, "dialogClosed", (object)(new System.Action<bool>(this.invstageTypeDialogClosed)));
+                __builder.AddComponentParameter(114, "dialogClosed", new System.Action<bool>(this.invstageTypeDialogClosed));
                 __builder.AddComponentReferenceCapture(115, (__value) => {
                     invoiceStagesEstimateDDDialog = (mibetix.UIComponents.Components.GenericControls.Dialogs.InvoiceStagesEstimateDDDialog<mibetix.shared.ModelsCore.InvoiceEstimateStages>)__value;
                 }
@@ -336,9 +336,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder5.OpenComponent<mibetix.MelbeVik.Pages.CRM.SitePages.SitesDetails>(132);
                                 // issub true and a per-dialog margin class mark the dialog as
                                 // opened from inside this page rather than as a standalone page.
-                                __builder5.AddComponentParameter(133, "dialogClosed", (object)(new System.Action<int>(this.detailsDialogClosedsite)));
-                                __builder5.AddComponentParameter(134, "margin", (object)("SiteDDialogClass"));
-                                __builder5.AddComponentParameter(135, "issub", (object)(true));
+                                __builder5.AddComponentParameter(133, "dialogClosed", new System.Action<int>(this.detailsDialogClosedsite));
+                                __builder5.AddComponentParameter(134, "margin", "SiteDDialogClass");
+                                __builder5.AddComponentParameter(135, "issub", true);
                                 __builder5.AddComponentReferenceCapture(136, (__value) => {
                                     SitesDetailsDialog = (mibetix.MelbeVik.Pages.CRM.SitePages.SitesDetails)__value;
                                 }
@@ -360,9 +360,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         CreateCascadingValue(__builder3, 145, 146, selectedCont, 147, "selectedcont", 148, (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                             CreateCascadingValue(__builder4, 149, 150, currentCustomerCompanyLayoutInfo, 151, "currentCompanyLayoutInfo", 152, (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.OpenComponent<mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersDetails>(153);
-                                __builder5.AddComponentParameter(154, "dialogClosed", (object)(new System.Action<int>(this.detailsDialogClosedcust)));
-                                __builder5.AddComponentParameter(155, "margin", (object)("CustDDialogClass"));
-                                __builder5.AddComponentParameter(156, "issub", (object)(true));
+                                __builder5.AddComponentParameter(154, "dialogClosed", new System.Action<int>(this.detailsDialogClosedcust));
+                                __builder5.AddComponentParameter(155, "margin", "CustDDialogClass");
+                                __builder5.AddComponentParameter(156, "issub", true);
                                 __builder5.AddComponentReferenceCapture(157, (__value) => {
                                     CustomersDetailsDialog = (mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersDetails)__value;
                                 }
@@ -386,9 +386,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder5.OpenComponent<mibetix.MelbeVik.Pages.CRM.Contacts.ContactsDetails>(174);
                                 // The contact dialog reports (int, bool) on close, unlike the site
                                 // and customer dialogs which report only an int.
-                                __builder5.AddComponentParameter(175, "dialogClosed", (object)(new System.Action<int, bool>(this.detailsDialogClosed)));
-                                __builder5.AddComponentParameter(176, "margin", (object)("DDialogClassContact"));
-                                __builder5.AddComponentParameter(177, "issub", (object)(true));
+                                __builder5.AddComponentParameter(175, "dialogClosed", new System.Action<int, bool>(this.detailsDialogClosed));
+                                __builder5.AddComponentParameter(176, "margin", "DDialogClassContact");
+                                __builder5.AddComponentParameter(177, "issub", true);
                                 __builder5.AddComponentReferenceCapture(178, (__value) => {
                                     ContactsDetailsDialog = (mibetix.MelbeVik.Pages.CRM.Contacts.ContactsDetails)__value;
                                 }
@@ -412,9 +412,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder5.OpenComponent<mibetix.MelbeVik.Pages.Billing.InvoicesPages.InvoicesDetails>(195);
                                 // The invoice dialog reports a long id plus a bool, matching the
                                 // wider id type used for invoices.
-                                __builder5.AddComponentParameter(196, "dialogClosed", (object)(new System.Action<long, bool>(this.detailsDialogClosedinv)));
-                                __builder5.AddComponentParameter(197, "margin", (object)("InvDDialogClass"));
-                                __builder5.AddComponentParameter(198, "issub", (object)(true));
+                                __builder5.AddComponentParameter(196, "dialogClosed", new System.Action<long, bool>(this.detailsDialogClosedinv));
+                                __builder5.AddComponentParameter(197, "margin", "InvDDialogClass");
+                                __builder5.AddComponentParameter(198, "issub", true);
                                 __builder5.AddComponentReferenceCapture(199, (__value) => {
                                     InvoicesDetailsDialog = (mibetix.MelbeVik.Pages.Billing.InvoicesPages.InvoicesDetails)__value;
                                 }
@@ -436,9 +436,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 CreateCascadingValue(__builder, 200, 201, renameFields, 202, "renameFields", 203, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     CreateCascadingValue(__builder2, 204, 205, regionalVocab, 206, "regionalVocab", 207, (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<EstimatesAdditionalDetailsPage>(208);
-                        __builder3.AddComponentParameter(209, "fieldUpdatedCasc", (object)(new System.Action<bool>(this.fieldUpdated)));
-                        __builder3.AddComponentParameter(210, "additionalDetailsCreated", (object)(new System.Action<bool>(this.AssetAdditionalPageDialogCreatedAlert)));
-                        __builder3.AddComponentParameter(211, "dialogClosed", (object)(new System.Action<bool>(this.AssetAdditionalDetailsPageDialogClosedAlert)));
+                        __builder3.AddComponentParameter(209, "fieldUpdatedCasc", new System.Action<bool>(this.fieldUpdated));
+                        __builder3.AddComponentParameter(210, "additionalDetailsCreated", new System.Action<bool>(this.AssetAdditionalPageDialogCreatedAlert));
+                        __builder3.AddComponentParameter(211, "dialogClosed", new System.Action<bool>(this.AssetAdditionalDetailsPageDialogClosedAlert));
                         __builder3.AddComponentReferenceCapture(212, (__value) => {
                             estimateAdditionalDetailsPage = (EstimatesAdditionalDetailsPage)__value;
                         }
@@ -457,13 +457,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 CreateCascadingValue(__builder, 213, 214, renameFields, 215, "renameFields", 216, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     CreateCascadingValue(__builder2, 217, 218, regionalVocab, 219, "regionalVocab", 220, (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<mibetix.DocDesigner.DocDesignerPages.DetailsPages.EstimatesDesignPage>(221);
-                        __builder3.AddComponentParameter(222, "previewGenerated", (object)(new System.Action<bool>(this.closePdfEmailAlert)));
-                        __builder3.AddComponentParameter(223, "dialogDisposed", (object)(new System.Action<bool>(this.canReopen)));
-                        __builder3.AddComponentParameter(224, "emailGenerated", (object)(new System.Action<string, string, string, string>(this.emailGenerateds)));
-                        __builder3.AddComponentParameter(225, "checkDefaults", (object)(new System.Action<bool>(this.checkDefaults)));
-                        __builder3.AddComponentParameter(226, "masterGenerated", (object)(new System.Action<string, string>(this.masterGenerateds)));
-                        __builder3.AddComponentParameter(227, "additionalDetailsCreated", (object)(new System.Action<bool>(this.TempalateDesignPageDialogCreatedAlert)));
-                        __builder3.AddComponentParameter(228, "dialogClosed", (object)(new System.Action<bool>(this.TemplateDesignPageDialogClosedAlert)));
+                        __builder3.AddComponentParameter(222, "previewGenerated", new System.Action<bool>(this.closePdfEmailAlert));
+                        __builder3.AddComponentParameter(223, "dialogDisposed", new System.Action<bool>(this.canReopen));
+                        __builder3.AddComponentParameter(224, "emailGenerated", new System.Action<string, string, string, string>(this.emailGenerateds));
+                        __builder3.AddComponentParameter(225, "checkDefaults", new System.Action<bool>(this.checkDefaults));
+                        __builder3.AddComponentParameter(226, "masterGenerated", new System.Action<string, string>(this.masterGenerateds));
+                        __builder3.AddComponentParameter(227, "additionalDetailsCreated", new System.Action<bool>(this.TempalateDesignPageDialogCreatedAlert));
+                        __builder3.AddComponentParameter(228, "dialogClosed", new System.Action<bool>(this.TemplateDesignPageDialogClosedAlert));
                         __builder3.AddComponentReferenceCapture(229, (__value) => {
                             estimatesDesignPage = (mibetix.DocDesigner.DocDesignerPages.DetailsPages.EstimatesDesignPage)__value;
                         }
@@ -481,8 +481,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         __builder3.OpenComponent<mibetix.MelbeVik.Pages.CRM.Contacts.ContactsCreate>(238);
                         // The create dialogs receive profileData as a plain parameter rather than
                         // through a cascade.
-                        __builder3.AddComponentParameter(239, "profileData", (object)(profileData));
-                        __builder3.AddComponentParameter(240, "contactCreated", (object)(new System.Action<bool, Customers_Contacts>(this.contCustCreated)));
+                        __builder3.AddComponentParameter(239, "profileData", profileData);
+                        __builder3.AddComponentParameter(240, "contactCreated", new System.Action<bool, Customers_Contacts>(this.contCustCreated));
                         __builder3.AddComponentReferenceCapture(241, (__value) => {
                             contCreateDialog = (mibetix.MelbeVik.Pages.CRM.Contacts.ContactsCreate)__value;
                         }
@@ -498,10 +498,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 CreateCascadingValue(__builder, 242, 243, renameFields, 244, "renameFields", 245, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     CreateCascadingValue(__builder2, 246, 247, regionalVocab, 248, "regionalVocab", 249, (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersCreate>(250);
-                        __builder3.AddComponentParameter(251, "profileData", (object)(profileData));
+                        __builder3.AddComponentParameter(251, "profileData", profileData);
                         // The customer create dialog's parameter is named contactCreated but
                         // delivers a Customers object to custCreated.
-                        __builder3.AddComponentParameter(252, "contactCreated", (object)(new System.Action<bool, Customers>(this.custCreated)));
+                        __builder3.AddComponentParameter(252, "contactCreated", new System.Action<bool, Customers>(this.custCreated));
                         __builder3.AddComponentReferenceCapture(253, (__value) => {
                             custCreateDialog = (mibetix.MelbeVik.Pages.CRM.CustomerPages.CustomersCreate)__value;
                         }
@@ -536,13 +536,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 __builder.OpenElement(263, "div");
                 __builder.AddAttribute(264, "class", ("mt-1"));
                 __builder.OpenComponent<Syncfusion.Blazor.SplitButtons.SfDropDownButton>(265);
-                __builder.AddComponentParameter(266, "Content", (object)("More"));
-                __builder.AddComponentParameter(267, "Items", (object)(MoreItems));
+                __builder.AddComponentParameter(266, "Content", "More");
+                __builder.AddComponentParameter(267, "Items", MoreItems);
                 __builder.AddAttribute(268, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.SplitButtons.DropDownButtonEvents>(269);
                     // Menu selections are dispatched by MoreItemsClick from the MenuEventArgs, so
                     // item text or ids in MoreItems must match what that handler expects.
-                    __builder2.AddComponentParameter(270, "ItemSelected", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, MoreItemsClick)));
+                    __builder2.AddComponentParameter(270, "ItemSelected", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, MoreItemsClick));
                     __builder2.CloseComponent();
                 }
                 ));
@@ -553,13 +553,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // id (here invdropdown) must keep matching targetID, or the guide has nothing to
                 // point at.
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.GuideNotificationEstimateDetails>(272);
-                __builder.AddComponentParameter(273, "guideOpened", (object)(new System.Action<string>(this.scrollOpen)));
-                __builder.AddComponentParameter(274, "targetID", (object)("#invdropdown"));
-                __builder.AddComponentParameter(275, "position", (object)(Syncfusion.Blazor.Popups.Position.BottomCenter));
-                __builder.AddComponentParameter(276, "id", (object)("1"));
+                __builder.AddComponentParameter(273, "guideOpened", new System.Action<string>(this.scrollOpen));
+                __builder.AddComponentParameter(274, "targetID", "#invdropdown");
+                __builder.AddComponentParameter(275, "position", Syncfusion.Blazor.Popups.Position.BottomCenter);
+                __builder.AddComponentParameter(276, "id", "1");
                 // The guide is layered one above the page's current zindex so it appears over open
                 // content.
-                __builder.AddComponentParameter(277, "zind", (object)((zindex + 1).ToString()));
+                __builder.AddComponentParameter(277, "zind", (zindex + 1).ToString());
                 __builder.AddAttribute(278, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenElement(279, "div");
                     __builder2.AddAttribute(280, "class", ("mt-1"));
@@ -568,10 +568,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     __builder2.AddComponentParameter(283, "title", ("Invoice this estimate, view existing invoices and create a payment schedule"));
                     __builder2.AddComponentParameter(284, "CssClass", ("e-success ml-2"));
                     __builder2.AddComponentParameter(285, "Content", ("Invoices"));
-                    __builder2.AddComponentParameter(286, "Items", (object)(InvoicingItems));
+                    __builder2.AddComponentParameter(286, "Items", InvoicingItems);
                     __builder2.AddAttribute(287, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<Syncfusion.Blazor.SplitButtons.DropDownButtonEvents>(288);
-                        __builder3.AddComponentParameter(289, "ItemSelected", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, InvoicingItemsClick)));
+                        __builder3.AddComponentParameter(289, "ItemSelected", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, InvoicingItemsClick));
                         __builder3.CloseComponent();
                     }
                     ));
@@ -593,27 +593,27 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfRadioButton<string>>(296);
                 // The label depends on the company industry. "builder" gives the Bid wording and
                 // every other value gives Quote. ToLower throws if Industry is null.
-                __builder.AddComponentParameter(297, "Label", (object)((CompanyG.Industry.ToLower() == "builder") ? "Generate Bid Document" : "Generate Quote Document"));
+                __builder.AddComponentParameter(297, "Label", (CompanyG.Industry.ToLower() == "builder") ? "Generate Bid Document" : "Generate Quote Document");
                 // Both radio buttons share Name "options" and bind to stringChecked. Selecting one
                 // unchecks the other, and stringChecked holds "quote" or "proposal".
-                __builder.AddComponentParameter(298, "Name", (object)("options"));
-                __builder.AddComponentParameter(299, "Value", (object)("quote"));
-                __builder.AddComponentParameter(300, "title", (object)("Set to produce a quote / bid document\nthis is a simple document without images\ntypically used as an early stage quote"));
+                __builder.AddComponentParameter(298, "Name", "options");
+                __builder.AddComponentParameter(299, "Value", "quote");
+                __builder.AddComponentParameter(300, "title", "Set to produce a quote / bid document\nthis is a simple document without images\ntypically used as an early stage quote");
                 // The ValueChange handlers are called with false. The change is passed on without
                 // the true variant's behaviour, whatever that flag controls inside the handler.
-                __builder.AddComponentParameter(301, "ValueChange", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeArgs<string>>(this, () => selRadioTemplateQChange(false))));
-                __builder.AddComponentParameter(302, "Checked", (object)(stringChecked));
-                __builder.AddComponentParameter(303, "CheckedChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => stringChecked = __value, stringChecked))));
-                __builder.AddComponentParameter(304, "CheckedExpression", (object)((System.Linq.Expressions.Expression<System.Func<string>>)(() => stringChecked)));
+                __builder.AddComponentParameter(301, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeArgs<string>>(this, () => selRadioTemplateQChange(false)));
+                __builder.AddComponentParameter(302, "Checked", stringChecked);
+                __builder.AddComponentParameter(303, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => stringChecked = __value, stringChecked)));
+                __builder.AddComponentParameter(304, "CheckedExpression", (System.Linq.Expressions.Expression<System.Func<string>>)(() => stringChecked));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.AddMarkupContent(305, "\r\n\r\n            ");
                 __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.GuideNotificationEstimateDetails>(306);
-                __builder.AddComponentParameter(307, "guideOpened", (object)(new System.Action<string>(this.scrollOpen)));
-                __builder.AddComponentParameter(308, "targetID", (object)("#propr"));
-                __builder.AddComponentParameter(309, "position", (object)(Syncfusion.Blazor.Popups.Position.BottomCenter));
-                __builder.AddComponentParameter(310, "id", (object)("2"));
-                __builder.AddComponentParameter(311, "zind", (object)((zindex + 1).ToString()));
+                __builder.AddComponentParameter(307, "guideOpened", new System.Action<string>(this.scrollOpen));
+                __builder.AddComponentParameter(308, "targetID", "#propr");
+                __builder.AddComponentParameter(309, "position", Syncfusion.Blazor.Popups.Position.BottomCenter);
+                __builder.AddComponentParameter(310, "id", "2");
+                __builder.AddComponentParameter(311, "zind", (zindex + 1).ToString());
                 __builder.AddAttribute(312, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenElement(313, "div");
                     __builder2.AddAttribute(314, "class", ("row"));
@@ -623,11 +623,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     __builder2.AddComponentParameter(317, "id", ("propr"));
                     __builder2.AddComponentParameter(318, "Name", ("options"));
                     __builder2.AddComponentParameter(319, "title", ("Set to produce a proposal document\n this is a styled proposal with images\ntypically used as an final stage proposal"));
-                    __builder2.AddComponentParameter(320, "ValueChange", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeArgs<string>>(this, () => selRadioTemplatePChange(false))));
+                    __builder2.AddComponentParameter(320, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeArgs<string>>(this, () => selRadioTemplatePChange(false)));
                     __builder2.AddComponentParameter(321, "Value", ("proposal"));
-                    __builder2.AddComponentParameter(322, "Checked", (object)(stringChecked));
-                    __builder2.AddComponentParameter(323, "CheckedChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => stringChecked = __value, stringChecked))));
-                    __builder2.AddComponentParameter(324, "CheckedExpression", (object)((System.Linq.Expressions.Expression<System.Func<string>>)(() => stringChecked)));
+                    __builder2.AddComponentParameter(322, "Checked", stringChecked);
+                    __builder2.AddComponentParameter(323, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => stringChecked = __value, stringChecked)));
+                    __builder2.AddComponentParameter(324, "CheckedExpression", (System.Linq.Expressions.Expression<System.Func<string>>)(() => stringChecked));
                     __builder2.CloseComponent();
                     __builder2.CloseElement();
                 }
@@ -643,11 +643,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 if (!_isEditing)
                 {
                     __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.GuideNotificationEstimateDetails>(326);
-                    __builder.AddComponentParameter(327, "guideOpened", (object)(new System.Action<string>(this.scrollOpen)));
-                    __builder.AddComponentParameter(328, "targetID", (object)("#eststatus"));
-                    __builder.AddComponentParameter(329, "position", (object)(Syncfusion.Blazor.Popups.Position.BottomCenter));
-                    __builder.AddComponentParameter(330, "id", (object)("3"));
-                    __builder.AddComponentParameter(331, "zind", (object)((zindex + 1).ToString()));
+                    __builder.AddComponentParameter(327, "guideOpened", new System.Action<string>(this.scrollOpen));
+                    __builder.AddComponentParameter(328, "targetID", "#eststatus");
+                    __builder.AddComponentParameter(329, "position", Syncfusion.Blazor.Popups.Position.BottomCenter);
+                    __builder.AddComponentParameter(330, "id", "3");
+                    __builder.AddComponentParameter(331, "zind", (zindex + 1).ToString());
                     __builder.AddAttribute(332, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenElement(333, "div");
                         __builder2.AddAttribute(334, "class", ("row mt-3 ml-1"));
@@ -659,10 +659,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         // Each status box two-way binds its own nullable bool on PageData and also
                         // raises a change handler. Any mutual exclusion between Pending, Approved
                         // and Declined comes from those handlers, not from the markup.
-                        __builder2.AddComponentParameter(337, "ValueChange", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(this, new System.Action<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(changedIsPending))));
-                        __builder2.AddComponentParameter(338, "Checked", (object)(PageData.Pending));
-                        __builder2.AddComponentParameter(339, "CheckedChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<bool>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Pending = __value, PageData.Pending))));
-                        __builder2.AddComponentParameter(340, "CheckedExpression", (object)((System.Linq.Expressions.Expression<System.Func<System.Nullable<bool>>>)(() => PageData.Pending)));
+                        __builder2.AddComponentParameter(337, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(this, new System.Action<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(changedIsPending)));
+                        __builder2.AddComponentParameter(338, "Checked", PageData.Pending);
+                        __builder2.AddComponentParameter(339, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<bool>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Pending = __value, PageData.Pending)));
+                        __builder2.AddComponentParameter(340, "CheckedExpression", (System.Linq.Expressions.Expression<System.Func<System.Nullable<bool>>>)(() => PageData.Pending));
                         __builder2.AddComponentReferenceCapture(341, (__value) => {
                             isPending = (Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<bool>>)__value;
                         }
@@ -672,10 +672,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         __builder2.AddMarkupContent(343, "<span class=\"ml-1 mr-2 mt-2\" style=\"color: white\"> Approved </span> "
                         );
                         __builder2.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<bool>>>(344);
-                        __builder2.AddComponentParameter(345, "ValueChange", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(this, new System.Action<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(changedIsCompelte))));
-                        __builder2.AddComponentParameter(346, "Checked", (object)(PageData.IsComplete));
-                        __builder2.AddComponentParameter(347, "CheckedChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<bool>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IsComplete = __value, PageData.IsComplete))));
-                        __builder2.AddComponentParameter(348, "CheckedExpression", (object)((System.Linq.Expressions.Expression<System.Func<System.Nullable<bool>>>)(() => PageData.IsComplete)));
+                        __builder2.AddComponentParameter(345, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(this, new System.Action<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(changedIsCompelte)));
+                        __builder2.AddComponentParameter(346, "Checked", PageData.IsComplete);
+                        __builder2.AddComponentParameter(347, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<bool>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IsComplete = __value, PageData.IsComplete)));
+                        __builder2.AddComponentParameter(348, "CheckedExpression", (System.Linq.Expressions.Expression<System.Func<System.Nullable<bool>>>)(() => PageData.IsComplete));
                         __builder2.AddComponentReferenceCapture(349, (__value) => {
                             isComplete = (Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<bool>>)__value;
                         }
@@ -685,10 +685,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         __builder2.AddMarkupContent(351, "<span class=\"ml-1 mr-2 mt-2\" style=\"color: white\"> Declined </span> "
                         );
                         __builder2.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<bool>>>(352);
-                        __builder2.AddComponentParameter(353, "ValueChange", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(this, new System.Action<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(changedisCancelled))));
-                        __builder2.AddComponentParameter(354, "Checked", (object)(PageData.IsCancelled));
-                        __builder2.AddComponentParameter(355, "CheckedChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<bool>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IsCancelled = __value, PageData.IsCancelled))));
-                        __builder2.AddComponentParameter(356, "CheckedExpression", (object)((System.Linq.Expressions.Expression<System.Func<System.Nullable<bool>>>)(() => PageData.IsCancelled)));
+                        __builder2.AddComponentParameter(353, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(this, new System.Action<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<bool>>>(changedisCancelled)));
+                        __builder2.AddComponentParameter(354, "Checked", PageData.IsCancelled);
+                        __builder2.AddComponentParameter(355, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<bool>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IsCancelled = __value, PageData.IsCancelled)));
+                        __builder2.AddComponentParameter(356, "CheckedExpression", (System.Linq.Expressions.Expression<System.Func<System.Nullable<bool>>>)(() => PageData.IsCancelled));
                         __builder2.AddComponentReferenceCapture(357, (__value) => {
                             isCancelled = (Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<bool>>)__value;
                         }
@@ -711,12 +711,12 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     __builder.CloseComponent();
                 }
                 __builder.OpenComponent<Microsoft.AspNetCore.Components.Forms.EditForm>(360);
-                __builder.AddComponentParameter(361, "Model", (object)(PageData));
+                __builder.AddComponentParameter(361, "Model", PageData);
                 // Valid and invalid submits go to separate handlers. The Save button below is the
                 // only submit trigger drawn here.
-                __builder.AddComponentParameter(362, "OnValidSubmit", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.EditContext>(this, this.HandleValidSubmit)));
-                __builder.AddComponentParameter(363, "OnInvalidSubmit", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.EditContext>(this, this.HandleInValidSubmit)));
-                __builder.AddComponentParameter(364, "onkeypress", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.KeyboardEventArgs>(this, this.keypressH)));
+                __builder.AddComponentParameter(362, "OnValidSubmit", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.EditContext>(this, this.HandleValidSubmit));
+                __builder.AddComponentParameter(363, "OnInvalidSubmit", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.EditContext>(this, this.HandleInValidSubmit));
+                __builder.AddComponentParameter(364, "onkeypress", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.KeyboardEventArgs>(this, this.keypressH));
                 __builder.AddAttribute(365, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment<Microsoft.AspNetCore.Components.Forms.EditContext>)((context) => (__builder2) => {
                     __builder2.OpenElement(366, "fieldset");
                     // The attributes returned by DisableFormFunction are splatted onto the
@@ -743,19 +743,19 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     if (!_isEditing)
                     {
                         __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.TextboxField>(375);
-                        __builder2.AddComponentParameter(376, "entityType", (object)(PageData.GetType()));
+                        __builder2.AddComponentParameter(376, "entityType", PageData.GetType());
                         // Disabled is bound straight to the EditQuotes permission value, so the
                         // input's enabled state follows that value exactly.
-                        __builder2.AddComponentParameter(377, "Disabled", (object)(permMethods.Permission.EditQuotes));
-                        __builder2.AddComponentParameter(378, "regionalVocab", (object)(regionalVocab));
-                        __builder2.AddComponentParameter(379, "renameFields", (object)(renameFields));
+                        __builder2.AddComponentParameter(377, "Disabled", permMethods.Permission.EditQuotes);
+                        __builder2.AddComponentParameter(378, "regionalVocab", regionalVocab);
+                        __builder2.AddComponentParameter(379, "renameFields", renameFields);
                         // nameOfString must be the model property name. It keys the rename and
                         // vocabulary lookups and the validation messages.
                         __builder2.AddComponentParameter(380, "nameOfString", ((("UserDefinedReference")).ToString()));
                         __builder2.AddComponentParameter(381, "defaultNameOfString", ("Reference"));
-                        __builder2.AddComponentParameter(382, "blurredPassMS", (object)(new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore)));
-                        __builder2.AddComponentParameter(383, "CustomTextValue", (object)(PageData.UserDefinedReference));
-                        __builder2.AddComponentParameter(384, "CustomTextValueChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.UserDefinedReference = __value, PageData.UserDefinedReference))));
+                        __builder2.AddComponentParameter(382, "blurredPassMS", new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore));
+                        __builder2.AddComponentParameter(383, "CustomTextValue", PageData.UserDefinedReference);
+                        __builder2.AddComponentParameter(384, "CustomTextValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.UserDefinedReference = __value, PageData.UserDefinedReference)));
                         __builder2.CloseComponent();
                     }
                     else
@@ -765,10 +765,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                             __builder2.OpenElement(385, "div");
                             __builder2.AddAttribute(386, "class", ("col-md"));
                             __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.RenameField.RenameFieldGen>(387);
-                            __builder2.AddComponentParameter(388, "updatedField", (object)(new System.Action<bool>(this.fieldUpdated)));
-                            __builder2.AddComponentParameter(389, "entityType", (object)(PageData.GetType()));
-                            __builder2.AddComponentParameter(390, "regionalVocab", (object)(regionalVocab));
-                            __builder2.AddComponentParameter(391, "renameFields", (object)(renameFields));
+                            __builder2.AddComponentParameter(388, "updatedField", new System.Action<bool>(this.fieldUpdated));
+                            __builder2.AddComponentParameter(389, "entityType", PageData.GetType());
+                            __builder2.AddComponentParameter(390, "regionalVocab", regionalVocab);
+                            __builder2.AddComponentParameter(391, "renameFields", renameFields);
                             __builder2.AddComponentParameter(392, "defaultValue", ("Reference"));
                             __builder2.AddComponentParameter(393, "nameOfString", ((("UserDefinedReference")).ToString()));
                             __builder2.CloseComponent();
@@ -782,18 +782,18 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         if (!_isEditing)
                         {
                             __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.TextboxField>(394);
-                            __builder2.AddComponentParameter(395, "entityType", (object)(PageData.GetType()));
+                            __builder2.AddComponentParameter(395, "entityType", PageData.GetType());
                             // Project name is shown read-only here even though it is bound
                             // two-way.
-                            __builder2.AddComponentParameter(396, "isReadOnly", (object)(true));
-                            __builder2.AddComponentParameter(397, "Disabled", (object)(permMethods.Permission.EditQuotes));
-                            __builder2.AddComponentParameter(398, "regionalVocab", (object)(regionalVocab));
-                            __builder2.AddComponentParameter(399, "renameFields", (object)(renameFields));
+                            __builder2.AddComponentParameter(396, "isReadOnly", true);
+                            __builder2.AddComponentParameter(397, "Disabled", permMethods.Permission.EditQuotes);
+                            __builder2.AddComponentParameter(398, "regionalVocab", regionalVocab);
+                            __builder2.AddComponentParameter(399, "renameFields", renameFields);
                             __builder2.AddComponentParameter(400, "nameOfString", ((("Name")).ToString()));
                             __builder2.AddComponentParameter(401, "defaultNameOfString", ("Project Name"));
-                            __builder2.AddComponentParameter(402, "blurredPassMS", (object)(new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore)));
-                            __builder2.AddComponentParameter(403, "CustomTextValue", (object)(PageData.Project.Name));
-                            __builder2.AddComponentParameter(404, "CustomTextValueChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Project.Name = __value, PageData.Project.Name))));
+                            __builder2.AddComponentParameter(402, "blurredPassMS", new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore));
+                            __builder2.AddComponentParameter(403, "CustomTextValue", PageData.Project.Name);
+                            __builder2.AddComponentParameter(404, "CustomTextValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Project.Name = __value, PageData.Project.Name)));
                             __builder2.CloseComponent();
                         }
                         else
@@ -803,10 +803,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder2.OpenElement(405, "div");
                                 __builder2.AddAttribute(406, "class", ("col-md"));
                                 __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.RenameField.RenameFieldGen>(407);
-                                __builder2.AddComponentParameter(408, "updatedField", (object)(new System.Action<bool>(this.fieldUpdated)));
-                                __builder2.AddComponentParameter(409, "entityType", (object)(PageData.GetType()));
-                                __builder2.AddComponentParameter(410, "regionalVocab", (object)(regionalVocab));
-                                __builder2.AddComponentParameter(411, "renameFields", (object)(renameFields));
+                                __builder2.AddComponentParameter(408, "updatedField", new System.Action<bool>(this.fieldUpdated));
+                                __builder2.AddComponentParameter(409, "entityType", PageData.GetType());
+                                __builder2.AddComponentParameter(410, "regionalVocab", regionalVocab);
+                                __builder2.AddComponentParameter(411, "renameFields", renameFields);
                                 __builder2.AddComponentParameter(412, "defaultValue", ("Project Name"));
                                 __builder2.AddComponentParameter(413, "nameOfString", ((("Name")).ToString()));
                                 __builder2.CloseComponent();
@@ -823,28 +823,28 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         if (!_isEditing)
                         {
                             __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsCore.Orders_Item_Types>>(416);
-                            __builder2.AddComponentParameter(417, "entityType", (object)(PageData.GetType()));
-                            __builder2.AddComponentParameter(418, "showClear", (object)(true));
-                            __builder2.AddComponentParameter(419, "isEstimate", (object)(true));
+                            __builder2.AddComponentParameter(417, "entityType", PageData.GetType());
+                            __builder2.AddComponentParameter(418, "showClear", true);
+                            __builder2.AddComponentParameter(419, "isEstimate", true);
                             // The type drop-down is always rendered disabled. Changes go through
                             // editType and the type dialog instead of direct selection.
-                            __builder2.AddComponentParameter(420, "Disabled", (object)(true));
-                            __builder2.AddComponentParameter(421, "regionalVocab", (object)(regionalVocab));
-                            __builder2.AddComponentParameter(422, "CValueChanged", (object)(new System.Action<System.Nullable<int>>(this.jobTypeChanged)));
-                            __builder2.AddComponentParameter(423, "renameFields", (object)(renameFields));
-                            __builder2.AddComponentParameter(424, "editCalled", (object)(new System.Action<string>(this.editType)));
+                            __builder2.AddComponentParameter(420, "Disabled", true);
+                            __builder2.AddComponentParameter(421, "regionalVocab", regionalVocab);
+                            __builder2.AddComponentParameter(422, "CValueChanged", new System.Action<System.Nullable<int>>(this.jobTypeChanged));
+                            __builder2.AddComponentParameter(423, "renameFields", renameFields);
+                            __builder2.AddComponentParameter(424, "editCalled", new System.Action<string>(this.editType));
                             __builder2.AddComponentParameter(425, "nameOfString", ((("OrdersItemTypeID")).ToString()));
-                            __builder2.AddComponentParameter(426, "DataSource", (object)(_Types));
+                            __builder2.AddComponentParameter(426, "DataSource", _Types);
                             __builder2.AddComponentParameter(427, "itemText", ("Name"));
                             // itemValue is EstimateItemTypeID while the bound field is
                             // OrdersItemTypeID. The list items' key must match the values stored
                             // in that field.
                             __builder2.AddComponentParameter(428, "itemValue", ("EstimateItemTypeID"));
-                            __builder2.AddComponentParameter(429, "focussedPassMS", (object)(new System.Action<bool>(this.setFocusedStockType)));
-                            __builder2.AddComponentParameter(430, "blurredPassMS", (object)(new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore)));
+                            __builder2.AddComponentParameter(429, "focussedPassMS", new System.Action<bool>(this.setFocusedStockType));
+                            __builder2.AddComponentParameter(430, "blurredPassMS", new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore));
                             __builder2.AddComponentParameter(431, "defaultNameOfString", ("Type"));
-                            __builder2.AddComponentParameter(432, "CustomDropDownValue", (object)(PageData.OrdersItemTypeID));
-                            __builder2.AddComponentParameter(433, "CustomDropDownValueChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.OrdersItemTypeID = __value, PageData.OrdersItemTypeID))));
+                            __builder2.AddComponentParameter(432, "CustomDropDownValue", PageData.OrdersItemTypeID);
+                            __builder2.AddComponentParameter(433, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.OrdersItemTypeID = __value, PageData.OrdersItemTypeID)));
                             __builder2.AddComponentReferenceCapture(434, (__value) => {
                                 assTypeDD = (mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<mibetix.shared.ModelsCore.Orders_Item_Types>)__value;
                             }
@@ -858,10 +858,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder2.OpenElement(435, "div");
                                 __builder2.AddAttribute(436, "class", ("col-md"));
                                 __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.RenameField.RenameFieldGen>(437);
-                                __builder2.AddComponentParameter(438, "updatedField", (object)(new System.Action<bool>(this.fieldUpdated)));
-                                __builder2.AddComponentParameter(439, "entityType", (object)(PageData.GetType()));
-                                __builder2.AddComponentParameter(440, "regionalVocab", (object)(regionalVocab));
-                                __builder2.AddComponentParameter(441, "renameFields", (object)(renameFields));
+                                __builder2.AddComponentParameter(438, "updatedField", new System.Action<bool>(this.fieldUpdated));
+                                __builder2.AddComponentParameter(439, "entityType", PageData.GetType());
+                                __builder2.AddComponentParameter(440, "regionalVocab", regionalVocab);
+                                __builder2.AddComponentParameter(441, "renameFields", renameFields);
                                 __builder2.AddComponentParameter(442, "defaultValue", ("Type"));
                                 __builder2.AddComponentParameter(443, "nameOfString", ((("OrdersItemTypeID")).ToString()));
                                 __builder2.CloseComponent();
@@ -871,11 +871,11 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         __builder2.CloseElement();
                     }
                     __builder2.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.GuideNotificationEstimateDetails>(444);
-                    __builder2.AddComponentParameter(445, "guideOpened", (object)(new System.Action<string>(this.scrollOpen)));
-                    __builder2.AddComponentParameter(446, "targetID", (object)("#asscust"));
-                    __builder2.AddComponentParameter(447, "position", (object)(Syncfusion.Blazor.Popups.Position.BottomCenter));
-                    __builder2.AddComponentParameter(448, "id", (object)("4"));
-                    __builder2.AddComponentParameter(449, "zind", (object)((zindex + 1).ToString()));
+                    __builder2.AddComponentParameter(445, "guideOpened", new System.Action<string>(this.scrollOpen));
+                    __builder2.AddComponentParameter(446, "targetID", "#asscust");
+                    __builder2.AddComponentParameter(447, "position", Syncfusion.Blazor.Popups.Position.BottomCenter);
+                    __builder2.AddComponentParameter(448, "id", "4");
+                    __builder2.AddComponentParameter(449, "zind", (zindex + 1).ToString());
                     __builder2.AddAttribute(450, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenElement(451, "div");
                         __builder3.AddAttribute(452, "class", ("row mt-3"));
@@ -890,26 +890,26 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder3.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField>(455);
                                 // An empty description is passed when no customer is loaded, so
                                 // the browser shows blank instead of failing.
-                                __builder3.AddComponentParameter(456, "BrowseDescription", (object)((PageData.Customer != null) ? PageData.Customer.CustomerName : ""));
-                                __builder3.AddComponentParameter(457, "entityType", (object)(PageData.GetType()));
-                                __builder3.AddComponentParameter(458, "Disabled", (object)(permMethods.Permission.EditQuotes));
-                                __builder3.AddComponentParameter(459, "popupLinkClick", (object)(new System.Action<int>(this.EditCustomerClicked)));
-                                __builder3.AddComponentParameter(460, "canCreate", (object)(permMethods.GetCustomerNewP()));
+                                __builder3.AddComponentParameter(456, "BrowseDescription", (PageData.Customer != null) ? PageData.Customer.CustomerName : "");
+                                __builder3.AddComponentParameter(457, "entityType", PageData.GetType());
+                                __builder3.AddComponentParameter(458, "Disabled", permMethods.Permission.EditQuotes);
+                                __builder3.AddComponentParameter(459, "popupLinkClick", new System.Action<int>(this.EditCustomerClicked));
+                                __builder3.AddComponentParameter(460, "canCreate", permMethods.GetCustomerNewP());
                                 // jobType 0 is passed as a fixed value for this customer field.
-                                __builder3.AddComponentParameter(461, "jobType", (object)(0));
-                                __builder3.AddComponentParameter(462, "readOny", (object)(false));
-                                __builder3.AddComponentParameter(463, "searchT", (object)(searchTypCust));
-                                __builder3.AddComponentParameter(464, "regionalVocab", (object)(regionalVocab));
-                                __builder3.AddComponentParameter(465, "createPressed", (object)(new System.Action<int>(this.createCalled)));
-                                __builder3.AddComponentParameter(466, "CValueChanged", (object)(new System.Action<int>(this.onRowCustomersChange)));
-                                __builder3.AddComponentParameter(467, "renameFields", (object)(renameFields));
+                                __builder3.AddComponentParameter(461, "jobType", 0);
+                                __builder3.AddComponentParameter(462, "readOny", false);
+                                __builder3.AddComponentParameter(463, "searchT", searchTypCust);
+                                __builder3.AddComponentParameter(464, "regionalVocab", regionalVocab);
+                                __builder3.AddComponentParameter(465, "createPressed", new System.Action<int>(this.createCalled));
+                                __builder3.AddComponentParameter(466, "CValueChanged", new System.Action<int>(this.onRowCustomersChange));
+                                __builder3.AddComponentParameter(467, "renameFields", renameFields);
                                 __builder3.AddComponentParameter(468, "nameOfString", ((("CustomerID")).ToString()));
-                                __builder3.AddComponentParameter(469, "blurredPassMS", (object)(new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore)));
-                                __builder3.AddComponentParameter(470, "createdControl", (object)(new System.Action<string>(this.createdCustomer)));
+                                __builder3.AddComponentParameter(469, "blurredPassMS", new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore));
+                                __builder3.AddComponentParameter(470, "createdControl", new System.Action<string>(this.createdCustomer));
                                 __builder3.AddComponentParameter(471, "defaultNameOfString", ("Customer"));
-                                __builder3.AddComponentParameter(472, "pageData", (object)(PageData));
-                                __builder3.AddComponentParameter(473, "CustomCustDropValue", (object)(PageData.CustomerID));
-                                __builder3.AddComponentParameter(474, "CustomCustDropValueChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.CustomerID = __value, PageData.CustomerID))));
+                                __builder3.AddComponentParameter(472, "pageData", PageData);
+                                __builder3.AddComponentParameter(473, "CustomCustDropValue", PageData.CustomerID);
+                                __builder3.AddComponentParameter(474, "CustomCustDropValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.CustomerID = __value, PageData.CustomerID)));
                                 __builder3.AddComponentReferenceCapture(475, (__value) => {
                                     customerSelection = (mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField)__value;
                                 }
@@ -925,10 +925,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                 __builder3.OpenElement(476, "div");
                                 __builder3.AddAttribute(477, "class", ("col-md"));
                                 __builder3.OpenComponent<mibetix.UIComponents.Components.GenericControls.RenameField.RenameFieldGen>(478);
-                                __builder3.AddComponentParameter(479, "updatedField", (object)(new System.Action<bool>(this.fieldUpdated)));
-                                __builder3.AddComponentParameter(480, "entityType", (object)(PageData.GetType()));
-                                __builder3.AddComponentParameter(481, "regionalVocab", (object)(regionalVocab));
-                                __builder3.AddComponentParameter(482, "renameFields", (object)(renameFields));
+                                __builder3.AddComponentParameter(479, "updatedField", new System.Action<bool>(this.fieldUpdated));
+                                __builder3.AddComponentParameter(480, "entityType", PageData.GetType());
+                                __builder3.AddComponentParameter(481, "regionalVocab", regionalVocab);
+                                __builder3.AddComponentParameter(482, "renameFields", renameFields);
                                 __builder3.AddComponentParameter(483, "defaultValue", ("Customer"));
                                 __builder3.AddComponentParameter(484, "nameOfString", ((("CustomerID")).ToString()));
                                 __builder3.CloseComponent();
@@ -978,23 +978,23 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                             if ((PageData != null))
                                             {
                                                 __builder5.OpenComponent<mibetix.UIComponents.Components.GenericControls.TextBox.ContactDropDownListField>(504);
-                                                __builder5.AddComponentParameter(505, "entityType", (object)(PageData.GetType()));
-                                                __builder5.AddComponentParameter(506, "Disabled", (object)(permMethods.Permission.EditQuotes));
-                                                __builder5.AddComponentParameter(507, "popupLinkClick", (object)(new System.Action<int>(this.EditContactClicked)));
-                                                __builder5.AddComponentParameter(508, "canCreate", (object)(permMethods.GetContactNewP()));
-                                                __builder5.AddComponentParameter(509, "regionalVocab", (object)(regionalVocab));
-                                                __builder5.AddComponentParameter(510, "createPressed", (object)(new System.Action<int>(this.createContactCalled)));
-                                                __builder5.AddComponentParameter(511, "CValueChanged", (object)(new System.Action<System.Nullable<int>>(this.customerContactChanged)));
-                                                __builder5.AddComponentParameter(512, "renameFields", (object)(renameFields));
+                                                __builder5.AddComponentParameter(505, "entityType", PageData.GetType());
+                                                __builder5.AddComponentParameter(506, "Disabled", permMethods.Permission.EditQuotes);
+                                                __builder5.AddComponentParameter(507, "popupLinkClick", new System.Action<int>(this.EditContactClicked));
+                                                __builder5.AddComponentParameter(508, "canCreate", permMethods.GetContactNewP());
+                                                __builder5.AddComponentParameter(509, "regionalVocab", regionalVocab);
+                                                __builder5.AddComponentParameter(510, "createPressed", new System.Action<int>(this.createContactCalled));
+                                                __builder5.AddComponentParameter(511, "CValueChanged", new System.Action<System.Nullable<int>>(this.customerContactChanged));
+                                                __builder5.AddComponentParameter(512, "renameFields", renameFields);
                                                 __builder5.AddComponentParameter(513, "nameOfString", ((("ContactID")).ToString()));
-                                                __builder5.AddComponentParameter(514, "blurredPassMS", (object)(new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore)));
+                                                __builder5.AddComponentParameter(514, "blurredPassMS", new System.Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>(this.setMessageStore));
                                                 // The contact field reuses createdCustomer as its
                                                 // createdControl callback.
-                                                __builder5.AddComponentParameter(515, "createdControl", (object)(new System.Action<string>(this.createdCustomer)));
+                                                __builder5.AddComponentParameter(515, "createdControl", new System.Action<string>(this.createdCustomer));
                                                 __builder5.AddComponentParameter(516, "defaultNameOfString", ("Customer Contact"));
-                                                __builder5.AddComponentParameter(517, "pageData", (object)(PageData));
-                                                __builder5.AddComponentParameter(518, "CustomContactDropValue", (object)(PageData.ContactID));
-                                                __builder5.AddComponentParameter(519, "CustomContactDropValueChanged", (object)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ContactID = __value, PageData.ContactID))));
+                                                __builder5.AddComponentParameter(517, "pageData", PageData);
+                                                __builder5.AddComponentParameter(518, "CustomContactDropValue", PageData.ContactID);
+                                                __builder5.AddComponentParameter(519, "CustomContactDropValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ContactID = __value, PageData.ContactID)));
                                                 __builder5.AddComponentReferenceCapture(520, (__value) => {
                                                     custContact = (mibetix.UIComponents.Components.GenericControls.TextBox.ContactDropDownListField)__value;
                                                 }
@@ -1009,10 +1009,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                                                 __builder5.OpenElement(521, "div");
                                                 __builder5.AddAttribute(522, "class", ("col-md"));
                                                 __builder5.OpenComponent<mibetix.UIComponents.Components.GenericControls.RenameField.RenameFieldGen>(523);
-                                                __builder5.AddComponentParameter(524, "updatedField", (object)(new System.Action<bool>(this.fieldUpdated)));
-                                                __builder5.AddComponentParameter(525, "entityType", (object)(PageData.GetType()));
-                                                __builder5.AddComponentParameter(526, "regionalVocab", (object)(regionalVocab));
-                                                __builder5.AddComponentParameter(527, "renameFields", (object)(renameFields));
+                                                __builder5.AddComponentParameter(524, "updatedField", new System.Action<bool>(this.fieldUpdated));
+                                                __builder5.AddComponentParameter(525, "entityType", PageData.GetType());
+                                                __builder5.AddComponentParameter(526, "regionalVocab", regionalVocab);
+                                                __builder5.AddComponentParameter(527, "renameFields", renameFields);
                                                 __builder5.AddComponentParameter(528, "defaultValue", ("Customer Contact"));
                                                 // In rename mode the contact field is keyed as
                                                 // ContactCref, while the input itself uses

@@ -528,9 +528,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // dialog may still hold open.
                 var memberst = await _httpClient.GetFromJsonAsync<List<InvoiceEstimateStages>>($"/GetInvoiceEstimateStagesForOrder?orderID={PageData.OrderID}", js1);
                 var InvEstStagesli = new ObservableCollection<InvoiceEstimateStages>(memberst);
-                // The cast gives null if minCalc is not a miniCalcRetData. As in the payment
+                // calcmin is null without calculator totals or their minCalc. As in the payment
                 // schedule branch, nothing goes on without calculator totals.
-                var calcmin = _calcTotals?.minCalc as miniCalcRetData;
+                var calcmin = _calcTotals?.minCalc;
                 if (calcmin == null)
                 {
                     if (SpinnerObj2 != null)
@@ -549,7 +549,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         // A stage stored as a percentage is turned into money first: 25 percent of
                         // a gross of 1,000.00 gives 25 * (1000 / 100) = 250.00, rounded to two
                         // places.
-                        packg.Amount = Math.Round(((decimal)packg.Percentage.Value * (gross / 100)), 2);
+                        packg.Amount = Math.Round((packg.Percentage.Value * (gross / 100)), 2);
                     }
                     if (packg.Amount.HasValue)
                     {

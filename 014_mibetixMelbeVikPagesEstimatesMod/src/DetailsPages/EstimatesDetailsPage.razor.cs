@@ -299,13 +299,13 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         /// <summary>
         /// Compares the squared RGB distance with distance squared, which avoids a square root.
         /// Example: (255,0,0) and (230,20,10) give 625+400+100 = 1125, which is within 40² = 1600,
-        /// so the result is true. The int casts keep the channel differences signed.
+        /// so the result is true. The byte channels subtract as int, so the differences stay signed.
         /// </summary>
         bool ColorsAreClose(Color a, Color z, int distance = 40)
         {
-            int r = (int)a.R - z.R,
-                g = (int)a.G - z.G,
-                b = (int)a.B - z.B;
+            int r = a.R - z.R,
+                g = a.G - z.G,
+                b = a.B - z.B;
             return (r * r + g * g + b * b) <= distance * distance;
         }
 
@@ -452,8 +452,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             Tuple<float?, float?> coords = await GetCustGeocode();
 
             // The float coordinates are widened to double to match the PageData fields.
-            PageData.Latitude = coords.Item1 != null ? (double?)coords.Item1.GetValueOrDefault() : default(double?);
-            PageData.Longitude = coords.Item2 != null ? (double?)coords.Item2.GetValueOrDefault() : default(double?);
+            PageData.Latitude = coords.Item1 != null ? coords.Item1.GetValueOrDefault() : default(double?);
+            PageData.Longitude = coords.Item2 != null ? coords.Item2.GetValueOrDefault() : default(double?);
 
             await httpService.setToken();
             CancellationToken cancellationToken;

@@ -101,7 +101,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // editor depends on EditJobs.
                 if (permMethods!.Permission.EditJobs)
                 {
-                    await jobsDetails!.openDialog((long)selectedJob!.ActivityItemID!, jobID.ToString()!);
+                    await jobsDetails!.openDialog(selectedJob!.ActivityItemID!, jobID.ToString()!);
                 }
                 else
                 {

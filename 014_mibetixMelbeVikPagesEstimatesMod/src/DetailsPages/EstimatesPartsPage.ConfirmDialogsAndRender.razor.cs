@@ -440,7 +440,7 @@ public partial class EstimatesPartsPage
 
 
 
-                    await setQuoteItems((long)newcat.OrderCatID, newcat);
+                    await setQuoteItems(newcat.OrderCatID, newcat);
                     // Totals are recomputed over every category, so the clone's lines count in the
                     // selling, cost, tax and variance figures.
                     miniCalcRetData ImCa = await _calcTotals.calctotals(PageData, _ordercats, false);

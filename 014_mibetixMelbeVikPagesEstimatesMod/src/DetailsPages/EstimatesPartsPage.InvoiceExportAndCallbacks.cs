@@ -216,8 +216,8 @@ public partial class EstimatesPartsPage : ComponentBase
         List<QuickEstimateItemSelection> selecteditems = new List<QuickEstimateItemSelection>();
         foreach (Orders_Items_Cats ordcat in _ordercats)
         {
-            // isSelected is cast from a nullable bool, so a null value throws here.
-            foreach (QuickEstimateItemSelection item in ordcat.QuoteItemsGridData.Where(x => (bool)x.isSelected == true))
+            // Only the lines whose isSelected is true are exported.
+            foreach (QuickEstimateItemSelection item in ordcat.QuoteItemsGridData.Where(x => x.isSelected == true))
             {
                 selecteditems.Add(item);
             }
@@ -600,7 +600,7 @@ public async Task<bool> SaveAs(string filename, byte[] data)
         // Clears all selections once the quote request dialog closes.
         foreach (Orders_Items_Cats cat in _ordercats)
         {
-            foreach (QuickEstimateItemSelection sel in cat.QuoteItemsGridData.Where(x => (bool)x.isSelected == true)) 
+            foreach (QuickEstimateItemSelection sel in cat.QuoteItemsGridData.Where(x => x.isSelected == true)) 
             {
                 sel.isSelected = false;
             }
@@ -627,7 +627,7 @@ public async Task<bool> SaveAs(string filename, byte[] data)
     public async void processRequestbuttons(bool args)
     {
         // Request buttons are enabled only while at least one line in any category is selected.
-        reqButEn = _ordercats.Any(x => x.QuoteItemsGridData.Any(y => (bool)y.isSelected == true));
+        reqButEn = _ordercats.Any(x => x.QuoteItemsGridData.Any(y => y.isSelected == true));
         StateHasChanged();
     }
 

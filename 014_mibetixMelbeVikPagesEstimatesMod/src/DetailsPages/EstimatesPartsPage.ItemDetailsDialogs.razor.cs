@@ -54,9 +54,9 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
             // tempIDCat lets an unsaved category be identified before the server gives it an
             // OrderCatID. The random value between 100000 and 299999 can collide with another one.
             var random = new Random();
-            // The cast to int? makes Max return null on an empty list instead of throwing. In that
+            // ItemIndex is an int?, so Max returns null on an empty list instead of throwing. In that
             // case ItemIndex becomes null + 1, which is null.
-            var maxIndex = _ordercats.Max(x => (int?)x.ItemIndex);
+            var maxIndex = _ordercats.Max(x => x.ItemIndex);
             ModelsCore.Orders_Items_Cats newitem = new ModelsCore.Orders_Items_Cats()
             {
                 OrderID = PageData.OrderID,
@@ -120,7 +120,7 @@ public partial class EstimatesPartsPage : ComponentBase, IDisposable, IAsyncDisp
                 await SpinnerObj2.ShowAsync();
             }
             var random = new Random();
-            var maxIndex = _ordercats.Max(x => (int?)x.ItemIndex);
+            var maxIndex = _ordercats.Max(x => x.ItemIndex);
             ModelsCore.Orders_Items_Cats newitem = new ModelsCore.Orders_Items_Cats()
             {
                 OrderID = PageData.OrderID,

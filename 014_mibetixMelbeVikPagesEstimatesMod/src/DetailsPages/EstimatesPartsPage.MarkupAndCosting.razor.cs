@@ -133,7 +133,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods
                                             // Price is set from the cost before the tax reduction
                                             // below, so it is based on the tax-inclusive cost.
                                             itemQ.Price = (itemQ.Cost * mult1) + itemQ.Cost;
-                                            itemQ.Discount = (decimal) coordsm.markup;
+                                            itemQ.Discount = coordsm.markup;
                                         }
                                     }
                                 }

@@ -266,7 +266,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
                                 // The suggested markup is stored in Discount and read as a
                                 // percentage. cc is dereferenced without a null check.
-                                item.Discount = (decimal)cc.markup;
+                                item.Discount = cc.markup;
                                 if (item.Cost == null || item.Cost == 0)
                                 {
                                     if (retMes != null && retMes.cost != null)

@@ -103,7 +103,7 @@ public partial class EstimatesPartsPage : ComponentBase,IDisposable, IAsyncDispo
                 // A tax-inclusive price is brought back to net by dividing by (100 + rate) / 100.
                 // A rate of 10 turns 110 into 100. With no tax code, or no rate value, the divisor
                 // is 2, so the price is halved.
-                s.Price = s.Price / (((decimal)(100) + (s.TaxCodeID != null ? (s.TaxCodeValue ?? (decimal)(100)) : (decimal)(100))) / (decimal)(100));
+                s.Price = s.Price / ((100 + (s.TaxCodeID != null ? (s.TaxCodeValue ?? 100) : 100)) / 100);
             }
         }
         if (stocki.Stock_Prices != null && stocki.Stock_Prices.Any())

@@ -239,9 +239,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         public async void saveSend()
         {
             if (PageData.Contact != null)
-                emailToSend = ((Customers_Contacts)PageData.Contact).WorkEmail;
+                emailToSend = PageData.Contact.WorkEmail;
             else if (PageData.Customer != null)
-                emailToSend = ((Customers)PageData.Customer).BillingEmail;
+                emailToSend = PageData.Customer.BillingEmail;
             await httpService.setToken();
 
             // The list is only checked for being non-empty; if no templates exist the user is told
@@ -319,7 +319,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                 // Convert.ToInt64 throws on a non-numeric Id.
                 PageData.TemplateIDRef = Convert.ToInt64(Id);
             }
-            else if (Id != "" && (bool)args.Checked)
+            else if (Id != "" && args.Checked)
             {
                 PageData.TemplateIDRef = Convert.ToInt64(Id);
             }
@@ -355,9 +355,9 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         public async void saveSendQuote()
         {
             if (PageData.Contact != null)
-                emailToSend = ((Customers_Contacts)PageData.Contact).WorkEmail;
+                emailToSend = PageData.Contact.WorkEmail;
             else if (PageData.Customer != null)
-                emailToSend = ((Customers)PageData.Customer).BillingEmail;
+                emailToSend = PageData.Customer.BillingEmail;
             await httpService.setToken();
 
             var response = await _httpClient.GetFromJsonAsync<List<PageGen>>("/GetQuoteTemplates", new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 });

@@ -328,10 +328,10 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
 
         __builder.OpenComponent<Syncfusion.Blazor.Popups.SfDialog>(2);
         __builder.AddComponentParameter(3, "Width", "504px");
-        __builder.AddComponentParameter(4, "ZIndex", (object)global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<double>(1111));
-        __builder.AddComponentParameter(5, "Visible", (object)global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
-        __builder.AddComponentParameter(6, "IsModal", (object)global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-        __builder.AddComponentParameter(7, "ShowCloseIcon", (object)global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+        __builder.AddComponentParameter(4, "ZIndex", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<double>(1111));
+        __builder.AddComponentParameter(5, "Visible", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
+        __builder.AddComponentParameter(6, "IsModal", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+        __builder.AddComponentParameter(7, "ShowCloseIcon", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
         __builder.AddAttribute(8, "ChildContent", (RenderFragment)((__builder2) => {
             __builder2.OpenComponent<Syncfusion.Blazor.Popups.DialogTemplates>(9);
             __builder2.AddAttribute(10, "Header", (RenderFragment)((__builder3) => {
@@ -489,8 +489,8 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             __builder2.AddAttribute(65, "ChildContent", (RenderFragment)((__builder3) => {
                 __builder3.OpenComponent<Syncfusion.Blazor.Popups.DialogButton>(66);
                 __builder3.AddComponentParameter(67, "Content", "Close");
-                __builder3.AddComponentParameter(68, "IsPrimary", (object)global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
-                __builder3.AddComponentParameter(69, "OnClick", (object)global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnSaveClick)));
+                __builder3.AddComponentParameter(68, "IsPrimary", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+                __builder3.AddComponentParameter(69, "OnClick", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnSaveClick)));
                 __builder3.CloseComponent();
             }
             ));
