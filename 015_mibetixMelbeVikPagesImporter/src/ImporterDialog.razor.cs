@@ -1751,7 +1751,7 @@ namespace mibetix.MelbeVik.Pages.Importer
                     // Bytes to decimal gigabytes. For example, 3,600,000,000 bytes gives 3.6,
                     // which becomes quantity 4. Convert.ToInt32 rounds halves to even, so 2.5 GB
                     // gives 2.
-                    var totNewStor = (((double)totUsedStor / 1000.00) / 1000.00) / 1000.00;
+                    var totNewStor = ((totUsedStor / 1000.00) / 1000.00) / 1000.00;
                     return new mibetix.shared.ModelsEx.MYSPlanAddOn
                     {
                         AmountCents = amount,
@@ -1796,7 +1796,7 @@ namespace mibetix.MelbeVik.Pages.Importer
                     }
                     await httpService.setToken();
                     var totUsedStor = await _httpClient.GetFromJsonAsync<long>("/getContainerSize", jsonOptions());
-                    var totNewStor = (((double)totUsedStor / 1000.00) / 1000.00) / 1000.00;
+                    var totNewStor = ((totUsedStor / 1000.00) / 1000.00) / 1000.00;
                     return new mibetix.shared.ModelsEx.MYSPlanAddOn
                     {
                         AmountCents = amount,

@@ -457,31 +457,31 @@ namespace mibetix.MelbeVik.Pages.Importer
             if (importdia)
             {
                 builder.OpenComponent<ImporterDialog<List<Stock>>>(0);
-                builder.AddAttribute(1, "dialogClosed", (Action<string>)diagClosed);
+                builder.AddAttribute(1, "dialogClosed", diagClosed);
                 builder.AddComponentReferenceCapture(2, reference => ImporterDialogs = (ImporterDialog<List<Stock>>)reference);
                 builder.CloseComponent();
             }
 
             builder.OpenComponent<FileLoadingDialog>(3);
             builder.AddAttribute(4, "pointerValue", pointerValue);
-            builder.AddAttribute(5, "dialogClosed", (Action<bool>)diagClosedLoad);
+            builder.AddAttribute(5, "dialogClosed", diagClosedLoad);
             builder.AddComponentReferenceCapture(6, reference => LoadingDialogs = (FileLoadingDialog)reference);
             builder.CloseComponent();
 
             builder.OpenComponent<ConfirmDialog>(7);
-            builder.AddAttribute(8, "dialogClosed", (Action<bool>)diagClosedDel);
+            builder.AddAttribute(8, "dialogClosed", diagClosedDel);
             builder.AddComponentReferenceCapture(9, reference => confirmDialog = (ConfirmDialog)reference);
             builder.CloseComponent();
 
             builder.OpenComponent<AlertDialog>(10);
-            builder.AddAttribute(11, "dialogClosed", (Action<bool>)diagClosedAlert);
+            builder.AddAttribute(11, "dialogClosed", diagClosedAlert);
             builder.AddComponentReferenceCapture(12, reference => AlertDialogs = (AlertDialog)reference);
             builder.CloseComponent();
 
             if (renderacttype)
             {
                 builder.OpenComponent<EstTypeDDDialog<Orders_Item_Types>>(13);
-                builder.AddAttribute(14, "dialogClosed", (Action<bool>)actitemTypeDialogClosed);
+                builder.AddAttribute(14, "dialogClosed", actitemTypeDialogClosed);
                 builder.AddComponentReferenceCapture(15, reference => estTypeDDDialog = (EstTypeDDDialog<Orders_Item_Types>)reference);
                 builder.CloseComponent();
             }
