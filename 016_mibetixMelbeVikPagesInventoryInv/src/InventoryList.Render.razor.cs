@@ -237,7 +237,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 if (permissionsMethods.GetInventoryNewP())
                 {
                     builder.OpenComponent<SfButton>(43);
-                    builder.AddComponentParameter(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)newEntity));
+                    builder.AddComponentParameter(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, newEntity));
                     builder.AddComponentParameter(45, "Disabled", newDisabled);
                     builder.AddComponentParameter(46, "Content", "New");
                     builder.AddComponentParameter(47, "CssClass", "e-success e-large mr-2");
@@ -257,7 +257,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                     builder.AddComponentParameter(55, "ChildContent", (RenderFragment)(export =>
                     {
                         export.OpenComponent<DropDownButtonEvents>(0);
-                        export.AddComponentParameter(1, "ItemSelected", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, (Action<Syncfusion.Blazor.SplitButtons.MenuEventArgs>)exportClick));
+                        export.AddComponentParameter(1, "ItemSelected", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, exportClick));
                         export.CloseComponent();
                     }));
                     builder.AddComponentReferenceCapture(56, button => ExportOperationsDD = (SfDropDownButton)button);
@@ -567,16 +567,16 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 grid.CloseComponent();
 
                 grid.OpenComponent<GridEvents<Stock>>(4);
-                grid.AddComponentParameter(5, "OnActionBegin", EventCallback.Factory.Create<ActionEventArgs<Stock>>(this, (Action<ActionEventArgs<Stock>>)SortEvent));
-                grid.AddComponentParameter(6, "OnActionComplete", EventCallback.Factory.Create<ActionEventArgs<Stock>>(this, (Action<ActionEventArgs<Stock>>)onComplete));
-                grid.AddComponentParameter(7, "RowSelecting", EventCallback.Factory.Create<RowSelectingEventArgs<Stock>>(this, (Action<RowSelectingEventArgs<Stock>>)TriggerOpenB));
-                grid.AddComponentParameter(8, "DataBound", EventCallback.Factory.Create<object>(this, (Action)DataBoundHandler));
-                grid.AddComponentParameter(9, "Created", EventCallback.Factory.Create<object>(this, (Action)Created));
+                grid.AddComponentParameter(5, "OnActionBegin", EventCallback.Factory.Create<ActionEventArgs<Stock>>(this, SortEvent));
+                grid.AddComponentParameter(6, "OnActionComplete", EventCallback.Factory.Create<ActionEventArgs<Stock>>(this, onComplete));
+                grid.AddComponentParameter(7, "RowSelecting", EventCallback.Factory.Create<RowSelectingEventArgs<Stock>>(this, TriggerOpenB));
+                grid.AddComponentParameter(8, "DataBound", EventCallback.Factory.Create<object>(this, DataBoundHandler));
+                grid.AddComponentParameter(9, "Created", EventCallback.Factory.Create<object>(this, Created));
                 // OnLoad is bound to a Task-returning handler, so the column order is applied
                 // asynchronously when the grid loads.
-                grid.AddComponentParameter(10, "OnLoad", EventCallback.Factory.Create<object>(this, (Func<Task>)setColumnOrder));
-                grid.AddComponentParameter(11, "RowSelected", EventCallback.Factory.Create<RowSelectEventArgs<Stock>>(this, (Action<RowSelectEventArgs<Stock>>)RowSel));
-                grid.AddComponentParameter(12, "RowDeselected", EventCallback.Factory.Create<RowDeselectEventArgs<Stock>>(this, (Action<RowDeselectEventArgs<Stock>>)RowDeSel));
+                grid.AddComponentParameter(10, "OnLoad", EventCallback.Factory.Create<object>(this, setColumnOrder));
+                grid.AddComponentParameter(11, "RowSelected", EventCallback.Factory.Create<RowSelectEventArgs<Stock>>(this, RowSel));
+                grid.AddComponentParameter(12, "RowDeselected", EventCallback.Factory.Create<RowDeselectEventArgs<Stock>>(this, RowDeSel));
                 grid.CloseComponent();
 
                 grid.OpenComponent<GridFilterSettings>(13);
@@ -642,8 +642,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 template.AddComponentParameter(9, "ChildContent", (RenderFragment)(events =>
                 {
                     events.OpenComponent<DropDownButtonEvents>(0);
-                    events.AddComponentParameter(1, "OnOpen", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, (Func<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs, Task>)OnDropDownButtonOpen));
-                    events.AddComponentParameter(2, "OnClose", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, (Action<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>)OnDropDownButtonClose));
+                    events.AddComponentParameter(1, "OnOpen", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, OnDropDownButtonOpen));
+                    events.AddComponentParameter(2, "OnClose", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, OnDropDownButtonClose));
                     events.CloseComponent();
                 }));
                 template.AddComponentReferenceCapture(10, button => DDfilter = (SfDropDownButton)button);
@@ -681,8 +681,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 template.AddComponentParameter(5, "ChildContent", (RenderFragment)(events =>
                 {
                     events.OpenComponent<DropDownButtonEvents>(0);
-                    events.AddComponentParameter(1, "ItemSelected", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, (Action<Syncfusion.Blazor.SplitButtons.MenuEventArgs>)batchClick));
-                    events.AddComponentParameter(2, "Created", EventCallback.Factory.Create<object>(this, (Action)batchCreated));
+                    events.AddComponentParameter(1, "ItemSelected", EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, batchClick));
+                    events.AddComponentParameter(2, "Created", EventCallback.Factory.Create<object>(this, batchCreated));
                     events.CloseComponent();
                 }));
                 template.AddComponentReferenceCapture(6, button => BatchOperationsDD = (SfDropDownButton)button);
@@ -797,8 +797,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             panel.AddComponentParameter(22, "ChildContent", (RenderFragment)(events =>
             {
                 events.OpenComponent<DateRangePickerEvents<DateTime?>>(0);
-                events.AddComponentParameter(1, "ValueChange", EventCallback.Factory.Create<RangePickerEventArgs<DateTime?>>(this, (Action<RangePickerEventArgs<DateTime?>>)onChange));
-                events.AddComponentParameter(2, "RangeSelected", EventCallback.Factory.Create<RangePickerEventArgs<DateTime?>>(this, (Action<RangePickerEventArgs<DateTime?>>)DatePickerSel));
+                events.AddComponentParameter(1, "ValueChange", EventCallback.Factory.Create<RangePickerEventArgs<DateTime?>>(this, onChange));
+                events.AddComponentParameter(2, "RangeSelected", EventCallback.Factory.Create<RangePickerEventArgs<DateTime?>>(this, DatePickerSel));
                 events.CloseComponent();
             }));
             panel.CloseComponent();
@@ -860,9 +860,9 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                 cell.OpenComponent<SfButton>(0);
                 cell.AddComponentParameter(1, "CssClass", "e-link");
                 cell.AddComponentParameter(2, "Disabled", isDisQB);
-                cell.AddComponentParameter(3, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, (Action<MouseEventArgs>)Down));
+                cell.AddComponentParameter(3, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, Down));
                 cell.AddComponentParameter(4, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    (Func<MouseEventArgs, Task>)(args => EditClicked(args, stock.StockID, stock.StockName, stock.StockTypeT, stock.StockType))));
+                    args => EditClicked(args, stock.StockID, stock.StockName, stock.StockTypeT, stock.StockType)));
                 cell.AddComponentParameter(5, "ChildContent", (RenderFragment)(label => label.AddContent(0, "View")));
                 cell.CloseComponent();
             }));
@@ -1013,8 +1013,8 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             builder.AddComponentParameter(7, "ChildContent", (RenderFragment)(list =>
             {
                 list.OpenComponent<ListBoxEvents<string[], Stock>>(0);
-                list.AddComponentParameter(1, "Created", EventCallback.Factory.Create<object>(this, (Action)(() => listBoxCreated())));
-                list.AddComponentParameter(2, "OnItemRender", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.BeforeItemRenderEventArgs<Stock>>(this, (Action)(() => listBoxRender())));
+                list.AddComponentParameter(1, "Created", EventCallback.Factory.Create<object>(this, () => listBoxCreated()));
+                list.AddComponentParameter(2, "OnItemRender", EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.BeforeItemRenderEventArgs<Stock>>(this, () => listBoxRender()));
                 list.CloseComponent();
 
                 list.OpenComponent<ListBoxFieldSettings>(3);
@@ -1044,9 +1044,9 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                     item.AddAttribute(1, "class", "e-list-wrapper e-list-multi-line");
                     // The whole item responds to clicks through separate mouse-down and mouse-up
                     // handlers. Mouse up opens the item captured for this row.
-                    item.AddAttribute(2, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, (Action<MouseEventArgs>)DownL));
+                    item.AddAttribute(2, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, DownL));
                     item.AddAttribute(3, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this,
-                        (Func<MouseEventArgs, Task>)(args => EditClicked(args, stock.StockID, stock.StockName, stock.StockTypeT, stock.StockType))));
+                        args => EditClicked(args, stock.StockID, stock.StockName, stock.StockTypeT, stock.StockType)));
                     item.OpenElement(4, "div");
                     item.AddAttribute(5, "class", "row");
 
@@ -1118,13 +1118,13 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             builder.OpenRegion(sequence);
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "mt-4");
-            builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)newEntity));
+            builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, newEntity));
             builder.AddAttribute(3, "style", "text-align:center");
             builder.AddMarkupContent(4, "<div id=\"nodata\"><h2 style=\"color:white;text-align: center;font-weight: 400;\">Manage Items</h2></div>");
             builder.AddMarkupContent(5, "<div id=\"nodata\" style=\"" + descriptionStyle + "\" class=\"mb-3\">Save materials and manage quanties for quicker more precise estimates.</div>");
             builder.OpenComponent<SfButton>(6);
             builder.AddComponentParameter(7, "ID", "NewEstLi");
-            builder.AddComponentParameter(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)newEntity));
+            builder.AddComponentParameter(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, newEntity));
             builder.AddComponentParameter(9, "Disabled", newDisabled);
             builder.AddComponentParameter(10, "Content", "Create Item");
             builder.AddComponentParameter(11, "CssClass", "e-success e-large mr-2");
@@ -1235,11 +1235,11 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             if (width != null)
                 builder.AddComponentParameter(1, "Width", width);
             builder.AddComponentParameter(2, "Placeholder", placeholder);
-            builder.AddComponentParameter(3, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, (Action<Syncfusion.Blazor.Inputs.ChangedEventArgs>)searchChanged));
-            builder.AddComponentParameter(4, "Created", EventCallback.Factory.Create<object>(this, (Action)searchBoxCreated));
+            builder.AddComponentParameter(3, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
+            builder.AddComponentParameter(4, "Created", EventCallback.Factory.Create<object>(this, searchBoxCreated));
             builder.AddComponentParameter(5, "CssClass", cssClass);
             builder.AddComponentParameter(6, "ShowClearButton", true);
-            builder.AddComponentParameter(7, "Input", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, (Action<Syncfusion.Blazor.Inputs.InputEventArgs>)Input));
+            builder.AddComponentParameter(7, "Input", EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
             builder.AddComponentParameter(8, "Value", searchName);
             builder.AddComponentParameter(9, "ValueChanged", EventCallback.Factory.Create<string>(this, value => searchName = value));
             builder.AddComponentParameter(10, "ValueExpression", (Expression<Func<string>>)(() => searchName));
@@ -1256,7 +1256,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         {
             builder.OpenRegion(sequence);
             builder.OpenComponent<SfButton>(0);
-            builder.AddComponentParameter(1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)searchEntity));
+            builder.AddComponentParameter(1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, searchEntity));
             builder.AddComponentParameter(2, "CssClass", "mb-1 mt-1 e-flat");
             builder.AddComponentParameter(3, "IsPrimary", true);
             builder.AddComponentParameter(4, "ChildContent", (RenderFragment)(icon =>

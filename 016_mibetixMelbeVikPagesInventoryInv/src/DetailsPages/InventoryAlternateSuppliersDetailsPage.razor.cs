@@ -712,10 +712,10 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.AddComponentParameter(88, "CustomCustDropValue", PageData.SupplierID);
                                 // Together with CustomCustDropValue this forms a two-way binding
                                 // on SupplierID. onRowUsersChange writes the same property.
-                                formBuilder.AddComponentParameter(89, "CustomCustDropValueChanged", EventCallback.Factory.Create<int?>(this, (Action<int?>)(value =>
+                                formBuilder.AddComponentParameter(89, "CustomCustDropValueChanged", EventCallback.Factory.Create<int?>(this, value =>
                                 {
                                     PageData.SupplierID = value;
-                                })));
+                                }));
                                 formBuilder.CloseComponent();
                             }
                             formBuilder.CloseElement();

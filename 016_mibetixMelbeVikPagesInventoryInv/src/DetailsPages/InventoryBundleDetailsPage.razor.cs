@@ -418,10 +418,10 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                 }
             }
             // Only the "Save and apply price" button passes true. That hands the rounded bundle
-            // total back to the caller. The cast assumes DefaultStockPrice and its Price are set.
+            // total back to the caller. It assumes DefaultStockPrice is set.
             if (args)
             {
-                TaxcodesPDialogClosedUsePrice.Invoke((decimal)PageData.DefaultStockPrice.Price);
+                TaxcodesPDialogClosedUsePrice.Invoke(PageData.DefaultStockPrice.Price);
             }
             await SpinnerObj.HideAsync();
             await DialogObjP.HideAsync();

@@ -395,7 +395,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             Stock tempContact = await _httpClient.GetFromJsonAsync<Stock>("/GetStockByIDAsync?stockID=" + selectedContactsid, serializeOptions).ConfigureAwait(true);
             // This compares references, not contents. A freshly deserialized Stock is a new
             // object, so this test passes on every load.
-            if ((object)PageData != (object)tempContact)
+            if (PageData != tempContact)
             {
                 await setDataSources(tempContact);
             }

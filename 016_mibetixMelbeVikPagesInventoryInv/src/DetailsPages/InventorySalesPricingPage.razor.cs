@@ -290,7 +290,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             {
                 // Sends every checked row in one request and then reloads the grid. If nothing is
                 // selected, an empty list is posted.
-                deletePrice((List<Stock_Prices>)await pricesDataGrid.GetSelectedRecordsAsync());
+                deletePrice(await pricesDataGrid.GetSelectedRecordsAsync());
             }
         }
 

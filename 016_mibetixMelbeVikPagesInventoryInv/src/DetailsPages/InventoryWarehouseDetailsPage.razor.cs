@@ -878,7 +878,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             if (renderWH)
             {
                 builder.OpenComponent<WarehousesDDDialog<Warehouses>>(20);
-                builder.AddAttribute(21, "dialogClosed", (Action<bool>)warehousesDDDialogClosed);
+                builder.AddAttribute(21, "dialogClosed", warehousesDDDialogClosed);
                 builder.AddComponentReferenceCapture(22, value => wareHousesDDDialog = (WarehousesDDDialog<Warehouses>)value);
                 builder.CloseComponent();
             }
@@ -886,13 +886,13 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
             if (renderBin)
             {
                 builder.OpenComponent<WarehousesBinsDDDialog<WarehouseBins>>(23);
-                builder.AddAttribute(24, "dialogClosed", (Action<bool>)warehousesBinsDDDialogClosed);
+                builder.AddAttribute(24, "dialogClosed", warehousesBinsDDDialogClosed);
                 builder.AddComponentReferenceCapture(25, value => wareHousesBinsDDDialog = (WarehousesBinsDDDialog<WarehouseBins>)value);
                 builder.CloseComponent();
             }
 
             builder.OpenComponent<AlertDialog>(26);
-            builder.AddAttribute(27, "dialogClosed", (Action<bool>)diagClosedAlert);
+            builder.AddAttribute(27, "dialogClosed", diagClosedAlert);
             builder.AddComponentReferenceCapture(28, value => AlertDialogs = (AlertDialog)value);
             builder.CloseComponent();
 
@@ -976,14 +976,14 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.AddAttribute(72, "Disabled", permMethods.Permission.EditStock);
                                 formBuilder.AddAttribute(73, "regionalVocab", regionalVocab);
                                 formBuilder.AddAttribute(74, "renameFields", renameFields);
-                                formBuilder.AddAttribute(75, "editCalled", (Action<string>)editWH);
+                                formBuilder.AddAttribute(75, "editCalled", editWH);
                                 formBuilder.AddAttribute(76, "nameOfString", "WarehouseID");
                                 formBuilder.AddAttribute(77, "ValueChanged", EventCallback.Factory.Create<long>(this, VChange));
                                 formBuilder.AddAttribute(78, "DataSource", _warehousesToDisplay);
                                 formBuilder.AddAttribute(79, "itemText", "WarehouseName");
                                 formBuilder.AddAttribute(80, "itemValue", "WarehouseID");
-                                formBuilder.AddAttribute(81, "focussedPassMS", (Action<bool>)setFocusedStockWH);
-                                formBuilder.AddAttribute(82, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
+                                formBuilder.AddAttribute(81, "focussedPassMS", setFocusedStockWH);
+                                formBuilder.AddAttribute(82, "blurredPassMS", setMessageStore);
                                 formBuilder.AddAttribute(83, "defaultNameOfString", "Warehouse");
                                 formBuilder.AddAttribute(84, "CustomDropDownValue", PageData.WarehouseID);
                                 formBuilder.AddAttribute(85, "CustomDropDownValueChanged", EventCallback.Factory.Create<long>(this, value => { PageData.WarehouseID = value; }));
@@ -995,7 +995,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.OpenElement(87, "div");
                                 formBuilder.AddAttribute(88, "class", "col-md");
                                 formBuilder.OpenComponent<RenameFieldGen>(89);
-                                formBuilder.AddAttribute(90, "updatedField", (Action<bool>)fieldUpdated);
+                                formBuilder.AddAttribute(90, "updatedField", fieldUpdated);
                                 formBuilder.AddAttribute(91, "entityType", PageData.GetType());
                                 formBuilder.AddAttribute(92, "regionalVocab", regionalVocab);
                                 formBuilder.AddAttribute(93, "renameFields", renameFields);
@@ -1015,14 +1015,14 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.AddAttribute(100, "Disabled", permMethods.Permission.EditStock);
                                 formBuilder.AddAttribute(101, "regionalVocab", regionalVocab);
                                 formBuilder.AddAttribute(102, "renameFields", renameFields);
-                                formBuilder.AddAttribute(103, "editCalled", (Action<string>)editBin);
+                                formBuilder.AddAttribute(103, "editCalled", editBin);
                                 formBuilder.AddAttribute(104, "nameOfString", "BinID");
                                 formBuilder.AddAttribute(105, "ValueChanged", EventCallback.Factory.Create<long>(this, VChangeBin));
                                 formBuilder.AddAttribute(106, "DataSource", _warehousesBinsToDisplay);
                                 formBuilder.AddAttribute(107, "itemText", "BinName");
                                 formBuilder.AddAttribute(108, "itemValue", "BinID");
-                                formBuilder.AddAttribute(109, "focussedPassMS", (Action<bool>)setFocusedStockWHB);
-                                formBuilder.AddAttribute(110, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
+                                formBuilder.AddAttribute(109, "focussedPassMS", setFocusedStockWHB);
+                                formBuilder.AddAttribute(110, "blurredPassMS", setMessageStore);
                                 formBuilder.AddAttribute(111, "defaultNameOfString", "Bins (not currently assigned to this inventory item)");
                                 formBuilder.AddAttribute(112, "CustomDropDownValue", PageData.BinID);
                                 formBuilder.AddAttribute(113, "CustomDropDownValueChanged", EventCallback.Factory.Create<long>(this, value => { PageData.BinID = value; }));
@@ -1034,7 +1034,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.OpenElement(115, "div");
                                 formBuilder.AddAttribute(116, "class", "col-md");
                                 formBuilder.OpenComponent<RenameFieldGen>(117);
-                                formBuilder.AddAttribute(118, "updatedField", (Action<bool>)fieldUpdated);
+                                formBuilder.AddAttribute(118, "updatedField", fieldUpdated);
                                 formBuilder.AddAttribute(119, "entityType", PageData.GetType());
                                 formBuilder.AddAttribute(120, "regionalVocab", regionalVocab);
                                 formBuilder.AddAttribute(121, "renameFields", renameFields);
@@ -1061,7 +1061,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.AddAttribute(130, "renameFields", renameFields);
                                 formBuilder.AddAttribute(131, "nameOfString", "Quantity");
                                 formBuilder.AddAttribute(132, "defaultNameOfString", "Quantity");
-                                formBuilder.AddAttribute(133, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
+                                formBuilder.AddAttribute(133, "blurredPassMS", setMessageStore);
                                 // This input binds to the quantity field, not PageData.Quantity,
                                 // which is what lets QuantityChanged detect an edit.
                                 formBuilder.AddAttribute(134, "CustomNumericValue", quantity);
@@ -1073,7 +1073,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                                 formBuilder.OpenElement(136, "div");
                                 formBuilder.AddAttribute(137, "class", "col-md");
                                 formBuilder.OpenComponent<RenameFieldGen>(138);
-                                formBuilder.AddAttribute(139, "updatedField", (Action<bool>)fieldUpdated);
+                                formBuilder.AddAttribute(139, "updatedField", fieldUpdated);
                                 formBuilder.AddAttribute(140, "entityType", PageData.GetType());
                                 formBuilder.AddAttribute(141, "regionalVocab", regionalVocab);
                                 formBuilder.AddAttribute(142, "renameFields", renameFields);
@@ -1096,7 +1096,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                             formBuilder.AddAttribute(151, "renameFields", renameFields);
                             formBuilder.AddAttribute(152, "nameOfString", "MinLevel");
                             formBuilder.AddAttribute(153, "defaultNameOfString", "Min Level");
-                            formBuilder.AddAttribute(154, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
+                            formBuilder.AddAttribute(154, "blurredPassMS", setMessageStore);
                             formBuilder.AddAttribute(155, "CustomNumericValue", PageData.MinLevel);
                             formBuilder.AddAttribute(156, "CustomNumericValueChanged", EventCallback.Factory.Create<decimal?>(this, value => { PageData.MinLevel = value; }));
                             formBuilder.CloseComponent();
@@ -1106,7 +1106,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                             formBuilder.OpenElement(157, "div");
                             formBuilder.AddAttribute(158, "class", "col-md");
                             formBuilder.OpenComponent<RenameFieldGen>(159);
-                            formBuilder.AddAttribute(160, "updatedField", (Action<bool>)fieldUpdated);
+                            formBuilder.AddAttribute(160, "updatedField", fieldUpdated);
                             formBuilder.AddAttribute(161, "entityType", PageData.GetType());
                             formBuilder.AddAttribute(162, "regionalVocab", regionalVocab);
                             formBuilder.AddAttribute(163, "renameFields", renameFields);
@@ -1128,7 +1128,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                             formBuilder.AddAttribute(173, "renameFields", renameFields);
                             formBuilder.AddAttribute(174, "nameOfString", "ReorderLevel");
                             formBuilder.AddAttribute(175, "defaultNameOfString", "Reorder Level");
-                            formBuilder.AddAttribute(176, "blurredPassMS", (Action<EditContext, string>)setMessageStore);
+                            formBuilder.AddAttribute(176, "blurredPassMS", setMessageStore);
                             formBuilder.AddAttribute(177, "CustomNumericValue", PageData.ReorderLevel);
                             formBuilder.AddAttribute(178, "CustomNumericValueChanged", EventCallback.Factory.Create<decimal?>(this, value => { PageData.ReorderLevel = value; }));
                             formBuilder.CloseComponent();
@@ -1138,7 +1138,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages
                             formBuilder.OpenElement(179, "div");
                             formBuilder.AddAttribute(180, "class", "col-md");
                             formBuilder.OpenComponent<RenameFieldGen>(181);
-                            formBuilder.AddAttribute(182, "updatedField", (Action<bool>)fieldUpdated);
+                            formBuilder.AddAttribute(182, "updatedField", fieldUpdated);
                             formBuilder.AddAttribute(183, "entityType", PageData.GetType());
                             formBuilder.AddAttribute(184, "regionalVocab", regionalVocab);
                             formBuilder.AddAttribute(185, "renameFields", renameFields);

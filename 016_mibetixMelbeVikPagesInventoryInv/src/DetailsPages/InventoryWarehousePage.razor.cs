@@ -554,7 +554,7 @@ public class InventoryWarehousePage : ComponentBase, IDisposable, IAsyncDisposab
             args.Value;
 
         // Only stores the text. The search runs when the search button is clicked.
-        searchText = (string)args.Value;
+        searchText = args.Value;
 
     }
 
