@@ -671,9 +671,9 @@ public partial class AssetsList : global::Microsoft.AspNetCore.Components.Compon
 
         this.entityData = d.asss;
         totalCount = d.pagen;
-        // Integer division is avoided by casting to decimal first. For example, 45 results at 10
+        // Integer division is avoided as totalCount is a decimal. For example, 45 results at 10
         // per page gives 4.5, which rounds toward positive infinity to 5 pages.
-        decimal mod = totalCount / (decimal)this.maxResults;
+        decimal mod = totalCount / this.maxResults;
         // Rounding toward positive infinity means a partial last page still counts as a page. A
         // totalCount of zero gives zero pages, and then the pages list stays empty.
         this.noPages = Math.Round(mod, 0, System.MidpointRounding.ToPositiveInfinity);

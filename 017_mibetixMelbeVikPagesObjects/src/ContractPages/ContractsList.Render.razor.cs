@@ -22,7 +22,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
             if (canshowSub)
             {
                 __builder.OpenComponent<mibetix.Administration.AdminPages.WrapperSubscriptionDialog>(0);
-                __builder.AddComponentParameter(1, "dialogClosed", (object)new Action<System.Boolean>(wrapClose));
+                __builder.AddComponentParameter(1, "dialogClosed", new Action<System.Boolean>(wrapClose));
                 __builder.AddComponentReferenceCapture(2, (__value) => {
                     wrapSub = (mibetix.Administration.AdminPages.WrapperSubscriptionDialog)__value;
                 }
@@ -33,9 +33,9 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
             // after 5000 ms.
             __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(3);
             __builder.AddComponentParameter(4, "Title", "Info");
-            __builder.AddComponentParameter(5, "Timeout", (int)5000);
+            __builder.AddComponentParameter(5, "Timeout", 5000);
             __builder.AddComponentParameter(6, "Icon", "e-meeting");
-            __builder.AddComponentParameter(7, "Content", (string)(ToastContent2));
+            __builder.AddComponentParameter(7, "Content", ToastContent2);
             __builder.AddAttribute(8, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(9);
                 __builder2.AddAttribute(10, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
@@ -64,7 +64,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
             // The alert dialog is always present so any handler can show it through AlertDialogs
             // without waiting for a re-render.
             __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog>(21);
-            __builder.AddComponentParameter(22, "dialogClosed", (object)new Action<System.Boolean>(diagClosedAlert));
+            __builder.AddComponentParameter(22, "dialogClosed", new Action<System.Boolean>(diagClosedAlert));
             __builder.AddComponentReferenceCapture(23, (__value) => {
                 AlertDialogs = (mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog)__value;
             }
@@ -124,7 +124,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                 case true:
                     __Blazor.mibetix.MelbeVik.Pages.Objects.ContractPages.ContractsList.TypeInference.CreateCascadingValue_0<List<Customers_Contracts>>(__builder, 43, 44, selectedConts, 45, "selectedConts", 46, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<ContractsDelete>(47);
-                        __builder2.AddComponentParameter(48, "dialogClosed", (object)new Action<List<Customers_Contracts>>(deleteDialogClosed));
+                        __builder2.AddComponentParameter(48, "dialogClosed", new Action<List<Customers_Contracts>>(deleteDialogClosed));
                         __builder2.AddComponentReferenceCapture(49, (__value) => {
                             DeleteDialog = (ContractsDelete)__value;
                         }
@@ -141,7 +141,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                 case true:
                     __Blazor.mibetix.MelbeVik.Pages.Objects.ContractPages.ContractsList.TypeInference.CreateCascadingValue_1<List<Customers_Contracts>>(__builder, 50, 51, selectedConts, 52, "selectedConts", 53, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<ContractsClone>(54);
-                        __builder2.AddComponentParameter(55, "dialogClosed", (object)new Action<System.Boolean>(cloneDialogClosed));
+                        __builder2.AddComponentParameter(55, "dialogClosed", new Action<System.Boolean>(cloneDialogClosed));
                         __builder2.AddComponentReferenceCapture(56, (__value) => {
                             CloneDialog = (ContractsClone)__value;
                         }
@@ -164,11 +164,11 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                 switch(permissionsMethods.GetContractNewP()) {
                 case true:
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(63);
-                    __builder.AddComponentParameter(64, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, newEntity));
-                    __builder.AddComponentParameter(65, "Disabled", (object)(newDisabled));
+                    __builder.AddComponentParameter(64, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, newEntity));
+                    __builder.AddComponentParameter(65, "Disabled", newDisabled);
                     __builder.AddComponentParameter(66, "Content", "New");
                     __builder.AddComponentParameter(67, "CssClass", "e-success e-large mr-2");
-                    __builder.AddComponentParameter(68, "IsPrimary", (object)(true));
+                    __builder.AddComponentParameter(68, "IsPrimary", true);
                     __builder.AddComponentReferenceCapture(69, (__value) => {
                         newButton = (Syncfusion.Blazor.Buttons.SfButton)__value;
                     }
@@ -181,19 +181,19 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                 switch(CCg != 0) {
                 case true:
                     __builder.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.String, ContractsList.Filter>>(70);
-                    __builder.AddComponentParameter(71, "EnableVirtualization", (object)(false));
+                    __builder.AddComponentParameter(71, "EnableVirtualization", false);
                     // The ID differs by platform so the style block can colour the text.
                     // #QuickView is white on phones and #QuickView2 is dark on desktop.
-                    __builder.AddComponentParameter(72, "ID", (object)((System.OperatingSystem.IsAndroid() || System.OperatingSystem.IsIOS()) ? "QuickView" : "QuickView2"));
+                    __builder.AddComponentParameter(72, "ID", (System.OperatingSystem.IsAndroid() || System.OperatingSystem.IsIOS()) ? "QuickView" : "QuickView2");
                     __builder.AddComponentParameter(73, "Width", "150px");
                     __builder.AddComponentParameter(74, "Placeholder", "Quick View");
-                    __builder.AddComponentParameter(75, "DataSource", (object)(quickViewData));
-                    __builder.AddComponentParameter(76, "Value", (object)(QuickViewVal));
-                    __builder.AddComponentParameter(77, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => QuickViewVal = __value, QuickViewVal)));
-                    __builder.AddComponentParameter(78, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => QuickViewVal)));
+                    __builder.AddComponentParameter(75, "DataSource", quickViewData);
+                    __builder.AddComponentParameter(76, "Value", QuickViewVal);
+                    __builder.AddComponentParameter(77, "ValueChanged", EventCallback.Factory.CreateInferred<System.String>(this, __value => QuickViewVal = __value, QuickViewVal));
+                    __builder.AddComponentParameter(78, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.String>>)(() => QuickViewVal));
                     __builder.AddAttribute(79, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, ContractsList.Filter>>(80);
-                        __builder2.AddComponentParameter(81, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, ContractsList.Filter>>(this, quickViewChange));
+                        __builder2.AddComponentParameter(81, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, ContractsList.Filter>>(this, quickViewChange));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(82, "\n                                    ");
                         __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(83);
@@ -231,27 +231,27 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         switch(currentPage == 1) {
                         case true:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(92);
-                            __builder.AddComponentParameter(93, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(93, "Disabled", butdis);
                             __builder.AddComponentParameter(94, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(95, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.CloseComponent();
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(96);
-                            __builder.AddComponentParameter(97, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(97, "Disabled", butdis);
                             __builder.AddComponentParameter(98, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(99, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.CloseComponent();
                             break;
                         default:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(100);
-                            __builder.AddComponentParameter(101, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(102, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(101, "Disabled", butdis);
+                            __builder.AddComponentParameter(102, "IsPrimary", true);
                             __builder.AddComponentParameter(103, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(104, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.AddComponentParameter(105, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveFirst));
                             __builder.CloseComponent();
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(106);
-                            __builder.AddComponentParameter(107, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(108, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(107, "Disabled", butdis);
+                            __builder.AddComponentParameter(108, "IsPrimary", true);
                             __builder.AddComponentParameter(109, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(110, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.AddComponentParameter(111, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveBack));
@@ -271,15 +271,15 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         switch(currentPage < noPages) {
                         case true:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(118);
-                            __builder.AddComponentParameter(119, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(120, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(119, "Disabled", butdis);
+                            __builder.AddComponentParameter(120, "IsPrimary", true);
                             __builder.AddComponentParameter(121, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(122, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.AddComponentParameter(123, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveNext));
                             __builder.CloseComponent();
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(124);
-                            __builder.AddComponentParameter(125, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(126, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(125, "Disabled", butdis);
+                            __builder.AddComponentParameter(126, "IsPrimary", true);
                             __builder.AddComponentParameter(127, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(128, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.AddComponentParameter(129, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveLast));
@@ -287,12 +287,12 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                             break;
                         default:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(130);
-                            __builder.AddComponentParameter(131, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(131, "Disabled", butdis);
                             __builder.AddComponentParameter(132, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(133, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.CloseComponent();
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(134);
-                            __builder.AddComponentParameter(135, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(135, "Disabled", butdis);
                             __builder.AddComponentParameter(136, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(137, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.CloseComponent();
@@ -324,14 +324,14 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(150);
                         __builder.AddComponentParameter(151, "Width", "116px");
                         __builder.AddComponentParameter(152, "Placeholder", "");
-                        __builder.AddComponentParameter(153, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
-                        __builder.AddComponentParameter(154, "Created", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, searchBoxCreated));
+                        __builder.AddComponentParameter(153, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
+                        __builder.AddComponentParameter(154, "Created", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, searchBoxCreated));
                         __builder.AddComponentParameter(155, "CssClass", "SearchOperationsDDDCsm");
-                        __builder.AddComponentParameter(156, "ShowClearButton", (object)(true));
-                        __builder.AddComponentParameter(157, "Input", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
-                        __builder.AddComponentParameter(158, "Value", (object)(searchName));
-                        __builder.AddComponentParameter(159, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => searchName = __value, searchName)));
-                        __builder.AddComponentParameter(160, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => searchName)));
+                        __builder.AddComponentParameter(156, "ShowClearButton", true);
+                        __builder.AddComponentParameter(157, "Input", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
+                        __builder.AddComponentParameter(158, "Value", searchName);
+                        __builder.AddComponentParameter(159, "ValueChanged", EventCallback.Factory.CreateInferred<System.String>(this, __value => searchName = __value, searchName));
+                        __builder.AddComponentParameter(160, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.String>>)(() => searchName));
                         __builder.AddComponentReferenceCapture(161, (__value) => {
                             searchBox = (Syncfusion.Blazor.Inputs.SfTextBox)__value;
                         }
@@ -342,9 +342,9 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         __builder.OpenElement(163, "div");
                         __builder.AddAttribute(164, "title", "Search using entered text");
                         __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(165);
-                        __builder.AddComponentParameter(166, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, searchEntity));
+                        __builder.AddComponentParameter(166, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, searchEntity));
                         __builder.AddComponentParameter(167, "CssClass", "mb-1 mt-1 e-flat");
-                        __builder.AddComponentParameter(168, "IsPrimary", (object)(true));
+                        __builder.AddComponentParameter(168, "IsPrimary", true);
                         __builder.AddAttribute(169, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                             __builder2.AddMarkupContent(170, "<i class=\"fa fa-search fa-sm\" aria-hidden=\"true\"></i>");
                         }
@@ -364,15 +364,15 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         switch(currentPage == 1) {
                         case true:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(173);
-                            __builder.AddComponentParameter(174, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(174, "Disabled", butdis);
                             __builder.AddComponentParameter(175, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(176, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.CloseComponent();
                             break;
                         default:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(177);
-                            __builder.AddComponentParameter(178, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(179, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(178, "Disabled", butdis);
+                            __builder.AddComponentParameter(179, "IsPrimary", true);
                             __builder.AddComponentParameter(180, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(181, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.AddComponentParameter(182, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveBack));
@@ -391,8 +391,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         switch(currentPage < noPages) {
                         case true:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(189);
-                            __builder.AddComponentParameter(190, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(191, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(190, "Disabled", butdis);
+                            __builder.AddComponentParameter(191, "IsPrimary", true);
                             __builder.AddComponentParameter(192, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(193, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.AddComponentParameter(194, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveNext));
@@ -400,7 +400,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                             break;
                         default:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(195);
-                            __builder.AddComponentParameter(196, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(196, "Disabled", butdis);
                             __builder.AddComponentParameter(197, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(198, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.CloseComponent();
@@ -445,19 +445,19 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                             __builder2.CloseComponent();
                             __builder2.AddMarkupContent(227, "\n                            ");
                             __builder2.OpenComponent<Syncfusion.Blazor.Grids.GridEvents<Customers_Contracts>>(228);
-                            __builder2.AddComponentParameter(229, "OnActionComplete", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.ActionEventArgs<Customers_Contracts>>(this, onComplete));
+                            __builder2.AddComponentParameter(229, "OnActionComplete", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.ActionEventArgs<Customers_Contracts>>(this, onComplete));
                             // Row selection is intercepted in RowSelecting by TriggerOpenB.
                             // Checkbox changes therefore pass through that handler before
                             // RowSelected or RowDeselected update the page state.
-                            __builder2.AddComponentParameter(230, "RowSelecting", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.RowSelectingEventArgs<Customers_Contracts>>(this, TriggerOpenB));
-                            __builder2.AddComponentParameter(231, "DataBound", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, DataBoundHandler));
-                            __builder2.AddComponentParameter(232, "Created", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, Created));
+                            __builder2.AddComponentParameter(230, "RowSelecting", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.RowSelectingEventArgs<Customers_Contracts>>(this, TriggerOpenB));
+                            __builder2.AddComponentParameter(231, "DataBound", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, DataBoundHandler));
+                            __builder2.AddComponentParameter(232, "Created", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, Created));
                             // OnLoad runs setColumnOrder before the grid draws. Column order is
                             // applied from page state at load time rather than from the column
                             // declaration order below.
-                            __builder2.AddComponentParameter(233, "OnLoad", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, setColumnOrder));
-                            __builder2.AddComponentParameter(234, "RowSelected", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.RowSelectEventArgs<Customers_Contracts>>(this, RowSel));
-                            __builder2.AddComponentParameter(235, "RowDeselected", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.RowDeselectEventArgs<Customers_Contracts>>(this, RowDeSel));
+                            __builder2.AddComponentParameter(233, "OnLoad", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, setColumnOrder));
+                            __builder2.AddComponentParameter(234, "RowSelected", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.RowSelectEventArgs<Customers_Contracts>>(this, RowSel));
+                            __builder2.AddComponentParameter(235, "RowDeselected", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Grids.RowDeselectEventArgs<Customers_Contracts>>(this, RowDeSel));
                             __builder2.CloseComponent();
                             __builder2.AddMarkupContent(236, "\n\n                            ");
                             __builder2.OpenComponent<Syncfusion.Blazor.Grids.GridFilterSettings>(237);
@@ -468,13 +468,13 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                             // With CheckboxOnly, clicking a row does not select it; only the
                             // checkbox column does. That keeps clicks on the View link from
                             // changing the batch selection.
-                            __builder2.AddComponentParameter(241, "CheckboxOnly", (object)(true));
+                            __builder2.AddComponentParameter(241, "CheckboxOnly", true);
                             __builder2.AddComponentParameter(242, "CheckboxMode", Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick);
                             __builder2.AddComponentParameter(243, "Type", Syncfusion.Blazor.Grids.SelectionType.Multiple);
                             // PersistSelection keeps checked rows across data changes by key. It
                             // depends on CustomerContractID being marked IsPrimaryKey, so that
                             // column must stay even though it is hidden.
-                            __builder2.AddComponentParameter(244, "PersistSelection", (object)(true));
+                            __builder2.AddComponentParameter(244, "PersistSelection", true);
                             __builder2.CloseComponent();
                             __builder2.AddMarkupContent(245, "\n\n                            ");
                             __builder2.OpenComponent<Syncfusion.Blazor.Navigations.SfToolbar>(246);
@@ -506,19 +506,19 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.OpenElement(262, "div");
                                                 __builder6.AddAttribute(263, "id", "dropDownFilterContracts");
                                                 __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.String, ContractsList.Filter>>(264);
-                                                __builder6.AddComponentParameter(265, "EnableVirtualization", (object)(false));
+                                                __builder6.AddComponentParameter(265, "EnableVirtualization", false);
                                                 __builder6.AddComponentParameter(266, "Placeholder", "Page Size");
                                                 // Page size choice. The value is a string ID taken
                                                 // from rowFilterData and the visible text from its
                                                 // Text field.
-                                                __builder6.AddComponentParameter(267, "DataSource", (object)(rowFilterData));
-                                                __builder6.AddComponentParameter(268, "Value", (object)(rowVal));
-                                                __builder6.AddComponentParameter(269, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => rowVal = __value, rowVal)));
-                                                __builder6.AddComponentParameter(270, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => rowVal)));
+                                                __builder6.AddComponentParameter(267, "DataSource", rowFilterData);
+                                                __builder6.AddComponentParameter(268, "Value", rowVal);
+                                                __builder6.AddComponentParameter(269, "ValueChanged", EventCallback.Factory.CreateInferred<System.String>(this, __value => rowVal = __value, rowVal));
+                                                __builder6.AddComponentParameter(270, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.String>>)(() => rowVal));
                                                 __builder6.AddAttribute(271, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, ContractsList.Filter>>(272);
-                                                    __builder7.AddComponentParameter(273, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, ContractsList.Filter>>(this, onRowFilterChange));
-                                                    __builder7.AddComponentParameter(274, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<ContractsList.Filter>>(this, rowsSelect));
+                                                    __builder7.AddComponentParameter(273, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, ContractsList.Filter>>(this, onRowFilterChange));
+                                                    __builder7.AddComponentParameter(274, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<ContractsList.Filter>>(this, rowsSelect));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(275, "\n                                                                    ");
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(276);
@@ -534,17 +534,17 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.CloseComponent();
                                                 __builder6.AddMarkupContent(280, "\n\n\n\n\n                                                                ");
                                                 __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.String, mibetix.shared.ModelsCore.Customers_Contracts_Types>>(281);
-                                                __builder6.AddComponentParameter(282, "EnableVirtualization", (object)(false));
-                                                __builder6.AddComponentParameter(283, "ShowClearButton", (object)(true));
+                                                __builder6.AddComponentParameter(282, "EnableVirtualization", false);
+                                                __builder6.AddComponentParameter(283, "ShowClearButton", true);
                                                 __builder6.AddComponentParameter(284, "Placeholder", "Contract Types");
-                                                __builder6.AddComponentParameter(285, "DataSource", (object)(_contractsTypes));
-                                                __builder6.AddComponentParameter(286, "Value", (object)(ContractsTypeVal));
-                                                __builder6.AddComponentParameter(287, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => ContractsTypeVal = __value, ContractsTypeVal)));
-                                                __builder6.AddComponentParameter(288, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => ContractsTypeVal)));
+                                                __builder6.AddComponentParameter(285, "DataSource", _contractsTypes);
+                                                __builder6.AddComponentParameter(286, "Value", ContractsTypeVal);
+                                                __builder6.AddComponentParameter(287, "ValueChanged", EventCallback.Factory.CreateInferred<System.String>(this, __value => ContractsTypeVal = __value, ContractsTypeVal));
+                                                __builder6.AddComponentParameter(288, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.String>>)(() => ContractsTypeVal));
                                                 __builder6.AddAttribute(289, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, mibetix.shared.ModelsCore.Customers_Contracts_Types>>(290);
-                                                    __builder7.AddComponentParameter(291, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, mibetix.shared.ModelsCore.Customers_Contracts_Types>>(this, onrowFilterContractTypesChange));
-                                                    __builder7.AddComponentParameter(292, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.Customers_Contracts_Types>>(this, rowsSelectCCT));
+                                                    __builder7.AddComponentParameter(291, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, mibetix.shared.ModelsCore.Customers_Contracts_Types>>(this, onrowFilterContractTypesChange));
+                                                    __builder7.AddComponentParameter(292, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.Customers_Contracts_Types>>(this, rowsSelectCCT));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(293, "\n                                                                    ");
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(294);
@@ -563,18 +563,18 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 // Clearing it sets ContractCustomerTypeVal to null,
                                                 // which means no customer filter.
                                                 __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Int32>, mibetix.shared.ModelsEx.MiniCustomer>>(299);
-                                                __builder6.AddComponentParameter(300, "EnableVirtualization", (object)(false));
-                                                __builder6.AddComponentParameter(301, "AllowFiltering", (object)(false));
-                                                __builder6.AddComponentParameter(302, "ShowClearButton", (object)(true));
+                                                __builder6.AddComponentParameter(300, "EnableVirtualization", false);
+                                                __builder6.AddComponentParameter(301, "AllowFiltering", false);
+                                                __builder6.AddComponentParameter(302, "ShowClearButton", true);
                                                 __builder6.AddComponentParameter(303, "Placeholder", "Customer");
-                                                __builder6.AddComponentParameter(304, "DataSource", (object)(_contractCustomerTypes));
-                                                __builder6.AddComponentParameter(305, "Value", (object)(ContractCustomerTypeVal));
-                                                __builder6.AddComponentParameter(306, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Int32>>(this, __value => ContractCustomerTypeVal = __value, ContractCustomerTypeVal)));
-                                                __builder6.AddComponentParameter(307, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Int32>>>)(() => ContractCustomerTypeVal)));
+                                                __builder6.AddComponentParameter(304, "DataSource", _contractCustomerTypes);
+                                                __builder6.AddComponentParameter(305, "Value", ContractCustomerTypeVal);
+                                                __builder6.AddComponentParameter(306, "ValueChanged", EventCallback.Factory.CreateInferred<System.Nullable<System.Int32>>(this, __value => ContractCustomerTypeVal = __value, ContractCustomerTypeVal));
+                                                __builder6.AddComponentParameter(307, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.Nullable<System.Int32>>>)(() => ContractCustomerTypeVal));
                                                 __builder6.AddAttribute(308, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Int32>, mibetix.shared.ModelsEx.MiniCustomer>>(309);
-                                                    __builder7.AddComponentParameter(310, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int32>, mibetix.shared.ModelsEx.MiniCustomer>>(this, onRowFilterManufacturerChangeNew));
-                                                    __builder7.AddComponentParameter(311, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsEx.MiniCustomer>>(this, rowsSelectT));
+                                                    __builder7.AddComponentParameter(310, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int32>, mibetix.shared.ModelsEx.MiniCustomer>>(this, onRowFilterManufacturerChangeNew));
+                                                    __builder7.AddComponentParameter(311, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsEx.MiniCustomer>>(this, rowsSelectT));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(312, "\n                                                                    ");
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(313);
@@ -590,17 +590,17 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.CloseComponent();
                                                 __builder6.AddMarkupContent(317, "\n\n\n\n\n\n\n\n                                                                ");
                                                 __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.String, mibetix.shared.ModelsCore.Activities_Items_Types>>(318);
-                                                __builder6.AddComponentParameter(319, "EnableVirtualization", (object)(false));
-                                                __builder6.AddComponentParameter(320, "ShowClearButton", (object)(true));
+                                                __builder6.AddComponentParameter(319, "EnableVirtualization", false);
+                                                __builder6.AddComponentParameter(320, "ShowClearButton", true);
                                                 __builder6.AddComponentParameter(321, "Placeholder", "Job Types");
-                                                __builder6.AddComponentParameter(322, "DataSource", (object)(_contractCustomerJobTypes));
-                                                __builder6.AddComponentParameter(323, "Value", (object)(ContractJobTypeVal));
-                                                __builder6.AddComponentParameter(324, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => ContractJobTypeVal = __value, ContractJobTypeVal)));
-                                                __builder6.AddComponentParameter(325, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => ContractJobTypeVal)));
+                                                __builder6.AddComponentParameter(322, "DataSource", _contractCustomerJobTypes);
+                                                __builder6.AddComponentParameter(323, "Value", ContractJobTypeVal);
+                                                __builder6.AddComponentParameter(324, "ValueChanged", EventCallback.Factory.CreateInferred<System.String>(this, __value => ContractJobTypeVal = __value, ContractJobTypeVal));
+                                                __builder6.AddComponentParameter(325, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.String>>)(() => ContractJobTypeVal));
                                                 __builder6.AddAttribute(326, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.String, mibetix.shared.ModelsCore.Activities_Items_Types>>(327);
-                                                    __builder7.AddComponentParameter(328, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, mibetix.shared.ModelsCore.Activities_Items_Types>>(this, onRowFilterJobTypesChange));
-                                                    __builder7.AddComponentParameter(329, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.Activities_Items_Types>>(this, rowsSelectAIT));
+                                                    __builder7.AddComponentParameter(328, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.String, mibetix.shared.ModelsCore.Activities_Items_Types>>(this, onRowFilterJobTypesChange));
+                                                    __builder7.AddComponentParameter(329, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.Activities_Items_Types>>(this, rowsSelectAIT));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(330, "\n                                                                    ");
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(331);
@@ -616,22 +616,22 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.CloseComponent();
                                                 __builder6.AddMarkupContent(335, "\n\n\n\n                                                                ");
                                                 __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(336);
-                                                __builder6.AddComponentParameter(337, "EnableVirtualization", (object)(false));
-                                                __builder6.AddComponentParameter(338, "ShowClearButton", (object)(true));
+                                                __builder6.AddComponentParameter(337, "EnableVirtualization", false);
+                                                __builder6.AddComponentParameter(338, "ShowClearButton", true);
                                                 __builder6.AddComponentParameter(339, "Placeholder", "Expiring");
                                                 // Expiring and Not Started share rowBoolFilterData
                                                 // and the same OnValueSelect handler rowsSelectBF.
                                                 // Their values are nullable bools where null means
                                                 // "not filtered", so the clear button gives three
                                                 // states in all.
-                                                __builder6.AddComponentParameter(340, "DataSource", (object)(rowBoolFilterData));
-                                                __builder6.AddComponentParameter(341, "Value", (object)(ExpiringVal));
-                                                __builder6.AddComponentParameter(342, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Boolean>>(this, __value => ExpiringVal = __value, ExpiringVal)));
-                                                __builder6.AddComponentParameter(343, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Boolean>>>)(() => ExpiringVal)));
+                                                __builder6.AddComponentParameter(340, "DataSource", rowBoolFilterData);
+                                                __builder6.AddComponentParameter(341, "Value", ExpiringVal);
+                                                __builder6.AddComponentParameter(342, "ValueChanged", EventCallback.Factory.CreateInferred<System.Nullable<System.Boolean>>(this, __value => ExpiringVal = __value, ExpiringVal));
+                                                __builder6.AddComponentParameter(343, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.Nullable<System.Boolean>>>)(() => ExpiringVal));
                                                 __builder6.AddAttribute(344, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(345);
-                                                    __builder7.AddComponentParameter(346, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(this, onRowFilterExpiringChange));
-                                                    __builder7.AddComponentParameter(347, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<ContractsList.BoolFilter>>(this, rowsSelectBF));
+                                                    __builder7.AddComponentParameter(346, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(this, onRowFilterExpiringChange));
+                                                    __builder7.AddComponentParameter(347, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<ContractsList.BoolFilter>>(this, rowsSelectBF));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(348, "\n                                                                    ");
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(349);
@@ -647,17 +647,17 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.CloseComponent();
                                                 __builder6.AddMarkupContent(353, "\n\n                                                                ");
                                                 __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(354);
-                                                __builder6.AddComponentParameter(355, "EnableVirtualization", (object)(false));
-                                                __builder6.AddComponentParameter(356, "ShowClearButton", (object)(true));
+                                                __builder6.AddComponentParameter(355, "EnableVirtualization", false);
+                                                __builder6.AddComponentParameter(356, "ShowClearButton", true);
                                                 __builder6.AddComponentParameter(357, "Placeholder", "Not Started");
-                                                __builder6.AddComponentParameter(358, "DataSource", (object)(rowBoolFilterData));
-                                                __builder6.AddComponentParameter(359, "Value", (object)(NotStartedVal));
-                                                __builder6.AddComponentParameter(360, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Boolean>>(this, __value => NotStartedVal = __value, NotStartedVal)));
-                                                __builder6.AddComponentParameter(361, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Boolean>>>)(() => NotStartedVal)));
+                                                __builder6.AddComponentParameter(358, "DataSource", rowBoolFilterData);
+                                                __builder6.AddComponentParameter(359, "Value", NotStartedVal);
+                                                __builder6.AddComponentParameter(360, "ValueChanged", EventCallback.Factory.CreateInferred<System.Nullable<System.Boolean>>(this, __value => NotStartedVal = __value, NotStartedVal));
+                                                __builder6.AddComponentParameter(361, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.Nullable<System.Boolean>>>)(() => NotStartedVal));
                                                 __builder6.AddAttribute(362, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(363);
-                                                    __builder7.AddComponentParameter(364, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(this, onRowFilterNotStartedChange));
-                                                    __builder7.AddComponentParameter(365, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<ContractsList.BoolFilter>>(this, rowsSelectBF));
+                                                    __builder7.AddComponentParameter(364, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Boolean>, ContractsList.BoolFilter>>(this, onRowFilterNotStartedChange));
+                                                    __builder7.AddComponentParameter(365, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<ContractsList.BoolFilter>>(this, rowsSelectBF));
                                                     __builder7.CloseComponent();
                                                     __builder7.AddMarkupContent(366, "\n                                                                    ");
                                                     __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(367);
@@ -678,13 +678,13 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 if (_isEnterprise && _isHierarchy)
                                                 {
                                                     __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Int32>, mibetix.shared.ModelsCore.HierarchyDefinitions>>(371);
-                                                    __builder6.AddComponentParameter(372, "EnableVirtualization", (object)(false));
-                                                    __builder6.AddComponentParameter(373, "ShowClearButton", (object)(true));
+                                                    __builder6.AddComponentParameter(372, "EnableVirtualization", false);
+                                                    __builder6.AddComponentParameter(373, "ShowClearButton", true);
                                                     __builder6.AddComponentParameter(374, "Placeholder", "Hierarchy");
-                                                    __builder6.AddComponentParameter(375, "DataSource", (object)(_hierarchyDefs));
-                                                    __builder6.AddComponentParameter(376, "Value", (object)(HierarchyVal));
-                                                    __builder6.AddComponentParameter(377, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.Int32>>(this, __value => HierarchyVal = __value, HierarchyVal)));
-                                                    __builder6.AddComponentParameter(378, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.Int32>>>)(() => HierarchyVal)));
+                                                    __builder6.AddComponentParameter(375, "DataSource", _hierarchyDefs);
+                                                    __builder6.AddComponentParameter(376, "Value", HierarchyVal);
+                                                    __builder6.AddComponentParameter(377, "ValueChanged", EventCallback.Factory.CreateInferred<System.Nullable<System.Int32>>(this, __value => HierarchyVal = __value, HierarchyVal));
+                                                    __builder6.AddComponentParameter(378, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.Nullable<System.Int32>>>)(() => HierarchyVal));
                                                     __builder6.AddAttribute(379, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                         __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListTemplates<mibetix.shared.ModelsCore.HierarchyDefinitions>>(380);
                                                         __builder7.AddAttribute(381, "NoRecordsTemplate", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
@@ -694,8 +694,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                         __builder7.CloseComponent();
                                                         __builder7.AddMarkupContent(383, "\n                                                                        ");
                                                         __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Int32>, mibetix.shared.ModelsCore.HierarchyDefinitions>>(384);
-                                                        __builder7.AddComponentParameter(385, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int32>, mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, onRowFilterHierarchyChange));
-                                                        __builder7.AddComponentParameter(386, "OnValueSelect", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, rowsSelectH));
+                                                        __builder7.AddComponentParameter(385, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int32>, mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, onRowFilterHierarchyChange));
+                                                        __builder7.AddComponentParameter(386, "OnValueSelect", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.SelectEventArgs<mibetix.shared.ModelsCore.HierarchyDefinitions>>(this, rowsSelectH));
                                                         __builder7.CloseComponent();
                                                         __builder7.AddMarkupContent(387, "\n                                                                        ");
                                                         __builder7.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(388);
@@ -716,18 +716,18 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 __builder6.OpenComponent<Syncfusion.Blazor.Calendars.SfDateRangePicker<System.Nullable<System.DateTime>>>(392);
                                                 __builder6.AddComponentParameter(393, "Placeholder", "Updated Date");
                                                 __builder6.AddComponentParameter(394, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
-                                                __builder6.AddComponentParameter(395, "ShowClearButton", (object)(true));
-                                                __builder6.AddComponentParameter(396, "StrictMode", (object)(true));
-                                                __builder6.AddComponentParameter(397, "StartDate", (object)(StartValue));
-                                                __builder6.AddComponentParameter(398, "StartDateChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.DateTime>>(this, __value => StartValue = __value, StartValue)));
-                                                __builder6.AddComponentParameter(399, "StartDateExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.DateTime>>>)(() => StartValue)));
-                                                __builder6.AddComponentParameter(400, "EndDate", (object)(EndValue));
-                                                __builder6.AddComponentParameter(401, "EndDateChanged", (object)(EventCallback.Factory.CreateInferred<System.Nullable<System.DateTime>>(this, __value => EndValue = __value, EndValue)));
-                                                __builder6.AddComponentParameter(402, "EndDateExpression", (object)((System.Linq.Expressions.Expression<Func<System.Nullable<System.DateTime>>>)(() => EndValue)));
+                                                __builder6.AddComponentParameter(395, "ShowClearButton", true);
+                                                __builder6.AddComponentParameter(396, "StrictMode", true);
+                                                __builder6.AddComponentParameter(397, "StartDate", StartValue);
+                                                __builder6.AddComponentParameter(398, "StartDateChanged", EventCallback.Factory.CreateInferred<System.Nullable<System.DateTime>>(this, __value => StartValue = __value, StartValue));
+                                                __builder6.AddComponentParameter(399, "StartDateExpression", (System.Linq.Expressions.Expression<Func<System.Nullable<System.DateTime>>>)(() => StartValue));
+                                                __builder6.AddComponentParameter(400, "EndDate", EndValue);
+                                                __builder6.AddComponentParameter(401, "EndDateChanged", EventCallback.Factory.CreateInferred<System.Nullable<System.DateTime>>(this, __value => EndValue = __value, EndValue));
+                                                __builder6.AddComponentParameter(402, "EndDateExpression", (System.Linq.Expressions.Expression<Func<System.Nullable<System.DateTime>>>)(() => EndValue));
                                                 __builder6.AddAttribute(403, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                                     __builder7.OpenComponent<Syncfusion.Blazor.Calendars.DateRangePickerEvents<System.Nullable<System.DateTime>>>(404);
-                                                    __builder7.AddComponentParameter(405, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, onChange));
-                                                    __builder7.AddComponentParameter(406, "RangeSelected", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, DatePickerSel));
+                                                    __builder7.AddComponentParameter(405, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, onChange));
+                                                    __builder7.AddComponentParameter(406, "RangeSelected", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Calendars.RangePickerEventArgs<System.Nullable<System.DateTime>>>(this, DatePickerSel));
                                                     __builder7.CloseComponent();
                                                 }
                                                 ));
@@ -741,7 +741,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                 // Changing a dropdown only updates its bound value
                                                 // and handler. The filters are committed as a set
                                                 // when Apply runs applyFilters.
-                                                __builder6.AddComponentParameter(413, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, applyFilters));
+                                                __builder6.AddComponentParameter(413, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, applyFilters));
                                                 __builder6.CloseComponent();
                                                 // Clear is offered only while a filter is active,
                                                 // matching the filter icon state.
@@ -750,13 +750,13 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                                     __builder6.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(414);
                                                     __builder6.AddComponentParameter(415, "Content", "Clear");
                                                     __builder6.AddComponentParameter(416, "CssClass", "e-warning e-outline ml-2");
-                                                    __builder6.AddComponentParameter(417, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, clearFilters));
+                                                    __builder6.AddComponentParameter(417, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, clearFilters));
                                                     __builder6.CloseComponent();
                                                 }
                                                 __builder6.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(418);
                                                 __builder6.AddComponentParameter(419, "Content", "Close");
                                                 __builder6.AddComponentParameter(420, "CssClass", "e-flat ml-2");
-                                                __builder6.AddComponentParameter(421, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, closeFilters));
+                                                __builder6.AddComponentParameter(421, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, closeFilters));
                                                 __builder6.CloseComponent();
                                                 __builder6.CloseElement();
                                                 __builder6.CloseElement();
@@ -765,8 +765,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                         ));
                                         __builder5.AddAttribute(422, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                             __builder6.OpenComponent<Syncfusion.Blazor.SplitButtons.DropDownButtonEvents>(423);
-                                            __builder6.AddComponentParameter(424, "OnOpen", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, OnDropDownButtonOpen));
-                                            __builder6.AddComponentParameter(425, "OnClose", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, OnDropDownButtonClose));
+                                            __builder6.AddComponentParameter(424, "OnOpen", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, OnDropDownButtonOpen));
+                                            __builder6.AddComponentParameter(425, "OnClose", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.BeforeOpenCloseMenuEventArgs>(this, OnDropDownButtonClose));
                                             __builder6.CloseComponent();
                                         }
                                         ));
@@ -798,7 +798,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                     switch(permissionsMethods.GetExportContracts()) {
                                     case true:
                                         __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(436);
-                                        __builder4.AddComponentParameter(437, "Visible", (object)(IsExcelVisible));
+                                        __builder4.AddComponentParameter(437, "Visible", IsExcelVisible);
                                         __builder4.AddComponentParameter(438, "TooltipText", "Export current view to Excel");
                                         __builder4.AddComponentParameter(439, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
                                         __builder4.AddComponentParameter(440, "Id", "ExcelExport");
@@ -811,7 +811,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                         );
                                         __builder4.CloseComponent();
                                         __builder4.OpenComponent<Syncfusion.Blazor.Navigations.ToolbarItem>(445);
-                                        __builder4.AddComponentParameter(446, "Visible", (object)(IsPrintVisible));
+                                        __builder4.AddComponentParameter(446, "Visible", IsPrintVisible);
                                         __builder4.AddComponentParameter(447, "TooltipText", "Print current view");
                                         __builder4.AddComponentParameter(448, "Type", Syncfusion.Blazor.Navigations.ItemType.Button);
                                         __builder4.AddComponentParameter(449, "Id", "PrintButton");
@@ -830,17 +830,17 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                     // Batch operations stay in the toolbar but show only while
                                     // IsBatchVisible. The menu entries come from batchItems and
                                     // are dispatched by batchClick.
-                                    __builder4.AddComponentParameter(456, "Visible", (object)(IsBatchVisible));
+                                    __builder4.AddComponentParameter(456, "Visible", IsBatchVisible);
                                     __builder4.AddAttribute(457, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                         __builder5.OpenComponent<Syncfusion.Blazor.SplitButtons.SfDropDownButton>(458);
                                         __builder5.AddComponentParameter(459, "ID", "BatchOperationsDDD");
                                         __builder5.AddComponentParameter(460, "Content", "Batch");
                                         __builder5.AddComponentParameter(461, "CssClass", "BatchOperationsDDDC");
-                                        __builder5.AddComponentParameter(462, "Items", (object)(batchItems));
+                                        __builder5.AddComponentParameter(462, "Items", batchItems);
                                         __builder5.AddAttribute(463, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                             __builder6.OpenComponent<Syncfusion.Blazor.SplitButtons.DropDownButtonEvents>(464);
-                                            __builder6.AddComponentParameter(465, "ItemSelected", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, batchClick));
-                                            __builder6.AddComponentParameter(466, "Created", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, batchCreated));
+                                            __builder6.AddComponentParameter(465, "ItemSelected", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.SplitButtons.MenuEventArgs>(this, batchClick));
+                                            __builder6.AddComponentParameter(466, "Created", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, batchCreated));
                                             __builder6.CloseComponent();
                                         }
                                         ));
@@ -865,14 +865,14 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                         __builder4.AddAttribute(473, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                             __builder5.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(474);
                                             __builder5.AddComponentParameter(475, "Placeholder", "Search");
-                                            __builder5.AddComponentParameter(476, "ValueChange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
-                                            __builder5.AddComponentParameter(477, "Created", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, searchBoxCreated));
+                                            __builder5.AddComponentParameter(476, "ValueChange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, searchChanged));
+                                            __builder5.AddComponentParameter(477, "Created", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, searchBoxCreated));
                                             __builder5.AddComponentParameter(478, "CssClass", "SearchOperationsDDDC");
-                                            __builder5.AddComponentParameter(479, "ShowClearButton", (object)(true));
-                                            __builder5.AddComponentParameter(480, "Input", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
-                                            __builder5.AddComponentParameter(481, "Value", (object)(searchName));
-                                            __builder5.AddComponentParameter(482, "ValueChanged", (object)(EventCallback.Factory.CreateInferred<System.String>(this, __value => searchName = __value, searchName)));
-                                            __builder5.AddComponentParameter(483, "ValueExpression", (object)((System.Linq.Expressions.Expression<Func<System.String>>)(() => searchName)));
+                                            __builder5.AddComponentParameter(479, "ShowClearButton", true);
+                                            __builder5.AddComponentParameter(480, "Input", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.InputEventArgs>(this, Input));
+                                            __builder5.AddComponentParameter(481, "Value", searchName);
+                                            __builder5.AddComponentParameter(482, "ValueChanged", EventCallback.Factory.CreateInferred<System.String>(this, __value => searchName = __value, searchName));
+                                            __builder5.AddComponentParameter(483, "ValueExpression", (System.Linq.Expressions.Expression<Func<System.String>>)(() => searchName));
                                             __builder5.AddComponentReferenceCapture(484, (__value) => {
                                                 // Same field as the mobile search box. The two
                                                 // branches share one searchName value, so text typed
@@ -883,9 +883,9 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                             __builder5.CloseComponent();
                                             __builder5.AddMarkupContent(485, "\n                                                        ");
                                             __builder5.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(486);
-                                            __builder5.AddComponentParameter(487, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, searchEntity));
+                                            __builder5.AddComponentParameter(487, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, searchEntity));
                                             __builder5.AddComponentParameter(488, "CssClass", "mb-1 mt-1 e-flat");
-                                            __builder5.AddComponentParameter(489, "IsPrimary", (object)(true));
+                                            __builder5.AddComponentParameter(489, "IsPrimary", true);
                                             __builder5.AddAttribute(490, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                                 __builder6.AddMarkupContent(491, "<i class=\"fa fa-search fa-sm\" aria-hidden=\"true\"></i>");
                                             }
@@ -907,27 +907,27 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                             __builder2.AddAttribute(494, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(495);
                                 __builder3.AddComponentParameter(496, "Field", "CustomerContractID");
-                                __builder3.AddComponentParameter(497, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(497, "AutoFit", true);
                                 // Primary key for selection persistence and row identity. It is
                                 // hidden but must remain in the column set.
-                                __builder3.AddComponentParameter(498, "IsPrimaryKey", (object)(true));
+                                __builder3.AddComponentParameter(498, "IsPrimaryKey", true);
                                 __builder3.AddComponentParameter(499, "HeaderText", "ID");
-                                __builder3.AddComponentParameter(500, "Visible", (object)(false));
+                                __builder3.AddComponentParameter(500, "Visible", false);
                                 __builder3.AddComponentParameter(501, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(502, "\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(503);
                                 __builder3.AddComponentParameter(504, "Type", Syncfusion.Blazor.Grids.ColumnType.Checkbox);
                                 __builder3.AddComponentParameter(505, "TextAlign", Syncfusion.Blazor.Grids.TextAlign.Center);
-                                __builder3.AddComponentParameter(506, "AutoFit", (object)(false));
-                                __builder3.AddComponentParameter(507, "AllowResizing", (object)(false));
+                                __builder3.AddComponentParameter(506, "AutoFit", false);
+                                __builder3.AddComponentParameter(507, "AllowResizing", false);
                                 __builder3.AddComponentParameter(508, "MinWidth", "50");
                                 __builder3.AddComponentParameter(509, "Width", "50");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(510, "\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(511);
                                 __builder3.AddComponentParameter(512, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
-                                __builder3.AddComponentParameter(513, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(513, "AutoFit", true);
                                 __builder3.AddComponentParameter(514, "HeaderText", "Edit Asset");
                                 __builder3.AddComponentParameter(515, "Width", "100");
                                 __builder3.AddComponentParameter(516, "MinWidth", "100");
@@ -938,10 +938,10 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddAttribute(517, "Template", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) => {
                                     __builder4.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(518);
                                     __builder4.AddComponentParameter(519, "CssClass", "e-link");
-                                    __builder4.AddComponentParameter(520, "onmousedown", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Down));
+                                    __builder4.AddComponentParameter(520, "onmousedown", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Down));
                                     // context is cast with "as". If a row object were not a
                                     // Customers_Contracts, EditClicked would receive null.
-                                    __builder4.AddComponentParameter(521, "onmouseup", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => EditClicked(context as Customers_Contracts)));
+                                    __builder4.AddComponentParameter(521, "onmouseup", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => EditClicked(context as Customers_Contracts)));
                                     __builder4.AddAttribute(522, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                         __builder5.AddContent(523, "View");
                                     }
@@ -953,24 +953,24 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddMarkupContent(524, "\n\n\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(525);
                                 __builder3.AddComponentParameter(526, "Field", "UserDefinedID");
-                                __builder3.AddComponentParameter(527, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(527, "AutoFit", true);
                                 __builder3.AddComponentParameter(528, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(529, "Uid", "ReferenceColumn");
                                 // The Visible and HeaderText of each renameable column come from
                                 // renameFields and regionalVocab keyed by the field name string.
                                 // That string must match the key used there, not the display text.
-                                __builder3.AddComponentParameter(530, "Visible", (object)(GetRenamedFieldVis(ReferenceColumn, null, renameFields, "UserDefinedID".ToString())));
-                                __builder3.AddComponentParameter(531, "HeaderText", (string)(GetRenamedField("Reference", null, regionalVocab, renameFields, "UserDefinedID".ToString())));
+                                __builder3.AddComponentParameter(530, "Visible", GetRenamedFieldVis(ReferenceColumn, null, renameFields, "UserDefinedID".ToString()));
+                                __builder3.AddComponentParameter(531, "HeaderText", GetRenamedField("Reference", null, regionalVocab, renameFields, "UserDefinedID".ToString()));
                                 __builder3.AddComponentParameter(532, "Width", "400");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(533, "\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(534);
                                 // This column has no Field, so grid sorting, filtering and export
                                 // cannot read it. Its text comes only from the template below.
-                                __builder3.AddComponentParameter(535, "HeaderText", (string)(GetRenamedField("Site/Customer", null, regionalVocab, renameFields, "CustomerName".ToString())));
+                                __builder3.AddComponentParameter(535, "HeaderText", GetRenamedField("Site/Customer", null, regionalVocab, renameFields, "CustomerName".ToString()));
                                 __builder3.AddComponentParameter(536, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(537, "Uid", "SiteCustomerColumn");
-                                __builder3.AddComponentParameter(538, "Visible", (object)(GetRenamedFieldVis(SiteCustomerColumn, null, renameFields, "CustomerName".ToString())));
+                                __builder3.AddComponentParameter(538, "Visible", GetRenamedFieldVis(SiteCustomerColumn, null, renameFields, "CustomerName".ToString()));
                                 __builder3.AddComponentParameter(539, "Width", "150");
                                 __builder3.AddAttribute(540, "Template", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) => {
                                     Customers_Contracts data = context as Customers_Contracts;
@@ -989,10 +989,10 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(543, "\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(544);
-                                __builder3.AddComponentParameter(545, "HeaderText", (string)(GetRenamedField("Parent Customer", null, regionalVocab, renameFields, "CustomerName".ToString())));
+                                __builder3.AddComponentParameter(545, "HeaderText", GetRenamedField("Parent Customer", null, regionalVocab, renameFields, "CustomerName".ToString()));
                                 __builder3.AddComponentParameter(546, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(547, "Uid", "ParentCustomerColumn");
-                                __builder3.AddComponentParameter(548, "Visible", (object)(GetRenamedFieldVis(ParentCustomerColumn, null, renameFields, "CustomerName".ToString())));
+                                __builder3.AddComponentParameter(548, "Visible", GetRenamedFieldVis(ParentCustomerColumn, null, renameFields, "CustomerName".ToString()));
                                 __builder3.AddComponentParameter(549, "Width", "150");
                                 __builder3.AddAttribute(550, "Template", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) => {
                                     Customers_Contracts data = context as Customers_Contracts;
@@ -1013,16 +1013,16 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(555, "Field", "Decsription");
                                 __builder3.AddComponentParameter(556, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(557, "Uid", "DescriptionColumn");
-                                __builder3.AddComponentParameter(558, "Visible", (object)(GetRenamedFieldVis(DescriptionColumn, null, renameFields, "Decsription".ToString())));
-                                __builder3.AddComponentParameter(559, "HeaderText", (string)(GetRenamedField("Description", null, regionalVocab, renameFields, "Decsription".ToString())));
+                                __builder3.AddComponentParameter(558, "Visible", GetRenamedFieldVis(DescriptionColumn, null, renameFields, "Decsription".ToString()));
+                                __builder3.AddComponentParameter(559, "HeaderText", GetRenamedField("Description", null, regionalVocab, renameFields, "Decsription".ToString()));
                                 __builder3.AddComponentParameter(560, "Width", "400");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(561, "\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(562);
-                                __builder3.AddComponentParameter(563, "HeaderText", (string)(GetRenamedField("Type", null, regionalVocab, renameFields, "Name".ToString())));
+                                __builder3.AddComponentParameter(563, "HeaderText", GetRenamedField("Type", null, regionalVocab, renameFields, "Name".ToString()));
                                 __builder3.AddComponentParameter(564, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(565, "Uid", "TypeColumn");
-                                __builder3.AddComponentParameter(566, "Visible", (object)(GetRenamedFieldVis(TypeColumn, null, renameFields, "Name".ToString())));
+                                __builder3.AddComponentParameter(566, "Visible", GetRenamedFieldVis(TypeColumn, null, renameFields, "Name".ToString()));
                                 __builder3.AddComponentParameter(567, "Width", "150");
                                 __builder3.AddAttribute(568, "Template", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) => {
                                     Customers_Contracts data = context as Customers_Contracts;
@@ -1041,53 +1041,53 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddMarkupContent(571, "\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(572);
                                 __builder3.AddComponentParameter(573, "Field", "StartDate");
-                                __builder3.AddComponentParameter(574, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(574, "AutoFit", true);
                                 __builder3.AddComponentParameter(575, "Type", Syncfusion.Blazor.Grids.ColumnType.DateTime);
                                 __builder3.AddComponentParameter(576, "Uid", "StartDateColumn");
-                                __builder3.AddComponentParameter(577, "Visible", (object)(GetRenamedFieldVis(StartDateColumn, null, renameFields, "StartDate".ToString())));
-                                __builder3.AddComponentParameter(578, "HeaderText", (string)(GetRenamedField("Start Date", null, regionalVocab, renameFields, "StartDate".ToString())));
+                                __builder3.AddComponentParameter(577, "Visible", GetRenamedFieldVis(StartDateColumn, null, renameFields, "StartDate".ToString()));
+                                __builder3.AddComponentParameter(578, "HeaderText", GetRenamedField("Start Date", null, regionalVocab, renameFields, "StartDate".ToString()));
                                 __builder3.AddComponentParameter(579, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(580, "\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(581);
                                 __builder3.AddComponentParameter(582, "Field", "EndDate");
-                                __builder3.AddComponentParameter(583, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(583, "AutoFit", true);
                                 __builder3.AddComponentParameter(584, "Type", Syncfusion.Blazor.Grids.ColumnType.DateTime);
                                 __builder3.AddComponentParameter(585, "Uid", "EndDateColumn");
-                                __builder3.AddComponentParameter(586, "Visible", (object)(GetRenamedFieldVis(EndDateColumn, null, renameFields, "EndDate".ToString())));
-                                __builder3.AddComponentParameter(587, "HeaderText", (string)(GetRenamedField("End Date", null, regionalVocab, renameFields, "EndDate".ToString())));
+                                __builder3.AddComponentParameter(586, "Visible", GetRenamedFieldVis(EndDateColumn, null, renameFields, "EndDate".ToString()));
+                                __builder3.AddComponentParameter(587, "HeaderText", GetRenamedField("End Date", null, regionalVocab, renameFields, "EndDate".ToString()));
                                 __builder3.AddComponentParameter(588, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(589, "\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(590);
                                 __builder3.AddComponentParameter(591, "Field", "NextBillingDate");
-                                __builder3.AddComponentParameter(592, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(592, "AutoFit", true);
                                 __builder3.AddComponentParameter(593, "Type", Syncfusion.Blazor.Grids.ColumnType.DateTime);
                                 __builder3.AddComponentParameter(594, "Uid", "NextBillDateColumn");
-                                __builder3.AddComponentParameter(595, "Visible", (object)(GetRenamedFieldVis(NextBillDateColumn, null, renameFields, "NextBillingDate".ToString())));
-                                __builder3.AddComponentParameter(596, "HeaderText", (string)(GetRenamedField("Next Billing Date", null, regionalVocab, renameFields, "NextBillingDate".ToString())));
+                                __builder3.AddComponentParameter(595, "Visible", GetRenamedFieldVis(NextBillDateColumn, null, renameFields, "NextBillingDate".ToString()));
+                                __builder3.AddComponentParameter(596, "HeaderText", GetRenamedField("Next Billing Date", null, regionalVocab, renameFields, "NextBillingDate".ToString()));
                                 __builder3.AddComponentParameter(597, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(598, "\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(599);
                                 __builder3.AddComponentParameter(600, "Field", "LastBillingDate");
-                                __builder3.AddComponentParameter(601, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(601, "AutoFit", true);
                                 __builder3.AddComponentParameter(602, "Type", Syncfusion.Blazor.Grids.ColumnType.DateTime);
                                 __builder3.AddComponentParameter(603, "Uid", "LastBillDateColumn");
-                                __builder3.AddComponentParameter(604, "Visible", (object)(GetRenamedFieldVis(LastBillDateColumn, null, renameFields, "LastBillingDate".ToString())));
-                                __builder3.AddComponentParameter(605, "HeaderText", (string)(GetRenamedField("Last Billing Date", null, regionalVocab, renameFields, "LastBillingDate".ToString())));
+                                __builder3.AddComponentParameter(604, "Visible", GetRenamedFieldVis(LastBillDateColumn, null, renameFields, "LastBillingDate".ToString()));
+                                __builder3.AddComponentParameter(605, "HeaderText", GetRenamedField("Last Billing Date", null, regionalVocab, renameFields, "LastBillingDate".ToString()));
                                 __builder3.AddComponentParameter(606, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(607, "\n\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(608);
                                 __builder3.AddComponentParameter(609, "Field", "TotalProfit");
-                                __builder3.AddComponentParameter(610, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(610, "AutoFit", true);
                                 __builder3.AddComponentParameter(611, "HeaderText", "Contract Profit");
                                 __builder3.AddComponentParameter(612, "TextAlign", Syncfusion.Blazor.Grids.TextAlign.Right);
                                 __builder3.AddComponentParameter(613, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(614, "Uid", "TotalProfitColumn");
                                 __builder3.AddComponentParameter(615, "Format", "C2");
-                                __builder3.AddComponentParameter(616, "Visible", (object)(GetRenamedFieldVis(TotalProfitColumn, null, renameFields, "TotalProfit".ToString())));
+                                __builder3.AddComponentParameter(616, "Visible", GetRenamedFieldVis(TotalProfitColumn, null, renameFields, "TotalProfit".ToString()));
                                 __builder3.AddComponentParameter(617, "Width", "95");
                                 // The template replaces the column Format, so the C2 setting
                                 // affects export and filtering but not what this cell shows.
@@ -1115,29 +1115,29 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddMarkupContent(622, "\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(623);
                                 __builder3.AddComponentParameter(624, "Field", "CustomerOrderNumber");
-                                __builder3.AddComponentParameter(625, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(625, "AutoFit", true);
                                 __builder3.AddComponentParameter(626, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(627, "Uid", "OrderNumberColumn");
-                                __builder3.AddComponentParameter(628, "Visible", (object)(GetRenamedFieldVis(OrderNumberColumn, null, renameFields, "CustomerOrderNumber".ToString())));
-                                __builder3.AddComponentParameter(629, "HeaderText", (string)(GetRenamedField("Customer Order No", null, regionalVocab, renameFields, "CustomerOrderNumber".ToString())));
+                                __builder3.AddComponentParameter(628, "Visible", GetRenamedFieldVis(OrderNumberColumn, null, renameFields, "CustomerOrderNumber".ToString()));
+                                __builder3.AddComponentParameter(629, "HeaderText", GetRenamedField("Customer Order No", null, regionalVocab, renameFields, "CustomerOrderNumber".ToString()));
                                 __builder3.AddComponentParameter(630, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(631, "\n\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(632);
                                 __builder3.AddComponentParameter(633, "Field", "NextCustomerOrderNumber");
-                                __builder3.AddComponentParameter(634, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(634, "AutoFit", true);
                                 __builder3.AddComponentParameter(635, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(636, "Uid", "NextOrderNumberColumn");
-                                __builder3.AddComponentParameter(637, "Visible", (object)(GetRenamedFieldVis(NextOrderNumberColumn, null, renameFields, "NextCustomerOrderNumber".ToString())));
-                                __builder3.AddComponentParameter(638, "HeaderText", (string)(GetRenamedField("Customer Order No", null, regionalVocab, renameFields, "NextCustomerOrderNumber".ToString())));
+                                __builder3.AddComponentParameter(637, "Visible", GetRenamedFieldVis(NextOrderNumberColumn, null, renameFields, "NextCustomerOrderNumber".ToString()));
+                                __builder3.AddComponentParameter(638, "HeaderText", GetRenamedField("Customer Order No", null, regionalVocab, renameFields, "NextCustomerOrderNumber".ToString()));
                                 __builder3.AddComponentParameter(639, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(640, "\n\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(641);
-                                __builder3.AddComponentParameter(642, "HeaderText", (string)(GetRenamedField("Applicable Job Type", null, regionalVocab, renameFields, "Name".ToString())));
+                                __builder3.AddComponentParameter(642, "HeaderText", GetRenamedField("Applicable Job Type", null, regionalVocab, renameFields, "Name".ToString()));
                                 __builder3.AddComponentParameter(643, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(644, "Uid", "ApplicableJobTypeColumn");
-                                __builder3.AddComponentParameter(645, "Visible", (object)(GetRenamedFieldVis(ApplicableJobTypeColumn, null, renameFields, "Name".ToString())));
+                                __builder3.AddComponentParameter(645, "Visible", GetRenamedFieldVis(ApplicableJobTypeColumn, null, renameFields, "Name".ToString()));
                                 __builder3.AddComponentParameter(646, "Width", "150");
                                 __builder3.AddAttribute(647, "Template", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) => {
                                     Customers_Contracts data = context as Customers_Contracts;
@@ -1158,34 +1158,34 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddMarkupContent(651, "\n\n\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(652);
                                 __builder3.AddComponentParameter(653, "Field", "CurrentContractPrice");
-                                __builder3.AddComponentParameter(654, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(654, "AutoFit", true);
                                 __builder3.AddComponentParameter(655, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(656, "Uid", "CurrentContractPriceColumn");
                                 __builder3.AddComponentParameter(657, "Format", "C2");
-                                __builder3.AddComponentParameter(658, "Visible", (object)(GetRenamedFieldVis(CurrentContractPriceColumn, null, renameFields, "CurrentContractPrice".ToString())));
-                                __builder3.AddComponentParameter(659, "HeaderText", (string)(GetRenamedField("Current Contract Price", null, regionalVocab, renameFields, "CurrentContractPrice".ToString())));
+                                __builder3.AddComponentParameter(658, "Visible", GetRenamedFieldVis(CurrentContractPriceColumn, null, renameFields, "CurrentContractPrice".ToString()));
+                                __builder3.AddComponentParameter(659, "HeaderText", GetRenamedField("Current Contract Price", null, regionalVocab, renameFields, "CurrentContractPrice".ToString()));
                                 __builder3.AddComponentParameter(660, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(661, "\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(662);
                                 __builder3.AddComponentParameter(663, "Field", "NewContractPrice");
-                                __builder3.AddComponentParameter(664, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(664, "AutoFit", true);
                                 __builder3.AddComponentParameter(665, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(666, "Uid", "NewContractPriceColumn");
                                 __builder3.AddComponentParameter(667, "Format", "C2");
-                                __builder3.AddComponentParameter(668, "Visible", (object)(GetRenamedFieldVis(NewContractPrice, null, renameFields, "NewContractPrice".ToString())));
-                                __builder3.AddComponentParameter(669, "HeaderText", (string)(GetRenamedField("New Contract Price", null, regionalVocab, renameFields, "NewContractPrice".ToString())));
+                                __builder3.AddComponentParameter(668, "Visible", GetRenamedFieldVis(NewContractPrice, null, renameFields, "NewContractPrice".ToString()));
+                                __builder3.AddComponentParameter(669, "HeaderText", GetRenamedField("New Contract Price", null, regionalVocab, renameFields, "NewContractPrice".ToString()));
                                 __builder3.AddComponentParameter(670, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(671, "\n\n\n                                ");
                                 __builder3.OpenComponent<Syncfusion.Blazor.Grids.GridColumn>(672);
                                 __builder3.AddComponentParameter(673, "Field", "EstContractValue");
-                                __builder3.AddComponentParameter(674, "AutoFit", (object)(true));
+                                __builder3.AddComponentParameter(674, "AutoFit", true);
                                 __builder3.AddComponentParameter(675, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(676, "Uid", "EstContractValueColumn");
                                 __builder3.AddComponentParameter(677, "Format", "C2");
-                                __builder3.AddComponentParameter(678, "Visible", (object)(GetRenamedFieldVis(EstContractValue, null, renameFields, "EstContractValue".ToString())));
-                                __builder3.AddComponentParameter(679, "HeaderText", (string)(GetRenamedField("Est Contract Price", null, regionalVocab, renameFields, "EstContractValue".ToString())));
+                                __builder3.AddComponentParameter(678, "Visible", GetRenamedFieldVis(EstContractValue, null, renameFields, "EstContractValue".ToString()));
+                                __builder3.AddComponentParameter(679, "HeaderText", GetRenamedField("Est Contract Price", null, regionalVocab, renameFields, "EstContractValue".ToString()));
                                 __builder3.AddComponentParameter(680, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(681, "\n\n\n                                ");
@@ -1193,8 +1193,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(683, "Field", "Spare1");
                                 __builder3.AddComponentParameter(684, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(685, "Uid", "Spare1Column");
-                                __builder3.AddComponentParameter(686, "Visible", (object)(GetRenamedFieldVis(Spare1Column, null, renameFields, "Spare1".ToString())));
-                                __builder3.AddComponentParameter(687, "HeaderText", (string)(GetRenamedField("Spare 1", null, regionalVocab, renameFields, "Spare1".ToString())));
+                                __builder3.AddComponentParameter(686, "Visible", GetRenamedFieldVis(Spare1Column, null, renameFields, "Spare1".ToString()));
+                                __builder3.AddComponentParameter(687, "HeaderText", GetRenamedField("Spare 1", null, regionalVocab, renameFields, "Spare1".ToString()));
                                 __builder3.AddComponentParameter(688, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(689, "\n\n                                ");
@@ -1202,8 +1202,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(691, "Field", "Spare2");
                                 __builder3.AddComponentParameter(692, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(693, "Uid", "Spare2Column");
-                                __builder3.AddComponentParameter(694, "Visible", (object)(GetRenamedFieldVis(Spare2Column, null, renameFields, "Spare2".ToString())));
-                                __builder3.AddComponentParameter(695, "HeaderText", (string)(GetRenamedField("Spare 2", null, regionalVocab, renameFields, "Spare2".ToString())));
+                                __builder3.AddComponentParameter(694, "Visible", GetRenamedFieldVis(Spare2Column, null, renameFields, "Spare2".ToString()));
+                                __builder3.AddComponentParameter(695, "HeaderText", GetRenamedField("Spare 2", null, regionalVocab, renameFields, "Spare2".ToString()));
                                 __builder3.AddComponentParameter(696, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(697, "\n\n                                ");
@@ -1211,8 +1211,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(699, "Field", "Spare3");
                                 __builder3.AddComponentParameter(700, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(701, "Uid", "Spare3Column");
-                                __builder3.AddComponentParameter(702, "Visible", (object)(GetRenamedFieldVis(Spare3Column, null, renameFields, "Spare3".ToString())));
-                                __builder3.AddComponentParameter(703, "HeaderText", (string)(GetRenamedField("Spare 3", null, regionalVocab, renameFields, "Spare3".ToString())));
+                                __builder3.AddComponentParameter(702, "Visible", GetRenamedFieldVis(Spare3Column, null, renameFields, "Spare3".ToString()));
+                                __builder3.AddComponentParameter(703, "HeaderText", GetRenamedField("Spare 3", null, regionalVocab, renameFields, "Spare3".ToString()));
                                 __builder3.AddComponentParameter(704, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(705, "\n\n                                ");
@@ -1220,8 +1220,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(707, "Field", "Spare4");
                                 __builder3.AddComponentParameter(708, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(709, "Uid", "Spare4Column");
-                                __builder3.AddComponentParameter(710, "Visible", (object)(GetRenamedFieldVis(Spare4Column, null, renameFields, "Spare4".ToString())));
-                                __builder3.AddComponentParameter(711, "HeaderText", (string)(GetRenamedField("Spare 4", null, regionalVocab, renameFields, "Spare4".ToString())));
+                                __builder3.AddComponentParameter(710, "Visible", GetRenamedFieldVis(Spare4Column, null, renameFields, "Spare4".ToString()));
+                                __builder3.AddComponentParameter(711, "HeaderText", GetRenamedField("Spare 4", null, regionalVocab, renameFields, "Spare4".ToString()));
                                 __builder3.AddComponentParameter(712, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(713, "\n\n                                ");
@@ -1229,8 +1229,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(715, "Field", "Spare5");
                                 __builder3.AddComponentParameter(716, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                                 __builder3.AddComponentParameter(717, "Uid", "Spare5Column");
-                                __builder3.AddComponentParameter(718, "Visible", (object)(GetRenamedFieldVis(Spare5Column, null, renameFields, "Spare5".ToString())));
-                                __builder3.AddComponentParameter(719, "HeaderText", (string)(GetRenamedField("Spare 5", null, regionalVocab, renameFields, "Spare5".ToString())));
+                                __builder3.AddComponentParameter(718, "Visible", GetRenamedFieldVis(Spare5Column, null, renameFields, "Spare5".ToString()));
+                                __builder3.AddComponentParameter(719, "HeaderText", GetRenamedField("Spare 5", null, regionalVocab, renameFields, "Spare5".ToString()));
                                 __builder3.AddComponentParameter(720, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(721, "\n\n\n                                ");
@@ -1238,8 +1238,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(723, "Field", "SpareDate1");
                                 __builder3.AddComponentParameter(724, "Type", Syncfusion.Blazor.Grids.ColumnType.Date);
                                 __builder3.AddComponentParameter(725, "Uid", "SpareDate1Column");
-                                __builder3.AddComponentParameter(726, "Visible", (object)(GetRenamedFieldVis(SpareDate1Column, null, renameFields, "SpareDate1".ToString())));
-                                __builder3.AddComponentParameter(727, "HeaderText", (string)(GetRenamedField("Spare Date1", null, regionalVocab, renameFields, "SpareDate1".ToString())));
+                                __builder3.AddComponentParameter(726, "Visible", GetRenamedFieldVis(SpareDate1Column, null, renameFields, "SpareDate1".ToString()));
+                                __builder3.AddComponentParameter(727, "HeaderText", GetRenamedField("Spare Date1", null, regionalVocab, renameFields, "SpareDate1".ToString()));
                                 __builder3.AddComponentParameter(728, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(729, "\n\n                                ");
@@ -1247,8 +1247,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(731, "Field", "SpareDate2");
                                 __builder3.AddComponentParameter(732, "Type", Syncfusion.Blazor.Grids.ColumnType.Date);
                                 __builder3.AddComponentParameter(733, "Uid", "SpareDate2Column");
-                                __builder3.AddComponentParameter(734, "Visible", (object)(GetRenamedFieldVis(SpareDate2Column, null, renameFields, "SpareDate2".ToString())));
-                                __builder3.AddComponentParameter(735, "HeaderText", (string)(GetRenamedField("Spare Date2", null, regionalVocab, renameFields, "SpareDate2".ToString())));
+                                __builder3.AddComponentParameter(734, "Visible", GetRenamedFieldVis(SpareDate2Column, null, renameFields, "SpareDate2".ToString()));
+                                __builder3.AddComponentParameter(735, "HeaderText", GetRenamedField("Spare Date2", null, regionalVocab, renameFields, "SpareDate2".ToString()));
                                 __builder3.AddComponentParameter(736, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(737, "\n\n\n                                ");
@@ -1256,8 +1256,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(739, "Field", "SpareTime1");
                                 __builder3.AddComponentParameter(740, "Type", Syncfusion.Blazor.Grids.ColumnType.DateTime);
                                 __builder3.AddComponentParameter(741, "Uid", "SpareTime1Column");
-                                __builder3.AddComponentParameter(742, "Visible", (object)(GetRenamedFieldVis(SpareTime1Column, null, renameFields, "SpareTime1".ToString())));
-                                __builder3.AddComponentParameter(743, "HeaderText", (string)(GetRenamedField("Spare Time1", null, regionalVocab, renameFields, "SpareTime1".ToString())));
+                                __builder3.AddComponentParameter(742, "Visible", GetRenamedFieldVis(SpareTime1Column, null, renameFields, "SpareTime1".ToString()));
+                                __builder3.AddComponentParameter(743, "HeaderText", GetRenamedField("Spare Time1", null, regionalVocab, renameFields, "SpareTime1".ToString()));
                                 __builder3.AddComponentParameter(744, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(745, "\n\n                                ");
@@ -1265,8 +1265,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(747, "Field", "SpareTime2");
                                 __builder3.AddComponentParameter(748, "Type", Syncfusion.Blazor.Grids.ColumnType.DateTime);
                                 __builder3.AddComponentParameter(749, "Uid", "SpareTime2Column");
-                                __builder3.AddComponentParameter(750, "Visible", (object)(GetRenamedFieldVis(SpareTime2Column, null, renameFields, "SpareTime2".ToString())));
-                                __builder3.AddComponentParameter(751, "HeaderText", (string)(GetRenamedField("Spare Time2", null, regionalVocab, renameFields, "SpareTime2".ToString())));
+                                __builder3.AddComponentParameter(750, "Visible", GetRenamedFieldVis(SpareTime2Column, null, renameFields, "SpareTime2".ToString()));
+                                __builder3.AddComponentParameter(751, "HeaderText", GetRenamedField("Spare Time2", null, regionalVocab, renameFields, "SpareTime2".ToString()));
                                 __builder3.AddComponentParameter(752, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(753, "\n\n                                ");
@@ -1274,8 +1274,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(755, "Field", "SpareNum1");
                                 __builder3.AddComponentParameter(756, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(757, "Uid", "SpareNum1Column");
-                                __builder3.AddComponentParameter(758, "Visible", (object)(GetRenamedFieldVis(SpareNum1Column, null, renameFields, "SpareNum1".ToString())));
-                                __builder3.AddComponentParameter(759, "HeaderText", (string)(GetRenamedField("Spare Num1", null, regionalVocab, renameFields, "SpareNum1".ToString())));
+                                __builder3.AddComponentParameter(758, "Visible", GetRenamedFieldVis(SpareNum1Column, null, renameFields, "SpareNum1".ToString()));
+                                __builder3.AddComponentParameter(759, "HeaderText", GetRenamedField("Spare Num1", null, regionalVocab, renameFields, "SpareNum1".ToString()));
                                 __builder3.AddComponentParameter(760, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(761, "\n\n                                ");
@@ -1283,8 +1283,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(763, "Field", "SpareNum2");
                                 __builder3.AddComponentParameter(764, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(765, "Uid", "SpareNum2Column");
-                                __builder3.AddComponentParameter(766, "Visible", (object)(GetRenamedFieldVis(SpareNum2Column, null, renameFields, "SpareNum2".ToString())));
-                                __builder3.AddComponentParameter(767, "HeaderText", (string)(GetRenamedField("Spare Num2", null, regionalVocab, renameFields, "SpareNum2".ToString())));
+                                __builder3.AddComponentParameter(766, "Visible", GetRenamedFieldVis(SpareNum2Column, null, renameFields, "SpareNum2".ToString()));
+                                __builder3.AddComponentParameter(767, "HeaderText", GetRenamedField("Spare Num2", null, regionalVocab, renameFields, "SpareNum2".ToString()));
                                 __builder3.AddComponentParameter(768, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(769, "\n\n                                ");
@@ -1292,8 +1292,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(771, "Field", "SpareNum3");
                                 __builder3.AddComponentParameter(772, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(773, "Uid", "SpareNum3Column");
-                                __builder3.AddComponentParameter(774, "Visible", (object)(GetRenamedFieldVis(SpareNum3Column, null, renameFields, "SpareNum3".ToString())));
-                                __builder3.AddComponentParameter(775, "HeaderText", (string)(GetRenamedField("Spare Num3", null, regionalVocab, renameFields, "SpareNum3".ToString())));
+                                __builder3.AddComponentParameter(774, "Visible", GetRenamedFieldVis(SpareNum3Column, null, renameFields, "SpareNum3".ToString()));
+                                __builder3.AddComponentParameter(775, "HeaderText", GetRenamedField("Spare Num3", null, regionalVocab, renameFields, "SpareNum3".ToString()));
                                 __builder3.AddComponentParameter(776, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(777, "\n\n                                ");
@@ -1301,8 +1301,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(779, "Field", "SpareNum4");
                                 __builder3.AddComponentParameter(780, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                                 __builder3.AddComponentParameter(781, "Uid", "SpareNum4Column");
-                                __builder3.AddComponentParameter(782, "Visible", (object)(GetRenamedFieldVis(SpareNum4Column, null, renameFields, "SpareNum4".ToString())));
-                                __builder3.AddComponentParameter(783, "HeaderText", (string)(GetRenamedField("Spare Num4", null, regionalVocab, renameFields, "SpareNum4".ToString())));
+                                __builder3.AddComponentParameter(782, "Visible", GetRenamedFieldVis(SpareNum4Column, null, renameFields, "SpareNum4".ToString()));
+                                __builder3.AddComponentParameter(783, "HeaderText", GetRenamedField("Spare Num4", null, regionalVocab, renameFields, "SpareNum4".ToString()));
                                 __builder3.AddComponentParameter(784, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(785, "\n\n\n                                ");
@@ -1310,8 +1310,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(787, "Field", "SpareBool1");
                                 __builder3.AddComponentParameter(788, "Type", Syncfusion.Blazor.Grids.ColumnType.Boolean);
                                 __builder3.AddComponentParameter(789, "Uid", "SpareBool1Column");
-                                __builder3.AddComponentParameter(790, "Visible", (object)(GetRenamedFieldVis(SpareBool1Column, null, renameFields, "SpareBool1".ToString())));
-                                __builder3.AddComponentParameter(791, "HeaderText", (string)(GetRenamedField("Spare Bool1", null, regionalVocab, renameFields, "SpareBool1".ToString())));
+                                __builder3.AddComponentParameter(790, "Visible", GetRenamedFieldVis(SpareBool1Column, null, renameFields, "SpareBool1".ToString()));
+                                __builder3.AddComponentParameter(791, "HeaderText", GetRenamedField("Spare Bool1", null, regionalVocab, renameFields, "SpareBool1".ToString()));
                                 __builder3.AddComponentParameter(792, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(793, "\n\n                                ");
@@ -1319,8 +1319,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(795, "Field", "SpareBool2");
                                 __builder3.AddComponentParameter(796, "Type", Syncfusion.Blazor.Grids.ColumnType.Boolean);
                                 __builder3.AddComponentParameter(797, "Uid", "SpareBool2Column");
-                                __builder3.AddComponentParameter(798, "Visible", (object)(GetRenamedFieldVis(SpareBool2Column, null, renameFields, "SpareBool2".ToString())));
-                                __builder3.AddComponentParameter(799, "HeaderText", (string)(GetRenamedField("Spare Bool2", null, regionalVocab, renameFields, "SpareBool2".ToString())));
+                                __builder3.AddComponentParameter(798, "Visible", GetRenamedFieldVis(SpareBool2Column, null, renameFields, "SpareBool2".ToString()));
+                                __builder3.AddComponentParameter(799, "HeaderText", GetRenamedField("Spare Bool2", null, regionalVocab, renameFields, "SpareBool2".ToString()));
                                 __builder3.AddComponentParameter(800, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(801, "\n\n                                ");
@@ -1328,8 +1328,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(803, "Field", "SpareBool3");
                                 __builder3.AddComponentParameter(804, "Type", Syncfusion.Blazor.Grids.ColumnType.Boolean);
                                 __builder3.AddComponentParameter(805, "Uid", "SpareBool3Column");
-                                __builder3.AddComponentParameter(806, "Visible", (object)(GetRenamedFieldVis(SpareBool3Column, null, renameFields, "SpareBool3".ToString())));
-                                __builder3.AddComponentParameter(807, "HeaderText", (string)(GetRenamedField("Spare Bool3", null, regionalVocab, renameFields, "SpareBool3".ToString())));
+                                __builder3.AddComponentParameter(806, "Visible", GetRenamedFieldVis(SpareBool3Column, null, renameFields, "SpareBool3".ToString()));
+                                __builder3.AddComponentParameter(807, "HeaderText", GetRenamedField("Spare Bool3", null, regionalVocab, renameFields, "SpareBool3".ToString()));
                                 __builder3.AddComponentParameter(808, "Width", "95");
                                 __builder3.CloseComponent();
                                 __builder3.AddMarkupContent(809, "\n\n                                ");
@@ -1337,8 +1337,8 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                                 __builder3.AddComponentParameter(811, "Field", "SpareBool4");
                                 __builder3.AddComponentParameter(812, "Type", Syncfusion.Blazor.Grids.ColumnType.Boolean);
                                 __builder3.AddComponentParameter(813, "Uid", "SpareBool4Column");
-                                __builder3.AddComponentParameter(814, "Visible", (object)(GetRenamedFieldVis(SpareBool4Column, null, renameFields, "SpareBool4".ToString())));
-                                __builder3.AddComponentParameter(815, "HeaderText", (string)(GetRenamedField("Spare Bool4", null, regionalVocab, renameFields, "SpareBool4".ToString())));
+                                __builder3.AddComponentParameter(814, "Visible", GetRenamedFieldVis(SpareBool4Column, null, renameFields, "SpareBool4".ToString()));
+                                __builder3.AddComponentParameter(815, "HeaderText", GetRenamedField("Spare Bool4", null, regionalVocab, renameFields, "SpareBool4".ToString()));
                                 __builder3.AddComponentParameter(816, "Width", "95");
                                 __builder3.CloseComponent();
                             }
@@ -1354,16 +1354,16 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         // instead of the grid. The list keeps GridData's order (SortOrder None)
                         // and has no drag or filter.
                         __builder.OpenComponent<Syncfusion.Blazor.DropDowns.SfListBox<System.String[], mibetix.shared.ModelsCore.Customers_Contracts>>(818);
-                        __builder.AddComponentParameter(819, "AllowDragAndDrop", (object)(false));
-                        __builder.AddComponentParameter(820, "DataSource", (object)(GridData));
-                        __builder.AddComponentParameter(821, "AllowFiltering", (object)(false));
+                        __builder.AddComponentParameter(819, "AllowDragAndDrop", false);
+                        __builder.AddComponentParameter(820, "DataSource", GridData);
+                        __builder.AddComponentParameter(821, "AllowFiltering", false);
                         __builder.AddComponentParameter(822, "CssClass", "e-list-template");
-                        __builder.AddComponentParameter(823, "SortOrder", (object)(Syncfusion.Blazor.DropDowns.SortOrder.None));
+                        __builder.AddComponentParameter(823, "SortOrder", Syncfusion.Blazor.DropDowns.SortOrder.None);
                         __builder.AddComponentParameter(824, "Height", "100%");
                         __builder.AddAttribute(825, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                             __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.ListBoxEvents<System.String[], mibetix.shared.ModelsCore.Customers_Contracts>>(826);
-                            __builder2.AddComponentParameter(827, "Created", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, () => listBoxCreated()));
-                            __builder2.AddComponentParameter(828, "OnItemRender", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.BeforeItemRenderEventArgs<mibetix.shared.ModelsCore.Customers_Contracts>>(this, () => listBoxRender()));
+                            __builder2.AddComponentParameter(827, "Created", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, () => listBoxCreated()));
+                            __builder2.AddComponentParameter(828, "OnItemRender", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.BeforeItemRenderEventArgs<mibetix.shared.ModelsCore.Customers_Contracts>>(this, () => listBoxRender()));
                             __builder2.CloseComponent();
                             __builder2.AddMarkupContent(829, "\n                                            ");
                             __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.ListBoxFieldSettings>(830);
@@ -1473,29 +1473,29 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         switch(currentPage == 1) {
                         case true:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(871);
-                            __builder.AddComponentParameter(872, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(872, "Disabled", butdis);
                             __builder.AddComponentParameter(873, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(874, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(875, "\n                                            ");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(876);
-                            __builder.AddComponentParameter(877, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(877, "Disabled", butdis);
                             __builder.AddComponentParameter(878, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(879, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.CloseComponent();
                             break;
                         default:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(880);
-                            __builder.AddComponentParameter(881, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(882, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(881, "Disabled", butdis);
+                            __builder.AddComponentParameter(882, "IsPrimary", true);
                             __builder.AddComponentParameter(883, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(884, "IconCss", "fas fa-chevron-double-left custIconSize");
                             __builder.AddComponentParameter(885, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveFirst));
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(886, "\n                                            ");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(887);
-                            __builder.AddComponentParameter(888, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(889, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(888, "Disabled", butdis);
+                            __builder.AddComponentParameter(889, "IsPrimary", true);
                             __builder.AddComponentParameter(890, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(891, "IconCss", "fas fa-chevron-left custIconSize");
                             __builder.AddComponentParameter(892, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveBack));
@@ -1512,16 +1512,16 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                         switch(currentPage < noPages) {
                         case true:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(899);
-                            __builder.AddComponentParameter(900, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(901, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(900, "Disabled", butdis);
+                            __builder.AddComponentParameter(901, "IsPrimary", true);
                             __builder.AddComponentParameter(902, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(903, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.AddComponentParameter(904, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveNext));
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(905, "\n                                            ");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(906);
-                            __builder.AddComponentParameter(907, "Disabled", (object)(butdis));
-                            __builder.AddComponentParameter(908, "IsPrimary", (object)(true));
+                            __builder.AddComponentParameter(907, "Disabled", butdis);
+                            __builder.AddComponentParameter(908, "IsPrimary", true);
                             __builder.AddComponentParameter(909, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(910, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.AddComponentParameter(911, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, MoveLast));
@@ -1529,13 +1529,13 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
                             break;
                         default:
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(912);
-                            __builder.AddComponentParameter(913, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(913, "Disabled", butdis);
                             __builder.AddComponentParameter(914, "CssClass", "e-round e-outline");
                             __builder.AddComponentParameter(915, "IconCss", "fas fa-chevron-right custIconSize");
                             __builder.CloseComponent();
                             __builder.AddMarkupContent(916, "\n                                            ");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(917);
-                            __builder.AddComponentParameter(918, "Disabled", (object)(butdis));
+                            __builder.AddComponentParameter(918, "Disabled", butdis);
                             __builder.AddComponentParameter(919, "CssClass", "e-round e-flat");
                             __builder.AddComponentParameter(920, "IconCss", "fas fa-chevron-double-right custIconSize");
                             __builder.CloseComponent();

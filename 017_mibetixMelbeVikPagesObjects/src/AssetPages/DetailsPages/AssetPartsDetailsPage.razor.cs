@@ -951,7 +951,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
             builder.OpenElement(84, "div");
             builder.AddAttribute(85, "class", "row mt-3");
             builder.OpenComponent<SfListView<Warehouse_Bin_TraceableItems>>(86);
-            builder.AddAttribute(87, "DataSource", (IEnumerable<Warehouse_Bin_TraceableItems>)GridData);
+            builder.AddAttribute(87, "DataSource", GridData);
             builder.AddAttribute(88, "HeaderTitle", "Contacts");
             builder.AddAttribute(89, "ShowHeader", false);
             builder.AddAttribute(90, "CssClass", "e-list-template");
@@ -1004,7 +1004,7 @@ public class AssetPartsDetailsPage : ComponentBase, IDisposable, IAsyncDisposabl
                                     vocabScope.OpenComponent<StockAssetTraceDropDownListField>(124);
                                     vocabScope.AddAttribute(125, "Disabled", permMethods.Permission.EditAssets);
                                     vocabScope.AddAttribute(126, "CValueChanged", new Action<long>(onRowFilterInvChange));
-                                    vocabScope.AddAttribute(127, "pageData", (object)PageData);
+                                    vocabScope.AddAttribute(127, "pageData", PageData);
                                     vocabScope.AddAttribute(128, "defaultNameOfString", "");
                                     vocabScope.AddAttribute(129, "CustomStockDropValue", traceabledata.WhBinTraceableItemId);
                                     // Writes the picked id back into the row, and that id is what

@@ -785,7 +785,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                     builder.AddAttribute(43, "DataSource", FormDefs);
                     builder.AddAttribute(44, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
                     builder.AddAttribute(45, "defaultNameOfString", "Forms");
-                    builder.AddAttribute(46, "pageData", (object)PageData);
+                    builder.AddAttribute(46, "pageData", PageData);
                     builder.AddAttribute(47, "SyncValue", selectVals);
                     // Two-way binding keeps selectVals in step with the picker. Changes are
                     // written into PageData through formsSet.
