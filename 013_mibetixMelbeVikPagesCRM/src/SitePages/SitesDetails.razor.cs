@@ -648,8 +648,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         /// </summary>
         async Task<bool> checkVisiblity(string layoutID, List<Companies_LayoutInfo>? CLI, string tabName, bool? perm = null)
         {
-            var state = await SetExpanderVisibility(layoutID, CLI, tabName, perm);
-            return state;
+            return await SetExpanderVisibility(layoutID, CLI, tabName, perm);
         }
 
 
@@ -688,8 +687,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         }
         async Task<bool> checkVisiblityO(string layoutID, List<Companies_LayoutInfo>? CLI, string tabName, bool? perm = null)
         {
-            var state = await SetExpanderVisibilityO(layoutID, CLI, tabName, perm);
-            return state;
+            return await SetExpanderVisibilityO(layoutID, CLI, tabName, perm);
         }
 
 

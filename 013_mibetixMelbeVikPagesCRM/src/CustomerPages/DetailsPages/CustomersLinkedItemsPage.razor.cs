@@ -318,8 +318,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                 MaxDepth = 128
             };
-            var response = _httpClient.PostAsJsonAsync("/GetRenamedFieldVisAPINA", responseF, options, cancellationToken).Result.Content.ReadFromJsonAsync<bool>(options).Result;
-            return response;
+            return _httpClient.PostAsJsonAsync("/GetRenamedFieldVisAPINA", responseF, options, cancellationToken).Result.Content.ReadFromJsonAsync<bool>(options).Result;
         }
 
         /// <summary>
@@ -344,8 +343,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages.DetailsPages
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                 MaxDepth = 128
             };
-            var response = _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", responseF, options, cancellationToken).Result.Content.ReadFromJsonAsync<string>(options).Result;
-            return response;
+            return _httpClient.PostAsJsonAsync("/GetRenamedFieldNA", responseF, options, cancellationToken).Result.Content.ReadFromJsonAsync<string>(options).Result;
         }
 
         public bool Checked { get; set; } = true;
