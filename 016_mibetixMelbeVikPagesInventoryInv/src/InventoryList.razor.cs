@@ -527,8 +527,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
             await httpService.setToken();
             try
             {
-                var permissions = await _httpClient.GetStringAsync("/GetDropDownName?value=" + value.ToString());
-                return permissions;
+                return await _httpClient.GetStringAsync("/GetDropDownName?value=" + value.ToString());
             }
             catch (Exception)
             {

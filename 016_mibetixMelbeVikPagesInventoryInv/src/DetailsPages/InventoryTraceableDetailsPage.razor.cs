@@ -382,8 +382,7 @@ public async void refreshTab(bool args)
         };
         var response = await _httpClient
              .PostAsJsonAsync<mibetix.shared.ModelsCore.stockinexData>("/IsExistTraceable", stockinexData, options, cancellationToken);
-        var queryResultWarehouses = await response.Content.ReadFromJsonAsync<bool>(options);
-        return queryResultWarehouses;
+        return await response.Content.ReadFromJsonAsync<bool>(options);
     }
     /// <summary>
     /// True when PageData.Quantity differs from the separate quantity field. Null on both sides
