@@ -406,9 +406,7 @@ namespace mibetix.MelbeVik.Pages.Objects.ContractPages
 
             try
             {
-                var result = await this._httpClient.GetStringAsync("/GetDropDownName?value=" + value);
-
-                return result;
+                return await this._httpClient.GetStringAsync("/GetDropDownName?value=" + value);
 
             }
             catch (Exception)
