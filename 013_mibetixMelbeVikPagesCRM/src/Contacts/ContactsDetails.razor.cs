@@ -626,10 +626,10 @@ namespace mibetix.MelbeVik.Pages.CRM.Contacts
 
             if (_spareDropDownValues != null)
             {
-                SpareDropdownListItems1 = _spareDropDownValues.Where(x => x.ParentID == 21).ToList();
-                SpareDropdownListItems2 = _spareDropDownValues.Where(x => x.ParentID == 22).ToList();
-                SpareDropdownListItems3 = _spareDropDownValues.Where(x => x.ParentID == 23).ToList();
-                SpareDropdownListItems4 = _spareDropDownValues.Where(x => x.ParentID == 24).ToList();
+                SpareDropdownListItems1 = _spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare1).ToList();
+                SpareDropdownListItems2 = _spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare2).ToList();
+                SpareDropdownListItems3 = _spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare3).ToList();
+                SpareDropdownListItems4 = _spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.ContactSpare4).ToList();
             }
         }
 

@@ -383,19 +383,19 @@ public class CustomersSpareFieldsPage : ComponentBase, IDisposable, IAsyncDispos
     /// </summary>
     public void editSpare1Item(string args)
     {
-        SpareDDDialogs.openDialog(9, SpareDropdownListItems1);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare1, SpareDropdownListItems1);
     }
     public void editSpare2Item(string args)
     {
-        SpareDDDialogs.openDialog(10, SpareDropdownListItems2);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare2, SpareDropdownListItems2);
     }
     public void editSpare3Item(string args)
     {
-        SpareDDDialogs.openDialog(11, SpareDropdownListItems3);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare3, SpareDropdownListItems3);
     }
     public void editSpare4Item(string args)
     {
-        SpareDDDialogs.openDialog(12, SpareDropdownListItems4);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare4, SpareDropdownListItems4);
     }
 
     /// <summary>
@@ -464,7 +464,7 @@ public class CustomersSpareFieldsPage : ComponentBase, IDisposable, IAsyncDispos
             // ParentID 9 to 12 select the options for dropdowns 1 to 4. editSpare1Item to
             // editSpare4Item open the dialog with the same IDs, so both sets of numbers must
             // change together.
-            SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 9).ToList());
+            SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare1).ToList());
             TSpareDropdownListItems1.Clear();
             foreach (var item in SpareDropdownListItems1)
             {
@@ -474,20 +474,20 @@ public class CustomersSpareFieldsPage : ComponentBase, IDisposable, IAsyncDispos
                 TSpareDropdownListItems1.Add(new SpareDropdownValuesT { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
             }
 
-            SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 10).ToList());
+            SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare2).ToList());
             TSpareDropdownListItems2.Clear();
             foreach (var item in SpareDropdownListItems2)
             {
                 TSpareDropdownListItems2.Add(new SpareDropdownValuesT { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
             }
 
-            SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 11).ToList());
+            SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare3).ToList());
             TSpareDropdownListItems3.Clear();
             foreach (var item in SpareDropdownListItems3)
             {
                 TSpareDropdownListItems3.Add(new SpareDropdownValuesT { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
             }
-            SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 12).ToList());
+            SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.CustomerSpare4).ToList());
             TSpareDropdownListItems4.Clear();
             foreach (var item in SpareDropdownListItems4)
             {

@@ -350,19 +350,19 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
         /// </summary>
         public void editSpare1Item(string args)
         {
-            SpareDDDialogs.openDialog(13, SpareDropdownListItems1);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare1, SpareDropdownListItems1);
         }
         public void editSpare2Item(string args)
         {
-            SpareDDDialogs.openDialog(14, SpareDropdownListItems2);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare2, SpareDropdownListItems2);
         }
         public void editSpare3Item(string args)
         {
-            SpareDDDialogs.openDialog(15, SpareDropdownListItems3);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare3, SpareDropdownListItems3);
         }
         public void editSpare4Item(string args)
         {
-            SpareDDDialogs.openDialog(16, SpareDropdownListItems4);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare4, SpareDropdownListItems4);
         }
         /// <summary>
         /// This runs when the choice-list dialog closes. It reloads every list from the server and
@@ -423,7 +423,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
                 // Choice items are split by ParentID: 13, 14, 15 and 16 feed drop-downs 1 to 4.
                 // editSpare1Item to editSpare4Item open the dialog with the same four IDs, so the
                 // two sets must change together. Items with any other ParentID are dropped here.
-                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 13).ToList());
+                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare1).ToList());
                 // The T collections are cleared and refilled in place rather than replaced. The
                 // drop-downs were given these same instances as DataSource, so they see the new
                 // items without the reference changing.
@@ -435,19 +435,19 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages.DetailsPages
                     // cannot be represented as an int makes Convert.ToInt32 throw.
                     TSpareDropdownListItems1.Add(new SpareDropdownValuesT { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
                 }
-                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 14).ToList());
+                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare2).ToList());
                 TSpareDropdownListItems2.Clear();
                 foreach (var item in SpareDropdownListItems2)
                 {
                     TSpareDropdownListItems2.Add(new SpareDropdownValuesT { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
                 }
-                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 15).ToList());
+                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare3).ToList());
                 TSpareDropdownListItems3.Clear();
                 foreach (var item in SpareDropdownListItems3)
                 {
                     TSpareDropdownListItems3.Add(new SpareDropdownValuesT { Name = item.Name, ParentID = item.ParentID, SpareDropdownValueID = Convert.ToInt32(item.SpareDropdownValueID), Value = item.Value });
                 }
-                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 16).ToList());
+                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SiteSpare4).ToList());
                 TSpareDropdownListItems4.Clear();
                 foreach (var item in SpareDropdownListItems4)
                 {
