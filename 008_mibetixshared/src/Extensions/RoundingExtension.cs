@@ -20,7 +20,7 @@ public static class RoundingExtension
 		var tenToDecimals = Convert.ToDecimal(Math.Pow(10, decimals));
 		var sign = Math.Sign(d);
 
-		return decimal.Truncate(d * tenToDecimals + (((decimal)5 / (decimal)10) * sign)) / tenToDecimals;
+		return decimal.Truncate(d * tenToDecimals + ((5 / (decimal)10) * sign)) / tenToDecimals;
 	}
 }
 /// <summary>
@@ -41,6 +41,6 @@ public class RoundingExtensionWeb
 		var tenToDecimals = Convert.ToDecimal(Math.Pow(10, decimals));
 		var sign = Math.Sign(d);
 
-		return decimal.Truncate(d * tenToDecimals + (((decimal)5 / (decimal)10) * sign)) / tenToDecimals;
+		return decimal.Truncate(d * tenToDecimals + ((5 / (decimal)10) * sign)) / tenToDecimals;
 	}
 }

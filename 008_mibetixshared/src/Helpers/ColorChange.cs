@@ -24,9 +24,9 @@ namespace mibetix.shared.Helpers
         /// </summary>
         public async Task<System.Drawing.Color> ChangeColorBrightness(System.Drawing.Color color, float correctionFactor)
         {
-            float red = (float)color.R;
-            float green = (float)color.G;
-            float blue = (float)color.B;
+            float red = color.R;
+            float green = color.G;
+            float blue = color.B;
 
             if (correctionFactor < 0)
             {

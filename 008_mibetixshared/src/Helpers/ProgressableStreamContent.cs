@@ -104,7 +104,7 @@ namespace mibetix.shared.Helpers
                 var file = new ProgressableStreamContent(new StreamContent(File.OpenRead("C://t.txt")), (sent, total) =>
                 {
                     Console.SetCursorPosition(1, 0);
-                    Console.WriteLine("\bUploading " + ((float)sent / (float)total * 100f).ToString());
+                    Console.WriteLine("\bUploading " + (sent / (float)total * 100f).ToString());
                 });
 
                 multiForm.Add(file, "document", "1.txt");

@@ -597,7 +597,7 @@ namespace mibetix.shared.ModelsCore
                 {
                     // The fixed-price branch returns the calculated fixed price, or 0, and ignores
                     // any timesheet totals.
-                    return (decimal)CalculatedJobFixedPrice.GetValueOrDefault();
+                    return CalculatedJobFixedPrice.GetValueOrDefault();
                 }
                 else
                 {

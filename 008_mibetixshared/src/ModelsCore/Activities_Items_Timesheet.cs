@@ -630,7 +630,7 @@ namespace mibetix.shared.ModelsCore
             get
             {
                 if (this.Miles != null)
-                    return ((decimal)(this.Miles.Value) * this.MilesCharge2.GetValueOrDefault());
+                    return (this.Miles.Value * this.MilesCharge2.GetValueOrDefault());
                 else
                     return 0;
             }
@@ -640,7 +640,7 @@ namespace mibetix.shared.ModelsCore
             get
             {
                 if (this.KM != null)
-                    return ((decimal)(this.KM.Value) * this.KmCharge2.GetValueOrDefault());
+                    return (this.KM.Value * this.KmCharge2.GetValueOrDefault());
                 else
                     return 0;
             }
@@ -765,7 +765,7 @@ namespace mibetix.shared.ModelsCore
             get
             {
                 if (this.Miles != null)
-                    return ((decimal)(this.Miles.Value) * this.MilesChargeCost.GetValueOrDefault());
+                    return (this.Miles.Value * this.MilesChargeCost.GetValueOrDefault());
                 else
                     return 0;
             }
@@ -775,7 +775,7 @@ namespace mibetix.shared.ModelsCore
             get
             {
                 if (this.KM != null)
-                    return ((decimal)(this.KM.Value) * this.KmChargeCost.GetValueOrDefault());
+                    return (this.KM.Value * this.KmChargeCost.GetValueOrDefault());
                 else
                     return 0;
             }

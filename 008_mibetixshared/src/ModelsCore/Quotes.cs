@@ -134,7 +134,7 @@ public class Quotes : INotifyPropertyChanged
             {
                 if (item.CostForCalculation != null)
                 {
-                    cost = cost + ((decimal)item.CostForCalculation.Value * (decimal)item.Quantity);
+                    cost = cost + (item.CostForCalculation.Value * item.Quantity);
                 }
             }
 

@@ -583,7 +583,7 @@ namespace mibetix.shared.ModelsCore
       clone.Reference = string.Copy(Reference ?? string.Empty);
       clone.Name = string.Copy(Name ?? string.Empty);
       clone.Description = string.Copy(Description ?? string.Empty);
-      clone.MovementDate = MovementDate.HasValue ? MovementDate.Value : (DateTime?)null;
+      clone.MovementDate = MovementDate.HasValue ? MovementDate.Value : null;
 
       return clone;
     }

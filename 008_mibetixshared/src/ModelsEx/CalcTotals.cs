@@ -120,9 +120,9 @@ namespace mibetix.shared.ModelsEx
             foreach (QuickEstimateItemSelection sel in q)
             {
                 calcJustPartsSendData tpItem = new calcJustPartsSendData();
-                tpItem.Price = sel.Price != null ? (decimal)sel.Price : null;
-                tpItem.Quantity = (decimal)sel.Quantity;
-                tpItem.TaxCodeID = (int?)sel.TaxCodeID != null ? (int)sel.TaxCodeID : null;
+                tpItem.Price = sel.Price != null ? sel.Price : null;
+                tpItem.Quantity = sel.Quantity;
+                tpItem.TaxCodeID = sel.TaxCodeID != null ? sel.TaxCodeID : null;
                 tpItem.TaxCodeValue = sel.TaxCodeValue;
                 tpItem.isTask = sel.IsTask;
                 tempJp.Add(tpItem);
@@ -166,16 +166,16 @@ namespace mibetix.shared.ModelsEx
             foreach (QuickEstimateItemSelection sel in q)
             {
                 calcJustPartsSendData tpItem = new calcJustPartsSendData();
-                tpItem.Price = sel.Price != null ? (decimal)sel.Price : null;
-                tpItem.Quantity = (decimal)sel.Quantity;
-                tpItem.TaxCodeID = (int?)sel.TaxCodeID != null ? (int)sel.TaxCodeID : null;
+                tpItem.Price = sel.Price != null ? sel.Price : null;
+                tpItem.Quantity = sel.Quantity;
+                tpItem.TaxCodeID = sel.TaxCodeID != null ? sel.TaxCodeID : null;
                 tpItem.TaxCodeValue = sel.TaxCodeValue;
                 tpItem.isTask = sel.IsTask;
                 tempJp.Add(tpItem);
             }
 
             calcJustPartsData aaa = new calcJustPartsData();
-            aaa.orderid = (long)oo.OrderID;
+            aaa.orderid = oo.OrderID;
             aaa.q = tempJp;
 
             await httpService.setToken();
@@ -214,7 +214,7 @@ namespace mibetix.shared.ModelsEx
             List<calcJustPartsSendData> tempJp = new List<calcJustPartsSendData>();
 
             calcJustPartsDataHowTp aaa = new calcJustPartsDataHowTp();
-            aaa.orderid = (long)oo.OrderID;
+            aaa.orderid = oo.OrderID;
 
             await httpService.setToken();
 
@@ -256,7 +256,7 @@ namespace mibetix.shared.ModelsEx
                 decimal tempcosttax = 0;
                 
 
-                if ((decimal?)cat.catVarTotal != null && (decimal?)cat.catVarTotal != 0)
+                if (cat.catVarTotal != null && cat.catVarTotal != 0)
                 {
                     tempVarianceTotal = tempVarianceTotal + (float)(decimal)cat.catVarTotal;
                 }
@@ -339,7 +339,7 @@ namespace mibetix.shared.ModelsEx
                     // The fixed price is fetched for the whole order, so each fixed category adds
                     // the same order-level amount. A null reply leaves totalAmount unchanged and
                     // adds nothing.
-                    float? ActivityItemTotalfixed = await fixedOrdertotal((long)oo.OrderID);
+                    float? ActivityItemTotalfixed = await fixedOrdertotal(oo.OrderID);
                     if (ActivityItemTotalfixed != null)
                     {
 
@@ -353,19 +353,19 @@ namespace mibetix.shared.ModelsEx
                 {
                     if (cat.QuoteItemsGridData == null || !cat.QuoteItemsGridData.Any())
                     {
-                        tempSellingtotal += (float)0;
+                        tempSellingtotal += 0;
                         cat.totalAmount = Math.Round(0.0, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                         
                     }
                     else
                     {
-                        float? summaryDiscountTotal = (float)0;
-                        float? CalculateGridItemsTotal = (float)0;
+                        float? summaryDiscountTotal = 0;
+                        float? CalculateGridItemsTotal = 0;
                         if (cat.Discount != null && cat.Discount != 0)
                         {
                             // The category selling figure is the sum of quantity times price plus
                             // tax. Lines with a null price contribute nothing to the sum.
-                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => (decimal?)(q.Quantity * q.Price)) + tempcosttax);
+                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => q.Quantity * q.Price) + tempcosttax);
                             float CalculateGridItemsTemp2 = 0;
                             CalculateGridItemsTemp2 = (float)CalculateGridItemsTotal;                            
                             CalculateGridItemsTemp2 = (CalculateGridItemsTemp2) * (float)cat.Discount / 100 + CalculateGridItemsTemp2;
@@ -374,7 +374,7 @@ namespace mibetix.shared.ModelsEx
                         }
                         else
                         {
-                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => (decimal?)(q.Quantity * q.Price)) + tempcosttax);
+                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => q.Quantity * q.Price) + tempcosttax);
                         }
                         float? CalculateGridItemsTotalForSumary = (float)CalculateGridItemsTotal;
                         if (oo.Discount != null && oo.Discount != 0)
@@ -415,10 +415,10 @@ namespace mibetix.shared.ModelsEx
                 if (cat.QuoteItemsGridData == null || !cat.QuoteItemsGridData.Any())
                 {
                     cat.totalCost = "0".ToString();
-                    tempCosttotal += (float)0;
+                    tempCosttotal += 0;
                 }
 
-                float net = (float)0;
+                float net = 0;
                 foreach (QuickEstimateItemSelection q in cat.QuoteItemsGridData.ToList())
                 {
                     // For stockType 4 items with a stock link, Cost counts once regardless of
@@ -427,7 +427,7 @@ namespace mibetix.shared.ModelsEx
                     {
                         if (q.Cost != null)
                         {
-                            if ((decimal?)q.Cost != null && (decimal?)q.Cost != 0)
+                            if (q.Cost != null && q.Cost != 0)
                             {
 
 
@@ -440,9 +440,9 @@ namespace mibetix.shared.ModelsEx
                     {
                         // costtotal is awaited twice. It has no side effects, so the second call
                         // gives the same value.
-                        if ((decimal)await costtotal(q) != 0)
+                        if (await costtotal(q) != 0)
                         {
-                            net = net + (float)(decimal)await costtotal(q);
+                            net = net + (float)await costtotal(q);
                         }
                     }
 
@@ -499,7 +499,7 @@ namespace mibetix.shared.ModelsEx
                 decimal tempcosttax = 0;
 
 
-                if ((decimal?)cat.catVarTotal != null && (decimal?)cat.catVarTotal != 0)
+                if (cat.catVarTotal != null && cat.catVarTotal != 0)
                 {
                     tempVarianceTotal = tempVarianceTotal + (float)(decimal)cat.catVarTotal;
                 }
@@ -569,7 +569,7 @@ namespace mibetix.shared.ModelsEx
 
                 if (isFixed)
                 {
-                    float? ActivityItemTotalfixed = await fixedOrdertotal((long)oo.OrderID);
+                    float? ActivityItemTotalfixed = await fixedOrdertotal(oo.OrderID);
                     if (ActivityItemTotalfixed != null)
                     {
                         tempSellingtotal += (float)ActivityItemTotalfixed;
@@ -580,16 +580,16 @@ namespace mibetix.shared.ModelsEx
                 {
                     if (cat.QuoteItemsGridData == null || !cat.QuoteItemsGridData.Any())
                     {
-                        tempSellingtotal += (float)0;
+                        tempSellingtotal += 0;
                         cat.totalAmount = Math.Round(0.0, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                     }
                     else
                     {
-                        float? summaryDiscountTotal = (float)0;
-                        float? CalculateGridItemsTotal = (float)0;
+                        float? summaryDiscountTotal = 0;
+                        float? CalculateGridItemsTotal = 0;
                         if (cat.Discount != null && cat.Discount != 0)
                         {
-                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => (decimal?)(q.Quantity * q.Price)) + tempcosttax);
+                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => q.Quantity * q.Price) + tempcosttax);
                             float CalculateGridItemsTemp2 = 0;
                             CalculateGridItemsTemp2 = (float)CalculateGridItemsTotal;
                             CalculateGridItemsTemp2 = (CalculateGridItemsTemp2) * (float)cat.Discount / 100 + CalculateGridItemsTemp2;
@@ -598,7 +598,7 @@ namespace mibetix.shared.ModelsEx
                         }
                         else
                         {
-                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => (decimal?)(q.Quantity * q.Price)) + tempcosttax);
+                            CalculateGridItemsTotal = (float?)(cat.QuoteItemsGridData.Sum(q => q.Quantity * q.Price) + tempcosttax);
                         }
                         float? CalculateGridItemsTotalForSumary = (float)CalculateGridItemsTotal;
                         if (oo.Discount != null && oo.Discount != 0)
@@ -632,17 +632,17 @@ namespace mibetix.shared.ModelsEx
                 if (cat.QuoteItemsGridData == null || !cat.QuoteItemsGridData.Any())
                 {
                     cat.totalCost = "0".ToString();
-                    tempCosttotal += (float)0;
+                    tempCosttotal += 0;
                 }
 
-                float net = (float)0;
+                float net = 0;
                 foreach (QuickEstimateItemSelection q in cat.QuoteItemsGridData.ToList())
                 {
                     if (q.StockID != null && q.stockType == 4)
                     {
                         if (q.Cost != null)
                         {
-                            if ((decimal?)q.Cost != null && (decimal?)q.Cost != 0)
+                            if (q.Cost != null && q.Cost != 0)
                             {
 
 
@@ -653,9 +653,9 @@ namespace mibetix.shared.ModelsEx
                     }
                     else
                     {
-                        if ((decimal)await costtotal(q) != 0)
+                        if (await costtotal(q) != 0)
                         {
-                            net = net + (float)(decimal)await costtotal(q);
+                            net = net + (float)await costtotal(q);
                         }
                     }
 
@@ -703,15 +703,15 @@ namespace mibetix.shared.ModelsEx
             List<calcJustPartsSendData> tempJp = new List<calcJustPartsSendData>();
 
             calcJustPartsSendData tpItem = new calcJustPartsSendData();
-            tpItem.Price = q.Price != null ? (decimal)q.Price : null;
-            tpItem.Quantity = (decimal)q.Quantity;
-            tpItem.TaxCodeID = (int?)q.TaxCodeID != null ? (int)q.TaxCodeID : null;
+            tpItem.Price = q.Price != null ? q.Price : null;
+            tpItem.Quantity = q.Quantity;
+            tpItem.TaxCodeID = q.TaxCodeID != null ? q.TaxCodeID : null;
             tpItem.TaxCodeValue = q.TaxCodeValue;
             tpItem.isTask = q.IsTask;
             tempJp.Add(tpItem);
 
             calcJustPartsData aaa = new calcJustPartsData();
-            aaa.orderid = (long)oo.OrderID;
+            aaa.orderid = oo.OrderID;
             aaa.q = tempJp;
 
             calcJustPartsRetuData? response = null;
@@ -760,18 +760,18 @@ namespace mibetix.shared.ModelsEx
                 // reported as fixed with zero tax and no fixed-type code.
                 if (!(bool)compEnFixPrice)
                 {
-                    Tuple<float, bool> temptr = await caluclateJustPartsTaxOrd(tempJp, (long)oo.OrderID, (long)oo.OrderID, cpValue, compEnFixPrice, jobTypeTaxSet, companycat, CompanyTaxCodeId, tcList, oo, comp);
+                    Tuple<float, bool> temptr = await caluclateJustPartsTaxOrd(tempJp, oo.OrderID, oo.OrderID, cpValue, compEnFixPrice, jobTypeTaxSet, companycat, CompanyTaxCodeId, tcList, oo, comp);
                     response = new calcJustPartsRetuData() { bo = false, fl = temptr.Item1, intt = FPtype };
                 }
                 else
                 {                   
-                    response = new calcJustPartsRetuData() { bo = true, fl = (float)0, intt = FPtype };
+                    response = new calcJustPartsRetuData() { bo = true, fl = 0, intt = FPtype };
                 }
 
             }
             catch (Exception ex)
             {
-                response = new calcJustPartsRetuData() { bo = false, fl = (float)0, intt = null };
+                response = new calcJustPartsRetuData() { bo = false, fl = 0, intt = null };
             }
 
             if (response.bo)
@@ -867,11 +867,11 @@ namespace mibetix.shared.ModelsEx
                                     taxValue = (decimal)tempDB;
                                 }
                             }
-                            totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                            totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
                         }
                         else
                         {
-                            totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)tempTaxCodeValue) / (decimal)tp);
+                            totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * tempTaxCodeValue / tp);
                         }
                     }
                 }
@@ -888,7 +888,7 @@ namespace mibetix.shared.ModelsEx
                     // 3 = 90 before the rate.
                     temppPrice = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => (decimal)x.Price);
 
-                    temppQuantity = q.Where(x => x.TaxCodeID != null).Sum(x => (decimal)x.Quantity);
+                    temppQuantity = q.Where(x => x.TaxCodeID != null).Sum(x => x.Quantity);
 
                     if (CompanyTaxCodeId != null)
                     {
@@ -907,7 +907,7 @@ namespace mibetix.shared.ModelsEx
 
                     // taxValue here is either the company tax code's rate or the value passed in.
                     // When neither is set it is null, and the CA tax comes out as 0.
-                    totalResult = Convert.ToSingle((decimal?)((temppPrice * temppQuantity) * (decimal?)taxValue) / (decimal)tp);
+                    totalResult = Convert.ToSingle((temppPrice * temppQuantity) * taxValue / tp);
                 }
 
                 if (thecountry == "US")
@@ -979,7 +979,7 @@ namespace mibetix.shared.ModelsEx
                                     }
 
                                     tempQuantity = ji.Quantity;
-                                    totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                                    totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
 
                                 }
                             }
@@ -997,7 +997,7 @@ namespace mibetix.shared.ModelsEx
                                     }
 
                                     tempQuantity = ji.Quantity;
-                                    totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                                    totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
                                 }
                             }
 
@@ -1047,7 +1047,7 @@ namespace mibetix.shared.ModelsEx
                                     }
 
                                     tempQuantity = ji.Quantity;
-                                    totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                                    totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
                                 }
                             }
                             else
@@ -1064,7 +1064,7 @@ namespace mibetix.shared.ModelsEx
                                     }
 
                                     tempQuantity = ji.Quantity;
-                                    totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                                    totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
                                 }
                             }
 
@@ -1087,7 +1087,7 @@ namespace mibetix.shared.ModelsEx
                                     }
 
                                     tempQuantity = ji.Quantity;
-                                    totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                                    totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
                                 }
                             }
                             else
@@ -1104,7 +1104,7 @@ namespace mibetix.shared.ModelsEx
                                     }
 
                                     tempQuantity = ji.Quantity;
-                                    totalResult = totalResult + Convert.ToSingle((decimal?)((tempPrice * tempQuantity) * (decimal?)taxValue) / (decimal)tp);
+                                    totalResult = totalResult + Convert.ToSingle((tempPrice * tempQuantity) * taxValue / tp);
                                 }
                             }
                         }
@@ -1118,7 +1118,7 @@ namespace mibetix.shared.ModelsEx
             {
                 // With fixed pricing on, no tax is computed and the false flag marks the result as
                 // not calculated.
-                return new Tuple<float, bool>((float)0, false);
+                return new Tuple<float, bool>(0, false);
             }
         }
 
@@ -1139,7 +1139,7 @@ namespace mibetix.shared.ModelsEx
             Orders_Items_Cats cat = _ordercats.Where(x => x.OrderCatID == catID).FirstOrDefault();
 
 
-            if ((decimal?)cat.catVarTotal != null && (decimal?)cat.catVarTotal != 0)
+            if (cat.catVarTotal != null && cat.catVarTotal != 0)
             {
                 tempVarianceTotal = tempVarianceTotal + (decimal)cat.catVarTotal;
             }
@@ -1175,7 +1175,7 @@ namespace mibetix.shared.ModelsEx
                     // The order-discount share is worked out on price plus tax. For example, 24
                     // with a discount of 5 gives 1.20.
                     float percentTemp1 = (float)oo.Discount / 100;
-                    percentTemp = (float)(decimal)sumprice * percentTemp1;
+                    percentTemp = (float)sumprice * percentTemp1;
                 }
 
 
@@ -1185,7 +1185,7 @@ namespace mibetix.shared.ModelsEx
                 if (cat.Discount != null)
                 {
                     float percentTemp1 = (float)cat.Discount / 100;
-                    percentTemp2 = (float)(decimal)sumpriceCat * percentTemp1;
+                    percentTemp2 = (float)sumpriceCat * percentTemp1;
                 }
 
                 // TOTAL FROM ALL EXISTING ITEMS FOR THE SELLING PRICE
@@ -1360,7 +1360,7 @@ namespace mibetix.shared.ModelsEx
 
                 if (isFixed)
                 {
-                    float? ActivityItemTotalfixed = await fixedOrdertotal((long)oo.OrderID);
+                    float? ActivityItemTotalfixed = await fixedOrdertotal(oo.OrderID);
                     if (ActivityItemTotalfixed != null)
                     {
                         cat.totalAmount = Math.Round((double)ActivityItemTotalfixed, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);

@@ -32,11 +32,11 @@ namespace mibetix.shared.ModelsEx
         {
             if (!q.StockID.HasValue && q.Cost > 0)
             {
-                return (decimal)q.Quantity * q.Cost.Value;
+                return q.Quantity * q.Cost.Value;
             }
             else if (await this.costforcalctotal(q) != null)
             {
-                return (decimal)q.Quantity * (await this.costforcalctotal(q)).Value;
+                return q.Quantity * (await this.costforcalctotal(q)).Value;
             }
             else
             {
@@ -667,13 +667,13 @@ namespace mibetix.shared.ModelsEx
             float PercentageTotalF = 0.0f;
             if (oo.Discount != null)
             {
-                float PercentageGrandTotalx = (float)oo.Discount.Value / 100f;
+                float PercentageGrandTotalx = oo.Discount.Value / 100f;
                 PercentageGrandTotalF = (float)_SellingTotalSingleFirst * (float)PercentageGrandTotalx;
             }
             decimal _SellingTotalSingleSecond = Convert.ToDecimal(seltodel.Price * seltodel.Quantity) + taxtotalSing.Item1;
             if (cat.Discount != null)
             {
-                float PercentageGrandTotalx = (float)cat.Discount.Value / 100f;
+                float PercentageGrandTotalx = cat.Discount.Value / 100f;
                 PercentageTotalF = (float)_SellingTotalSingleSecond * (float)PercentageGrandTotalx;
             }
             // TOTAL
@@ -744,13 +744,13 @@ namespace mibetix.shared.ModelsEx
             // not add other tax same cat.
             if (oo.Discount != null)
             {
-                float PercentageGrandTotal = (float)oo.Discount.Value / 100f;
+                float PercentageGrandTotal = oo.Discount.Value / 100f;
                 taxtotalsingleOriGrand = (float)taxtotalSing.Item1 * PercentageGrandTotal;
             }
             float taxtotalsingleOri = 0;
             if (cat.Discount != null)
             {
-                float PercentageTotal = (float)cat.Discount.Value / 100f;
+                float PercentageTotal = cat.Discount.Value / 100f;
                 taxtotalsingleOri = (float)taxtotalSing.Item1 * PercentageTotal;
             }
 
@@ -758,7 +758,7 @@ namespace mibetix.shared.ModelsEx
             // Tax to remove is the line tax plus that tax scaled by each discount. Example: tax
             // 20, order Discount 10, category Discount 5 gives 20 + 2 + 1 = 23.
             float taxtotalSing2 = (float)taxtotalSing.Item1 + taxtotalsingleOriGrand + taxtotalsingleOri;
-            decimal rettax = (decimal)Math.Round(Convert.ToDecimal((tax_decimal - taxtotalSing2)), 2);
+            decimal rettax = Math.Round(Convert.ToDecimal((tax_decimal - taxtotalSing2)), 2);
             TaxTotal = rettax.ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
 
             miniCalcRetData dt = new miniCalcRetData();
