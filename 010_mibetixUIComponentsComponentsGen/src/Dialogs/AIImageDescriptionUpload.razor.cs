@@ -385,7 +385,7 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
                 currentFN = selectedFiletoUpload.Name;
                 // 1024 * 1024 * 30 = 31457280 bytes. Above this limit the browser stream throws.
                 // The 10 MB check above stops normal files long before that.
-                await selectedFiletoUpload.OpenReadStream(maxAllowedSize: (long)(1024 * 1024 * 30))
+                await selectedFiletoUpload.OpenReadStream(maxAllowedSize: (1024 * 1024 * 30))
                     .CopyToAsync(MS);
                 var value = MS.ToArray();
                 await AddMaterial(currentFN, value);
@@ -421,7 +421,7 @@ public class AIImageDescriptionUpload : ComponentBase, IDisposable, IAsyncDispos
         {
             using (MemoryStream MS = new MemoryStream())
             {
-                await file.File.OpenReadStream(maxAllowedSize: (long)(1024 * 1024 * 30)).CopyToAsync(MS);
+                await file.File.OpenReadStream(maxAllowedSize: (1024 * 1024 * 30)).CopyToAsync(MS);
 
                 MS.Seek(0, SeekOrigin.Begin);
                 // The third argument to the resize helper is the extension, taken with its leading

@@ -629,7 +629,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // The dialog sits above other page content at z-index 100000, and the spinner inside
             // it uses 100001 so the loading overlay covers the dialog's own controls while a
             // request runs.
-            __builder.AddAttribute(1, "ZIndex", (object)100000d);
+            __builder.AddAttribute(1, "ZIndex", 100000d);
             // The dialog starts hidden and is only shown by openDialog through the captured
             // DialogObjLoad reference, so a caller has to hold a reference to this component and
             // call openDialog rather than toggle a parameter.
@@ -644,7 +644,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             {
                 __builder2.AddMarkupContent(8, "\n    ");
                 __builder2.OpenComponent<DialogEvents>(9);
-                __builder2.AddAttribute(10, "Opened", (object)EventCallback.Factory.Create<OpenEventArgs>((object)this, new Action<OpenEventArgs>(onOpen)));
+                __builder2.AddAttribute(10, "Opened", (object)EventCallback.Factory.Create<OpenEventArgs>(this, new Action<OpenEventArgs>(onOpen)));
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(11, "\n    ");
                 __builder2.OpenComponent<DialogTemplates>(12);
@@ -673,15 +673,15 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(26, "\n            ");
                     }));
-                    __builder3.AddComponentReferenceCapture(27, (Action<object>)(__value => {
-                        aisetupSpinner = (SfSpinner)(object)__value;
+                    __builder3.AddComponentReferenceCapture(27, (__value => {
+                        aisetupSpinner = (SfSpinner)__value;
                     }));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(28, "\n\n                ");
                     __builder3.OpenComponent<AlertDialog>(29);
                     __builder3.AddAttribute(30, "dialogClosed", (object)new Action<bool>(diagClosedAlert));
-                    __builder3.AddComponentReferenceCapture(31, (Action<object>)(__value => {
-                        AlertDialogs = (AlertDialog)(object)__value;
+                    __builder3.AddComponentReferenceCapture(31, (__value => {
+                        AlertDialogs = (AlertDialog)__value;
                     }));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(32, "\n\n\n\n\n                                ");
@@ -697,12 +697,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     __builder3.AddAttribute(42, "CssClass", "");
                     __builder3.AddAttribute(43, "Width", "100%");
                     __builder3.AddAttribute(44, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, Enter));
-                    __builder3.AddAttribute(45, "FloatLabelType", (object)FloatLabelType.Auto);
+                    __builder3.AddAttribute(45, "FloatLabelType", FloatLabelType.Auto);
                     __builder3.AddAttribute(46, "Placeholder", "Type new material");
                     __builder3.AddAttribute(47, "ShowClearButton", (object)true);
                     __builder3.AddAttribute(48, "Value", (object)newSpecMat);
-                    __builder3.AddAttribute(49, "ValueChanged", EventCallback.Factory.Create<string>((object)this, __value => newSpecMat = __value));
-                    __builder3.AddAttribute(50, "ValueExpression", (object)(System.Linq.Expressions.Expression<Func<string>>)(() => newSpecMat));
+                    __builder3.AddAttribute(49, "ValueChanged", EventCallback.Factory.Create<string>(this, __value => newSpecMat = __value));
+                    __builder3.AddAttribute(50, "ValueExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => newSpecMat));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(51, "\n                    ");
                     __builder3.CloseElement();
@@ -714,8 +714,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     __builder3.AddAttribute(57, "CssClass", "e-success e-outline ml-2 mb-2 mt-2");
                     __builder3.AddAttribute(58, "Content", "Add to list");
                     __builder3.AddAttribute(59, "OnClick", EventCallback.Factory.Create<ButtonEventArgs>(this, AddMaterial));
-                    __builder3.AddComponentReferenceCapture(60, (Action<object>)(__value => {
-                        addTradeBut = (SfButton)(object)__value;
+                    __builder3.AddComponentReferenceCapture(60, (__value => {
+                        addTradeBut = (SfButton)__value;
                     }));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(61, "\n                    ");
@@ -842,8 +842,8 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(136, "\n    ");
             }));
-            __builder.AddComponentReferenceCapture(137, (Action<object>)(__value => {
-                DialogObjLoad = (SfDialog)(object)__value;
+            __builder.AddComponentReferenceCapture(137, (__value => {
+                DialogObjLoad = (SfDialog)__value;
             }));
             __builder.CloseComponent();
             __builder.AddMarkupContent(138, "\n\n\n");

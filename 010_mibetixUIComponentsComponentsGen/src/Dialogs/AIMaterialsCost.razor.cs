@@ -1002,7 +1002,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.OpenComponent<SfDropDownList<int?, MiniUOM>>(5);
             builder.AddEventStopPropagationAttribute(6, "onclick", true);
             builder.AddAttribute(7, "Width", width);
-            builder.AddAttribute(8, "DataSource", (IEnumerable<MiniUOM>)_Measures);
+            builder.AddAttribute(8, "DataSource", _Measures);
             builder.AddAttribute(9, "Placeholder", "Units");
             builder.AddAttribute(10, "Value", material.UnitofMeasureID);
             builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => material.UnitofMeasureID = value));

@@ -602,7 +602,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             __builder.OpenComponent<Syncfusion.Blazor.Popups.SfDialog>(0);
             // The dialog sits at z-index 100000 and the spinner at 100001, so the spinner overlay
             // covers the dialog content.
-            __builder.AddAttribute(1, "ZIndex", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<double>(100000.0));
+            __builder.AddAttribute(1, "ZIndex", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<double>(100000.0));
             // Starts hidden; it only appears through openDialog calling ShowAsync on the captured
             // reference.
             __builder.AddAttribute(2, "Visible", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
@@ -617,7 +617,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             {
                 __builder2.AddMarkupContent(8, "\n    ");
                 __builder2.OpenComponent<Syncfusion.Blazor.Popups.DialogEvents>(9);
-                __builder2.AddAttribute(10, "Opened", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Popups.OpenEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Popups.OpenEventArgs>((object)this, new System.Action<Syncfusion.Blazor.Popups.OpenEventArgs>(onOpen))));
+                __builder2.AddAttribute(10, "Opened", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Popups.OpenEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Popups.OpenEventArgs>(this, new System.Action<Syncfusion.Blazor.Popups.OpenEventArgs>(onOpen))));
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(11, "\n    ");
                 __builder2.OpenComponent<Syncfusion.Blazor.Popups.DialogTemplates>(12);
@@ -682,14 +682,14 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     // onkeyup rather than keydown, so the bound value already holds the last typed
                     // character when Enter adds the entry.
                     __builder3.AddAttribute(44, "onkeyup", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.KeyboardEventArgs>(this, new System.Action<Microsoft.AspNetCore.Components.Web.KeyboardEventArgs>(Enter)));
-                    __builder3.AddAttribute(45, "FloatLabelType", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Inputs.FloatLabelType>(Syncfusion.Blazor.Inputs.FloatLabelType.Auto));
+                    __builder3.AddAttribute(45, "FloatLabelType", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Inputs.FloatLabelType>(Syncfusion.Blazor.Inputs.FloatLabelType.Auto));
                     __builder3.AddAttribute(46, "Placeholder", (object)"Type new requisite");
                     __builder3.AddAttribute(47, "ShowClearButton", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
                     __builder3.AddAttribute(48, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(newSpecMat));
                     // Two-way binding: dictation writes newSpecMat, and the re-render pushes it
                     // into the text box.
                     __builder3.AddAttribute(49, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<string>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => newSpecMat = __value, newSpecMat))));
-                    __builder3.AddAttribute(50, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<string>>>(() => newSpecMat));
+                    __builder3.AddAttribute(50, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<string>>>(() => newSpecMat));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(51, "\n                    ");
                     __builder3.CloseElement();

@@ -741,7 +741,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
                 if (useDoc)
                 {
-                    builder.AddContent(35, (RenderFragment)BuildDocumentUpload);
+                    builder.AddContent(35, BuildDocumentUpload);
                 }
             }
 
@@ -749,7 +749,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // is turned on. areaSizes must not be null at that point, because it is enumerated.
             if (requireQS != true && addMeasurements)
             {
-                builder.AddContent(36, (RenderFragment)BuildMeasurements);
+                builder.AddContent(36, BuildMeasurements);
             }
         }
 

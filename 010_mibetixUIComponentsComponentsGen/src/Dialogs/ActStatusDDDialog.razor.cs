@@ -335,7 +335,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.AddAttribute(10, "id", "targetAssetTypeDDDialog");
 
             builder.OpenComponent<SfDialog>(11);
-            builder.AddAttribute(12, "ZIndex", (object)1022d);
+            builder.AddAttribute(12, "ZIndex", 1022d);
             builder.AddAttribute(13, "Width", "1000px");
             // Starts hidden. It opens only through DialogObjDD.ShowAsync in openDialog and closes
             // through HideAsync or the close icon.
@@ -425,10 +425,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 contentBuilder.OpenComponent<SfGrid<Activities_Items_Status>>(19);
                 contentBuilder.AddAttribute(20, "ID", "ActStatusDG");
                 contentBuilder.AddAttribute(21, "AllowPaging", (object)true);
-                contentBuilder.AddAttribute(22, "GridLines", (object)Syncfusion.Blazor.Grids.GridLine.Both);
-                contentBuilder.AddAttribute(23, "DataSource", (object)GridData);
+                contentBuilder.AddAttribute(22, "GridLines", Syncfusion.Blazor.Grids.GridLine.Both);
+                contentBuilder.AddAttribute(23, "DataSource", GridData);
                 contentBuilder.AddAttribute(24, "Height", "100%");
-                contentBuilder.AddAttribute(25, "Toolbar", (object)toolBarForSpare);
+                contentBuilder.AddAttribute(25, "Toolbar", toolBarForSpare);
                 contentBuilder.AddAttribute(26, "AllowFiltering", (object)true);
                 contentBuilder.AddAttribute(27, "AllowGrouping", (object)false);
                 contentBuilder.AddAttribute(28, "AllowSorting", (object)true);
@@ -446,7 +446,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             contentBuilder.OpenComponent<SfTextBox>(31);
             contentBuilder.AddAttribute(32, "Placeholder", "");
             contentBuilder.AddAttribute(33, "Multiline", (object)true);
-            contentBuilder.AddAttribute(34, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Never);
+            contentBuilder.AddAttribute(34, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Never);
             contentBuilder.AddAttribute(35, "Readonly", (object)true);
             contentBuilder.AddAttribute(36, "Value", errorText);
             contentBuilder.AddAttribute(37, "ValueChanged", EventCallback.Factory.Create<string>(this, (string value) => { errorText = value; }));
@@ -466,24 +466,24 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
             gridBuilder.OpenComponent<GridPageSettings>(1);
             // Ten statuses per page, with paging turned on in the grid attributes.
-            gridBuilder.AddAttribute(2, "PageSize", (object)10);
+            gridBuilder.AddAttribute(2, "PageSize", 10);
             gridBuilder.CloseComponent();
 
             gridBuilder.OpenComponent<GridFilterSettings>(3);
-            gridBuilder.AddAttribute(4, "Type", (object)Syncfusion.Blazor.Grids.FilterType.Menu);
+            gridBuilder.AddAttribute(4, "Type", Syncfusion.Blazor.Grids.FilterType.Menu);
             gridBuilder.CloseComponent();
 
             gridBuilder.OpenComponent<GridSelectionSettings>(5);
             gridBuilder.AddAttribute(6, "CheckboxOnly", (object)false);
-            gridBuilder.AddAttribute(7, "CheckboxMode", (object)Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick);
-            gridBuilder.AddAttribute(8, "Type", (object)Syncfusion.Blazor.Grids.SelectionType.Multiple);
+            gridBuilder.AddAttribute(7, "CheckboxMode", Syncfusion.Blazor.Grids.CheckboxSelectionType.ResetOnRowClick);
+            gridBuilder.AddAttribute(8, "Type", Syncfusion.Blazor.Grids.SelectionType.Multiple);
             gridBuilder.CloseComponent();
 
             gridBuilder.OpenComponent<GridColumns>(9);
             gridBuilder.AddAttribute(10, "ChildContent", (RenderFragment)(columnsBuilder =>
             {
                 columnsBuilder.OpenComponent<GridColumn>(11);
-                columnsBuilder.AddAttribute(12, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                columnsBuilder.AddAttribute(12, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                 columnsBuilder.AddAttribute(13, "HeaderText", "Edit Job Status");
                 columnsBuilder.AddAttribute(14, "Width", "100");
                 columnsBuilder.AddAttribute(15, "MinWidth", "100");
@@ -500,7 +500,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 columnsBuilder.CloseComponent();
 
                 columnsBuilder.OpenComponent<GridColumn>(22);
-                columnsBuilder.AddAttribute(23, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                columnsBuilder.AddAttribute(23, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                 columnsBuilder.AddAttribute(24, "HeaderText", "Delete Job Status");
                 columnsBuilder.AddAttribute(25, "Width", "100");
                 columnsBuilder.AddAttribute(26, "MinWidth", "100");
@@ -530,7 +530,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 columnsBuilder.OpenComponent<GridColumn>(40);
                 columnsBuilder.AddAttribute(41, "Field", "Name");
                 columnsBuilder.AddAttribute(42, "HeaderText", "Name");
-                columnsBuilder.AddAttribute(43, "Type", (object)Syncfusion.Blazor.Grids.ColumnType.String);
+                columnsBuilder.AddAttribute(43, "Type", Syncfusion.Blazor.Grids.ColumnType.String);
                 columnsBuilder.CloseComponent();
             }));
             gridBuilder.CloseComponent();

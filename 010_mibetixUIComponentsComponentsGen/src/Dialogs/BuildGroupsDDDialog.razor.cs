@@ -309,7 +309,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 {
                     footerBuilder.OpenComponent<SfButton>(153);
                     footerBuilder.AddAttribute(154, "CssClass", "e-flat");
-                    footerBuilder.AddAttribute(155, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (System.Action)OnBtnClicked));
+                    footerBuilder.AddAttribute(155, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnBtnClicked));
                     footerBuilder.AddAttribute(156, "ChildContent", (RenderFragment)(buttonBuilder =>
                     {
                         buttonBuilder.AddMarkupContent(157, "<span class='e-btn-icon e-icons e-close-icon e-icon-left'></span>Close");
@@ -319,7 +319,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 dialogBuilder.CloseComponent();
 
                 dialogBuilder.OpenComponent<Syncfusion.Blazor.Popups.DialogEvents>(159);
-                dialogBuilder.AddAttribute(160, "Closed", EventCallback.Factory.Create<Syncfusion.Blazor.Popups.CloseEventArgs>(this, (Action<Syncfusion.Blazor.Popups.CloseEventArgs>)OnClosed));
+                dialogBuilder.AddAttribute(160, "Closed", EventCallback.Factory.Create<Syncfusion.Blazor.Popups.CloseEventArgs>(this, OnClosed));
                 dialogBuilder.CloseComponent();
 
                 dialogBuilder.OpenComponent<Syncfusion.Blazor.Popups.DialogPositionData>(162);
@@ -363,7 +363,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.OpenElement(50, "div");
             builder.AddAttribute(51, "style", "margin-bottom:10px");
             builder.OpenComponent<SfButton>(53);
-            builder.AddAttribute(54, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (System.Action)newEntity));
+            builder.AddAttribute(54, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, newEntity));
             builder.AddAttribute(55, "Content", "New");
             builder.AddAttribute(56, "CssClass", "e-success e-flat");
             builder.AddAttribute(57, "IsPrimary", true);

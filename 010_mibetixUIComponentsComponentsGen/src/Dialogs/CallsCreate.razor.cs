@@ -211,7 +211,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // Attribute sequence numbers must stay fixed and unique within this method, so the
             // renderer can diff frames between renders. Renumbering or reusing them breaks those
             // diffs.
-            builder.AddAttribute(4, "ZIndex", (object)1022d);
+            builder.AddAttribute(4, "ZIndex", 1022d);
             builder.AddAttribute(5, "Width", (object)"600px");
             builder.AddAttribute(6, "Visible", (object)false);
             builder.AddAttribute(7, "IsModal", (object)true);
@@ -256,7 +256,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         contentBuilder.AddAttribute(32, "class", "row");
                         contentBuilder.AddMarkupContent(33, "\n                    ");
                         contentBuilder.OpenComponent<SfRichTextEditor>(34);
-                        contentBuilder.AddAttribute(35, "EditorMode", (object)EditorMode.HTML);
+                        contentBuilder.AddAttribute(35, "EditorMode", EditorMode.HTML);
                         contentBuilder.AddAttribute(36, "Value", (object)RTEValue);
                         // Two-way binding: the editor writes back into RTEValue, and the next
                         // render passes that value in again through Value.
@@ -270,10 +270,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                             editorBuilder.CloseComponent();
                             editorBuilder.AddMarkupContent(43, "\n                        ");
                             editorBuilder.OpenComponent<RichTextEditorImageSettings>(44);
-                            editorBuilder.AddAttribute(45, "Display", (object)ImageDisplay.Inline);
+                            editorBuilder.AddAttribute(45, "Display", ImageDisplay.Inline);
                             // Images pasted into the editor are kept as blob URLs, not base64, so
                             // the note HTML points to blobs held by the browser.
-                            editorBuilder.AddAttribute(46, "SaveFormat", (object)SaveFormat.Blob);
+                            editorBuilder.AddAttribute(46, "SaveFormat", SaveFormat.Blob);
                             editorBuilder.CloseComponent();
                             editorBuilder.AddMarkupContent(47, "\n                    ");
                         }));

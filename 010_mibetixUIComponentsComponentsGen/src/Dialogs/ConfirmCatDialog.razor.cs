@@ -155,7 +155,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "id", "targetConfirmCatD");
             builder.OpenComponent<SfDialog>(2);
-            builder.AddAttribute(3, "ZIndex", (object)1200d);
+            builder.AddAttribute(3, "ZIndex", 1200d);
             // Starts hidden; visibility is then driven only through ShowAsync and HideAsync on the
             // captured reference.
             builder.AddAttribute(4, "Visible", (object)false);

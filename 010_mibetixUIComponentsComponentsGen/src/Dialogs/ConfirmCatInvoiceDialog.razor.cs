@@ -158,7 +158,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // without clashing.
             builder.AddAttribute(1, "id", "targetConfirmIDia");
             builder.OpenComponent<SfDialog>(2);
-            builder.AddAttribute(3, "ZIndex", (object)1200d);
+            builder.AddAttribute(3, "ZIndex", 1200d);
             builder.AddAttribute(4, "Visible", (object)false);
             builder.AddAttribute(5, "Width", (object)"410px");
             builder.AddAttribute(6, "IsModal", (object)true);

@@ -302,7 +302,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         content.AddAttribute(33, "DataSource", FormDefs);
                         content.AddAttribute(34, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
                         content.AddAttribute(35, "defaultNameOfString", "Forms");
-                        content.AddAttribute(36, "pageData", (object)selectedContacts);
+                        content.AddAttribute(36, "pageData", selectedContacts);
                         content.AddAttribute(37, "SyncValue", selectVals);
                         // Two-way binding keeps selectVals in step with what the user picks.
                         content.AddAttribute(38, "SyncValueChanged", EventCallback.Factory.Create<Guid?[]>(this, value => selectVals = value));

@@ -208,7 +208,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
             builder.OpenComponent<SfDialog>(2);
             builder.AddAttribute(3, "Width", "600px");
-            builder.AddAttribute(4, "ZIndex", (object)1114d);
+            builder.AddAttribute(4, "ZIndex", 1114d);
             // The dialog starts hidden; openDialog is what shows it.
             builder.AddAttribute(5, "Visible", false);
             builder.AddAttribute(6, "IsModal", true);
@@ -231,7 +231,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     {
                         contentBuilder.OpenComponent<SfTextBox>(14);
                         contentBuilder.AddAttribute(15, "Placeholder", "Name");
-                        contentBuilder.AddAttribute(16, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
+                        contentBuilder.AddAttribute(16, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                         // Value, ValueChanged and ValueExpression together form a two-way binding.
                         // ValueExpression names the bound field for any enclosing EditContext.
                         contentBuilder.AddAttribute(17, "Value", selectedContacts.Name);

@@ -376,7 +376,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         content.AddAttribute(50, "DataSource", CategoryDefs);
                         content.AddAttribute(51, "blurredPassMS", new Action<EditContext, string>(setMessageStore));
                         content.AddAttribute(52, "defaultNameOfString", "Builders Groups");
-                        content.AddAttribute(53, "pageData", (object)selectedContacts);
+                        content.AddAttribute(53, "pageData", selectedContacts);
                         content.AddAttribute(54, "SyncValue", selectVals);
                         content.AddAttribute(55, "SyncValueChanged", EventCallback.Factory.Create<int?[]>(this, v => selectVals = v));
                         content.CloseComponent();

@@ -329,7 +329,7 @@ public class EditReminder : ComponentBase, IDisposable, IAsyncDisposable
                     contentBuilder.AddAttribute(18, "EnableVirtualization", false);
                     contentBuilder.AddAttribute(19, "FloatLabelType", FloatLabelType.Auto);
                     contentBuilder.AddAttribute(20, "Placeholder", "Priority");
-                    contentBuilder.AddAttribute(21, "DataSource", (IEnumerable<PriorityL>)_priorities);
+                    contentBuilder.AddAttribute(21, "DataSource", _priorities);
                     contentBuilder.AddAttribute(22, "Value", selectedContacts.Priority);
                     contentBuilder.AddAttribute(23, "ValueChanged", EventCallback.Factory.Create<string>(this, value => selectedContacts.Priority = value));
                     contentBuilder.AddAttribute(24, "ValueExpression", (Expression<Func<string>>)(() => selectedContacts.Priority));

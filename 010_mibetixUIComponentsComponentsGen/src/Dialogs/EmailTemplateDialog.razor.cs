@@ -615,7 +615,7 @@ public class EmailTemplateDialog : ComponentBase, IAsyncDisposable, IDisposable
                     // same row.
                     content.AddAttribute(37, "class", "col-xs-44 col-sm-4 col-lg-4 col-md-4 pl-0 mb-2");
                     content.OpenComponent<SfListBox<string[], MergeFieldData>>(38);
-                    content.AddAttribute(39, "DataSource", (IEnumerable<MergeFieldData>)MergeData);
+                    content.AddAttribute(39, "DataSource", MergeData);
                     content.AddAttribute(40, "FilterType", Syncfusion.Blazor.DropDowns.FilterType.Contains);
                     // Dragging is turned off, so selection is the only way to get a placeholder.
                     content.AddAttribute(41, "AllowDragAndDrop", false);

@@ -524,7 +524,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.AddAttribute(1, "id", "targetgenericDD");
             builder.OpenComponent<SfDialog>(2);
             builder.AddAttribute(3, "Width", "500px");
-            builder.AddAttribute(4, "ZIndex", (object)1122d);
+            builder.AddAttribute(4, "ZIndex", 1122d);
             builder.AddAttribute(5, "Visible", false);
             builder.AddAttribute(6, "IsModal", true);
             builder.AddAttribute(7, "ShowCloseIcon", true);

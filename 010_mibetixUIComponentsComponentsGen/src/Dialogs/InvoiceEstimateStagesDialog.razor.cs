@@ -182,7 +182,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
             {
                 if(item.Percentage != null)
                 {
-                    item.Amount = Math.Round(gross * (decimal)(item.Percentage ?? 0) / 100, 2);
+                    item.Amount = Math.Round(gross * (item.Percentage ?? 0) / 100, 2);
                 }
             }
             else
@@ -193,7 +193,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
                     // producing a sign-flipped share.
                     if(gross >0)
                     {
-                        item.Percentage = (int)(100 * (decimal?)item.Amount/ (decimal)gross) ;
+                        item.Percentage = (int)(100 * item.Amount/ gross) ;
                     }
                     else
                     {
@@ -214,8 +214,8 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
         // amountrem is 100 minus the summed percentages. For example, 60% and 50% give -10, and
         // that negative value is what makes Save refuse the schedule. amountDolrem is gross minus
         // the summed amounts, rounded to cents.
-        amountrem = Convert.ToInt32(Math.Round((decimal)(100-amountrems), 2));
-        amountDolrem = Convert.ToDecimal(Math.Round((decimal)(gross-amountDolrems), 2));
+        amountrem = Convert.ToInt32(Math.Round((100-amountrems), 2));
+        amountDolrem = Convert.ToDecimal(Math.Round((gross-amountDolrems), 2));
 
         StateHasChanged();
          return true;
@@ -536,7 +536,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
             content.OpenComponent<SfSwitch<bool>>(17);
             content.AddAttribute(18, "CssClass", "handle-text mt-2 mb-2");
             content.AddAttribute(19, "Checked", isperc);
-            content.AddAttribute(20, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (Action<bool>)(value => isperc = value)));
+            content.AddAttribute(20, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (value => isperc = value)));
             content.AddAttribute(21, "CheckedExpression", (System.Linq.Expressions.Expression<Func<bool>>)(() => isperc));
             content.CloseComponent();
 
@@ -586,7 +586,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
         item.AddAttribute(5, "Placeholder", "Payment Name");
         item.AddAttribute(6, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
         item.AddAttribute(7, "Value", stage.Name);
-        item.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => stage.Name = value)));
+        item.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<string>(this, (value => stage.Name = value)));
         item.AddAttribute(9, "ValueExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => stage.Name));
         item.CloseComponent();
         item.CloseElement();
@@ -631,7 +631,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
         // the deposit.
         item.AddAttribute(29, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<bool?>>(this, () => deposit(stage)));
         item.AddAttribute(30, "Checked", stage.Deposit);
-        item.AddAttribute(31, "CheckedChanged", EventCallback.Factory.Create<bool?>(this, (Action<bool?>)(value => stage.Deposit = value)));
+        item.AddAttribute(31, "CheckedChanged", EventCallback.Factory.Create<bool?>(this, (value => stage.Deposit = value)));
         item.AddAttribute(32, "CheckedExpression", (System.Linq.Expressions.Expression<Func<bool?>>)(() => stage.Deposit));
         item.CloseComponent();
         item.CloseElement();
@@ -661,7 +661,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
         builder.AddAttribute(8, "Max", (int?)100);
         builder.AddAttribute(9, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
         builder.AddAttribute(10, "Value", stage.Percentage);
-        builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create<int?>(this, (Action<int?>)(value => stage.Percentage = value)));
+        builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create<int?>(this, (value => stage.Percentage = value)));
         builder.AddAttribute(12, "ValueExpression", (System.Linq.Expressions.Expression<Func<int?>>)(() => stage.Percentage));
         builder.CloseComponent();
         builder.CloseRegion();
@@ -683,7 +683,7 @@ public class InvoiceStagesInvoiceDDDialog<TItem> : ComponentBase, IDisposable, I
         builder.AddAttribute(5, "Format", "c2");
         builder.AddAttribute(6, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
         builder.AddAttribute(7, "Value", stage.Amount);
-        builder.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<decimal?>(this, (Action<decimal?>)(value => stage.Amount = value)));
+        builder.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<decimal?>(this, (value => stage.Amount = value)));
         builder.AddAttribute(9, "ValueExpression", (System.Linq.Expressions.Expression<Func<decimal?>>)(() => stage.Amount));
         builder.CloseComponent();
         builder.CloseRegion();

@@ -564,7 +564,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 builder.OpenComponent<EditInvoiceStage>(1);
                 // When the child dialog closes, jobstatDialogClosed reloads the stages for the
                 // current estimate type. This is how the list refreshes after a create or edit.
-                builder.AddAttribute(2, "dialogClosed", (Action<bool>)jobstatDialogClosed);
+                builder.AddAttribute(2, "dialogClosed", jobstatDialogClosed);
                 builder.AddComponentReferenceCapture(3, value => editInvoiceStage = (EditInvoiceStage)value);
                 builder.CloseComponent();
             }
@@ -572,12 +572,12 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.OpenComponent<AlertDialog>(5);
             // The first alert is the delete confirmation. Its result goes to diagClosedAlert,
             // which deletes only when the user confirmed and acttodel is set.
-            builder.AddAttribute(6, "dialogClosed", (Action<bool>)diagClosedAlert);
+            builder.AddAttribute(6, "dialogClosed", diagClosedAlert);
             builder.AddComponentReferenceCapture(7, value => AlertDialogs = (AlertDialog)value);
             builder.CloseComponent();
 
             builder.OpenComponent<AlertDialog>(9);
-            builder.AddAttribute(10, "dialogClosed", (Action<bool>)diagClosedAlert2);
+            builder.AddAttribute(10, "dialogClosed", diagClosedAlert2);
             builder.AddComponentReferenceCapture(11, value => AlertDialogs2 = (AlertDialog)value);
             builder.CloseComponent();
 
@@ -743,7 +743,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.AddAttribute(62, "ID", "itemtyesetinvstage");
             builder.AddAttribute(63, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(64, "Placeholder", "Estimate Type");
-            builder.AddAttribute(65, "DataSource", (IEnumerable<Orders_Item_Types>)_estItemTypes);
+            builder.AddAttribute(65, "DataSource", _estItemTypes);
             builder.AddAttribute(66, "Value", DefaultQuoteTypeID);
             // Two-way binding to DefaultQuoteTypeID, which every stage request reads as the
             // acttype query value.
@@ -779,7 +779,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             {
                 builder.OpenComponent<SfListBox<string[], InvoiceStages>>(91);
                 builder.AddAttribute(92, "AllowDragAndDrop", false);
-                builder.AddAttribute(93, "DataSource", (IEnumerable<InvoiceStages>)GridData);
+                builder.AddAttribute(93, "DataSource", GridData);
                 builder.AddAttribute(94, "AllowFiltering", false);
                 builder.AddAttribute(95, "CssClass", "e-list-template");
                 // The list box sorts ascending on its configured field, StageID, whatever order

@@ -192,7 +192,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     {
                         // Amount is percent of gross, rounded to cents. For example, 25% of
                         // 1234.56 gives 308.64.
-                        d.Amount = Math.Round((decimal)d.Percentage.Value * gross / 100, 2);
+                        d.Amount = Math.Round(d.Percentage.Value * gross / 100, 2);
                     }
                    
                 }
@@ -262,7 +262,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                 Name = "Payment Stage " + (GridData.Count + 1).ToString(),
                 TempStageID = Guid.Empty,
                 Percentage = 0,
-                Amount=(decimal)0,
+                Amount=0,
                 OrderID=OrderID,
             };
 

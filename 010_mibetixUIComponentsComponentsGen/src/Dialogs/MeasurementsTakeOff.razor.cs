@@ -135,7 +135,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         /// The guide popups render at zindex + 1 to sit above the dialog's ZIndex of 100000. The
         /// spinner uses 100001.
         /// </summary>
-        [Parameter] public double zindex { get; set; } = (double)100000;
+        [Parameter] public double zindex { get; set; } = 100000;
         public string newTradeName = "";
         public List<String> toolBarForSpare = new List<string>();
 

@@ -493,7 +493,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                     contentBuilder.OpenElement(33, "div");
                     contentBuilder.AddAttribute(34, "class", "col-xs-44 col-sm-4 col-lg-4 col-md-4 pl-0 mb-2");
                     contentBuilder.OpenComponent<SfListBox<string[], MergeFieldData>>(35);
-                    contentBuilder.AddAttribute(36, "DataSource", (IEnumerable<MergeFieldData>)MergeData);
+                    contentBuilder.AddAttribute(36, "DataSource", MergeData);
                     // Filtering is turned off below, so the filter type and placeholder have no
                     // effect while AllowFiltering stays false.
                     contentBuilder.AddAttribute(37, "FilterType", Syncfusion.Blazor.DropDowns.FilterType.Contains);

@@ -537,7 +537,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // StateHasChanged, without rebuilding the collection.
             builder.OpenComponent<SfListBox<string[], TaxCodes>>(18);
             builder.AddAttribute(19, "AllowDragAndDrop", false);
-            builder.AddAttribute(20, "DataSource", (IEnumerable<TaxCodes>)GridData);
+            builder.AddAttribute(20, "DataSource", GridData);
             builder.AddAttribute(21, "AllowFiltering", false);
             builder.AddAttribute(22, "CssClass", "e-list-template");
             builder.AddAttribute(23, "SortOrder", Syncfusion.Blazor.DropDowns.SortOrder.Ascending);

@@ -189,7 +189,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             builder.AddAttribute(3, "Target", "#targetViewImageDialog");
             builder.AddAttribute(4, "Width", "450px");
             // The z-index keeps the modal above other page layers that use lower values.
-            builder.AddAttribute(5, "ZIndex", (object)1100d);
+            builder.AddAttribute(5, "ZIndex", 1100d);
             // Starts hidden; only openDialog shows it.
             builder.AddAttribute(6, "Visible", false);
             builder.AddAttribute(7, "IsModal", true);

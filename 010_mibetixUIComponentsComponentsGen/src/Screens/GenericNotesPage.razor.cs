@@ -1606,7 +1606,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Screens
                 {
                     builder.OpenComponent<SfListBox<string[], HistoryNotes>>(180);
                     builder.AddAttribute(181, "AllowDragAndDrop", false);
-                    builder.AddAttribute(182, "DataSource", (IEnumerable<HistoryNotes>)GridData);
+                    builder.AddAttribute(182, "DataSource", GridData);
                     builder.AddAttribute(183, "AllowFiltering", false);
                     builder.AddAttribute(184, "CssClass", "e-list-template");
                     builder.AddAttribute(185, "SortOrder", Syncfusion.Blazor.DropDowns.SortOrder.None);

@@ -700,8 +700,8 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
         builder.AddAttribute(5, "OpensOn", "Hover");
         builder.AddAttribute(6, "IsSticky", false);
         builder.AddAttribute(7, "MouseTrail", true);
-        builder.AddAttribute(8, "CloseDelay", (object)5d);
-        builder.AddAttribute(9, "OffsetY", (object)(-3d));
+        builder.AddAttribute(8, "CloseDelay", 5d);
+        builder.AddAttribute(9, "OffsetY", -3d);
         builder.AddAttribute(10, "Width", "300px");
         builder.AddAttribute(11, "ChildContent", (RenderFragment)(tooltipBuilder =>
         {
@@ -720,14 +720,14 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
             tooltipBuilder.AddAttribute(20, "CssClass", "e-multi-column");
             tooltipBuilder.AddAttribute(21, "ShowClearButton", true);
             tooltipBuilder.AddAttribute(22, "FilterBarPlaceholder", "Enter search text here");
-            tooltipBuilder.AddAttribute(23, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
+            tooltipBuilder.AddAttribute(23, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             tooltipBuilder.AddAttribute(24, "Placeholder", genericPickerVal);
             tooltipBuilder.AddAttribute(25, "AllowFiltering", false);
             tooltipBuilder.AddAttribute(26, "PopupHeight", "400px");
-            tooltipBuilder.AddAttribute(27, "DataSource", (object)DataSourceObs);
+            tooltipBuilder.AddAttribute(27, "DataSource", DataSourceObs);
             // Two-way binding sends every pick through the BuildingDropValue setter, which fetches
             // and raises callbacks too. ValueChange then runs onValueChange as well.
-            tooltipBuilder.AddAttribute(28, "Value", (object)BuildingDropValue);
+            tooltipBuilder.AddAttribute(28, "Value", BuildingDropValue);
             tooltipBuilder.AddAttribute(29, "ValueChanged", EventCallback.Factory.Create<int?>(this, (int? newValue) => BuildingDropValue = newValue));
             tooltipBuilder.AddAttribute(30, "ValueExpression", (System.Linq.Expressions.Expression<Func<int?>>)(() => BuildingDropValue));
             tooltipBuilder.AddAttribute(31, "ChildContent", (RenderFragment)BuildPickerContent);
@@ -743,7 +743,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
             builder.OpenComponent<SfButton>(33);
             builder.AddAttribute(34, "Content", "Add Building");
             builder.AddAttribute(35, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, openCreateCust));
-            builder.AddAttribute(36, "IconPosition", (object)Syncfusion.Blazor.Buttons.IconPosition.Left);
+            builder.AddAttribute(36, "IconPosition", Syncfusion.Blazor.Buttons.IconPosition.Left);
             builder.AddAttribute(37, "type", "button");
             builder.AddAttribute(38, "CssClass", "e-link");
             builder.AddComponentReferenceCapture(39, button => newConBut = (SfButton)button);
@@ -886,7 +886,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
                 builder.OpenComponent<SfButton>(131);
                 builder.AddAttribute(132, "Content", "Add Building");
                 builder.AddAttribute(133, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, openCreateCust));
-                builder.AddAttribute(134, "IconPosition", (object)Syncfusion.Blazor.Buttons.IconPosition.Left);
+                builder.AddAttribute(134, "IconPosition", Syncfusion.Blazor.Buttons.IconPosition.Left);
                 builder.AddAttribute(135, "type", "button");
                 builder.AddAttribute(136, "CssClass", "e-link");
                 builder.AddComponentReferenceCapture(137, button => newConBut = (SfButton)button);

@@ -829,7 +829,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // The stock permission value is passed in as the disabled state.
             builder.AddAttribute(9, "Disabled", permMethods.Permission.EditStock);
             builder.AddAttribute(10, "CValueChanged", new Action<long?, MiniBrowseStock>((args, ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock)));
-            builder.AddAttribute(11, "pageData", (object)PageData);
+            builder.AddAttribute(11, "pageData", PageData);
             builder.AddAttribute(12, "defaultNameOfString", "");
             builder.AddAttribute(13, "BrowseDescription", quoteitemdataValue.Description);
             builder.AddAttribute(14, "BrowseDescriptionChanged", EventCallback.Factory.Create<string>(this, value => quoteitemdataValue.Description = value));

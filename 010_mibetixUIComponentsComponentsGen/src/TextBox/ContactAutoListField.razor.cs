@@ -784,7 +784,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(12, "Placeholder", genericPickerVal);
             builder.AddAttribute(13, "AllowFiltering", false);
             builder.AddAttribute(14, "PopupHeight", "400px");
-            builder.AddAttribute(15, "DataSource", (IEnumerable<MiniContact>)DataSourceObs);
+            builder.AddAttribute(15, "DataSource", DataSourceObs);
             builder.AddAttribute(16, "Value", CustomContactDropValue);
             // Picker changes go through the property setter, which runs the contact lookup and the
             // parent notifications.

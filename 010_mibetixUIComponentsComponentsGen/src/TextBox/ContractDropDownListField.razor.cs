@@ -595,8 +595,8 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
         builder.AddAttribute(5, "OpensOn", "Hover");
         builder.AddAttribute(6, "IsSticky", false);
         builder.AddAttribute(7, "MouseTrail", true);
-        builder.AddAttribute(8, "CloseDelay", (object)5d);
-        builder.AddAttribute(9, "OffsetY", (object)(-3d));
+        builder.AddAttribute(8, "CloseDelay", 5d);
+        builder.AddAttribute(9, "OffsetY", -3d);
         builder.AddAttribute(10, "Width", "300px");
         builder.AddAttribute(11, "ChildContent", (RenderFragment)(tooltipBuilder =>
         {
@@ -666,16 +666,16 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
             tooltipBuilder.AddAttribute(48, "ShowClearButton", true);
             tooltipBuilder.AddAttribute(49, "Enabled", Disabled);
             tooltipBuilder.AddAttribute(50, "FilterBarPlaceholder", "Enter search text here");
-            tooltipBuilder.AddAttribute(51, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
+            tooltipBuilder.AddAttribute(51, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             tooltipBuilder.AddAttribute(52, "Placeholder", genericPickerVal);
             tooltipBuilder.AddAttribute(53, "AllowFiltering", true);
             tooltipBuilder.AddAttribute(54, "PopupHeight", "400px");
-            tooltipBuilder.AddAttribute(55, "DataSource", (object)(IEnumerable<MiniContract>)DataSourceObs);
-            tooltipBuilder.AddAttribute(56, "Value", (object)CustomContractDropValue);
+            tooltipBuilder.AddAttribute(55, "DataSource", (IEnumerable<MiniContract>)DataSourceObs);
+            tooltipBuilder.AddAttribute(56, "Value", CustomContractDropValue);
             // Value changes from the control go through the property setter. This triggers the
             // server fetch, the data source reseed and the value callbacks.
             tooltipBuilder.AddAttribute(57, "ValueChanged", EventCallback.Factory.Create<long?>(this, new Action<long?>(newValue => CustomContractDropValue = newValue)));
-            tooltipBuilder.AddAttribute(58, "ValueExpression", (object)(Expression<Func<long?>>)(() => CustomContractDropValue));
+            tooltipBuilder.AddAttribute(58, "ValueExpression", (Expression<Func<long?>>)(() => CustomContractDropValue));
             tooltipBuilder.AddAttribute(59, "ChildContent", (RenderFragment)(dropdownBuilder =>
             {
                 dropdownBuilder.OpenComponent<DropDownListTemplates<MiniContract>>(60);

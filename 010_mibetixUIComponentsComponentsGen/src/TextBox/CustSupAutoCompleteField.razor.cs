@@ -1200,15 +1200,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(9, "CssClass", "e-multi-column");
             builder.AddAttribute(10, "ShowClearButton", true);
             builder.AddAttribute(11, "FilterBarPlaceholder", "Enter search text here");
-            builder.AddAttribute(12, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
+            builder.AddAttribute(12, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(13, "Placeholder", genericPickerVal);
             builder.AddAttribute(14, "AllowFiltering", false);
             builder.AddAttribute(15, "PopupHeight", "400px");
-            builder.AddAttribute(16, "DataSource", (object)(IEnumerable<MiniCustomer>)DataSourceObs);
+            builder.AddAttribute(16, "DataSource", (IEnumerable<MiniCustomer>)DataSourceObs);
             builder.AddAttribute(17, "Value", CustomCustDropValue);
             builder.AddAttribute(18, "ValueChanged",
                 EventCallback.Factory.Create<string>(this, new Action<string>(newValue => CustomCustDropValue = newValue)));
-            builder.AddAttribute(19, "ValueExpression", (object)(Expression<Func<string>>)(() => CustomCustDropValue));
+            builder.AddAttribute(19, "ValueExpression", (Expression<Func<string>>)(() => CustomCustDropValue));
             builder.AddAttribute(20, "ChildContent", (RenderFragment)(childBuilder =>
             {
                 childBuilder.OpenComponent<AutoCompleteTemplates<MiniCustomer>>(21);

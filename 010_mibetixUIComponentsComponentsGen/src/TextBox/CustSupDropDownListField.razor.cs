@@ -680,7 +680,7 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
                                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                                 MaxDepth = 128
                             }, cancellationToken2);
-                    (pageData as ModelsCore.JobRequests).Customer = (ModelsCore.Customers)temp;
+                    (pageData as ModelsCore.JobRequests).Customer = temp;
                 }
                 else if (pageData.GetType() == typeof(tempTS))
                 {
@@ -1054,9 +1054,9 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<CustomerSearchDialog>(0);
-        builder.AddAttribute(1, "dialogClosed", (Action<bool>)browseClosed);
-        builder.AddAttribute(2, "pickCust", (Action<MiniCustomer>)pickedItem);
-        builder.AddAttribute(3, "newCust", (Action<bool>)newCusts);
+        builder.AddAttribute(1, "dialogClosed", browseClosed);
+        builder.AddAttribute(2, "pickCust", pickedItem);
+        builder.AddAttribute(3, "newCust", newCusts);
         builder.AddComponentReferenceCapture(4, reference => customerSearchDialog = (CustomerSearchDialog)reference);
         builder.CloseComponent();
 
@@ -1143,7 +1143,7 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
         builder.AddAttribute(12, "Placeholder", genericPickerVal);
         builder.AddAttribute(13, "AllowFiltering", true);
         builder.AddAttribute(14, "PopupHeight", "400px");
-        builder.AddAttribute(15, "DataSource", (IEnumerable<MiniCustomer>)DataSourceObs);
+        builder.AddAttribute(15, "DataSource", DataSourceObs);
         builder.AddAttribute(16, "Value", CustomCustDropValue);
         builder.AddAttribute(17, "ValueChanged",
             EventCallback.Factory.Create<int?>(this, value => { CustomCustDropValue = value; }));

@@ -603,7 +603,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(9, "Placeholder", genericPickerVal);
             builder.AddAttribute(10, "AllowFiltering", true);
             builder.AddAttribute(11, "PopupHeight", "400px");
-            builder.AddAttribute(12, "DataSource", (IEnumerable<CustomFormDetails>)DataSourceObs);
+            builder.AddAttribute(12, "DataSource", DataSourceObs);
             builder.AddAttribute(13, "Value", CustomFormDropValue);
             // Selecting an item writes through the CustomFormDropValue setter, which fetches the
             // form and raises both change callbacks.
@@ -663,7 +663,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.OpenElement(sequence + 1, "tbody");
             builder.OpenElement(sequence + 2, "tr");
             builder.OpenElement(sequence + 3, "td");
-            builder.AddContent(sequence + 4, (object)item.FormID);
+            builder.AddContent(sequence + 4, item.FormID);
             builder.CloseElement();
             builder.OpenElement(sequence + 5, "td");
             builder.AddContent(sequence + 6, item.TitleText);

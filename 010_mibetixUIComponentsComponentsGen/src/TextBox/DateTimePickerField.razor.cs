@@ -171,7 +171,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // Past days are only blocked while the calendar shows the Month view. Year and decade
             // views, and any other value of canGoBeforeToday apart from true, leave every cell
             // selectable.
-            if ((canGoBeforeToday != true) && ((SfDateTimePicker<DateTime?>)this.genericDateTimePicker).CurrentView() == "Month")
+            if ((canGoBeforeToday != true) && this.genericDateTimePicker.CurrentView() == "Month")
             {
                 // The cell's date is compared with the current UTC time minus one day, not with a
                 // date boundary. At 10:00 UTC the cutoff is 10:00 the day before, so yesterday's

@@ -550,7 +550,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(9, "FloatLabelType", FloatLabelType.Auto);
             builder.AddAttribute(10, "Placeholder", genericDropDownsVal);
             // The ObservableCollection is passed as a plain IEnumerable.
-            builder.AddAttribute(11, "DataSource", (IEnumerable<TItem>)DataSource);
+            builder.AddAttribute(11, "DataSource", DataSource);
             builder.AddAttribute(12, "Value", CustomDropDownValue);
             builder.AddAttribute(13, "ValueChanged", EventCallback.Factory.Create<int?>(this, selected => CustomDropDownValue = selected));
             builder.AddAttribute(14, "ValueExpression", (Expression<Func<int?>>)(() => CustomDropDownValue));

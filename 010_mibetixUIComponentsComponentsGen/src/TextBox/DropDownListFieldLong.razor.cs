@@ -537,7 +537,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(8, "Width", testS);
             builder.AddAttribute(9, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(10, "Placeholder", genericDropDownsVal);
-            builder.AddAttribute(11, "DataSource", (IEnumerable<TItem>)DataSource);
+            builder.AddAttribute(11, "DataSource", DataSource);
             builder.AddAttribute(12, "Value", CustomDropDownValue);
             // Writing through the property setter runs the equality check and raises both change
             // callbacks.

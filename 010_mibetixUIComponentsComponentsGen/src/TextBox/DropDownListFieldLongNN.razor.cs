@@ -447,7 +447,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(7, "Width", testS);
             builder.AddAttribute(8, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(9, "Placeholder", genericDropDownsVal);
-            builder.AddAttribute(10, "DataSource", (IEnumerable<TItem>)DataSource);
+            builder.AddAttribute(10, "DataSource", DataSource);
             builder.AddAttribute(11, "Value", CustomDropDownValue);
             // The new value goes through the CustomDropDownValue setter, so the parent's change
             // callbacks fire from user selections as well.

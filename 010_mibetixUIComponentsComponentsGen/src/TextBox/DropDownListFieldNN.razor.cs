@@ -483,7 +483,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 builder.AddAttribute(11, "Width", testS);
                 builder.AddAttribute(12, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
                 builder.AddAttribute(13, "Placeholder", genericDropDownsVal);
-                builder.AddAttribute(14, "DataSource", (IEnumerable<TItem>)DataSource);
+                builder.AddAttribute(14, "DataSource", DataSource);
                 builder.AddAttribute(15, "Value", CustomDropDownValue);
                 // Writes go through the property setter so parents are notified.
                 builder.AddAttribute(16, "ValueChanged", EventCallback.Factory.Create<int>(this, value => CustomDropDownValue = value));
@@ -524,7 +524,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     tooltip.AddAttribute(40, "Width", testS);
                     tooltip.AddAttribute(41, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Always);
                     tooltip.AddAttribute(42, "Placeholder", genericDropDownsVal);
-                    tooltip.AddAttribute(43, "DataSource", (IEnumerable<TItem>)DataSource);
+                    tooltip.AddAttribute(43, "DataSource", DataSource);
                     tooltip.AddAttribute(44, "Value", CustomDropDownValue);
                     tooltip.AddAttribute(45, "ValueChanged", EventCallback.Factory.Create<int>(this, value => CustomDropDownValue = value));
                     tooltip.AddAttribute(46, "ValueExpression", (Expression<Func<int>>)(() => CustomDropDownValue));

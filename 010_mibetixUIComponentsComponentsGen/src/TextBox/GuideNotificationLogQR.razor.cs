@@ -460,7 +460,7 @@ public partial class GuideNotificationLogQR : ComponentBase, IDisposable, IAsync
 
         if (toolTipG != null)
         {
-            ((Syncfusion.Blazor.SfBaseComponent)toolTipG).Dispose();
+            toolTipG.Dispose();
         }
 
         if (ObjectReference != null)
@@ -489,7 +489,7 @@ public partial class GuideNotificationLogQR : ComponentBase, IDisposable, IAsync
 
         if (toolTipG != null)
         {
-            ((Syncfusion.Blazor.SfBaseComponent)toolTipG).Dispose();
+            toolTipG.Dispose();
         }
 
         if (ObjectReference != null)

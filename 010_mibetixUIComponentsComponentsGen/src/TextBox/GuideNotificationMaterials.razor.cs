@@ -492,7 +492,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
             if (toolTipG != null)
             {
-                ((Syncfusion.Blazor.SfBaseComponent)toolTipG).Dispose();
+                toolTipG.Dispose();
             }
 
             if (ObjectReference != null)
@@ -518,7 +518,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
             if (toolTipG != null)
             {
-                ((Syncfusion.Blazor.SfBaseComponent)toolTipG).Dispose();
+                toolTipG.Dispose();
             }
 
             if (ObjectReference != null)

@@ -575,7 +575,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             picker.AddAttribute(11, "PopupHeight", "400px");
             // The picker reads the list in place; replacing DataSourceObs shows only after the
             // next render.
-            picker.AddAttribute(12, "DataSource", (IEnumerable<MiniJob>)DataSourceObs);
+            picker.AddAttribute(12, "DataSource", DataSourceObs);
             picker.AddAttribute(13, "Value", CustomJobDropValue);
             // Typing a value runs the setter above, which fetches the job and raises the change
             // callbacks.

@@ -395,13 +395,13 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // the desktop branch.
                     __Blazor.mibetix.UIComponents.Components.GenericControls.TextBox.NumericFieldDecimal.TypeInference.CreateSfNumericTextBox_0<decimal?>(__builder, 6, 7, ids, 8, new Dictionary<string, object>{
                 { "inputmode", "decimal" }
-            }, 9, DDMax, 10, DDMin, 11, DDDec, 12, isReadOnly, 13, Disabled, 14, FloatLabelType.Auto, 15, genericDateTimePickerVal, 16, CustomNumericValue, 17, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 18, () => CustomNumericValue, 19, (RenderFragment)((__builder2) => {
+            }, 9, DDMax, 10, DDMin, 11, DDDec, 12, isReadOnly, 13, Disabled, 14, FloatLabelType.Auto, 15, genericDateTimePickerVal, 16, CustomNumericValue, 17, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 18, () => CustomNumericValue, 19, ((__builder2) => {
                 __builder2.AddMarkupContent(20, "\n                ");
                 __builder2.OpenComponent<NumericTextBoxEvents<decimal?>>(21);
                 __builder2.AddAttribute(22, "Blur", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<NumericBlurEventArgs<decimal?>>>(EventCallback.Factory.Create<NumericBlurEventArgs<decimal?>>(this, vBluredd)));
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(23, "\n            ");
-            }), 24, (Action<SfNumericTextBox<decimal?>>)((__value) => genericDateTimePicker = (__value)));
+            }), 24, ((__value) => genericDateTimePicker = (__value)));
                     __builder.AddMarkupContent(25, "\n");
                 }
                 else
@@ -413,13 +413,13 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 #pragma warning disable BL0005
                     true
 #pragma warning restore BL0005
-                    , 30, DDMax, 31, DDMin, 32, DDDec, 33, isReadOnly, 34, Disabled, 35, FloatLabelType.Auto, 36, genericDateTimePickerVal, 37, CustomNumericValue, 38, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 39, () => CustomNumericValue, 40, (RenderFragment)((__builder2) => {
+                    , 30, DDMax, 31, DDMin, 32, DDDec, 33, isReadOnly, 34, Disabled, 35, FloatLabelType.Auto, 36, genericDateTimePickerVal, 37, CustomNumericValue, 38, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 39, () => CustomNumericValue, 40, ((__builder2) => {
                 __builder2.AddMarkupContent(41, "\n                ");
                 __builder2.OpenComponent<NumericTextBoxEvents<decimal?>>(42);
                 __builder2.AddAttribute(43, "Blur", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<NumericBlurEventArgs<decimal?>>>(EventCallback.Factory.Create<NumericBlurEventArgs<decimal?>>(this, vBluredd)));
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(44, "\n            ");
-            }), 45, (Action<SfNumericTextBox<decimal?>>)((__value) => genericDateTimePicker = (__value)));
+            }), 45, ((__value) => genericDateTimePicker = (__value)));
                     __builder.AddMarkupContent(46, "\n");
                 }
             }
@@ -442,13 +442,13 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // "#numdeccontd" finds it. It does not use the ids parameter here.
                     __Blazor.mibetix.UIComponents.Components.GenericControls.TextBox.NumericFieldDecimal.TypeInference.CreateSfNumericTextBox_2<decimal?>(__builder2, 55, 56, "numdeccontd", 57, new Dictionary<string, object>{
                 { "inputmode", "decimal" }
-            }, 58, DDDec, 59, DDMax, 60, isReadOnly, 61, Disabled, 62, FloatLabelType.Auto, 63, genericDateTimePickerVal, 64, CustomNumericValue, 65, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 66, () => CustomNumericValue, 67, (RenderFragment)((__builder3) => {
+            }, 58, DDDec, 59, DDMax, 60, isReadOnly, 61, Disabled, 62, FloatLabelType.Auto, 63, genericDateTimePickerVal, 64, CustomNumericValue, 65, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 66, () => CustomNumericValue, 67, ((__builder3) => {
                 __builder3.AddMarkupContent(68, "\n                    ");
                 __builder3.OpenComponent<NumericTextBoxEvents<decimal?>>(69);
                 __builder3.AddAttribute(70, "Blur", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<NumericBlurEventArgs<decimal?>>>(EventCallback.Factory.Create<NumericBlurEventArgs<decimal?>>(this, vBluredd)));
                 __builder3.CloseComponent();
                 __builder3.AddMarkupContent(71, "\n                ");
-            }), 72, (Action<SfNumericTextBox<decimal?>>)((__value) => genericDateTimePicker = (__value)));
+            }), 72, ((__value) => genericDateTimePicker = (__value)));
                     __builder2.AddMarkupContent(73, "\n");
                 }
                 else
@@ -458,13 +458,13 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 #pragma warning disable BL0005
                     true
 #pragma warning restore BL0005
-                    , 78, DDDec, 79, DDMax, 80, isReadOnly, 81, Disabled, 82, FloatLabelType.Auto, 83, genericDateTimePickerVal, 84, CustomNumericValue, 85, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 86, () => CustomNumericValue, 87, (RenderFragment)((__builder3) => {
+                    , 78, DDDec, 79, DDMax, 80, isReadOnly, 81, Disabled, 82, FloatLabelType.Auto, 83, genericDateTimePickerVal, 84, CustomNumericValue, 85, EventCallback.Factory.Create<decimal?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => CustomNumericValue = __value, CustomNumericValue)), 86, () => CustomNumericValue, 87, ((__builder3) => {
                 __builder3.AddMarkupContent(88, "\n                    ");
                 __builder3.OpenComponent<NumericTextBoxEvents<decimal?>>(89);
                 __builder3.AddAttribute(90, "Blur", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<NumericBlurEventArgs<decimal?>>>(EventCallback.Factory.Create<NumericBlurEventArgs<decimal?>>(this, vBluredd)));
                 __builder3.CloseComponent();
                 __builder3.AddMarkupContent(91, "\n                ");
-            }), 92, (Action<SfNumericTextBox<decimal?>>)((__value) => genericDateTimePicker = (__value)));
+            }), 92, ((__value) => genericDateTimePicker = (__value)));
                     __builder2.AddMarkupContent(93, "\n");
                 }
                 __builder2.AddMarkupContent(94, "\n        ");

@@ -95,9 +95,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 // createPressedExisting and createPressed each capture this line
                                 // and the category grid data, so a new stock item created from the
                                 // picker is applied to this line.
-                                __builder4.AddAttribute(74, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                                __builder4.AddAttribute(75, "closeBrowses", (Action)(() => closeBrowse()));
-                                __builder4.AddAttribute(76, "openBrowses", (Action)(() => openBrowse()));
+                                __builder4.AddAttribute(74, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                                __builder4.AddAttribute(75, "closeBrowses", (() => closeBrowse()));
+                                __builder4.AddAttribute(76, "openBrowses", (() => openBrowse()));
                                 // DescriptionDisabled and Disabled both receive isEdit. This
                                 // branch only runs when isEdit is true, so both flags are always
                                 // true here.
@@ -105,8 +105,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 __builder4.AddAttribute(78, "Disabled", quoteitemdataValue.isEdit);
                                 __builder4.AddAttribute(79, "SetEditingLBIs", SetEditingLBI);
                                 __builder4.AddAttribute(80, "TTVisOverride", true);
-                                __builder4.AddAttribute(81, "popupLinkClick", (Action<long>)EditStockClicked);
-                                __builder4.AddAttribute(82, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                                __builder4.AddAttribute(81, "popupLinkClick", EditStockClicked);
+                                __builder4.AddAttribute(82, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                                 __builder4.AddAttribute(83, "canCreate", permMethods.GetStockNewP());
                                 // readOn is passed only to the pickers for bundle and traceable
                                 // parents; the member and plain-item pickers leave it at the
@@ -116,7 +116,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 // chosen stock row, the line's OrderItemID, the grid data and the
                                 // category, so the handler can update both this line and its
                                 // neighbours.
-                                __builder4.AddAttribute(85, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                                __builder4.AddAttribute(85, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                                 __builder4.AddAttribute(86, "pageData", PageData);
                                 // The label is the same "Item Bundle" for bundle parents,
                                 // traceable parents and bundle members alike. Only the plain-item
@@ -169,17 +169,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             {
                                 __builder4.AddContent(110, "                                                ");
                                 __builder4.OpenComponent<StockDropDownListField>(111);
-                                __builder4.AddAttribute(112, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                                __builder4.AddAttribute(113, "closeBrowses", (Action)(() => closeBrowse()));
-                                __builder4.AddAttribute(114, "openBrowses", (Action)(() => openBrowse()));
+                                __builder4.AddAttribute(112, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                                __builder4.AddAttribute(113, "closeBrowses", (() => closeBrowse()));
+                                __builder4.AddAttribute(114, "openBrowses", (() => openBrowse()));
                                 __builder4.AddAttribute(115, "DescriptionDisabled", quoteitemdataValue.isEdit);
                                 __builder4.AddAttribute(116, "Disabled", quoteitemdataValue.isEdit);
                                 __builder4.AddAttribute(117, "SetEditingLBIs", SetEditingLBI);
                                 __builder4.AddAttribute(118, "TTVisOverride", true);
-                                __builder4.AddAttribute(119, "popupLinkClick", (Action<long>)EditStockClicked);
-                                __builder4.AddAttribute(120, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                                __builder4.AddAttribute(119, "popupLinkClick", EditStockClicked);
+                                __builder4.AddAttribute(120, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                                 __builder4.AddAttribute(121, "canCreate", permMethods.GetStockNewP());
-                                __builder4.AddAttribute(122, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                                __builder4.AddAttribute(122, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                                 __builder4.AddAttribute(123, "pageData", PageData);
                                 __builder4.AddAttribute(124, "defaultNameOfString", "Item Bundle");
                                 __builder4.AddAttribute(125, "BrowseDescription", quoteitemdataValue.Description);
@@ -225,10 +225,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                     __builder4.AddAttribute(150, "canEdit", true);
                                     __builder4.AddAttribute(151, "regionalVocab", regionalVocab);
                                     __builder4.AddAttribute(152, "renameFields", renameFields);
-                                    __builder4.AddAttribute(153, "editCalled", (Action<string>)editStatus);
+                                    __builder4.AddAttribute(153, "editCalled", editStatus);
                                     // unitChanged receives the new MeasureID, which can be null
                                     // when the user clears the picker because showClear is true.
-                                    __builder4.AddAttribute(154, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                                    __builder4.AddAttribute(154, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                                     __builder4.AddAttribute(155, "nameOfString", "Name".ToString());
                                     __builder4.AddAttribute(156, "DataSource", _Measures);
                                     __builder4.AddAttribute(157, "showClear", true);
@@ -237,8 +237,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                     // supply each option's label and value; renaming those
                                     // properties breaks the binding.
                                     __builder4.AddAttribute(159, "itemValue", "MeasureID");
-                                    __builder4.AddAttribute(160, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                                    __builder4.AddAttribute(161, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                                    __builder4.AddAttribute(160, "focussedPassMS", setFocusedStockType);
+                                    __builder4.AddAttribute(161, "blurredPassMS", setMessageStore);
                                     __builder4.AddAttribute(162, "defaultNameOfString", "Units");
                                     __builder4.AddAttribute(163, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                                     __builder4.AddAttribute(164, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));
@@ -293,18 +293,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             {
                                 __builder4.AddContent(184, "                                                ");
                                 __builder4.OpenComponent<StockDropDownListField>(185);
-                                __builder4.AddAttribute(186, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                                __builder4.AddAttribute(187, "closeBrowses", (Action)(() => closeBrowse()));
-                                __builder4.AddAttribute(188, "openBrowses", (Action)(() => openBrowse()));
+                                __builder4.AddAttribute(186, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                                __builder4.AddAttribute(187, "closeBrowses", (() => closeBrowse()));
+                                __builder4.AddAttribute(188, "openBrowses", (() => openBrowse()));
                                 __builder4.AddAttribute(189, "DescriptionDisabled", quoteitemdataValue.isEdit);
                                 __builder4.AddAttribute(190, "Disabled", quoteitemdataValue.isEdit);
                                 __builder4.AddAttribute(191, "SetEditingLBIs", SetEditingLBI);
                                 __builder4.AddAttribute(192, "TTVisOverride", true);
-                                __builder4.AddAttribute(193, "popupLinkClick", (Action<long>)EditStockClicked);
-                                __builder4.AddAttribute(194, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                                __builder4.AddAttribute(193, "popupLinkClick", EditStockClicked);
+                                __builder4.AddAttribute(194, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                                 __builder4.AddAttribute(195, "canCreate", permMethods.GetStockNewP());
                                 __builder4.AddAttribute(196, "readOn", true);
-                                __builder4.AddAttribute(197, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                                __builder4.AddAttribute(197, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                                 __builder4.AddAttribute(198, "pageData", PageData);
                                 __builder4.AddAttribute(199, "defaultNameOfString", "Item Bundle");
                                 __builder4.AddAttribute(200, "BrowseDescription", quoteitemdataValue.Description);
@@ -329,7 +329,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             __builder4.AddAttribute(211, "Disabled", !quoteitemdataValue.isEdit && !isEditingItem);
                             // The handler receives a non-nullable long, so an empty selection
                             // cannot be signalled as null here.
-                            __builder4.AddAttribute(212, "CValueChanged", (Action<long>)((long args) => onRowFilterTraceChange(quoteitemdataValue, args, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                            __builder4.AddAttribute(212, "CValueChanged", ((long args) => onRowFilterTraceChange(quoteitemdataValue, args, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                             __builder4.AddAttribute(213, "pageData", PageData);
                             __builder4.AddAttribute(214, "defaultNameOfString", "");
                             __builder4.AddAttribute(215, "CustomStockDropValue", quoteitemdataValue.WhBinTraceableItemId);
@@ -394,15 +394,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                     __builder4.AddAttribute(253, "canEdit", true);
                                     __builder4.AddAttribute(254, "regionalVocab", regionalVocab);
                                     __builder4.AddAttribute(255, "renameFields", renameFields);
-                                    __builder4.AddAttribute(256, "editCalled", (Action<string>)editStatus);
-                                    __builder4.AddAttribute(257, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                                    __builder4.AddAttribute(256, "editCalled", editStatus);
+                                    __builder4.AddAttribute(257, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                                     __builder4.AddAttribute(258, "nameOfString", "Name".ToString());
                                     __builder4.AddAttribute(259, "DataSource", _Measures);
                                     __builder4.AddAttribute(260, "showClear", true);
                                     __builder4.AddAttribute(261, "itemText", "Name");
                                     __builder4.AddAttribute(262, "itemValue", "MeasureID");
-                                    __builder4.AddAttribute(263, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                                    __builder4.AddAttribute(264, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                                    __builder4.AddAttribute(263, "focussedPassMS", setFocusedStockType);
+                                    __builder4.AddAttribute(264, "blurredPassMS", setMessageStore);
                                     __builder4.AddAttribute(265, "defaultNameOfString", "Units");
                                     __builder4.AddAttribute(266, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                                     __builder4.AddAttribute(267, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));
@@ -455,17 +455,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         {
                             __builder4.AddContent(287, "                                            ");
                             __builder4.OpenComponent<StockDropDownListField>(288);
-                            __builder4.AddAttribute(289, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                            __builder4.AddAttribute(290, "closeBrowses", (Action)(() => closeBrowse()));
-                            __builder4.AddAttribute(291, "openBrowses", (Action)(() => openBrowse()));
+                            __builder4.AddAttribute(289, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(290, "closeBrowses", (() => closeBrowse()));
+                            __builder4.AddAttribute(291, "openBrowses", (() => openBrowse()));
                             __builder4.AddAttribute(292, "DescriptionDisabled", quoteitemdataValue.isEdit);
                             __builder4.AddAttribute(293, "Disabled", quoteitemdataValue.isEdit);
                             __builder4.AddAttribute(294, "SetEditingLBIs", SetEditingLBI);
                             __builder4.AddAttribute(295, "TTVisOverride", true);
-                            __builder4.AddAttribute(296, "popupLinkClick", (Action<long>)EditStockClicked);
-                            __builder4.AddAttribute(297, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(296, "popupLinkClick", EditStockClicked);
+                            __builder4.AddAttribute(297, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                             __builder4.AddAttribute(298, "canCreate", permMethods.GetStockNewP());
-                            __builder4.AddAttribute(299, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                            __builder4.AddAttribute(299, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                             __builder4.AddAttribute(300, "pageData", PageData);
                             // An empty label is passed here, unlike the "Item Bundle" label used
                             // in the bundle and trace branches.
@@ -508,15 +508,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 __builder4.AddAttribute(327, "canEdit", true);
                                 __builder4.AddAttribute(328, "regionalVocab", regionalVocab);
                                 __builder4.AddAttribute(329, "renameFields", renameFields);
-                                __builder4.AddAttribute(330, "editCalled", (Action<string>)editStatus);
-                                __builder4.AddAttribute(331, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                                __builder4.AddAttribute(330, "editCalled", editStatus);
+                                __builder4.AddAttribute(331, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                                 __builder4.AddAttribute(332, "nameOfString", "Name".ToString());
                                 __builder4.AddAttribute(333, "DataSource", _Measures);
                                 __builder4.AddAttribute(334, "showClear", true);
                                 __builder4.AddAttribute(335, "itemText", "Name");
                                 __builder4.AddAttribute(336, "itemValue", "MeasureID");
-                                __builder4.AddAttribute(337, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                                __builder4.AddAttribute(338, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                                __builder4.AddAttribute(337, "focussedPassMS", setFocusedStockType);
+                                __builder4.AddAttribute(338, "blurredPassMS", setMessageStore);
                                 __builder4.AddAttribute(339, "defaultNameOfString", "Units");
                                 __builder4.AddAttribute(340, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                                 __builder4.AddAttribute(341, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));
@@ -560,18 +560,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         {
                             __builder4.AddContent(359, "                                                ");
                             __builder4.OpenComponent<StockDropDownListField>(360);
-                            __builder4.AddAttribute(361, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                            __builder4.AddAttribute(362, "closeBrowses", (Action)(() => closeBrowse()));
-                            __builder4.AddAttribute(363, "openBrowses", (Action)(() => openBrowse()));
+                            __builder4.AddAttribute(361, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(362, "closeBrowses", (() => closeBrowse()));
+                            __builder4.AddAttribute(363, "openBrowses", (() => openBrowse()));
                             __builder4.AddAttribute(364, "DescriptionDisabled", quoteitemdataValue.isEdit);
                             __builder4.AddAttribute(365, "Disabled", quoteitemdataValue.isEdit);
                             __builder4.AddAttribute(366, "SetEditingLBIs", SetEditingLBI);
                             __builder4.AddAttribute(367, "TTVisOverride", true);
-                            __builder4.AddAttribute(368, "popupLinkClick", (Action<long>)EditStockClicked);
-                            __builder4.AddAttribute(369, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(368, "popupLinkClick", EditStockClicked);
+                            __builder4.AddAttribute(369, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                             __builder4.AddAttribute(370, "canCreate", permMethods.GetStockNewP());
                             __builder4.AddAttribute(371, "readOn", true);
-                            __builder4.AddAttribute(372, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                            __builder4.AddAttribute(372, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                             // The cast to long? fits the picker's nullable quoteItemID; a value of
                             // zero never reaches this branch.
                             __builder4.AddAttribute(373, "quoteItemID", (long?)quoteitemdataValue.OrderItemID);
@@ -618,19 +618,19 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         {
                             __builder4.AddContent(400, "                                                                                                        ");
                             __builder4.OpenComponent<StockDropDownListField>(401);
-                            __builder4.AddAttribute(402, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                            __builder4.AddAttribute(403, "closeBrowses", (Action)(() => closeBrowse()));
-                            __builder4.AddAttribute(404, "openBrowses", (Action)(() => openBrowse()));
+                            __builder4.AddAttribute(402, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(403, "closeBrowses", (() => closeBrowse()));
+                            __builder4.AddAttribute(404, "openBrowses", (() => openBrowse()));
                             __builder4.AddAttribute(405, "DescriptionDisabled", quoteitemdataValue.isEdit);
                             // A bundle member's stock picker is always disabled, even in edit
                             // mode. The stock of a member cannot be changed from this line.
                             __builder4.AddAttribute(406, "Disabled", true);
                             __builder4.AddAttribute(407, "SetEditingLBIs", SetEditingLBI);
                             __builder4.AddAttribute(408, "TTVisOverride", true);
-                            __builder4.AddAttribute(409, "popupLinkClick", (Action<long>)EditStockClicked);
-                            __builder4.AddAttribute(410, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(409, "popupLinkClick", EditStockClicked);
+                            __builder4.AddAttribute(410, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                             __builder4.AddAttribute(411, "canCreate", permMethods.GetStockNewP());
-                            __builder4.AddAttribute(412, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                            __builder4.AddAttribute(412, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                             __builder4.AddAttribute(413, "quoteItemID", (long?)quoteitemdataValue.OrderItemID);
                             __builder4.AddAttribute(414, "pageData", PageData);
                             __builder4.AddAttribute(415, "defaultNameOfString", "Item Bundle");
@@ -674,15 +674,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 __builder4.AddAttribute(443, "canEdit", true);
                                 __builder4.AddAttribute(444, "regionalVocab", regionalVocab);
                                 __builder4.AddAttribute(445, "renameFields", renameFields);
-                                __builder4.AddAttribute(446, "editCalled", (Action<string>)editStatus);
-                                __builder4.AddAttribute(447, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                                __builder4.AddAttribute(446, "editCalled", editStatus);
+                                __builder4.AddAttribute(447, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                                 __builder4.AddAttribute(448, "nameOfString", "Name".ToString());
                                 __builder4.AddAttribute(449, "DataSource", _Measures);
                                 __builder4.AddAttribute(450, "showClear", true);
                                 __builder4.AddAttribute(451, "itemText", "Name");
                                 __builder4.AddAttribute(452, "itemValue", "MeasureID");
-                                __builder4.AddAttribute(453, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                                __builder4.AddAttribute(454, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                                __builder4.AddAttribute(453, "focussedPassMS", setFocusedStockType);
+                                __builder4.AddAttribute(454, "blurredPassMS", setMessageStore);
                                 __builder4.AddAttribute(455, "defaultNameOfString", "Units");
                                 __builder4.AddAttribute(456, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                                 __builder4.AddAttribute(457, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));
@@ -728,18 +728,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         {
                             __builder4.AddContent(475, "                                                ");
                             __builder4.OpenComponent<StockDropDownListField>(476);
-                            __builder4.AddAttribute(477, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                            __builder4.AddAttribute(478, "closeBrowses", (Action)(() => closeBrowse()));
-                            __builder4.AddAttribute(479, "openBrowses", (Action)(() => openBrowse()));
+                            __builder4.AddAttribute(477, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(478, "closeBrowses", (() => closeBrowse()));
+                            __builder4.AddAttribute(479, "openBrowses", (() => openBrowse()));
                             __builder4.AddAttribute(480, "DescriptionDisabled", quoteitemdataValue.isEdit);
                             __builder4.AddAttribute(481, "Disabled", quoteitemdataValue.isEdit);
                             __builder4.AddAttribute(482, "SetEditingLBIs", SetEditingLBI);
                             __builder4.AddAttribute(483, "TTVisOverride", true);
-                            __builder4.AddAttribute(484, "popupLinkClick", (Action<long>)EditStockClicked);
-                            __builder4.AddAttribute(485, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                            __builder4.AddAttribute(484, "popupLinkClick", EditStockClicked);
+                            __builder4.AddAttribute(485, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                             __builder4.AddAttribute(486, "canCreate", permMethods.GetStockNewP());
                             __builder4.AddAttribute(487, "readOn", true);
-                            __builder4.AddAttribute(488, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                            __builder4.AddAttribute(488, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                             __builder4.AddAttribute(489, "quoteItemID", (long?)quoteitemdataValue.OrderItemID);
                             __builder4.AddAttribute(490, "pageData", PageData);
                             __builder4.AddAttribute(491, "defaultNameOfString", "Item Bundle");
@@ -762,7 +762,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder4.OpenComponent<StockAssetTraceDropDownListField>(503);
                         __builder4.AddAttribute(504, "QuoteItemsGridData", ordercat.QuoteItemsGridData);
                         __builder4.AddAttribute(505, "Disabled", !quoteitemdataValue.isEdit && !isEditingItem);
-                        __builder4.AddAttribute(506, "CValueChanged", (Action<long>)((long args) => onRowFilterTraceChange(quoteitemdataValue, args, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                        __builder4.AddAttribute(506, "CValueChanged", ((long args) => onRowFilterTraceChange(quoteitemdataValue, args, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                         __builder4.AddAttribute(507, "pageData", PageData);
                         __builder4.AddAttribute(508, "defaultNameOfString", "");
                         __builder4.AddAttribute(509, "CustomStockDropValue", quoteitemdataValue.WhBinTraceableItemId);
@@ -821,15 +821,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                                 __builder4.AddAttribute(547, "canEdit", true);
                                 __builder4.AddAttribute(548, "regionalVocab", regionalVocab);
                                 __builder4.AddAttribute(549, "renameFields", renameFields);
-                                __builder4.AddAttribute(550, "editCalled", (Action<string>)editStatus);
-                                __builder4.AddAttribute(551, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                                __builder4.AddAttribute(550, "editCalled", editStatus);
+                                __builder4.AddAttribute(551, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                                 __builder4.AddAttribute(552, "nameOfString", "Name".ToString());
                                 __builder4.AddAttribute(553, "DataSource", _Measures);
                                 __builder4.AddAttribute(554, "showClear", true);
                                 __builder4.AddAttribute(555, "itemText", "Name");
                                 __builder4.AddAttribute(556, "itemValue", "MeasureID");
-                                __builder4.AddAttribute(557, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                                __builder4.AddAttribute(558, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                                __builder4.AddAttribute(557, "focussedPassMS", setFocusedStockType);
+                                __builder4.AddAttribute(558, "blurredPassMS", setMessageStore);
                                 __builder4.AddAttribute(559, "defaultNameOfString", "Units");
                                 __builder4.AddAttribute(560, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                                 __builder4.AddAttribute(561, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));
@@ -872,17 +872,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     {
                         __builder4.AddContent(579, "                                                                                                    ");
                         __builder4.OpenComponent<StockDropDownListField>(580);
-                        __builder4.AddAttribute(581, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                        __builder4.AddAttribute(582, "closeBrowses", (Action)(() => closeBrowse()));
-                        __builder4.AddAttribute(583, "openBrowses", (Action)(() => openBrowse()));
+                        __builder4.AddAttribute(581, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                        __builder4.AddAttribute(582, "closeBrowses", (() => closeBrowse()));
+                        __builder4.AddAttribute(583, "openBrowses", (() => openBrowse()));
                         __builder4.AddAttribute(584, "DescriptionDisabled", quoteitemdataValue.isEdit);
                         __builder4.AddAttribute(585, "Disabled", quoteitemdataValue.isEdit);
                         __builder4.AddAttribute(586, "SetEditingLBIs", SetEditingLBI);
                         __builder4.AddAttribute(587, "TTVisOverride", true);
-                        __builder4.AddAttribute(588, "popupLinkClick", (Action<long>)EditStockClicked);
-                        __builder4.AddAttribute(589, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                        __builder4.AddAttribute(588, "popupLinkClick", EditStockClicked);
+                        __builder4.AddAttribute(589, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                         __builder4.AddAttribute(590, "canCreate", permMethods.GetStockNewP());
-                        __builder4.AddAttribute(591, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                        __builder4.AddAttribute(591, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                         __builder4.AddAttribute(592, "quoteItemID", (long?)quoteitemdataValue.OrderItemID);
                         __builder4.AddAttribute(593, "pageData", PageData);
                         __builder4.AddAttribute(594, "defaultNameOfString", "");
@@ -926,15 +926,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             __builder4.AddAttribute(622, "canEdit", true);
                             __builder4.AddAttribute(623, "regionalVocab", regionalVocab);
                             __builder4.AddAttribute(624, "renameFields", renameFields);
-                            __builder4.AddAttribute(625, "editCalled", (Action<string>)editStatus);
-                            __builder4.AddAttribute(626, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                            __builder4.AddAttribute(625, "editCalled", editStatus);
+                            __builder4.AddAttribute(626, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                             __builder4.AddAttribute(627, "nameOfString", "Name".ToString());
                             __builder4.AddAttribute(628, "DataSource", _Measures);
                             __builder4.AddAttribute(629, "showClear", true);
                             __builder4.AddAttribute(630, "itemText", "Name");
                             __builder4.AddAttribute(631, "itemValue", "MeasureID");
-                            __builder4.AddAttribute(632, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                            __builder4.AddAttribute(633, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                            __builder4.AddAttribute(632, "focussedPassMS", setFocusedStockType);
+                            __builder4.AddAttribute(633, "blurredPassMS", setMessageStore);
                             __builder4.AddAttribute(634, "defaultNameOfString", "Units");
                             __builder4.AddAttribute(635, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                             __builder4.AddAttribute(636, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));
@@ -976,18 +976,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     __builder4.AddContent(654, "                                        ");
                     __builder4.OpenComponent<StockDropDownListField>(655);
-                    __builder4.AddAttribute(656, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                    __builder4.AddAttribute(657, "closeBrowses", (Action)(() => closeBrowse()));
-                    __builder4.AddAttribute(658, "openBrowses", (Action)(() => openBrowse()));
+                    __builder4.AddAttribute(656, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                    __builder4.AddAttribute(657, "closeBrowses", (() => closeBrowse()));
+                    __builder4.AddAttribute(658, "openBrowses", (() => openBrowse()));
                     __builder4.AddAttribute(659, "DescriptionDisabled", quoteitemdataValue.isEdit);
                     __builder4.AddAttribute(660, "Disabled", quoteitemdataValue.isEdit);
                     __builder4.AddAttribute(661, "SetEditingLBIs", SetEditingLBI);
                     __builder4.AddAttribute(662, "TTVisOverride", true);
-                    __builder4.AddAttribute(663, "popupLinkClick", (Action<long>)EditStockClicked);
-                    __builder4.AddAttribute(664, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                    __builder4.AddAttribute(663, "popupLinkClick", EditStockClicked);
+                    __builder4.AddAttribute(664, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                     __builder4.AddAttribute(665, "canCreate", permMethods.GetStockNewP());
                     __builder4.AddAttribute(666, "readOn", true);
-                    __builder4.AddAttribute(667, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                    __builder4.AddAttribute(667, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                     __builder4.AddAttribute(668, "pageData", PageData);
                     __builder4.AddAttribute(669, "defaultNameOfString", "Item Bundle");
                     __builder4.AddAttribute(670, "BrowseDescription", quoteitemdataValue.Description);
@@ -1035,17 +1035,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 {
                     __builder4.AddContent(694, "                                        ");
                     __builder4.OpenComponent<StockDropDownListField>(695);
-                    __builder4.AddAttribute(696, "createPressedExisting", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
-                    __builder4.AddAttribute(697, "closeBrowses", (Action)(() => closeBrowse()));
-                    __builder4.AddAttribute(698, "openBrowses", (Action)(() => openBrowse()));
+                    __builder4.AddAttribute(696, "createPressedExisting", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledManAdd(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                    __builder4.AddAttribute(697, "closeBrowses", (() => closeBrowse()));
+                    __builder4.AddAttribute(698, "openBrowses", (() => openBrowse()));
                     __builder4.AddAttribute(699, "DescriptionDisabled", quoteitemdataValue.isEdit);
                     __builder4.AddAttribute(700, "Disabled", quoteitemdataValue.isEdit);
                     __builder4.AddAttribute(701, "SetEditingLBIs", SetEditingLBI);
                     __builder4.AddAttribute(702, "TTVisOverride", true);
-                    __builder4.AddAttribute(703, "popupLinkClick", (Action<long>)EditStockClicked);
-                    __builder4.AddAttribute(704, "createPressed", (Action<mibetix.shared.ModelsEx.ReturnNewItem>)((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
+                    __builder4.AddAttribute(703, "popupLinkClick", EditStockClicked);
+                    __builder4.AddAttribute(704, "createPressed", ((mibetix.shared.ModelsEx.ReturnNewItem args) => createCalledMan(args, quoteitemdataValue, ordercat.QuoteItemsGridData)));
                     __builder4.AddAttribute(705, "canCreate", permMethods.GetStockNewP());
-                    __builder4.AddAttribute(706, "CValueChanged", (Action<long?, mibetix.shared.ModelsEx.MiniBrowseStock>)((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
+                    __builder4.AddAttribute(706, "CValueChanged", ((long? args, mibetix.shared.ModelsEx.MiniBrowseStock ministock) => onRowFilterInvChange(quoteitemdataValue, args, ministock, quoteitemdataValue.OrderItemID, ordercat.QuoteItemsGridData, ordercat)));
                     __builder4.AddAttribute(707, "quoteItemID", (long?)quoteitemdataValue.OrderItemID);
                     __builder4.AddAttribute(708, "pageData", PageData);
                     __builder4.AddAttribute(709, "defaultNameOfString", "");
@@ -1092,15 +1092,15 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         __builder4.AddAttribute(739, "canEdit", true);
                         __builder4.AddAttribute(740, "regionalVocab", regionalVocab);
                         __builder4.AddAttribute(741, "renameFields", renameFields);
-                        __builder4.AddAttribute(742, "editCalled", (Action<string>)editStatus);
-                        __builder4.AddAttribute(743, "CValueChanged", (Action<int?>)((int? args) => unitChanged(args, quoteitemdataValue)));
+                        __builder4.AddAttribute(742, "editCalled", editStatus);
+                        __builder4.AddAttribute(743, "CValueChanged", ((int? args) => unitChanged(args, quoteitemdataValue)));
                         __builder4.AddAttribute(744, "nameOfString", "Name".ToString());
                         __builder4.AddAttribute(745, "DataSource", _Measures);
                         __builder4.AddAttribute(746, "showClear", true);
                         __builder4.AddAttribute(747, "itemText", "Name");
                         __builder4.AddAttribute(748, "itemValue", "MeasureID");
-                        __builder4.AddAttribute(749, "focussedPassMS", (Action<bool>)setFocusedStockType);
-                        __builder4.AddAttribute(750, "blurredPassMS", (Action<Microsoft.AspNetCore.Components.Forms.EditContext, string>)setMessageStore);
+                        __builder4.AddAttribute(749, "focussedPassMS", setFocusedStockType);
+                        __builder4.AddAttribute(750, "blurredPassMS", setMessageStore);
                         __builder4.AddAttribute(751, "defaultNameOfString", "Units");
                         __builder4.AddAttribute(752, "CustomDropDownValue", quoteitemdataValue.UnitofMeasureID);
                         __builder4.AddAttribute(753, "CustomDropDownValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<int>>(this, __value => quoteitemdataValue.UnitofMeasureID = __value));

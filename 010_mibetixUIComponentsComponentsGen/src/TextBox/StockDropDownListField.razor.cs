@@ -380,7 +380,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             builder.AddAttribute(12, "PopupHeight", "400px");
             // The picker shows whatever DataSourceObs currently holds. Filtering through CCFilter
             // and the price list or category choices are expected to replace that collection.
-            builder.AddAttribute(13, "DataSource", (IEnumerable<MiniStock>)DataSourceObs);
+            builder.AddAttribute(13, "DataSource", DataSourceObs);
             builder.AddAttribute(14, "Value", CustomStockDropValue);
             builder.AddAttribute(15, "ValueChanged", EventCallback.Factory.Create<long?>(this, value => CustomStockDropValue = value));
             builder.AddAttribute(16, "ValueExpression", (Expression<Func<long?>>)(() => CustomStockDropValue));

@@ -749,7 +749,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             __builder.AddAttribute(9, "Placeholder", genericPickerVal);
             __builder.AddAttribute(10, "AllowFiltering", false);
             __builder.AddAttribute(11, "PopupHeight", "400px");
-            __builder.AddAttribute(12, "DataSource", (IEnumerable<MiniUser>)DataSourceObs);
+            __builder.AddAttribute(12, "DataSource", DataSourceObs);
             __builder.AddAttribute(13, "Value", CustomUValue);
             // Picking a user in the dropdown goes through the CustomUValue setter, so every
             // selection also triggers the single-user lookup and the list rebuild there.
@@ -774,7 +774,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     __builder3.AddAttribute(28, "Width", "calc(99%)");
                     __builder3.AddAttribute(29, "FloatLabelType", FloatLabelType.Auto);
                     __builder3.AddAttribute(30, "Placeholder", "Team");
-                    __builder3.AddAttribute(31, "DataSource", (IEnumerable<Users_Teams>)_Teams);
+                    __builder3.AddAttribute(31, "DataSource", _Teams);
                     // The team list reads _Teams, which setTeams fills from the server, and the
                     // chosen team is kept in selUserTeam for the searches above.
                     __builder3.AddAttribute(32, "Value", selUserTeam);
