@@ -129,7 +129,7 @@ namespace mibetix.Administration.AdminPages
             // the notloaded branch. Their captured references therefore exist before the form
             // appears.
             builder.OpenComponent<AlertDialog>(0);
-            builder.AddAttribute(1, "dialogClosed", (Action<bool>)diagClosedAlert);
+            builder.AddAttribute(1, "dialogClosed", diagClosedAlert);
             // Captured references stay null until the first render completes. This is why later
             // code checks ToastObj and SpinnerObj for null before using them.
             builder.AddComponentReferenceCapture(2, value => AlertDialogs = (AlertDialog)value);
@@ -262,11 +262,11 @@ namespace mibetix.Administration.AdminPages
                     formContent.AddAttribute(67, "ID", "PHonecontdd");
                     formContent.AddAttribute(68, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                     formContent.AddAttribute(69, "Placeholder", "Contacts default phone type");
-                    formContent.AddAttribute(70, "DataSource", (IEnumerable<DefaultContactsPhoneMethods>)_defaultContactPhoneMethods);
+                    formContent.AddAttribute(70, "DataSource", _defaultContactPhoneMethods);
                     // Value, ValueChanged and ValueExpression together form a two-way binding on
                     // PageData.DefaultPhone. ValueExpression also ties validation messages to that
                     // property.
-                    formContent.AddAttribute(71, "Value", (object)PageData.DefaultPhone);
+                    formContent.AddAttribute(71, "Value", PageData.DefaultPhone);
                     formContent.AddAttribute(72, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => { PageData.DefaultPhone = value; }));
                     formContent.AddAttribute(73, "ValueExpression", (System.Linq.Expressions.Expression<Func<int?>>)(() => PageData.DefaultPhone));
                     formContent.AddAttribute(74, "ChildContent", (RenderFragment)(phoneDropDown =>
@@ -298,8 +298,8 @@ namespace mibetix.Administration.AdminPages
                     formContent.AddAttribute(86, "ID", "defcontdd");
                     formContent.AddAttribute(87, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                     formContent.AddAttribute(88, "Placeholder", "Contacts default email type");
-                    formContent.AddAttribute(89, "DataSource", (IEnumerable<DefaultContactsEmailMethods>)_defaultContactEmailMethods);
-                    formContent.AddAttribute(90, "Value", (object)PageData.DefaultEmail);
+                    formContent.AddAttribute(89, "DataSource", _defaultContactEmailMethods);
+                    formContent.AddAttribute(90, "Value", PageData.DefaultEmail);
                     formContent.AddAttribute(91, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => { PageData.DefaultEmail = value; }));
                     formContent.AddAttribute(92, "ValueExpression", (System.Linq.Expressions.Expression<Func<int?>>)(() => PageData.DefaultEmail));
                     formContent.AddAttribute(93, "ChildContent", (RenderFragment)(emailDropDown =>

@@ -699,7 +699,7 @@ namespace mibetix.Administration.AdminPages
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
             __builder.OpenComponent<AlertDialog>(0);
-            __builder.AddAttribute(1, "dialogClosed", (System.Action<bool>)(diagClosedAlert));
+            __builder.AddAttribute(1, "dialogClosed", diagClosedAlert);
             __builder.AddComponentReferenceCapture(2, (__value) => {
                 AlertDialogs = (AlertDialog)__value;
             }
@@ -823,7 +823,7 @@ namespace mibetix.Administration.AdminPages
                 __builder.OpenComponent<EditForm>(69);
                 // The form is bound to the current PageData instance, so replacing PageData gives
                 // the form a new model.
-                __builder.AddAttribute(70, "Model", (object)PageData);
+                __builder.AddAttribute(70, "Model", PageData);
                 // The EditContext argument is dropped and the save works on PageData directly.
                 __builder.AddAttribute(71, "OnValidSubmit", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<EditContext>(this, () => HandleValidSubmit()));
                 __builder.AddAttribute(72, "OnInvalidSubmit", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<EditContext>(this, HandleInValidSubmit));

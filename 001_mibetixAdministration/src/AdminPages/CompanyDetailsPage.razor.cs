@@ -1231,11 +1231,11 @@ namespace mibetix.Administration.AdminPages
                 builder.AddAttribute(22, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                 builder.AddAttribute(23, "Placeholder", "Country");
                 builder.AddAttribute(24, "AllowFiltering", false);
-                builder.AddAttribute(25, "DataSource", (IEnumerable<CountryListItem>)rowCountryData);
+                builder.AddAttribute(25, "DataSource", rowCountryData);
                 builder.AddAttribute(26, "Value", PageData.CompanyCountry.CountryID);
                 // The bound value only updates CountryID. countryValChange runs as well and
                 // replaces the whole CompanyCountry object.
-                builder.AddAttribute(27, "ValueChanged", EventCallback.Factory.Create<long>(this, (Action<long>)(value => PageData.CompanyCountry.CountryID = value)));
+                builder.AddAttribute(27, "ValueChanged", EventCallback.Factory.Create<long>(this, (value => PageData.CompanyCountry.CountryID = value)));
                 builder.AddAttribute(28, "ValueExpression", (Expression<Func<long>>)(() => PageData.CompanyCountry.CountryID));
                 builder.AddAttribute(29, "ChildContent", (RenderFragment)(countryBuilder =>
                 {
@@ -1276,7 +1276,7 @@ namespace mibetix.Administration.AdminPages
                 builder.AddAttribute(44, "Placeholder", "State");
                 builder.AddAttribute(45, "DataSource", mibetix.shared.ModelsEx.Bing.UStates.Names());
                 builder.AddAttribute(46, "Value", PageData.State);
-                builder.AddAttribute(47, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => PageData.State = value)));
+                builder.AddAttribute(47, "ValueChanged", EventCallback.Factory.Create<string>(this, (value => PageData.State = value)));
                 builder.AddAttribute(48, "ValueExpression", (Expression<Func<string>>)(() => PageData.State));
                 builder.AddAttribute(49, "ChildContent", (RenderFragment)(stateBuilder =>
                 {
@@ -1310,7 +1310,7 @@ namespace mibetix.Administration.AdminPages
             builder.AddAttribute(60, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
             builder.AddAttribute(61, "Placeholder", "Work Phone");
             builder.AddAttribute(62, "Value", PageData.WorkPhone);
-            builder.AddAttribute(63, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => PageData.WorkPhone = value)));
+            builder.AddAttribute(63, "ValueChanged", EventCallback.Factory.Create<string>(this, (value => PageData.WorkPhone = value)));
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();

@@ -795,7 +795,7 @@ namespace mibetix.Administration.AdminPages
             builder.OpenComponent<SfToast>(4);
             builder.AddAttribute(5, "Title", "Info");
             builder.AddAttribute(6, "CssClass", "ToastTop");
-            builder.AddAttribute(7, "Timeout", (object)1500);
+            builder.AddAttribute(7, "Timeout", 1500);
             builder.AddAttribute(8, "ShowCloseButton", (object)true);
             builder.AddAttribute(9, "ShowProgressBar", (object)true);
             builder.AddAttribute(10, "Icon", "e-meeting");
@@ -808,10 +808,10 @@ namespace mibetix.Administration.AdminPages
                 toastBuilder.AddAttribute(15, "ChildContent", (RenderFragment)(animationBuilder =>
                 {
                     animationBuilder.OpenComponent<ToastShowAnimationSettings>(17);
-                    animationBuilder.AddAttribute(18, "Effect", (object)ToastEffect.FadeIn);
+                    animationBuilder.AddAttribute(18, "Effect", ToastEffect.FadeIn);
                     animationBuilder.CloseComponent();
                     animationBuilder.OpenComponent<ToastHideAnimationSettings>(20);
-                    animationBuilder.AddAttribute(21, "Effect", (object)ToastEffect.FadeOut);
+                    animationBuilder.AddAttribute(21, "Effect", ToastEffect.FadeOut);
                     animationBuilder.CloseComponent();
                 }));
                 toastBuilder.CloseComponent();
@@ -825,7 +825,7 @@ namespace mibetix.Administration.AdminPages
             builder.OpenComponent<SfToast>(29);
             builder.AddAttribute(30, "Title", "Info");
             builder.AddAttribute(31, "CssClass", "ToastTopE");
-            builder.AddAttribute(32, "Timeout", (object)1500);
+            builder.AddAttribute(32, "Timeout", 1500);
             builder.AddAttribute(33, "ShowCloseButton", (object)true);
             builder.AddAttribute(34, "ShowProgressBar", (object)true);
             builder.AddAttribute(35, "Icon", "e-meeting");
@@ -836,10 +836,10 @@ namespace mibetix.Administration.AdminPages
                 toastBuilder.AddAttribute(40, "ChildContent", (RenderFragment)(animationBuilder =>
                 {
                     animationBuilder.OpenComponent<ToastShowAnimationSettings>(42);
-                    animationBuilder.AddAttribute(43, "Effect", (object)ToastEffect.FadeIn);
+                    animationBuilder.AddAttribute(43, "Effect", ToastEffect.FadeIn);
                     animationBuilder.CloseComponent();
                     animationBuilder.OpenComponent<ToastHideAnimationSettings>(45);
-                    animationBuilder.AddAttribute(46, "Effect", (object)ToastEffect.FadeOut);
+                    animationBuilder.AddAttribute(46, "Effect", ToastEffect.FadeOut);
                     animationBuilder.CloseComponent();
                 }));
                 toastBuilder.CloseComponent();
@@ -880,7 +880,7 @@ namespace mibetix.Administration.AdminPages
                 builder.OpenElement(66, "div");
                 builder.AddAttribute(67, "id", "targetCompanyInventorySettingsPage");
                 builder.OpenComponent<EditForm>(69);
-                builder.AddAttribute(70, "Model", (object)PageData);
+                builder.AddAttribute(70, "Model", PageData);
                 builder.AddAttribute(71, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));
                 builder.AddAttribute(72, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleInValidSubmit)));
                 builder.AddAttribute(73, "onkeypress", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action<KeyboardEventArgs>(keypressH)));
@@ -904,10 +904,10 @@ namespace mibetix.Administration.AdminPages
                     formBuilder.AddAttribute(89, "EnableVirtualization", (object)false);
                     formBuilder.AddAttribute(90, "Width", "calc(100% - 50px)");
                     formBuilder.AddAttribute(91, "ID", "redinvmeds");
-                    formBuilder.AddAttribute(92, "FloatLabelType", (object)Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
+                    formBuilder.AddAttribute(92, "FloatLabelType", Syncfusion.Blazor.Inputs.FloatLabelType.Auto);
                     formBuilder.AddAttribute(93, "Placeholder", "Reduce inventory counts on complete");
-                    formBuilder.AddAttribute(94, "DataSource", (object)PageData.ReduceType);
-                    formBuilder.AddAttribute(95, "Value", (object)PageData.ReduceStockIndex);
+                    formBuilder.AddAttribute(94, "DataSource", PageData.ReduceType);
+                    formBuilder.AddAttribute(95, "Value", PageData.ReduceStockIndex);
                     formBuilder.AddAttribute(96, "ValueChanged", EventCallback.Factory.Create<int>(this, new Action<int>(value => PageData.ReduceStockIndex = value)));
                     formBuilder.AddAttribute(97, "ValueExpression", (Expression<Func<int>>)(() => PageData.ReduceStockIndex));
                     formBuilder.AddAttribute(98, "ChildContent", (RenderFragment)(dropDownBuilder =>
@@ -937,7 +937,7 @@ namespace mibetix.Administration.AdminPages
                         // Nullable bool binding: a null UseAvCost shows as unchecked but stays
                         // null until the user toggles it.
                         formBuilder.OpenComponent<SfSwitch<bool?>>(118);
-                        formBuilder.AddAttribute(119, "Checked", (object)PageData.UseAvCost);
+                        formBuilder.AddAttribute(119, "Checked", PageData.UseAvCost);
                         formBuilder.AddAttribute(120, "CheckedChanged", EventCallback.Factory.Create<bool?>(this, new Action<bool?>(value => PageData.UseAvCost = value)));
                         formBuilder.AddAttribute(121, "CheckedExpression", (Expression<Func<bool?>>)(() => PageData.UseAvCost));
                         formBuilder.CloseComponent();

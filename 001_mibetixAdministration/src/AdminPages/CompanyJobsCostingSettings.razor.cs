@@ -1028,7 +1028,7 @@ namespace mibetix.Administration.AdminPages
                 builder.AddAttribute(11, "ID", "InhListbox1");
                 // inhData is loaded in OnAfterRenderAsync before notloaded is cleared, so it is
                 // set by the time this branch can render.
-                builder.AddAttribute(12, "DataSource", (IEnumerable<string>)inhData);
+                builder.AddAttribute(12, "DataSource", inhData);
                 builder.AddAttribute(13, "AllowDragAndDrop", true);
                 builder.AddAttribute(14, "Height", "330px");
                 builder.AddAttribute(15, "ChildContent", (RenderFragment)(listBox =>

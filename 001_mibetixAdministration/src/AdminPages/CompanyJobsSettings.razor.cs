@@ -1053,7 +1053,7 @@ namespace mibetix.Administration.AdminPages
             builder.AddAttribute(16, "Placeholder", "Default Job Type");
             // The data source is read on each render. Replacing _actItemTypes with a new
             // collection is enough to refresh the list on the next render.
-            builder.AddAttribute(17, "DataSource", (IEnumerable<Activities_Items_Types>)_actItemTypes);
+            builder.AddAttribute(17, "DataSource", _actItemTypes);
             builder.AddAttribute(18, "Value", PageData.DefaultJobTypeID);
             builder.AddAttribute(19, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => PageData.DefaultJobTypeID = value));
             builder.AddAttribute(20, "ValueExpression", (Expression<Func<int?>>)(() => PageData.DefaultJobTypeID));
@@ -1186,7 +1186,7 @@ namespace mibetix.Administration.AdminPages
                 builder.AddAttribute(25, "Placeholder", "Assign sales person from");
                 // The options come from the loaded company itself (SalesFrom), not from a separate
                 // request.
-                builder.AddAttribute(26, "DataSource", (IEnumerable<AssignSalesMethods>)PageData.SalesFrom);
+                builder.AddAttribute(26, "DataSource", PageData.SalesFrom);
                 builder.AddAttribute(27, "Value", PageData.SalesPersonFrom);
                 builder.AddAttribute(28, "ValueChanged", EventCallback.Factory.Create<byte?>(this, value => PageData.SalesPersonFrom = value));
                 builder.AddAttribute(29, "ValueExpression", (Expression<Func<byte?>>)(() => PageData.SalesPersonFrom));

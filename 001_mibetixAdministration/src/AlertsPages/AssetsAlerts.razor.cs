@@ -418,7 +418,7 @@ protected override async Task OnAfterRenderAsync(bool firstRender)
 
                         {
             bool config = await localStorage.GetItemAsync<bool>("isConfig");
-            isConfig = (bool)config;
+            isConfig = config;
         }
 
         // PageData is replaced here by the server copy. The alert flags below must be computed

@@ -828,7 +828,7 @@ await httpService.setToken();
             builder.OpenElement(25, "div");
             builder.AddAttribute(26, "id", "targetContractsAlertsPage");
             builder.OpenComponent<EditForm>(27);
-            builder.AddAttribute(28, "Model", (object)PageData);
+            builder.AddAttribute(28, "Model", PageData);
             builder.AddAttribute(29, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleValidSubmit)));
             builder.AddAttribute(30, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Action(HandleInValidSubmit)));
             builder.AddAttribute(31, "onkeypress", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action<KeyboardEventArgs>(keypressH)));

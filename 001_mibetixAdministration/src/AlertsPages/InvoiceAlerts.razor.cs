@@ -1032,7 +1032,7 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
                 formBuilder.AddAttribute(114, "Width", "calc(100% - 50px)");
                 formBuilder.AddAttribute(115, "FloatLabelType", FloatLabelType.Auto);
                 formBuilder.AddAttribute(116, "Placeholder", "Invoice PDF Template Form");
-                formBuilder.AddAttribute(117, "DataSource", (IEnumerable<InvoiceFormMethods>)invForms);
+                formBuilder.AddAttribute(117, "DataSource", invForms);
                 formBuilder.AddAttribute(118, "Value", PageData.AutoInvoiceCustFormId);
                 formBuilder.AddAttribute(119, "ValueChanged",
                     EventCallback.Factory.Create<Guid?>(this, value => PageData.AutoInvoiceCustFormId = value));

@@ -74,8 +74,8 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
             var fieldIdentifier = new Microsoft.AspNetCore.Components.Forms.FieldIdentifier(PageData, fieldN);
             if (fieldIdentifier.FieldName != null && fieldIdentifier.Model != null)
             {
-                ((Microsoft.AspNetCore.Components.Forms.EditContext)args).NotifyFieldChanged(in fieldIdentifier);
-                ((Microsoft.AspNetCore.Components.Forms.EditContext)args).NotifyValidationStateChanged();
+                args.NotifyFieldChanged(in fieldIdentifier);
+                args.NotifyValidationStateChanged();
             }
         }
     }
