@@ -112,35 +112,35 @@ namespace mibetix.NorsaVan.Shared
             if (canshowSub)
             {
                 builder.OpenComponent<WrapperSubscriptionDialog>(0);
-                builder.AddAttribute(1, "dialogClosed", (Action<bool>)wrapClose);
+                builder.AddAttribute(1, "dialogClosed", wrapClose);
                 builder.AddComponentReferenceCapture(2, value => wrapSub = (WrapperSubscriptionDialog)value);
                 builder.CloseComponent();
             }
             if (canShowAdmin)
             {
                 builder.OpenComponent<WrapperAdminDialog>(3);
-                builder.AddAttribute(4, "dialogClosed", (Action<bool>)wrapAdClose);
+                builder.AddAttribute(4, "dialogClosed", wrapAdClose);
                 builder.AddComponentReferenceCapture(5, value => wrapAdmin = (WrapperAdminDialog)value);
                 builder.CloseComponent();
             }
             if (canShowCompAdmin)
             {
                 builder.OpenComponent<WrapperCompanyDialog>(6);
-                builder.AddAttribute(7, "dialogClosed", (Action<bool>)wrapCmpClose);
+                builder.AddAttribute(7, "dialogClosed", wrapCmpClose);
                 builder.AddComponentReferenceCapture(8, value => wrapCompanyAdmin = (WrapperCompanyDialog)value);
                 builder.CloseComponent();
             }
             if (canShowAlertsAdmin)
             {
                 builder.OpenComponent<WrapperAlertsDialog>(9);
-                builder.AddAttribute(10, "dialogClosed", (Action<bool>)wrapAlertsClose);
+                builder.AddAttribute(10, "dialogClosed", wrapAlertsClose);
                 builder.AddComponentReferenceCapture(11, value => wrapAlertsAdmin = (WrapperAlertsDialog)value);
                 builder.CloseComponent();
             }
             if (canShowImportersAdmin)
             {
                 builder.OpenComponent<WrapperImportersDialog>(12);
-                builder.AddAttribute(13, "dialogClosed", (Action<bool>)wrapImportersClose);
+                builder.AddAttribute(13, "dialogClosed", wrapImportersClose);
                 builder.AddComponentReferenceCapture(14, value => wrapImportersAdmin = (WrapperImportersDialog)value);
                 builder.CloseComponent();
             }
@@ -148,8 +148,8 @@ namespace mibetix.NorsaVan.Shared
             {
                 builder.OpenComponent<ToolRems>(15);
                 builder.AddAttribute(16, "upcomingReminders", upcomingReminders);
-                builder.AddAttribute(17, "comnm", (Action<MiniReminder>)comnm);
-                builder.AddAttribute(18, "disnm", (Action<MiniReminder>)disnm);
+                builder.AddAttribute(17, "comnm", comnm);
+                builder.AddAttribute(18, "disnm", disnm);
                 builder.AddComponentReferenceCapture(19, value => toolRems = (ToolRems)value);
                 builder.CloseComponent();
             }
@@ -190,7 +190,7 @@ namespace mibetix.NorsaVan.Shared
                         builder.OpenElement(34, "li");
                         builder.AddAttribute(35, "id", "hamburger");
                         builder.AddEventPreventDefaultAttribute(36, "onkeypress", true);
-                        builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (Action)Toggle));
+                        builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Toggle));
                         builder.AddAttribute(38, "class", "fas fa-bars");
                         builder.AddAttribute(39, "style", "font-size: 28px; margin-left: -5px; float: left; margin-top: -10px; line-height: 50px; z-index: 997; color: white;");
                         builder.CloseElement();
@@ -200,7 +200,7 @@ namespace mibetix.NorsaVan.Shared
                         builder.OpenElement(40, "li");
                         builder.AddAttribute(41, "id", "hamburger");
                         builder.AddEventPreventDefaultAttribute(42, "onkeypress", true);
-                        builder.AddAttribute(43, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (Action)Toggle));
+                        builder.AddAttribute(43, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Toggle));
                         builder.AddAttribute(44, "class", "fas fa-bars");
                         builder.AddAttribute(45, "style", "font-size: 28px; margin-left: 108px; float: left; margin-top: -10px; line-height: 50px; z-index: 997; color: white; visibility:hidden");
                         builder.CloseElement();
@@ -233,8 +233,8 @@ namespace mibetix.NorsaVan.Shared
                             {
                                 popup.OpenComponent<ToolRems>(58);
                                 popup.AddAttribute(59, "upcomingReminders", upcomingReminders);
-                                popup.AddAttribute(60, "comnm", (Action<MiniReminder>)comnm);
-                                popup.AddAttribute(61, "disnm", (Action<MiniReminder>)disnm);
+                                popup.AddAttribute(60, "comnm", comnm);
+                                popup.AddAttribute(61, "disnm", disnm);
                                 popup.CloseComponent();
                             }
                         }));
@@ -286,7 +286,7 @@ namespace mibetix.NorsaVan.Shared
                         row.AddAttribute(88, "OnLabel", "conf");
                         row.AddAttribute(89, "ValueChange", EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<bool>>(this, chbValChanged));
                         row.AddAttribute(90, "Checked", iCch);
-                        row.AddAttribute(91, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (Action<bool>)(value => { iCch = value; })));
+                        row.AddAttribute(91, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (value => { iCch = value; })));
                         row.AddAttribute(92, "CheckedExpression", (System.Linq.Expressions.Expression<Func<bool>>)(() => iCch));
                         row.AddComponentReferenceCapture(93, value => isConf = (SfSwitch<bool>)value);
                         row.CloseComponent();
@@ -361,7 +361,7 @@ namespace mibetix.NorsaVan.Shared
                 {
                     builder.OpenComponent<SfSidebar>(125);
                     builder.AddAttribute(126, "EnableGestures", true);
-                    builder.AddAttribute(127, "Created", EventCallback.Factory.Create<object>(this, (Action)menuCreated));
+                    builder.AddAttribute(127, "Created", EventCallback.Factory.Create<object>(this, menuCreated));
                     builder.AddAttribute(128, "ZIndex", 997);
                     builder.AddAttribute(129, "OnOpen", EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.EventArgs>(this, onOP));
                     builder.AddAttribute(130, "CloseOnDocumentClick", true);
@@ -414,7 +414,7 @@ namespace mibetix.NorsaVan.Shared
                 builder.OpenComponent<SfButton>(152);
                 builder.AddAttribute(153, "CssClass", "e-link e-info");
                 builder.AddAttribute(154, "Content", "Logout");
-                builder.AddAttribute(155, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (Action)logOu));
+                builder.AddAttribute(155, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, logOu));
                 builder.CloseComponent();
                 builder.CloseElement();
             }
@@ -759,7 +759,7 @@ namespace mibetix.NorsaVan.Shared
             content.AddAttribute(6, "ChildContent", (RenderFragment)(events =>
             {
                 events.OpenComponent<MenuEvents<Syncfusion.Blazor.Navigations.MenuItem>>(7);
-                events.AddAttribute(8, "OnOpen", EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.BeforeOpenCloseMenuEventArgs<Syncfusion.Blazor.Navigations.MenuItem>>(this, (Action)Opened));
+                events.AddAttribute(8, "OnOpen", EventCallback.Factory.Create<Syncfusion.Blazor.Navigations.BeforeOpenCloseMenuEventArgs<Syncfusion.Blazor.Navigations.MenuItem>>(this, Opened));
                 events.AddAttribute(9, "ItemSelected", EventCallback.Factory.Create<MenuEventArgs<Syncfusion.Blazor.Navigations.MenuItem>>(this, itemSel));
                 events.AddAttribute(10, "Created", EventCallback.Factory.Create<object>(this, Created));
                 events.CloseComponent();
