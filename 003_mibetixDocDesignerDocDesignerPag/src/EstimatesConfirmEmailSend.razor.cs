@@ -593,7 +593,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             {
                 // Page data is pushed before the template is fetched. The fetched template is
                 // applied afterwards through setDataForPage.
-                await ((PDFBase)masterB).setPageGenData(PageData);
+                await masterB.setPageGenData(PageData);
             }
             JsonSerializerOptions options = new JsonSerializerOptions
             {

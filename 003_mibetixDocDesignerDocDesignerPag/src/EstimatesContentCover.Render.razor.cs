@@ -38,19 +38,19 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // "Copy to clipboard". Its content is read on each render, so set ToastContentC before
             // the toast is shown.
             __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(0);
-            __builder.AddComponentParameter(1, "Title", (object)(string)("Copy to clipboard"));
-            __builder.AddComponentParameter(2, "Timeout", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>((int)(1500)));
-            __builder.AddComponentParameter(3, "Icon", (object)(string)("e-meeting"));
-            __builder.AddComponentParameter(4, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContentC));
+            __builder.AddComponentParameter(1, "Title", "Copy to clipboard");
+            __builder.AddComponentParameter(2, "Timeout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(1500));
+            __builder.AddComponentParameter(3, "Icon", "e-meeting");
+            __builder.AddComponentParameter(4, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContentC));
             __builder.AddAttribute(5, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(6);
                 __builder2.AddAttribute(7, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastShowAnimationSettings>(8);
-                    __builder3.AddComponentParameter(9, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                    __builder3.AddComponentParameter(9, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(10, "\n        ");
                     __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastHideAnimationSettings>(11);
-                    __builder3.AddComponentParameter(12, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                    __builder3.AddComponentParameter(12, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
                     __builder3.CloseComponent();
                     
                 }
@@ -58,7 +58,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(13, "\n    ");
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastPosition>(14);
-                __builder2.AddComponentParameter(15, "X", (object)(string)("Right"));
+                __builder2.AddComponentParameter(15, "X", "Right");
                 __builder2.CloseComponent();
                 
             }
@@ -74,22 +74,22 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // This second toast is captured as ToastObj and uses the ToastTop class. The style
             // block at the end paints that class forest green.
             __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(18);
-            __builder.AddComponentParameter(19, "Title", (object)(string)("Info"));
-            __builder.AddComponentParameter(20, "CssClass", (object)(string)("ToastTop"));
-            __builder.AddComponentParameter(21, "Timeout", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>((int)(1500)));
-            __builder.AddComponentParameter(22, "ShowCloseButton", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>((bool)(true)));
-            __builder.AddComponentParameter(23, "ShowProgressBar", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>((bool)(true)));
-            __builder.AddComponentParameter(24, "Icon", (object)(string)("e-meeting"));
-            __builder.AddComponentParameter(25, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContent));
+            __builder.AddComponentParameter(19, "Title", "Info");
+            __builder.AddComponentParameter(20, "CssClass", "ToastTop");
+            __builder.AddComponentParameter(21, "Timeout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(1500));
+            __builder.AddComponentParameter(22, "ShowCloseButton", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder.AddComponentParameter(23, "ShowProgressBar", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder.AddComponentParameter(24, "Icon", "e-meeting");
+            __builder.AddComponentParameter(25, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContent));
             __builder.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(27);
                 __builder2.AddAttribute(28, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastShowAnimationSettings>(29);
-                    __builder3.AddComponentParameter(30, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                    __builder3.AddComponentParameter(30, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(31, "\n        ");
                     __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastHideAnimationSettings>(32);
-                    __builder3.AddComponentParameter(33, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                    __builder3.AddComponentParameter(33, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
                     __builder3.CloseComponent();
                     
                 }
@@ -97,7 +97,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(34, "\n    ");
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastPosition>(35);
-                __builder2.AddComponentParameter(36, "X", (object)(string)("Right"));
+                __builder2.AddComponentParameter(36, "X", "Right");
                 __builder2.CloseComponent();
                 
             }
@@ -113,22 +113,22 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // style block paints orange-red. All three toasts share the 1500 ms timeout and sit on
             // the right.
             __builder.OpenComponent<Syncfusion.Blazor.Notifications.SfToast>(39);
-            __builder.AddComponentParameter(40, "Title", (object)(string)("Info"));
-            __builder.AddComponentParameter(41, "CssClass", (object)(string)("ToastTopE"));
-            __builder.AddComponentParameter(42, "Timeout", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>((int)(1500)));
-            __builder.AddComponentParameter(43, "ShowCloseButton", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>((bool)(true)));
-            __builder.AddComponentParameter(44, "ShowProgressBar", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>((bool)(true)));
-            __builder.AddComponentParameter(45, "Icon", (object)(string)("e-meeting"));
-            __builder.AddComponentParameter(46, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContentE));
+            __builder.AddComponentParameter(40, "Title", "Info");
+            __builder.AddComponentParameter(41, "CssClass", "ToastTopE");
+            __builder.AddComponentParameter(42, "Timeout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(1500));
+            __builder.AddComponentParameter(43, "ShowCloseButton", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder.AddComponentParameter(44, "ShowProgressBar", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder.AddComponentParameter(45, "Icon", "e-meeting");
+            __builder.AddComponentParameter(46, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ToastContentE));
             __builder.AddAttribute(47, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastAnimationSettings>(48);
                 __builder2.AddAttribute(49, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastShowAnimationSettings>(50);
-                    __builder3.AddComponentParameter(51, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
+                    __builder3.AddComponentParameter(51, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeIn));
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(52, "\n        ");
                     __builder3.OpenComponent<Syncfusion.Blazor.Notifications.ToastHideAnimationSettings>(53);
-                    __builder3.AddComponentParameter(54, "Effect", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
+                    __builder3.AddComponentParameter(54, "Effect", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Notifications.ToastEffect>(Syncfusion.Blazor.Notifications.ToastEffect.FadeOut));
                     __builder3.CloseComponent();
                     
                 }
@@ -136,7 +136,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(55, "\n    ");
                 __builder2.OpenComponent<Syncfusion.Blazor.Notifications.ToastPosition>(56);
-                __builder2.AddComponentParameter(57, "X", (object)(string)("Right"));
+                __builder2.AddComponentParameter(57, "X", "Right");
                 __builder2.CloseComponent();
                 
             }
@@ -151,7 +151,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // diagClosedAlert receives the bool the alert dialog passes back when it closes.
             // AlertDialogs stays null until the first render has run.
             __builder.OpenComponent<mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog>(60);
-            __builder.AddComponentParameter(61, "dialogClosed", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Action<System.Boolean>>(diagClosedAlert));
+            __builder.AddComponentParameter(61, "dialogClosed", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Action<System.Boolean>>(diagClosedAlert));
             __builder.AddComponentReferenceCapture(62, (__value) => {
                 AlertDialogs = (mibetix.UIComponents.Components.GenericControls.Dialogs.AlertDialog)__value;
             }
@@ -164,9 +164,9 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // height. Together they let it cover the whole page while it is shown through
             // SpinnerObj.
             __builder.OpenComponent<Syncfusion.Blazor.Spinner.SfSpinner>(64);
-            __builder.AddComponentParameter(65, "Size", (object)(string)("80"));
-            __builder.AddComponentParameter(66, "CssClass", (object)(string)("e-spin-overlay overlaybg"));
-            __builder.AddComponentParameter(67, "ZIndex", (object)(string)("2022"));
+            __builder.AddComponentParameter(65, "Size", "80");
+            __builder.AddComponentParameter(66, "CssClass", "e-spin-overlay overlaybg");
+            __builder.AddComponentParameter(67, "ZIndex", "2022");
             __builder.AddAttribute(68, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.OpenComponent<Syncfusion.Blazor.Spinner.SpinnerTemplates>(69);
                 __builder2.AddAttribute(70, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
@@ -206,14 +206,14 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // two-way bound to desSelected, conSelected or emSelected, and each onchange also
             // calls desChange, conChange or emChange.
             __builder.OpenComponent<Syncfusion.Blazor.SplitButtons.SfButtonGroup>(84);
-            __builder.AddComponentParameter(85, "Mode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.SplitButtons.SelectionMode>(Syncfusion.Blazor.SplitButtons.SelectionMode.Multiple));
+            __builder.AddComponentParameter(85, "Mode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.SplitButtons.SelectionMode>(Syncfusion.Blazor.SplitButtons.SelectionMode.Multiple));
             __builder.AddAttribute(86, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.OpenComponent<Syncfusion.Blazor.SplitButtons.ButtonGroupButton>(87);
-                __builder2.AddComponentParameter(88, "onchange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, desChange));
-                __builder2.AddComponentParameter(89, "Selected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(desSelected));
+                __builder2.AddComponentParameter(88, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, desChange));
+                __builder2.AddComponentParameter(89, "Selected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(desSelected));
                 // The SelectedChanged callback writes desSelected before Blazor re-renders.
                 // Because of that, desChange can read the new value.
-                __builder2.AddComponentParameter(90, "SelectedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => desSelected = __value, desSelected))));
+                __builder2.AddComponentParameter(90, "SelectedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => desSelected = __value, desSelected))));
                 __builder2.AddAttribute(91, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.AddContent(92, "Design");
                     
@@ -222,9 +222,9 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(93, "\n                                ");
                 __builder2.OpenComponent<Syncfusion.Blazor.SplitButtons.ButtonGroupButton>(94);
-                __builder2.AddComponentParameter(95, "onchange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, conChange));
-                __builder2.AddComponentParameter(96, "Selected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(conSelected));
-                __builder2.AddComponentParameter(97, "SelectedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => conSelected = __value, conSelected))));
+                __builder2.AddComponentParameter(95, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, conChange));
+                __builder2.AddComponentParameter(96, "Selected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(conSelected));
+                __builder2.AddComponentParameter(97, "SelectedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => conSelected = __value, conSelected))));
                 __builder2.AddAttribute(98, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.AddContent(99, "Content");
                     
@@ -233,9 +233,9 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(100, "\n                                ");
                 __builder2.OpenComponent<Syncfusion.Blazor.SplitButtons.ButtonGroupButton>(101);
-                __builder2.AddComponentParameter(102, "onchange", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, emChange));
-                __builder2.AddComponentParameter(103, "Selected", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(emSelected));
-                __builder2.AddComponentParameter(104, "SelectedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => emSelected = __value, emSelected))));
+                __builder2.AddComponentParameter(102, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, emChange));
+                __builder2.AddComponentParameter(103, "Selected", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(emSelected));
+                __builder2.AddComponentParameter(104, "SelectedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => emSelected = __value, emSelected))));
                 __builder2.AddAttribute(105, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.AddContent(106, "Email");
                     
@@ -263,12 +263,12 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 // ValueChange fires after CheckedChanged has already written
                 // PageData.CoverVisible. That ordering means setCoverPage receives the updated
                 // value.
-                __builder.AddComponentParameter(111, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(112, "Label", (object)(string)("Section visible"));
-                __builder.AddComponentParameter(113, "LabelPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
-                __builder.AddComponentParameter(114, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.CoverVisible));
-                __builder.AddComponentParameter(115, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.CoverVisible = __value, PageData.CoverVisible))));
-                __builder.AddComponentParameter(116, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.CoverVisible));
+                __builder.AddComponentParameter(111, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(112, "Label", "Section visible");
+                __builder.AddComponentParameter(113, "LabelPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
+                __builder.AddComponentParameter(114, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.CoverVisible));
+                __builder.AddComponentParameter(115, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.CoverVisible = __value, PageData.CoverVisible))));
+                __builder.AddComponentParameter(116, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.CoverVisible));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                  // The row div is always emitted when isProp is true. The Show Logo checkbox
@@ -283,11 +283,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                      if (company.SubscriptionStatus != 0)
                     {
                         __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(119);
-                        __builder.AddComponentParameter(120, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                        __builder.AddComponentParameter(121, "Label", (object)(string)("Show Logo"));
-                        __builder.AddComponentParameter(122, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LogoVis));
-                        __builder.AddComponentParameter(123, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LogoVis = __value, PageData.LogoVis))));
-                        __builder.AddComponentParameter(124, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LogoVis));
+                        __builder.AddComponentParameter(120, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                        __builder.AddComponentParameter(121, "Label", "Show Logo");
+                        __builder.AddComponentParameter(122, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LogoVis));
+                        __builder.AddComponentParameter(123, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LogoVis = __value, PageData.LogoVis))));
+                        __builder.AddComponentParameter(124, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LogoVis));
                         __builder.CloseComponent();
                     }
                     __builder.CloseElement();
@@ -297,11 +297,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(125, "div");
                     __builder.AddAttribute(126, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(127);
-                    __builder.AddComponentParameter(128, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(129, "Label", (object)(string)("Due Date"));
-                    __builder.AddComponentParameter(130, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LogoVis));
-                    __builder.AddComponentParameter(131, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LogoVis = __value, PageData.LogoVis))));
-                    __builder.AddComponentParameter(132, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LogoVis));
+                    __builder.AddComponentParameter(128, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(129, "Label", "Due Date");
+                    __builder.AddComponentParameter(130, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LogoVis));
+                    __builder.AddComponentParameter(131, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LogoVis = __value, PageData.LogoVis))));
+                    __builder.AddComponentParameter(132, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LogoVis));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -312,21 +312,21 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(133, "div");
                     __builder.AddAttribute(134, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(135);
-                    __builder.AddComponentParameter(136, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(137, "Label", (object)(string)("Reference Prefix"));
-                    __builder.AddComponentParameter(138, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowReference));
-                    __builder.AddComponentParameter(139, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowReference = __value, PageData.ShowReference))));
-                    __builder.AddComponentParameter(140, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowReference));
+                    __builder.AddComponentParameter(136, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(137, "Label", "Reference Prefix");
+                    __builder.AddComponentParameter(138, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowReference));
+                    __builder.AddComponentParameter(139, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowReference = __value, PageData.ShowReference))));
+                    __builder.AddComponentParameter(140, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowReference));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(141, "\n                         \n                         ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(142);
                     // SfTextBox raises ValueChange when an edit is committed, not on every
                     // keystroke. ValueChanged writes ShowReferenceText first, so the callback
                     // receives the new text.
-                    __builder.AddComponentParameter(143, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(144, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowReferenceText));
-                    __builder.AddComponentParameter(145, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowReferenceText = __value, PageData.ShowReferenceText))));
-                    __builder.AddComponentParameter(146, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowReferenceText));
+                    __builder.AddComponentParameter(143, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(144, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowReferenceText));
+                    __builder.AddComponentParameter(145, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowReferenceText = __value, PageData.ShowReferenceText))));
+                    __builder.AddComponentParameter(146, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowReferenceText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -335,18 +335,18 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(147, "div");
                     __builder.AddAttribute(148, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(149);
-                    __builder.AddComponentParameter(150, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(151, "Label", (object)(string)("Description"));
-                    __builder.AddComponentParameter(152, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescription));
-                    __builder.AddComponentParameter(153, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescription = __value, PageData.ShowDescription))));
-                    __builder.AddComponentParameter(154, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescription));
+                    __builder.AddComponentParameter(150, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(151, "Label", "Description");
+                    __builder.AddComponentParameter(152, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescription));
+                    __builder.AddComponentParameter(153, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescription = __value, PageData.ShowDescription))));
+                    __builder.AddComponentParameter(154, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescription));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(155, "\n                         \n                       ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(156);
-                    __builder.AddComponentParameter(157, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(158, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowDescriptionCov));
-                    __builder.AddComponentParameter(159, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionCov = __value, PageData.ShowDescriptionCov))));
-                    __builder.AddComponentParameter(160, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowDescriptionCov));
+                    __builder.AddComponentParameter(157, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(158, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowDescriptionCov));
+                    __builder.AddComponentParameter(159, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionCov = __value, PageData.ShowDescriptionCov))));
+                    __builder.AddComponentParameter(160, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowDescriptionCov));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -355,11 +355,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(161, "div");
                     __builder.AddAttribute(162, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(163);
-                    __builder.AddComponentParameter(164, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(165, "Label", (object)(string)("Company Name"));
-                    __builder.AddComponentParameter(166, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCompanyName));
-                    __builder.AddComponentParameter(167, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCompanyName = __value, PageData.ShowCompanyName))));
-                    __builder.AddComponentParameter(168, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCompanyName));
+                    __builder.AddComponentParameter(164, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(165, "Label", "Company Name");
+                    __builder.AddComponentParameter(166, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCompanyName));
+                    __builder.AddComponentParameter(167, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCompanyName = __value, PageData.ShowCompanyName))));
+                    __builder.AddComponentParameter(168, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCompanyName));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -368,11 +368,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(169, "div");
                     __builder.AddAttribute(170, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(171);
-                    __builder.AddComponentParameter(172, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(173, "Label", (object)(string)("Ship To"));
-                    __builder.AddComponentParameter(174, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCompanyName));
-                    __builder.AddComponentParameter(175, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCompanyName = __value, PageData.ShowCompanyName))));
-                    __builder.AddComponentParameter(176, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCompanyName));
+                    __builder.AddComponentParameter(172, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setCoverPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(173, "Label", "Ship To");
+                    __builder.AddComponentParameter(174, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCompanyName));
+                    __builder.AddComponentParameter(175, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCompanyName = __value, PageData.ShowCompanyName))));
+                    __builder.AddComponentParameter(176, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCompanyName));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -396,28 +396,28 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                         __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(184);
                         // The Created By and Expiration Date checkboxes call setBackPage, not
                         // setCoverPage. The Created By text box, by contrast, calls setCoverPage.
-                        __builder.AddComponentParameter(185, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                        __builder.AddComponentParameter(186, "Label", (object)(string)("Created By"));
-                        __builder.AddComponentParameter(187, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCreatedBy));
-                        __builder.AddComponentParameter(188, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCreatedBy = __value, PageData.ShowCreatedBy))));
-                        __builder.AddComponentParameter(189, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCreatedBy));
+                        __builder.AddComponentParameter(185, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                        __builder.AddComponentParameter(186, "Label", "Created By");
+                        __builder.AddComponentParameter(187, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCreatedBy));
+                        __builder.AddComponentParameter(188, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCreatedBy = __value, PageData.ShowCreatedBy))));
+                        __builder.AddComponentParameter(189, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCreatedBy));
                         __builder.CloseComponent();
                         __builder.AddMarkupContent(190, "\n                                ");
                         __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(191);
-                        __builder.AddComponentParameter(192, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setCoverPage.Invoke(PageData); })));
-                        __builder.AddComponentParameter(193, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.CreatedByText));
-                        __builder.AddComponentParameter(194, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.CreatedByText = __value, PageData.CreatedByText))));
-                        __builder.AddComponentParameter(195, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.CreatedByText));
+                        __builder.AddComponentParameter(192, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setCoverPage.Invoke(PageData); })));
+                        __builder.AddComponentParameter(193, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.CreatedByText));
+                        __builder.AddComponentParameter(194, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.CreatedByText = __value, PageData.CreatedByText))));
+                        __builder.AddComponentParameter(195, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.CreatedByText));
                         __builder.CloseComponent();
                         __builder.CloseElement();
                         __builder.OpenElement(196, "div");
                         __builder.AddAttribute(197, "class", "row mt-2 ml-1");
                         __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(198);
-                        __builder.AddComponentParameter(199, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                        __builder.AddComponentParameter(200, "Label", (object)(string)("Expiration Date"));
-                        __builder.AddComponentParameter(201, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowExpirationDate));
-                        __builder.AddComponentParameter(202, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowExpirationDate = __value, PageData.ShowExpirationDate))));
-                        __builder.AddComponentParameter(203, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowExpirationDate));
+                        __builder.AddComponentParameter(199, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                        __builder.AddComponentParameter(200, "Label", "Expiration Date");
+                        __builder.AddComponentParameter(201, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowExpirationDate));
+                        __builder.AddComponentParameter(202, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowExpirationDate = __value, PageData.ShowExpirationDate))));
+                        __builder.AddComponentParameter(203, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowExpirationDate));
                         __builder.CloseComponent();
                         __builder.CloseElement();
                     }
@@ -430,12 +430,12 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(204, "div");
                 __builder.AddAttribute(205, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(206);
-                __builder.AddComponentParameter(207, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(208, "Label", (object)(string)("Section visible"));
-                __builder.AddComponentParameter(209, "LabelPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
-                __builder.AddComponentParameter(210, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LetterVisible));
-                __builder.AddComponentParameter(211, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LetterVisible = __value, PageData.LetterVisible))));
-                __builder.AddComponentParameter(212, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LetterVisible));
+                __builder.AddComponentParameter(207, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(208, "Label", "Section visible");
+                __builder.AddComponentParameter(209, "LabelPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
+                __builder.AddComponentParameter(210, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LetterVisible));
+                __builder.AddComponentParameter(211, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LetterVisible = __value, PageData.LetterVisible))));
+                __builder.AddComponentParameter(212, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LetterVisible));
                 __builder.CloseComponent();
                  // The title text box sits inside the same row div as the Section visible
                  // checkbox. That div closes after the isProp test, so both branches emit balanced
@@ -443,10 +443,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                  if (isProp)
                 {
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(213);
-                    __builder.AddComponentParameter(214, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setIntroductionPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(215, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.introdutionTitle));
-                    __builder.AddComponentParameter(216, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.introdutionTitle = __value, PageData.introdutionTitle))));
-                    __builder.AddComponentParameter(217, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.introdutionTitle));
+                    __builder.AddComponentParameter(214, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(215, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.introdutionTitle));
+                    __builder.AddComponentParameter(216, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.introdutionTitle = __value, PageData.introdutionTitle))));
+                    __builder.AddComponentParameter(217, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.introdutionTitle));
                     __builder.CloseComponent();
                 }
                 __builder.CloseElement();
@@ -458,67 +458,67 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(218, "div");
                     __builder.AddAttribute(219, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(220);
-                    __builder.AddComponentParameter(221, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, getLetter)));
-                    __builder.AddComponentParameter(222, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(letDis));
-                    __builder.AddComponentParameter(223, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(AIsummary));
-                    __builder.AddComponentParameter(224, "CssClass", (object)(string)("e-success e-outline"));
+                    __builder.AddComponentParameter(221, "OnClick", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, getLetter)));
+                    __builder.AddComponentParameter(222, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(letDis));
+                    __builder.AddComponentParameter(223, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(AIsummary));
+                    __builder.AddComponentParameter(224, "CssClass", "e-success e-outline");
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(225, "div");
                     __builder.AddAttribute(226, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(227);
-                    __builder.AddComponentParameter(228, "CssClass", (object)(string)("cbClassD"));
-                    __builder.AddComponentParameter(229, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(230, "Label", (object)(string)("Letter"));
-                    __builder.AddComponentParameter(231, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionLetter));
-                    __builder.AddComponentParameter(232, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLetter = __value, PageData.ShowDescriptionLetter))));
-                    __builder.AddComponentParameter(233, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionLetter));
+                    __builder.AddComponentParameter(228, "CssClass", "cbClassD");
+                    __builder.AddComponentParameter(229, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(230, "Label", "Letter");
+                    __builder.AddComponentParameter(231, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionLetter));
+                    __builder.AddComponentParameter(232, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLetter = __value, PageData.ShowDescriptionLetter))));
+                    __builder.AddComponentParameter(233, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionLetter));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(234, "\n\n\n                            ");
                     // Both isProp branches bind the same DescriptionLetter field. Only the
                     // checkbox label differs, "Letter" in one and "Sign Off" in the other, so
                     // switching isProp keeps the text.
                     __builder.OpenComponent<Syncfusion.Blazor.RichTextEditor.SfRichTextEditor>(235);
-                    __builder.AddComponentParameter(236, "EditorMode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
-                    __builder.AddComponentParameter(237, "Width", (object)(string)("80%"));
-                    __builder.AddComponentParameter(238, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionLetter));
-                    __builder.AddComponentParameter(239, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionLetter = __value, PageData.DescriptionLetter))));
-                    __builder.AddComponentParameter(240, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionLetter));
+                    __builder.AddComponentParameter(236, "EditorMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
+                    __builder.AddComponentParameter(237, "Width", "80%");
+                    __builder.AddComponentParameter(238, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionLetter));
+                    __builder.AddComponentParameter(239, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionLetter = __value, PageData.DescriptionLetter))));
+                    __builder.AddComponentParameter(240, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionLetter));
                     __builder.AddAttribute(241, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorEvents>(242);
-                        __builder2.AddComponentParameter(243, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                        __builder2.AddComponentParameter(243, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setIntroductionPage.Invoke(PageData); })));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(244, "\n                        ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorQuickToolbarSettings>(245);
-                        __builder2.AddComponentParameter(246, "Enable", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                        __builder2.AddComponentParameter(246, "Enable", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(247, "\n");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorToolbarSettings>(248);
                         // Toolsb supplies the toolbar item list. The custom item named CBData must
                         // be among those items for its drop-down template to show.
-                        __builder2.AddComponentParameter(249, "Items", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Syncfusion.Blazor.RichTextEditor.ToolbarItemModel>>(Toolsb));
+                        __builder2.AddComponentParameter(249, "Items", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Syncfusion.Blazor.RichTextEditor.ToolbarItemModel>>(Toolsb));
                         __builder2.AddAttribute(250, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                             __builder3.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorCustomToolbarItems>(251);
                             __builder3.AddAttribute(252, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                                 __builder4.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorCustomToolbarItem>(253);
-                                __builder4.AddComponentParameter(254, "Name", (object)(string)("CBData"));
+                                __builder4.AddComponentParameter(254, "Name", "CBData");
                                 __builder4.AddAttribute(255, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     // The placeholder drop-down lists placeSetList using its ID
                                     // and Text members. Choosing an entry calls addTemplateItem
                                     // with the selected value, which is a nullable long.
                                     __builder5.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Int64>, placeSet>>(256);
-                                    __builder5.AddComponentParameter(257, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
-                                    __builder5.AddComponentParameter(258, "CssClass", (object)(string)("mb-2"));
-                                    __builder5.AddComponentParameter(259, "Width", (object)(string)("calc(100% - 50px)"));
-                                    __builder5.AddComponentParameter(260, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<placeSet>>((System.Collections.Generic.IEnumerable<placeSet>)(placeSetList)));
+                                    __builder5.AddComponentParameter(257, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
+                                    __builder5.AddComponentParameter(258, "CssClass", "mb-2");
+                                    __builder5.AddComponentParameter(259, "Width", "calc(100% - 50px)");
+                                    __builder5.AddComponentParameter(260, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<placeSet>>(placeSetList));
                                     __builder5.AddAttribute(261, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Int64>, placeSet>>(262);
-                                        __builder6.AddComponentParameter(263, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>(this, addTemplateItem)));
+                                        __builder6.AddComponentParameter(263, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>(this, addTemplateItem)));
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(264, "\n                                        ");
                                         __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(265);
-                                        __builder6.AddComponentParameter(266, "Value", (object)(string)("ID"));
-                                        __builder6.AddComponentParameter(267, "Text", (object)(string)("Text"));
+                                        __builder6.AddComponentParameter(266, "Value", "ID");
+                                        __builder6.AddComponentParameter(267, "Text", "Text");
                                         __builder6.CloseComponent();
                                         
                                     }
@@ -545,10 +545,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(269, "\n                        \n                        ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorImageSettings>(270);
-                        __builder2.AddComponentParameter(271, "Display", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
+                        __builder2.AddComponentParameter(271, "Display", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
                         // SaveFormat.Blob with inline display keeps pasted or inserted images as
                         // blob references inside the HTML. They are not embedded as base64.
-                        __builder2.AddComponentParameter(272, "SaveFormat", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
+                        __builder2.AddComponentParameter(272, "SaveFormat", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
                         __builder2.CloseComponent();
                         
                     }
@@ -561,50 +561,50 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(273, "div");
                     __builder.AddAttribute(274, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(275);
-                    __builder.AddComponentParameter(276, "CssClass", (object)(string)("cbClassD"));
-                    __builder.AddComponentParameter(277, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(278, "Label", (object)(string)("Sign Off"));
-                    __builder.AddComponentParameter(279, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionLetter));
-                    __builder.AddComponentParameter(280, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLetter = __value, PageData.ShowDescriptionLetter))));
-                    __builder.AddComponentParameter(281, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionLetter));
+                    __builder.AddComponentParameter(276, "CssClass", "cbClassD");
+                    __builder.AddComponentParameter(277, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(278, "Label", "Sign Off");
+                    __builder.AddComponentParameter(279, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionLetter));
+                    __builder.AddComponentParameter(280, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLetter = __value, PageData.ShowDescriptionLetter))));
+                    __builder.AddComponentParameter(281, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionLetter));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(282, "\n\n\n                            ");
                     __builder.OpenComponent<Syncfusion.Blazor.RichTextEditor.SfRichTextEditor>(283);
-                    __builder.AddComponentParameter(284, "EditorMode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
-                    __builder.AddComponentParameter(285, "Width", (object)(string)("80%"));
-                    __builder.AddComponentParameter(286, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionLetter));
-                    __builder.AddComponentParameter(287, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionLetter = __value, PageData.DescriptionLetter))));
-                    __builder.AddComponentParameter(288, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionLetter));
+                    __builder.AddComponentParameter(284, "EditorMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
+                    __builder.AddComponentParameter(285, "Width", "80%");
+                    __builder.AddComponentParameter(286, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionLetter));
+                    __builder.AddComponentParameter(287, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionLetter = __value, PageData.DescriptionLetter))));
+                    __builder.AddComponentParameter(288, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionLetter));
                     __builder.AddAttribute(289, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorEvents>(290);
-                        __builder2.AddComponentParameter(291, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                        __builder2.AddComponentParameter(291, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setIntroductionPage.Invoke(PageData); })));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(292, "\n                                ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorQuickToolbarSettings>(293);
-                        __builder2.AddComponentParameter(294, "Enable", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                        __builder2.AddComponentParameter(294, "Enable", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(295, "\n                                ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorToolbarSettings>(296);
-                        __builder2.AddComponentParameter(297, "Items", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Syncfusion.Blazor.RichTextEditor.ToolbarItemModel>>(Toolsb));
+                        __builder2.AddComponentParameter(297, "Items", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Syncfusion.Blazor.RichTextEditor.ToolbarItemModel>>(Toolsb));
                         __builder2.AddAttribute(298, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                             __builder3.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorCustomToolbarItems>(299);
                             __builder3.AddAttribute(300, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                                 __builder4.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorCustomToolbarItem>(301);
-                                __builder4.AddComponentParameter(302, "Name", (object)(string)("CBData"));
+                                __builder4.AddComponentParameter(302, "Name", "CBData");
                                 __builder4.AddAttribute(303, "Template", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Int64>, placeSet>>(304);
-                                    __builder5.AddComponentParameter(305, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
-                                    __builder5.AddComponentParameter(306, "CssClass", (object)(string)("mb-2"));
-                                    __builder5.AddComponentParameter(307, "Width", (object)(string)("calc(100% - 50px)"));
-                                    __builder5.AddComponentParameter(308, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<placeSet>>((System.Collections.Generic.IEnumerable<placeSet>)(placeSetList)));
+                                    __builder5.AddComponentParameter(305, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
+                                    __builder5.AddComponentParameter(306, "CssClass", "mb-2");
+                                    __builder5.AddComponentParameter(307, "Width", "calc(100% - 50px)");
+                                    __builder5.AddComponentParameter(308, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<placeSet>>(placeSetList));
                                     __builder5.AddAttribute(309, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Int64>, placeSet>>(310);
-                                        __builder6.AddComponentParameter(311, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>(this, addTemplateItem)));
+                                        __builder6.AddComponentParameter(311, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, placeSet>>(this, addTemplateItem)));
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(312, "\n                                                    ");
                                         __builder6.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(313);
-                                        __builder6.AddComponentParameter(314, "Value", (object)(string)("ID"));
-                                        __builder6.AddComponentParameter(315, "Text", (object)(string)("Text"));
+                                        __builder6.AddComponentParameter(314, "Value", "ID");
+                                        __builder6.AddComponentParameter(315, "Text", "Text");
                                         __builder6.CloseComponent();
                                         
                                     }
@@ -628,8 +628,8 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(317, "\n\n                                ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorImageSettings>(318);
-                        __builder2.AddComponentParameter(319, "Display", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
-                        __builder2.AddComponentParameter(320, "SaveFormat", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
+                        __builder2.AddComponentParameter(319, "Display", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
+                        __builder2.AddComponentParameter(320, "SaveFormat", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
                         __builder2.CloseComponent();
                         
                     }
@@ -642,20 +642,20 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(321, "div");
                 __builder.AddAttribute(322, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(323);
-                __builder.AddComponentParameter(324, "CssClass", (object)(string)("mr-2"));
-                __builder.AddComponentParameter(325, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(326, "Label", (object)(string)("Client Signature"));
-                __builder.AddComponentParameter(327, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.Signature1Letter));
-                __builder.AddComponentParameter(328, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Signature1Letter = __value, PageData.Signature1Letter))));
-                __builder.AddComponentParameter(329, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.Signature1Letter));
+                __builder.AddComponentParameter(324, "CssClass", "mr-2");
+                __builder.AddComponentParameter(325, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(326, "Label", "Client Signature");
+                __builder.AddComponentParameter(327, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.Signature1Letter));
+                __builder.AddComponentParameter(328, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Signature1Letter = __value, PageData.Signature1Letter))));
+                __builder.AddComponentParameter(329, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.Signature1Letter));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(330, "\n                          ");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(331);
-                __builder.AddComponentParameter(332, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(333, "Label", (object)(string)("Your Signature"));
-                __builder.AddComponentParameter(334, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.Signature2Letter));
-                __builder.AddComponentParameter(335, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Signature2Letter = __value, PageData.Signature2Letter))));
-                __builder.AddComponentParameter(336, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.Signature2Letter));
+                __builder.AddComponentParameter(332, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setIntroductionPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(333, "Label", "Your Signature");
+                __builder.AddComponentParameter(334, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.Signature2Letter));
+                __builder.AddComponentParameter(335, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.Signature2Letter = __value, PageData.Signature2Letter))));
+                __builder.AddComponentParameter(336, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.Signature2Letter));
                 __builder.CloseComponent();
                 __builder.CloseElement();
             }
@@ -666,22 +666,22 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(337, "div");
                 __builder.AddAttribute(338, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(339);
-                __builder.AddComponentParameter(340, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(341, "Label", (object)(string)("Section visible"));
-                __builder.AddComponentParameter(342, "LabelPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
-                __builder.AddComponentParameter(343, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.QuoteItemsVisible));
-                __builder.AddComponentParameter(344, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.QuoteItemsVisible = __value, PageData.QuoteItemsVisible))));
-                __builder.AddComponentParameter(345, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.QuoteItemsVisible));
+                __builder.AddComponentParameter(340, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(341, "Label", "Section visible");
+                __builder.AddComponentParameter(342, "LabelPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
+                __builder.AddComponentParameter(343, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.QuoteItemsVisible));
+                __builder.AddComponentParameter(344, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.QuoteItemsVisible = __value, PageData.QuoteItemsVisible))));
+                __builder.AddComponentParameter(345, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.QuoteItemsVisible));
                 __builder.CloseComponent();
                  // The quote items title is shown only when isProp is true. It lives inside the
                  // same row div as the visibility checkbox.
                  if (isProp)
                 {
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(346);
-                    __builder.AddComponentParameter(347, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(348, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.quoteitemsTitle));
-                    __builder.AddComponentParameter(349, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.quoteitemsTitle = __value, PageData.quoteitemsTitle))));
-                    __builder.AddComponentParameter(350, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.quoteitemsTitle));
+                    __builder.AddComponentParameter(347, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(348, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.quoteitemsTitle));
+                    __builder.AddComponentParameter(349, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.quoteitemsTitle = __value, PageData.quoteitemsTitle))));
+                    __builder.AddComponentParameter(350, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.quoteitemsTitle));
                     __builder.CloseComponent();
                 }
                 __builder.CloseElement();
@@ -692,32 +692,32 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(351, "div");
                     __builder.AddAttribute(352, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(353);
-                    __builder.AddComponentParameter(354, "CssClass", (object)(string)("cbClassD"));
-                    __builder.AddComponentParameter(355, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(356, "Label", (object)(string)("Description"));
-                    __builder.AddComponentParameter(357, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionItems));
-                    __builder.AddComponentParameter(358, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionItems = __value, PageData.ShowDescriptionItems))));
-                    __builder.AddComponentParameter(359, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionItems));
+                    __builder.AddComponentParameter(354, "CssClass", "cbClassD");
+                    __builder.AddComponentParameter(355, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(356, "Label", "Description");
+                    __builder.AddComponentParameter(357, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionItems));
+                    __builder.AddComponentParameter(358, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionItems = __value, PageData.ShowDescriptionItems))));
+                    __builder.AddComponentParameter(359, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionItems));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(360, "\n\n\n\n                            ");
                     __builder.OpenComponent<Syncfusion.Blazor.RichTextEditor.SfRichTextEditor>(361);
-                    __builder.AddComponentParameter(362, "EditorMode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
-                    __builder.AddComponentParameter(363, "Width", (object)(string)("80%"));
-                    __builder.AddComponentParameter(364, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionItems));
-                    __builder.AddComponentParameter(365, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionItems = __value, PageData.DescriptionItems))));
-                    __builder.AddComponentParameter(366, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionItems));
+                    __builder.AddComponentParameter(362, "EditorMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
+                    __builder.AddComponentParameter(363, "Width", "80%");
+                    __builder.AddComponentParameter(364, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionItems));
+                    __builder.AddComponentParameter(365, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionItems = __value, PageData.DescriptionItems))));
+                    __builder.AddComponentParameter(366, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionItems));
                     __builder.AddAttribute(367, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorEvents>(368);
-                        __builder2.AddComponentParameter(369, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                        __builder2.AddComponentParameter(369, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(370, "\n                        ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorQuickToolbarSettings>(371);
-                        __builder2.AddComponentParameter(372, "Enable", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                        __builder2.AddComponentParameter(372, "Enable", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
                         __builder2.CloseComponent();
                         __builder2.AddMarkupContent(373, "\n                        ");
                         __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorImageSettings>(374);
-                        __builder2.AddComponentParameter(375, "Display", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
-                        __builder2.AddComponentParameter(376, "SaveFormat", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
+                        __builder2.AddComponentParameter(375, "Display", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
+                        __builder2.AddComponentParameter(376, "SaveFormat", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
                         __builder2.CloseComponent();
                         
                     }
@@ -728,31 +728,31 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(377, "div");
                 __builder.AddAttribute(378, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(379);
-                __builder.AddComponentParameter(380, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(381, "Label", (object)(string)("Category Totals"));
-                __builder.AddComponentParameter(382, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCatTotals));
-                __builder.AddComponentParameter(383, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCatTotals = __value, PageData.ShowCatTotals))));
-                __builder.AddComponentParameter(384, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCatTotals));
+                __builder.AddComponentParameter(380, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(381, "Label", "Category Totals");
+                __builder.AddComponentParameter(382, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCatTotals));
+                __builder.AddComponentParameter(383, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCatTotals = __value, PageData.ShowCatTotals))));
+                __builder.AddComponentParameter(384, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCatTotals));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.OpenElement(385, "div");
                 __builder.AddAttribute(386, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(387);
-                __builder.AddComponentParameter(388, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(389, "Label", (object)(string)("Category Totals Tax"));
-                __builder.AddComponentParameter(390, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludeTaxOnTotals));
-                __builder.AddComponentParameter(391, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludeTaxOnTotals = __value, PageData.IncludeTaxOnTotals))));
-                __builder.AddComponentParameter(392, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludeTaxOnTotals));
+                __builder.AddComponentParameter(388, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(389, "Label", "Category Totals Tax");
+                __builder.AddComponentParameter(390, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludeTaxOnTotals));
+                __builder.AddComponentParameter(391, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludeTaxOnTotals = __value, PageData.IncludeTaxOnTotals))));
+                __builder.AddComponentParameter(392, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludeTaxOnTotals));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.OpenElement(393, "div");
                 __builder.AddAttribute(394, "class", "row mt-2 ml-2");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(395);
-                __builder.AddComponentParameter(396, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(397, "Label", (object)(string)("Show Line Items"));
-                __builder.AddComponentParameter(398, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowItems));
-                __builder.AddComponentParameter(399, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowItems = __value, PageData.ShowItems))));
-                __builder.AddComponentParameter(400, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowItems));
+                __builder.AddComponentParameter(396, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(397, "Label", "Show Line Items");
+                __builder.AddComponentParameter(398, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowItems));
+                __builder.AddComponentParameter(399, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowItems = __value, PageData.ShowItems))));
+                __builder.AddComponentParameter(400, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowItems));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 // The LINE ITEM OPTIONS link toggles showActivityOptionsLI through
@@ -771,35 +771,35 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(406, "div");
                     __builder.AddAttribute(407, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(408);
-                    __builder.AddComponentParameter(409, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(410, "Label", (object)(string)("Item Reference"));
-                    __builder.AddComponentParameter(411, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowRef));
-                    __builder.AddComponentParameter(412, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRef = __value, PageData.ShowRef))));
-                    __builder.AddComponentParameter(413, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowRef));
+                    __builder.AddComponentParameter(409, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(410, "Label", "Item Reference");
+                    __builder.AddComponentParameter(411, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowRef));
+                    __builder.AddComponentParameter(412, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRef = __value, PageData.ShowRef))));
+                    __builder.AddComponentParameter(413, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowRef));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(414, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(415);
-                    __builder.AddComponentParameter(416, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(417, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowRefText));
-                    __builder.AddComponentParameter(418, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRefText = __value, PageData.ShowRefText))));
-                    __builder.AddComponentParameter(419, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowRefText));
+                    __builder.AddComponentParameter(416, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(417, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowRefText));
+                    __builder.AddComponentParameter(418, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRefText = __value, PageData.ShowRefText))));
+                    __builder.AddComponentParameter(419, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowRefText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(420, "div");
                     __builder.AddAttribute(421, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(422);
-                    __builder.AddComponentParameter(423, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(424, "Label", (object)(string)("Item Code"));
-                    __builder.AddComponentParameter(425, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowStockCode));
-                    __builder.AddComponentParameter(426, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowStockCode = __value, PageData.ShowStockCode))));
-                    __builder.AddComponentParameter(427, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowStockCode));
+                    __builder.AddComponentParameter(423, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(424, "Label", "Item Code");
+                    __builder.AddComponentParameter(425, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowStockCode));
+                    __builder.AddComponentParameter(426, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowStockCode = __value, PageData.ShowStockCode))));
+                    __builder.AddComponentParameter(427, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowStockCode));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(428, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(429);
-                    __builder.AddComponentParameter(430, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(431, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowStockCodeText));
-                    __builder.AddComponentParameter(432, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowStockCodeText = __value, PageData.ShowStockCodeText))));
-                    __builder.AddComponentParameter(433, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowStockCodeText));
+                    __builder.AddComponentParameter(430, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(431, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowStockCodeText));
+                    __builder.AddComponentParameter(432, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowStockCodeText = __value, PageData.ShowStockCodeText))));
+                    __builder.AddComponentParameter(433, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowStockCodeText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(434, "div");
@@ -807,79 +807,79 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(436);
                     // This checkbox binds ShowInvDesciptionAsSub, and its name is spelled that way
                     // in PageData. It has no label text box.
-                    __builder.AddComponentParameter(437, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(438, "Label", (object)(string)("Include Code with Description"));
-                    __builder.AddComponentParameter(439, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowInvDesciptionAsSub));
-                    __builder.AddComponentParameter(440, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowInvDesciptionAsSub = __value, PageData.ShowInvDesciptionAsSub))));
-                    __builder.AddComponentParameter(441, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowInvDesciptionAsSub));
+                    __builder.AddComponentParameter(437, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(438, "Label", "Include Code with Description");
+                    __builder.AddComponentParameter(439, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowInvDesciptionAsSub));
+                    __builder.AddComponentParameter(440, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowInvDesciptionAsSub = __value, PageData.ShowInvDesciptionAsSub))));
+                    __builder.AddComponentParameter(441, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowInvDesciptionAsSub));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(442, "div");
                     __builder.AddAttribute(443, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(444);
-                    __builder.AddComponentParameter(445, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(446, "Label", (object)(string)("Item Description"));
-                    __builder.AddComponentParameter(447, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionLine));
-                    __builder.AddComponentParameter(448, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLine = __value, PageData.ShowDescriptionLine))));
-                    __builder.AddComponentParameter(449, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionLine));
+                    __builder.AddComponentParameter(445, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(446, "Label", "Item Description");
+                    __builder.AddComponentParameter(447, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionLine));
+                    __builder.AddComponentParameter(448, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLine = __value, PageData.ShowDescriptionLine))));
+                    __builder.AddComponentParameter(449, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionLine));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(450, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(451);
-                    __builder.AddComponentParameter(452, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(453, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowDescriptionLineText));
-                    __builder.AddComponentParameter(454, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLineText = __value, PageData.ShowDescriptionLineText))));
-                    __builder.AddComponentParameter(455, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowDescriptionLineText));
+                    __builder.AddComponentParameter(452, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(453, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowDescriptionLineText));
+                    __builder.AddComponentParameter(454, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionLineText = __value, PageData.ShowDescriptionLineText))));
+                    __builder.AddComponentParameter(455, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowDescriptionLineText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(456, "div");
                     __builder.AddAttribute(457, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(458);
-                    __builder.AddComponentParameter(459, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(460, "Label", (object)(string)("Quantity"));
-                    __builder.AddComponentParameter(461, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowQuantities));
-                    __builder.AddComponentParameter(462, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowQuantities = __value, PageData.ShowQuantities))));
-                    __builder.AddComponentParameter(463, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowQuantities));
+                    __builder.AddComponentParameter(459, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(460, "Label", "Quantity");
+                    __builder.AddComponentParameter(461, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowQuantities));
+                    __builder.AddComponentParameter(462, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowQuantities = __value, PageData.ShowQuantities))));
+                    __builder.AddComponentParameter(463, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowQuantities));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(464, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(465);
-                    __builder.AddComponentParameter(466, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(467, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowQuantitiesText));
-                    __builder.AddComponentParameter(468, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowQuantitiesText = __value, PageData.ShowQuantitiesText))));
-                    __builder.AddComponentParameter(469, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowQuantitiesText));
+                    __builder.AddComponentParameter(466, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(467, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowQuantitiesText));
+                    __builder.AddComponentParameter(468, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowQuantitiesText = __value, PageData.ShowQuantitiesText))));
+                    __builder.AddComponentParameter(469, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowQuantitiesText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(470, "div");
                     __builder.AddAttribute(471, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(472);
-                    __builder.AddComponentParameter(473, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(474, "Label", (object)(string)("Rate"));
-                    __builder.AddComponentParameter(475, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowRate));
-                    __builder.AddComponentParameter(476, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRate = __value, PageData.ShowRate))));
-                    __builder.AddComponentParameter(477, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowRate));
+                    __builder.AddComponentParameter(473, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(474, "Label", "Rate");
+                    __builder.AddComponentParameter(475, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowRate));
+                    __builder.AddComponentParameter(476, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRate = __value, PageData.ShowRate))));
+                    __builder.AddComponentParameter(477, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowRate));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(478, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(479);
-                    __builder.AddComponentParameter(480, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(481, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowRateText));
-                    __builder.AddComponentParameter(482, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRateText = __value, PageData.ShowRateText))));
-                    __builder.AddComponentParameter(483, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowRateText));
+                    __builder.AddComponentParameter(480, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(481, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowRateText));
+                    __builder.AddComponentParameter(482, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowRateText = __value, PageData.ShowRateText))));
+                    __builder.AddComponentParameter(483, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowRateText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(484, "div");
                     __builder.AddAttribute(485, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(486);
-                    __builder.AddComponentParameter(487, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(488, "Label", (object)(string)("Units"));
-                    __builder.AddComponentParameter(489, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowUnits));
-                    __builder.AddComponentParameter(490, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowUnits = __value, PageData.ShowUnits))));
-                    __builder.AddComponentParameter(491, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowUnits));
+                    __builder.AddComponentParameter(487, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(488, "Label", "Units");
+                    __builder.AddComponentParameter(489, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowUnits));
+                    __builder.AddComponentParameter(490, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowUnits = __value, PageData.ShowUnits))));
+                    __builder.AddComponentParameter(491, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowUnits));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(492, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(493);
-                    __builder.AddComponentParameter(494, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(495, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowUnitsText));
-                    __builder.AddComponentParameter(496, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowUnitsText = __value, PageData.ShowUnitsText))));
-                    __builder.AddComponentParameter(497, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowUnitsText));
+                    __builder.AddComponentParameter(494, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(495, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowUnitsText));
+                    __builder.AddComponentParameter(496, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowUnitsText = __value, PageData.ShowUnitsText))));
+                    __builder.AddComponentParameter(497, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowUnitsText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(498, "div");
@@ -887,18 +887,18 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(500);
                     // The Provisional checkbox binds IsPCS, while its text box binds
                     // ShowAllowanceText. These are two separate fields.
-                    __builder.AddComponentParameter(501, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(502, "Label", (object)(string)("Provisional"));
-                    __builder.AddComponentParameter(503, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IsPCS));
-                    __builder.AddComponentParameter(504, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IsPCS = __value, PageData.IsPCS))));
-                    __builder.AddComponentParameter(505, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IsPCS));
+                    __builder.AddComponentParameter(501, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(502, "Label", "Provisional");
+                    __builder.AddComponentParameter(503, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IsPCS));
+                    __builder.AddComponentParameter(504, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IsPCS = __value, PageData.IsPCS))));
+                    __builder.AddComponentParameter(505, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IsPCS));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(506, "\n                                ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(507);
-                    __builder.AddComponentParameter(508, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(509, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowAllowanceText));
-                    __builder.AddComponentParameter(510, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowAllowanceText = __value, PageData.ShowAllowanceText))));
-                    __builder.AddComponentParameter(511, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowAllowanceText));
+                    __builder.AddComponentParameter(508, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(509, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ShowAllowanceText));
+                    __builder.AddComponentParameter(510, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowAllowanceText = __value, PageData.ShowAllowanceText))));
+                    __builder.AddComponentParameter(511, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ShowAllowanceText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(512, "div");
@@ -906,11 +906,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     // Show Bundles binds IncludebundlleItems as spelled in PageData. It has no
                     // text box.
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(514);
-                    __builder.AddComponentParameter(515, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(516, "Label", (object)(string)("Show Bundles"));
-                    __builder.AddComponentParameter(517, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludebundlleItems));
-                    __builder.AddComponentParameter(518, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludebundlleItems = __value, PageData.IncludebundlleItems))));
-                    __builder.AddComponentParameter(519, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludebundlleItems));
+                    __builder.AddComponentParameter(515, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(516, "Label", "Show Bundles");
+                    __builder.AddComponentParameter(517, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludebundlleItems));
+                    __builder.AddComponentParameter(518, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludebundlleItems = __value, PageData.IncludebundlleItems))));
+                    __builder.AddComponentParameter(519, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludebundlleItems));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -936,25 +936,25 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                             // GroupByActivityType is a nullable long taken from actGroupTypesList
                             // ID values. Clearing the selection stores null.
                             __builder.OpenComponent<Syncfusion.Blazor.DropDowns.SfDropDownList<System.Nullable<System.Int64>, actGroupTypes>>(527);
-                            __builder.AddComponentParameter(528, "EnableVirtualization", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
-                            __builder.AddComponentParameter(529, "CssClass", (object)(string)("mb-2"));
-                            __builder.AddComponentParameter(530, "Width", (object)(string)("calc(100% - 50px)"));
-                            __builder.AddComponentParameter(531, "FloatLabelType", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Inputs.FloatLabelType>(Syncfusion.Blazor.Inputs.FloatLabelType.Auto));
-                            __builder.AddComponentParameter(532, "Placeholder", (object)(string)("Group Job By"));
-                            __builder.AddComponentParameter(533, "DataSource", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<actGroupTypes>>((System.Collections.Generic.IEnumerable<actGroupTypes>)(actGroupTypesList)));
-                            __builder.AddComponentParameter(534, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Int64>>(PageData.GroupByActivityType));
-                            __builder.AddComponentParameter(535, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Int64>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.GroupByActivityType = __value, PageData.GroupByActivityType))));
-                            __builder.AddComponentParameter(536, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Int64>>>>(() => PageData.GroupByActivityType));
+                            __builder.AddComponentParameter(528, "EnableVirtualization", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
+                            __builder.AddComponentParameter(529, "CssClass", "mb-2");
+                            __builder.AddComponentParameter(530, "Width", "calc(100% - 50px)");
+                            __builder.AddComponentParameter(531, "FloatLabelType", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Inputs.FloatLabelType>(Syncfusion.Blazor.Inputs.FloatLabelType.Auto));
+                            __builder.AddComponentParameter(532, "Placeholder", "Group Job By");
+                            __builder.AddComponentParameter(533, "DataSource", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<actGroupTypes>>(actGroupTypesList));
+                            __builder.AddComponentParameter(534, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Int64>>(PageData.GroupByActivityType));
+                            __builder.AddComponentParameter(535, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Int64>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.GroupByActivityType = __value, PageData.GroupByActivityType))));
+                            __builder.AddComponentParameter(536, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Int64>>>>(() => PageData.GroupByActivityType));
                             __builder.AddAttribute(537, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                                 __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListEvents<System.Nullable<System.Int64>, actGroupTypes>>(538);
                                 // This ValueChange runs after ValueChanged has written
                                 // GroupByActivityType, so setQuoteItemsPage sees the new grouping.
-                                __builder2.AddComponentParameter(539, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, actGroupTypes>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, actGroupTypes>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                                __builder2.AddComponentParameter(539, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, actGroupTypes>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.DropDowns.ChangeEventArgs<System.Nullable<System.Int64>, actGroupTypes>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
                                 __builder2.CloseComponent();
                                 __builder2.AddMarkupContent(540, "\n                                        ");
                                 __builder2.OpenComponent<Syncfusion.Blazor.DropDowns.DropDownListFieldSettings>(541);
-                                __builder2.AddComponentParameter(542, "Value", (object)(string)("ID"));
-                                __builder2.AddComponentParameter(543, "Text", (object)(string)("Text"));
+                                __builder2.AddComponentParameter(542, "Value", "ID");
+                                __builder2.AddComponentParameter(543, "Text", "Text");
                                 __builder2.CloseComponent();
                                 
                             }
@@ -970,11 +970,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                             __builder.OpenElement(545, "div");
                             __builder.AddAttribute(546, "class", "row mt-2 ml-1");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(547);
-                            __builder.AddComponentParameter(548, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                            __builder.AddComponentParameter(549, "Label", (object)(string)("Group Sub Total"));
-                            __builder.AddComponentParameter(550, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.SubtotalGroups));
-                            __builder.AddComponentParameter(551, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.SubtotalGroups = __value, PageData.SubtotalGroups))));
-                            __builder.AddComponentParameter(552, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.SubtotalGroups));
+                            __builder.AddComponentParameter(548, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                            __builder.AddComponentParameter(549, "Label", "Group Sub Total");
+                            __builder.AddComponentParameter(550, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.SubtotalGroups));
+                            __builder.AddComponentParameter(551, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.SubtotalGroups = __value, PageData.SubtotalGroups))));
+                            __builder.AddComponentParameter(552, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.SubtotalGroups));
                             __builder.CloseComponent();
                             __builder.CloseElement();
                         }
@@ -983,31 +983,31 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                             __builder.OpenElement(553, "div");
                             __builder.AddAttribute(554, "class", "row mt-2 ml-1");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(555);
-                            __builder.AddComponentParameter(556, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                            __builder.AddComponentParameter(557, "Label", (object)(string)("Billable Time"));
-                            __builder.AddComponentParameter(558, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowBillableTime));
-                            __builder.AddComponentParameter(559, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowBillableTime = __value, PageData.ShowBillableTime))));
-                            __builder.AddComponentParameter(560, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowBillableTime));
+                            __builder.AddComponentParameter(556, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                            __builder.AddComponentParameter(557, "Label", "Billable Time");
+                            __builder.AddComponentParameter(558, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowBillableTime));
+                            __builder.AddComponentParameter(559, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowBillableTime = __value, PageData.ShowBillableTime))));
+                            __builder.AddComponentParameter(560, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowBillableTime));
                             __builder.CloseComponent();
                             __builder.CloseElement();
                             __builder.OpenElement(561, "div");
                             __builder.AddAttribute(562, "class", "row mt-2 ml-1");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(563);
-                            __builder.AddComponentParameter(564, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                            __builder.AddComponentParameter(565, "Label", (object)(string)("Employee Name"));
-                            __builder.AddComponentParameter(566, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludeEmployeeName));
-                            __builder.AddComponentParameter(567, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludeEmployeeName = __value, PageData.IncludeEmployeeName))));
-                            __builder.AddComponentParameter(568, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludeEmployeeName));
+                            __builder.AddComponentParameter(564, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                            __builder.AddComponentParameter(565, "Label", "Employee Name");
+                            __builder.AddComponentParameter(566, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludeEmployeeName));
+                            __builder.AddComponentParameter(567, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludeEmployeeName = __value, PageData.IncludeEmployeeName))));
+                            __builder.AddComponentParameter(568, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludeEmployeeName));
                             __builder.CloseComponent();
                             __builder.CloseElement();
                             __builder.OpenElement(569, "div");
                             __builder.AddAttribute(570, "class", "row mt-2 ml-1");
                             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(571);
-                            __builder.AddComponentParameter(572, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
-                            __builder.AddComponentParameter(573, "Label", (object)(string)("Hours Rate"));
-                            __builder.AddComponentParameter(574, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludeHoursRate));
-                            __builder.AddComponentParameter(575, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludeHoursRate = __value, PageData.IncludeHoursRate))));
-                            __builder.AddComponentParameter(576, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludeHoursRate));
+                            __builder.AddComponentParameter(572, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setQuoteItemsPage.Invoke(PageData); })));
+                            __builder.AddComponentParameter(573, "Label", "Hours Rate");
+                            __builder.AddComponentParameter(574, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.IncludeHoursRate));
+                            __builder.AddComponentParameter(575, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.IncludeHoursRate = __value, PageData.IncludeHoursRate))));
+                            __builder.AddComponentParameter(576, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.IncludeHoursRate));
                             __builder.CloseComponent();
                             __builder.CloseElement();
                         }
@@ -1021,20 +1021,20 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(577, "div");
                 __builder.AddAttribute(578, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(579);
-                __builder.AddComponentParameter(580, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(581, "Label", (object)(string)("Section visible"));
-                __builder.AddComponentParameter(582, "LabelPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
-                __builder.AddComponentParameter(583, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.SummaryVisible));
-                __builder.AddComponentParameter(584, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.SummaryVisible = __value, PageData.SummaryVisible))));
-                __builder.AddComponentParameter(585, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.SummaryVisible));
+                __builder.AddComponentParameter(580, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(581, "Label", "Section visible");
+                __builder.AddComponentParameter(582, "LabelPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
+                __builder.AddComponentParameter(583, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.SummaryVisible));
+                __builder.AddComponentParameter(584, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.SummaryVisible = __value, PageData.SummaryVisible))));
+                __builder.AddComponentParameter(585, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.SummaryVisible));
                 __builder.CloseComponent();
                  if (isProp)
                 {
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(586);
-                    __builder.AddComponentParameter(587, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setSummaryPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(588, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.summaryTitle));
-                    __builder.AddComponentParameter(589, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.summaryTitle = __value, PageData.summaryTitle))));
-                    __builder.AddComponentParameter(590, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.summaryTitle));
+                    __builder.AddComponentParameter(587, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setSummaryPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(588, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.summaryTitle));
+                    __builder.AddComponentParameter(589, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.summaryTitle = __value, PageData.summaryTitle))));
+                    __builder.AddComponentParameter(590, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.summaryTitle));
                     __builder.CloseComponent();
                 }
                 __builder.CloseElement();
@@ -1042,41 +1042,41 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.AddAttribute(592, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(593);
                 // getDescription is expected to fill PageData.DescriptionSummary.
-                __builder.AddComponentParameter(594, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, getDescription)));
-                __builder.AddComponentParameter(595, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(desDis));
-                __builder.AddComponentParameter(596, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(AIdescription));
-                __builder.AddComponentParameter(597, "CssClass", (object)(string)("e-success e-outline"));
+                __builder.AddComponentParameter(594, "OnClick", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, getDescription)));
+                __builder.AddComponentParameter(595, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(desDis));
+                __builder.AddComponentParameter(596, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(AIdescription));
+                __builder.AddComponentParameter(597, "CssClass", "e-success e-outline");
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.OpenElement(598, "div");
                 __builder.AddAttribute(599, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(600);
-                __builder.AddComponentParameter(601, "CssClass", (object)(string)("cbClassD"));
-                __builder.AddComponentParameter(602, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(603, "Label", (object)(string)("Description"));
-                __builder.AddComponentParameter(604, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionSummary));
-                __builder.AddComponentParameter(605, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionSummary = __value, PageData.ShowDescriptionSummary))));
-                __builder.AddComponentParameter(606, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionSummary));
+                __builder.AddComponentParameter(601, "CssClass", "cbClassD");
+                __builder.AddComponentParameter(602, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(603, "Label", "Description");
+                __builder.AddComponentParameter(604, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionSummary));
+                __builder.AddComponentParameter(605, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionSummary = __value, PageData.ShowDescriptionSummary))));
+                __builder.AddComponentParameter(606, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionSummary));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(607, "\n                       \n\n\n\n\n                        ");
                 __builder.OpenComponent<Syncfusion.Blazor.RichTextEditor.SfRichTextEditor>(608);
-                __builder.AddComponentParameter(609, "EditorMode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
-                __builder.AddComponentParameter(610, "Width", (object)(string)("80%"));
-                __builder.AddComponentParameter(611, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionSummary));
-                __builder.AddComponentParameter(612, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionSummary = __value, PageData.DescriptionSummary))));
-                __builder.AddComponentParameter(613, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionSummary));
+                __builder.AddComponentParameter(609, "EditorMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
+                __builder.AddComponentParameter(610, "Width", "80%");
+                __builder.AddComponentParameter(611, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionSummary));
+                __builder.AddComponentParameter(612, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionSummary = __value, PageData.DescriptionSummary))));
+                __builder.AddComponentParameter(613, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionSummary));
                 __builder.AddAttribute(614, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorEvents>(615);
-                    __builder2.AddComponentParameter(616, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setSummaryPage.Invoke(PageData); })));
+                    __builder2.AddComponentParameter(616, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setSummaryPage.Invoke(PageData); })));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(617, "\n                        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorQuickToolbarSettings>(618);
-                    __builder2.AddComponentParameter(619, "Enable", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                    __builder2.AddComponentParameter(619, "Enable", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(620, "\n                        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorImageSettings>(621);
-                    __builder2.AddComponentParameter(622, "Display", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
-                    __builder2.AddComponentParameter(623, "SaveFormat", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
+                    __builder2.AddComponentParameter(622, "Display", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
+                    __builder2.AddComponentParameter(623, "SaveFormat", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
                     __builder2.CloseComponent();
                     
                 }
@@ -1090,29 +1090,29 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(624, "div");
                     __builder.AddAttribute(625, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(626);
-                    __builder.AddComponentParameter(627, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(628, "Label", (object)(string)("Footer"));
-                    __builder.AddComponentParameter(629, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionFooterSummary));
-                    __builder.AddComponentParameter(630, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionFooterSummary = __value, PageData.ShowDescriptionFooterSummary))));
-                    __builder.AddComponentParameter(631, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionFooterSummary));
+                    __builder.AddComponentParameter(627, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(628, "Label", "Footer");
+                    __builder.AddComponentParameter(629, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionFooterSummary));
+                    __builder.AddComponentParameter(630, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionFooterSummary = __value, PageData.ShowDescriptionFooterSummary))));
+                    __builder.AddComponentParameter(631, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionFooterSummary));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(632, "\n                     ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(633);
-                    __builder.AddComponentParameter(634, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setSummaryPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(635, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionSummaryFooter));
-                    __builder.AddComponentParameter(636, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionSummaryFooter = __value, PageData.DescriptionSummaryFooter))));
-                    __builder.AddComponentParameter(637, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionSummaryFooter));
+                    __builder.AddComponentParameter(634, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setSummaryPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(635, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionSummaryFooter));
+                    __builder.AddComponentParameter(636, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionSummaryFooter = __value, PageData.DescriptionSummaryFooter))));
+                    __builder.AddComponentParameter(637, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionSummaryFooter));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
                 __builder.OpenElement(638, "div");
                 __builder.AddAttribute(639, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(640);
-                __builder.AddComponentParameter(641, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(642, "Label", (object)(string)("Categories"));
-                __builder.AddComponentParameter(643, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCategories));
-                __builder.AddComponentParameter(644, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCategories = __value, PageData.ShowCategories))));
-                __builder.AddComponentParameter(645, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCategories));
+                __builder.AddComponentParameter(641, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(642, "Label", "Categories");
+                __builder.AddComponentParameter(643, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowCategories));
+                __builder.AddComponentParameter(644, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowCategories = __value, PageData.ShowCategories))));
+                __builder.AddComponentParameter(645, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowCategories));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                  // When isProp is false, Payment Schedule appears here as well as in the terms
@@ -1123,11 +1123,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(646, "div");
                     __builder.AddAttribute(647, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(648);
-                    __builder.AddComponentParameter(649, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(650, "Label", (object)(string)("Payment Schedule"));
-                    __builder.AddComponentParameter(651, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowPaymentTerms));
-                    __builder.AddComponentParameter(652, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowPaymentTerms = __value, PageData.ShowPaymentTerms))));
-                    __builder.AddComponentParameter(653, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowPaymentTerms));
+                    __builder.AddComponentParameter(649, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(650, "Label", "Payment Schedule");
+                    __builder.AddComponentParameter(651, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowPaymentTerms));
+                    __builder.AddComponentParameter(652, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowPaymentTerms = __value, PageData.ShowPaymentTerms))));
+                    __builder.AddComponentParameter(653, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowPaymentTerms));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -1137,11 +1137,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(654, "div");
                     __builder.AddAttribute(655, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(656);
-                    __builder.AddComponentParameter(657, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(658, "Label", (object)(string)("Payments To Date"));
-                    __builder.AddComponentParameter(659, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowPaymentScheduleTotal));
-                    __builder.AddComponentParameter(660, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowPaymentScheduleTotal = __value, PageData.ShowPaymentScheduleTotal))));
-                    __builder.AddComponentParameter(661, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowPaymentScheduleTotal));
+                    __builder.AddComponentParameter(657, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setSummaryPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(658, "Label", "Payments To Date");
+                    __builder.AddComponentParameter(659, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowPaymentScheduleTotal));
+                    __builder.AddComponentParameter(660, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowPaymentScheduleTotal = __value, PageData.ShowPaymentScheduleTotal))));
+                    __builder.AddComponentParameter(661, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowPaymentScheduleTotal));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -1153,29 +1153,29 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(662, "div");
                 __builder.AddAttribute(663, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(664);
-                __builder.AddComponentParameter(665, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(666, "Label", (object)(string)("Section visible"));
-                __builder.AddComponentParameter(667, "LabelPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
-                __builder.AddComponentParameter(668, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.TermsVisible));
-                __builder.AddComponentParameter(669, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.TermsVisible = __value, PageData.TermsVisible))));
-                __builder.AddComponentParameter(670, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.TermsVisible));
+                __builder.AddComponentParameter(665, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(666, "Label", "Section visible");
+                __builder.AddComponentParameter(667, "LabelPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
+                __builder.AddComponentParameter(668, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.TermsVisible));
+                __builder.AddComponentParameter(669, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.TermsVisible = __value, PageData.TermsVisible))));
+                __builder.AddComponentParameter(670, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.TermsVisible));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(671, "\n              \n                         ");
                 __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(672);
-                __builder.AddComponentParameter(673, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setTermsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(674, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.termsTitle));
-                __builder.AddComponentParameter(675, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.termsTitle = __value, PageData.termsTitle))));
-                __builder.AddComponentParameter(676, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.termsTitle));
+                __builder.AddComponentParameter(673, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setTermsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(674, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.termsTitle));
+                __builder.AddComponentParameter(675, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.termsTitle = __value, PageData.termsTitle))));
+                __builder.AddComponentParameter(676, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.termsTitle));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.OpenElement(677, "div");
                 __builder.AddAttribute(678, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(679);
-                __builder.AddComponentParameter(680, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(681, "Label", (object)(string)("Payment Schedule"));
-                __builder.AddComponentParameter(682, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowPaymentTerms));
-                __builder.AddComponentParameter(683, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowPaymentTerms = __value, PageData.ShowPaymentTerms))));
-                __builder.AddComponentParameter(684, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowPaymentTerms));
+                __builder.AddComponentParameter(680, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(681, "Label", "Payment Schedule");
+                __builder.AddComponentParameter(682, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowPaymentTerms));
+                __builder.AddComponentParameter(683, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowPaymentTerms = __value, PageData.ShowPaymentTerms))));
+                __builder.AddComponentParameter(684, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowPaymentTerms));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.OpenElement(685, "div");
@@ -1183,41 +1183,41 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(687);
                 // The terms generate button shares its AIsummary caption with the letter button.
                 // It has its own termDis disable flag and calls getTerms.
-                __builder.AddComponentParameter(688, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, getTerms)));
-                __builder.AddComponentParameter(689, "Disabled", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(termDis));
-                __builder.AddComponentParameter(690, "Content", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(AIsummary));
-                __builder.AddComponentParameter(691, "CssClass", (object)(string)("e-success e-outline"));
+                __builder.AddComponentParameter(688, "OnClick", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, getTerms)));
+                __builder.AddComponentParameter(689, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(termDis));
+                __builder.AddComponentParameter(690, "Content", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(AIsummary));
+                __builder.AddComponentParameter(691, "CssClass", "e-success e-outline");
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.OpenElement(692, "div");
                 __builder.AddAttribute(693, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(694);
-                __builder.AddComponentParameter(695, "CssClass", (object)(string)("cbClassD"));
-                __builder.AddComponentParameter(696, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(697, "Label", (object)(string)("Description"));
-                __builder.AddComponentParameter(698, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionTerms));
-                __builder.AddComponentParameter(699, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionTerms = __value, PageData.ShowDescriptionTerms))));
-                __builder.AddComponentParameter(700, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionTerms));
+                __builder.AddComponentParameter(695, "CssClass", "cbClassD");
+                __builder.AddComponentParameter(696, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(697, "Label", "Description");
+                __builder.AddComponentParameter(698, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowDescriptionTerms));
+                __builder.AddComponentParameter(699, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowDescriptionTerms = __value, PageData.ShowDescriptionTerms))));
+                __builder.AddComponentParameter(700, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowDescriptionTerms));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(701, "\n\n\n                        ");
                 __builder.OpenComponent<Syncfusion.Blazor.RichTextEditor.SfRichTextEditor>(702);
-                __builder.AddComponentParameter(703, "EditorMode", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
-                __builder.AddComponentParameter(704, "Width", (object)(string)("80%"));
-                __builder.AddComponentParameter(705, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionTerms));
-                __builder.AddComponentParameter(706, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionTerms = __value, PageData.DescriptionTerms))));
-                __builder.AddComponentParameter(707, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionTerms));
+                __builder.AddComponentParameter(703, "EditorMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.EditorMode>(Syncfusion.Blazor.RichTextEditor.EditorMode.HTML));
+                __builder.AddComponentParameter(704, "Width", "80%");
+                __builder.AddComponentParameter(705, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.DescriptionTerms));
+                __builder.AddComponentParameter(706, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.DescriptionTerms = __value, PageData.DescriptionTerms))));
+                __builder.AddComponentParameter(707, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.DescriptionTerms));
                 __builder.AddAttribute(708, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorEvents>(709);
-                    __builder2.AddComponentParameter(710, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setTermsPage.Invoke(PageData); })));
+                    __builder2.AddComponentParameter(710, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.RichTextEditor.ChangeEventArgs>(this, () => { setTermsPage.Invoke(PageData); })));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(711, "\n                        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorQuickToolbarSettings>(712);
-                    __builder2.AddComponentParameter(713, "Enable", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                    __builder2.AddComponentParameter(713, "Enable", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(714, "\n                        ");
                     __builder2.OpenComponent<Syncfusion.Blazor.RichTextEditor.RichTextEditorImageSettings>(715);
-                    __builder2.AddComponentParameter(716, "Display", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
-                    __builder2.AddComponentParameter(717, "SaveFormat", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
+                    __builder2.AddComponentParameter(716, "Display", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.ImageDisplay>(Syncfusion.Blazor.RichTextEditor.ImageDisplay.Inline));
+                    __builder2.AddComponentParameter(717, "SaveFormat", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.RichTextEditor.SaveFormat>(Syncfusion.Blazor.RichTextEditor.SaveFormat.Blob));
                     __builder2.CloseComponent();
                     
                 }
@@ -1227,18 +1227,18 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(718, "div");
                 __builder.AddAttribute(719, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(720);
-                __builder.AddComponentParameter(721, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(722, "Label", (object)(string)("Valid For"));
-                __builder.AddComponentParameter(723, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ValidTextShow));
-                __builder.AddComponentParameter(724, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ValidTextShow = __value, PageData.ValidTextShow))));
-                __builder.AddComponentParameter(725, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ValidTextShow));
+                __builder.AddComponentParameter(721, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setTermsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(722, "Label", "Valid For");
+                __builder.AddComponentParameter(723, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ValidTextShow));
+                __builder.AddComponentParameter(724, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ValidTextShow = __value, PageData.ValidTextShow))));
+                __builder.AddComponentParameter(725, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ValidTextShow));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(726, "\n                ");
                 __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(727);
-                __builder.AddComponentParameter(728, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setTermsPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(729, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ValidText));
-                __builder.AddComponentParameter(730, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ValidText = __value, PageData.ValidText))));
-                __builder.AddComponentParameter(731, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ValidText));
+                __builder.AddComponentParameter(728, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setTermsPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(729, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.ValidText));
+                __builder.AddComponentParameter(730, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ValidText = __value, PageData.ValidText))));
+                __builder.AddComponentParameter(731, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.ValidText));
                 __builder.CloseComponent();
                 __builder.CloseElement();
             }
@@ -1249,12 +1249,12 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 __builder.OpenElement(732, "div");
                 __builder.AddAttribute(733, "class", "row mt-2 ml-1");
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(734);
-                __builder.AddComponentParameter(735, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                __builder.AddComponentParameter(736, "Label", (object)(string)("Section visible"));
-                __builder.AddComponentParameter(737, "LabelPosition", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
-                __builder.AddComponentParameter(738, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.FooterVisible));
-                __builder.AddComponentParameter(739, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.FooterVisible = __value, PageData.FooterVisible))));
-                __builder.AddComponentParameter(740, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.FooterVisible));
+                __builder.AddComponentParameter(735, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                __builder.AddComponentParameter(736, "Label", "Section visible");
+                __builder.AddComponentParameter(737, "LabelPosition", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Buttons.LabelPosition>(Syncfusion.Blazor.Buttons.LabelPosition.Before));
+                __builder.AddComponentParameter(738, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.FooterVisible));
+                __builder.AddComponentParameter(739, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.FooterVisible = __value, PageData.FooterVisible))));
+                __builder.AddComponentParameter(740, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.FooterVisible));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                  if (isProp)
@@ -1262,11 +1262,11 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(741, "div");
                     __builder.AddAttribute(742, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(743);
-                    __builder.AddComponentParameter(744, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(745, "Label", (object)(string)("Show Logo"));
-                    __builder.AddComponentParameter(746, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LogoFooterVis));
-                    __builder.AddComponentParameter(747, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LogoFooterVis = __value, PageData.LogoFooterVis))));
-                    __builder.AddComponentParameter(748, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LogoFooterVis));
+                    __builder.AddComponentParameter(744, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(745, "Label", "Show Logo");
+                    __builder.AddComponentParameter(746, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.LogoFooterVis));
+                    __builder.AddComponentParameter(747, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.LogoFooterVis = __value, PageData.LogoFooterVis))));
+                    __builder.AddComponentParameter(748, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.LogoFooterVis));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -1284,19 +1284,19 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(754, "div");
                     __builder.AddAttribute(755, "class", "row mt-2 ml-2");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(756);
-                    __builder.AddComponentParameter(757, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(758, "Label", (object)(string)("Show Address"));
-                    __builder.AddComponentParameter(759, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowAddress));
-                    __builder.AddComponentParameter(760, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowAddress = __value, PageData.ShowAddress))));
-                    __builder.AddComponentParameter(761, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowAddress));
+                    __builder.AddComponentParameter(757, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(758, "Label", "Show Address");
+                    __builder.AddComponentParameter(759, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowAddress));
+                    __builder.AddComponentParameter(760, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowAddress = __value, PageData.ShowAddress))));
+                    __builder.AddComponentParameter(761, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowAddress));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(762, "\n                                      ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(763);
-                    __builder.AddComponentParameter(764, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(765, "Placeholder", (object)(string)("Street"));
-                    __builder.AddComponentParameter(766, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressText));
-                    __builder.AddComponentParameter(767, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressText = __value, PageData.AddressText))));
-                    __builder.AddComponentParameter(768, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressText));
+                    __builder.AddComponentParameter(764, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(765, "Placeholder", "Street");
+                    __builder.AddComponentParameter(766, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressText));
+                    __builder.AddComponentParameter(767, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressText = __value, PageData.AddressText))));
+                    __builder.AddComponentParameter(768, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressText));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(769, "\n                                      \n\n                                        ");
                     __builder.OpenElement(770, "div");
@@ -1304,33 +1304,33 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(772, "div");
                     __builder.AddAttribute(773, "class", "col");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(774);
-                    __builder.AddComponentParameter(775, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(776, "Placeholder", (object)(string)("City"));
-                    __builder.AddComponentParameter(777, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressCityText));
-                    __builder.AddComponentParameter(778, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressCityText = __value, PageData.AddressCityText))));
-                    __builder.AddComponentParameter(779, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressCityText));
+                    __builder.AddComponentParameter(775, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(776, "Placeholder", "City");
+                    __builder.AddComponentParameter(777, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressCityText));
+                    __builder.AddComponentParameter(778, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressCityText = __value, PageData.AddressCityText))));
+                    __builder.AddComponentParameter(779, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressCityText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.AddMarkupContent(780, "\n                                           ");
                     __builder.OpenElement(781, "div");
                     __builder.AddAttribute(782, "class", "col");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(783);
-                    __builder.AddComponentParameter(784, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(785, "Placeholder", (object)(string)("State"));
-                    __builder.AddComponentParameter(786, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressStateText));
-                    __builder.AddComponentParameter(787, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressStateText = __value, PageData.AddressStateText))));
-                    __builder.AddComponentParameter(788, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressStateText));
+                    __builder.AddComponentParameter(784, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(785, "Placeholder", "State");
+                    __builder.AddComponentParameter(786, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressStateText));
+                    __builder.AddComponentParameter(787, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressStateText = __value, PageData.AddressStateText))));
+                    __builder.AddComponentParameter(788, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressStateText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.AddMarkupContent(789, "\n                                       ");
                     __builder.OpenElement(790, "div");
                     __builder.AddAttribute(791, "class", "col-3");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(792);
-                    __builder.AddComponentParameter(793, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(794, "Placeholder", (object)(string)("Zip"));
-                    __builder.AddComponentParameter(795, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressZipText));
-                    __builder.AddComponentParameter(796, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressZipText = __value, PageData.AddressZipText))));
-                    __builder.AddComponentParameter(797, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressZipText));
+                    __builder.AddComponentParameter(793, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(794, "Placeholder", "Zip");
+                    __builder.AddComponentParameter(795, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.AddressZipText));
+                    __builder.AddComponentParameter(796, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.AddressZipText = __value, PageData.AddressZipText))));
+                    __builder.AddComponentParameter(797, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.AddressZipText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.CloseElement();
@@ -1350,53 +1350,53 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                     __builder.OpenElement(803, "div");
                     __builder.AddAttribute(804, "class", "row mt-2 ml-1");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(805);
-                    __builder.AddComponentParameter(806, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(807, "Label", (object)(string)("Website"));
-                    __builder.AddComponentParameter(808, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowWebsite));
-                    __builder.AddComponentParameter(809, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowWebsite = __value, PageData.ShowWebsite))));
-                    __builder.AddComponentParameter(810, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowWebsite));
+                    __builder.AddComponentParameter(806, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(807, "Label", "Website");
+                    __builder.AddComponentParameter(808, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowWebsite));
+                    __builder.AddComponentParameter(809, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowWebsite = __value, PageData.ShowWebsite))));
+                    __builder.AddComponentParameter(810, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowWebsite));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(811, "\n                            ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(812);
-                    __builder.AddComponentParameter(813, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(814, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.WebsiteText));
-                    __builder.AddComponentParameter(815, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.WebsiteText = __value, PageData.WebsiteText))));
-                    __builder.AddComponentParameter(816, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.WebsiteText));
+                    __builder.AddComponentParameter(813, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(814, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.WebsiteText));
+                    __builder.AddComponentParameter(815, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.WebsiteText = __value, PageData.WebsiteText))));
+                    __builder.AddComponentParameter(816, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.WebsiteText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(817, "div");
                     __builder.AddAttribute(818, "class", "row mt-2 ml-1 mb-4");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(819);
-                    __builder.AddComponentParameter(820, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(821, "Label", (object)(string)("Telephone"));
-                    __builder.AddComponentParameter(822, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowTel));
-                    __builder.AddComponentParameter(823, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowTel = __value, PageData.ShowTel))));
-                    __builder.AddComponentParameter(824, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowTel));
+                    __builder.AddComponentParameter(820, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(821, "Label", "Telephone");
+                    __builder.AddComponentParameter(822, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.ShowTel));
+                    __builder.AddComponentParameter(823, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.ShowTel = __value, PageData.ShowTel))));
+                    __builder.AddComponentParameter(824, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.ShowTel));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(825, "\n                          ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(826);
-                    __builder.AddComponentParameter(827, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(828, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.TelText));
-                    __builder.AddComponentParameter(829, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.TelText = __value, PageData.TelText))));
-                    __builder.AddComponentParameter(830, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.TelText));
+                    __builder.AddComponentParameter(827, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(828, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.TelText));
+                    __builder.AddComponentParameter(829, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.TelText = __value, PageData.TelText))));
+                    __builder.AddComponentParameter(830, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.TelText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                     __builder.OpenElement(831, "div");
                     __builder.AddAttribute(832, "class", "row mt-2 ml-1 mb-4");
                     __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfCheckBox<System.Nullable<System.Boolean>>>(833);
-                    __builder.AddComponentParameter(834, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(835, "Label", (object)(string)("Email"));
+                    __builder.AddComponentParameter(834, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Buttons.ChangeEventArgs<System.Nullable<System.Boolean>>>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(835, "Label", "Email");
                     // This checkbox binds the lower-case showEmail member as spelled in PageData.
-                    __builder.AddComponentParameter(836, "Checked", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.showEmail));
-                    __builder.AddComponentParameter(837, "CheckedChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.showEmail = __value, PageData.showEmail))));
-                    __builder.AddComponentParameter(838, "CheckedExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.showEmail));
+                    __builder.AddComponentParameter(836, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<System.Boolean>>(PageData.showEmail));
+                    __builder.AddComponentParameter(837, "CheckedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Nullable<System.Boolean>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Nullable<System.Boolean>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.showEmail = __value, PageData.showEmail))));
+                    __builder.AddComponentParameter(838, "CheckedExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.Nullable<System.Boolean>>>>(() => PageData.showEmail));
                     __builder.CloseComponent();
                     __builder.AddMarkupContent(839, "\n                          ");
                     __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(840);
-                    __builder.AddComponentParameter(841, "ValueChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
-                    __builder.AddComponentParameter(842, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.EmailText));
-                    __builder.AddComponentParameter(843, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.EmailText = __value, PageData.EmailText))));
-                    __builder.AddComponentParameter(844, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.EmailText));
+                    __builder.AddComponentParameter(841, "ValueChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Syncfusion.Blazor.Inputs.ChangedEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Syncfusion.Blazor.Inputs.ChangedEventArgs>(this, () => { setBackPage.Invoke(PageData); })));
+                    __builder.AddComponentParameter(842, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageData.EmailText));
+                    __builder.AddComponentParameter(843, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => PageData.EmailText = __value, PageData.EmailText))));
+                    __builder.AddComponentParameter(844, "ValueExpression", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>(() => PageData.EmailText));
                     __builder.CloseComponent();
                     __builder.CloseElement();
                 }
@@ -1408,10 +1408,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             // Enter in a field therefore cannot trigger them; only a click calls saveTemplate or
             // saveCloseTemplate.
             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(846);
-            __builder.AddComponentParameter(847, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, saveTemplate));
+            __builder.AddComponentParameter(847, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, saveTemplate));
             __builder.AddEventPreventDefaultAttribute(848, "onkeypress", true);
-            __builder.AddComponentParameter(849, "type", (object)(string)("button"));
-            __builder.AddComponentParameter(850, "CssClass", (object)(string)("e-success mt-2 mr-2 ml-2"));
+            __builder.AddComponentParameter(849, "type", "button");
+            __builder.AddComponentParameter(850, "CssClass", "e-success mt-2 mr-2 ml-2");
             __builder.AddAttribute(851, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
             {
                 __builder2.AddContent(852, "Save");
@@ -1420,10 +1420,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
             __builder.CloseComponent();
             __builder.AddMarkupContent(853, "\n        ");
             __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(854);
-            __builder.AddComponentParameter(855, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, saveCloseTemplate));
+            __builder.AddComponentParameter(855, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, saveCloseTemplate));
             __builder.AddEventPreventDefaultAttribute(856, "onkeypress", true);
-            __builder.AddComponentParameter(857, "type", (object)(string)("button"));
-            __builder.AddComponentParameter(858, "CssClass", (object)(string)("e-success e-outline mt-2 mr-2"));
+            __builder.AddComponentParameter(857, "type", "button");
+            __builder.AddComponentParameter(858, "CssClass", "e-success e-outline mt-2 mr-2");
             __builder.AddAttribute(859, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
             {
                 __builder2.AddMarkupContent(860, "Save & Close");
@@ -1435,10 +1435,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
              if (!delTemps && PageData.TemplateID != 0)
             {
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(861);
-                __builder.AddComponentParameter(862, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, deleteTemplate));
+                __builder.AddComponentParameter(862, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, deleteTemplate));
                 __builder.AddEventPreventDefaultAttribute(863, "onkeypress", true);
-                __builder.AddComponentParameter(864, "type", (object)(string)("button"));
-                __builder.AddComponentParameter(865, "CssClass", (object)(string)("e-danger e-flat mt-2"));
+                __builder.AddComponentParameter(864, "type", "button");
+                __builder.AddComponentParameter(865, "CssClass", "e-danger e-flat mt-2");
                 __builder.AddAttribute(866, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
                 {
                     __builder2.AddContent(867, "Delete");
@@ -1451,10 +1451,10 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
              if (delTemps)
             {
                 __builder.OpenComponent<Syncfusion.Blazor.Buttons.SfButton>(868);
-                __builder.AddComponentParameter(869, "onclick", (object)Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, confirmDeleteTemplate));
+                __builder.AddComponentParameter(869, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, confirmDeleteTemplate));
                 __builder.AddEventPreventDefaultAttribute(870, "onkeypress", true);
-                __builder.AddComponentParameter(871, "type", (object)(string)("button"));
-                __builder.AddComponentParameter(872, "CssClass", (object)(string)("e-danger e-flat mt-2"));
+                __builder.AddComponentParameter(871, "type", "button");
+                __builder.AddComponentParameter(872, "CssClass", "e-danger e-flat mt-2");
                 __builder.AddAttribute(873, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
                 {
                     __builder2.AddContent(874, "Confirm");

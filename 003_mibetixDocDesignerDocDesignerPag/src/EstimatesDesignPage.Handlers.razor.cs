@@ -96,7 +96,7 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
                 await masterE.changeDesc2(PageData.TemplateID);
             }
             if (!invisible)
-                await DialogObj.ShowAsync((bool?)null);
+                await DialogObj.ShowAsync(null);
             if (PageData.HeaderColorStyle != null)
                 this.colorValue = PageData.HeaderColorStyle;
             if (PageData.FontSize != null)
