@@ -376,7 +376,7 @@ namespace mibetix.PDFQuoteTemplates
                 {
                     // Math.Round on decimal rounds half to even by default, so 0.125 becomes 0.12,
                     // not 0.13.
-                    ce.Amount = Math.Round((decimal)ce.Percentage.Value * gross / 100, 2);
+                    ce.Amount = Math.Round(ce.Percentage.Value * gross / 100, 2);
                 }
 
                 if (ce.Amount != null)
@@ -397,7 +397,7 @@ namespace mibetix.PDFQuoteTemplates
                 // A stage with neither value set is still listed but adds nothing to either sum.
                 if (ce.Percentage != null)
                 {
-                    reaming = reaming + (decimal)ce.Percentage.Value;
+                    reaming = reaming + ce.Percentage.Value;
                 }
 
                 if (ce.Amount != null)
