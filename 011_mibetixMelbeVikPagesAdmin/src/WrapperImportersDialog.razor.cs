@@ -177,7 +177,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             builder.OpenElement(3, "div");
             builder.AddAttribute(4, "id", "targetConfirm");
             builder.OpenComponent<SfDialog>(5);
-            builder.AddAttribute(6, "ZIndex", (object)3002d);
+            builder.AddAttribute(6, "ZIndex", 3002d);
             builder.AddAttribute(7, "Visible", false);
             builder.AddAttribute(8, "CssClass", "CustDDialogClassSSu");
             // Read at render time, so a changed showClose appears only once this component renders
@@ -187,7 +187,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             builder.AddAttribute(11, "ChildContent", (RenderFragment)(dialogBuilder =>
             {
                 dialogBuilder.OpenComponent<DialogEvents>(12);
-                dialogBuilder.AddAttribute(13, "Closed", EventCallback.Factory.Create<Syncfusion.Blazor.Popups.CloseEventArgs>(this, (System.Action)closeDialog));
+                dialogBuilder.AddAttribute(13, "Closed", EventCallback.Factory.Create<Syncfusion.Blazor.Popups.CloseEventArgs>(this, closeDialog));
                 dialogBuilder.CloseComponent();
 
                 dialogBuilder.OpenComponent<DialogTemplates>(14);
