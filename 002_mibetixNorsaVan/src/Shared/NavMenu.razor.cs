@@ -951,13 +951,12 @@ namespace mibetix.NorsaVan.Shared
             // Case-sensitive property names and reference-preserving metadata are used for every
             // call in this class. The server's JSON must use exactly these names and the same
             // $id/$ref handling.
-            var response = await _httpClient.GetFromJsonAsync<List<Modules>>("/getDisabledMods", new JsonSerializerOptions
+            return await _httpClient.GetFromJsonAsync<List<Modules>>("/getDisabledMods", new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             });
-            return response;
         }
 
         SfSpinner SpinnerObj;
@@ -2189,13 +2188,12 @@ namespace mibetix.NorsaVan.Shared
         {
 
             await httpService.setToken();
-            var response = await _httpClient.GetFromJsonAsync<int>("/CountAllOverdueRemindersTask",new JsonSerializerOptions
+            return await _httpClient.GetFromJsonAsync<int>("/CountAllOverdueRemindersTask",new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             });
-            return response;
 
         }
 
