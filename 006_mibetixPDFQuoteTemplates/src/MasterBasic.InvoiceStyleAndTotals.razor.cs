@@ -269,14 +269,13 @@ public partial class MasterBasic : PDFBase, IDisposable, IAsyncDisposable
         decimal profit = gross - net;
 
 
-        miniCalcRetData ret = new miniCalcRetData()
+        return new miniCalcRetData()
         {
             CostTotalf = Convert.ToSingle(Math.Round(Convert.ToDecimal(net), 2)),
             SellingTotalf = Convert.ToSingle(Math.Round(Convert.ToDecimal(gross), 2)),
             TaxTotalf = Convert.ToSingle(Math.Round(Convert.ToDecimal(tax), 2)),
             Profitf = Convert.ToSingle(Math.Round(Convert.ToDecimal(profit), 2))
         };
-        return ret;
     }
 
     /// <summary>

@@ -1725,8 +1725,7 @@ a[x-apple-data-detectors='true'] {
                 return q.Quantity * (await costforcalctotal(q)).Value;
             }
 
-            decimal x = 0;
-            return x;
+            return 0;
         }
 
 
