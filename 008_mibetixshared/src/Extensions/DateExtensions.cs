@@ -54,7 +54,6 @@ public static class DateExtensions
 	/// </summary>
 	public static TimeSpan GetDuration(DateTime startDateTime, DateTime enDateTime)
 	{
-		TimeSpan duration = (enDateTime) - startDateTime;
-		return duration;
+		return (enDateTime) - startDateTime;
 	}
 }

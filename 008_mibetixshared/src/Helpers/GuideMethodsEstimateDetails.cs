@@ -175,8 +175,7 @@ namespace mibetix.shared.Helpers
             options.ReferenceHandler = ReferenceHandler.Preserve;
             options.MaxDepth = 128;
             HttpResponseMessage returnValue = await client.PostAsJsonAsync("/getGuidePopups", messageData, options, retVal);
-            var content = await returnValue.Content.ReadFromJsonAsync<List<guideMessageData>>(options);
-            return content;
+            return await returnValue.Content.ReadFromJsonAsync<List<guideMessageData>>(options);
         }
         // The return type is nullable, because the query doesn't always return a value.
         public async Task<guideMessageData?> getGuidePopup(string id, string companyID)

@@ -163,8 +163,7 @@ namespace mibetix.shared.Helpers
                 MaxDepth = 128
             };
             var response = await httpClient.PostAsJsonAsync("/getGuidePopups", guideData, serializeOptions, cancellationToken);
-            var data = await response.Content.ReadFromJsonAsync<List<guideMessageData>>(options: serializeOptions);
-            return data;
+            return await response.Content.ReadFromJsonAsync<List<guideMessageData>>(options: serializeOptions);
         }
 
         /// <summary>
@@ -192,8 +191,7 @@ namespace mibetix.shared.Helpers
                 MaxDepth = 128
             };
             var response = await httpClient.PostAsJsonAsync("/getGuidePopup", guideData, serializeOptions, cancellationToken);
-            var guide = await response.Content.ReadFromJsonAsync<guideMessageData>(options: serializeOptions);
-            return guide;
+            return await response.Content.ReadFromJsonAsync<guideMessageData>(options: serializeOptions);
         }
 
         /// <summary>

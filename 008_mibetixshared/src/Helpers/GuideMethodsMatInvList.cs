@@ -175,8 +175,7 @@ namespace mibetix.shared.Helpers
                     MaxDepth = 128
                 };
                 var response = await httpClient.PostAsJsonAsync("/getGuidePopups", login, options, cancellationToken);
-                List<guideMessageData> _userdetails = await response.Content.ReadFromJsonAsync<List<guideMessageData>>(options);
-                return _userdetails;
+                return await response.Content.ReadFromJsonAsync<List<guideMessageData>>(options);
             }
 
         }
@@ -200,8 +199,7 @@ namespace mibetix.shared.Helpers
                     MaxDepth = 128
                 };
                 var response = await httpClient.PostAsJsonAsync("/getGuidePopup", login, options, cancellationToken);
-                guideMessageData _userdetails = await response.Content.ReadFromJsonAsync<guideMessageData>(options);
-                return _userdetails;
+                return await response.Content.ReadFromJsonAsync<guideMessageData>(options);
             }
         }
 

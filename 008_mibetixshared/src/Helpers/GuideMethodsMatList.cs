@@ -174,8 +174,7 @@ public class GuideMethodsMatList
         };
 
         HttpResponseMessage httpResponseMessage = await httpClient.PostAsJsonAsync("/getGuidePopups", guide, options, none);
-        var output = await httpResponseMessage.Content.ReadFromJsonAsync<List<guideMessageData>?>(options);
-        return output;
+        return await httpResponseMessage.Content.ReadFromJsonAsync<List<guideMessageData>?>(options);
     }
 
 
@@ -200,8 +199,7 @@ public class GuideMethodsMatList
         };
 
         HttpResponseMessage httpResponseMessage = await httpClient.PostAsJsonAsync("/getGuidePopup", guide, options, none);
-        var output = await httpResponseMessage.Content.ReadFromJsonAsync<guideMessageData?>(options);
-        return output;
+        return await httpResponseMessage.Content.ReadFromJsonAsync<guideMessageData?>(options);
     }
 
 

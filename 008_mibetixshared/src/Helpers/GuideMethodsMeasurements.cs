@@ -164,8 +164,7 @@ public class GuideMethodsMeasurements
         };
 
         HttpResponseMessage httpResponseMessage = await httpClient.PostAsJsonAsync("/getGuidePopups", guide, options, none);
-        var output = await httpResponseMessage.Content.ReadFromJsonAsync<List<guideMessageData>?>(options);
-        return output;
+        return await httpResponseMessage.Content.ReadFromJsonAsync<List<guideMessageData>?>(options);
     }
 
 
@@ -191,8 +190,7 @@ public class GuideMethodsMeasurements
 
         HttpResponseMessage httpResponseMessage = await httpClient.PostAsJsonAsync("/getGuidePopup", guide, options, none);
         // A reply of JSON null returns null.
-        var output = await httpResponseMessage.Content.ReadFromJsonAsync<guideMessageData?>(options);
-        return output;
+        return await httpResponseMessage.Content.ReadFromJsonAsync<guideMessageData?>(options);
     }
 
 

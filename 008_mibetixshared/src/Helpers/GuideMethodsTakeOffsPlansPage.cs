@@ -212,13 +212,12 @@ namespace mibetix.shared.Helpers
             }, cancellationToken);
             // Preserve handling is needed here too, because a list body may contain $id/$ref
             // entries.
-            var result = await response.Content.ReadFromJsonAsync<List<guideMessageData>>(new JsonSerializerOptions
+            return await response.Content.ReadFromJsonAsync<List<guideMessageData>>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             });
-            return result;
         }
         /// <summary>
         /// Fetches one popup by id for the company. The result can be null.
@@ -247,13 +246,12 @@ namespace mibetix.shared.Helpers
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             }, cancellationToken);
-            var result = await response.Content.ReadFromJsonAsync<guideMessageData>(new JsonSerializerOptions
+            return await response.Content.ReadFromJsonAsync<guideMessageData>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             });
-            return result;
         }
         /// <summary>
         /// Decides visibility from neighbours by numeric id. For example, id "5" looks up "4" as

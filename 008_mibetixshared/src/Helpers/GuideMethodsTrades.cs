@@ -206,13 +206,12 @@ namespace mibetix.shared.Helpers
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             }, cancellationToken);
-            var result = await response.Content.ReadFromJsonAsync<List<guideMessageData>>(new JsonSerializerOptions
+            return await response.Content.ReadFromJsonAsync<List<guideMessageData>>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             });
-            return result;
         }
         /// <summary>
         /// Single popup lookup by id and company. The result can be null.
@@ -241,13 +240,12 @@ namespace mibetix.shared.Helpers
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             }, cancellationToken);
-            var result = await response.Content.ReadFromJsonAsync<guideMessageData>(new JsonSerializerOptions
+            return await response.Content.ReadFromJsonAsync<guideMessageData>(new JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             });
-            return result;
         }
         /// <summary>
         /// Example: id "3" checks "2" as previous and "4" as next. Only show flags in guidesLocal

@@ -94,8 +94,7 @@ namespace mibetix.shared.Helpers
             }
 
             image.SaveAsJpeg(ms, encoder);
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;
+            return new Tuple<MemoryStream, int>(ms, height);
         }
 
         public static async Task<Tuple<MemoryStream, int>> ResizeImagePDFWebpstr(MemoryStream imgArray, long width = 0, string fileEx = "", bool ismap = false)
@@ -120,8 +119,7 @@ namespace mibetix.shared.Helpers
                 encoder.Quality = 90;
             }
             image.SaveAsWebp(ms, encoder);
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;           
+            return new Tuple<MemoryStream, int>(ms, height);
         }
 
         public static async Task<Tuple<MemoryStream, int>> ResizeImagePDFPng(byte[] imgArray, long width = 0, string fileEx = "", bool ismap = false)
@@ -152,8 +150,7 @@ namespace mibetix.shared.Helpers
                 encoder.CompressionLevel = PngCompressionLevel.BestSpeed;
             }
             image.SaveAsPng(ms, encoder);
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;
+            return new Tuple<MemoryStream, int>(ms, height);
            
         }
 
@@ -183,8 +180,7 @@ namespace mibetix.shared.Helpers
                 encoder.Quality = 90;
             }
             image.SaveAsJpeg(ms, encoder);
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;
+            return new Tuple<MemoryStream, int>(ms, height);
             
         }
 
@@ -215,8 +211,7 @@ namespace mibetix.shared.Helpers
                 encoder.Quality = 90;
             }
             image.SaveAsWebp(ms, encoder);
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;
+            return new Tuple<MemoryStream, int>(ms, height);
         }
 
         public static async Task<Tuple<MemoryStream,int>> ResizeImagePDF(byte[] imgArray, long width = 0, string fileEx = "")
@@ -277,8 +272,7 @@ namespace mibetix.shared.Helpers
                 image.SaveAsJpeg(ms, encoder);
             }
 
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;
+            return new Tuple<MemoryStream, int>(ms, height);
         }
 
         public static async Task<Tuple<MemoryStream, int>> ResizeImagePDF(Stream imgArray, long width = 0, string fileEx = "")
@@ -333,8 +327,7 @@ namespace mibetix.shared.Helpers
                 encoder.Quality = 90;
                 image.SaveAsJpeg(ms, encoder);              
             }
-            Tuple<MemoryStream, int> imgdetails = new Tuple<MemoryStream, int>(ms, height);
-            return imgdetails;
+            return new Tuple<MemoryStream, int>(ms, height);
         }
     }
 }

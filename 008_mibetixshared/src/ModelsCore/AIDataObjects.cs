@@ -15,8 +15,7 @@ public static class AIDataObjects
 	{
 		if (input is null) throw new ArgumentNullException(nameof(input));
 		if (input == "") throw new ArgumentException($"{nameof(input)} cannot be empty", nameof(input));
-		var output = input[0].ToString().ToUpper() + input.Substring(1);
-		return output;
+		return input[0].ToString().ToUpper() + input.Substring(1);
 	}
 	/// <summary>
 	/// Turns a backslash followed by an actual tab, newline or carriage return into that character

@@ -20,8 +20,7 @@ public static class AIDataObjectsDali
 	{
 		if (input is null) throw new ArgumentNullException(nameof(input));
 		if (input == "") throw new ArgumentException($"{nameof(input)} cannot be empty", nameof(input));
-		var output = input[0].ToString().ToUpper() + input.Substring(1);
-		return output;
+		return input[0].ToString().ToUpper() + input.Substring(1);
 	}
 	public static string SanitizeReceivedJson(string uglyJson)
 	{

@@ -298,8 +298,7 @@ public class Activities_Items_CustomFormDetailsNID : INotifyPropertyChanged
         {
             // A fresh snapshot array is made on every read, so changes to it do not touch the
             // collection.
-            Object[] obj = Activities_Items_CustomFieldDetailsNID.ToArray<Activities_Items_CustomFieldDetailsNID>();
-            return obj;
+            return Activities_Items_CustomFieldDetailsNID.ToArray<Activities_Items_CustomFieldDetailsNID>();
         }
     }
 

@@ -247,8 +247,7 @@ namespace mibetix.shared.ModelsCore
             {
                 // Each part must parse as 0 to 255; a part outside that range or one that is not a
                 // number throws instead of falling back to white.
-                Color cEx = Color.FromArgb(Convert.ToByte(colors[0]), Convert.ToByte(colors[1]), Convert.ToByte(colors[2]), Convert.ToByte(colors[3]));
-                return cEx;
+                return Color.FromArgb(Convert.ToByte(colors[0]), Convert.ToByte(colors[1]), Convert.ToByte(colors[2]), Convert.ToByte(colors[3]));
             }
 
             return Color.White;

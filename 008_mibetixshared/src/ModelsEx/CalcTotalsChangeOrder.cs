@@ -629,8 +629,7 @@ namespace mibetix.shared.ModelsEx
                 }
             }
             // The bool in the result is always true. Callers read only the float.
-            Tuple<float, bool> res = new Tuple<float, bool>(Convert.ToSingle(totalResult), true);
-            return res;
+            return new Tuple<float, bool>(Convert.ToSingle(totalResult), true);
         }
 
         /// <summary>
