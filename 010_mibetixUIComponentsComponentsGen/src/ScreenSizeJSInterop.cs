@@ -118,8 +118,7 @@ public class ScreenSizeJSInterop : IAsyncDisposable
     public async ValueTask<bool> setToolTipInSF()
     {
         var module = await moduleTask.Value;
-        var result = await module.InvokeAsync<bool>("setToolTipInSF");
-        return result;
+        return await module.InvokeAsync<bool>("setToolTipInSF");
     }
 
     public async ValueTask scrollTop(string name)
@@ -131,8 +130,7 @@ public class ScreenSizeJSInterop : IAsyncDisposable
     public async ValueTask<bool> guideTargetExists(string target)
     {
         var module = await moduleTask.Value;
-        var result = await module.InvokeAsync<bool>("guideTargetExists", new object[] { target });
-        return result;
+        return await module.InvokeAsync<bool>("guideTargetExists", new object[] { target });
     }
 
     /// <summary>

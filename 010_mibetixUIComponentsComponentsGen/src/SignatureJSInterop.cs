@@ -52,15 +52,13 @@ public class SignatureJSInterop : IAsyncDisposable
     public async ValueTask<string> saveAndClose()
     {
         var module = await moduleTask.Value;
-        string result = await module.InvokeAsync<string>("saveAndClose");
-        return result;
+        return await module.InvokeAsync<string>("saveAndClose");
     }
 
     public async ValueTask<string> Prompt(string message)
     {
         var module = await moduleTask.Value;
-        string result = await module.InvokeAsync<string>("showPrompt", new object?[] { message });
-        return result;
+        return await module.InvokeAsync<string>("showPrompt", new object?[] { message });
     }
 
     public async ValueTask DisposeAsync()
