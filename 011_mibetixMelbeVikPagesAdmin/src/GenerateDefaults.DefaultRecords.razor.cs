@@ -133,8 +133,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<string>("/CreateRegion", r, options);
             // The body is read as a bool whatever the status code; an error response whose body is
             // not a JSON bool throws JsonException here instead of returning false.
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -151,8 +150,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<string>("/CreateOrderStatus", name, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
         /// <summary>
         /// Links an order type to a stock category by their IDs. Both records must already exist,
@@ -170,8 +168,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             };
             createOrderItemsTypesMappingData ds = new createOrderItemsTypesMappingData() { OrderTypeID = OrderTypeID, CatID = CatID };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.createOrderItemsTypesMappingData>("/CreateOrderItemTypesMapping", ds, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -195,8 +192,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             createDefaultStockData std = new createDefaultStockData() { cost2 = cost2, plID = plID!.Value, sellingPrice = sellingPrice, quan = quan, margin = margin, name = name, uom = uom, desc = desc, categoryID = categoryID, stockType = stockType };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.createDefaultStockData>("/CreateDefaultStock", std, options);
             // A JSON null body gives a null Stock, so callers must check before using the result.
-            Stock res = await responseMessage.Content.ReadFromJsonAsync<Stock>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<Stock>(options);
         }
 
         /// <summary>
@@ -217,8 +213,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.stockPriceCreateData>("/CreatePriceList", std, options);
-            int res = await responseMessage.Content.ReadFromJsonAsync<int>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<int>(options);
         }
 
         /// <summary>
@@ -238,8 +233,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.createPaymentTermData>("/CreatePaymentTerm", std, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -258,8 +252,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.createPaymentTypeData>("/CreatePaymentType", std, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
         /// <summary>
         /// JobMarkup is sent as given along with UseMarkup; nothing here ties the two together, so
@@ -278,8 +271,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.createPriceBandData>("/CreatePriceBands", std, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -299,8 +291,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<string>("/CreateStockCategory", name, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -317,8 +308,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<string>("/CreateSupGroup", name, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
         /// <summary>
         /// Every argument is optional: with none given it sends a null purch, empty refs and
@@ -337,8 +327,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsCore.createTaxCodesDataRet>("/CreateTaxCode", tax, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -355,8 +344,7 @@ namespace mibetix.MelbeVik.Pages.Admin
                 MaxDepth=128
             };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<string>("/CreateJobStatus", name, options);
-            bool res = await responseMessage.Content.ReadFromJsonAsync<bool>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<bool>(options);
         }
 
         /// <summary>
@@ -375,8 +363,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             };
             createJobDefaultsData ds = new createJobDefaultsData() { name = name, color = color, defaultjobtext = defaultjobtext, desc = desc };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsEx.createJobDefaultsData>("/CreateJobTypeDefaults", ds, options);
-            Activities_Items_Types res = await responseMessage.Content.ReadFromJsonAsync<Activities_Items_Types>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<Activities_Items_Types>(options);
         }
 
 
@@ -396,8 +383,7 @@ namespace mibetix.MelbeVik.Pages.Admin
             };
             renameGetFieldDatas newRec = new renameGetFieldDatas() { ID = ID, FieldName = FieldName, isVisible = isVisible };
             HttpResponseMessage responseMessage = await _httpClient.PostAsJsonAsync<mibetix.shared.ModelsEx.renameGetFieldDatas>("/CreateRenameFields", newRec, options);
-            RenameField res = await responseMessage.Content.ReadFromJsonAsync<RenameField>(options);
-            return res;
+            return await responseMessage.Content.ReadFromJsonAsync<RenameField>(options);
         }
     }
 }
