@@ -345,13 +345,13 @@ namespace mibetix.shared.ModelsCore
                 {
                     switch (this.DefaultPhone)
                     {
-                        case 0:
+                        case (int)Global.Phones.Work:
                             return this.WorkPhone;
-                        case 1:
+                        case (int)Global.Phones.Home:
                             return this.HomePhone;
-                        case 2:
+                        case (int)Global.Phones.Mobile:
                             return this.MobilePhone;
-                        case 3:
+                        case (int)Global.Phones.HomeMobile:
                             return this.HomeMobilePhone;
                         default:
                             return this.WorkPhone;
