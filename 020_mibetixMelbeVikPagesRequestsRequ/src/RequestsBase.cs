@@ -307,16 +307,16 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages
 
                                 switch (c.DefaultPhone.Value)
                                 {
-                                    case 0:
+                                    case (int)Global.Phones.Work:
                                         _job.ContactTel = c.WorkPhone;
                                         break;
-                                    case 1:
+                                    case (int)Global.Phones.Home:
                                         _job.ContactTel = c.HomePhone;
                                         break;
-                                    case 2:
+                                    case (int)Global.Phones.Mobile:
                                         _job.ContactTel = c.MobilePhone;
                                         break;
-                                    case 3:
+                                    case (int)Global.Phones.HomeMobile:
                                         _job.ContactTel = c.HomeMobilePhone;
                                         break;
                                     default:
@@ -331,10 +331,10 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages
                             if (c.DefaultEmail != null)
                                 switch (c.DefaultEmail.Value)
                                 {
-                                    case 0:
+                                    case (int)Global.Email.Work:
                                         _job.EmailTo = _job.EmailTo + c.WorkEmail + ";";
                                         break;
-                                    case 1:
+                                    case (int)Global.Email.Personal:
                                         _job.EmailTo = _job.EmailTo + c.PersonalEmail + ";";
                                         break;
                                     default:
