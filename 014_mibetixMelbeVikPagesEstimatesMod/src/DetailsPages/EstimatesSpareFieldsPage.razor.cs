@@ -412,22 +412,22 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
         {
             // 41 selects the item group for dropdown 1, the same ParentID that setDropDowns
             // filters on.
-            SpareDDDialogs.openDialog(41, SpareDropdownListItems1);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare1, SpareDropdownListItems1);
         }
 
         public void editSpare2Item(String args)
         {
-            SpareDDDialogs.openDialog(42, SpareDropdownListItems2);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare2, SpareDropdownListItems2);
         }
 
         public void editSpare3Item(String args)
         {
-            SpareDDDialogs.openDialog(43, SpareDropdownListItems3);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare3, SpareDropdownListItems3);
         }
 
         public void editSpare4Item(String args)
         {
-            SpareDDDialogs.openDialog(44, SpareDropdownListItems4);
+            SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare4, SpareDropdownListItems4);
         }
 
 
@@ -528,7 +528,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
             // values, or stay null on a first load.
             if (_spareDropDownValues != null)
             {
-                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 41).ToList());
+                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare1).ToList());
                 TSpareDropdownListItems1.Clear();
 
                 foreach (SpareDropdownValues v in SpareDropdownListItems1)
@@ -544,7 +544,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                     });
                 }
 
-                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 42).ToList());
+                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare2).ToList());
                 TSpareDropdownListItems2.Clear();
 
                 foreach (SpareDropdownValues v in SpareDropdownListItems2)
@@ -557,7 +557,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         Value = v.Value
                     });
                 }
-                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 43).ToList());
+                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare3).ToList());
                 TSpareDropdownListItems3.Clear();
 
                 foreach (SpareDropdownValues v in SpareDropdownListItems3)
@@ -570,7 +570,7 @@ namespace mibetix.MelbeVik.Pages.EstimatesMods.EstimatesPages.DetailsPages
                         Value = v.Value
                     });
                 }
-                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 44).ToList());
+                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.OrderSpare4).ToList());
                 TSpareDropdownListItems4.Clear();
                 foreach (SpareDropdownValues v in SpareDropdownListItems4)
                 {

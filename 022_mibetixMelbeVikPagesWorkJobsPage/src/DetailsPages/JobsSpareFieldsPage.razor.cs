@@ -439,7 +439,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
             // collections are null until the first successful load.
             if (_spareDropDownValues != null)
             {
-                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 1).ToList<SpareDropdownValues>());
+                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare1).ToList<SpareDropdownValues>());
                 TSpareDropdownListItems1.Clear();
                 foreach (var item in SpareDropdownListItems1)
                 {
@@ -453,7 +453,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         Value = item.Value
                     });
                 }
-                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 2).ToList<SpareDropdownValues>());
+                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare2).ToList<SpareDropdownValues>());
                 TSpareDropdownListItems2.Clear();
                 foreach (var item in SpareDropdownListItems2)
                 {
@@ -465,7 +465,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         Value = item.Value
                     });
                 }
-                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 3).ToList<SpareDropdownValues>());
+                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare3).ToList<SpareDropdownValues>());
                 TSpareDropdownListItems3.Clear();
                 foreach (var item in SpareDropdownListItems3)
                 {
@@ -477,7 +477,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                         Value = item.Value
                     });
                 }
-                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 4).ToList<SpareDropdownValues>());
+                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare4).ToList<SpareDropdownValues>());
                 TSpareDropdownListItems4.Clear();
                 foreach (var item in SpareDropdownListItems4)
                 {
@@ -857,10 +857,10 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         /// the filter used in setDropDowns. The list is null if it is opened before the options
         /// have loaded.
         /// </summary>
-        public void editSpare1Item(string args) { SpareDDDialogs.openDialog(1, SpareDropdownListItems1); }
-        public void editSpare2Item(string args) { SpareDDDialogs.openDialog(2, SpareDropdownListItems2); }
-        public void editSpare3Item(string args) { SpareDDDialogs.openDialog(3, SpareDropdownListItems3); }
-        public void editSpare4Item(string args) { SpareDDDialogs.openDialog(4, SpareDropdownListItems4); }
+        public void editSpare1Item(string args) { SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare1, SpareDropdownListItems1); }
+        public void editSpare2Item(string args) { SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare2, SpareDropdownListItems2); }
+        public void editSpare3Item(string args) { SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare3, SpareDropdownListItems3); }
+        public void editSpare4Item(string args) { SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.JobSpare4, SpareDropdownListItems4); }
         private mibetix.UIComponents.Components.GenericControls.Dialogs.SpareDDDialog<SpareDropdownValues> SpareDDDialogs;
 
         private mibetix.UIComponents.Components.GenericControls.TextBox.DropDownListField<SpareDropdownValuesT> spareDD1;

@@ -365,19 +365,19 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
     /// </summary>
     public void editSpare1Item(string args)
     {
-        SpareDDDialogs.openDialog(29, SpareDropdownListItems1);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare1, SpareDropdownListItems1);
     }
     public void editSpare2Item(string args)
     {
-        SpareDDDialogs.openDialog(30, SpareDropdownListItems2);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare2, SpareDropdownListItems2);
     }
     public void editSpare3Item(string args)
     {
-        SpareDDDialogs.openDialog(31, SpareDropdownListItems3);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare3, SpareDropdownListItems3);
     }
     public void editSpare4Item(string args)
     {
-        SpareDDDialogs.openDialog(32, SpareDropdownListItems4);
+        SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare4, SpareDropdownListItems4);
     }
     /// <summary>
     /// These references are captured only when the dropdowns are rendered, which happens only
@@ -477,7 +477,7 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
         {
             // Parent IDs 29 to 32 pick the choices for SpareDropDown1 to 4. They must match the
             // IDs passed to SpareDDDialogs.openDialog in editSpare1Item to editSpare4Item.
-            SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 29).ToList());
+            SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare1).ToList());
             TSpareDropdownListItems1.Clear();
             foreach (SpareDropdownValues i in SpareDropdownListItems1)
             {
@@ -491,7 +491,7 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
                     Value = i.Value
                 });
             }
-            SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 30).ToList());
+            SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare2).ToList());
 
 
             TSpareDropdownListItems2.Clear();
@@ -505,7 +505,7 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
                     Value = i.Value
                 });
             }
-            SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 31).ToList());
+            SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare3).ToList());
 
 
             TSpareDropdownListItems3.Clear();
@@ -519,7 +519,7 @@ public class AssetsSpareFieldsPage : ComponentBase, IDisposable, IAsyncDisposabl
                     Value = i.Value
                 });
             }
-            SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 32).ToList());
+            SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.AssetSpare4).ToList());
             TSpareDropdownListItems4.Clear();
             foreach (SpareDropdownValues i in SpareDropdownListItems4)
             {

@@ -356,22 +356,22 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
         /// </summary>
         public void editSpare1Item(string args)
         {
-            this.SpareDDDialogs.openDialog(17, SpareDropdownListItems1);
+            this.SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare1, SpareDropdownListItems1);
             
         }
         public void editSpare2Item(string args)
         {
-            this.SpareDDDialogs.openDialog(18, SpareDropdownListItems2);
+            this.SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare2, SpareDropdownListItems2);
 
         }
         public void editSpare3Item(string args)
         {
-            this.SpareDDDialogs.openDialog(19, SpareDropdownListItems3);
+            this.SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare3, SpareDropdownListItems3);
 
         }
         public void editSpare4Item(string args)
         {
-            this.SpareDDDialogs.openDialog(20, SpareDropdownListItems4);
+            this.SpareDDDialogs.openDialog((int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare4, SpareDropdownListItems4);
         }
 
         /// <summary>
@@ -473,7 +473,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
             {
                 // Example: values with ParentID 17, 18, 17 give list 1 two entries and list 2 one
                 // entry.
-                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 17).ToList());
+                SpareDropdownListItems1 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare1).ToList());
                 TSpareDropdownListItems1.Clear();
                 foreach (var item in SpareDropdownListItems1)
                 {
@@ -486,7 +486,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                         Value = item.Value
                     });
                 }
-                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 18).ToList());
+                SpareDropdownListItems2 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare2).ToList());
                 TSpareDropdownListItems2.Clear();
                 foreach (var item in SpareDropdownListItems2)
                 {
@@ -498,7 +498,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                         Value = item.Value
                     });
                 }
-                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 19).ToList());
+                SpareDropdownListItems3 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare3).ToList());
                 TSpareDropdownListItems3.Clear();
                 foreach (var item in SpareDropdownListItems3)
                 {
@@ -510,7 +510,7 @@ namespace mibetix.MelbeVik.Pages.Purchasing.SupplierPages.DetailsPages
                         Value = item.Value
                     });
                 }
-                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == 20).ToList());
+                SpareDropdownListItems4 = new ObservableCollection<SpareDropdownValues>(_spareDropDownValues.Where(x => x.ParentID == (int)CustomFieldTypes.SpareDropDownValuesEnum.SupplierSpare4).ToList());
                 TSpareDropdownListItems4.Clear();
                 foreach (var item in SpareDropdownListItems4)
                 {
