@@ -1,7 +1,7 @@
 namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages;
 
 
-#region Animals
+#region Drop-down items
 /// <summary>
 /// Small ID/Text pairs used as dropdown items; ID is the stored value, Text is what is shown.
 /// </summary>
