@@ -119,7 +119,7 @@ public partial class EstimatesPartsPage : ComponentBase,IDisposable, IAsyncDispo
         // when it returns one, replaces the price-level price.
         if (!s.OverriddenPrice)
         {
-            getItemCostforCust vustitc = new getItemCostforCust
+            getItemCostforCust itemCostRequest = new getItemCostforCust
             {
                 customerID=PageData.CustomerID,
                 s = stocki.StockID,
@@ -128,7 +128,7 @@ public partial class EstimatesPartsPage : ComponentBase,IDisposable, IAsyncDispo
                 oi=null
             };
             await httpService.setToken();
-            decimal? humbeee = await (await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", vustitc, new System.Text.Json.JsonSerializerOptions
+            decimal? customerPrice = await (await _httpClient.PostAsJsonAsync<getItemCostforCust>("/GetItemCostForCustomer", itemCostRequest, new System.Text.Json.JsonSerializerOptions
             {
                 PropertyNameCaseInsensitive = false,
                 ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -140,9 +140,9 @@ public partial class EstimatesPartsPage : ComponentBase,IDisposable, IAsyncDispo
                 MaxDepth = 128
             });
 
-            if (humbeee.HasValue)
+            if (customerPrice.HasValue)
             {
-                s.Price = humbeee.Value;
+                s.Price = customerPrice.Value;
             }
         }
         // Discount is set to 0 at the start of this method, so this branch never runs here; the

@@ -232,16 +232,16 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
             if (SpinnerObj22 != null)
                 await SpinnerObj22.ShowAsync();
 
-            aiQRDescData csord3 = new aiQRDescData();
+            aiQRDescData descriptionRequest = new aiQRDescData();
              
-            csord3.workText = currentOrder.OrderName;
+            descriptionRequest.workText = currentOrder.OrderName;
          
-            csord3.tradename = tradeName;
+            descriptionRequest.tradename = tradeName;
             
             await httpService.setToken();
 
             JsonSerializerOptions options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-            aiQRDesc? d = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedQRDescriptionPara", csord3, options)).Content.ReadFromJsonAsync<aiQRDesc>(options);
+            aiQRDesc? d = await (await _httpClient.PostAsJsonAsync("/GetAISuggestedQRDescriptionPara", descriptionRequest, options)).Content.ReadFromJsonAsync<aiQRDesc>(options);
 
             
 

@@ -345,8 +345,8 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     // The server's answer is read as a bare JSON bool; false shows the error
                     // toast. In both cases the caller is still notified and the dialog is hidden,
                     // so a failed change also closes the form.
-                    bool activeStripeAccount123 = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
-                    if (activeStripeAccount123 == false)
+                    bool emailChanged = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(optionsy);
+                    if (emailChanged == false)
                     {
                         await ToastObjE!.ShowAsync();
                     }
