@@ -72,13 +72,13 @@ namespace ApiServer
             switch (route.ToLowerInvariant())
             {
                 case "accounts/registration": return Accounts.Register(store, body);
-                case "tokencontroller": return Accounts.Login(store, tokens, q["userName"], q["password"]);
+                case "tokencontroller": return Accounts.Login(store, tokens, Accounts.Field(body, "userName") ?? q["userName"], Accounts.Field(body, "password") ?? q["password"]);
                 case "checkuserexistscontroller": return Results.Json(Accounts.Find(store, q["userName"]) != null);
                 case "checkifgooglecontroller": return Results.Json(Accounts.Find(store, q["userName"])?["Google"]?.GetValue<bool>() == true);
                 case "forgot-password": return Accounts.Forgot(store, q["Email"]);
-                case "resettokenval": return Results.Json(Accounts.ResetTokenMatches(store, q["email"], q["token"]));
+                case "resettokenval": return Results.Json(Accounts.ResetTokenMatches(store, Accounts.Field(body, "email") ?? q["email"], Accounts.Field(body, "token") ?? q["token"]));
                 case "changepassword": return body?["username"] != null ? Accounts.SetFirstPassword(store, body["username"]?.ToString(), body["password"]?.ToString())
-                    : Accounts.ChangePassword(store, q["email"], q["token"], q["password"]);
+                    : Accounts.ChangePassword(store, Accounts.Field(body, "email") ?? q["email"], Accounts.Field(body, "token") ?? q["token"], Accounts.Field(body, "password") ?? q["password"]);
             }
 
             foreach (var f in families)

@@ -210,7 +210,7 @@ namespace mibetix.shared.ModelsEx
         {
             try
             {
-                System.Net.Http.HttpResponseMessage m = await _httpClient.GetAsync(uri + $"/?email={Uri.EscapeDataString(email ?? string.Empty)}&token={Uri.EscapeDataString(token ?? string.Empty)}&password={Uri.EscapeDataString(password ?? string.Empty)}");
+                System.Net.Http.HttpResponseMessage m = await _httpClient.PostAsJsonAsync(uri, new { email, token, password });
                 if (m.IsSuccessStatusCode)
                 {
 
@@ -278,7 +278,7 @@ namespace mibetix.shared.ModelsEx
         {
             try
             {
-                System.Net.Http.HttpResponseMessage m = await _httpClient.GetAsync(uri + "/?email=" + Uri.EscapeDataString(email ?? string.Empty) + "&token=" + Uri.EscapeDataString(token ?? string.Empty));
+                System.Net.Http.HttpResponseMessage m = await _httpClient.PostAsJsonAsync(uri, new { email, token });
                 if (m.IsSuccessStatusCode)
                 {
 
@@ -345,7 +345,7 @@ namespace mibetix.shared.ModelsEx
         {
             try
             {
-                System.Net.Http.HttpResponseMessage m = await _httpClient.GetAsync(uri + "/?userName=" + Uri.EscapeDataString(username ?? string.Empty) + "&password=" + Uri.EscapeDataString(password ?? string.Empty));
+                System.Net.Http.HttpResponseMessage m = await _httpClient.PostAsJsonAsync(uri, new { userName = username, password });
                 if (m.IsSuccessStatusCode)
                 {
                     return await m.Content.ReadFromJsonAsync<loginReturnData>();
