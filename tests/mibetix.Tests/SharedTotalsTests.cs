@@ -174,6 +174,25 @@ namespace mibetix.Tests
         }
 
         [Fact]
+        public async Task CanadaTaxIsTheCompanyRateOnEachTaxedLinesPriceTimesQuantityInEveryCalculator()
+        {
+            var lines = new List<calcJustPartsSendData>
+            {
+                new calcJustPartsSendData { Price = 10, Quantity = 2, TaxCodeID = 1, TaxCodeValue = 20 },
+                new calcJustPartsSendData { Price = 5, Quantity = 3, TaxCodeID = 2, TaxCodeValue = 5 },
+                new calcJustPartsSendData { Price = 99, Quantity = 1 },
+            };
+            var companyCode = new List<MiniTaxCodesCalc> { new MiniTaxCodesCalc { TaxCodeID = 9, value = 10 } };
+            await InCountry(2, async () =>
+            {
+                // The company's 10% on the taxed lines' 10 x 2 + 5 x 3 = 35.
+                Assert.Equal(3.5f, (await new CalcTotals(null, null, null).caluclateJustPartsTaxOrd(lines, 1, 1, null, false, false, null, 9, companyCode, new Orders(), null)).Item1, 3);
+                Assert.Equal(3.5f, (await new CalcTotalsInvoice(null, null, null).caluclateJustPartsTaxInv(lines, 1, 1, null, false, false, null, 9, companyCode, new Sales_Invoices(), null)).Item1, 3);
+                Assert.Equal(3.5f, (await new CalcTotalsChangeOrder(null, null, null).caluclateJustPartsTaxChange(lines, 1, 1, null, false, false, null, 9, companyCode, new Change_Orders(), null, null)).Item1, 3);
+            });
+        }
+
+        [Fact]
         public async Task UsSalesTaxUsesTheOrderRateOutOfStateTheCompanyRateInStateAndSkipsTasksWhenFlaggedN()
         {
             var lines = new List<calcJustPartsSendData>

@@ -883,10 +883,10 @@ namespace mibetix.shared.ModelsEx
                     temppPrice = 0;
                     temppQuantity = 0;
 
-                    // Under CA rules the summed prices are multiplied by the summed quantities,
-                    // not summed line by line. Prices 10 and 20 with quantities 1 and 2 give 30 ×
-                    // 3 = 90 before the rate.
-                    temppPrice = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => (decimal)x.Price);
+                    // Under CA rules each taxed line's price times quantity is summed, and one
+                    // rate applies to the sum. Prices 10 and 20 with quantities 1 and 2 give 10 +
+                    // 40 = 50 before the rate.
+                    temppPrice = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => (decimal)x.Price * x.Quantity);
 
                     temppQuantity = q.Where(x => x.TaxCodeID != null).Sum(x => x.Quantity);
 
@@ -907,7 +907,7 @@ namespace mibetix.shared.ModelsEx
 
                     // taxValue here is either the company tax code's rate or the value passed in.
                     // When neither is set it is null, and the CA tax comes out as 0.
-                    totalResult = Convert.ToSingle((temppPrice * temppQuantity) * taxValue / tp);
+                    totalResult = Convert.ToSingle(temppPrice * taxValue / tp);
                 }
 
                 if (thecountry == "US")

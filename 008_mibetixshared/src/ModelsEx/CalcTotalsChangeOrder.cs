@@ -415,7 +415,7 @@ namespace mibetix.shared.ModelsEx
                 if (calcMethod == "CA")
                 {
                     // Just Parts For Canada
-                    uaTaxSum = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => x.Price.Value);
+                    uaTaxSum = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => x.Price.Value * x.Quantity);
                     ucTaxSum = q.Where(x => x.TaxCodeID != null).Sum(x => x.Quantity);
                     if (CompanyTaxCodeId != null)
                     {
@@ -425,7 +425,7 @@ namespace mibetix.shared.ModelsEx
                             taxValue = value;
                         }
                     }
-                    totalResult = Convert.ToSingle((uaTaxSum * ucTaxSum * taxValue) / to); //Taxcode
+                    totalResult = Convert.ToSingle((uaTaxSum * taxValue) / to); //Taxcode
                 }
                 else
                 {

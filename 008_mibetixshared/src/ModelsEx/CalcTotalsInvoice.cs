@@ -690,9 +690,9 @@ namespace mibetix.shared.ModelsEx
             {
                 decimal totH = 0;
                 decimal totQ = 0;
-                // Canada multiplies the sum of prices by the sum of quantities rather than summing
-                // price times quantity. With lines 10 x 2 and 5 x 3 this is 15 * 5 = 75, not 35.
-                totH = q.Where((calcJustPartsSendData x) => x.TaxCodeID != null && x.Price != null).Sum((calcJustPartsSendData x) => (decimal)x.Price);
+                // Canada sums each taxed line's price times quantity and applies one rate to the
+                // sum. With lines 10 x 2 and 5 x 3 this is 20 + 15 = 35.
+                totH = q.Where((calcJustPartsSendData x) => x.TaxCodeID != null && x.Price != null).Sum((calcJustPartsSendData x) => (decimal)x.Price * x.Quantity);
                 totQ = q.Where((calcJustPartsSendData x) => x.TaxCodeID != null).Sum((calcJustPartsSendData x) => x.Quantity);
                 if (CompanyTaxCodeId != null)
                 {
@@ -702,7 +702,7 @@ namespace mibetix.shared.ModelsEx
                         taxValue = taxRate2.Value;
                     }
                 }
-                decimal? i5 = totH * totQ;
+                decimal? i5 = totH;
                 decimal? i6 = i5 * taxValue;
                 decimal? i7 = taxDiv;
                 decimal? i8 = i6 / i7;
