@@ -40,8 +40,8 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 		{
 		}
 		/// <summary>
-		/// The static flag is set before the rules are fetched, so only the first validator built
-		/// in the process runs setRules; later instances skip it.
+		/// The static flag is set before the rules are fetched. Every instance runs setRules, so
+		/// each one adds the length rules of its own.
 		/// </summary>
 		public ContactsModelValidator(IServiceProvider SP, mibetix.shared.ModelsEx.HttpService _httpService, System.Net.Http.HttpClient httpClient)
 		{
@@ -49,7 +49,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators
 			this.httpService = _httpService;
 			RuleFor(x => x.Firstname).NotEmpty().WithMessage("Please specify a first name");
 			RuleFor(x => x.WorkEmail).EmailAddress(EmailValidationMode.AspNetCoreCompatible).WithMessage("Must be a valid email address");
-			if (!AppContext3.loadedPropsCustomers_Contacts)
 			{
 				AppContext3.loadedPropsCustomers_Contacts = true;
 				try
