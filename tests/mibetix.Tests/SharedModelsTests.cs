@@ -60,8 +60,7 @@ namespace mibetix.Tests
         {
             var ann = Guid.NewGuid();
             var job = new Activities_Items();
-            job.Activities_Items_UserAssociations.Add(new Activities_Items_UserAssociations { UserID = ann, Name = "Ann Smith" });
-            job.Activities_Items_Timesheet.Add(new Activities_Items_Timesheet { UserID = ann, Notes = "Fitted the pump", TimesheetItemDate = new DateOnly(2024, 3, 5) });
+            job.Activities_Items_Timesheet.Add(new Activities_Items_Timesheet { UserID = ann, UserName = "Ann Smith", Notes = "Fitted the pump", TimesheetItemDate = new DateOnly(2024, 3, 5) });
             var wasBlazor = AppContext3.isBlazor;
             AppContext3.Configure(true);
             AppContext3.Current["NameId"] = Encoding.UTF8.GetBytes(ann.ToString());

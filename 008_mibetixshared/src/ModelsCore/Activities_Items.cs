@@ -313,7 +313,7 @@ namespace mibetix.shared.ModelsCore
                     .Join("\r\n\r\n", source
                         .Where(ts => !string.IsNullOrEmpty(ts.Notes))
                         .OrderBy(ts => ts.TimesheetItemDate)
-                        .Select(t => Activities_Items_UserAssociations.FirstOrDefault(a => a.UserID == t.UserID)?.Name + " " + (t.TimesheetItemDate.HasValue == true ? t.TimesheetItemDate.Value.ToString("d", currentCultureInfo) : string.Empty) + ":\r\n" + t.Notes));
+                        .Select(t => t.UserName + " " + (t.TimesheetItemDate.HasValue == true ? t.TimesheetItemDate.Value.ToString("d", currentCultureInfo) : string.Empty) + ":\r\n" + t.Notes));
             }
         }
 
