@@ -683,6 +683,9 @@ namespace mibetix.MelbeVik.Pages.Admin
 
 
     public string password = "";
+    /// <summary>The new password the login page signs in with once activation is done: handed over in memory (a
+    /// static, as the web view's full reload starts a new scope), not in the login page's address.</summary>
+    public static string passwordPassed;
     public string phoneT = "";
     public MatTheme theme = new MatTheme()
     {
@@ -853,13 +856,14 @@ namespace mibetix.MelbeVik.Pages.Admin
                         catch (Exception ex) { }
 
                         await Task.Delay(1200);
+                        passwordPassed = iS.Password;
                         if (OperatingSystem.IsIOS() || OperatingSystem.IsAndroid())
                         {
-                            NavigationManager.NavigateTo("/Login?u=" + signupEmail+"&p="+ Uri.EscapeDataString(iS.Password), false, false);
+                            NavigationManager.NavigateTo("/Login?u=" + signupEmail, false, false);
                         }
                         else
                         {
-                            NavigationManager.NavigateTo("/Login?u=" + signupEmail + "&p=" + Uri.EscapeDataString(iS.Password), true);
+                            NavigationManager.NavigateTo("/Login?u=" + signupEmail, true);
                         }
                     }
                     else
@@ -1108,7 +1112,8 @@ namespace mibetix.MelbeVik.Pages.Admin
                                         }
 
 
-                                        NavigationManager.NavigateTo("/Login?u=" + signupEmail + "&p=" + iS.Password, false, false);
+                                        passwordPassed = iS.Password;
+                                        NavigationManager.NavigateTo("/Login?u=" + signupEmail, false, false);
 
                                         if (spinnerObj != null)
                                         {
@@ -1335,7 +1340,8 @@ namespace mibetix.MelbeVik.Pages.Admin
     public async Task<bool> testQuickLogin()
     {
         await Task.Delay(1000);
-        NavigationManager.NavigateTo("/Login?u=" + signupEmail + "&p=" + iS.Password, true);
+        passwordPassed = iS.Password;
+        NavigationManager.NavigateTo("/Login?u=" + signupEmail, true);
 
         return true;
     }

@@ -15,6 +15,7 @@ using Syncfusion.Blazor.SplitButtons;
 using Syncfusion.Blazor.Spinner;
 using mibetix.auth;
 using mibetix.Global;
+using mibetix.MelbeVik.Pages.Admin;
 using mibetix.shared.ModelsEx;
 using mibetix.UIComponents.Components.GenericControls.TextBox;
 
@@ -187,9 +188,11 @@ namespace mibetix.NorsaVan.Pages
                 this.usernamePassed = r;
             }
 
-            if (QueryHelpers.ParseQuery(urii.Query).TryGetValue("p", out var r2) && r2 != "")
+            // The activation page hands its new password over in memory, not in this page's address.
+            if (usernamePassed != null && Activate.passwordPassed is string r2 && r2 != "")
             {
                 this.passwordPassed = r2;
+                Activate.passwordPassed = null;
             }
 
             if (QueryHelpers.ParseQuery(urii.Query).TryGetValue("externalauth", out var r3) && r3 != "")
@@ -636,7 +639,7 @@ namespace mibetix.NorsaVan.Pages
         }
 
         /// <summary>
-        /// Logs in with the user name and password passed in the address
+        /// Logs in with the user name passed in the address and the password the activation page handed over
         /// </summary>
         /// <returns></returns>
         private async Task<bool> ExecuteLoginAuto()

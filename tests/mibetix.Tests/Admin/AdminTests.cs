@@ -3,7 +3,9 @@ using System.Threading.Tasks;
 using Bunit;
 using mibetix.Administration.AdminPages;
 using mibetix.MelbeVik.Pages.Admin;
+using mibetix.auth;
 using mibetix.shared.ModelsAuthCore;
+using mibetix.shared.ModelsEx;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Tewr.Blazor.FileReader;
@@ -125,6 +127,47 @@ namespace mibetix.Tests.Admin
             Assert.Contains("\"CountryID\":4", api.Requests.Single(r => r.Path == "/CreateCompany").Body);
             Assert.Equal(4, api.Requests.Count(r => r.Path == "/CreateTaxCodeInit"));
             Assert.Contains(api.Requests, r => r.Path == "/AllAddDefaultUnitsOfMeasure");
+        }
+
+        [Fact]
+        public void ActivatingANewAccountSignsInOnTheLoginPageWithoutThePasswordInItsAddress()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            ctx.Services.AddSingleton<mibetix.Global.GlobalVariable>();
+            var signIn = new SignIn();
+            ctx.Services.AddSingleton<IAuthenticationService>(signIn);
+            api.Routes["/testUniqueProfileD"] = _ => true;
+            api.Routes["/IsSubTempemail"] = _ => false;
+            foreach (var route in new[] { "/CreateCompany", "/createNewAccountfoldersComp", "/setStaging", "/CreateTaxCodeInit", "/AllAddDefaultUnitsOfMeasure", "/clearTemplateStockTaxcodes" }) { api.Routes[route] = _ => true; }
+            var nav = ctx.Services.GetRequiredService<NavigationManager>();
+            nav.NavigateTo("/Admin/activate?u=ada%40example.com&p=02079460958&t=3f2b8c1e-5d4a-4e6b-9c7d-1a2b3c4d5e6f&b=Acme&f=Ada&i=Trade");
+            var cut = ctx.Render<Activate>();
+            cut.WaitForAssertion(() => cut.Find("input[type=password]"));
+            cut.Find("input[type=password]").Change("Newpass12");
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.Contains("/Login?u=ada@example.com", nav.Uri), System.TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("Newpass12", nav.Uri);
+
+            var login = ctx.Render<mibetix.NorsaVan.Pages.Login>();
+
+            login.WaitForAssertion(() => Assert.Equal("http://localhost/", nav.Uri), System.TimeSpan.FromSeconds(5));
+            Assert.Equal(("ada@example.com", "Newpass12"), (signIn.User.email, signIn.User.password));
+        }
+
+        /// <summary>Signs in whoever asks, keeping what the login page sent.</summary>
+        private class SignIn : IAuthenticationService
+        {
+            public LoginModel User;
+            public Task<loginReturnData> Login(LoginModel user) { User = user; return Task.FromResult(new loginReturnData { success = true, token2 = "t", displayName = "Ada" }); }
+            public Task<RegistrationResponseDto> RegisterUser(UserForRegistrationDto u) => null;
+            public Task<string> forgotPassword(string email) => null;
+            public Task<bool> CheckUserExists(LoginModel u) => null;
+            public Task<bool> CheckIfGoogle(LoginModel u) => null;
+            public Task<loginReturnData> SocialPostLogin(loginReturnData r, string email) => null;
+            public Task<bool> ExistsStorageToken() => Task.FromResult(false);
+            public Task<bool> LoginBio() => Task.FromResult(false);
+            public Task Logout() => Task.CompletedTask;
         }
 
         [Fact]
