@@ -193,7 +193,13 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 					// A fresh source is created right before the upload, so diagClosedLoad cancels
 					// this request and not an earlier one.
 					source = new CancellationTokenSource();
-					var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					try
+					{
+						var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					}
+					catch (OperationCanceledException)
+					{
+					}
 					await Task.Delay(1500);
 					// The preview is reloaded only after the upload call has returned and a
 					// further 1.5 s has passed.
@@ -201,9 +207,8 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 					changeDesc.Invoke(PageData.TemplateID);
 					isdisabDesc = true;
 				}
-			// This check is reached only when the upload call returned normally. If the dialog was
-			// closed during the upload, the slot is deleted again so a partly written image is not
-			// kept.
+			// If the dialog was closed during the upload, the cancelled upload call is caught above
+			// and the slot is deleted again so a partly written image is not kept.
 			if (source.IsCancellationRequested)
 			{
 
@@ -300,7 +305,13 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 						MaxDepth = 128,
 					};
 					source = new CancellationTokenSource();
-					var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					try
+					{
+						var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					}
+					catch (OperationCanceledException)
+					{
+					}
 					await Task.Delay(1500);
 					await LoadImageDesc2();
 					changeDesc2.Invoke(PageData.TemplateID);
@@ -399,7 +410,13 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 						MaxDepth = 128,
 					};
 					source = new CancellationTokenSource();
-					var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					try
+					{
+						var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					}
+					catch (OperationCanceledException)
+					{
+					}
 					await Task.Delay(1500);
 					await LoadImageBack();
 					changeBack.Invoke(PageData.TemplateID);
@@ -499,7 +516,13 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 						MaxDepth = 128,
 					};
 					source = new CancellationTokenSource();
-					var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					try
+					{
+						var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					}
+					catch (OperationCanceledException)
+					{
+					}
 					await Task.Delay(1500);
 					await LoadImageCover();
 					changeCover.Invoke(PageData.TemplateID);
@@ -599,7 +622,13 @@ namespace mibetix.DocDesigner.DocDesignerPages.DetailsPages
 						MaxDepth = 128,
 					};
 					source = new CancellationTokenSource();
-					var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					try
+					{
+						var result = await (await _httpClient.PostAsync("/UploadTemplateImageToStorageAPI", formData, source.Token)).Content.ReadFromJsonAsync<bool>(options);
+					}
+					catch (OperationCanceledException)
+					{
+					}
 					await Task.Delay(1500);
 					// When useDefaultLogo is anything other than true, including null,
 					// LoadDefaultImage runs. Only a value of true reaches LoadImage. changeLogo is
