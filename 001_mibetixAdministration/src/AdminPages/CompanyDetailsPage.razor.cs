@@ -160,23 +160,25 @@ namespace mibetix.Administration.AdminPages
         }
 
         /// <summary>
-        /// Called when the delete confirmation closes and asks the server to delete all of the
-        /// company's data. The args value is not checked here, so every close of this dialog sends
-        /// the request.
+        /// Called when the delete confirmation closes. Only Ok (args true) asks the server to
+        /// delete all of the company's data; Cancel sends nothing.
         /// </summary>
         public async void diagClosedConfirmDel(bool args)
         {
-            await httpService.setToken();
-
-
-
-            var res = await _httpClient.GetFromJsonAsync<bool>("/DeleteAllUserData", new System.Text.Json.JsonSerializerOptions
+            if (args == true)
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                MaxDepth = 128
+                await httpService.setToken();
 
-            });
+
+
+                var res = await _httpClient.GetFromJsonAsync<bool>("/DeleteAllUserData", new System.Text.Json.JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                    MaxDepth = 128
+
+                });
+            }
 
             StateHasChanged();
         }
@@ -499,7 +501,7 @@ namespace mibetix.Administration.AdminPages
             if (args.Item.Text == "Delete All Data")
             {
                 // This only opens the confirmation. The deletion itself runs in
-                // diagClosedConfirmDel when that dialog closes.
+                // diagClosedConfirmDel when that dialog closes with Ok.
                 delConfirm.openDialog("DELETE ALL SYSTEM DATA", "This operation is not reversible, are you sure this is what you want to do?");
             }
 

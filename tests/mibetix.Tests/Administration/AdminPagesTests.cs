@@ -61,6 +61,21 @@ namespace mibetix.Tests.Administration
             Assert.Equal(51.5, saved.GetProperty("Latitude").GetDouble());
         }
 
+        [Fact]
+        public void DetailsPage_delete_all_data_answered_cancel_deletes_nothing_and_ok_deletes()
+        {
+            api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme", SubscriptionStatus = 1 });
+            var cut = Render<CompanyDetailsPage>();
+            foreach (var answer in new[] { "Cancel", "Ok" })
+            {
+                cut.WaitForElement("button.e-dropdown-btn", Wait).Click();
+                cut.WaitForElement("li.e-item").Click();
+                cut.FindAll("button").Last(b => b.TextContent.Trim() == answer).Click();
+            }
+            cut.WaitForAssertion(() => Assert.Contains(api.Sent, s => s.Path == "/DeleteAllUserData"), Wait);
+            Assert.Single(api.Sent, s => s.Path == "/DeleteAllUserData");
+        }
+
         [Theory]
         [InlineData(typeof(CompanyAPISettings), "APIEnabled")]
         [InlineData(typeof(CompanyContactsSettings), null)]
