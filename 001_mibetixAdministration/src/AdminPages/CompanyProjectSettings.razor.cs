@@ -545,8 +545,8 @@ namespace mibetix.Administration.AdminPages
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128,
             };
-            var resultC = await _httpClient.GetFromJsonAsync<List<Regions>>("/GetRegions", serializeOptions, cToken);
-            _regions = new ObservableCollection<Regions>(resultC);
+            var resultC = await _httpClient.GetFromJsonAsync<List<Departments>>("/GetDepartments", serializeOptions, cToken);
+            _departments = new ObservableCollection<Departments>(resultC);
         }
 
         public async void actitemTypeDialogClosed(bool args)

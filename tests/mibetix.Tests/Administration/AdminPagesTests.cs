@@ -77,6 +77,20 @@ namespace mibetix.Tests.Administration
         }
 
         [Theory]
+        [InlineData(typeof(CompanyProjectSettings))]
+        [InlineData(typeof(CompanySchedulingSettings))]
+        public void Settings_page_departments_reload_lists_the_departments(Type page)
+        {
+            api.Reply("/GetAllCompany", AllOff<Companies>());
+            api.Reply("/GetDepartments", new[] { new mibetix.shared.ModelsCore.Departments { DepartmentID = 1, Department = "Sales" } });
+            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+            cut.WaitForElement("form", Wait);
+            var instance = (dynamic)cut.FindComponents<Microsoft.AspNetCore.Components.IComponent>().Select(c => c.Instance).First(i => i.GetType() == page);
+            cut.InvokeAsync(() => (System.Threading.Tasks.Task)instance.setDepartments()).Wait();
+            Assert.Equal("Sales", Assert.Single((System.Collections.Generic.IEnumerable<mibetix.shared.ModelsCore.Departments>)instance._departments).Department);
+        }
+
+        [Theory]
         [InlineData(typeof(CompanyAPISettings), "APIEnabled")]
         [InlineData(typeof(CompanyContactsSettings), null)]
         [InlineData(typeof(CompanyCustomerSitesSettings), null)]
