@@ -61,6 +61,35 @@ namespace mibetix.Tests.Administration
             Assert.Equal(51.5, saved.GetProperty("Latitude").GetDouble());
         }
 
+        [Fact]
+        public void DetailsPage_delete_all_data_answered_cancel_deletes_nothing_and_ok_deletes()
+        {
+            api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme", SubscriptionStatus = 1 });
+            var cut = Render<CompanyDetailsPage>();
+            foreach (var answer in new[] { "Cancel", "Ok" })
+            {
+                cut.WaitForElement("button.e-dropdown-btn", Wait).Click();
+                cut.WaitForElement("li.e-item").Click();
+                cut.FindAll("button").Last(b => b.TextContent.Trim() == answer).Click();
+            }
+            cut.WaitForAssertion(() => Assert.Contains(api.Sent, s => s.Path == "/DeleteAllUserData"), Wait);
+            Assert.Single(api.Sent, s => s.Path == "/DeleteAllUserData");
+        }
+
+        [Theory]
+        [InlineData(typeof(CompanyProjectSettings))]
+        [InlineData(typeof(CompanySchedulingSettings))]
+        public void Settings_page_departments_reload_lists_the_departments(Type page)
+        {
+            api.Reply("/GetAllCompany", AllOff<Companies>());
+            api.Reply("/GetDepartments", new[] { new mibetix.shared.ModelsCore.Departments { DepartmentID = 1, Department = "Sales" } });
+            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+            cut.WaitForElement("form", Wait);
+            var instance = (dynamic)cut.FindComponents<Microsoft.AspNetCore.Components.IComponent>().Select(c => c.Instance).First(i => i.GetType() == page);
+            cut.InvokeAsync(() => (System.Threading.Tasks.Task)instance.setDepartments()).Wait();
+            Assert.Equal("Sales", Assert.Single((System.Collections.Generic.IEnumerable<mibetix.shared.ModelsCore.Departments>)instance._departments).Department);
+        }
+
         [Theory]
         [InlineData(typeof(CompanyAPISettings), "APIEnabled")]
         [InlineData(typeof(CompanyContactsSettings), null)]
