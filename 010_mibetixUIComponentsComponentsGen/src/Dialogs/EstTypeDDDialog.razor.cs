@@ -116,7 +116,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         }
 
 
-        private void OnChangeHandler(ChangeArgs<bool> arg)
+        private void OnChangeHandler(ChangeArgs<string> arg)
         {
             // The value is split on spaces, and the first two parts become the X and Y positions,
             // so it must contain at least one space or the second index throws.

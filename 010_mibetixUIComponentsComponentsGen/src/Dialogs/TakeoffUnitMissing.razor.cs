@@ -173,7 +173,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         /// Expects the value's text to hold two words separated by a space (X then Y); a single
         /// word makes the second Split index throw.
         /// </summary>
-        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
         {
             this.Xvalue = arg.Value.ToString().Split(' ')[0];
             this.Yvalue = arg.Value.ToString().Split(' ')[1];

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -171,6 +172,24 @@ namespace mibetix.Tests.UIComponents
 
             cut.WaitForAssertion(() => Assert.Contains("Schedule total cannot be greater than the total.", cut.Markup));
             Assert.DoesNotContain(api.Sent, s => s.Path == "/SaveInvoiceEstStage");
+        }
+
+        /// <summary>
+        /// A dialog's position handler takes what a position radio sends, its text ("left top"), as
+        /// the dialog's X and Y; it took a bool, whose text has no space, and threw.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(AICalcDialog))]
+        [InlineData(typeof(EstTypeDDDialog<Orders_Item_Types>))]
+        [InlineData(typeof(TakeoffUnitMissing))]
+        public void Position_handler_takes_X_and_Y_from_the_picked_position(Type dialog)
+        {
+            UseApi(new RecordingApi());
+            object instance = null;
+            var cut = Render(b => { b.OpenComponent(0, dialog); b.AddComponentReferenceCapture(1, r => instance = r); b.CloseComponent(); });
+            var handler = dialog.GetMethod("OnChangeHandler", BindingFlags.NonPublic | BindingFlags.Instance);
+            cut.InvokeAsync(() => handler.Invoke(instance, new object[] { new Syncfusion.Blazor.Buttons.ChangeArgs<string> { Value = "left top" } }));
+            Assert.Equal(("left", "top"), ((string)dialog.GetField("Xvalue").GetValue(instance), (string)dialog.GetField("Yvalue").GetValue(instance)));
         }
 
         [Fact]
