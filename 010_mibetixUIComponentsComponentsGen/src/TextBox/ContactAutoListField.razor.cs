@@ -133,17 +133,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 if (value != null)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
 
                     CancellationToken cancellationToken = new CancellationToken();
-                    var result = _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByNameNA?id=" + value,
+                    var result = await _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByNameNA?id=" + value,
                         new System.Text.Json.JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
                         }, cancellationToken
-                    ).Result;
+                    );
                     if (result != null)
                     {
                         // The list is rebuilt to hold only the looked-up contact, so the
@@ -170,6 +171,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             });
                         }
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
 
                     // The backing field is set before the callbacks fire, so a parent reading
                     // CustomContactDropValue from a callback sees the new name.
@@ -177,16 +181,17 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     CustomContactDropValueChanged.InvokeAsync(value);
                     ValueChanged.InvokeAsync(value);
 
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
-                    cancellationToken = new CancellationToken();
-                    var result2 = _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByNameNA?id=" + value,
+                    CancellationToken cancellationToken = new CancellationToken();
+                    var result2 = await _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByNameNA?id=" + value,
                         new System.Text.Json.JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
                         }, cancellationToken
-                    ).Result;
+                    );
                     // The detail fields are filled only when the server returns a contact; an
                     // unknown name leaves the previous details in place.
                     if (result2!=null)
@@ -197,7 +202,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         TTEmail = result2.Email;
                         TTVis = true;
                     }
-                    
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
                 else
                 {

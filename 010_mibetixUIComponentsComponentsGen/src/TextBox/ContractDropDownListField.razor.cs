@@ -114,6 +114,7 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
             // a value set from outside be shown even when it is not in the last search results.
             if (value != null)
             {
+                _ = InvokeAsync(async () => {
                 httpService.setTokenNA();
                 CancellationToken cancellationToken = default(CancellationToken);
                 var options = new System.Text.Json.JsonSerializerOptions();
@@ -121,7 +122,7 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
                 options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                 options.MaxDepth = 128;
 
-                MiniContract contract = _httpClient.GetFromJsonAsync<MiniContract>("/GetContractByIdMiniNoAsync?id=" + value.Value.ToString(), options, cancellationToken).Result;
+                MiniContract contract = await _httpClient.GetFromJsonAsync<MiniContract>("/GetContractByIdMiniNoAsync?id=" + value.Value.ToString(), options, cancellationToken);
                 if (DataSourceObs == null)
                 {
                     DataSourceObs = new ObservableCollection<MiniContract>();
@@ -144,7 +145,9 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
                     DataSourceObs.Add(contract2);
 
                 }
-
+                shouldRender = true;
+                StateHasChanged();
+                });
             }
             // _value is stored before the callbacks run, so handlers that read
             // CustomContractDropValue already see the new id.
@@ -155,6 +158,7 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
             // the fields keep their earlier values.
             if (value != null)
             {
+                _ = InvokeAsync(async () => {
                 httpService.setTokenNA();
                 CancellationToken cancellationToken = default(CancellationToken);
                 var options = new System.Text.Json.JsonSerializerOptions();
@@ -163,7 +167,7 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
                 options.MaxDepth = 128;
 
 
-                MiniContract celp = _httpClient.GetFromJsonAsync<MiniContract>("/GetContractByIdMiniNoAsync?id=" + value.Value.ToString(), options, cancellationToken).Result;
+                MiniContract celp = await _httpClient.GetFromJsonAsync<MiniContract>("/GetContractByIdMiniNoAsync?id=" + value.Value.ToString(), options, cancellationToken);
                 if (celp != null)
                 {
                     TTContID = celp.CustomerContractID;
@@ -172,6 +176,9 @@ public class ContractDropDownListField: ComponentBase, IAsyncDisposable, IDispos
                     TTType = celp.ContractTypeName;
                     TTVis = true;
                 }
+                shouldRender = true;
+                StateHasChanged();
+                });
             }
 
 

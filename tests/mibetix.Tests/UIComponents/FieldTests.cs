@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
 using Blazored.LocalStorage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -115,6 +116,54 @@ namespace mibetix.Tests.UIComponents
             cut.Find("input").Click();
             cut.WaitForElement("input.e-input-filter").Input("boiler");
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Annual boiler cover")));
+        }
+
+        /// <summary>The page back end, answering only once Open is set: a server that takes its time.</summary>
+        class SlowApi : PageApi
+        {
+            public readonly TaskCompletionSource Open = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                await Open.Task.ConfigureAwait(false);
+                return await base.SendAsync(request, cancellationToken);
+            }
+        }
+
+        /// <summary>
+        /// Renders a field on a slow back end: the render must come back before the server answers
+        /// (the value's setter waited for its look-up on the render thread). Then the answer is let through.
+        /// </summary>
+        static IRenderedComponent<T> RenderBeforeTheAnswer<T>(BunitContext ctx, SlowApi api, Action<ComponentParameterCollectionBuilder<T>> parameters) where T : Microsoft.AspNetCore.Components.IComponent
+        {
+            ctx.AddPageServices();
+            ctx.Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://api.test/") });
+            var rendering = Task.Run(() => ctx.Render(parameters));
+            bool rendered = rendering.Wait(TimeSpan.FromSeconds(5));
+            api.Open.SetResult();
+            Assert.True(rendered);
+            return rendering.Result;
+        }
+
+        [Fact]
+        public void ContractDropDownListField_shows_a_given_contract_without_holding_the_render_for_the_server()
+        {
+            using var ctx = new BunitContext();
+            var api = new SlowApi();
+            api.Routes["/GetContractByIdMiniNoAsync"] = _ => new MiniContract { CustomerContractID = 1, Decsription = "Annual boiler cover" };
+            var cut = RenderBeforeTheAnswer<ContractDropDownListField>(ctx, api, p => p.Add(c => c.pageData, new Activities_Items()).Add(c => c.CustomContractDropValue, 1L));
+            cut.WaitForAssertion(() => Assert.Equal("Annual boiler cover", cut.Find("input").GetAttribute("value")));
+            Assert.True(cut.Instance.TTVis);
+        }
+
+        [Fact]
+        public void ContactAutoListField_fills_a_given_contact_without_holding_the_render_for_the_server()
+        {
+            using var ctx = new BunitContext();
+            var api = new SlowApi();
+            api.Routes["/GetContactByNameNA"] = _ => new MiniContact { CustomerContactID = 3, FullName = "Jane Smith", Email = "jane@example.test" };
+            var cut = RenderBeforeTheAnswer<ContactAutoListField>(ctx, api, p => p.Add(c => c.CustomContactDropValue, "Jane Smith"));
+            cut.WaitForAssertion(() => Assert.Equal("jane@example.test", cut.Instance.TTEmail));
+            Assert.Equal(3, cut.Instance.TTContID);
         }
 
         [Fact]
