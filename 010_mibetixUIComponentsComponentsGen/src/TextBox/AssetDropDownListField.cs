@@ -124,12 +124,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 if (value != null)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     var cancellationToken = new CancellationToken();
-                    // The setter blocks on the server call with .Result so the fetched asset is in
-                    // DataSourceObs before the new value is stored; the selected id then always
-                    // has a matching row to show as its text.
-                    MiniAsset assetVal = _httpClient.GetFromJsonAsync<MiniAsset>("/GetAssetByIdNAS?id=" + value, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 }, cancellationToken).Result;
+                    MiniAsset assetVal = await _httpClient.GetFromJsonAsync<MiniAsset>("/GetAssetByIdNAS?id=" + value, new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 }, cancellationToken);
                     // The list is emptied first so it holds only the selected asset; search
                     // results from an earlier filter are dropped when a value is set from outside.
                     if (DataSourceObs == null) { DataSourceObs = new ObservableCollection<MiniAsset>(); }
@@ -144,6 +142,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                         DataSourceObs.Add(newDataSource);
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
                 this._value = value;
                 // Both callbacks are raised on every real change, including a change to null, and

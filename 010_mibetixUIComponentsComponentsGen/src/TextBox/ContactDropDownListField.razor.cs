@@ -185,7 +185,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// <summary>
         /// Setting a non-null id loads that contact twice: once to make it the only item in the
         /// list, so the dropdown can show its name, and once to fill the hover card fields. Both
-        /// calls block until the server replies.
+        /// calls are awaited in InvokeAsync, and each re-renders when the server replies.
         /// </summary>
         [Parameter]
         public int? CustomContactDropValue
@@ -206,13 +206,14 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                 if (value != null)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     CancellationToken cancellationToken = new CancellationToken();
                     var serializeOptions = new System.Text.Json.JsonSerializerOptions();
                     serializeOptions.PropertyNameCaseInsensitive = false;
                     serializeOptions.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                     serializeOptions.MaxDepth = 128;
-                    var ContactGet = _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByIdNA?id=" + value.Value.ToString(), serializeOptions, cancellationToken).Result;
+                    var ContactGet = await _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByIdNA?id=" + value.Value.ToString(), serializeOptions, cancellationToken);
                     // The list is emptied before the chosen contact is added, so after a value is
                     // set it holds just that one contact, not the last search results.
                     if (DataSourceObs == null)
@@ -233,6 +234,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         };
                         DataSourceObs.Add(cc);
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
 
                 // The backing field is updated before the callbacks fire, so handlers that read
@@ -243,13 +247,14 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 StateHasChanged();
                 if (value != null)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     CancellationToken cancellationToken = new CancellationToken();
                     var serializeOptions = new System.Text.Json.JsonSerializerOptions();
                     serializeOptions.PropertyNameCaseInsensitive = false;
                     serializeOptions.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                     serializeOptions.MaxDepth = 128;
-                    var ContactGet = _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByIdNA?id=" + value.ToString(), serializeOptions, cancellationToken).Result;
+                    var ContactGet = await _httpClient.GetFromJsonAsync<MiniContact>("/GetContactByIdNA?id=" + value.ToString(), serializeOptions, cancellationToken);
                     if (ContactGet != null)
                     {
                         TTContID = ContactGet.CustomerContactID;
@@ -258,6 +263,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         TTEmail = ContactGet.Email;
                         TTVis = true;
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
             }
         }

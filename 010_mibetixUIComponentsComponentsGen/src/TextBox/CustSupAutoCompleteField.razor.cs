@@ -125,17 +125,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 if (value != null)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
-                    // A property setter cannot await, so this lookup blocks on .Result. The value
+                    // A property setter cannot await, so this lookup runs in InvokeAsync. The value
                     // is the customer name, because the field settings use CustomerName as both
                     // Text and Value, so the lookup is keyed by name.
-                    MiniCustomer x = _httpClient.GetFromJsonAsync<MiniCustomer>("/GetCustomerByNameMini?id=" + value,
+                    MiniCustomer x = await _httpClient.GetFromJsonAsync<MiniCustomer>("/GetCustomerByNameMini?id=" + value,
                         new JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
-                        }).Result;
+                        });
 
                     if (x != null)
                     {
@@ -167,17 +168,21 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                             }
                         }
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
 
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     // This is a second lookup of the same name. It fills the tooltip fields, and
                     // TTVis only becomes true when a record comes back.
-                    MiniCustomer m = _httpClient.GetFromJsonAsync<MiniCustomer>("/GetCustomerByNameMini?id=" + value,
+                    MiniCustomer m = await _httpClient.GetFromJsonAsync<MiniCustomer>("/GetCustomerByNameMini?id=" + value,
                         new JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = false,
                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
                             MaxDepth = 128
-                        }).Result;
+                        });
 
                     if (m != null)
                     {
@@ -190,6 +195,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                         TTVis = true;
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
                 else
                 {

@@ -89,16 +89,14 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 if (EqualityComparer<long?>.Default.Equals(value, _value)) return;
                 if (value.HasValue)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     CancellationToken cancellationToken = new CancellationToken();
                     JsonSerializerOptions setting = new JsonSerializerOptions();
                     setting.PropertyNameCaseInsensitive = false;
                     setting.ReferenceHandler = ReferenceHandler.Preserve;
                     setting.MaxDepth = 128;
-                    // Blocks on the HTTP call through .Result, so the setter waits for the server
-                    // before the value is stored; a failed request throws out of the setter and
-                    // leaves _value unchanged.
-                    MiniJob tempval = _httpClient.GetFromJsonAsync<MiniJob>(("/getSingleJobMiniNA?id=" + value.Value.ToString()), setting, cancellationToken).Result;
+                    MiniJob tempval = await _httpClient.GetFromJsonAsync<MiniJob>(("/getSingleJobMiniNA?id=" + value.Value.ToString()), setting, cancellationToken);
                     if (DataSourceObs == null)
                     {
                         DataSourceObs = new ObservableCollection<MiniJob>();
@@ -118,6 +116,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         tempmini.ActivityItemName = tempval.ActivityItemName;
                         DataSourceObs.Add(tempmini);
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
                 // A null value skips the lookup, so the old items stay in the list while the value
                 // is cleared.

@@ -231,6 +231,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
                 if (value != null)
                 {
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     using CancellationTokenSource tokenSource = new CancellationTokenSource();
                     JsonSerializerOptions options = new JsonSerializerOptions
@@ -240,10 +241,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         MaxDepth = 128
                     };
 
-                    // Blocks the calling thread on .Result until the lookup returns, so this
-                    // setter finishes synchronously. The same record is fetched again further
-                    // down, once the value has been stored.
-                    MiniStock dbData = _httpClient.GetFromJsonAsync<MiniStock>("/GetStockByIDBasicDDpop?stockID=" + value.Value, options, tokenSource.Token).Result;
+                    // The lookup is awaited in InvokeAsync, so this setter returns at once. The
+                    // same record is fetched again further down, once the value has been stored.
+                    MiniStock dbData = await _httpClient.GetFromJsonAsync<MiniStock>("/GetStockByIDBasicDDpop?stockID=" + value.Value, options, tokenSource.Token);
                     // The list is cleared before the single item is added, so the drop-down holds
                     // only the selected stock item and its text can show without a search.
                     if (DataSourceObs == null)
@@ -268,6 +268,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
                         DataSourceObs.Add(db1);
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
                 // The backing field is set before the callbacks fire, so a handler that reads
                 // CustomStockDropValue sees the new value. Passing null skips both fetches but
@@ -279,6 +282,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 if (value != null)
                 {
                     // trigger text to be set
+                    _ = InvokeAsync(async () => {
                     httpService.setTokenNA();
                     using CancellationTokenSource tokenSource = new CancellationTokenSource();
                     JsonSerializerOptions options = new JsonSerializerOptions
@@ -291,7 +295,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                     // This second fetch runs after the change events and StateHasChanged, and it
                     // feeds only the tooltip fields. A null result leaves TTStockID and
                     // TTStockName as they were.
-                    MiniStock dbData = _httpClient.GetFromJsonAsync<MiniStock>("/GetStockByIDBasicDDpop?stockID=" + value.Value, options, tokenSource.Token).Result;
+                    MiniStock dbData = await _httpClient.GetFromJsonAsync<MiniStock>("/GetStockByIDBasicDDpop?stockID=" + value.Value, options, tokenSource.Token);
 
                     if(dbData != null)
                     {
@@ -305,6 +309,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                         // holds.
                         TTVis = true;
                     }
+                    shouldRender = true;
+                    StateHasChanged();
+                    });
                 }
             }
         }

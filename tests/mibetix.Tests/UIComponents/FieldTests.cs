@@ -118,13 +118,17 @@ namespace mibetix.Tests.UIComponents
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Annual boiler cover")));
         }
 
-        /// <summary>The page back end, answering only once Open is set: a server that takes its time.</summary>
+        /// <summary>
+        /// The page back end, answering only once Open is set: a server that takes its time. A
+        /// route it doesn't hold answers an empty list (the pickers' filter lists).
+        /// </summary>
         class SlowApi : PageApi
         {
             public readonly TaskCompletionSource Open = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 await Open.Task.ConfigureAwait(false);
+                Routes.TryAdd(request.RequestUri.AbsolutePath, _ => new object[0]);
                 return await base.SendAsync(request, cancellationToken);
             }
         }
@@ -164,6 +168,51 @@ namespace mibetix.Tests.UIComponents
             var cut = RenderBeforeTheAnswer<ContactAutoListField>(ctx, api, p => p.Add(c => c.CustomContactDropValue, "Jane Smith"));
             cut.WaitForAssertion(() => Assert.Equal("jane@example.test", cut.Instance.TTEmail));
             Assert.Equal(3, cut.Instance.TTContID);
+        }
+
+        [Fact]
+        public void The_other_pickers_fill_a_given_record_without_holding_the_render_for_the_server()
+        {
+            var asset = Guid.NewGuid();
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/getSingleJobMiniNA"] = _ => new MiniJob { ActivityItemID = 8, ActivityItemName = "Roof job" };
+                var cut = RenderBeforeTheAnswer<JobDropDownListField>(ctx, api, p => p.Add(c => c.CustomJobDropValue, 8L));
+                cut.WaitForAssertion(() => Assert.Equal("Roof job", cut.Instance.DataSourceObs.SingleOrDefault()?.ActivityItemName));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetAssetByIdNAS"] = _ => new MiniAsset { AssetID = asset, Name = "Boiler A1" };
+                var cut = RenderBeforeTheAnswer<AssetDropDownListField>(ctx, api, p => p.Add(c => c.pageData, new ToDoListItems()).Add(c => c.CustomAssDropValue, asset));
+                cut.WaitForAssertion(() => Assert.Equal("Boiler A1", cut.Instance.DataSourceObs.SingleOrDefault()?.Name));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetContactByIdNA"] = _ => new MiniContact { CustomerContactID = 3, FullName = "Jane Smith", Email = "jane@example.test" };
+                api.Routes["/GetContactsCount"] = _ => 1;
+                var cut = RenderBeforeTheAnswer<ContactDropDownListField>(ctx, api, p => p.Add(c => c.CustomContactDropValue, 3));
+                cut.WaitForAssertion(() => Assert.Equal(("jane@example.test", "Jane Smith"), (cut.Instance.TTEmail, cut.Instance.DataSourceObs.SingleOrDefault()?.FullName)));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetCustomerByNameMini"] = _ => new MiniCustomer { CustomerID = 1, CustomerName = "Acme Roofing", BillingEmail = "office@acme.test" };
+                var cut = RenderBeforeTheAnswer<CustSupAutoCompleteField>(ctx, api, p => p.Add(c => c.CustomCustDropValue, "Acme Roofing"));
+                cut.WaitForAssertion(() => Assert.Equal(("office@acme.test", "Acme Roofing"), (cut.Instance.TTEmail, cut.Instance.DataSourceObs.SingleOrDefault()?.CustomerName)));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetStockByIDBasicDDpop"] = _ => new MiniStock { StockID = 12, Name = "Copper pipe" };
+                api.Routes["/GetCompanyCountry"] = api.Routes["/GetAllCompany"] = _ => new mibetix.shared.ModelsAuthCore.Countries { CountryID = 3 };
+                api.Routes["/GetIsEnterprise"] = _ => false;
+                api.Routes["/GetCatalog"] = _ => "catalog";
+                var cut = RenderBeforeTheAnswer<StockDropDownListField>(ctx, api, p => p.Add(c => c.CustomStockDropValue, 12L));
+                cut.WaitForAssertion(() => Assert.Equal(("Copper pipe", "Copper pipe"), (cut.Instance.TTStockName, cut.Instance.DataSourceObs.SingleOrDefault()?.Name)));
+            }
         }
 
         [Fact]
