@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
 using Blazored.LocalStorage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -115,6 +116,103 @@ namespace mibetix.Tests.UIComponents
             cut.Find("input").Click();
             cut.WaitForElement("input.e-input-filter").Input("boiler");
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Annual boiler cover")));
+        }
+
+        /// <summary>
+        /// The page back end, answering only once Open is set: a server that takes its time. A
+        /// route it doesn't hold answers an empty list (the pickers' filter lists).
+        /// </summary>
+        class SlowApi : PageApi
+        {
+            public readonly TaskCompletionSource Open = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                await Open.Task.ConfigureAwait(false);
+                Routes.TryAdd(request.RequestUri.AbsolutePath, _ => new object[0]);
+                return await base.SendAsync(request, cancellationToken);
+            }
+        }
+
+        /// <summary>
+        /// Renders a field on a slow back end: the render must come back before the server answers
+        /// (the value's setter waited for its look-up on the render thread). Then the answer is let through.
+        /// </summary>
+        static IRenderedComponent<T> RenderBeforeTheAnswer<T>(BunitContext ctx, SlowApi api, Action<ComponentParameterCollectionBuilder<T>> parameters) where T : Microsoft.AspNetCore.Components.IComponent
+        {
+            ctx.AddPageServices();
+            ctx.Services.AddSingleton(new HttpClient(api) { BaseAddress = new Uri("http://api.test/") });
+            var rendering = Task.Run(() => ctx.Render(parameters));
+            bool rendered = rendering.Wait(TimeSpan.FromSeconds(5));
+            api.Open.SetResult();
+            Assert.True(rendered);
+            return rendering.Result;
+        }
+
+        [Fact]
+        public void ContractDropDownListField_shows_a_given_contract_without_holding_the_render_for_the_server()
+        {
+            using var ctx = new BunitContext();
+            var api = new SlowApi();
+            api.Routes["/GetContractByIdMiniNoAsync"] = _ => new MiniContract { CustomerContractID = 1, Decsription = "Annual boiler cover" };
+            var cut = RenderBeforeTheAnswer<ContractDropDownListField>(ctx, api, p => p.Add(c => c.pageData, new Activities_Items()).Add(c => c.CustomContractDropValue, 1L));
+            cut.WaitForAssertion(() => Assert.Equal("Annual boiler cover", cut.Find("input").GetAttribute("value")));
+            Assert.True(cut.Instance.TTVis);
+        }
+
+        [Fact]
+        public void ContactAutoListField_fills_a_given_contact_without_holding_the_render_for_the_server()
+        {
+            using var ctx = new BunitContext();
+            var api = new SlowApi();
+            api.Routes["/GetContactByNameNA"] = _ => new MiniContact { CustomerContactID = 3, FullName = "Jane Smith", Email = "jane@example.test" };
+            var cut = RenderBeforeTheAnswer<ContactAutoListField>(ctx, api, p => p.Add(c => c.CustomContactDropValue, "Jane Smith"));
+            cut.WaitForAssertion(() => Assert.Equal("jane@example.test", cut.Instance.TTEmail));
+            Assert.Equal(3, cut.Instance.TTContID);
+        }
+
+        [Fact]
+        public void The_other_pickers_fill_a_given_record_without_holding_the_render_for_the_server()
+        {
+            var asset = Guid.NewGuid();
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/getSingleJobMiniNA"] = _ => new MiniJob { ActivityItemID = 8, ActivityItemName = "Roof job" };
+                var cut = RenderBeforeTheAnswer<JobDropDownListField>(ctx, api, p => p.Add(c => c.CustomJobDropValue, 8L));
+                cut.WaitForAssertion(() => Assert.Equal("Roof job", cut.Instance.DataSourceObs.SingleOrDefault()?.ActivityItemName));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetAssetByIdNAS"] = _ => new MiniAsset { AssetID = asset, Name = "Boiler A1" };
+                var cut = RenderBeforeTheAnswer<AssetDropDownListField>(ctx, api, p => p.Add(c => c.pageData, new ToDoListItems()).Add(c => c.CustomAssDropValue, asset));
+                cut.WaitForAssertion(() => Assert.Equal("Boiler A1", cut.Instance.DataSourceObs.SingleOrDefault()?.Name));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetContactByIdNA"] = _ => new MiniContact { CustomerContactID = 3, FullName = "Jane Smith", Email = "jane@example.test" };
+                api.Routes["/GetContactsCount"] = _ => 1;
+                var cut = RenderBeforeTheAnswer<ContactDropDownListField>(ctx, api, p => p.Add(c => c.CustomContactDropValue, 3));
+                cut.WaitForAssertion(() => Assert.Equal(("jane@example.test", "Jane Smith"), (cut.Instance.TTEmail, cut.Instance.DataSourceObs.SingleOrDefault()?.FullName)));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetCustomerByNameMini"] = _ => new MiniCustomer { CustomerID = 1, CustomerName = "Acme Roofing", BillingEmail = "office@acme.test" };
+                var cut = RenderBeforeTheAnswer<CustSupAutoCompleteField>(ctx, api, p => p.Add(c => c.CustomCustDropValue, "Acme Roofing"));
+                cut.WaitForAssertion(() => Assert.Equal(("office@acme.test", "Acme Roofing"), (cut.Instance.TTEmail, cut.Instance.DataSourceObs.SingleOrDefault()?.CustomerName)));
+            }
+            using (var ctx = new BunitContext())
+            {
+                var api = new SlowApi();
+                api.Routes["/GetStockByIDBasicDDpop"] = _ => new MiniStock { StockID = 12, Name = "Copper pipe" };
+                api.Routes["/GetCompanyCountry"] = api.Routes["/GetAllCompany"] = _ => new mibetix.shared.ModelsAuthCore.Countries { CountryID = 3 };
+                api.Routes["/GetIsEnterprise"] = _ => false;
+                api.Routes["/GetCatalog"] = _ => "catalog";
+                var cut = RenderBeforeTheAnswer<StockDropDownListField>(ctx, api, p => p.Add(c => c.CustomStockDropValue, 12L));
+                cut.WaitForAssertion(() => Assert.Equal(("Copper pipe", "Copper pipe"), (cut.Instance.TTStockName, cut.Instance.DataSourceObs.SingleOrDefault()?.Name)));
+            }
         }
 
         [Fact]
