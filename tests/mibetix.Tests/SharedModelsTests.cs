@@ -91,8 +91,6 @@ namespace mibetix.Tests
         public void ASecondStockOrContactValidatorHasTheRulesOfTheFirst()
         {
             var limits = "[{\"name\":\"StockName\",\"maxLength\":5},{\"name\":\"Surname\",\"maxLength\":3}]";
-            AppContext3.loadedPropsStock = false;
-            AppContext3.loadedPropsCustomers_Contacts = false;
             foreach (var round in new[] { 1, 2 })
             {
                 var client = new HttpClient(new Recorder(limits)) { BaseAddress = new Uri("http://api.test/") };

@@ -879,16 +879,12 @@ namespace mibetix.shared.ModelsEx
                 if (thecountry == "CA")
                 {
                     decimal temppPrice;
-                    decimal temppQuantity;
                     temppPrice = 0;
-                    temppQuantity = 0;
 
                     // Under CA rules each taxed line's price times quantity is summed, and one
                     // rate applies to the sum. Prices 10 and 20 with quantities 1 and 2 give 10 +
                     // 40 = 50 before the rate.
                     temppPrice = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => (decimal)x.Price * x.Quantity);
-
-                    temppQuantity = q.Where(x => x.TaxCodeID != null).Sum(x => x.Quantity);
 
                     if (CompanyTaxCodeId != null)
                     {

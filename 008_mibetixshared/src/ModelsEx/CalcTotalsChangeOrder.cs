@@ -411,12 +411,10 @@ namespace mibetix.shared.ModelsEx
             else 
             {
                 decimal uaTaxSum = 0;
-                decimal ucTaxSum = 0;
                 if (calcMethod == "CA")
                 {
                     // Just Parts For Canada
                     uaTaxSum = q.Where(x => x.TaxCodeID != null && x.Price != null).Sum(x => x.Price.Value * x.Quantity);
-                    ucTaxSum = q.Where(x => x.TaxCodeID != null).Sum(x => x.Quantity);
                     if (CompanyTaxCodeId != null)
                     {
                         var value = tcList.FirstOrDefault(x => x.TaxCodeID == CompanyTaxCodeId.Value).value;

@@ -689,11 +689,9 @@ namespace mibetix.shared.ModelsEx
             if (codes == "CA")
             {
                 decimal totH = 0;
-                decimal totQ = 0;
                 // Canada sums each taxed line's price times quantity and applies one rate to the
                 // sum. With lines 10 x 2 and 5 x 3 this is 20 + 15 = 35.
                 totH = q.Where((calcJustPartsSendData x) => x.TaxCodeID != null && x.Price != null).Sum((calcJustPartsSendData x) => (decimal)x.Price * x.Quantity);
-                totQ = q.Where((calcJustPartsSendData x) => x.TaxCodeID != null).Sum((calcJustPartsSendData x) => x.Quantity);
                 if (CompanyTaxCodeId != null)
                 {
                     decimal? taxRate2 = tcList.Where((MiniTaxCodesCalc x) => x.TaxCodeID == CompanyTaxCodeId).FirstOrDefault().value;
