@@ -64,7 +64,7 @@ public partial class ContactsClone : ComponentBase, IDisposable, IAsyncDisposabl
     }
 
 
-    private void OnChangeHandler(ChangeArgs<bool> arg)
+    private void OnChangeHandler(ChangeArgs<string> arg)
     {
         this.Xvalue = arg.Value.ToString().Split(' ')[0];
         this.Yvalue = arg.Value.ToString().Split(' ')[^1];

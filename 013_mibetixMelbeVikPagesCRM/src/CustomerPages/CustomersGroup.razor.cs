@@ -74,7 +74,7 @@ namespace mibetix.MelbeVik.Pages.CRM.CustomerPages
             selCust= _selCust;
             await DialogObj.ShowAsync();
         }
-        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ').ElementAtOrDefault(1) ?? Yvalue;

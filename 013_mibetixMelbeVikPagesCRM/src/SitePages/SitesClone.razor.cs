@@ -65,7 +65,7 @@ public partial class SitesClone : ComponentBase, IAsyncDisposable, IDisposable
         CustomerID = customerID;
         await DialogObj.ShowAsync();
     }
-    private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+    private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
     {
         Xvalue = arg.Value.ToString().Split(' ')[0];
         Yvalue = arg.Value.ToString().Split(' ')[1];

@@ -67,7 +67,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         }
 
 
-        private void OnChangeHandler(ChangeArgs<bool> arg)
+        private void OnChangeHandler(ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ').ElementAtOrDefault(1) ?? Yvalue;

@@ -81,7 +81,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
         public string Xvalue = "center";
         public string Yvalue = "center";
 
-        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
         {
             // This expects the value text to hold an X and a Y position separated by a space.
             Xvalue = arg.Value.ToString().Split(' ')[0];

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Bunit;
 using mibetix.MelbeVik.Pages.CRM.Contacts;
 using mibetix.MelbeVik.Pages.CRM.CustomerPages;
@@ -92,6 +93,27 @@ namespace mibetix.Tests.CRM
             cut.WaitForAssertion(() => Assert.True(closed), CrmTestContext.Wait);
             Assert.Contains("/GetCustomerById?id=7", ctx.Api.Requests.Select(r => r.PathAndQuery));
             Assert.Contains("Harbour Cafe", ctx.Api.Calls("/CloneCustSuppSite").Single().Body);
+        }
+
+        /// <summary>
+        /// A dialog's position handler takes what a position radio sends, its text ("left top"), as the dialog's X and Y;
+        /// it took a bool, whose text has no space (index 1 threw) and is no position.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(SitesClone))]
+        [InlineData(typeof(SitesSelectParent))]
+        [InlineData(typeof(ContactsClone))]
+        [InlineData(typeof(CustomersGroup))]
+        [InlineData(typeof(SitesGroup))]
+        public void Position_handler_takes_X_and_Y_from_the_picked_position(System.Type dialog)
+        {
+            using var ctx = new CrmTestContext().WithCompany();
+            ctx.Api.On("/GetRenameFields", new List<RenameField>()).On("/SimpleSearchGroups", new List<Groups>());
+            object instance = null;
+            var cut = ctx.Render(b => { b.OpenComponent(0, dialog); b.AddComponentReferenceCapture(1, r => instance = r); b.CloseComponent(); });
+            var handler = dialog.GetMethod("OnChangeHandler", BindingFlags.NonPublic | BindingFlags.Instance);
+            cut.InvokeAsync(() => handler.Invoke(instance, new object[] { new Syncfusion.Blazor.Buttons.ChangeArgs<string> { Value = "left top" } }));
+            Assert.Equal(("left", "top"), ((string)dialog.GetField("Xvalue").GetValue(instance), (string)dialog.GetField("Yvalue").GetValue(instance)));
         }
     }
 }
