@@ -270,9 +270,9 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                 {
                     if (selectedConts.Any())
                     {
-                        // The request body holds only the allow flag; true shows the selection on
-                        // mobile and false hides it.
-                        var data = new setMobileAccessCustomerData { allow = true };
+                        // The request body holds the selected sites and the allow flag; true shows
+                        // the selection on mobile and false hides it.
+                        var data = new setMobileAccessCustomerData { allow = true, cs = selectedConts };
 
                         await httpService.setToken();
 
@@ -296,7 +296,7 @@ namespace mibetix.MelbeVik.Pages.CRM.SitePages
                 {
                     if (selectedConts.Any())
                     {
-                        var data = new setMobileAccessCustomerData { allow = false };
+                        var data = new setMobileAccessCustomerData { allow = false, cs = selectedConts };
                         await httpService.setToken();
 
                         JsonSerializerOptions options = new()
