@@ -170,15 +170,12 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         }
 
         /// <summary>
-        /// A null stockID leaves StockID unchanged, so a value set by an earlier call is still
-        /// used; StockID is never reset in this class.
+        /// Each open sets StockID: an ID clones that one item, and a null stockID (the list's
+        /// batch Clone) clears an ID left by an earlier open, so the selection is cloned.
         /// </summary>
         public async void openDialog(long? stockID = null)
         {
-            if (stockID.HasValue)
-            {
-                StockID = stockID;
-            }
+            StockID = stockID;
             await DialogObj.ShowAsync();
         }
         private void OnChangeHandler(ChangeArgs<bool> arg) {

@@ -41,15 +41,12 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
         public bool Checked { get; set; } = true;
 
         /// <summary>
-        /// A null argument leaves any earlier StockID in place, so once an ID is set the dialog
-        /// keeps deleting that single item on later opens until StockID is cleared.
+        /// Each open sets StockID: an ID deletes that one item, and a null argument (the list's
+        /// batch Delete) clears an ID left by an earlier open, so the selection is deleted.
         /// </summary>
         public async void openDialog(Nullable<long> stockID = null)
         {
-            if (stockID != null)
-            {
-                StockID = stockID;
-            }
+            StockID = stockID;
             await DialogObj.ShowAsync();
         }
 

@@ -42,6 +42,37 @@ namespace mibetix.Tests.Inventory
         }
 
         [Fact]
+        public void InventoryDelete_and_InventoryClone_opened_for_one_item_then_for_the_selection_work_on_the_selection()
+        {
+            // The list keeps one delete and one clone dialog: the details page's Delete/Clone opens it with the item's ID,
+            // the batch menu later opens it without one for the ticked rows.
+            var selection = new List<Stock> { new Stock { StockID = 6, StockName = "Ball valve" } };
+            Api.On("/DeleteStockbyID", (_, body) => new Stock { StockID = long.Parse(body) }).On("/DeleteStocks", (_, body) => new List<Stock>());
+            var deleted = new List<List<Stock>>();
+            var del = Render<InventoryDelete>(p => p.Add(c => c.dialogClosed, (Action<List<Stock>>)(l => deleted.Add(l))).AddCascadingValue("selectedConts", selection));
+            del.InvokeAsync(() => del.Instance.openDialog(5));
+            ClickButton(del, "Yes");
+            del.WaitForAssertion(() => Assert.Single(deleted));
+            del.InvokeAsync(() => del.Instance.openDialog());
+            ClickButton(del, "Yes");
+            del.WaitForAssertion(() => Assert.Equal(2, deleted.Count));
+            Assert.Single(Api.Calls("/DeleteStockbyID"));
+            Assert.Contains("\"StockName\":\"Ball valve\"", Api.Calls("/DeleteStocks").Single().Body);
+
+            Api.On("/GetStockByIDAsync", new Stock { StockID = 8, StockName = "Copper pipe" }).On("/CloneStock", (_, body) => new Stock { StockID = 9 });
+            int cloned = 0;
+            var clone = Render<InventoryClone>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => cloned++)).AddCascadingValue("selectedConts", selection));
+            clone.InvokeAsync(() => clone.Instance.openDialog(8));
+            ClickButton(clone, "Yes");
+            clone.WaitForAssertion(() => Assert.Equal(1, cloned));
+            clone.InvokeAsync(() => clone.Instance.openDialog());
+            ClickButton(clone, "Yes");
+            clone.WaitForAssertion(() => Assert.Equal(2, cloned));
+            Assert.Single(Api.Calls("/GetStockByIDAsync"));
+            Assert.Contains("\"StockName\":\"Ball valve\"", Api.Calls("/CloneStock").Last().Body);
+        }
+
+        [Fact]
         public void InventoryTaxDetailsPage_saves_the_chosen_tax_codes()
         {
             Api.On("/GetTaxCodesSales", new List<MiniTaxCodes> { new MiniTaxCodes { TaxCodeID = 2, FormatTaxCodeValueOneLine = "VAT 20%" } });
