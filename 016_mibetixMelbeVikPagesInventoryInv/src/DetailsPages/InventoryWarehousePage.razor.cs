@@ -1122,7 +1122,7 @@ public class InventoryWarehousePage : ComponentBase, IDisposable, IAsyncDisposab
                         columnsBuilder.CloseComponent();
 
                         columnsBuilder.OpenComponent<GridColumn>(169);
-                        columnsBuilder.AddComponentParameter(170, "Field", "MinLevel");
+                        columnsBuilder.AddComponentParameter(170, "Field", "ReorderLevel");
                         columnsBuilder.AddComponentParameter(171, "HeaderText", "Reorder Level");
                         columnsBuilder.AddComponentParameter(172, "Type", Syncfusion.Blazor.Grids.ColumnType.Number);
                         columnsBuilder.AddComponentParameter(173, "Format", "N2");

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using Tewr.Blazor.FileReader;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages;
 using mibetix.shared.ModelsAuthCore;
@@ -12,7 +14,7 @@ using Xunit;
 
 namespace mibetix.Tests.Inventory
 {
-    /// <summary>The inventory list's delete and clone dialogs and the details page's tax and barcode dialogs (part 016).</summary>
+    /// <summary>The inventory list's delete and clone dialogs and the details page's tax, barcode and locations dialogs and tabs (part 016).</summary>
     public class InventoryDialogTests : PurchasingTestContext
     {
         [Fact]
@@ -70,6 +72,22 @@ namespace mibetix.Tests.Inventory
             clone.WaitForAssertion(() => Assert.Equal(2, cloned));
             Assert.Single(Api.Calls("/GetStockByIDAsync"));
             Assert.Contains("\"StockName\":\"Ball valve\"", Api.Calls("/CloneStock").Last().Body);
+        }
+
+        [Fact]
+        public void InventoryWarehousePage_shows_each_location_s_reorder_level()
+        {
+            Services.AddFileReaderService();
+            Api.On("/GetStockByIDAsync", new Stock { StockID = 3, StockName = "Brass tap" }).On("/SearchStockWarehousesNAS", new List<Warehouse_BinItems>
+            {
+                new Warehouse_BinItems { WarehouseBinItemID = 1, StockID = 3, Quantity = 4, MinLevel = 2, ReorderLevel = 5, Warehouse = new Warehouses { WarehouseName = "Main" }, Bin = new WarehouseBins { BinName = "Shelf A" } },
+            });
+            var cut = Render<InventoryWarehousePage>(p => p.Add(c => c.ExpanderChangedd, true).Add(c => c.selContact, 3L));
+            cut.WaitForAssertion(() => Assert.Contains("Shelf A", cut.Markup));
+            var headers = cut.FindAll("th").Select(h => h.TextContent.Trim()).ToList();
+            var cells = cut.FindAll("tr").First(r => r.TextContent.Contains("Shelf A")).QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+            Assert.Equal("2.00", cells[headers.IndexOf("Min Level")]);
+            Assert.Equal("5.00", cells[headers.IndexOf("Reorder Level")]);
         }
 
         [Fact]
