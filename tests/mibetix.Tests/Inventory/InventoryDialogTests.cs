@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using Tewr.Blazor.FileReader;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages.DetailsPages;
 using mibetix.shared.ModelsAuthCore;
@@ -12,7 +14,7 @@ using Xunit;
 
 namespace mibetix.Tests.Inventory
 {
-    /// <summary>The inventory list's delete and clone dialogs and the details page's tax and barcode dialogs (part 016).</summary>
+    /// <summary>The inventory list's delete and clone dialogs and the details page's tax, barcode and locations dialogs and tabs (part 016).</summary>
     public class InventoryDialogTests : PurchasingTestContext
     {
         [Fact]
@@ -39,6 +41,53 @@ namespace mibetix.Tests.Inventory
             cut.WaitForAssertion(() => Assert.Single(Api.Calls("/CloneStock")));
             Assert.Equal("/GetStockByIDAsync?stockID=8", Api.Calls("/GetStockByIDAsync").Single().PathAndQuery);
             Assert.Contains("\"StockName\":\"Valve\"", Api.Calls("/CloneStock").Single().Body);
+        }
+
+        [Fact]
+        public void InventoryDelete_and_InventoryClone_opened_for_one_item_then_for_the_selection_work_on_the_selection()
+        {
+            // The list keeps one delete and one clone dialog: the details page's Delete/Clone opens it with the item's ID,
+            // the batch menu later opens it without one for the ticked rows.
+            var selection = new List<Stock> { new Stock { StockID = 6, StockName = "Ball valve" } };
+            Api.On("/DeleteStockbyID", (_, body) => new Stock { StockID = long.Parse(body) }).On("/DeleteStocks", (_, body) => new List<Stock>());
+            var deleted = new List<List<Stock>>();
+            var del = Render<InventoryDelete>(p => p.Add(c => c.dialogClosed, (Action<List<Stock>>)(l => deleted.Add(l))).AddCascadingValue("selectedConts", selection));
+            del.InvokeAsync(() => del.Instance.openDialog(5));
+            ClickButton(del, "Yes");
+            del.WaitForAssertion(() => Assert.Single(deleted));
+            del.InvokeAsync(() => del.Instance.openDialog());
+            ClickButton(del, "Yes");
+            del.WaitForAssertion(() => Assert.Equal(2, deleted.Count));
+            Assert.Single(Api.Calls("/DeleteStockbyID"));
+            Assert.Contains("\"StockName\":\"Ball valve\"", Api.Calls("/DeleteStocks").Single().Body);
+
+            Api.On("/GetStockByIDAsync", new Stock { StockID = 8, StockName = "Copper pipe" }).On("/CloneStock", (_, body) => new Stock { StockID = 9 });
+            int cloned = 0;
+            var clone = Render<InventoryClone>(p => p.Add(c => c.dialogClosed, (Action<bool>)(_ => cloned++)).AddCascadingValue("selectedConts", selection));
+            clone.InvokeAsync(() => clone.Instance.openDialog(8));
+            ClickButton(clone, "Yes");
+            clone.WaitForAssertion(() => Assert.Equal(1, cloned));
+            clone.InvokeAsync(() => clone.Instance.openDialog());
+            ClickButton(clone, "Yes");
+            clone.WaitForAssertion(() => Assert.Equal(2, cloned));
+            Assert.Single(Api.Calls("/GetStockByIDAsync"));
+            Assert.Contains("\"StockName\":\"Ball valve\"", Api.Calls("/CloneStock").Last().Body);
+        }
+
+        [Fact]
+        public void InventoryWarehousePage_shows_each_location_s_reorder_level()
+        {
+            Services.AddFileReaderService();
+            Api.On("/GetStockByIDAsync", new Stock { StockID = 3, StockName = "Brass tap" }).On("/SearchStockWarehousesNAS", new List<Warehouse_BinItems>
+            {
+                new Warehouse_BinItems { WarehouseBinItemID = 1, StockID = 3, Quantity = 4, MinLevel = 2, ReorderLevel = 5, Warehouse = new Warehouses { WarehouseName = "Main" }, Bin = new WarehouseBins { BinName = "Shelf A" } },
+            });
+            var cut = Render<InventoryWarehousePage>(p => p.Add(c => c.ExpanderChangedd, true).Add(c => c.selContact, 3L));
+            cut.WaitForAssertion(() => Assert.Contains("Shelf A", cut.Markup));
+            var headers = cut.FindAll("th").Select(h => h.TextContent.Trim()).ToList();
+            var cells = cut.FindAll("tr").First(r => r.TextContent.Contains("Shelf A")).QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+            Assert.Equal("2.00", cells[headers.IndexOf("Min Level")]);
+            Assert.Equal("5.00", cells[headers.IndexOf("Reorder Level")]);
         }
 
         [Fact]
