@@ -575,6 +575,7 @@ namespace mibetix.MelbeVik.Pages.Inventory.InventoryPages
                     }
                     newDisabled = false;
                     isDisQB = false;
+                    isOpening = false;
                     AlertDialogs.openDialog("Error", "Please try to open again.");
                 }
                 // Reached after both success and error, so the buttons are always re-enabled.

@@ -119,7 +119,9 @@ namespace ApiServer
                     var bi = Find(r, "warehousebinitem", "WarehouseBinItemID", r.Q("id"));
                     return bi == null ? Results.NotFound() : Results.Json(WithPlaces(r, bi));
                 case "IsExistWarehouseBin":
-                    return Results.Json(BinItems(r, r.Body?["StockID"]?.ToString()).Any(b => Same(b["BinID"], r.Body?["binID"]) && Same(b["WarehouseID"], r.Body?["warehouseID"])));
+                    // An edited location (isNew false) holds its own pair, so only a second one on that pair clashes.
+                    return Results.Json(BinItems(r, r.Body?["StockID"]?.ToString()).Count(b => Same(b["BinID"], r.Body?["binID"]) && Same(b["WarehouseID"], r.Body?["warehouseID"]))
+                        > (r.Body?["isNew"]?.ToString() == "false" ? 1 : 0));
                 case "CreateAndAddWarehouseBinItem3":
                 case "UpdateAndAddWarehouseBinItem":
                     return Results.Json(SaveBinItem(r, r.Body as JsonObject));

@@ -1,21 +1,44 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Bunit;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
 using mibetix.shared.ModelsAuthCore;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
+using Microsoft.AspNetCore.Components.Web;
 using mibetix.Tests.UsersMods;
 using Xunit;
 using RenameField = mibetix.shared.ModelsCore.RenameField;
 
 namespace mibetix.Tests.Inventory
 {
-    /// <summary>The inventory list (part 016) opened as the menu opens it: the items its search answers are listed.</summary>
+    /// <summary>The inventory list (part 016) opened as the menu opens it: the items its search answers are listed, and an item opens.</summary>
     public class InventoryListTests : UsersModsContext
     {
         [Fact]
         public void InventoryList_lists_the_items_the_search_answers()
+        {
+            var cut = RenderList();
+            Assert.Contains("Copper pipe 22mm", cut.Markup);
+            Assert.Contains("Acme Supplies", cut.Markup);
+        }
+
+        [Fact]
+        public void InventoryList_opens_an_item_again_after_an_open_that_failed()
+        {
+            var cut = RenderList();
+            Api.On("/GetAllStatus", new AllStatuses());
+            // The open fails (the subscription look-up is not answered), so the list shows its "try again" error.
+            cut.FindAll("button").First(b => b.TextContent == "View").TriggerEvent("onmouseup", new MouseEventArgs());
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GetisSub")), TimeSpan.FromSeconds(8));
+            cut.WaitForAssertion(() => Assert.False(cut.FindAll("button").First(b => b.TextContent == "View").HasAttribute("disabled")), TimeSpan.FromSeconds(8));
+
+            cut.FindAll("button").First(b => b.TextContent == "View").TriggerEvent("onmouseup", new MouseEventArgs());
+            cut.WaitForAssertion(() => Assert.Equal(2, Api.Calls("/GetisSub").Count()), TimeSpan.FromSeconds(8));
+        }
+
+        private IRenderedComponent<InventoryList> RenderList()
         {
             JSInterop.Setup<WindowDimensions>("getWindowSize").SetResult(new WindowDimensions { Width = 1400, Height = 900 });
             Api.On("/GetIsEnterprise", false).On("/GetAIStatus", false).On("/GetAllCompanyDetails", new compDetailsData { SubscriptionStatus = 1, countryID = 4 })
@@ -34,8 +57,7 @@ namespace mibetix.Tests.Inventory
                });
             var cut = Render<InventoryList>();
             cut.WaitForAssertion(() => Assert.Contains("Ball valve 15mm", cut.Markup), TimeSpan.FromSeconds(8));
-            Assert.Contains("Copper pipe 22mm", cut.Markup);
-            Assert.Contains("Acme Supplies", cut.Markup);
+            return cut;
         }
     }
 }
