@@ -156,7 +156,7 @@ namespace mibetix.Tests.UIComponents
             api.Routes["/GetContractByIdMiniNoAsync"] = _ => new MiniContract { CustomerContractID = 1, Decsription = "Annual boiler cover" };
             var cut = RenderBeforeTheAnswer<ContractDropDownListField>(ctx, api, p => p.Add(c => c.pageData, new Activities_Items()).Add(c => c.CustomContractDropValue, 1L));
             cut.WaitForAssertion(() => Assert.Equal("Annual boiler cover", cut.Find("input").GetAttribute("value")));
-            Assert.True(cut.Instance.TTVis);
+            cut.WaitForAssertion(() => Assert.True(cut.Instance.TTVis));
         }
 
         [Fact]
