@@ -589,7 +589,7 @@ public partial class TimesheetsList
             {
                 // An added row defaults to 07:00–17:00. Its own start and end are used only when
                 // both are present.
-                var valDate = DateTime.UtcNow;
+                var valDate = DateTime.UtcNow.Date;
                 //Set default start and end times
                 var start = new TimeSpan(7, 0, 0);
                 var end = new TimeSpan(17, 0, 0);
@@ -605,22 +605,22 @@ public partial class TimesheetsList
                 //Check if time is ahead of 00:00
                 if (start < new TimeSpan(0, 0, 0))
                 {
-                    valDate.AddDays(-1);
+                    valDate = valDate.AddDays(-1);
                     start += TimeSpan.FromHours(24.0);
                     end += TimeSpan.FromHours(24.0);
-                    valDate.AddHours(start.Hours);
-                    valDate.AddMinutes(start.Minutes);
+                    valDate = valDate.AddHours(start.Hours);
+                    valDate = valDate.AddMinutes(start.Minutes);
                 }
                 else
                 {
-                    valDate.AddHours(start.Hours);
-                    valDate.AddMinutes(start.Minutes);
+                    valDate = valDate.AddHours(start.Hours);
+                    valDate = valDate.AddMinutes(start.Minutes);
                 
                 }
                     //Set to UTC.
                     Args.Data.TimesheetItemDate = DateOnly.FromDateTime(valDate);
                     Args.Data.StartTime = TimeOnly.FromTimeSpan(valDate.TimeOfDay);
-                    Args.Data.EndTime = TimeOnly.FromTimeSpan(valDate.AddHours(end.Hours).AddMinutes(end.Minutes).TimeOfDay);
+                    Args.Data.EndTime = TimeOnly.FromTimeSpan(valDate.Date.AddHours(end.Hours).AddMinutes(end.Minutes).TimeOfDay);
 
 
                     // New rows start with an empty processor id, not submitted and unapproved, and

@@ -92,6 +92,28 @@ namespace mibetix.Tests.UsersMods
         }
 
         [Fact]
+        public void TimesheetsList_new_row_runs_from_seven_to_five_or_its_own_times()
+        {
+            JSInterop.Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
+            var next = new Queue<Activities_Items_Timesheet>(new[] { new Activities_Items_Timesheet(), new Activities_Items_Timesheet { StartTime = new TimeOnly(9, 30), EndTime = new TimeOnly(12, 15) } });
+            TimesheetGridRoutes(Api)
+               .On("/GetRenamedFieldsVisAPINA", new List<mibetix.shared.ModelsEx.renameFieldsDataRet>())
+               .On("/GetRenamedFieldsNA", new List<mibetix.shared.ModelsEx.renameFieldsDatasRet>())
+               .On("/SearchAllTimesheetItems", new searchTimesheetsDataRet { countP = 0, ts = new List<Activities_Items_Timesheet>() })
+               .On("/CreateNewTimesheet", (_, _) => next.Dequeue()).On("/AddTimesheets", true);
+            var cut = Render<TimesheetsList>();
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/SearchAllTimesheetItems")), TimeSpan.FromSeconds(5));
+
+            cut.InvokeAsync(() => cut.Instance.newEntity()).Wait();
+            cut.InvokeAsync(() => cut.Instance.newEntity()).Wait();
+
+            cut.WaitForAssertion(() => Assert.Equal(2, Api.Calls("/AddTimesheets").Count()));
+            var added = Api.Calls("/AddTimesheets").Select(c => System.Text.Json.JsonSerializer.Deserialize<Activities_Items_Timesheet>(c.Body, CrmFakeApi.Json)).ToList();
+            Assert.Equal((new TimeOnly(7, 0), new TimeOnly(17, 0)), (added[0].StartTime, added[0].EndTime));
+            Assert.Equal((new TimeOnly(9, 30), new TimeOnly(12, 15)), (added[1].StartTime, added[1].EndTime));
+        }
+
+        [Fact]
         public void TimesheetsList_filter_panel_closes_on_Close()
         {
             JSInterop.Setup<mibetix.shared.ModelsEx.WindowDimensions>("getWindowSize").SetResult(new mibetix.shared.ModelsEx.WindowDimensions { Width = 1400, Height = 900 });
