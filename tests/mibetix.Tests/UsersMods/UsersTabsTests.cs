@@ -312,6 +312,32 @@ namespace mibetix.Tests.UsersMods
         }
 
         [Fact]
+        public void UsersGPSPage_opened_for_another_user_shows_that_users_position()
+        {
+            var last = new Dictionary<string, GPSTrackingData>
+            {
+                ["21"] = new GPSTrackingData { ProfileDataID = 21, Speed = 12, Altitude = 30, Direction = 90, BatteryPower = 81 },
+                ["22"] = new GPSTrackingData { ProfileDataID = 22, Speed = 44, Altitude = 7, Direction = 180, BatteryPower = 55 },
+            };
+            Api.On("/GetCompanyCountry", new Countries { CountryID = 4 })
+               .On("/GetLastUserGPSTrackingData", (r, _) => last.GetValueOrDefault(System.Web.HttpUtility.ParseQueryString(r.RequestUri.Query)["profileid"]));
+            var cut = RenderTab<UsersGPSPage>(p => p
+                .Add(c => c.additionalDetailsCreated, (Action<bool>)(_ => { })).Add(c => c.dialogClosed, (Action<bool>)(_ => { })));
+
+            cut.InvokeAsync(() => cut.Instance.openDialog(new ProfileData { ProfileDataID = 21, Latitude = 59.9, Longitude = 10.7 }));
+            cut.WaitForAssertion(() => Assert.Equal(("12", "81", 59.9), (cut.Instance.SpeedLabel, cut.Instance.BatteryLabel, cut.Instance.ThePin[0].Latitude)));
+
+            cut.InvokeAsync(() => cut.Instance.openDialog(new ProfileData { ProfileDataID = 22, Latitude = 60.4, Longitude = 5.3 }));
+            cut.WaitForAssertion(() => Assert.Equal(("44", "55", 60.4), (cut.Instance.SpeedLabel, cut.Instance.BatteryLabel, cut.Instance.ThePin[0].Latitude)));
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "44"), TimeSpan.FromSeconds(5));
+
+            // A user with no position yet shows none, not the last user's.
+            cut.InvokeAsync(() => cut.Instance.openDialog(new ProfileData { ProfileDataID = 23 }));
+            cut.WaitForAssertion(() => Assert.Equal(("", ""), (cut.Instance.SpeedLabel, cut.Instance.BatteryLabel)));
+            Assert.EndsWith("profileid=23", Api.Calls("/GetLastUserGPSTrackingData").Last().PathAndQuery);
+        }
+
+        [Fact]
         public void UsersDetailsPage_keeps_the_users_hierarchy_links_when_saved_untouched()
         {
             DetailsRoutes();

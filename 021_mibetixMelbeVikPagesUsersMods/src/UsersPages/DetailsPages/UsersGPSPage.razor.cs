@@ -294,9 +294,11 @@ public partial class UsersGPSPage
                 countryID = UserCountry.CountryID;
             }
 
-            // With no last record, the labels keep whatever they showed before.
+            // With no last record, the labels are emptied, so none of another profile's stay.
             if (LastGPSData != null)
                 await CreateUserPointOfInterestUsDet(PageData, LastGPSData);
+            else
+                BatteryLabel = SpeedLabel = AltitudeLabel = DirectionLabel = TimeLabel = "";
 
             return true;
         }
@@ -401,14 +403,13 @@ public partial class UsersGPSPage
 
 
     /// <summary>
-    /// Async void entry point used to open the dialog for one profile. updateMap is not awaited, so
-    /// its fetch runs alongside setDataForPage. It reads PageData, which may still be the previous
-    /// profile at that moment.
+    /// Async void entry point used to open the dialog for one profile. PageData is set to the
+    /// profile first; updateMap is then started, not awaited, so its fetch and pin read that profile.
     /// </summary>
     public async void openDialog(ProfileData ro)
     {
-        updateMap();
         await setDataForPage(ro);
+        updateMap();
         await DialogObj.ShowAsync();
     }
 
