@@ -237,7 +237,8 @@ namespace mibetix.Administration.AdminPages
 
         /// <summary>
         /// Sends the geocode refresh and then the save, each with a fresh token. Pass false for
-        /// showToast when saving quietly, as the logo flow does before it opens its dialog.
+        /// showToast when saving quietly, as the logo flow does before it opens its dialog, or when
+        /// the caller shows its own toast for the result, as the submit does.
         /// </summary>
         public async Task<bool> saveData(bool? showToast = true)
         {
@@ -296,7 +297,7 @@ namespace mibetix.Administration.AdminPages
                 MaxDepth = 128
             });
             // The error toast shows only when the caller asked for toasts and the server returned
-            // false. The method still returns true in that case.
+            // false. The server's answer is returned, so a caller can tell a refused save.
             if (showToast == true && ret == false)
             {
                 await ToastObjE.ShowAsync();
@@ -304,7 +305,7 @@ namespace mibetix.Administration.AdminPages
 
 
 
-            return true;
+            return ret;
 
         }
 
@@ -342,7 +343,7 @@ namespace mibetix.Administration.AdminPages
                     // values not in the pipe string can be recovered later.
                     PageData.JobSheetEmailHTML = mibetix.shared.Helpers.ZippingService.ZipString(System.Text.Json.JsonSerializer.Serialize(tx));
                 }
-                var saveExisting = await saveData();
+                var saveExisting = await saveData(false);
                 if (saveExisting)
                 {
                     if (ToastObj != null)

@@ -62,6 +62,21 @@ namespace mibetix.Tests.Administration
         }
 
         [Fact]
+        public void DetailsPage_save_answered_false_shows_the_error_toast_and_no_success_toast()
+        {
+            api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme" });
+            api.Reply("/RefreshCompanyGeocode", new longLatRet());
+            api.Reply("/SaveCompany", false);
+            var cut = Render<CompanyDetailsPage>();
+            cut.WaitForElement("form", Wait);
+            cut.Find("form").Submit();
+            cut.WaitForElement(".e-toast.ToastTopE", Wait);
+            // The submit hides its spinner last, after the toast it shows for the result.
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-spinner-pane")), Wait);
+            Assert.Empty(cut.FindAll(".e-toast.ToastTop"));
+        }
+
+        [Fact]
         public void DetailsPage_delete_all_data_answered_cancel_deletes_nothing_and_ok_deletes()
         {
             api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme", SubscriptionStatus = 1 });
