@@ -94,11 +94,11 @@ namespace mibetix.Administration.AdminPages
 		
 		/// <summary>
 		/// dialogClosed is a parameter with no default. Clicking Close without a parent that
-		/// supplies it throws.
+		/// supplies it calls nothing.
 		/// </summary>
 		public async void CloseAlert(MouseEventArgs args)
         {
-            dialogClosed.Invoke(true);
+            dialogClosed?.Invoke(true);
         }
 		
 		

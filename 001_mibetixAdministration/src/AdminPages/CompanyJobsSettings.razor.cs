@@ -483,11 +483,11 @@ namespace mibetix.Administration.AdminPages
 
 
         /// <summary>
-        /// dialogClosed must be supplied by the parent, or Invoke throws.
+        /// Calls the parent's dialogClosed when one is supplied; on the route there is none.
         /// </summary>
         public async void CloseAlert(MouseEventArgs args)
         {
-            dialogClosed.Invoke(true);
+            dialogClosed?.Invoke(true);
         }
 
 

@@ -370,8 +370,8 @@ public class CompanyMobileSettings : ComponentBase, IDisposable, IAsyncDisposabl
     public async void CloseAlert(MouseEventArgs args)
     {
 
-        // dialogClosed must be set by the parent, or Invoke throws.
-        dialogClosed.Invoke(true);
+        // dialogClosed is set by the parent; on the route there is none, and nothing is called.
+        dialogClosed?.Invoke(true);
 
     }
 

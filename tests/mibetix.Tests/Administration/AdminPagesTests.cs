@@ -130,6 +130,28 @@ namespace mibetix.Tests.Administration
         }
 
         [Theory]
+        [InlineData(typeof(CompanyStorageSettings))]
+        [InlineData(typeof(CompanyContractsSettings))]
+        [InlineData(typeof(CompanyCustomerSitesSettings))]
+        [InlineData(typeof(CompanyJobsSettings))]
+        [InlineData(typeof(CompanyMobileSettings))]
+        [InlineData(typeof(CompanySchedulingSettings))]
+        public async System.Threading.Tasks.Task Settings_page_opened_by_its_route_closes_without_throwing(Type page)
+        {
+            api.Reply("/GetAllCompany", AllOff<Companies>());
+            // What an async void handler throws goes to the dispatcher's own event, which on a server ends the circuit.
+            Exception thrown = null;
+            typeof(Microsoft.AspNetCore.Components.Dispatcher).GetEvent("UnhandledException", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .AddMethod.Invoke(Renderer.Dispatcher, new object[] { new UnhandledExceptionEventHandler((_, e) => thrown = (Exception)e.ExceptionObject) });
+            // Rendered alone, as its route shows it: no parent hands it dialogClosed.
+            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+            cut.WaitForElement("form", Wait);
+            await cut.FindAll("button").First(b => b.TextContent.Trim() == "Close").ClickAsync(new Microsoft.AspNetCore.Components.Web.MouseEventArgs());
+            await cut.InvokeAsync(() => { });
+            Assert.Null(thrown);
+        }
+
+        [Theory]
         [InlineData(typeof(AssetsAlerts), "IncludeCompleteProjectPDF")]
         [InlineData(typeof(CommunicationAlerts), "InformCustomer")]
         [InlineData(typeof(ProjectAlerts), "IncludeCompleteProjectPDF")]
