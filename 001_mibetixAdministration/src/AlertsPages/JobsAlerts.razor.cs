@@ -368,14 +368,19 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
     {
         // The SMS dialog is rendered only while renderSMS is true, so sMSTemplateDialogJobs stays
         // null until a render has run with the flag set. InvokeAsync(StateHasChanged) queues that
-        // render before openDialog is called on the reference.
+        // render, and openDialog is called on the reference once that render has set it.
         renderSMS = true;
         await InvokeAsync(StateHasChanged);
         if (!(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS()))
         {
             // On desktop the 1000 ms wait gives the newly rendered dialog time to get its @ref
-            // before openDialog is called. On Android and iOS there is no wait.
+            // before openDialog is called. On Android and iOS there is no wait, so the loop below
+            // yields until the render has set it.
             await Task.Delay(1000);
+        }
+        while (sMSTemplateDialogJobs == null)
+        {
+            await Task.Yield();
         }
         await sMSTemplateDialogJobs.openDialog(editSMSTemplate, 0, propName);
         StateHasChanged();
@@ -392,6 +397,10 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
         {
             await Task.Delay(1000);
         }
+        while (emailTemplateDialogJobs == null)
+        {
+            await Task.Yield();
+        }
         await emailTemplateDialogJobs.openDialog(editEmailTemplate, 0, propName, subName, subject);
         StateHasChanged();
     }
@@ -406,6 +415,10 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
         if (!(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS()))
         {
             await Task.Delay(1000);
+        }
+        while (sMSTemplateDialogJobs == null)
+        {
+            await Task.Yield();
         }
         await sMSTemplateDialogJobs.openDialog(editSMSTemplate, 4, propName);
 
@@ -422,6 +435,10 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
         if (!(OperatingSystem.IsAndroid() || OperatingSystem.IsIOS()))
         {
             await Task.Delay(1000);
+        }
+        while (emailTemplateDialogJobs == null)
+        {
+            await Task.Yield();
         }
         await emailTemplateDialogJobs.openDialog(editEmailTemplate, 4, propName, subName, subject);
         StateHasChanged();
