@@ -62,6 +62,21 @@ namespace mibetix.Tests.Administration
         }
 
         [Fact]
+        public void DetailsPage_save_answered_false_shows_the_error_toast_and_no_success_toast()
+        {
+            api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme" });
+            api.Reply("/RefreshCompanyGeocode", new longLatRet());
+            api.Reply("/SaveCompany", false);
+            var cut = Render<CompanyDetailsPage>();
+            cut.WaitForElement("form", Wait);
+            cut.Find("form").Submit();
+            cut.WaitForElement(".e-toast.ToastTopE", Wait);
+            // The submit hides its spinner last, after the toast it shows for the result.
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-spinner-pane")), Wait);
+            Assert.Empty(cut.FindAll(".e-toast.ToastTop"));
+        }
+
+        [Fact]
         public void DetailsPage_delete_all_data_answered_cancel_deletes_nothing_and_ok_deletes()
         {
             api.Reply("/GetAllCompany", new Companies { CompanyName = "Acme", SubscriptionStatus = 1 });
@@ -112,6 +127,28 @@ namespace mibetix.Tests.Administration
             api.Reply("/GetAllCompany", company);
             SavesWithSwitchOn(page, "/SaveCompany", turnedOn);
             Assert.Equal("Acme", JsonDocument.Parse(api.Sent.Last(s => s.Path == "/SaveCompany").Body).RootElement.GetProperty("CompanyName").GetString());
+        }
+
+        [Theory]
+        [InlineData(typeof(CompanyStorageSettings))]
+        [InlineData(typeof(CompanyContractsSettings))]
+        [InlineData(typeof(CompanyCustomerSitesSettings))]
+        [InlineData(typeof(CompanyJobsSettings))]
+        [InlineData(typeof(CompanyMobileSettings))]
+        [InlineData(typeof(CompanySchedulingSettings))]
+        public async System.Threading.Tasks.Task Settings_page_opened_by_its_route_closes_without_throwing(Type page)
+        {
+            api.Reply("/GetAllCompany", AllOff<Companies>());
+            // What an async void handler throws goes to the dispatcher's own event, which on a server ends the circuit.
+            Exception thrown = null;
+            typeof(Microsoft.AspNetCore.Components.Dispatcher).GetEvent("UnhandledException", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .AddMethod.Invoke(Renderer.Dispatcher, new object[] { new UnhandledExceptionEventHandler((_, e) => thrown = (Exception)e.ExceptionObject) });
+            // Rendered alone, as its route shows it: no parent hands it dialogClosed.
+            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+            cut.WaitForElement("form", Wait);
+            await cut.FindAll("button").First(b => b.TextContent.Trim() == "Close").ClickAsync(new Microsoft.AspNetCore.Components.Web.MouseEventArgs());
+            await cut.InvokeAsync(() => { });
+            Assert.Null(thrown);
         }
 
         [Theory]
