@@ -566,7 +566,7 @@ namespace ApiServer
         /// <summary>
         /// The profit as the estimate's page works it out (008 CalcTotals.calctotals): for each of the estimate's categories, its
         /// rows' prices with their tax, the category's and then the estimate's Discount added on as a percentage (or, under a
-        /// fixed price, that price, which the page adds for each category), less its rows' cost.
+        /// fixed price, that price, which the page adds once, with the first category), less its rows' cost.
         /// </summary>
         internal static decimal Profit(Request r, JsonObject o)
         {
@@ -578,6 +578,7 @@ namespace ApiServer
                 var rows = lines.Where(l => Store.SameKey(l["OrderCatID"], cat["OrderCatID"]?.ToString())).ToList();
                 decimal selling = fixedPrice ?? rows.Sum(l => Price(l) * (1 + Rate(r, o, l) / 100)) * (1 + Store.Number(cat["Discount"]) / 100) * (1 + Store.Number(o["Discount"]) / 100);
                 profit += selling - rows.Sum(Cost);
+                fixedPrice = fixedPrice == null ? null : 0;
             }
             return profit;
         }

@@ -131,6 +131,36 @@ namespace mibetix.Tests
             Assert.Equal(117.0.ToString("C2", System.Globalization.CultureInfo.CurrentCulture), cat.totalAmount);
         }
 
+        /// <summary>Answers an order on a fixed price: no tax on any category, and the order's fixed price of 250.</summary>
+        class FixedPriceApi : HttpMessageHandler
+        {
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                string reply = request.Method == HttpMethod.Post ? "{\"fl\":0,\"bo\":true,\"intt\":1}" : "250";
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") });
+            }
+        }
+
+        [Fact]
+        public async Task AFixedPriceEstimateWithTwoCategoriesSellsForItsFixedPriceOnce()
+        {
+            var client = new HttpClient(new FixedPriceApi()) { BaseAddress = new Uri("http://api.test/") };
+            List<Orders_Items_Cats> Cats() => new List<Orders_Items_Cats>
+            {
+                new Orders_Items_Cats { QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection>(Lines()) },
+                new Orders_Items_Cats { QuoteItemsGridData = new ObservableCollection<QuickEstimateItemSelection>(Lines()) },
+            };
+            var calc = new CalcTotals(null, Service(client), client);
+
+            var totals = await calc.calctotals(new Orders { OrderID = 7 }, Cats());
+            var mini = await calc.calctotalsMini(new MiniOrder { OrderID = 7 }, Cats());
+
+            Assert.Equal(250f, totals.SellingTotalf);
+            Assert.Equal(0f, totals.TaxTotalf);
+            Assert.Equal(250f - 128f, totals.Profitf);
+            Assert.Equal(250f, mini.SellingTotalf);
+        }
+
         /// <summary>
         /// Runs the body with the company country set in the session store, then clears it.
         /// </summary>

@@ -250,6 +250,7 @@ namespace mibetix.shared.ModelsEx
             float tempTaxtotal = 0;
             float tempVarianceTotal = 0;
             String fixedTypeText = "";
+            bool fixedOrderAdded = false;
             List<Orders_Items_Cats> cats = _ordercats.ToList();
             foreach (Orders_Items_Cats cat in cats)
             {
@@ -336,14 +337,16 @@ namespace mibetix.shared.ModelsEx
 
                 if (isFixed)
                 {
-                    // The fixed price is fetched for the whole order, so each fixed category adds
-                    // the same order-level amount. A null reply leaves totalAmount unchanged and
-                    // adds nothing.
+                    // The fixed price is fetched for the whole order, so only the first fixed
+                    // category adds it to the selling total; each one shows it as its amount. A
+                    // null reply leaves totalAmount unchanged and adds nothing.
                     float? ActivityItemTotalfixed = await fixedOrdertotal(oo.OrderID);
                     if (ActivityItemTotalfixed != null)
                     {
 
-                        tempSellingtotal += (float)ActivityItemTotalfixed;
+                        if (!fixedOrderAdded)
+                            tempSellingtotal += (float)ActivityItemTotalfixed;
+                        fixedOrderAdded = true;
                         cat.totalAmount = Math.Round((double)ActivityItemTotalfixed, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                        
 
@@ -493,6 +496,7 @@ namespace mibetix.shared.ModelsEx
             float tempTaxtotal = 0;
             float tempVarianceTotal = 0;
             String fixedTypeText = "";
+            bool fixedOrderAdded = false;
             List<Orders_Items_Cats> cats = _ordercats.ToList();
             foreach (Orders_Items_Cats cat in cats)
             {
@@ -572,7 +576,9 @@ namespace mibetix.shared.ModelsEx
                     float? ActivityItemTotalfixed = await fixedOrdertotal(oo.OrderID);
                     if (ActivityItemTotalfixed != null)
                     {
-                        tempSellingtotal += (float)ActivityItemTotalfixed;
+                        if (!fixedOrderAdded)
+                            tempSellingtotal += (float)ActivityItemTotalfixed;
+                        fixedOrderAdded = true;
                         cat.totalAmount = Math.Round((double)ActivityItemTotalfixed, 2).ToString("C2", System.Globalization.CultureInfo.CurrentCulture);
                     }
                 }
