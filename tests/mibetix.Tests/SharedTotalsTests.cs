@@ -161,6 +161,21 @@ namespace mibetix.Tests
             Assert.Equal(250f, mini.SellingTotalf);
         }
 
+        [Fact]
+        public void AShownQuantityWrittenBackKeepsTheLinesQuantityUnderWastage()
+        {
+            var line = new QuickEstimateItemSelection { Quantity = 10, WastagePercentage = 15 };
+
+            line.DisplayQuantity = line.DisplayQuantity;
+            line.DisplayQuantity = line.DisplayQuantity;
+            Assert.Equal(10m, line.Quantity);
+            Assert.Equal(11.5m, line.DisplayQuantity);
+
+            // A shown 23 is 20 before the 15% wastage.
+            line.DisplayQuantity = 23;
+            Assert.Equal(20m, line.Quantity);
+        }
+
         /// <summary>
         /// Runs the body with the company country set in the session store, then clears it.
         /// </summary>

@@ -62,11 +62,11 @@ namespace mibetix.shared.ModelsCore
 
                 return quan;
             }
-            // The setter stores the raw value in Quantity. Reading it back therefore adds wastage
-            // again, so a value passed through this property grows on every round trip.
+            // The setter takes the shown value, wastage included, and stores it without wastage in
+            // Quantity: 11.5 with WastagePercentage 15 stores 10, so a round trip keeps Quantity.
             set
             {
-                Quantity = value;
+                Quantity = WastagePercentage != null && WastagePercentage != 0 ? value * 100 / (100 + WastagePercentage.Value) : value;
             }
         }
 
