@@ -11,6 +11,7 @@ using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators;
+using mibetix.shared.ModelsEx.ModelsParMain.Forms.Validators;
 using mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators;
 using Xunit;
 
@@ -97,6 +98,35 @@ namespace mibetix.Tests
                 WaitForError(new StocksModelValidator(null, null, client), new Stock(), "Please specify an inventory name");
                 WaitForError(new StocksModelValidator(null, null, client), new Stock { StockName = "Boiler" }, "Max length is 5");
                 WaitForError(new ContactsModelValidator(null, null, client), new Customers_Contacts { Firstname = "Ann", Surname = "Smith" }, "Max length is 3");
+            }
+        }
+
+        /// <summary>Holds every request until released, as a server that has not answered yet.</summary>
+        class Unanswered : HttpMessageHandler
+        {
+            public readonly TaskCompletionSource Released = new TaskCompletionSource();
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                await Released.Task;
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("[]", Encoding.UTF8, "application/json") };
+            }
+        }
+
+        [Fact]
+        public void AProductSerialOrFormValidatorUsedAtOnceRequiresItsNameBeforeTheLengthLimitsArrive()
+        {
+            var api = new Unanswered();
+            var client = new HttpClient(api) { BaseAddress = new Uri("http://api.test/") };
+            try
+            {
+                Assert.Contains(new StocksModelValidator(null, null, client).Validate(new Stock()).Errors, e => e.ErrorMessage == "Please specify an inventory name");
+                Assert.Contains(new TraceableBinItemsModelValidator(null, null, client).Validate(new Warehouse_Bin_TraceableItems()).Errors, e => e.ErrorMessage == "Please specify a serial number");
+                Assert.Contains(new FormsModelValidator(null, null, client).Validate(new CustomFormDetails()).Errors, e => e.ErrorMessage == "Please specify a form name");
+            }
+            finally
+            {
+                api.Released.SetResult();
             }
         }
     }

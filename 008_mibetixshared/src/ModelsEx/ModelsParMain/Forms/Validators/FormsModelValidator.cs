@@ -42,7 +42,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Forms.Validators
 		
 		
 		try{
-		// setRules is async void, so the constructor returns before any rule exists and this catch
+		// setRules is async void, so the constructor returns before the length rules exist and this catch
 		// only sees synchronous failures.
 		setRules();
 		} catch { }
@@ -53,7 +53,7 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Forms.Validators
 		public async void setRules()
 		{
 
-		
+		RuleFor(x => x.TitleText).NotEmpty().WithMessage("Please specify a form name");
 
 validationEntsData entDT = new validationEntsData()
 {
@@ -91,10 +91,6 @@ var constant = Expression.Constant("test");
    
 }	
 
-
-        // This rule is only added after the fetch succeeds; if the request or parsing fails, it is
-        // skipped too.
-        RuleFor(x => x.TitleText).NotEmpty().WithMessage("Please specify a form name");
  
 }catch(Exception ex)
 { }

@@ -34,11 +34,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators
         }
 
         /// <summary>
-        /// The caller is not awaited, so the constructor returns before any rule is added. Any
-        /// failure is swallowed here, and the validator then has no rules.
+        /// The caller is not awaited, so the constructor returns before the length rules are added. Any
+        /// failure is swallowed here, and the validator then has only the StockName rule.
         /// </summary>
         public async void setRules()
         {
+            RuleFor(x => x.StockName).NotEmpty().WithMessage("Please specify an inventory name");
             var submitData = new validationEntsData()
             {
                 typess = "mibetix.shared.ModelsCore.Stock",
@@ -90,10 +91,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators
                     catch (Exception) { }
                     //end of try-catch
                 }
-
-                // This rule is added only after the request and the loop succeed. A failed or null
-                // reply jumps to the outer catch, and StockName is then not required either.
-                RuleFor(x => x.StockName).NotEmpty().WithMessage("Please specify an inventory name");
 
             }
             catch (Exception) { }

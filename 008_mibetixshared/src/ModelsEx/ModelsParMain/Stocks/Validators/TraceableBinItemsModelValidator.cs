@@ -35,11 +35,12 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators
         }
 
         /// <summary>
-        /// The caller is not awaited, so the constructor returns before any rule is added. Any
-        /// failure is swallowed here, and the validator then has no rules.
+        /// The caller is not awaited, so the constructor returns before the length rules are added. Any
+        /// failure is swallowed here, and the validator then has only the SerialNumber rule.
         /// </summary>
         public async void setRules()
         {
+            RuleFor(x => x.SerialNumber).NotEmpty().WithMessage("Please specify a serial number");
             var submitData = new validationEntsData()
             {
                 typess = "mibetix.shared.ModelsCore.Warehouse_Bin_TraceableItems",
@@ -94,10 +95,6 @@ namespace mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators
                     catch (Exception) { }
                     //end of try-catch
                 }
-
-                // This rule is added only after the request and the loop succeed. A failed or null
-                // reply jumps to the outer catch, and SerialNumber is then not required either.
-                RuleFor(x => x.SerialNumber).NotEmpty().WithMessage("Please specify a serial number");
             }
             catch (Exception) { }
         }
