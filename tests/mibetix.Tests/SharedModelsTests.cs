@@ -18,7 +18,8 @@ using Xunit;
 namespace mibetix.Tests
 {
     /// <summary>
-    /// Part 008's sign-in and password calls, a job's timesheet notes for forms, and the entity validators.
+    /// Part 008's sign-in and password calls, a job's timesheet notes for forms, the entity validators, and
+    /// the average cost of traceable units being received.
     /// </summary>
     public class SharedModelsTests
     {
@@ -128,6 +129,24 @@ namespace mibetix.Tests
             {
                 api.Released.SetResult();
             }
+        }
+
+        [Fact]
+        public void ReceivingTraceableUnitsFoldsEachIntoTheAverageCostOnceAndDroppingThemTakesThemOut()
+        {
+            var stock = new Stock { CountStockInWarehouses = 4, AverageTraceableCost = 10 };
+            var line = new TempGRNItem { Remaining = 5, StockID = 3, OriginalItem = new PurchaseOrders_Items { ItemPrice = 15, Stock = stock } };
+
+            // 4 in stock at 10.00 and 2 received at 15.00: 70 / 6.
+            line.ReceivedTraceable = 2;
+            Assert.Equal(70m / 6, stock.AverageTraceableCost.Value, 10);
+            // Back to 1 received: 55 / 5.
+            line.ReceivedTraceable = 1;
+            Assert.Equal(11m, stock.AverageTraceableCost.Value, 10);
+            // Up to 2 again: 70 / 6, as before.
+            line.ReceivedTraceable = 2;
+            Assert.Equal(70m / 6, stock.AverageTraceableCost.Value, 10);
+            Assert.Equal(2, line.TempTraceableItems.Count);
         }
     }
 }

@@ -96,11 +96,12 @@ namespace mibetix.shared.ModelsEx
                                     prices.AverageTraceableCost = 0;
 
                                 // Running average with the new unit folded in; this mutates the
-                                // shared Stock object once per added item.
-                                var totalCost = prices.CountStockInWarehouses * prices.AverageTraceableCost.Value;
+                                // shared Stock object once per added item. The count is the stock
+                                // plus the units this line has folded in already.
+                                var totalCost = (prices.CountStockInWarehouses + TempTraceableItems.Count) * prices.AverageTraceableCost.Value;
                                 // Example: 4 in stock at 10.00 plus one at 15.00 gives (40 + 15) /
-                                // 5 = 11.00.
-                                prices.AverageTraceableCost = (totalCost + OriginalItem.ItemPrice) / (prices.CountStockInWarehouses + 1);
+                                // 5 = 11.00; a second one gives (55 + 15) / 6 = 11.67.
+                                prices.AverageTraceableCost = (totalCost + OriginalItem.ItemPrice) / (prices.CountStockInWarehouses + TempTraceableItems.Count + 1);
 
                                 decimal? itemPrice = 0;
                                 // Uses the price whose ID matches DefaultStockPriceID; with no
@@ -139,6 +140,14 @@ namespace mibetix.shared.ModelsEx
                             // Copies before clearing, because Take is lazy and would otherwise
                             // read from the list while it is being emptied.
                             var tempBuffer = new List<TempTraceableItem>(TempTraceableItems.Take(Convert.ToInt32(received)));
+                            // Each dropped unit's cost is taken back out of the average it was
+                            // folded into; with no units left the average stays as it is.
+                            for (int n = TempTraceableItems.Count; n > tempBuffer.Count; n--)
+                            {
+                                var prices = OriginalItem.Stock;
+                                if (prices.CountStockInWarehouses + n - 1 != 0)
+                                    prices.AverageTraceableCost = ((prices.CountStockInWarehouses + n) * prices.AverageTraceableCost - OriginalItem.ItemPrice) / (prices.CountStockInWarehouses + n - 1);
+                            }
                             TempTraceableItems.Clear();
                             foreach (var item in tempBuffer)
                                 TempTraceableItems.Add(item);
