@@ -11,13 +11,15 @@ using mibetix.shared.Helpers;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.shared.ModelsEx.ModelsParMain.Contacts.Validators;
+using mibetix.shared.ModelsEx.ModelsParMain.Forms.Validators;
 using mibetix.shared.ModelsEx.ModelsParMain.Stocks.Validators;
 using Xunit;
 
 namespace mibetix.Tests
 {
     /// <summary>
-    /// Part 008's sign-in and password calls, a job's timesheet notes for forms, and the entity validators.
+    /// Part 008's sign-in and password calls, a job's timesheet notes for forms, the entity validators, and
+    /// the average cost of traceable units being received.
     /// </summary>
     public class SharedModelsTests
     {
@@ -98,6 +100,53 @@ namespace mibetix.Tests
                 WaitForError(new StocksModelValidator(null, null, client), new Stock { StockName = "Boiler" }, "Max length is 5");
                 WaitForError(new ContactsModelValidator(null, null, client), new Customers_Contacts { Firstname = "Ann", Surname = "Smith" }, "Max length is 3");
             }
+        }
+
+        /// <summary>Holds every request until released, as a server that has not answered yet.</summary>
+        class Unanswered : HttpMessageHandler
+        {
+            public readonly TaskCompletionSource Released = new TaskCompletionSource();
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                await Released.Task;
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("[]", Encoding.UTF8, "application/json") };
+            }
+        }
+
+        [Fact]
+        public void AProductSerialOrFormValidatorUsedAtOnceRequiresItsNameBeforeTheLengthLimitsArrive()
+        {
+            var api = new Unanswered();
+            var client = new HttpClient(api) { BaseAddress = new Uri("http://api.test/") };
+            try
+            {
+                Assert.Contains(new StocksModelValidator(null, null, client).Validate(new Stock()).Errors, e => e.ErrorMessage == "Please specify an inventory name");
+                Assert.Contains(new TraceableBinItemsModelValidator(null, null, client).Validate(new Warehouse_Bin_TraceableItems()).Errors, e => e.ErrorMessage == "Please specify a serial number");
+                Assert.Contains(new FormsModelValidator(null, null, client).Validate(new CustomFormDetails()).Errors, e => e.ErrorMessage == "Please specify a form name");
+            }
+            finally
+            {
+                api.Released.SetResult();
+            }
+        }
+
+        [Fact]
+        public void ReceivingTraceableUnitsFoldsEachIntoTheAverageCostOnceAndDroppingThemTakesThemOut()
+        {
+            var stock = new Stock { CountStockInWarehouses = 4, AverageTraceableCost = 10 };
+            var line = new TempGRNItem { Remaining = 5, StockID = 3, OriginalItem = new PurchaseOrders_Items { ItemPrice = 15, Stock = stock } };
+
+            // 4 in stock at 10.00 and 2 received at 15.00: 70 / 6.
+            line.ReceivedTraceable = 2;
+            Assert.Equal(70m / 6, stock.AverageTraceableCost.Value, 10);
+            // Back to 1 received: 55 / 5.
+            line.ReceivedTraceable = 1;
+            Assert.Equal(11m, stock.AverageTraceableCost.Value, 10);
+            // Up to 2 again: 70 / 6, as before.
+            line.ReceivedTraceable = 2;
+            Assert.Equal(70m / 6, stock.AverageTraceableCost.Value, 10);
+            Assert.Equal(2, line.TempTraceableItems.Count);
         }
     }
 }
