@@ -107,7 +107,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages.DetailsPages
                         SetActivityBilling(PageData, contact.PostalName, contact.City, contact.State, contact.ZipCode, contact.Country, contact.Address1, contact.Address2, contact.Address3, contact.Address4);
                     }
                 }
-                PageData.CustomerID = customer.CustomerID;
+                PageData.CustomerID = customer?.CustomerID;
                 PageData.Customer = customer;
                 await checkCustomersChange(args);
                 PageData.UpdateCustSiteMailPhone();
