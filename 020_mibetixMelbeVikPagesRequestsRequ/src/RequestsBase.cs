@@ -148,7 +148,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages
                 }
 
                 // This call is not awaited, so its phone and e-mail updates can land after the
-                // billing address below is set and after StateHasChanged.
+                // billing address below is set and after StateHasChanged; it renders them itself.
                 customerContactChanged(customer.DefaultCustomerContactsID);
                 PageData.Customer = customer;
                 PageData.Latitude = (float?)customer.BillingLatitude;
@@ -263,8 +263,8 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages
         public Customers_Addresses selectedAddress { get; set; } = new Customers_Addresses();
         public Customers_Contacts selectedSiteCont;
         /// <summary>
-        /// Loads the chosen contact and copies its name, default phone and e-mail into the request.
-        /// A null id does nothing.
+        /// Loads the chosen contact and copies its name, default phone and e-mail into the request,
+        /// then renders the page again. A null id does nothing.
         /// </summary>
         public async void customerContactChanged(int? args)
         {
@@ -376,6 +376,7 @@ namespace mibetix.MelbeVik.Pages.Requests.RequestsPages
                     }
 
                 }
+                StateHasChanged();
             }
         }
         #endregion
