@@ -108,7 +108,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             await DialogObj.ShowAsync();
         }
 
-        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ')[1];

@@ -88,7 +88,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
             // waits for that render; Android and iOS skip the delay.
             editAssetSubType.openDialog(null);
         }
-        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
         {
             // Expects a value of the form "X Y", e.g. "left top" gives Xvalue "left" and Yvalue
             // "top"; a value without a space throws on index 1.

@@ -92,7 +92,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         {
             await DialogObjLoad.HideAsync();
         }
-        private void OnChangeHandler(ChangeArgs<bool> arg)
+        private void OnChangeHandler(ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ')[1];

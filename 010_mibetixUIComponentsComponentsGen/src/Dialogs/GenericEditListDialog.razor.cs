@@ -109,10 +109,10 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
         public string Yvalue = "Payment";
 
         /// <summary>
-        /// Splits the value's text on spaces and keeps the first two words. A bool converts to
-        /// "True" or "False", which has no second word, so the [1] index throws if this ever runs.
+        /// Splits the value's text on spaces and keeps the first two words, as a position radio
+        /// sends it ("left top").
         /// </summary>
-        private void OnChangeHandler(ChangeArgs<bool> arg)
+        private void OnChangeHandler(ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ')[1];

@@ -182,9 +182,16 @@ namespace mibetix.Tests.UIComponents
         [InlineData(typeof(AICalcDialog))]
         [InlineData(typeof(EstTypeDDDialog<Orders_Item_Types>))]
         [InlineData(typeof(TakeoffUnitMissing))]
+        [InlineData(typeof(AssetSubTypeDDDialog<Assets_SubTypes>))]
+        [InlineData(typeof(DataLoadingDialog))]
+        [InlineData(typeof(SpareDDDialog<SpareDropdownValues>))]
+        [InlineData(typeof(GenericEditListDialog<Job_Titles>))]
+        [InlineData(typeof(AccountsExport))]
         public void Position_handler_takes_X_and_Y_from_the_picked_position(Type dialog)
         {
-            UseApi(new RecordingApi());
+            var api = new RecordingApi();
+            api.Replies["/GetStockListCategory"] = "[]";
+            UseApi(api);
             object instance = null;
             var cut = Render(b => { b.OpenComponent(0, dialog); b.AddComponentReferenceCapture(1, r => instance = r); b.CloseComponent(); });
             var handler = dialog.GetMethod("OnChangeHandler", BindingFlags.NonPublic | BindingFlags.Instance);
