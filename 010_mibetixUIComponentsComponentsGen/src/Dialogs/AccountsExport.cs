@@ -788,12 +788,13 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                                     field10 = "";
                                     string field11 = "";
                                     field11 = "";
-                                    // Values are joined with commas as they stand. Line endings
+                                    // Values are joined with commas; a text value holding a comma,
+                                    // quote or line break is quoted (CsvField). Line endings
                                     // follow Environment.NewLine of the process running this code.
                                     string newLine = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}{11}",
-                                       field1, field2, field3,
-                                       field4, field5, field6,
-                                       field7, field8, field9, field10, field11,
+                                       field1, CsvField(field2), field3,
+                                       CsvField(field4), CsvField(field5), field6,
+                                       CsvField(field7), field8, field9, field10, field11,
                                        Environment.NewLine);
                                     builder.Append(newLine);
 
@@ -918,9 +919,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                                 string field11 = "";
                                 field11 = "";
                                 string newLine = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}{11}",
-                                   field1, field2, field3,
-                                   field4, field5, field6,
-                                   field7, field8, field9, field10, field11,
+                                   field1, CsvField(field2), field3,
+                                   CsvField(field4), CsvField(field5), field6,
+                                   CsvField(field7), field8, field9, field10, field11,
                                    Environment.NewLine);
                                 builder.Append(newLine);
 
@@ -1044,9 +1045,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                                     string field11 = "";
                                     field11 = "";
                                     string newLine = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}{11}",
-                                       field1, field2, field3,
-                                       field4, field5, field6,
-                                       field7, field8, field9, field10, field11,
+                                       field1, CsvField(field2), field3,
+                                       CsvField(field4), CsvField(field5), field6,
+                                       CsvField(field7), field8, field9, field10, field11,
                                        Environment.NewLine);
                                     builder.Append(newLine);
 
@@ -1090,6 +1091,15 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
 
         }
 
+
+        /// <summary>
+        /// A CSV field as written: one holding a comma, a quote or a line break is put in quotes
+        /// with each quote doubled, so it stays one column; any other is written as it stands.
+        /// </summary>
+        private static string CsvField(string value)
+        {
+            return value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+        }
 
         public ScreenSizeJSInterop JSscreen { get; set; }
         /// <summary>

@@ -199,6 +199,28 @@ namespace mibetix.Tests.UIComponents
             Assert.Equal(("left", "top"), ((string)dialog.GetField("Xvalue").GetValue(instance), (string)dialog.GetField("Yvalue").GetValue(instance)));
         }
 
+        /// <summary>
+        /// The accounts CSV (AccountsExport, the estimates list's "Estimates as csv"): a customer name
+        /// or reference holding a comma or a quote is quoted, so the row keeps its eleven columns.
+        /// </summary>
+        [Fact]
+        public void AccountsExport_csv_quotes_a_name_or_reference_that_holds_a_comma()
+        {
+            var api = new RecordingApi();
+            api.Replies["/GetOrdersForSage"] = "[{\"OrderID\":1,\"GROSS2\":200,\"UserDefinedReference\":\"Kitchen, phase 1\",\"Customer\":{\"CustomerID\":1,\"CustomerRef\":\"1\",\"CustomerName\":\"Smith, John \\\"JJ\\\"\"}}]";
+            UseApi(api);
+            var module = JSInterop.SetupModule("./_content/mibetix.UIComponents/ScreenSizeJSInterop.js");
+            module.SetupVoid("saveAsFile", _ => true);
+            var cut = Render<AccountsExport>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
+            cut.InvokeAsync(() => cut.Instance.openDialog(4));
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("button"), b => b.TextContent.Trim() == "Yes"));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.Single(module.Invocations, i => i.Identifier == "saveAsFile"));
+            var csv = Encoding.UTF8.GetString(Convert.FromBase64String((string)module.Invocations.Single(i => i.Identifier == "saveAsFile").Arguments[1]));
+            Assert.Equal("Estimate,1,,\"Smith, John \"\"JJ\"\"\",\"Kitchen, phase 1\",,No Description,200,,,", csv.Split(Environment.NewLine)[1]);
+        }
+
         [Fact]
         public void PDFComponent_shows_the_document_it_is_given()
         {
