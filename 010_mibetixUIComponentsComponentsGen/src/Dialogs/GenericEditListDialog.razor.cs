@@ -151,10 +151,9 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    // The reply body is read whatever the HTTP status, so a status with no JSON
-                    // body, or one in another shape, fails here rather than reaching the error
-                    // text.
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    // An error status is not read as a reply: it shows as the error text, and
+                    // the dialog stays open. The same applies to each branch below.
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -186,7 +185,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -214,7 +213,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -242,7 +241,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -270,7 +269,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -298,7 +297,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
@@ -327,7 +326,7 @@ namespace mibetix.UIComponents.Components.GenericControls.Dialogs
                         MaxDepth = 128
                     });
 
-                    var ziga = await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
+                    var ziga = !resp.IsSuccessStatusCode ? new genListRetData { data = "Unable to save values." } : await resp.Content.ReadFromJsonAsync<genListRetData>(new JsonSerializerOptions
                     {
                         PropertyNameCaseInsensitive = false,
                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,

@@ -29,12 +29,13 @@ namespace mibetix.Tests.UIComponents
         {
             public readonly List<(string Path, string Body)> Sent = new();
             public readonly Dictionary<string, string> Replies = new() { ["/testToken"] = "1" };
+            public readonly Dictionary<string, HttpStatusCode> Statuses = new();
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 if (request.Content != null)
                     Sent.Add((request.RequestUri.AbsolutePath, await request.Content.ReadAsStringAsync(cancellationToken)));
                 string reply = Replies.TryGetValue(request.RequestUri.AbsolutePath, out var r) ? r : "true";
-                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") };
+                return new HttpResponseMessage(Statuses.TryGetValue(request.RequestUri.AbsolutePath, out var status) ? status : HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") };
             }
         }
 
@@ -197,6 +198,29 @@ namespace mibetix.Tests.UIComponents
             var handler = dialog.GetMethod("OnChangeHandler", BindingFlags.NonPublic | BindingFlags.Instance);
             cut.InvokeAsync(() => handler.Invoke(instance, new object[] { new Syncfusion.Blazor.Buttons.ChangeArgs<string> { Value = "left top" } }));
             Assert.Equal(("left", "top"), ((string)dialog.GetField("Xvalue").GetValue(instance), (string)dialog.GetField("Yvalue").GetValue(instance)));
+        }
+
+        /// <summary>
+        /// The drop-down list editor (GenericEditListDialog, as a contact's job titles open it): a
+        /// save that the back end refuses with an error status shows as the error text, and the
+        /// dialog stays open.
+        /// </summary>
+        [Fact]
+        public void GenericEditListDialog_shows_a_refused_save_as_its_error()
+        {
+            var api = new RecordingApi();
+            api.Replies["/GetStockListCategory"] = "[]";
+            api.Replies["/updateGenericListsJobTitles"] = "Server error";
+            api.Statuses["/updateGenericListsJobTitles"] = HttpStatusCode.InternalServerError;
+            UseApi(api);
+            bool? closed = null;
+            var cut = Render<GenericEditListDialog<Job_Titles>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(1, new System.Collections.ObjectModel.ObservableCollection<Job_Titles> { new Job_Titles { ID = 1, JobTitle = "Engineer" } }));
+            cut.WaitForAssertion(() => Assert.Contains("Engineer", cut.Markup));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains("Unable to save values.", cut.Markup));
+            Assert.Null(closed);
         }
 
         /// <summary>
