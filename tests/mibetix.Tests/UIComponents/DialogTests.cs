@@ -29,12 +29,13 @@ namespace mibetix.Tests.UIComponents
         {
             public readonly List<(string Path, string Body)> Sent = new();
             public readonly Dictionary<string, string> Replies = new() { ["/testToken"] = "1" };
+            public readonly Dictionary<string, HttpStatusCode> Statuses = new();
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 if (request.Content != null)
                     Sent.Add((request.RequestUri.AbsolutePath, await request.Content.ReadAsStringAsync(cancellationToken)));
                 string reply = Replies.TryGetValue(request.RequestUri.AbsolutePath, out var r) ? r : "true";
-                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") };
+                return new HttpResponseMessage(Statuses.TryGetValue(request.RequestUri.AbsolutePath, out var status) ? status : HttpStatusCode.OK) { Content = new StringContent(reply, Encoding.UTF8, "application/json") };
             }
         }
 
@@ -182,14 +183,66 @@ namespace mibetix.Tests.UIComponents
         [InlineData(typeof(AICalcDialog))]
         [InlineData(typeof(EstTypeDDDialog<Orders_Item_Types>))]
         [InlineData(typeof(TakeoffUnitMissing))]
+        [InlineData(typeof(AssetSubTypeDDDialog<Assets_SubTypes>))]
+        [InlineData(typeof(DataLoadingDialog))]
+        [InlineData(typeof(SpareDDDialog<SpareDropdownValues>))]
+        [InlineData(typeof(GenericEditListDialog<Job_Titles>))]
+        [InlineData(typeof(AccountsExport))]
         public void Position_handler_takes_X_and_Y_from_the_picked_position(Type dialog)
         {
-            UseApi(new RecordingApi());
+            var api = new RecordingApi();
+            api.Replies["/GetStockListCategory"] = "[]";
+            UseApi(api);
             object instance = null;
             var cut = Render(b => { b.OpenComponent(0, dialog); b.AddComponentReferenceCapture(1, r => instance = r); b.CloseComponent(); });
             var handler = dialog.GetMethod("OnChangeHandler", BindingFlags.NonPublic | BindingFlags.Instance);
             cut.InvokeAsync(() => handler.Invoke(instance, new object[] { new Syncfusion.Blazor.Buttons.ChangeArgs<string> { Value = "left top" } }));
             Assert.Equal(("left", "top"), ((string)dialog.GetField("Xvalue").GetValue(instance), (string)dialog.GetField("Yvalue").GetValue(instance)));
+        }
+
+        /// <summary>
+        /// The drop-down list editor (GenericEditListDialog, as a contact's job titles open it): a
+        /// save that the back end refuses with an error status shows as the error text, and the
+        /// dialog stays open.
+        /// </summary>
+        [Fact]
+        public void GenericEditListDialog_shows_a_refused_save_as_its_error()
+        {
+            var api = new RecordingApi();
+            api.Replies["/GetStockListCategory"] = "[]";
+            api.Replies["/updateGenericListsJobTitles"] = "Server error";
+            api.Statuses["/updateGenericListsJobTitles"] = HttpStatusCode.InternalServerError;
+            UseApi(api);
+            bool? closed = null;
+            var cut = Render<GenericEditListDialog<Job_Titles>>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => closed = b)));
+            cut.InvokeAsync(() => cut.Instance.openDialog(1, new System.Collections.ObjectModel.ObservableCollection<Job_Titles> { new Job_Titles { ID = 1, JobTitle = "Engineer" } }));
+            cut.WaitForAssertion(() => Assert.Contains("Engineer", cut.Markup));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains("Unable to save values.", cut.Markup));
+            Assert.Null(closed);
+        }
+
+        /// <summary>
+        /// The accounts CSV (AccountsExport, the estimates list's "Estimates as csv"): a customer name
+        /// or reference holding a comma or a quote is quoted, so the row keeps its eleven columns.
+        /// </summary>
+        [Fact]
+        public void AccountsExport_csv_quotes_a_name_or_reference_that_holds_a_comma()
+        {
+            var api = new RecordingApi();
+            api.Replies["/GetOrdersForSage"] = "[{\"OrderID\":1,\"GROSS2\":200,\"UserDefinedReference\":\"Kitchen, phase 1\",\"Customer\":{\"CustomerID\":1,\"CustomerRef\":\"1\",\"CustomerName\":\"Smith, John \\\"JJ\\\"\"}}]";
+            UseApi(api);
+            var module = JSInterop.SetupModule("./_content/mibetix.UIComponents/ScreenSizeJSInterop.js");
+            module.SetupVoid("saveAsFile", _ => true);
+            var cut = Render<AccountsExport>(p => p.Add(c => c.dialogClosed, (Action<bool>)(b => { })));
+            cut.InvokeAsync(() => cut.Instance.openDialog(4));
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("button"), b => b.TextContent.Trim() == "Yes"));
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").Click();
+
+            cut.WaitForAssertion(() => Assert.Single(module.Invocations, i => i.Identifier == "saveAsFile"));
+            var csv = Encoding.UTF8.GetString(Convert.FromBase64String((string)module.Invocations.Single(i => i.Identifier == "saveAsFile").Arguments[1]));
+            Assert.Equal("Estimate,1,,\"Smith, John \"\"JJ\"\"\",\"Kitchen, phase 1\",,No Description,200,,,", csv.Split(Environment.NewLine)[1]);
         }
 
         [Fact]
