@@ -977,9 +977,9 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
 
                                 if (prevTime != null)
                                 {
-                                    // prevTime moves forward only when this blocker starts after
-                                    // the previous one ends. Blockers that still touch or overlap
-                                    // keep measuring from the earlier blocker's end.
+                                    // A gap is measured only when this blocker starts after the
+                                    // previous one ends. A blocker that touches or overlaps it and
+                                    // ends later becomes prevTime, so the next gap starts at its end.
                                     if (BlockerAnalysis.StartTime > prevTime.EndTime)
                                     {
                                         var firstLastTime = BlockerAnalysis.StartTime - prevTime.EndTime;
@@ -990,6 +990,10 @@ public partial class JobsGapsScheduler : ComponentBase, IDisposable,IAsyncDispos
 
                                         }
 
+                                        prevTime = BlockerAnalysis;
+                                    }
+                                    else if (BlockerAnalysis.EndTime > prevTime.EndTime)
+                                    {
                                         prevTime = BlockerAnalysis;
                                     }
                                 }
