@@ -579,9 +579,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
         public async Task<bool> setVisits()
         {
-            // PageData is converted to a long and used as SelectedJobID, so TItem must be
-            // convertible to long through Convert.ChangeType, or this throws.
-            dynamic dyn = Convert.ChangeType(PageData, typeof(long));
+            // SelectedJobID is the job record's ActivityItemID, or PageData itself as a long (the
+            // key JobsDetails passes); an unset PageData asks for job 0, as an unset key does.
+            dynamic dyn = PageData is Activities_Items a ? a.ActivityItemID : Convert.ToInt64(PageData);
             await httpService.setToken();
             List<Activities_Items_Day> visits = await this._httpClient.GetFromJsonAsync<List<Activities_Items_Day>>("/GetVisitsBasedOnJob?SelectedJobID=" + (long)dyn, new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 });
 

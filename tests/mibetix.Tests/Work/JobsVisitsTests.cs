@@ -40,6 +40,18 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
+        public void The_board_lists_the_visits_of_a_job_given_as_its_record_and_an_unset_job_loads_an_empty_board()
+        {
+            var unset = Render<JobsVisitsPage<Activities_Items>>(p => p.Add(c => c.ExpanderChangedd, false)
+                .Add(c => c.fieldUpdatedCasc, _ => { }).Add(c => c.expanderChanged, (_, _) => { }));
+            unset.WaitForAssertion(() => Assert.Contains("SelectedJobID=0", Assert.Single(Api.Calls("/GetVisitsBasedOnJob")).PathAndQuery), TimeSpan.FromSeconds(5));
+            var cut = Render<JobsVisitsPage<Activities_Items>>(p => p.Add(c => c.selContact, new Activities_Items { ActivityItemID = 21 }).Add(c => c.ExpanderChangedd, true)
+                .Add(c => c.fieldUpdatedCasc, _ => { }).Add(c => c.expanderChanged, (_, _) => { }));
+            cut.WaitForAssertion(() => Assert.Contains("Fit pump", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.Contains(Api.Calls("/GetVisitsBasedOnJob"), c => c.PathAndQuery.Contains("SelectedJobID=21"));
+        }
+
+        [Fact]
         public void A_new_visit_that_overlaps_another_is_refused_and_not_created()
         {
             Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemName = "Fit pump" });
