@@ -135,7 +135,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
         /// Expects the value's text to hold two words separated by a space, such as "center
         /// center". A single word makes the second index throw.
         /// </summary>
-        void OnChangeHandler(ChangeArgs<bool> arg)
+        void OnChangeHandler(ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ')[1];

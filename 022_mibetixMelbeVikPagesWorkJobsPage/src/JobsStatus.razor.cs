@@ -105,7 +105,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages
             await this.DialogObj.ShowAsync();
         }
 
-        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<bool> arg)
+        private void OnChangeHandler(Syncfusion.Blazor.Buttons.ChangeArgs<string> arg)
         {
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ')[1];

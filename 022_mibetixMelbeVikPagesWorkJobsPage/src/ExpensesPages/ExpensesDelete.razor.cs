@@ -49,10 +49,10 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
 
         public string Xvalue = "center";
         public string Yvalue = "center";
-        private void OnChangeHandler(ChangeArgs<bool> arg)
+        private void OnChangeHandler(ChangeArgs<string> arg)
         {
-            // The value's text is split on a space, such as "center center" giving X "center" and
-            // Y "center". Text without a space throws here.
+            // A position radio's value is split on a space, such as "center center" giving X
+            // "center" and Y "center". Text without a space throws here.
             Xvalue = arg.Value.ToString().Split(' ')[0];
             Yvalue = arg.Value.ToString().Split(' ')[1];
 

@@ -82,5 +82,22 @@ namespace mibetix.Tests.Work
             Assert.Equal(5, closed.Single().ExpenseID);
             Assert.Equal("5", Api.Calls("/DeleteExpense").Single().Body);
         }
+
+        /// <summary>
+        /// A dialog's position handler takes what a position radio sends, its text ("left top"), as the dialog's X and Y;
+        /// it took a bool, whose text has no space, and threw.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(ExpensesDelete))]
+        [InlineData(typeof(JobsStatus))]
+        [InlineData(typeof(JobsDeletes))]
+        public void Position_handler_takes_X_and_Y_from_the_picked_position(Type dialog)
+        {
+            object instance = null;
+            var cut = Render(b => { b.OpenComponent(0, dialog); b.AddComponentReferenceCapture(1, r => instance = r); b.CloseComponent(); });
+            var handler = dialog.GetMethod("OnChangeHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            cut.InvokeAsync(() => handler.Invoke(instance, new object[] { new Syncfusion.Blazor.Buttons.ChangeArgs<string> { Value = "left top" } }));
+            Assert.Equal(("left", "top"), ((string)dialog.GetField("Xvalue").GetValue(instance), (string)dialog.GetField("Yvalue").GetValue(instance)));
+        }
     }
 }
