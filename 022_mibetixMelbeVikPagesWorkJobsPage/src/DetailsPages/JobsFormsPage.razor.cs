@@ -72,6 +72,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
         private const string dropTargetClass = "droptarget";
 
         public bool canshowpdf = false;
+        PDFDialog pdfDialog;
 
         private List<IFileInfo> DropFileList { get; } = new List<IFileInfo>();
         private List<IFileInfo> IpFileList { get; } = new List<IFileInfo>();
@@ -349,6 +350,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     // re fresh widgets
                     await InvokeAsync(StateHasChanged);
                     await Task.Delay(1000);
+                    pdfDialog.openDialog(base64Pdf, title);
                 }
                 catch (Exception e)
                 {
@@ -872,6 +874,15 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
 
     }
 </style>");
+
+            // Built once openPDF sets canshowpdf; openPDF then opens it with the form's PDF.
+            if (canshowpdf)
+            {
+                builder.OpenComponent<PDFDialog>(167);
+                builder.AddComponentParameter(168, "dialogClosed", new Action<bool>(diagClosedPDF));
+                builder.AddComponentReferenceCapture(169, value => pdfDialog = (PDFDialog)value);
+                builder.CloseComponent();
+            }
         }
 
         private void BuildToastSettings(RenderTreeBuilder builder)

@@ -36,6 +36,20 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
+        public void JobsFormsPage_shows_the_PDF_of_the_form_whose_View_is_clicked()
+        {
+            Api.On("/GetActivityItemById", Job());
+            Api.On("/GetCustomFormsMini", System.Array.Empty<object>());
+            Api.On("/SearchJobQuoteCustomForms2", new[] { new { FormID = 7, ActivityItemID = 21, TitleText = "Gas safety record" } });
+            Api.On("/DownloadJobsheetEmail", new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            var cut = Render<JobsFormsPage>(p => p.Add(c => c.selContact, 21L).Add(c => c.ExpanderChangedd, true));
+            cut.WaitForAssertion(() => Assert.Contains("Gas safety record", cut.Markup));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "View").MouseUp();
+            cut.WaitForAssertion(() => Assert.Equal("data:application/pdf;base64,JVBERg==", cut.Find("embed").GetAttribute("src")), System.TimeSpan.FromSeconds(5));
+            Assert.Contains("\"FormIDs\":7", Assert.Single(Api.Calls("/DownloadJobsheetEmail")).Body);
+        }
+
+        [Fact]
         public void JobsLinkedItemsPage_lists_the_jobs_expenses()
         {
             Api.On("/GetActivityItemById", Job());
