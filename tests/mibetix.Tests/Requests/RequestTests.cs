@@ -85,6 +85,39 @@ namespace mibetix.Tests.Requests
         [Fact]
         public void EstimatesQuoteRequest_opens_a_new_request_for_the_selected_items()
         {
+            var cut = OpenQuoteRequest();
+            Assert.Single(Api.Calls("/CreateNewQuoteRequest"));
+            Assert.Equal("Plumbing Request", cut.Instance.PageData.Details);
+            // Once opened, the form (not only its loading skeleton) is shown, starting at its subject.
+            cut.WaitForAssertion(() => Assert.Contains("id=\"subqr\"", cut.Markup));
+        }
+
+        [Fact]
+        public void EstimatesQuoteRequest_picking_a_contractor_the_server_no_longer_has_leaves_the_request_without_one()
+        {
+            Api.On("/GetAllowSearchAllCustomerSites", false)
+               .On("/GetCustomersCount", 1)
+               .On("/GetCompanyCountry", new mibetix.shared.ModelsAuthCore.Countries { CountryID = 1 })
+               .On("/GetCatalog", "cat25")
+               .On("/GetIsEnterprise", false)
+               .On("/GetCustomerById", (_, _) => null);
+            var cut = OpenQuoteRequest();
+            cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Trim() == "Send").Click());
+            // The contractor picker reports the picked id; the server answers null (the supplier was deleted meanwhile).
+            var picker = cut.WaitForComponent<mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField>();
+            cut.InvokeAsync(() => picker.Instance.CValueChanged(9));
+            // After the lookup the handler goes on to scope the contact picker, with the request left without a contractor.
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GetAllowSearchAllCustomerSites")));
+            Assert.Null(cut.Instance.PageData.CustomerID);
+            Assert.Null(cut.Instance.PageData.Customer);
+        }
+
+        /// <summary>
+        /// Opens EstimatesQuoteRequest for one selected line of the estimate "Kitchen", as the estimate's
+        /// Request quotes does, and waits until it reports itself open.
+        /// </summary>
+        private IRenderedComponent<EstimatesQuoteRequest> OpenQuoteRequest()
+        {
             Services.AddSingleton<mibetix.Global.GlobalVariable>();
             Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
             Services.AddScoped<mibetix.shared.Helpers.GuideMethodsLogQR>();
@@ -101,45 +134,7 @@ namespace mibetix.Tests.Requests
             var items = new List<QuickEstimateItemSelection> { new QuickEstimateItemSelection { OrderItemID = 5, isSelected = true, Quantity = 2 } };
             cut.InvokeAsync(() => cut.Instance.openDialog(items, new Orders { OrderID = 1, OrderName = "Kitchen" }, null, "Plumbing "));
             cut.WaitForAssertion(() => Assert.True(opened));
-            Assert.Single(Api.Calls("/CreateNewQuoteRequest"));
-            Assert.Equal("Plumbing Request", cut.Instance.PageData.Details);
-            // Once opened, the form (not only its loading skeleton) is shown, starting at its subject.
-            cut.WaitForAssertion(() => Assert.Contains("id=\"subqr\"", cut.Markup));
-        }
-
-        [Fact]
-        public void EstimatesQuoteRequest_picking_a_contractor_the_server_no_longer_has_leaves_the_request_without_one()
-        {
-            Services.AddSingleton<mibetix.Global.GlobalVariable>();
-            Services.AddScoped<mibetix.MelbeVik.Pages.Admin.Emailers.sendMethod>();
-            Services.AddScoped<mibetix.shared.Helpers.GuideMethodsLogQR>();
-            Services.AddScoped<mibetix.shared.ModelsEx.BingGeocode.GeoCodeMethods>();
-            Api.On("/CreateNewQuoteRequest", new JobRequests { IsQuoteRequest = true })
-               .On("/GetGroupsMini", new List<miniGroup>())
-               .On("/GetAllCompany", new mibetix.shared.ModelsAuthCore.Companies { CompanyName = "A25 Co" })
-               .On("/GetLayouts", new List<mibetix.shared.ModelsAuthCore.Companies_LayoutInfo>())
-               .On("/GetAllCompanyCatId", "cat25")
-               .On("/GetAllowSearchAllCustomerSites", false)
-               .On("/GetCustomersCount", 1)
-               .On("/GetCompanyCountry", new mibetix.shared.ModelsAuthCore.Countries { CountryID = 1 })
-               .On("/GetCatalog", "cat25")
-               .On("/GetIsEnterprise", false)
-               .On("/GetCustomerById", (_, _) => null);
-            bool? opened = null;
-            var cut = Render<EstimatesQuoteRequest>(p => p
-                .Add(c => c.dialogFinishedOpen, (Action<bool>)(b => opened = b))
-                .Add(c => c.dialogClosed, (Action<JobRequests, System.Collections.ObjectModel.ObservableCollection<QuickEstimateItemSelection>>)((_, _) => { })));
-            var items = new List<QuickEstimateItemSelection> { new QuickEstimateItemSelection { OrderItemID = 5, isSelected = true, Quantity = 2 } };
-            cut.InvokeAsync(() => cut.Instance.openDialog(items, new Orders { OrderID = 1, OrderName = "Kitchen" }, null, "Plumbing "));
-            cut.WaitForAssertion(() => Assert.True(opened));
-            cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Trim() == "Send").Click());
-            // The contractor picker reports the picked id; the server answers null (the supplier was deleted meanwhile).
-            var picker = cut.WaitForComponent<mibetix.UIComponents.Components.GenericControls.TextBox.CustSupDropDownListField>();
-            cut.InvokeAsync(() => picker.Instance.CValueChanged(9));
-            // After the lookup the handler goes on to scope the contact picker, with the request left without a contractor.
-            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GetAllowSearchAllCustomerSites")));
-            Assert.Null(cut.Instance.PageData.CustomerID);
-            Assert.Null(cut.Instance.PageData.Customer);
+            return cut;
         }
     }
 }
