@@ -148,5 +148,14 @@ namespace mibetix.Tests
             Assert.Equal(70m / 6, stock.AverageTraceableCost.Value, 10);
             Assert.Equal(2, line.TempTraceableItems.Count);
         }
+
+        [Fact]
+        public void AServiceDateRowShowsAsCompleteOnlyOnceTheServiceDateIsComplete()
+        {
+            var serviceDate = new Activities_Items { isServiceDate = true };
+            Assert.False(new JobSDEntity(serviceDate).IsComplete);
+            serviceDate.IsComplete = true;
+            Assert.True(new JobSDEntity(serviceDate).IsComplete);
+        }
     }
 }

@@ -585,7 +585,7 @@ namespace mibetix.shared.ModelsEx
         }
 
         /// <summary>
-        /// For a service date this returns isServiceDate, and .Value throws when that is null.
+        /// For a service date this returns its own IsComplete.
         /// Setting the value reaches only a wrapped job.
         /// </summary>
         public bool IsComplete
@@ -600,7 +600,7 @@ namespace mibetix.shared.ModelsEx
                 {
                     if (internalCustomerServiceDate != null)
                     {
-                        return internalCustomerServiceDate.isServiceDate.Value;
+                        return internalCustomerServiceDate.IsComplete;
                     }
                 }
                 return false;
