@@ -159,7 +159,9 @@ namespace ApiServer
                 case "DeleteUserAndForms": return Results.Json(Remove(r, "userform", "RelationshipID", body));
                 case "UpdateUserAndFormsToGCM": return Results.Json(UserId(r, body?["user"]?["ProfileDataID"]?.ToString()) != null);
                 case "SearchAllGeneratedUserForms":
-                    return Results.Json(new JsonArray(r.List("generateduserform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f.DeepClone()).ToArray()));
+                    // ?searchText= narrows them to the forms whose title or user name holds it.
+                    return Results.Json(new JsonArray(r.List("generateduserform").Where(f => Store.SameKey(f["UserID"], body?.ToString())
+                        && ApiServer.Search.Has(new JsonObject { ["TitleText"] = f["Form"]?["TitleText"]?.DeepClone(), ["UserName"] = f["AssetUserAssociation"]?["UserName"]?.DeepClone() }, r.Q("searchText"), "TitleText", "UserName")).Select(f => f.DeepClone()).ToArray()));
 
                 // A user's tasks ("todolistitem"): start, complete, delete.
                 case "StartTask": return Results.Json(Set(r, "todolistitem", "ToDoListItemId", body, "IsComplete", false));

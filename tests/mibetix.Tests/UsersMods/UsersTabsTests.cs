@@ -255,6 +255,22 @@ namespace mibetix.Tests.UsersMods
         }
 
         [Fact]
+        public void UsersCompletedFormsPage_search_sends_the_text_and_lists_what_the_back_end_finds()
+        {
+            var userId = Guid.NewGuid();
+            string row(string title) => "{\"RelationshipID\":1,\"Form\":{\"FormID\":\"" + Guid.NewGuid() + "\",\"TitleText\":\"" + title + "\"},\"AssetUserAssociation\":{\"UserName\":\"ada\"}}";
+            Api.On("/GetUserByID", new ProfileData { ProfileDataID = 2, Profile = new Profiles { UserID = userId } })
+               .On("/SearchAllGeneratedUserForms", (r, _) => Json("[" + (r.RequestUri.Query.Contains("searchText=Gas") ? row("Gas safety record") : row("Gas safety record") + "," + row("Site induction")) + "]"))
+               .On("/SelectAllAvailableUserFormsToAdd", new List<MiniForm>());
+            var cut = RenderTab<UsersCompletedFormsPage>(p => p.Add(c => c.selContact, 2));
+            cut.WaitForAssertion(() => Assert.Contains("Site induction", cut.Markup), TimeSpan.FromSeconds(5));
+            cut.Find("input[placeholder=Search]").Change("Gas");
+            cut.FindAll("button").First(b => b.QuerySelector(".fa-search") != null).Click();
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Site induction", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.Contains("Gas safety record", cut.Markup);
+        }
+
+        [Fact]
         public void UsersJobTypeChargeRatesDetailsPage_saves_the_job_type_rates()
         {
             var vis = new Companies_TimeChargeVis();

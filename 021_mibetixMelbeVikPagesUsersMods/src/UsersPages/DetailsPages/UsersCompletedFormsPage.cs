@@ -509,7 +509,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             {
                 await httpService.setToken();
                 JsonSerializerOptions options = new JsonSerializerOptions { PropertyNameCaseInsensitive = false, ReferenceHandler = ReferenceHandler.Preserve, MaxDepth = 128 };
-                List<CustomForms_Asset_User_Association> ft = await (await _httpClient.PostAsJsonAsync<Guid>("/SearchAllGeneratedUserForms", (Guid)PageData.Profile.UserID, options)).Content.ReadFromJsonAsync<List<CustomForms_Asset_User_Association>>(options);
+                List<CustomForms_Asset_User_Association> ft = await (await _httpClient.PostAsJsonAsync<Guid>("/SearchAllGeneratedUserForms?searchText=" + Uri.EscapeDataString(searchText ?? ""), (Guid)PageData.Profile.UserID, options)).Content.ReadFromJsonAsync<List<CustomForms_Asset_User_Association>>(options);
                 // The grid data is replaced as a whole rather than updated row by row, so the grid
                 // rebinds to the new collection.
                 GridData = new ObservableCollection<CustomForms_Asset_User_Association>(ft);
