@@ -410,7 +410,9 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                     var messageWithUser = await _httpClient.PostAsJsonAsync("/GetUsersForIDStringAsync", getUserString, options55, cancellationD);
                     Users currentUserT = await messageWithUser.Content.ReadFromJsonAsync<Users>(options55);
 
-                    if (currentUserT != null)
+                    // A user with no profile or no profile data has no ProfileDataID to read, so
+                    // that fetch is skipped.
+                    if (currentUserT?.Profiles?.FirstOrDefault()?.ProfileData?.FirstOrDefault() != null)
                     {
                         await httpService.setToken();
                         CancellationToken cancellation8 = new CancellationToken();
@@ -420,9 +422,7 @@ namespace mibetix.MelbeVik.Pages.Work.JobsPages.DetailsPages
                             ReferenceHandler = ReferenceHandler.Preserve,
                             MaxDepth = 128
                         };
-                        // This reads the first profile's first ProfileData of the user; a user
-                        // with no profiles or no profile data makes FirstOrDefault return null and
-                        // this line throws.
+                        // This reads the first profile's first ProfileData of the user.
                         var messageWithData = await _httpClient.PostAsJsonAsync("/GetProfileDataByIdAsync", currentUserT.Profiles.FirstOrDefault().ProfileData.FirstOrDefault().ProfileDataID, options, cancellation8);
 
                         ProfileData currentUserTR = await messageWithData.Content.ReadFromJsonAsync<ProfileData>(options);

@@ -108,6 +108,19 @@ namespace mibetix.Tests.Work
         }
 
         [Fact]
+        public void A_stored_task_whose_user_has_no_profile_data_still_opens()
+        {
+            var sam = System.Guid.Parse("7e1f3c2a-0000-4000-8000-000000000001");
+            Api.On("/GetAllCompanyUsersMiniSimpleTask", new[] { new { UserID = sam, Fullname = "Sam Cole" } });
+            Api.On("/GetActivityItemByIdNoIncludes", new { ActivityItemID = 21, ActivityItemName = "Boiler service" });
+            Api.On("/GetUsersForIDStringAsync", new { UserID = sam, Profiles = new object[0] });
+            var cut = Render<JobsTasksEditPage>(p => p.Add(c => c.additionalDetailsCreated, _ => { }).Add(c => c.dialogClosed, _ => { }));
+            cut.InvokeAsync(() => cut.Instance.openDialog(new Activities_Items { ActivityItemID = 21 }, new ToDoListItems { ToDoListItemId = 2, Name = "Isolate supply", Activities_Items_ID = 21, UserId = sam }));
+            cut.WaitForAssertion(() => Assert.Equal("Sam Cole", cut.Find("input[placeholder=User]").GetAttribute("value")), System.TimeSpan.FromSeconds(5));
+            Assert.Empty(Api.Calls("/GetProfileDataByIdAsync"));
+        }
+
+        [Fact]
         public void A_tasks_asset_box_shows_the_asset_picked_in_place_of_the_stored_one()
         {
             var boiler = new { AssetID = System.Guid.Parse("a55e7000-0000-4000-8000-000000000001"), Name = "Boiler A1", SerialNumber = "SN-A1" };
