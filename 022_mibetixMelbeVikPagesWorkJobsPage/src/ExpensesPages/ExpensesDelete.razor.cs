@@ -34,14 +34,11 @@ namespace mibetix.MelbeVik.Pages.Work.ExpensesPages
         DotNetObjectReference<ExpensesDelete> ObjectReference;
 
         /// <summary>
-        /// Passing null keeps whatever ExID was set before.
+        /// Passing null clears ExID, so OK deletes the cascaded selection.
         /// </summary>
         public async void openDialog(long? exID = null)
         {
-            if (exID != null)
-            {
-                ExID = exID;
-            }
+            ExID = exID;
 
             await DialogObj.ShowAsync();
         }

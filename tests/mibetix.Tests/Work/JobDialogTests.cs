@@ -83,6 +83,29 @@ namespace mibetix.Tests.Work
             Assert.Equal("5", Api.Calls("/DeleteExpense").Single().Body);
         }
 
+        [Fact]
+        public void ExpensesDelete_opened_without_an_id_after_one_deletes_the_selection()
+        {
+            Api.On("/DeleteExpense", (_, body) => new Expenses { ExpenseID = long.Parse(body) });
+            Api.On("/DeleteExpenses", (_, body) => new List<Expenses> { new Expenses { ExpenseID = 6 }, new Expenses { ExpenseID = 8 } });
+            var selection = new List<Expenses> { new Expenses { ExpenseID = 6 }, new Expenses { ExpenseID = 8 } };
+            List<Expenses> closed = null;
+            var cut = Render<Microsoft.AspNetCore.Components.CascadingValue<List<Expenses>>>(p => p.Add(c => c.Name, "selectedConts").Add(c => c.Value, selection)
+                .AddChildContent<ExpensesDelete>(d => d.Add(c => c.dialogClosed, (Action<List<Expenses>>)(l => closed = l))));
+            var dialog = cut.FindComponent<ExpensesDelete>();
+            dialog.InvokeAsync(() => dialog.Instance.openDialog(5));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.NotNull(closed));
+            closed = null;
+            dialog.InvokeAsync(() => dialog.Instance.openDialog(null));
+            ClickButton(cut, "Yes");
+            cut.WaitForAssertion(() => Assert.NotNull(closed));
+            Assert.Single(Api.Calls("/DeleteExpense"));
+            var body = Assert.Single(Api.Calls("/DeleteExpenses")).Body;
+            Assert.Contains("\"ExpenseID\":6", body);
+            Assert.Contains("\"ExpenseID\":8", body);
+        }
+
         /// <summary>
         /// A dialog's position handler takes what a position radio sends, its text ("left top"), as the dialog's X and Y;
         /// it took a bool, whose text has no space, and threw.
