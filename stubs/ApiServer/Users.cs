@@ -136,14 +136,15 @@ namespace ApiServer
                     r.Store.Save();
                     return Results.Json(true);
 
-                // Forms of a user ("userform": FormID and the account's UserID), over the company's forms ("form").
+                // Forms of a user ("userform": FormID and the account's UserID), over the company's forms ("form");
+                // ?searchText= narrows them to the forms whose title holds it.
                 case "SearchAllAssociatedUserForms":
                     return Results.Json(new JsonArray(r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f =>
                     {
                         var o = (JsonObject)f.DeepClone();
                         o["Form"] = Find(r.List("form"), "FormID", f["FormID"]?.ToString())?.DeepClone();
                         return (JsonNode)o;
-                    }).ToArray()));
+                    }).Where(o => ApiServer.Search.Has(new JsonObject { ["TitleText"] = o["Form"]?["TitleText"]?.DeepClone() }, r.Q("searchText"), "TitleText")).ToArray()));
                 case "SelectAllAvailableUserFormsToAdd":
                     var taken = r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f["FormID"]?.ToString()).ToList();
                     return Results.Json(new JsonArray(r.List("form").OfType<JsonObject>().Where(f => !taken.Any(t => Store.SameKey(f["FormID"], t)))

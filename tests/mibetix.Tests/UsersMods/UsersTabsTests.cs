@@ -240,6 +240,11 @@ namespace mibetix.Tests.UsersMods
             var cut = RenderTab<UsersFormsPage>(p => p.Add(c => c.selContact, 2));
             cut.WaitForAssertion(() => Assert.Contains("Site induction", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.Contains(userId.ToString(), Api.Calls("/SearchAllAssociatedUserForms").First().Body);
+
+            // The search box's text goes with the fetch that its button makes.
+            cut.Find("input[placeholder=Search]").Change("Gas");
+            cut.FindAll("button").First(b => b.QuerySelector(".fa-search") != null).Click();
+            cut.WaitForAssertion(() => Assert.Contains("searchText=Gas", Api.Calls("/SearchAllAssociatedUserForms").Last().PathAndQuery));
         }
 
         [Fact]

@@ -664,7 +664,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     if (PageData.Profile.UserID != null)
             {
                 await httpService.setToken();
-                var response = await _httpClient.PostAsJsonAsync("/SearchAllAssociatedUserForms", PageData.Profile.UserID.Value, new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 });
+                var response = await _httpClient.PostAsJsonAsync("/SearchAllAssociatedUserForms?searchText=" + Uri.EscapeDataString(searchText ?? ""), PageData.Profile.UserID.Value, new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 });
 
                 var vals = await response.Content.ReadFromJsonAsync<List<CustomFormUserAssociation>>(new JsonSerializerOptions() { PropertyNameCaseInsensitive = false, ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve, MaxDepth = 128 });
                 GridData = new System.Collections.ObjectModel.ObservableCollection<CustomFormUserAssociation>(vals);
