@@ -65,12 +65,16 @@ public partial class AssetTypeDDDialog<TItem> : ComponentBase, IDisposable, IAsy
 
         // The sub-dialog is rendered only once this flag is set, and its @ref is assigned only
         // after that render. On desktop the wait gives the render time to finish before openDialog
-        // is called; on Android and iOS there is no wait.
+        // is called; on Android and iOS the yield lets the queued render run first.
         renderasst = true;
         await InvokeAsync(StateHasChanged);
         if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
         {
             await Task.Delay(1000);
+        }
+        else
+        {
+            await Task.Yield();
         }
         editAssetType.openDialog(null);
     }
@@ -144,6 +148,10 @@ public partial class AssetTypeDDDialog<TItem> : ComponentBase, IDisposable, IAsy
         if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
         {
             await Task.Delay(1000);
+        }
+        else
+        {
+            await Task.Yield();
         }
         editAssetType.openDialog(actt);
         await spareDataGrid.HideSpinnerAsync();
