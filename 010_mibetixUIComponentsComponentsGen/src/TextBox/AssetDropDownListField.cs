@@ -271,15 +271,14 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             if (CustomAssDropValue != null)
             {
 
-                // CValueChanged is called with no null check, so the hosting form must always pass
-                // it.
-                CValueChanged(CustomAssDropValue.Value);
+                // A hosting form that gives no CValueChanged is skipped.
+                CValueChanged?.Invoke(CustomAssDropValue.Value);
             }
             else
             {
 
                 // A null Guid? is passed when nothing is selected.
-                CValueChanged(new Guid?());
+                CValueChanged?.Invoke(new Guid?());
             }
             await CustomAssDropValueChanged.InvokeAsync(CustomAssDropValue);
         }

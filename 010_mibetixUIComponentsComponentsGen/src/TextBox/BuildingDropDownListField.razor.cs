@@ -502,7 +502,7 @@ public class BuildingDropDownListField : ComponentBase, IDisposable, IAsyncDispo
         // with null as well.
         if (this.BuildingDropValue != null)
         {
-            CValueChanged(this.BuildingDropValue.Value);
+            CValueChanged?.Invoke(this.BuildingDropValue.Value);
         }
         await BuildingDropValueChanged.InvokeAsync(this.BuildingDropValue);
     }

@@ -441,18 +441,18 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         }
 
         /// <summary>
-        /// The current bound value is passed on, not the value from args. CValueChanged must be set
-        /// by the parent; if it is null, this handler throws a NullReferenceException.
+        /// The current bound value is passed on, not the value from args. A parent that gives no
+        /// CValueChanged is skipped.
         /// </summary>
         private async void onValueChange(ChangeEventArgs<int?, MiniContact> args)
         {
             if (CustomContactDropValue != null)
             {
-                CValueChanged(CustomContactDropValue);
+                CValueChanged?.Invoke(CustomContactDropValue);
             }
             else
             {
-                CValueChanged(null);
+                CValueChanged?.Invoke(null);
             }
 
             await CustomContactDropValueChanged.InvokeAsync(CustomContactDropValue);

@@ -110,9 +110,9 @@ public class CustSupDropDownListField : ComponentBase, IAsyncDisposable, IDispos
         BrowseDescription = args?.CustomerName;
         await BrowseDescriptionChanged.InvokeAsync(BrowseDescription);
         if (args != null)
-          CValueChanged(args.CustomerID);
+          CValueChanged?.Invoke(args.CustomerID);
         else
-          CValueChanged(-1);
+          CValueChanged?.Invoke(-1);
         
         StateHasChanged();
          

@@ -350,11 +350,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // selected.
             if (CustomFormDropValue.HasValue)
             {
-                CValueChanged(CustomFormDropValue.Value);
+                CValueChanged?.Invoke(CustomFormDropValue.Value);
             }
             else
             {
-                CValueChanged(null);
+                CValueChanged?.Invoke(null);
             }
             await CustomFormDropValueChanged.InvokeAsync(CustomFormDropValue);
         }

@@ -344,10 +344,10 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
             }
             // CValueChanged is called only when a value is set, so a cleared picker never reaches
-            // it with a null.
+            // it with a null; a parent that gives no CValueChanged is skipped.
             if (CustomJobDropValue != null)
             {
-                CValueChanged(CustomJobDropValue.Value);
+                CValueChanged?.Invoke(CustomJobDropValue.Value);
             }
             await CustomJobDropValueChanged.InvokeAsync(CustomJobDropValue);
         }

@@ -466,9 +466,9 @@ public class StockAssetTraceDropDownListField : ComponentBase, IDisposable, IAsy
         var w = args.Value;
         var w2 = pageData;
         var w1 = CustomStockDropValue;
-        // Passes the property value rather than args.Value; CValueChanged must be set by the
-        // parent, since it is invoked without a null check.
-        CValueChanged(CustomStockDropValue);
+        // Passes the property value rather than args.Value; a parent that gives no CValueChanged
+        // is skipped.
+        CValueChanged?.Invoke(CustomStockDropValue);
         await CustomStockDropValueChanged.InvokeAsync(CustomStockDropValue);
 
     }

@@ -605,11 +605,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             BrowseDescription = args.Name;
             if(args != null)
             {
-                CValueChanged.Invoke(args.StockID,args);
+                CValueChanged?.Invoke(args.StockID,args);
             }
             else
             {
-                CValueChanged.Invoke(null, null);
+                CValueChanged?.Invoke(null, null);
             }
             canRenderBrowse = false;
             StateHasChanged();

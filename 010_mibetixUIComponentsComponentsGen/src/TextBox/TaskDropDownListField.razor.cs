@@ -307,11 +307,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
             }
 
-            // CValueChanged is called only when a value is present, and it must be supplied in
-            // that case.
+            // CValueChanged is called only when a value is present, and only when the parent gives
+            // one.
             if (CustomJobDropValue.HasValue)
             {
-                CValueChanged(CustomJobDropValue.Value);
+                CValueChanged?.Invoke(CustomJobDropValue.Value);
             }
 
             await CustomJobDropValueChanged.InvokeAsync(this.CustomJobDropValue);

@@ -517,12 +517,11 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 }
 
             }
-            // CValueChanged is invoked only for a non-null value, and it must be supplied by the
-            // parent, because it is called without a null check. CustomUValueChanged is raised in
-            // both cases.
+            // CValueChanged is invoked only for a non-null value, and only when the parent gives
+            // one. CustomUValueChanged is raised in both cases.
             if (CustomUValue != null)
             {
-                CValueChanged((int)(CustomUValue));
+                CValueChanged?.Invoke((int)(CustomUValue));
             }
 
             await this.CustomUValueChanged.InvokeAsync(CustomUValue);

@@ -216,6 +216,28 @@ namespace mibetix.Tests.UIComponents
         }
 
         [Fact]
+        public void JobDropDownListField_takes_a_picked_job_when_the_parent_gives_no_CValueChanged()
+        {
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            api.Routes["/SimpleJobsSearchMini"] = _ => new[] { new MiniJob { ActivityItemID = 8, ActivityItemName = "Roof job" } };
+            api.Routes["/getSingleJobMiniNA"] = _ => new MiniJob { ActivityItemID = 8, ActivityItemName = "Roof job" };
+            long? picked = null;
+            object thrown = null;
+            // The dispatcher's unhandled-exception event (internal): what a circuit reports as its crash.
+            typeof(Microsoft.AspNetCore.Components.Dispatcher).GetEvent("UnhandledException", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetAddMethod(true).Invoke(ctx.Renderer.Dispatcher, new object[] { (UnhandledExceptionEventHandler)((_, e) => thrown = e.ExceptionObject) });
+            var cut = ctx.Render<JobDropDownListField>(p => p.Add(c => c.pageData, new tempTS()).Add(c => c.CustomJobDropValueChanged, v => picked = v));
+            cut.Find("input").Click();
+            cut.WaitForElement("input.e-input-filter").Input("roof");
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("li"), li => li.TextContent.Contains("Roof job")));
+            cut.FindAll("li").First(li => li.TextContent.Contains("Roof job")).Click();
+            cut.WaitForAssertion(() => Assert.Equal(8L, picked));
+            cut.InvokeAsync(() => { }).Wait();
+            Assert.Null(thrown);
+        }
+
+        [Fact]
         public void AssetDropDownListField_lists_the_assets_found_for_the_typed_text()
         {
             using var ctx = new BunitContext();
