@@ -98,6 +98,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         bool FirstRender { get; set; }
 
         long? CustomCustDropValuePrev { get; set; }
+        bool isReadOnlyPrev;
+        bool DisabledPrev;
+        string TTContentPrev;
 
         public List<RenameField> renameFieldsPrev { get; set; } = new List<RenameField>();
         bool shouldRender = true;
@@ -110,12 +113,16 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             {
 
 
-                // After the first render, re-render only when the bound value differs from the
-                // last snapshot. Until FirstRender is set, shouldRender keeps its initial true.
-                this.shouldRender = CustomNumericValue == CustomCustDropValuePrev ? false : true;
+                // After the first render, re-render only when the bound value, isReadOnly, Disabled
+                // or TTContent differs from the last snapshot. Until FirstRender is set,
+                // shouldRender keeps its initial true.
+                this.shouldRender = CustomNumericValue == CustomCustDropValuePrev && isReadOnly == isReadOnlyPrev && Disabled == DisabledPrev && TTContent == TTContentPrev ? false : true;
                 // A null value is stored as 0. A later null never equals that stored 0, so
                 // rendering stays on while the value is null.
                 CustomCustDropValuePrev = CustomNumericValue ?? default(long);
+                isReadOnlyPrev = isReadOnly;
+                DisabledPrev = Disabled;
+                TTContentPrev = TTContent;
             }
         }
         protected override bool ShouldRender()

@@ -112,6 +112,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         /// The last bound value seen by OnParametersSet, stored with null turned into 0.
         /// </summary>
         private decimal? CustomCustDropValuePrev { get; set; }
+        private bool isReadOnlyPrev;
+        private bool DisabledPrev;
+        private string TTContentPrev;
 
          protected override void OnParametersSet()
         {
@@ -120,11 +123,16 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             // the screen.
             if(FirstRender)
             {
-                // Renders only when the bound value differs from the last one seen, so unrelated
-                // parent re-renders do not rebuild the Syncfusion box. A null value is stored as
-                // 0, so a later null compares unequal to the stored 0 and still renders.
-                shouldRender = (CustomNumericValue !=CustomCustDropValuePrev );
+                // Renders only when the bound value, isReadOnly, Disabled or TTContent differs from
+                // the last one seen, so unrelated parent re-renders do not rebuild the Syncfusion
+                // box. A null value is stored as 0, so a later null compares unequal to the stored
+                // 0 and still renders.
+                shouldRender = (CustomNumericValue !=CustomCustDropValuePrev )
+                    || isReadOnly != isReadOnlyPrev || Disabled != DisabledPrev || TTContent != TTContentPrev;
                 CustomCustDropValuePrev = CustomNumericValue ?? 0;
+                isReadOnlyPrev = isReadOnly;
+                DisabledPrev = Disabled;
+                TTContentPrev = TTContent;
             }
         }
 

@@ -95,21 +95,28 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         }
         private bool FirstRender { get; set; }
         private decimal CustomCustDropValuePrev { get;  set; }
+        private bool isReadOnlyPrev;
+        private bool DisabledPrev;
+        private string? TTContentPrev;
         protected override void OnParametersSet()
         {
 
             if (FirstRender)
             {
-                // Re-render only when the bound value differs from the one seen at the last
-                // parameter set. Before the first render has finished, FirstRender is false, so
-                // shouldRender keeps its initial true.
-                shouldRender = CustomNumericValue != CustomCustDropValuePrev;
+                // Re-render only when the bound value, isReadOnly, Disabled or TTContent differs
+                // from the one seen at the last parameter set. Before the first render has
+                // finished, FirstRender is false, so shouldRender keeps its initial true.
+                shouldRender = CustomNumericValue != CustomCustDropValuePrev
+                    || isReadOnly != isReadOnlyPrev || Disabled != DisabledPrev || TTContent != TTContentPrev;
                 CustomCustDropValuePrev = CustomNumericValue;
+                isReadOnlyPrev = isReadOnly;
+                DisabledPrev = Disabled;
+                TTContentPrev = TTContent;
             }
         }
         /// <summary>
-        /// Once FirstRender is set, a parameter update that leaves CustomNumericValue unchanged
-        /// skips rendering, even if other parameters such as Disabled or TTContent changed.
+        /// Once FirstRender is set, a parameter update that leaves CustomNumericValue, isReadOnly,
+        /// Disabled and TTContent unchanged skips rendering.
         /// </summary>
         protected override bool ShouldRender() => shouldRender;
 

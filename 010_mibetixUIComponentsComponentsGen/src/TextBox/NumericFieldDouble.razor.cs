@@ -80,19 +80,26 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         bool FirstRender { get; set; }
         double? CustomCustDropValuePrev { get; set; }
+        bool isReadOnlyPrev;
+        bool DisabledPrev;
+        string TTContentPrev;
 
         protected override void OnParametersSet()
         {
             if (FirstRender)
             {
                 // ShouldRender reads this flag, so a parent re-render that leaves
-                // CustomNumericValue unchanged skips this component's render; before the first
-                // render has finished, every render goes ahead.
-                shouldRender = CustomNumericValue != CustomCustDropValuePrev;
+                // CustomNumericValue, isReadOnly, Disabled and TTContent unchanged skips this
+                // component's render; before the first render has finished, every render goes ahead.
+                shouldRender = CustomNumericValue != CustomCustDropValuePrev
+                    || isReadOnly != isReadOnlyPrev || Disabled != DisabledPrev || TTContent != TTContentPrev;
                 // GetValueOrDefault stores 0 for a null value, so after a null the next null
                 // compares unequal (null vs 0) and renders, and a later 0 compares equal and is
                 // skipped.
                 CustomCustDropValuePrev = CustomNumericValue.GetValueOrDefault();
+                isReadOnlyPrev = isReadOnly;
+                DisabledPrev = Disabled;
+                TTContentPrev = TTContent;
             }
         }
         private bool shouldRender = true;

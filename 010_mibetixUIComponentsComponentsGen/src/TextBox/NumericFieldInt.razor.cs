@@ -113,6 +113,9 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
         #endregion
         private bool FirstRender { get; set; }
         private int? CustomCustDropValuePrev { get; set; }
+        private bool isReadOnlyPrev;
+        private bool DisabledPrev;
+        private string TTContentPrev;
         [Parameter]
         public Action<EditContext, string?>? blurredPassMS { get; set; }
         protected override void OnParametersSet()
@@ -120,19 +123,23 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
             if (FirstRender)
             {
                 // Parameter updates only decide whether to redraw once the first render has
-                // finished; until then shouldRender stays true. Unrelated parameter changes with
-                // the same value skip the redraw.
-                shouldRender = CustomNumericValue != CustomCustDropValuePrev;
-                // This keeps the value from the last check for comparison. A null value is stored
+                // finished; until then shouldRender stays true. Other parameter changes with the
+                // same value, isReadOnly, Disabled and TTContent skip the redraw.
+                shouldRender = CustomNumericValue != CustomCustDropValuePrev
+                    || isReadOnly != isReadOnlyPrev || Disabled != DisabledPrev || TTContent != TTContentPrev;
+                // This keeps the values from the last check for comparison. A null value is stored
                 // as 0.
                 CustomCustDropValuePrev = CustomNumericValue ?? 0;
+                isReadOnlyPrev = isReadOnly;
+                DisabledPrev = Disabled;
+                TTContentPrev = TTContent;
             }
         }
 
 #pragma warning disable BL0006 
         /// <summary>
-        /// This returns the flag that OnParametersSet computes, so redraws follow value changes
-        /// only.
+        /// This returns the flag that OnParametersSet computes, so redraws follow changes of the
+        /// value, isReadOnly, Disabled and TTContent only.
         /// </summary>
         protected override bool ShouldRender()
         {

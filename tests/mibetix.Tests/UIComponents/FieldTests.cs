@@ -238,6 +238,17 @@ namespace mibetix.Tests.UIComponents
         }
 
         [Fact]
+        public void NumericFieldDouble_shows_a_changed_Disabled_while_its_value_stays()
+        {
+            AddHttpService();
+            var cut = Render<NumericFieldDouble>(p => p.Add(c => c.CustomNumericValue, 3.5).Add(c => c.Disabled, true));
+            cut.Render(p => p.Add(c => c.CustomNumericValue, 3.5).Add(c => c.Disabled, true));
+            Assert.False(cut.Find("input").HasAttribute("disabled"));
+            cut.Render(p => p.Add(c => c.CustomNumericValue, 3.5).Add(c => c.Disabled, false));
+            Assert.True(cut.Find("input").HasAttribute("disabled"));
+        }
+
+        [Fact]
         public void AssetDropDownListField_lists_the_assets_found_for_the_typed_text()
         {
             using var ctx = new BunitContext();
