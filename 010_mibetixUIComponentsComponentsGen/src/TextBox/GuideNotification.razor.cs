@@ -227,7 +227,8 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
 
         /// <summary>
         /// styleCol = true makes BuildRenderTree leave out the tooltip, so after this only
-        /// ChildContent and the styles render. Returns false if closing throws.
+        /// ChildContent and the styles render. Then sends "1" for this id to record completion.
+        /// Returns false if closing or the call throws.
         /// </summary>
         public async System.Threading.Tasks.Task<bool> updateCompleted()
         {
@@ -238,6 +239,7 @@ namespace mibetix.UIComponents.Components.GenericControls.TextBox
                 isOpen = false;
                 styleCol = true;
                 this.StateHasChanged();
+                await gm.uncompleteGuidePopups(null, id, "1", companyID.ToString());
                 return true;
             }
             catch (Exception e)
