@@ -12,6 +12,7 @@ using mibetix.MelbeVik.Pages.Objects.ContractPages;
 using mibetix.shared.ModelsCore;
 using mibetix.shared.ModelsEx;
 using mibetix.Tests.CRM;
+using Tewr.Blazor.FileReader;
 using Xunit;
 
 namespace mibetix.Tests.Objects
@@ -93,6 +94,22 @@ namespace mibetix.Tests.Objects
             var cut = ctx.Render<AssetsSpareFieldsPage>(p => p.Add(x => x.selContact, PumpID).Add(x => x.ExpanderChangedd, true));
             ctx.WaitForValue(cut, "Blue casing");
             Assert.False(cut.FindAll("input").First(i => i.GetAttribute("value") == "Blue casing").HasAttribute("disabled"));
+        }
+
+        [Fact]
+        public void AssetsFormsPage_shows_the_PDF_of_the_form_whose_View_is_clicked()
+        {
+            Api.On("/GetAssetWithDetails", new Assets { AssetID = PumpID, Name = "Pump 7" })
+               .On("/GetCustomFormsMini", new List<MiniForm>())
+               .On("/SearchAllAssetCustomForms", new[] { new { FormID = 7, TitleText = "Pump service record" } })
+               .On("/DownloadJobsheetAssetEmail2", new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            Services.AddFileReaderService();
+            Services.AddSingleton(new mibetix.MelbeVik.TimeSheetCard.TSPopup());
+            var cut = Render<AssetsFormsPage>(p => p.Add(c => c.selContact, PumpID).Add(c => c.ExpanderChangedd, true));
+            cut.WaitForAssertion(() => Assert.Contains("Pump service record", cut.Markup), TimeSpan.FromSeconds(5));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "View").MouseUp();
+            cut.WaitForAssertion(() => Assert.Equal("data:application/pdf;base64,JVBERg==", cut.Find("embed").GetAttribute("src")), TimeSpan.FromSeconds(5));
+            Assert.Contains("\"FormIDs\":7", Assert.Single(Api.Calls("/DownloadJobsheetAssetEmail2")).Body);
         }
 
         [Fact]

@@ -224,11 +224,12 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
 
 
         public bool renderPDF = false;
+        PDFDialog pdfDialog;
 
 
         /// <summary>
         /// A null byte array means nothing is shown. Otherwise the bytes are base64-encoded into a
-        /// data URL and the page re-renders with renderPDF set.
+        /// data URL, the page re-renders with renderPDF set, and the dialog that builds opens with it.
         /// </summary>
         private async void openPDF(byte[] args, string title)
         {
@@ -242,6 +243,7 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                     // because this async void method can resume off that context.
                     await InvokeAsync(StateHasChanged);
                     await Task.Delay(1000);
+                    pdfDialog.openDialog(imageSrc, title);
                 }
                 catch (Exception e) { AlertDialogs.openDialog("Unable to download the invoice pdf", "Download Invoice"); }
             }
@@ -1042,6 +1044,15 @@ namespace mibetix.MelbeVik.Pages.Objects.AssetPages.DetailsPages
                 width: 400px;
             }
 </style>");
+
+            // Built once openPDF sets renderPDF; openPDF then opens it with the form's PDF.
+            if (renderPDF)
+            {
+                builder.OpenComponent<PDFDialog>(165);
+                builder.AddAttribute(166, "dialogClosed", new Action<bool>(diagClosedPDF));
+                builder.AddComponentReferenceCapture(167, r => pdfDialog = (PDFDialog)r);
+                builder.CloseComponent();
+            }
         }
     }
 }
