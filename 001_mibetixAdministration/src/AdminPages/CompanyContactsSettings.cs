@@ -643,13 +643,16 @@ namespace mibetix.Administration.AdminPages
                 MaxDepth = 128
             };
 
-            var responseState = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, opts);
             var redFlag = false;
-            if (responseState.IsSuccessStatusCode)
+            try
             {
-                try { redFlag = await responseState.Content.ReadFromJsonAsync<bool>(opts); }
-                catch (Exception) { redFlag = false; }
+                var responseState = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, opts);
+                if (responseState.IsSuccessStatusCode)
+                {
+                    redFlag = await responseState.Content.ReadFromJsonAsync<bool>(opts);
+                }
             }
+            catch (Exception) { redFlag = false; }
 
             if (!redFlag)
             {

@@ -243,10 +243,19 @@ namespace mibetix.Administration.AdminPages
 
             // The whole PageData record is posted, including fields this page does not display, so
             // the server receives whatever was last loaded.
-            HttpResponseMessage xresponse = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, token);
             // A non-success status selects the error toast. Otherwise the response body is read as
-            // a JSON boolean. False selects the error toast, and true selects the success toast.
-            var x = xresponse.IsSuccessStatusCode && await xresponse.Content.ReadFromJsonAsync<Boolean>(options);
+            // a JSON boolean. False selects the error toast, and true selects the success toast. A
+            // request that fails, or a body that is not a boolean, also selects the error toast.
+            bool x;
+            try
+            {
+                HttpResponseMessage xresponse = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, token);
+                x = xresponse.IsSuccessStatusCode && await xresponse.Content.ReadFromJsonAsync<Boolean>(options);
+            }
+            catch (Exception)
+            {
+                x = false;
+            }
 
             if (x == false)
             {

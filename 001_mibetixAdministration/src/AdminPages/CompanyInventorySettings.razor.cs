@@ -259,12 +259,19 @@ namespace mibetix.Administration.AdminPages
 
             // The whole Companies object is sent, not only the inventory fields, so any field
             // loaded by setDataSources is written back as it stands.
-            var resultsg = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, jsonSerializerOptions, cc);
-
             // On a success status the body is read as a plain bool, and an error status counts as
-            // false; false selects the error toast and true the success toast. A success body that
-            // is not a JSON boolean throws here.
-            var result = resultsg.IsSuccessStatusCode && await resultsg.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+            // false; false selects the error toast and true the success toast. A request that
+            // fails, or a success body that is not a JSON boolean, also counts as false.
+            bool result;
+            try
+            {
+                var resultsg = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, jsonSerializerOptions, cc);
+                result = resultsg.IsSuccessStatusCode && await resultsg.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
 
             if (result == false)
             {

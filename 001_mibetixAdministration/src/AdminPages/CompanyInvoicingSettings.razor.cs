@@ -499,11 +499,19 @@ namespace mibetix.Administration.AdminPages
             };
             // PageData is posted as a whole. The API replies with a JSON bool that reports whether
             // the save succeeded.
-            var response = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, options, cancellationToken);
-
-            // An error status or false shows the error toast and true shows the success toast. If a
-            // success body is not a JSON bool, ReadFromJsonAsync throws.
-            if ((response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options)) == false)
+            // An error status or false shows the error toast and true shows the success toast. A
+            // request that fails, or a success body that is not a JSON bool, shows the error toast.
+            bool saved;
+            try
+            {
+                var response = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, options, cancellationToken);
+                saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                saved = false;
+            }
+            if (saved == false)
             {
                 await ToastObjE.ShowAsync();
             }

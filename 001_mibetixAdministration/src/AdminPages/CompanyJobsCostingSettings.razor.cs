@@ -255,12 +255,18 @@ namespace mibetix.Administration.AdminPages
 
             // PageData is posted with reference-preserving options, so the body carries $id/$ref
             // metadata. The server must read the same format.
-            var resp = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, cancellationToken);
-
-
             // The server replies with a bare JSON bool. Anything other than true, including false,
-            // shows the error toast.
-            var result = resp.IsSuccessStatusCode && await resp.Content.ReadFromJsonAsync<bool>(options);
+            // an error status or a request that fails, shows the error toast.
+            bool result;
+            try
+            {
+                var resp = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options, cancellationToken);
+                result = resp.IsSuccessStatusCode && await resp.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
             if (result != true)
             {
                 await ToastObjE.ShowAsync();

@@ -264,11 +264,18 @@ public class CompanyMobileSettings : ComponentBase, IDisposable, IAsyncDisposabl
 
         // The body is serialised with Preserve, so shared or cyclic references in Companies go out
         // as $id/$ref metadata. The server must read the same format.
-        var ED = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options: options, cancellationToken: cancellationToken);
-
-        // The response body is expected to be a JSON boolean. A failed status or false shows the
-        // error toast and true shows the success toast.
-        bool edvalret = ED.IsSuccessStatusCode && await ED.Content.ReadFromJsonAsync<bool>(options: options);
+        // The response body is expected to be a JSON boolean. A failed status, a failed request or
+        // false shows the error toast and true shows the success toast.
+        bool edvalret;
+        try
+        {
+            var ED = await _httpClient.PostAsJsonAsync("/SaveCompany", PageData, options: options, cancellationToken: cancellationToken);
+            edvalret = ED.IsSuccessStatusCode && await ED.Content.ReadFromJsonAsync<bool>(options: options);
+        }
+        catch (Exception)
+        {
+            edvalret = false;
+        }
 
         if (edvalret == false)
         {

@@ -222,10 +222,18 @@ namespace mibetix.Administration.AdminPages
             };
             // Sends all of PageData, not just the merge switch, so any other field loaded from the
             // server is written back as it was received.
-            var response = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, options, cToken);
             // The server answers with a plain JSON boolean; false selects the error toast and true
-            // selects the success toast.
-            var content = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+            // selects the success toast. An error status or a request that fails counts as false.
+            bool content;
+            try
+            {
+                var response = await _httpClient.PostAsJsonAsync<Companies>("/SaveCompany", PageData, options, cToken);
+                content = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                content = false;
+            }
 
             if (!content)
             {

@@ -280,10 +280,18 @@ namespace mibetix.Administration.AdminPages
                     ReferenceHandler = ReferenceHandler.Preserve,
                     MaxDepth = 128,
                 };
-                var response = await _httpClient.PostAsJsonAsync("/SaveCompany", this.PageData, options, cancellationToken);
-                // The server replies with a bare JSON boolean. An error status or false shows the
-                // error toast, and a non-boolean success body throws instead of showing either toast.
-                var result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+                // The server replies with a bare JSON boolean. An error status, false, a non-boolean
+                // body or a request that fails shows the error toast.
+                bool result;
+                try
+                {
+                    var response = await _httpClient.PostAsJsonAsync("/SaveCompany", this.PageData, options, cancellationToken);
+                    result = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+                }
+                catch (Exception)
+                {
+                    result = false;
+                }
                 if (!result)
                 {
                     // Only the success toast is null-checked, so a missing error toast reference

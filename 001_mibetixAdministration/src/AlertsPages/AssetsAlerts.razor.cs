@@ -201,20 +201,28 @@ namespace mibetix.Administration.AlertsPages
             await httpService.setToken();
             // Every request here uses ReferenceHandler.Preserve, so the bodies carry $id/$ref
             // metadata. The server has to read and write the same format.
-            var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData, new JsonSerializerOptions
+            bool outPut;
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128,
-            });
+                var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData, new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128,
+                });
 
-            // The response body is read as a bare JSON boolean telling whether the save succeeded.
-            bool outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                // The response body is read as a bare JSON boolean telling whether the save succeeded.
+                outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128,
+                });
+            }
+            catch (Exception)
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128,
-            });
+                outPut = false;
+            }
 
             if (outPut == false)
             {
@@ -626,19 +634,27 @@ protected override async Task OnAfterRenderAsync(bool firstRender)
             await httpService.setToken();
             // Sends all of PageData, not just the template. Any unsaved switch changes on the page
             // are saved along with it.
-            var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData, new JsonSerializerOptions
+            bool outPut;
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128,
-            });
+                var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData, new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128,
+                });
 
-            bool outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128,
+                });
+            }
+            catch (Exception)
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128,
-            });
+                outPut = false;
+            }
 
             if (outPut == false)
             {
@@ -659,19 +675,27 @@ protected override async Task OnAfterRenderAsync(bool firstRender)
             PageData.GetType().GetProperty(propName).SetValue(PageData, text);
 
             await httpService.setToken();
-            var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData, new JsonSerializerOptions
+            bool outPut;
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128,
-            });
+                var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData, new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128,
+                });
 
-            bool outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                outPut = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = ReferenceHandler.Preserve,
+                    MaxDepth = 128,
+                });
+            }
+            catch (Exception)
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = ReferenceHandler.Preserve,
-                MaxDepth = 128,
-            });
+                outPut = false;
+            }
 
             if (outPut == false)
             {

@@ -214,8 +214,16 @@ namespace mibetix.Administration.AlertsPages
                 ReferenceHandler = ReferenceHandler.Preserve,
                 MaxDepth = 128
             };
-            var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options);
-            var saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+            bool saved;
+            try
+            {
+                var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options);
+                saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                saved = false;
+            }
             if (!saved)
             {
                 await ToastObjE2.ShowAsync();

@@ -665,8 +665,16 @@ if ((PageData.InformCustomer.HasValue) && (PageData.InformCustomer.Value) || ((P
                     // The whole PageData object is sent as soon as a template dialog closes, so
                     // any switch changes not yet saved with the Save button are stored along with
                     // the template.
-                    var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
-                    bool ifSaved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>();
+                    bool ifSaved;
+                    try
+                    {
+                        var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
+                        ifSaved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>();
+                    }
+                    catch (Exception)
+                    {
+                        ifSaved = false;
+                    }
                     if (ifSaved == false)
                     {
                         await ToastObjE.ShowAsync();
@@ -683,8 +691,16 @@ if ((PageData.InformCustomer.HasValue) && (PageData.InformCustomer.Value) || ((P
                     options.PropertyNameCaseInsensitive = false;
                     options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                     options.MaxDepth = 128;
-                    var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
-                    bool ifSaved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>();
+                    bool ifSaved;
+                    try
+                    {
+                        var response = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
+                        ifSaved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>();
+                    }
+                    catch (Exception)
+                    {
+                        ifSaved = false;
+                    }
                     if (ifSaved == false)
                     {
                         await ToastObjE.ShowAsync();
@@ -717,9 +733,17 @@ await httpService.setToken();
                     options.PropertyNameCaseInsensitive = false;
                     options.ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve;
                     options.MaxDepth = 128;
-                    var responses = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
-                bool isSaved = responses.IsSuccessStatusCode && await responses.Content.ReadFromJsonAsync<bool>();
-	// The body must be a JSON boolean. An error status or false shows the error toast; success shows nothing.
+                    bool isSaved;
+                    try
+                    {
+                        var responses = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", this.PageData, options);
+                        isSaved = responses.IsSuccessStatusCode && await responses.Content.ReadFromJsonAsync<bool>();
+                    }
+                    catch (Exception)
+                    {
+                        isSaved = false;
+                    }
+	// The body must be a JSON boolean. An error status, false or a failed request shows the error toast; success shows nothing.
 	if (isSaved) { 
 
 }                 

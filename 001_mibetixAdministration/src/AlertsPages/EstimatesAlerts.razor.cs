@@ -299,9 +299,17 @@ namespace mibetix.Administration.AlertsPages
 
             // The body is read as a bare JSON boolean, so the endpoint must return exactly true or
             // false.
-            var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
-            var Content = response.Content;
-            bool res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            bool res;
+            try
+            {
+                var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
+                var Content = response.Content;
+                res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                res = false;
+            }
             if (res == false)
             {
                 await ToastObjE.ShowAsync();
@@ -672,9 +680,17 @@ namespace mibetix.Administration.AlertsPages
 
             // The same save endpoint as the Save button. An error status or a false result shows
             // the error toast.
-            var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
-            var Content = response.Content;
-            bool res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            bool res;
+            try
+            {
+                var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
+                var Content = response.Content;
+                res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                res = false;
+            }
             if (res == false)
             {
                 await ToastObjE.ShowAsync();
@@ -698,9 +714,17 @@ namespace mibetix.Administration.AlertsPages
                 MaxDepth = 128
             };
 
-            var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
-            var Content = response.Content;
-            bool res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            bool res;
+            try
+            {
+                var response = await this._httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, cts);
+                var Content = response.Content;
+                res = response.IsSuccessStatusCode && await Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                res = false;
+            }
             if (res == false)
             {
                 await ToastObjE.ShowAsync();

@@ -477,22 +477,31 @@ namespace mibetix.Administration.AlertsPages
             //save data
 
             await httpService.setToken();
-            var PageDataresponse = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications",
-                       PageData, new JsonSerializerOptions
-                       {
-                           PropertyNameCaseInsensitive = false,
-                           ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                           MaxDepth = 128
-                       });
-
-            // The server answers with a bare bool; an error status or false shows the orange-red
-            // error toast, true the green success toast.
-            if (!PageDataresponse.IsSuccessStatusCode || await PageDataresponse.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            bool saved;
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                MaxDepth = 128
-            }) == false)
+                var PageDataresponse = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications",
+                           PageData, new JsonSerializerOptions
+                           {
+                               PropertyNameCaseInsensitive = false,
+                               ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                               MaxDepth = 128
+                           });
+
+                // The server answers with a bare bool; an error status or false shows the orange-red
+                // error toast, true the green success toast.
+                saved = PageDataresponse.IsSuccessStatusCode && await PageDataresponse.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                    MaxDepth = 128
+                });
+            }
+            catch (Exception)
+            {
+                saved = false;
+            }
+            if (!saved)
             {
                 await ToastObjE2.ShowAsync();
             }
@@ -923,21 +932,30 @@ namespace mibetix.Administration.AlertsPages
             // soon as a template dialog closes, not only on the Save button. An error status or a
             // false result shows the orange-red error toast.
             await httpService.setToken();
-            var response = await _httpClient.PutAsJsonAsync<mibetix.shared.ModelsAuthCore.Companies_Notifications>("/SaveCompanyNotifications",
-                       PageData, new JsonSerializerOptions
-                       {
-                           PropertyNameCaseInsensitive = false,
-                           ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                           MaxDepth = 128
-                       });
-
-
-            if (!response.IsSuccessStatusCode || await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            bool saved;
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                MaxDepth = 128
-            }) == false)
+                var response = await _httpClient.PutAsJsonAsync<mibetix.shared.ModelsAuthCore.Companies_Notifications>("/SaveCompanyNotifications",
+                           PageData, new JsonSerializerOptions
+                           {
+                               PropertyNameCaseInsensitive = false,
+                               ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                               MaxDepth = 128
+                           });
+
+
+                saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                    MaxDepth = 128
+                });
+            }
+            catch (Exception)
+            {
+                saved = false;
+            }
+            if (!saved)
             {
                 await ToastObjE2.ShowAsync();
             }
@@ -951,21 +969,30 @@ namespace mibetix.Administration.AlertsPages
             typeof(Companies_Notifications).GetProperty(propName).SetValue(PageData, text);
 
             await httpService.setToken();
-            var response = await _httpClient.PutAsJsonAsync<mibetix.shared.ModelsAuthCore.Companies_Notifications>("/SaveCompanyNotifications",
-                       PageData, new JsonSerializerOptions
-                       {
-                           PropertyNameCaseInsensitive = false,
-                           ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                           MaxDepth = 128
-                       });
-
-
-            if (!response.IsSuccessStatusCode || await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+            bool saved;
+            try
             {
-                PropertyNameCaseInsensitive = false,
-                ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                MaxDepth = 128
-            }) == false)
+                var response = await _httpClient.PutAsJsonAsync<mibetix.shared.ModelsAuthCore.Companies_Notifications>("/SaveCompanyNotifications",
+                           PageData, new JsonSerializerOptions
+                           {
+                               PropertyNameCaseInsensitive = false,
+                               ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                               MaxDepth = 128
+                           });
+
+
+                saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(new JsonSerializerOptions
+                {
+                    PropertyNameCaseInsensitive = false,
+                    ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                    MaxDepth = 128
+                });
+            }
+            catch (Exception)
+            {
+                saved = false;
+            }
+            if (!saved)
             {
                 await ToastObjE2.ShowAsync();
             }

@@ -242,13 +242,22 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
         // The same serializer options are used for reading and writing, so
         // ReferenceHandler.Preserve adds $id and $ref metadata to the body; the service has to
         // accept that shape.
-        var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
-                cts.Token);
+        bool saved;
+        try
+        {
+            var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
+                    cts.Token);
            
 
-        // The service answers with a JSON boolean; an error status or false shows the error toast,
-        // and a true result shows nothing.
-        if (!(response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions)))
+            // The service answers with a JSON boolean; an error status or false shows the error toast,
+            // and a true result shows nothing.
+            saved = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        }
+        catch (Exception)
+        {
+            saved = false;
+        }
+        if (!saved)
         {
             await ToastObjE.ShowAsync();
         }
@@ -708,10 +717,18 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
         // The whole PageData object is saved as soon as a template dialog closes, so any switch or
         // drop-down changes made on the page since loading are saved with it, without pressing
         // Save.
-        var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
-                cts.Token);
+        bool jsResult;
+        try
+        {
+            var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
+                    cts.Token);
 
-        var jsResult = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+            jsResult = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        }
+        catch (Exception)
+        {
+            jsResult = false;
+        }
         if (!jsResult)
         {
             await ToastObjE.ShowAsync();
@@ -734,10 +751,18 @@ public class InvoiceAlerts : ComponentBase, IAsyncDisposable, IDisposable
         };
         // As with email templates, closing the SMS dialog saves the full PageData, including
         // unsaved edits to other fields.
-        var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
-                cts.Token);
+        bool jsResult;
+        try
+        {
+            var response = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, jsonSerializerOptions,
+                    cts.Token);
 
-        var jsResult = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+            jsResult = response.IsSuccessStatusCode && await response.Content.ReadFromJsonAsync<bool>(jsonSerializerOptions);
+        }
+        catch (Exception)
+        {
+            jsResult = false;
+        }
         if (!jsResult)
         {
             await ToastObjE.ShowAsync();

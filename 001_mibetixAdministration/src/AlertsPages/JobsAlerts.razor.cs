@@ -127,20 +127,27 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
     }
     /// <summary>
     /// The save sends the whole PageData, including every switch, and reads a bool back. An error
-    /// status or a false result shows the error toast. A non-JSON success body or a failed request
-    /// throws inside this async void handler.
+    /// status, a false result, a non-JSON success body or a failed request shows the error toast.
     /// </summary>
     private async void HandleValidSubmit()
     {
         await httpService.setToken();
-        System.Net.Http.HttpResponseMessage addUps = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData,
-                     new JsonSerializerOptions
-                     {
-                         PropertyNameCaseInsensitive = false,
-                         ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                         MaxDepth = 128
-                     });
-        bool rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        bool rslt;
+        try
+        {
+            System.Net.Http.HttpResponseMessage addUps = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData,
+                         new JsonSerializerOptions
+                         {
+                             PropertyNameCaseInsensitive = false,
+                             ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                             MaxDepth = 128
+                         });
+            rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        }
+        catch (Exception)
+        {
+            rslt = false;
+        }
         if (rslt == false)
         {
             await this.ToastObjE.ShowAsync();
@@ -508,14 +515,22 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
         PageData.GetType().GetProperty(propName).SetValue(PageData, text);//Dynamice set based on passed in from icons
         PageData.GetType().GetProperty(subName).SetValue(PageData, subject);//Dynamice set based on passed in from icons
         await httpService.setToken();
-        System.Net.Http.HttpResponseMessage addUps = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData,
-                  new JsonSerializerOptions
-                  {
-                      PropertyNameCaseInsensitive = false,
-                      ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                      MaxDepth = 128
-                  });
-        bool rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        bool rslt;
+        try
+        {
+            System.Net.Http.HttpResponseMessage addUps = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData,
+                      new JsonSerializerOptions
+                      {
+                          PropertyNameCaseInsensitive = false,
+                          ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                          MaxDepth = 128
+                      });
+            rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        }
+        catch (Exception)
+        {
+            rslt = false;
+        }
         if (rslt == false)
         {
             await this.ToastObjE.ShowAsync();
@@ -529,16 +544,24 @@ public partial class JobsAlerts : ComponentBase, IDisposable, IAsyncDisposable
     {
         PageData.GetType().GetProperty(propName).SetValue(PageData, text);//Dynamice set based on passed in from icons
         await httpService.setToken();
-        System.Net.Http.HttpResponseMessage addUps = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData,
-                  new JsonSerializerOptions
-                  {
-                      PropertyNameCaseInsensitive = false,
-                      ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
-                      MaxDepth = 128
-                  });
-        // An error status or a false result from the service shows the error toast, as the Save
-        // button does.
-        bool rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        bool rslt;
+        try
+        {
+            System.Net.Http.HttpResponseMessage addUps = await _httpClient.PutAsJsonAsync<Companies_Notifications>("/SaveCompanyNotifications", PageData,
+                      new JsonSerializerOptions
+                      {
+                          PropertyNameCaseInsensitive = false,
+                          ReferenceHandler = System.Text.Json.Serialization.ReferenceHandler.Preserve,
+                          MaxDepth = 128
+                      });
+            // An error status or a false result from the service shows the error toast, as the Save
+            // button does.
+            rslt = addUps.IsSuccessStatusCode && await addUps.Content.ReadFromJsonAsync<bool>();
+        }
+        catch (Exception)
+        {
+            rslt = false;
+        }
         if (rslt == false)
         {
             await this.ToastObjE.ShowAsync();

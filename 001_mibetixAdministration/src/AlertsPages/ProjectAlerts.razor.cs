@@ -241,10 +241,18 @@ namespace mibetix.Administration.AlertsPages
 
             // The full notification settings object is sent with PUT. The reply body must be a
             // JSON bool.
-            var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
-            bool succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
-            // Only an error status or a false reply shows the error toast. A true reply shows
-            // nothing, and an exception from the request or from reading the reply is not caught here.
+            bool succ;
+            try
+            {
+                var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
+                succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                succ = false;
+            }
+            // An error status, a false reply or a request that fails shows the error toast. A true
+            // reply shows nothing.
             if (succ == false)
             {
                 await ToastObjE.ShowAsync();
@@ -713,10 +721,18 @@ namespace mibetix.Administration.AlertsPages
             // Closing a template dialog saves the whole PageData at once, without going through
             // the form's Save button. Any switch changes made so far are sent along with the
             // template.
-            var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
-            // The server's bool reply is read here. An error status or a false reply shows the
-            // error toast; a true reply shows nothing.
-            bool succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            bool succ;
+            try
+            {
+                var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
+                // The server's bool reply is read here. An error status or a false reply shows the
+                // error toast; a true reply shows nothing.
+                succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                succ = false;
+            }
             if (succ == false)
             {
                 await ToastObjE.ShowAsync();
@@ -741,8 +757,16 @@ namespace mibetix.Administration.AlertsPages
                 MaxDepth = 128
 
             };
-            var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
-            bool succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            bool succ;
+            try
+            {
+                var req = await _httpClient.PutAsJsonAsync("/SaveCompanyNotifications", PageData, options, ct);
+                succ = req.IsSuccessStatusCode && await req.Content.ReadFromJsonAsync<bool>(options);
+            }
+            catch (Exception)
+            {
+                succ = false;
+            }
             if (succ == false)
             {
                 await ToastObjE.ShowAsync();

@@ -202,6 +202,37 @@ namespace mibetix.Tests.Administration
         }
 
         [Theory]
+        [InlineData(typeof(CompanyContactsSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyEstimateSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyInventorySettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyInvoicingSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyJobsCostingSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyMobileSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyProjectSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanySchedulingSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyStorageSettings), "/SaveCompany")]
+        [InlineData(typeof(CompanyContractsSettings), "/SaveCompany")]
+        [InlineData(typeof(AssetsAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(CommunicationAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(ProjectAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(ContractsAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(EstimatesAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(InventoryAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(InvoiceAlerts), "/SaveCompanyNotifications")]
+        [InlineData(typeof(JobsAlerts), "/SaveCompanyNotifications")]
+        public void Save_whose_request_fails_shows_the_error_toast(Type page, string saveRoute)
+        {
+            api.Reply("/GetAllCompany", AllOff<Companies>());
+            api.Reply("/GetAllCompanyNotifications", AllOff<Companies_Notifications>());
+            api.Unreachable.Add(saveRoute);
+            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+            cut.WaitForElement("form", Wait);
+            cut.Find("form").Submit();
+            cut.WaitForElement(".e-toast.ToastTopE", Wait);
+            Assert.False(Renderer.UnhandledException.IsCompleted);
+        }
+
+        [Theory]
         [InlineData("Email Template", "#targetEmailTemplateDialog input", "InformCustomerBeforeDueEmailTemplateSubject")]
         [InlineData("sms Template", "#targetSMSTemplateDialog textarea", "InformCustomerBeforeDueSMSTemplate")]
         public void JobsAlerts_before_due_template_opened_first_saves_what_is_typed(string button, string box, string property)
