@@ -65,14 +65,14 @@ public partial class AssetTypeDDDialog<TItem> : ComponentBase, IDisposable, IAsy
 
         // The sub-dialog is rendered only once this flag is set, and its @ref is assigned only
         // after that render. On desktop the wait gives the render time to finish before openDialog
-        // is called; on Android and iOS the yield lets the queued render run first.
+        // is called; on Android and iOS there is no wait, so the loop yields until the render has set it.
         renderasst = true;
         await InvokeAsync(StateHasChanged);
         if (!OperatingSystem.IsAndroid() && !OperatingSystem.IsIOS())
         {
             await Task.Delay(1000);
         }
-        else
+        while (editAssetType == null)
         {
             await Task.Yield();
         }
@@ -149,7 +149,7 @@ public partial class AssetTypeDDDialog<TItem> : ComponentBase, IDisposable, IAsy
         {
             await Task.Delay(1000);
         }
-        else
+        while (editAssetType == null)
         {
             await Task.Yield();
         }
