@@ -276,6 +276,22 @@ namespace mibetix.Tests.UsersMods
         }
 
         [Fact]
+        public void UsersCompletedFormsPage_shows_the_PDF_of_the_form_whose_View_is_clicked()
+        {
+            var userId = Guid.NewGuid();
+            var formId = Guid.NewGuid();
+            Api.On("/GetUserByID", new ProfileData { ProfileDataID = 2, Profile = new Profiles { UserID = userId } })
+               .On("/SearchAllGeneratedUserForms", Json("[{\"RelationshipID\":1,\"Form\":{\"FormID\":\"" + formId + "\",\"TitleText\":\"Gas safety record\"},\"AssetUserAssociation\":{\"UserName\":\"ada\"}}]"))
+               .On("/SelectAllAvailableUserFormsToAdd", new List<MiniForm>())
+               .On("/DownloadJobsheetUserEmail", new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            var cut = RenderTab<UsersCompletedFormsPage>(p => p.Add(c => c.selContact, 2));
+            cut.WaitForAssertion(() => Assert.Contains("Gas safety record", cut.Markup), TimeSpan.FromSeconds(5));
+            cut.FindAll("button").First(b => b.TextContent.Trim() == "View").MouseUp();
+            cut.WaitForAssertion(() => Assert.Equal("data:application/pdf;base64,JVBERg==", cut.Find("embed").GetAttribute("src")), TimeSpan.FromSeconds(5));
+            Assert.Contains(formId.ToString(), Assert.Single(Api.Calls("/DownloadJobsheetUserEmail")).Body);
+        }
+
+        [Fact]
         public void UsersJobTypeChargeRatesDetailsPage_saves_the_job_type_rates()
         {
             var vis = new Companies_TimeChargeVis();

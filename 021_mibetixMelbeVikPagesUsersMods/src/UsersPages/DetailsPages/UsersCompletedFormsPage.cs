@@ -205,7 +205,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         }
         /// <summary>
         /// Null bytes are ignored silently. The bytes become a base64 PDF data URI, so a 3-byte
-        /// payload turns into 4 base64 characters after the prefix.
+        /// payload turns into 4 base64 characters after the prefix, and the dialog opens with it.
         /// </summary>
         private async void openPDF(byte[] args, string title)
         {
@@ -219,6 +219,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
                     renderPDF = true;
                     await InvokeAsync(StateHasChanged);
                     await Task.Delay(1000);
+                    pdfDialog.openDialog(hrefDownload, title);
                 }
                 catch (Exception ex)
                 {
@@ -249,6 +250,7 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
         }
 
         public bool renderPDF = false;
+        PDFDialog pdfDialog;
 
         private string ToastContent { get; set; } = "Succesfully Saved";
         private string ToastContentE { get; set; } = "Error Saving";
@@ -920,6 +922,15 @@ namespace mibetix.MelbeVik.Pages.UsersMods.UsersPages.DetailsPages
             // These styles are inserted together with the component, so they apply to the whole
             // page while it is shown. This includes hiding overflow on html and body.
             builder.AddMarkupContent(134, "<style>            html,\n            body,\n            #container {\n                height: 100%;\n                overflow: hidden;\n                width: 100%;\n            }\n\n\n            tempInvis {\n                visibility: hidden;\n            }\n\n            .DialogClass {\n                max-width: 450px;\n            }\n\n            #defaultDialog table,\n            #defaultDialog th,\n            #defaultDialog td {\n                border: 1px solid #D8D8D8;\n                border-collapse: collapse;\n            }\n\n            #container {\n                height: 365px;\n            }\n\n            #defaultDialog .e-dialog .e-footer-content {\n                padding: 0px 10px 10px;\n            }\n\n        .ToastTop {\n            background-color: forestgreen !important;\n        }\n\n        .ToastTopE {\n            background-color: orangered !important;\n        }\n\n            #target {\n                min-height: 450px;\n                height: 100%;\n            }\n\n            .e-dialog .e-dlgcontent {\n                padding: 10px 16px 10px;\n            }\n\n            .e-radio + label .e-label {\n                line-height: 18px;\n            }\n\n            td {\n                padding: 4px;\n            }\n\n             .multiline{\n        margin-top: 10px;\n        width: 400px;\n\n    }\n    </style>");
+
+            // Built once openPDF sets renderPDF; openPDF then opens it with the form's PDF.
+            if (renderPDF)
+            {
+                builder.OpenComponent<PDFDialog>(135);
+                builder.AddComponentParameter(136, "dialogClosed", new Action<bool>(diagClosedPDF));
+                builder.AddComponentReferenceCapture(137, value => pdfDialog = (PDFDialog)value);
+                builder.CloseComponent();
+            }
         }
 
 
