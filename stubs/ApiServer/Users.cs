@@ -144,7 +144,7 @@ namespace ApiServer
                         var o = (JsonObject)f.DeepClone();
                         o["Form"] = Find(r.List("form"), "FormID", f["FormID"]?.ToString())?.DeepClone();
                         return (JsonNode)o;
-                    }).Where(o => ApiServer.Search.Has(new JsonObject { ["TitleText"] = o["Form"]?["TitleText"]?.DeepClone() }, r.Q("searchText"), "TitleText")).ToArray()));
+                    }).Where(o => string.IsNullOrWhiteSpace(r.Q("searchText")) || (o["Form"] is JsonObject form && ApiServer.Search.Has(form, r.Q("searchText"), "TitleText"))).ToArray()));
                 case "SelectAllAvailableUserFormsToAdd":
                     var taken = r.List("userform").Where(f => Store.SameKey(f["UserID"], body?.ToString())).Select(f => f["FormID"]?.ToString()).ToList();
                     return Results.Json(new JsonArray(r.List("form").OfType<JsonObject>().Where(f => !taken.Any(t => Store.SameKey(f["FormID"], t)))
@@ -162,7 +162,8 @@ namespace ApiServer
                 case "SearchAllGeneratedUserForms":
                     // ?searchText= narrows them to the forms whose title or user name holds it.
                     return Results.Json(new JsonArray(r.List("generateduserform").Where(f => Store.SameKey(f["UserID"], body?.ToString())
-                        && ApiServer.Search.Has(new JsonObject { ["TitleText"] = f["Form"]?["TitleText"]?.DeepClone(), ["UserName"] = f["AssetUserAssociation"]?["UserName"]?.DeepClone() }, r.Q("searchText"), "TitleText", "UserName")).Select(f => f.DeepClone()).ToArray()));
+                        && (string.IsNullOrWhiteSpace(r.Q("searchText")) || (f["Form"] is JsonObject form && ApiServer.Search.Has(form, r.Q("searchText"), "TitleText"))
+                            || (f["AssetUserAssociation"] is JsonObject user && ApiServer.Search.Has(user, r.Q("searchText"), "UserName")))).Select(f => f.DeepClone()).ToArray()));
 
                 // A user's tasks ("todolistitem"): start, complete, delete.
                 case "StartTask": return Results.Json(Set(r, "todolistitem", "ToDoListItemId", body, "IsComplete", false));

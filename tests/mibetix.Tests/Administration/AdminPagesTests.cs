@@ -189,47 +189,23 @@ namespace mibetix.Tests.Administration
         [InlineData(typeof(InventoryAlerts), "/SaveCompanyNotifications")]
         [InlineData(typeof(InvoiceAlerts), "/SaveCompanyNotifications")]
         [InlineData(typeof(JobsAlerts), "/SaveCompanyNotifications")]
-        public void Save_refused_by_the_back_end_shows_the_error_toast(Type page, string saveRoute)
+        public void Save_refused_by_the_back_end_or_not_reaching_it_shows_the_error_toast(Type page, string saveRoute)
         {
             api.Reply("/GetAllCompany", AllOff<Companies>());
             api.Reply("/GetAllCompanyNotifications", AllOff<Companies_Notifications>());
+            void submitShowsTheErrorToast()
+            {
+                var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
+                cut.WaitForElement("form", Wait);
+                cut.Find("form").Submit();
+                cut.WaitForElement(".e-toast.ToastTopE", Wait);
+                Assert.False(Renderer.UnhandledException.IsCompleted);
+            }
             api.Refused[saveRoute] = System.Net.HttpStatusCode.Unauthorized;
-            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
-            cut.WaitForElement("form", Wait);
-            cut.Find("form").Submit();
-            cut.WaitForElement(".e-toast.ToastTopE", Wait);
-            Assert.False(Renderer.UnhandledException.IsCompleted);
-        }
-
-        [Theory]
-        [InlineData(typeof(CompanyContactsSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyEstimateSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyInventorySettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyInvoicingSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyJobsCostingSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyMobileSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyProjectSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanySchedulingSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyStorageSettings), "/SaveCompany")]
-        [InlineData(typeof(CompanyContractsSettings), "/SaveCompany")]
-        [InlineData(typeof(AssetsAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(CommunicationAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(ProjectAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(ContractsAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(EstimatesAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(InventoryAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(InvoiceAlerts), "/SaveCompanyNotifications")]
-        [InlineData(typeof(JobsAlerts), "/SaveCompanyNotifications")]
-        public void Save_whose_request_fails_shows_the_error_toast(Type page, string saveRoute)
-        {
-            api.Reply("/GetAllCompany", AllOff<Companies>());
-            api.Reply("/GetAllCompanyNotifications", AllOff<Companies_Notifications>());
+            submitShowsTheErrorToast();
+            // A request that fails before any answer, as when the back end can't be reached.
             api.Unreachable.Add(saveRoute);
-            var cut = Render(b => { b.OpenComponent(0, page); b.CloseComponent(); });
-            cut.WaitForElement("form", Wait);
-            cut.Find("form").Submit();
-            cut.WaitForElement(".e-toast.ToastTopE", Wait);
-            Assert.False(Renderer.UnhandledException.IsCompleted);
+            submitShowsTheErrorToast();
         }
 
         [Theory]

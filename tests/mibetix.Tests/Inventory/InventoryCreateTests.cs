@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading.Tasks;
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
 using mibetix.MelbeVik.Pages.Inventory.InventoryPages;
@@ -24,56 +21,29 @@ namespace mibetix.Tests.Inventory
         {
             // The dialog's help pop-ups (GuideMethodsLogProductCreate) make their own HttpClient to the API address, so
             // that address is pointed at a listener on this machine that answers their one route with no guides.
-            var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            using var guides = new HttpListener();
-            guides.Prefixes.Add($"http://127.0.0.1:{port}/");
-            guides.Start();
-            _ = Task.Run(async () =>
-            {
-                while (guides.IsListening)
-                {
-                    var ctx = await guides.GetContextAsync();
-                    var b = Encoding.UTF8.GetBytes(ctx.Request.Url.AbsolutePath == "/getGuidePopups" ? "[]" : "null");
-                    ctx.Response.ContentType = "application/json";
-                    ctx.Response.OutputStream.Write(b);
-                    ctx.Response.Close();
-                }
-            });
-            var before = Environment.GetEnvironmentVariable("MIBETIX_API_DOMAIN");
-            Environment.SetEnvironmentVariable("MIBETIX_API_DOMAIN", $"http://127.0.0.1:{port}/");
-            try
-            {
-                Services.AddScoped<GuideMethodsLogProductCreate>();
-                Api.On("/GetAllCompanyDetails", new compDetailsData { CompanyCatalog = Guid.NewGuid().ToString(), SubscriptionStatus = 1 });
-                foreach (var s in new[] { "Invoicing", "Estimates", "Projects", "Assets", "AI", "PS", "TS", "SO" }) { Api.On($"/Get{s}Status", false); }
-                Api.On("/CreateNewStockItem", new Stock { StockType = 1 })
-                   .On("/GetUnitsofMeasureMini", new List<MiniUOM>()).On("/GetStockCategory", new List<StockCategory>())
-                   .On("/GetAllCompanyCatId", "1").On("/GetAllCompany", new Companies { SubscriptionStatus = 1, Industry = "Trade" })
-                   .On("/CreateStock", (_, body) => new Stock { StockID = 7, StockName = "Brass tap" });
-                Stock created = null;
-                var cut = Render<InventoryCreate>(p => p.Add(c => c.contactCreated, (Action<bool, Stock>)((_, s) => created = s)));
-                cut.InvokeAsync(() => cut.Instance.openDialog());
-                cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GetAllCompany")));
-                cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("#prodcret")), TimeSpan.FromSeconds(10));
-                // The boxes in the dialog's order: code, name, type, units, quantity, cost, selling price.
-                cut.FindAll("input#_tbtemp")[1].Change("Brass tap");
-                cut.Find("input:not([id])").Change("3");
-                cut.FindAll("input#_numdectemp")[1].Change("20");
-                cut.Find("form").Submit();
-                cut.WaitForAssertion(() => Assert.NotNull(created));
-                var body = Api.Calls("/CreateStock").Single().Body;
-                Assert.Contains("\"StockName\":\"Brass tap\"", body);
-                Assert.Contains("\"quan\":3", body);
-                Assert.Contains("\"sellingPrice\":20", body);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MIBETIX_API_DOMAIN", before);
-                guides.Stop();
-            }
+            using var guides = new ApiAddressListener(path => path == "/getGuidePopups" ? "[]" : "null");
+            Services.AddScoped<GuideMethodsLogProductCreate>();
+            Api.On("/GetAllCompanyDetails", new compDetailsData { CompanyCatalog = Guid.NewGuid().ToString(), SubscriptionStatus = 1 });
+            foreach (var s in new[] { "Invoicing", "Estimates", "Projects", "Assets", "AI", "PS", "TS", "SO" }) { Api.On($"/Get{s}Status", false); }
+            Api.On("/CreateNewStockItem", new Stock { StockType = 1 })
+               .On("/GetUnitsofMeasureMini", new List<MiniUOM>()).On("/GetStockCategory", new List<StockCategory>())
+               .On("/GetAllCompanyCatId", "1").On("/GetAllCompany", new Companies { SubscriptionStatus = 1, Industry = "Trade" })
+               .On("/CreateStock", (_, body) => new Stock { StockID = 7, StockName = "Brass tap" });
+            Stock created = null;
+            var cut = Render<InventoryCreate>(p => p.Add(c => c.contactCreated, (Action<bool, Stock>)((_, s) => created = s)));
+            cut.InvokeAsync(() => cut.Instance.openDialog());
+            cut.WaitForAssertion(() => Assert.Single(Api.Calls("/GetAllCompany")));
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("#prodcret")), TimeSpan.FromSeconds(10));
+            // The boxes in the dialog's order: code, name, type, units, quantity, cost, selling price.
+            cut.FindAll("input#_tbtemp")[1].Change("Brass tap");
+            cut.Find("input:not([id])").Change("3");
+            cut.FindAll("input#_numdectemp")[1].Change("20");
+            cut.Find("form").Submit();
+            cut.WaitForAssertion(() => Assert.NotNull(created));
+            var body = Api.Calls("/CreateStock").Single().Body;
+            Assert.Contains("\"StockName\":\"Brass tap\"", body);
+            Assert.Contains("\"quan\":3", body);
+            Assert.Contains("\"sellingPrice\":20", body);
         }
     }
 }

@@ -253,45 +253,15 @@ namespace mibetix.Tests.UIComponents
         {
             // GuideMethods makes its own HttpClient to the API address, so that address is pointed
             // at a listener on this machine that holds one guide not yet completed.
-            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            var sent = new System.Collections.Concurrent.ConcurrentQueue<(string Path, string Body)>();
-            using var guides = new System.Net.HttpListener();
-            guides.Prefixes.Add($"http://127.0.0.1:{port}/");
-            guides.Start();
-            _ = Task.Run(async () =>
-            {
-                while (guides.IsListening)
-                {
-                    var hc = await guides.GetContextAsync();
-                    string path = hc.Request.Url.AbsolutePath;
-                    sent.Enqueue((path, new System.IO.StreamReader(hc.Request.InputStream).ReadToEnd()));
-                    var b = System.Text.Encoding.UTF8.GetBytes(path == "/getGuidePopup" ? "{\"id\":\"g1\",\"guideMessage\":\"Add your first job\",\"hasCompleted\":\"0\",\"waitflag\":\"0\"}" : "true");
-                    hc.Response.ContentType = "application/json";
-                    hc.Response.OutputStream.Write(b);
-                    hc.Response.Close();
-                }
-            });
-            var before = Environment.GetEnvironmentVariable("MIBETIX_API_DOMAIN");
-            Environment.SetEnvironmentVariable("MIBETIX_API_DOMAIN", $"http://127.0.0.1:{port}/");
-            try
-            {
-                using var ctx = new BunitContext();
-                var (api, _) = ctx.AddPageServices();
-                api.Routes["/GetAllCompanyCatId"] = _ => "1";
-                var cut = ctx.Render<GuideNotification>(p => p.Add(c => c.id, "g1").Add(c => c.targetID, "#jobsAdd"));
-                cut.WaitForAssertion(() => Assert.False(cut.Instance.styleCol));
-                cut.InvokeAsync(() => cut.Instance.triggerOpen()).Wait();
-                cut.WaitForElement("button").Click();
-                cut.WaitForAssertion(() => Assert.Contains(sent, r => r.Path == "/uncompleteGuidePopups" && r.Body.Contains("\"id\":\"g1\"") && r.Body.Contains("\"hasCompleted\":\"1\"")));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MIBETIX_API_DOMAIN", before);
-                guides.Stop();
-            }
+            using var guides = new ApiAddressListener(path => path == "/getGuidePopup" ? "{\"id\":\"g1\",\"guideMessage\":\"Add your first job\",\"hasCompleted\":\"0\",\"waitflag\":\"0\"}" : "true");
+            using var ctx = new BunitContext();
+            var (api, _) = ctx.AddPageServices();
+            api.Routes["/GetAllCompanyCatId"] = _ => "1";
+            var cut = ctx.Render<GuideNotification>(p => p.Add(c => c.id, "g1").Add(c => c.targetID, "#jobsAdd"));
+            cut.WaitForAssertion(() => Assert.False(cut.Instance.styleCol));
+            cut.InvokeAsync(() => cut.Instance.triggerOpen()).Wait();
+            cut.WaitForElement("button").Click();
+            cut.WaitForAssertion(() => Assert.Contains(guides.Sent, r => r.Path == "/uncompleteGuidePopups" && r.Body.Contains("\"id\":\"g1\"") && r.Body.Contains("\"hasCompleted\":\"1\"")));
         }
 
         [Fact]
